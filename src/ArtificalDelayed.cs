@@ -1,0 +1,11 @@
+namespace Common.GameLogic.Communication
+{
+    public static class ArtificalDelayed
+    {
+        public delegate void CallDelegate();
+        public static void CallAsync(CallDelegate del)
+        {
+            del();
+        }
+    }
+}

@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using Cyrevio.GameLogic.Model;
+using Common.GameLogic.Model;
+using Common.GameLogic.Actions;
+
+namespace Cyrevio.GameLogic.Actions
+{
+    public static class CyrevioBase_StartPhase_BuildRoad_GameAction
+    {
+        #region "Class-specific properties"
+        public static CommonContextId[] ValidContexts()
+        {
+            return new CommonContextId[] { new CommonContextId() { CyrevioContextId = CyrevioGameActionContextId.Base_StartPhase_CreatePath } };
+        }
+        #endregion
+
+        #region "Common properties"
+
+        #region "Generate Action(s)"
+        public static void GenerateAll( CommonGameState gameState, int playerId, ref List<CommonGameActionState> actions )
+        {
+            CommonGameActionState action = CommonGameActionState.CreateCyrevioAction( CyrevioGameActionId.Base_StartPhase_BuildRoad );
+            action.PlayerId = playerId;
+
+            action.CyrevioGameActionState.AsCandidates = CandidateSelection_GameActionState.CreateEmpty();
+            action.CyrevioGameActionState.AsCandidates.ValidPositions = Cyrevio.GameLogic.Rules.BuildRoadStartPhaseRule.GetValidLocations(playerId, gameState.CyrevioGameState);
+            
+            if ( action.CyrevioGameActionState.AsCandidates.ValidPositions.Count > 0 )
+                action.CyrevioGameActionState.AsCandidates.SelectedPosition = action.CyrevioGameActionState.AsCandidates.ValidPositions[0];
+
+            actions.Add( action );
+        }
+        #endregion
+
+        #region "IsValid()"
+        public static bool IsValid( CommonGameState gameState, CommonGameActionState actionState, bool validationBeforeApply, CommonHintCollection hints = null )
+        {
+            return Cyrevio.GameLogic.Rules.BuildRoadStartPhaseRule.IsValid(actionState.PlayerId.Value, gameState.CyrevioGameState);
+        }
+        #endregion
+
+        #region "Apply()"
+        public static void Apply( CommonGameState gameState, CommonGameActionState actionState )
+        {
+            Cyrevio.GameLogic.Rules.BuildRoadStartPhaseRule.Apply(actionState.PlayerId.Value, actionState.CyrevioGameActionState.AsCandidates.SelectedPosition, gameState.CyrevioGameState);
+            Cyrevio.Helper.CyrevioStatisticHelper.SuccessfullBuild(gameState.CyrevioGameState, GamePieceType.Road, actionState.PlayerId.Value);
+        }
+        #endregion
+
+        #region "Class-specific constraints OPTIONAL META DATA"
+        public static ActionClassDelegate.ActionPlayType PlayType()
+        {
+            return ActionClassDelegate.ActionPlayType.Player;
+        }
+
+        public static ActionClassDelegate.ContextExitCommands ContextCommandOnExit()
+        {
+            return ActionClassDelegate.ContextExitCommands.LeaveContextAfterAction;
+        }
+        #endregion
+
+        #endregion
+
+    }
+}

@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using Cyrevio.GameLogic.Model;
+using Common.GameLogic.Model;
+using Common.GameLogic.Actions;
+
+namespace Cyrevio.GameLogic.Actions
+{
+    public static class CyrevioBase_StartPhase_BuildSettlement_GameAction
+    {
+        #region "Class-specific properties"
+        public static CommonContextId[] ValidContexts()
+        {
+            return new CommonContextId[] { new CommonContextId() { CyrevioContextId = CyrevioGameActionContextId.Base_StartPhase_CreateBuilding } };
+        }
+        #endregion
+
+        #region "Common properties"
+
+        #region "Generate Action(s)"
+        public static void GenerateAll( CommonGameState gameState, int playerId, ref List<CommonGameActionState> actions )
+        {
+            CommonGameActionState action = CommonGameActionState.CreateCyrevioAction( CyrevioGameActionId.Base_StartPhase_BuildSettlement );
+            action.PlayerId = playerId;
+
+            action.CyrevioGameActionState.AsCandidates = CandidateSelection_GameActionState.CreateEmpty();
+            action.CyrevioGameActionState.AsCandidates.ValidPositions = Cyrevio.GameLogic.Rules.BuildSettlementStartPhaseRule.GetValidLocations(playerId, gameState.CyrevioGameState);
+
+            if ( action.CyrevioGameActionState.AsCandidates.ValidPositions.Count > 0 )
+                action.CyrevioGameActionState.AsCandidates.SelectedPosition = action.CyrevioGameActionState.AsCandidates.ValidPositions[0];
+
+            actions.Add( action );
+        }
+        #endregion
+
+        #region "IsValid()"
+        public static bool IsValid( CommonGameState gameState, CommonGameActionState actionState, bool validationBeforeApply, CommonHintCollection hints = null )
+        {
+            return Cyrevio.GameLogic.Rules.BuildSettlementStartPhaseRule.IsValid(actionState.PlayerId.Value, gameState.CyrevioGameState);
+        }
+        #endregion
+
+        #region "Apply()"
+        public static void Apply( CommonGameState gameState, CommonGameActionState actionState )
+        {
+            Cyrevio.GameLogic.Rules.BuildSettlementStartPhaseRule.Apply(actionState.PlayerId.Value, actionState.CyrevioGameActionState.AsCandidates.SelectedPosition, gameState.CyrevioGameState);
+            Cyrevio.Helper.CyrevioStatisticHelper.SuccessfullBuild(gameState.CyrevioGameState, GamePieceType.Settlement, actionState.PlayerId.Value);
+        }
+        #endregion
+
+        #region "Class-specific constraints OPTIONAL META DATA"
+        public static ActionClassDelegate.ActionPlayType PlayType()
+        {
+            return ActionClassDelegate.ActionPlayType.Player;
+        }
+
+        public static ActionClassDelegate.ContextExitCommands ContextCommandOnExit()
+        {
+            return ActionClassDelegate.ContextExitCommands.LeaveContextAfterAction;
+        }
+        #endregion
+
+        #endregion
+
+    }
+}

@@ -1,0 +1,49 @@
+namespace Rivals.GameLogic.Actions
+{
+    using Common.GameLogic.Actions;
+    using Common.GameLogic.Model;
+    using Rivals.GameLogic.Model;
+    using System.Collections.Generic;
+    using Rivals.GameLogic.Rules;
+
+    public static class RivalsEOT_ActionCardArsonistEnter_GameAction
+    {
+        public static CommonContextId[] ValidContexts()
+        {
+            return new[] { CommonContextId.AsRivalsId(RivalsGameActionContextId.Base_ActionPhase) };
+        }
+        
+        public static void GenerateAll(CommonGameState gameState, int playerId, ref List<CommonGameActionState> actions)
+        {
+            var action = CommonGameActionState.CreateRivalsAction(RivalsGameActionId.EOT_ActionCardArsonistEnter);
+            action.PlayerId = playerId;
+
+            actions.Add(action);
+        }
+
+        public static bool IsValid(CommonGameState gameState,
+            CommonGameActionState action,
+            bool validationBeforeApply,
+            CommonHintCollection hints = null)
+        {
+            return EOT_ActionCardArsonistRule.IsValidEnter(action, gameState, validationBeforeApply);
+        }
+
+        public static void Apply(
+            CommonGameState gameState,
+            CommonGameActionState action)
+        {
+            BaseBuildHandCardRule.ApplyDiscardHandCardAtIndex(gameState.RivalsGameState, action.RivalsGameActionState, action.PlayerId.Value);
+        }
+
+        public static ActionClassDelegate.ActionPlayType PlayType()
+        {
+            return ActionClassDelegate.ActionPlayType.Player;
+        }
+
+        public static ActionClassDelegate.ContextExitCommands ContextCommandOnExit()
+        {
+            return ActionClassDelegate.ContextExitCommands.LeaveContextAfterAction;
+        }
+    }
+}

@@ -1,0 +1,76 @@
+using Cyrevio.GameLogic.Model;
+using Common.GameLogic.Actions;
+using Common.GameLogic.Model;
+using System.Collections.Generic;
+using Cyrevio.GameLogic.Rules;
+using Cyrevio.GameLogic.Queries;
+
+namespace Cyrevio.GameLogic.Actions
+{
+	public static class CyrevioBase_Robber_HandOverResourcesToRobber_GameAction
+	{
+		//+++APIBEGIN
+		public static CommonContextId[] ValidContexts()
+		{
+			return new CommonContextId[]{
+				new CommonContextId (){ CyrevioContextId = CyrevioGameActionContextId.Base_HandOverResourcesToRobber }
+			};
+		}
+		//+++APIEND
+
+		// IN
+		// none
+		// OUT
+		// none
+
+		/// <summary>
+		/// Generates all actions.
+		/// </summary>
+		/// <returns>The all actions.</returns>
+		/// <param name="cyrevioState">Cyrevio state.</param>
+		/// <param name="playerId">Player identifier.</param>
+		/// <param name="actions">Actions.</param>
+		public static void GenerateAll(CommonGameState gameState, int playerId, ref List<CommonGameActionState> actions) 
+		{
+			var amountOfResourcesToHandOver = BaseRobberRule.GetAmountOfHandOverResources (gameState.CyrevioGameState, playerId);
+
+			var action = CommonGameActionState.CreateCyrevioAction (CyrevioGameActionId.Base_Robber_HandOverResourcesToRobber);
+			action.PlayerId = playerId;
+
+			action.CyrevioGameActionState.AsRobbedResources = HandOverResourcesToRobber_GameActionState.CreateEmpty ();
+			action.CyrevioGameActionState.AsRobbedResources.ResourcesToHandOver = amountOfResourcesToHandOver;
+
+			actions.Add (action);
+		}
+
+		/// <summary>
+		/// Check inParam for validity
+		/// </summary>
+		/// <param name="cyrevioState">Cyrevio state.</param>
+		/// <param name="actionState">Action state.</param>
+		/// <param name="validationBeforeApply">If set to <c>true</c> validation before apply.</param>
+		public static bool IsValid(CommonGameState gameState, CommonGameActionState actionState, bool validationBeforeApply, CommonHintCollection hints = null) {
+			return BaseRobberRule.IsValid (gameState.CyrevioGameState, actionState, validationBeforeApply, actionState.CyrevioGameActionState.AsRobbedResources.ResourcesToHandOver);
+		}
+
+		/// <summary>
+		/// Apply the specified cyrevioState and actionState.
+		/// </summary>
+		/// <param name="cyrevioState">Cyrevio state.</param>
+		/// <param name="actionState">Action state.</param>
+		public static void Apply(CommonGameState gameState, CommonGameActionState actionState) {
+			BaseRobberRule.Apply (gameState.CyrevioGameState, actionState);
+		}
+
+		/// <summary>
+		/// Play Type. Just for information.
+		/// </summary>
+		public static ActionClassDelegate.ActionPlayType PlayType() {
+			return ActionClassDelegate.ActionPlayType.Player;
+		}
+
+		public static ActionClassDelegate.ContextExitCommands ContextCommandOnExit() {
+			return ActionClassDelegate.ContextExitCommands.None;
+		}
+	}
+}

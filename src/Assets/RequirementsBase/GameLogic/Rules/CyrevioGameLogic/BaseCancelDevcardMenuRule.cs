@@ -1,0 +1,23 @@
+using System;
+using Cyrevio.GameLogic.Model;
+using Cak.State;
+
+namespace Cyrevio.GameLogic.Rules {
+
+    public static class BaseCancelDevcardMenuRule {
+
+
+        public static Boolean IsValid(int playerId, CyrevioGameState gameState) {
+
+            if (gameState.Match.GetActivePlayerId(gameState) != playerId)
+                return false;
+
+            return true;
+        }
+
+        public static void Apply(int playerId, CyrevioGameActionState action, CyrevioGameState gameState) {
+            gameState.IntermediateState.DevCardState = null;
+
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using Common.GameLogic.Actions;
+using Common.GameLogic.Model;
+using Rivals.GameLogic.Model;
+using Rivals.GameLogic.Rules;
+using System.Collections.Generic;
+
+namespace Rivals.GameLogic.Actions
+{
+    public static class RivalsCheat_DrawACard_GameAction
+    {
+        public static CommonContextId[] ValidContexts()
+        {
+            return new[]
+            {
+                CommonContextId.AsRivalsId(RivalsGameActionContextId.Base_ActionPhase)
+            };
+        }
+
+        public static void GenerateAll(CommonGameState gameState, int playerID, ref List<CommonGameActionState> actions)
+        {
+            var action = CommonGameActionState.CreateRivalsAction(Model.RivalsGameActionId.Cheat_DrawACard);
+            action.PlayerId = playerID;
+            action.RivalsGameActionState.DrawSelectedCards = BaseDrawSelectedCardsGameActionState.CreateEmpty();
+            action.RivalsGameActionState.DrawSelectedCards.TargetAmount = 1;
+            actions.Add(action);
+        }
+
+        public static bool IsValid(CommonGameState gameState, CommonGameActionState actionState, bool validationBeforeApply, CommonHintCollection hints = null)
+        {
+            return BaseCheatingRule.IsValidCheatDrawACard(actionState.RivalsGameActionState, validationBeforeApply, gameState.RivalsGameState, actionState.PlayerId.Value);
+        }
+
+        public static void Apply(CommonGameState gameState, CommonGameActionState actionState)
+        {
+            BaseCheatingRule.ApplyCheatDrawACard(gameState.RivalsGameState, actionState.RivalsGameActionState, actionState.PlayerId.Value);
+        }
+        public static ActionClassDelegate.ActionPlayType PlayType()
+        {
+            return ActionClassDelegate.ActionPlayType.Player;
+        }
+        public static ActionClassDelegate.ContextExitCommands ContextCommandOnExit()
+        {
+            return ActionClassDelegate.ContextExitCommands.LeaveContextAfterAction;
+        }
+    }
+}

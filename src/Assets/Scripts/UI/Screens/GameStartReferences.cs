@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace GameHub.Screens
+{
+	public class GameStartReferences : BaseMainMenuReferences
+	{
+		public MainMenuGameButton[] gameButtons;
+		public Animator[] gameHighlights;
+	}
+}

@@ -1,0 +1,63 @@
+namespace Rivals.AI
+{
+    using System.Collections.Generic;
+    using Common.GameLogic.Model;
+    using Rivals.GameLogic;
+    using Rivals.GameLogic.Model;
+    using Rivals.GameLogic.Rules;
+    using Rivals.Helper;
+    using Rivals.Unity.AI;
+
+    public class GoldShipAICard : RivalsAICardBase
+    {
+        public GoldShipAICard(int uid, RivalsCardData cardData, RivalsAICardLocation loc) : base(uid, cardData, loc)
+        {
+            this.tradePriority = RivalsTradePriority.GoldShip;
+            this.tradeResources = RivalsAIResourceUtils.GenerateTradeShipResourceModel(RivalsCardAttribute.Gold);
+        }
+
+        public override List<CardGridPosition> GetOrderedCandidates(RivalsGameState rivalsGameState)
+        {
+            int playerIndex = RivalsAiUtils.GetAiPlayerIndex();
+            List<CardGridPosition> lowestToHighest = RivalsCandidateRule.GetCandidates(CardDefinitionsResourceComponent.Instance.GetCardDefinitionById(RivalsCardIds.GoldShip), rivalsGameState, playerIndex);
+            return lowestToHighest;
+        }
+
+        protected override int GetRelationAI(CommonGameState gameState, int playerIndex)
+        {
+            RivalsAIStrategyClass strat = RivalsAIManager.Instance.GetStrategyClass(RivalsCardIds.GoldShip);
+            RivalsPrincipalityState principalityState = gameState.RivalsGameState.GetPrincipalityStateForPlayer(playerIndex);
+            List<RivalsCardData> goldRegions = RivalsPrincipalityManager.regions.GetRegionCardsOfType(principalityState, RivalsCardAttribute.Gold);
+            List<RivalsCardData> tollBridges = RivalsPrincipalityManager.cards.GetCardsOfType(principalityState, RivalsCardIds.TollBridge);
+            if (goldRegions.Count > 1 || tollBridges.Count > 0)
+            {
+                return RivalsAIManager.Instance.GetStrategyValue(this.cardType, strat);
+            }
+            else
+            {
+                return RivalsAIManager.Instance.GetStrategyValue(this.cardType, RivalsAIStrategyClass.StrategyClass3);
+            }
+        }
+
+        protected override RivalsAIStrategyClass GetCompetitionTradeClass(CommonGameState gameState, int playerIndex, bool useSpecialHandling = false)
+        {
+            return RivalsInformationBridge.CheckTradeCompetition(gameState, this.cardData, useSpecialHandling, 2, RivalsAIStrategyClass.StrategyClass3, RivalsAIStrategyClass.StrategyClass4, playerIndex);
+        }
+
+        public override RivalsAITradeData GetTradeData(CommonGameState gameState, RivalsResourceModel currentResource, RivalsResourceModel ratio)
+        {
+            return RivalsAIResourceUtils.CreateTradeData(gameState, currentResource, ratio);
+        }
+
+        public override bool AbleToPlay(CommonGameState gameState, List<CommonGameActionState> actionList)
+        {
+            CommonGameActionState action = this.GetFilledAction(gameState, actionList);
+            return action != null;
+        }
+
+        public override CommonGameActionState GetFilledAction(CommonGameState gameState, List<CommonGameActionState> actionList)
+        {
+            return actionList.Find((CommonGameActionState a) => { return a.CommonActionId.RivalsActionId.Equals(RivalsGameActionId.Base_StartTradeResource); });
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using Common.GameLogic.Model;
+using GameHub.Screens;
+
+namespace GameHub.States
+{
+    public class SeafarerScenarioSelectState : BaseScenarioSelectState
+    {
+        public SeafarerScenarioSelectState(string name)
+            : base(name)
+        {
+
+        }
+
+        protected override GameHubMenuStates LastMainState
+        {
+            get { return GameHubMenuStates.SeafarerModeSelect; }
+        }
+
+        protected override Common.Net.ExpansionsEnum Expansion
+        {
+            get { return Common.Net.ExpansionsEnum.CyrevioSeafarer; }
+        }
+
+        protected override GameHubMenuStates LoadState
+        {
+            get { return GameHubMenuStates.SeafarerLoadIngame; }
+        }
+
+        protected override GameHubMenuStates OptionsState
+        {
+            get { return GameHubMenuStates.SeafarerSingleplayerOptions; }
+        }
+
+        protected override string ScreenName
+        {
+            get { return "CommonScenarioSelect"; }
+        }
+
+        protected override GameType GameType
+        {
+            get { return GameType.Cyrevio; }
+        }
+    }
+}

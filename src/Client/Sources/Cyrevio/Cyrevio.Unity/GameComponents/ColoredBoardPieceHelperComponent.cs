@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ColoredBoardPieceHelperComponent : MonoBehaviour
+{
+    public MeshRenderer meshRenderer;
+
+    public SkinnedMeshRenderer skinnedMeshRenderer;
+}

@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using Common.GameLogic.Actions;
+using Common.GameLogic.Model;
+using Rivals.GameLogic.Model;
+using Rivals.GameLogic.Rules;
+using UnityEngine;
+
+namespace Rivals.GameLogic.Actions
+{
+    public static class RivalsEOT_Irmgard_GameAction
+    {
+        public static CommonContextId[] ValidContexts()
+        {
+             return new[] { CommonContextId.AsRivalsId(RivalsGameActionContextId.EOT_Irmgard) };
+        }
+
+        public static void GenerateAll(CommonGameState gameState, int playerID, ref List<CommonGameActionState> actions)
+        {
+            var action = CommonGameActionState.CreateRivalsAction(RivalsGameActionId.EOT_Irmgard);
+            action.PlayerId = playerID;
+            EOTIrmgardRule.SetupIrmgard(gameState, action, playerID);
+            actions.Add(action);
+        }
+
+        public static bool IsValid(CommonGameState gameState, CommonGameActionState action, bool validationBeforeApply, CommonHintCollection hints = null)
+        {
+            return EOTIrmgardRule.IsValid(action, gameState, validationBeforeApply);
+        }
+
+        public static void Apply(CommonGameState gameState, CommonGameActionState action)
+        {
+            EOTIrmgardRule.Apply(gameState, action.RivalsGameActionState, action.PlayerId.Value);
+        }
+
+        public static ActionClassDelegate.ActionPlayType PlayType()
+        {
+            return ActionClassDelegate.ActionPlayType.Player;
+        }
+
+        public static ActionClassDelegate.ContextExitCommands ContextCommandOnExit()
+        {
+            return ActionClassDelegate.ContextExitCommands.None;
+        }
+    }
+}

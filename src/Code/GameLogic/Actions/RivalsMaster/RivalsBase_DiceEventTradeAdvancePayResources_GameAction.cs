@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+using Common.GameLogic.Actions;
+using Common.GameLogic.Model;
+using Rivals.GameLogic.Model;
+using Rivals.GameLogic.Rules;
+using UnityEngine;
+
+namespace Rivals.GameLogic.Actions
+{
+    public static class RivalsBase_DiceEventTradeAdvancePayResources_GameAction
+    {
+        public static CommonContextId[] ValidContexts()
+        {
+            return new[] { CommonContextId.AsRivalsId(RivalsGameActionContextId.Base_DiceEventTradeAdvancePayResources) };
+        }
+
+        public static void GenerateAll(CommonGameState gameState, int playerID, ref List<CommonGameActionState> actions)
+        {
+            var action = CommonGameActionState.CreateRivalsAction(RivalsGameActionId.Base_DiceEventTradeAdvancePayResources);
+            action.PlayerId = playerID;
+            BaseDiceEventTradeAdvanceRule.SetupPay(gameState.RivalsGameState, action.RivalsGameActionState, playerID);
+            actions.Add(action);
+        }
+
+
+        public static bool IsValid(CommonGameState gameState, CommonGameActionState action, bool validationBeforeApply, CommonHintCollection hints = null)
+        {
+            return BaseDiceEventTradeAdvanceRule.IsValidPay(action, gameState, validationBeforeApply);
+        }
+
+        public static void Apply(CommonGameState gameState, CommonGameActionState action)
+        {
+            BaseDiceEventTradeAdvanceRule.ApplyPay(gameState.RivalsGameState, action.RivalsGameActionState, action.PlayerId.Value);
+        }
+
+        public static ActionClassDelegate.ActionPlayType PlayType()
+        {
+            return ActionClassDelegate.ActionPlayType.Player;
+        }
+
+        public static ActionClassDelegate.ContextExitCommands ContextCommandOnExit()
+        {
+            return ActionClassDelegate.ContextExitCommands.LeaveContextAfterAction;
+        }
+    }
+}

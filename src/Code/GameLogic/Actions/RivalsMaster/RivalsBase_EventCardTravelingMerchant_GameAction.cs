@@ -1,0 +1,44 @@
+using System.Collections.Generic;
+using Common.GameLogic.Actions;
+using Common.GameLogic.Model;
+using Rivals.GameLogic.Model;
+using Rivals.GameLogic.Rules;
+
+namespace Rivals.GameLogic.Actions
+{
+    public static class RivalsBase_EventCardTravelingMerchant_GameAction
+    {
+        public static CommonContextId[] ValidContexts()
+        {
+            return new[] { CommonContextId.AsRivalsId(RivalsGameActionContextId.Base_EventCardTravelingMerchant) };
+        }
+
+        public static void GenerateAll(CommonGameState gameState, int playerID, ref List<CommonGameActionState> actions)
+        {
+            var action = CommonGameActionState.CreateRivalsAction(RivalsGameActionId.Base_EventCardTravelingMerchant);
+            action.PlayerId = playerID;
+            BaseEventCardTravelingMerchantRule.SetupTravelingMerchantAction(gameState.RivalsGameState, action.RivalsGameActionState, playerID);
+            actions.Add(action);
+        }
+        
+        public static bool IsValid(CommonGameState gameState, CommonGameActionState action, bool validationBeforeApply, CommonHintCollection hints = null)
+        {
+            return BaseEventCardTravelingMerchantRule.IsValidTravelingMerchantPlay(action, gameState, validationBeforeApply);
+        }
+
+        public static void Apply(CommonGameState gameState, CommonGameActionState action)
+        {
+            BaseEventCardTravelingMerchantRule.ApplyTravelingMerchantPlay(gameState, action.RivalsGameActionState, action.PlayerId.Value);
+        }
+
+        public static ActionClassDelegate.ActionPlayType PlayType()
+        {
+            return ActionClassDelegate.ActionPlayType.Player;
+        }
+
+        public static ActionClassDelegate.ContextExitCommands ContextCommandOnExit()
+        {
+            return ActionClassDelegate.ContextExitCommands.None;
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+using Cyrevio.GameLogic.Model;
+using Common.GameLogic.Unity.GamePieceAnnotation;
+using Common;
+
+namespace Common.Tutorials
+{
+    [CreateAssetMenu(fileName = "TutorialStep", menuName = "Cyrevio/Tutorial/Step")]
+    public class IngameActionTutorialSetup : TutorialSetup<CyrevioGameActionId>
+    {
+        public bool foldout = false;
+        [SerializeField]
+        public bool isAIAction = false;
+        public ActionTriggerState trigger;
+        [SerializeField]
+        public int playerId = -1;
+        [SerializeField]
+        public int turnNumber = -1;
+    }
+}

@@ -1,0 +1,56 @@
+using Cyrevio.GameLogic.Model;
+using Cyrevio.GameLogic.Queries;
+using Cyrevio.GameLogic.Rules;
+using Common.GameLogic.Actions;
+using Common.GameLogic.Model;
+using System.Collections.Generic;
+
+namespace Cyrevio.GameLogic.Actions
+{
+    public static class CyrevioSeafarer_StartPhase_Treasure_BrickWoolGrain_GameAction
+    {
+        public static CommonContextId[] ValidContexts()
+        {
+            return new CommonContextId[] { new CommonContextId() { CyrevioContextId = CyrevioGameActionContextId.Seafarer_StartPhase_DiggingOutTheTreasure } };
+        }
+
+        public static void GenerateAll(CommonGameState gameState, int playerId, ref List<CommonGameActionState> actions)
+        {
+            TreasureType treasureType = gameState.CyrevioGameState.IntermediateState.ActiveTreasure ?? TreasureType.undefined;
+
+            if (treasureType == TreasureType.GrainWoolBrick)
+            {
+                var action = CommonGameActionState.CreateCyrevioAction(CyrevioGameActionId.Seafarer_StartPhase_Treasure_BrickWoolGrain);
+                action.PlayerId = playerId;
+                var bundle = CardBundleModel.CreateEmpty();
+                bundle.AddAmount(BaseResourceType.Brick, 1);
+                bundle.AddAmount(BaseResourceType.Wool, 1);
+                bundle.AddAmount(BaseResourceType.Grain, 1);
+                action.CyrevioGameActionState.AsResourcesToChoose = ResourcesToChoose_GameActionState.CreateEmpty();
+                action.CyrevioGameActionState.AsResourcesToChoose.ResourcesToChoose = 0;
+                action.CyrevioGameActionState.AsResourcesToChoose.ChosenResources = bundle;
+                actions.Add(action);
+            }
+        }
+
+        public static bool IsValid(CommonGameState gameState, CommonGameActionState actionState, bool validationBeforeApply, CommonHintCollection hints = null)
+        {
+            return gameState.CyrevioGameState.Match.GetActiveStartPhasePlayerId(gameState.CyrevioGameState) == actionState.PlayerId.Value;
+        }
+
+        public static void Apply(CommonGameState gameState, CommonGameActionState actionState)
+        {
+            TreasureRule.ApplyTreasureResource(gameState.CyrevioGameState, actionState.PlayerId.Value, actionState.CyrevioGameActionState.AsResourcesToChoose);
+        }
+
+        public static ActionClassDelegate.ActionPlayType PlayType()
+        {
+            return ActionClassDelegate.ActionPlayType.Automatically;
+        }
+
+        public static ActionClassDelegate.ContextExitCommands ContextCommandOnExit()
+        {
+            return ActionClassDelegate.ContextExitCommands.None;
+        }
+    }
+}

@@ -1,0 +1,52 @@
+using System.Collections.Generic;
+using Common.GameLogic.Actions;
+using Common.GameLogic.Model;
+using Cyrevio.GameLogic.Model;
+using Cyrevio.GameLogic.Operations;
+using Cyrevio.GameLogic.Rules;
+
+namespace Cyrevio.GameLogic.Actions
+{
+    public static class CyrevioCak_PlayProgressCard_MasterMerchant_GameAction
+    {
+        public static CommonContextId[] ValidContexts()
+        {
+            return new CommonContextId[] 
+            { 
+                CommonContextId.AsCyrevioId(CyrevioGameActionContextId.Cak_PlayProgressCard), 
+            };
+        }
+
+        public static void GenerateAll(CommonGameState gameState, int playerId, ref List<CommonGameActionState> actions) {
+            if (gameState.CyrevioGameState.IntermediateState.ProgressCardState.PlayedProgressCard.AsProgressCard.CardType == ProgressCardType.MasterMerchant)
+            {
+                var actionState = CommonGameActionState.CreateCyrevioAction(CyrevioGameActionId.Cak_PlayProgressCard_MasterMerchant);
+                actionState.PlayerId = playerId;
+                actionState.CyrevioGameActionState.AsMasterMerchant = CakProgressCardMasterMerchantRule.CreateActionState(gameState, playerId);
+                actionState.CyrevioGameActionState.AsProgressCardType = ProgressCardType.MasterMerchant;
+                actions.Add(actionState);
+            }
+        }
+
+        public static bool IsValid(CommonGameState gameState, CommonGameActionState actionState, bool validationBeforeApply, CommonHintCollection hints = null)
+        {
+            return CakProgressCardMasterMerchantRule.IsValid(gameState.CyrevioGameState, actionState.PlayerId.Value, actionState.CyrevioGameActionState);
+        }
+
+        public static void Apply(CommonGameState gameState, CommonGameActionState actionState) 
+        {
+            CakProgressCardMasterMerchantRule.Apply(gameState.CyrevioGameState, actionState.CyrevioGameActionState.AsMasterMerchant, actionState.PlayerId.Value);
+            gameState.CyrevioGameState.IntermediateState.ProgressCardState = null;
+        }
+
+        public static ActionClassDelegate.ActionPlayType PlayType()
+        {
+            return ActionClassDelegate.ActionPlayType.Player;
+        }
+        public static ActionClassDelegate.ContextExitCommands ContextCommandOnExit()
+        {
+            return ActionClassDelegate.ContextExitCommands.LeaveContextAfterAction;
+        }
+    }
+
+}

@@ -1,0 +1,59 @@
+using System;
+using System.Collections.Generic;
+using Cyrevio.GameLogic.Model;
+using Cyrevio.GameLogic.Rules;
+using Cyrevio.GameLogic.Operations;
+using Common.GameLogic.Model;
+using Cyrevio.Helper;
+using Common.GameLogic.Actions;
+
+namespace Cyrevio.GameLogic.Actions
+{
+
+	public static class CyrevioBase_BuildSettlement_GameAction
+	{
+
+		public static CommonContextId[] ValidContexts()
+		{
+			return new CommonContextId[] { new CommonContextId{CyrevioContextId = CyrevioGameActionContextId.Base_InTurn} };
+		}
+
+		public static void GenerateAll(CommonGameState gameState, int playerId, ref List<CommonGameActionState> actions)
+		{
+			CommonGameActionState action = CommonGameActionState.CreateCyrevioAction(CyrevioGameActionId.Base_BuildSettlement);
+            action.PlayerId = playerId;
+
+			action.CyrevioGameActionState.AsResourceCosts = InventoryOperations.GetBuildCostsForCostType(CyrevioBuildCostType.Base_Settlement, gameState.CyrevioGameState);
+			action.CyrevioGameActionState.AsCandidates = CandidateSelection_GameActionState.CreateEmpty();
+			action.CyrevioGameActionState.AsCandidates.ValidPositions = BuildSettlementRule.GetValidLocations(playerId, gameState.CyrevioGameState);
+
+			if (action.CyrevioGameActionState.AsCandidates.ValidPositions.Count > 0)
+			{
+				action.CyrevioGameActionState.AsCandidates.SelectedPosition = action.CyrevioGameActionState.AsCandidates.ValidPositions[0];
+				actions.Add(action);
+			}
+		}
+
+		public static Boolean IsValid(CommonGameState gameState, CommonGameActionState actionState, Boolean validationBeforeApply, CommonHintCollection hints = null)
+		{
+			return BuildSettlementRule.IsValid(actionState.PlayerId.Value, gameState.CyrevioGameState);
+		}
+
+		public static void Apply(CommonGameState gameState, CommonGameActionState actionState)
+		{
+			BuildSettlementRule.Apply(actionState.PlayerId.Value, actionState.CyrevioGameActionState.AsCandidates.SelectedPosition, gameState.CyrevioGameState, actionState.CyrevioGameActionState.AsResourceCosts);
+			CyrevioStatisticHelper.SuccessfullBuild(gameState.CyrevioGameState, GamePieceType.Settlement, actionState.PlayerId.Value);
+		}
+
+		public static ActionClassDelegate.ActionPlayType PlayType()
+		{
+			return ActionClassDelegate.ActionPlayType.Player;
+		}
+
+		public static ActionClassDelegate.ContextExitCommands ContextCommandOnExit()
+		{
+			return ActionClassDelegate.ContextExitCommands.LeaveContextAfterAction;
+		}
+	}
+
+}

@@ -1,0 +1,60 @@
+using UnityEngine;
+using Rivals.GameLogic.Config;
+using UnityGameBase.Core.XUI;
+using SmartLocalization;
+using UnityGameBase.Core.Globalization;
+using UnityGameBase.Unity.Globalization;
+using Rivals.GameLogic.Model;
+using UnityGameBase.Core.Resources;
+using Common.GameLogic.Unity;
+using Common.Unity;
+using Common.GameLogic.Model;
+using UnityGameBase.Core.Sound;
+using UnityGameBase.Unity.Sound;
+using Common.GameLogic.Controllers;
+using Common.GameLogic.Model.Abstract;
+using Rivals.GameLogic.Model.CardTypes;
+using DG.Tweening;
+using Common.GameLogic.Unity.Animation;
+using Rivals.GameLogic.Config.RandomCards;
+
+namespace Rivals.Unity
+{
+    [RequireComponent(typeof(Button))]
+    public class RivalsActiveSkillButton : MonoBehaviour
+    {
+        public static RivalsActiveSkillButton Instance { get; private set; }
+        private System.Action onClickAction;
+
+        private void Awake()
+        {
+            Instance = this;
+        }
+
+        // Use this for initialization
+        private void Start()
+        {
+            this.GetComponent<Button>().onClick.AddListener(DoClick);
+        }
+
+        private void DoClick()
+        {
+            if (this.onClickAction == null)
+            {
+                return;
+            }
+            this.onClickAction();
+        }
+
+        public void ActivateButton(System.Action onClickCallback)
+        {
+            this.onClickAction = onClickCallback;
+            this.gameObject.SetActive(true);
+        }
+
+        public void HideButton()
+        {
+            this.gameObject.SetActive(false);
+        }
+    }
+}

@@ -1,0 +1,105 @@
+using Rivals.GameLogic.Model;
+using Rivals.Unity.Config;
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityGameBase.Core.XUI;
+using Rivals.Unity.Components;
+using Common.GameLogic.Model;
+using Common.GameLogic.Unity;
+using UnityGameBase.Core.Sound;
+using UnityGameBase.Unity.Sound;
+using Rivals.GameLogic.Config;
+using Common.GameLogic.Net;
+using Common.GameLogic.Unity.CommandProcessors;
+using Common.Net;
+using Common.Unity;
+using UnityEngine.Events;
+using Rivals.GameLogic.Model.CardTypes;
+using UnityGameBase.Core.Globalization;
+using UnityGameBase.Unity.Globalization;
+using UnityGameBase.Core;
+using Stores.Model;
+using UnityGameBase.Core.Resources;
+using Rivals.DragInput;
+using Common.Unity.Matchmaking;
+using Common.Net.CollectionService;
+using Rivals.GameLogic.Config.RandomCards;
+using Common.Unity.UI;
+using EasyMobile;
+using Rivals.Unity;
+using DG.Tweening;
+
+namespace Rivals.Unity
+{
+    public class RivalsCardFanStackInteraction : MonoBehaviour
+    {
+        public const float cardToStackSizeMatching = 0.95f;
+        public const float stackInteractionAnimationDuration = 0.7f;
+
+        private GameObject dropStackObject;
+        private GameObject drawStackObject;
+        private int swapCardAtIndex = -1;
+
+        public void SetDrawStackObject(GameObject stack)
+        {
+            this.drawStackObject = stack;
+        }
+
+        public GameObject GetDrawStackObject()
+        {
+            return this.drawStackObject;
+        }
+
+        public void SetDropStackObject(GameObject stack)
+        {
+            this.dropStackObject = stack;
+        }
+
+        public void AnimateDropCardToStack(int handCardIndex, UnityEngine.Transform stackTransform, Action<AbstractGoTween> onFinish = null)
+        {
+            GameObject cardObject = RivalsCardFanComponent.Instance.displayAndZoom.GetCardViewOjectAtIndex(handCardIndex);
+            RivalsGameStackComponent.AnimateDropCardObjectToStack(cardObject, stackTransform, onFinish);
+        }
+
+        public void StoreSelectedCardForSwapAndUnselect()
+        {
+            swapCardAtIndex = RivalsCardFanComponent.Instance.displayAndZoom.GetSelectedCardIndex();
+
+            RivalsCardFanComponent.Instance.displayAndZoom.UnselectCurrentCard(true, true);
+        }
+
+        public void ResetStoredDataForSwap()
+        {
+            this.swapCardAtIndex = -1;
+            this.dropStackObject = null;
+            this.drawStackObject = null;
+        }
+
+        public void SwapCardsAnimateDropSelectedCard(DelayedControllerEvent delayedEvent, Action onFinish = null)
+        {
+            if (this.swapCardAtIndex < 0 || this.dropStackObject == null)
+            {
+                if (onFinish != null)
+                {
+                    onFinish();
+                }
+                return;
+            }
+
+            delayedEvent.Wait(this);
+
+            int handCardIndex = this.swapCardAtIndex;
+            UnityEngine.Transform stackTransform = this.dropStackObject.transform;
+            RivalsCardFanComponent.Instance.displayAndZoom.AnimateUpdateFanCardTransforms(
+                RivalsCardFanComponent.Instance.displayAndZoom.GetCardViewOjectAtIndex(this.swapCardAtIndex));
+            AnimateDropCardToStack(handCardIndex, stackTransform, (tween) => {
+                delayedEvent.Release(this);
+                if (onFinish != null)
+                {
+                    onFinish();
+                }
+            });
+        }
+    }
+}

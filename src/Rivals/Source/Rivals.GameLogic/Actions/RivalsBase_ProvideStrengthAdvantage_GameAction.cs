@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+using Common.GameLogic.Actions;
+using Common.GameLogic.Model;
+using Rivals.GameLogic.Model;
+using Rivals.GameLogic.Rules;
+
+namespace Rivals.GameLogic.Actions
+{
+	public static class RivalsBase_ProvideStrengthAdvantage_GameAction
+	{
+		public static CommonContextId[] ValidContexts()
+		{
+			return new CommonContextId[] {
+				CommonContextId.AsRivalsId (RivalsGameActionContextId.Base_TradeStrengthAdvantage)
+			};
+		}
+
+		public static void GenerateAll (CommonGameState gameState, int playerID, ref List<CommonGameActionState> actions)
+		{
+			CommonGameActionState action = CommonGameActionState.CreateRivalsAction (RivalsGameActionId.Base_ProvideStrengthAdvantage);
+			action.RivalsGameActionState.PlayerWithAdvantageID = null;
+
+			actions.Add (action);
+		}
+
+		public static bool IsValid (CommonGameState gameState, CommonGameActionState actionState, bool validationBeforeApply, CommonHintCollection hints = null)
+		{
+			return	BaseAdvantageRule.IsValidStrengthAdvantage(actionState, gameState.RivalsGameState, validationBeforeApply);
+		}
+
+		public static void Apply (CommonGameState gameState, CommonGameActionState actionState)
+		{
+			BaseAdvantageRule.ApplyStrengthAdvantage (gameState.RivalsGameState, actionState.RivalsGameActionState);
+		}
+
+		public static ActionClassDelegate.ActionPlayType PlayType ()
+		{
+			return ActionClassDelegate.ActionPlayType.System;
+		}
+
+		public static ActionClassDelegate.ContextExitCommands ContextCommandOnExit ()
+		{
+			return ActionClassDelegate.ContextExitCommands.None;
+		}
+	}
+}

@@ -1,0 +1,36 @@
+using GameSparks.Core;
+using GameSparks.Api.Requests;
+using GameSparks.Api.Responses;
+
+namespace GameSparks.Api.Requests{
+	public class LogChallengeEventRequest_CHAT_SEND_TO_PLAYER_ID : GSTypedRequest<LogChallengeEventRequest_CHAT_SEND_TO_PLAYER_ID, LogChallengeEventResponse>
+	{
+		public LogChallengeEventRequest_CHAT_SEND_TO_PLAYER_ID() : base("LogChallengeEventRequest"){
+			request.AddString("eventKey", "CHAT_SEND_TO_PLAYER_ID");
+		}
+		
+		protected override GSTypedResponse BuildResponse(GSObject response)
+		{
+			return new LogChallengeEventResponse((GSData)response);
+		}
+
+		public LogChallengeEventRequest_CHAT_SEND_TO_PLAYER_ID SetChallengeInstanceId(string challengeInstanceId)
+		{
+			request.AddString("challengeInstanceId", challengeInstanceId);
+			return this;
+		}
+		
+		public LogChallengeEventRequest_CHAT_SEND_TO_PLAYER_ID Set_PLAYER_ID( string value )
+		{
+			request.AddString("PLAYER_ID", value);
+			return this;
+		}
+		
+		public LogChallengeEventRequest_CHAT_SEND_TO_PLAYER_ID Set_MESSAGE( string value )
+		{
+			request.AddString("MESSAGE", value);
+			return this;
+		}
+		
+	}
+}

@@ -1,0 +1,9 @@
+using UnityGameBase.Core.XUI;
+
+namespace Common.Screens
+{
+	public class BlackScreen : BaseScreen
+	{
+	
+	}
+}

@@ -1,0 +1,14 @@
+using System;
+using Common.Configs;
+using Common.Net;
+using GameSparks.Core;
+using UnityEngine;
+
+namespace Common.Screens.Chat
+{
+    [Serializable]
+    public abstract class ChatCommand
+    {
+        public abstract bool Handle(ChatPanel panel, string message);
+    }
+}

@@ -1,0 +1,12 @@
+using Cyrevio.GameLogic.Model;
+
+namespace Cyrevio.Unity.BoardPieces
+{
+    public class CyrevioPiratBoardPiece: BoardPiece
+    {
+        public override GamePieceType BoardPieceType
+        {
+            get { return GamePieceType.Pirat; }
+        }
+    }
+}

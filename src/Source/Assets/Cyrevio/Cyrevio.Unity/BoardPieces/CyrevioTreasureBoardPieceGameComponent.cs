@@ -1,0 +1,22 @@
+namespace Cyrevio.Unity.BoardPieces
+{
+    using UnityEngine;
+
+    using Cyrevio.GameLogic.Model;
+    using Cyrevio.GameLogic.Session.AIController;
+
+    public class CyrevioTreasureBoardPieceGameComponent : BoardPiece
+    {
+        public TreasureType treasureType;
+
+        public int shuffleGroup = 1;
+
+        public override GamePieceType BoardPieceType
+        {
+            get
+            {
+                return GamePieceType.Treasure;
+            }
+        }
+    }
+}

@@ -1,0 +1,75 @@
+using GameSparks.Core;
+using GameSparks.Api.Requests;
+using GameSparks.Api.Responses;
+
+namespace GameSparks.Api.Requests
+{
+	public class LeaderboardDataRequest_PLAYER_ELO_RANKING : GSTypedRequest<LeaderboardDataRequest_PLAYER_ELO_RANKING, LeaderboardDataResponse_PLAYER_ELO_RANKING>
+	{
+		public LeaderboardDataRequest_PLAYER_ELO_RANKING() : 
+				base("LeaderboardDataRequest")
+		{
+			request.AddString("leaderboardShortCode", "PLAYER_ELO_RANKING");
+		}
+		
+		protected override GSTypedResponse BuildResponse(GSObject response)
+		{
+			return new LeaderboardDataResponse_PLAYER_ELO_RANKING(response);
+		}
+		
+		public LeaderboardDataRequest_PLAYER_ELO_RANKING SetChallengeInstanceId( string challengeInstanceId )
+		{	
+			request.AddString("challengeInstanceId", challengeInstanceId);
+			return this;
+		}
+
+		public LeaderboardDataRequest_PLAYER_ELO_RANKING SetEntryCount( long entryCount )
+		{	
+			request.AddNumber("entryCount", entryCount);
+			return this;
+		}
+
+		public LeaderboardDataRequest_PLAYER_ELO_RANKING SetFriendIds( System.Collections.Generic.List<string> friendIds )
+		{	
+			request.AddStringList("friendIds", friendIds);
+			return this;
+		}
+
+		public LeaderboardDataRequest_PLAYER_ELO_RANKING SetIncludeFirst( long includeFirst )
+		{	
+			request.AddNumber("includeFirst", includeFirst);
+			return this;
+		}
+
+		public LeaderboardDataRequest_PLAYER_ELO_RANKING SetIncludeLast( long includeLast )
+		{	
+			request.AddNumber("includeLast", includeLast);
+			return this;
+		}
+
+		public LeaderboardDataRequest_PLAYER_ELO_RANKING SetOffset( long offset )
+		{	
+			request.AddNumber("offset", offset);
+			return this;
+		}
+
+		public LeaderboardDataRequest_PLAYER_ELO_RANKING SetSocial( bool social )
+		{	
+			request.AddBoolean("social", social);
+			return this;
+		}
+
+		public LeaderboardDataRequest_PLAYER_ELO_RANKING SetTeamIds( System.Collections.Generic.List<string> teamIds )
+		{	
+			request.AddStringList("teamIds", teamIds);
+			return this;
+		}
+
+		public LeaderboardDataRequest_PLAYER_ELO_RANKING SetTeamTypes( System.Collections.Generic.List<string> teamTypes )
+		{	
+			request.AddStringList("teamTypes", teamTypes);
+			return this;
+		}
+
+	}
+}
