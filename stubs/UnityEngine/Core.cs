@@ -1,0 +1,622 @@
+// Stand-in for the Unity engine (stubs/UnityEngine): Object, GameObject, Component, Behaviour, MonoBehaviour,
+// ScriptableObject and the coroutine and yield types, keeping a real object hierarchy; nothing is drawn.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
+    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+
+    public class Object
+    {
+        static int nextId;
+        readonly int instanceId = ++nextId;
+        internal bool destroyed;
+        string objectName;
+
+        public virtual string name { get => objectName; set => objectName = value; }
+        public HideFlags hideFlags { get; set; }
+        public int GetInstanceID() => instanceId;
+        public override string ToString() => (name ?? "") + " (" + GetType().FullName + ")";
+        public override int GetHashCode() => instanceId;
+        public override bool Equals(object other) => other is Object o ? this == o : other == null && destroyed;
+
+        static bool IsNull(Object o) => o is null || o.destroyed;
+        public static bool operator ==(Object a, Object b) => IsNull(a) ? IsNull(b) : !IsNull(b) && ReferenceEquals(a, b);
+        public static bool operator !=(Object a, Object b) => !(a == b);
+        public static implicit operator bool(Object o) => !IsNull(o);
+
+        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, null, null);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, null, null);
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Clone(original, parent, worldPositionStays, null, null);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, true, position, rotation);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, true, position, rotation);
+        public static Object Instantiate(Object original) => Clone(original, null, false, null, null);
+        public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false, null, null);
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, null, true, position, rotation);
+
+        static Object Clone(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation)
+        {
+            if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
+            GameObject source = original as GameObject ?? (original as Component)?.gameObject;
+            if (source == null)
+            {
+                var copy = (Object)original.MemberwiseClone();
+                copy.name = original.name + "(Clone)";
+                return copy;
+            }
+            var map = new Dictionary<Object, Object>();
+            var clone = source.CloneHierarchy(map);
+            clone.name = source.name + "(Clone)";
+            foreach (var pair in map) if (pair.Value is Component c) c.RemapReferences(map);
+            if (position.HasValue) { clone.transform.position = position.Value; clone.transform.rotation = rotation.Value; }
+            if (parent != null) clone.transform.SetParent(parent, worldStays);
+            clone.AttachToScene();
+            return original is GameObject ? clone : map[original];
+        }
+
+        public static void Destroy(Object obj) => Destroy(obj, 0f);
+        public static void Destroy(Object obj, float t)
+        {
+            if (IsNull(obj)) return;
+            StandIn.QueueDestroy(obj, Time.time + t);
+        }
+        public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) obj.DestroyNow(); }
+        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => DestroyImmediate(obj);
+
+        internal virtual void DestroyNow() { destroyed = true; }
+
+        public static void DontDestroyOnLoad(Object target)
+        {
+            var go = target as GameObject ?? (target as Component)?.gameObject;
+            if (go != null) go.transform.root.gameObject.keptOnLoad = true;
+        }
+
+        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
+        public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
+        public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            var found = new List<Object>();
+            foreach (var go in GameObject.live.ToArray())
+            {
+                if (!go.activeInHierarchy) continue;
+                if (type.IsInstanceOfType(go)) found.Add(go);
+                foreach (var c in go.components)
+                    if (type.IsInstanceOfType(c) && !(c is Behaviour b && !b.enabled)) found.Add(c);
+            }
+            return found.ToArray();
+        }
+    }
+
+    public sealed class GameObject : Object
+    {
+        internal static readonly List<GameObject> live = new List<GameObject>();
+        internal readonly List<Component> components = new List<Component>();
+        internal bool inScene, keptOnLoad;
+        bool active = true;
+
+        public GameObject() : this("New Game Object") { }
+        public GameObject(string name) : this(name, new Type[0]) { }
+        public GameObject(string name, params Type[] components)
+        {
+            this.name = name;
+            AddInternal(new RectTransform());
+            AttachToScene();
+            foreach (var t in components) AddComponent(t);
+        }
+        GameObject(bool asset) { }
+
+        // an asset (a loaded prefab) is outside the scene: its components get no lifecycle until instantiated
+        internal static GameObject NewAsset(string name)
+        {
+            var go = new GameObject(false) { name = name };
+            go.AddInternal(new RectTransform());
+            return go;
+        }
+
+        internal void AttachToScene()
+        {
+            if (inScene) return;
+            inScene = true;
+            live.Add(this);
+            foreach (Transform child in transform) child.gameObject.AttachToScene();
+            if (transform.parent == null) Activate();
+        }
+
+        public Transform transform => (Transform)components[0];
+        public GameObject gameObject => this;
+        public string tag { get; set; } = "Untagged";
+        public int layer { get; set; }
+        public bool isStatic { get; set; }
+        public bool activeSelf => active;
+        public bool activeInHierarchy => inScene && !destroyed && active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        public SceneManagement.Scene scene => SceneManagement.SceneManager.GetActiveScene();
+
+        public bool CompareTag(string t) => tag == t;
+
+        public void SetActive(bool value)
+        {
+            if (active == value) return;
+            if (!value)
+            {
+                bool was = activeInHierarchy;
+                active = false;
+                if (was) Deactivate();
+            }
+            else
+            {
+                active = true;
+                if (activeInHierarchy) Activate();
+            }
+        }
+
+        internal void Activate()
+        {
+            if (!activeInHierarchy) return;
+            foreach (var c in components.ToArray()) if (c is Behaviour b) b.ObjectActivated();
+            foreach (Transform child in transform.ChildrenCopy()) child.gameObject.Activate();
+        }
+
+        internal void Deactivate()
+        {
+            foreach (var c in components.ToArray()) if (c is Behaviour b) b.ObjectDeactivated();
+            foreach (Transform child in transform.ChildrenCopy()) if (child.gameObject.activeSelf) child.gameObject.Deactivate();
+        }
+
+        void AddInternal(Component c) { c.owner = this; components.Add(c); }
+
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+        public Component AddComponent(Type type)
+        {
+            foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
+                foreach (var t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                    if (t != null && GetComponent(t) == null) AddComponent(t);
+            if (typeof(Transform).IsAssignableFrom(type)) return GetComponent(type) ?? transform;
+            var c = (Component)Activator.CreateInstance(type, true);
+            AddInternal(c);
+            if (c is Behaviour b && activeInHierarchy) b.ObjectActivated();
+            return c;
+        }
+
+        public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
+        public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
+        public Component GetComponent(string type) => components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type);
+        public T[] GetComponents<T>() => GetComponents(typeof(T)).Cast<T>().ToArray();
+        public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
+        public Component[] GetComponents(Type type) => components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
+        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
+        public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
+        public Component GetComponentInChildren(Type type) => GetComponentInChildren(type, false);
+        public Component GetComponentInChildren(Type type, bool includeInactive) => GetComponentsInChildren(type, includeInactive).FirstOrDefault();
+        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
+        public T[] GetComponentsInChildren<T>(bool includeInactive) => GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
+        public void GetComponentsInChildren<T>(List<T> results) { results.Clear(); results.AddRange(GetComponentsInChildren<T>(false)); }
+        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { results.Clear(); results.AddRange(GetComponentsInChildren<T>(includeInactive)); }
+        public Component[] GetComponentsInChildren(Type type) => GetComponentsInChildren(type, false);
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
+        {
+            var found = new List<Component>();
+            Collect(type, includeInactive, found);
+            return found.ToArray();
+        }
+        void Collect(Type type, bool includeInactive, List<Component> found)
+        {
+            if (!includeInactive && !activeInHierarchy) return;
+            found.AddRange(GetComponents(type));
+            foreach (Transform child in transform) child.gameObject.Collect(type, includeInactive, found);
+        }
+        public T GetComponentInParent<T>() => (T)(object)GetComponentInParent(typeof(T));
+        public T GetComponentInParent<T>(bool includeInactive) => (T)(object)GetComponentsInParent(typeof(T), includeInactive).FirstOrDefault();
+        public Component GetComponentInParent(Type type) => GetComponentsInParent(type, false).FirstOrDefault();
+        public T[] GetComponentsInParent<T>() => GetComponentsInParent<T>(false);
+        public T[] GetComponentsInParent<T>(bool includeInactive) => GetComponentsInParent(typeof(T), includeInactive).Cast<T>().ToArray();
+        public Component[] GetComponentsInParent(Type type, bool includeInactive)
+        {
+            var found = new List<Component>();
+            for (var t = transform; t != null; t = t.parent)
+                if (includeInactive || t.gameObject.activeInHierarchy) found.AddRange(t.gameObject.GetComponents(type));
+            return found.ToArray();
+        }
+
+        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
+        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
+        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            foreach (var c in components.ToArray()) if (c is MonoBehaviour m) m.CallByName(methodName, value);
+        }
+        public void BroadcastMessage(string methodName) => BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
+        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+        {
+            SendMessage(methodName, parameter, options);
+            foreach (Transform child in transform.ChildrenCopy()) child.gameObject.BroadcastMessage(methodName, parameter, options);
+        }
+
+        public static GameObject Find(string name)
+        {
+            foreach (var go in live.ToArray())
+                if (go.activeInHierarchy && (go.name == name || (name.Contains("/") && go.transform.parent == null && go.transform.Find(name.Substring(name.IndexOf('/') + 1)) is Transform t && name.StartsWith(go.name + "/"))))
+                    return name.Contains("/") ? go.transform.Find(name.Substring(name.IndexOf('/') + 1)).gameObject : go;
+            return null;
+        }
+        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
+        public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
+        public static GameObject[] FindGameObjectsWithTag(string tag) => live.Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
+        public static GameObject CreatePrimitive(PrimitiveType type) => new GameObject(type.ToString(), typeof(MeshFilter), typeof(MeshRenderer));
+
+        internal GameObject CloneHierarchy(Dictionary<Object, Object> map)
+        {
+            var copy = new GameObject(false) { name = name, tag = tag, layer = layer, active = active };
+            map[this] = copy;
+            foreach (var c in components)
+            {
+                if (c.destroyed) continue;
+                var cc = c.CopyFor(copy);
+                map[c] = cc;
+                copy.components.Add(cc);
+            }
+            foreach (Transform child in transform)
+            {
+                var cg = child.gameObject.CloneHierarchy(map);
+                cg.transform.parentInternal = copy.transform;
+                copy.transform.children.Add(cg.transform);
+            }
+            return copy;
+        }
+
+        internal override void DestroyNow()
+        {
+            if (destroyed) return;
+            if (activeInHierarchy) Deactivate();
+            foreach (Transform child in transform.ChildrenCopy()) child.gameObject.DestroyNow();
+            foreach (var c in components.ToArray()) c.DestroyNow();
+            transform.parentInternal?.children.Remove(transform);
+            transform.parentInternal = null;
+            live.Remove(this);
+            base.DestroyNow();
+        }
+    }
+
+    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
+
+    public class Component : Object
+    {
+        internal GameObject owner;
+        public GameObject gameObject => owner;
+        public Transform transform => owner?.transform;
+        public override string name { get => owner?.name; set { if (owner != null) owner.name = value; } }
+        public string tag { get => owner.tag; set => owner.tag = value; }
+        public bool CompareTag(string t) => owner.tag == t;
+
+        public T GetComponent<T>() => owner.GetComponent<T>();
+        public Component GetComponent(Type type) => owner.GetComponent(type);
+        public Component GetComponent(string type) => owner.GetComponent(type);
+        public bool TryGetComponent<T>(out T component) { component = owner.GetComponent<T>(); return component != null && !(component is Object o && o == null); }
+        public T[] GetComponents<T>() => owner.GetComponents<T>();
+        public void GetComponents<T>(List<T> results) => owner.GetComponents(results);
+        public Component[] GetComponents(Type type) => owner.GetComponents(type);
+        public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
+        public T GetComponentInChildren<T>(bool includeInactive) => owner.GetComponentInChildren<T>(includeInactive);
+        public Component GetComponentInChildren(Type type) => owner.GetComponentInChildren(type);
+        public T[] GetComponentsInChildren<T>() => owner.GetComponentsInChildren<T>();
+        public T[] GetComponentsInChildren<T>(bool includeInactive) => owner.GetComponentsInChildren<T>(includeInactive);
+        public void GetComponentsInChildren<T>(List<T> results) => owner.GetComponentsInChildren(results);
+        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) => owner.GetComponentsInChildren(includeInactive, results);
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => owner.GetComponentsInChildren(type, includeInactive);
+        public T GetComponentInParent<T>() => owner.GetComponentInParent<T>();
+        public T GetComponentInParent<T>(bool includeInactive) => owner.GetComponentInParent<T>(includeInactive);
+        public Component GetComponentInParent(Type type) => owner.GetComponentInParent(type);
+        public T[] GetComponentsInParent<T>() => owner.GetComponentsInParent<T>();
+        public T[] GetComponentsInParent<T>(bool includeInactive) => owner.GetComponentsInParent<T>(includeInactive);
+        public void SendMessage(string methodName) => owner.SendMessage(methodName);
+        public void SendMessage(string methodName, object value) => owner.SendMessage(methodName, value);
+        public void SendMessage(string methodName, object value, SendMessageOptions options) => owner.SendMessage(methodName, value, options);
+        public void BroadcastMessage(string methodName) => owner.BroadcastMessage(methodName);
+
+        internal virtual Component CopyFor(GameObject copy)
+        {
+            var c = (Component)MemberwiseClone();
+            c.owner = copy;
+            c.destroyed = false;
+            c.ResetCopy();
+            return c;
+        }
+        internal virtual void ResetCopy() { }
+
+        // point fields that refer to objects of the copied hierarchy at their copies, as Unity's Instantiate does
+        internal void RemapReferences(Dictionary<Object, Object> map)
+        {
+            for (var t = GetType(); t != null && t != typeof(Component); t = t.BaseType)
+            {
+                if (t.Assembly == typeof(Component).Assembly) continue;
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (typeof(Object).IsAssignableFrom(f.FieldType) && f.GetValue(this) is Object v && map.TryGetValue(v, out var to)) f.SetValue(this, to);
+            }
+        }
+
+        internal override void DestroyNow()
+        {
+            if (destroyed) return;
+            if (this is Transform && !owner.destroyed) { Object.DestroyImmediate(owner); return; }
+            if (this is Behaviour b) b.BeforeDestroy();
+            owner.components.Remove(this);
+            base.DestroyNow();
+        }
+    }
+
+    public class Behaviour : Component
+    {
+        bool isEnabled = true;
+        internal bool awoken, onEnabled;
+
+        public bool enabled
+        {
+            get => isEnabled;
+            set
+            {
+                if (isEnabled == value) return;
+                isEnabled = value;
+                if (owner == null || !owner.activeInHierarchy) return;
+                if (value) ObjectActivated(); else Disable();
+            }
+        }
+        public bool isActiveAndEnabled => isEnabled && owner != null && owner.activeInHierarchy;
+
+        internal override void ResetCopy() { awoken = false; onEnabled = false; }
+
+        internal void ObjectActivated()
+        {
+            if (destroyed || !owner.inScene) return;
+            if (!awoken) { awoken = true; Awakened(); }
+            if (isEnabled && !onEnabled && owner.activeInHierarchy) { onEnabled = true; Enabled(); }
+        }
+        internal void ObjectDeactivated() { if (onEnabled) Disable(); }
+        void Disable() { onEnabled = false; Disabled(); }
+        internal void BeforeDestroy()
+        {
+            if (onEnabled) Disable();
+            if (awoken) Destroyed();
+        }
+        internal virtual void Awakened() { }
+        internal virtual void Enabled() { }
+        internal virtual void Disabled() { }
+        internal virtual void Destroyed() { }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool started;
+        internal List<CoroutineRunner> routines = new List<CoroutineRunner>();
+        internal List<InvokeEntry> invokes = new List<InvokeEntry>();
+
+        public bool useGUILayout { get; set; }
+        public static void print(object message) => Debug.Log(message);
+
+        internal override void ResetCopy()
+        {
+            base.ResetCopy();
+            started = false;
+            routines = new List<CoroutineRunner>();
+            invokes = new List<InvokeEntry>();
+        }
+
+        internal override void Awakened() { StandIn.Register(this); CallByName("Awake", null); }
+        internal override void Enabled() { CallByName("OnEnable", null); }
+        internal override void Disabled()
+        {
+            if (!owner.activeInHierarchy) StopAllCoroutines();
+            CallByName("OnDisable", null);
+        }
+        internal override void Destroyed()
+        {
+            StopAllCoroutines();
+            CancelInvoke();
+            CallByName("OnDestroy", null);
+            StandIn.Unregister(this);
+        }
+
+        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+        internal static MethodInfo FindMethod(Type type, string name)
+        {
+            if (methods.TryGetValue((type, name), out var m)) return m;
+            for (var t = type; t != null && m == null; t = t.BaseType)
+                m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                     .Where(x => x.Name == name && x.GetParameters().Length <= 1 && !x.IsGenericMethodDefinition).OrderBy(x => x.GetParameters().Length).FirstOrDefault();
+            return methods[(type, name)] = m;
+        }
+        internal bool HasMethod(string name) => FindMethod(GetType(), name) != null;
+
+        internal object CallByName(string name, object arg)
+        {
+            var m = FindMethod(GetType(), name);
+            if (m == null) return null;
+            try
+            {
+                var result = m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { arg });
+                if (result is IEnumerator e && name != "Awake") StartCoroutine(e);
+                return result;
+            }
+            catch (TargetInvocationException ex) { Debug.LogException(ex.InnerException ?? ex, this); return null; }
+        }
+
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            if (routine == null) throw new NullReferenceException("routine is null");
+            if (!gameObject.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                return null;
+            }
+            var runner = new CoroutineRunner(this, routine);
+            routines.Add(runner);
+            runner.Step();
+            return runner.handle;
+        }
+        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
+            var m = FindMethod(GetType(), methodName);
+            var e = m?.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }) as IEnumerator;
+            if (e == null) return null;
+            var c = StartCoroutine(e);
+            if (c != null) c.methodName = methodName;
+            return c;
+        }
+        public void StopCoroutine(IEnumerator routine) { foreach (var r in routines.ToArray()) if (r.root == routine) r.Stop(); }
+        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.runner.Stop(); }
+        public void StopCoroutine(string methodName) { foreach (var r in routines.ToArray()) if (r.handle.methodName == methodName) r.Stop(); }
+        public void StopAllCoroutines() { foreach (var r in routines.ToArray()) r.Stop(); }
+
+        public void Invoke(string methodName, float time) => invokes.Add(new InvokeEntry { method = methodName, at = Time.time + time, rate = -1 });
+        public void InvokeRepeating(string methodName, float time, float repeatRate) => invokes.Add(new InvokeEntry { method = methodName, at = Time.time + time, rate = repeatRate });
+        public void CancelInvoke() => invokes.Clear();
+        public void CancelInvoke(string methodName) => invokes.RemoveAll(i => i.method == methodName);
+        public bool IsInvoking() => invokes.Count > 0;
+        public bool IsInvoking(string methodName) => invokes.Any(i => i.method == methodName);
+
+        internal void RunInvokes()
+        {
+            foreach (var i in invokes.ToArray())
+            {
+                if (i.at > Time.time || !invokes.Contains(i)) continue;
+                if (i.rate > 0) i.at += i.rate; else invokes.Remove(i);
+                CallByName(i.method, null);
+            }
+        }
+    }
+
+    internal class InvokeEntry { public string method; public float at, rate; }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal CoroutineRunner runner;
+        internal string methodName;
+        internal bool done => runner.finished;
+    }
+
+    public class YieldInstruction { }
+    public sealed class WaitForSeconds : YieldInstruction { internal readonly float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
+    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed class WaitForFixedUpdate : YieldInstruction { }
+    public abstract class CustomYieldInstruction : IEnumerator
+    {
+        public abstract bool keepWaiting { get; }
+        public object Current => null;
+        public bool MoveNext() => keepWaiting;
+        public void Reset() { }
+    }
+    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
+    {
+        readonly float until;
+        public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
+        public override bool keepWaiting => Time.realtimeSinceStartup < until;
+    }
+    public sealed class WaitUntil : CustomYieldInstruction
+    {
+        readonly Func<bool> predicate;
+        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
+        public override bool keepWaiting => !predicate();
+    }
+    public sealed class WaitWhile : CustomYieldInstruction
+    {
+        readonly Func<bool> predicate;
+        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
+        public override bool keepWaiting => predicate();
+    }
+    public class AsyncOperation : YieldInstruction
+    {
+        public bool isDone { get; internal set; } = true;
+        public float progress => isDone ? 1f : 0f;
+        public bool allowSceneActivation { get; set; } = true;
+        public int priority { get; set; }
+        public event Action<AsyncOperation> completed;
+        internal void Complete() { isDone = true; completed?.Invoke(this); }
+    }
+
+    // runs one coroutine: a stack of enumerators, waiting on what the top one yields
+    internal sealed class CoroutineRunner
+    {
+        readonly MonoBehaviour owner;
+        internal readonly IEnumerator root;
+        readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal readonly Coroutine handle = new Coroutine();
+        internal bool finished;
+        object waiting;
+        float waitUntil;
+        internal bool endOfFrame => waiting is WaitForEndOfFrame;
+
+        public CoroutineRunner(MonoBehaviour owner, IEnumerator routine)
+        {
+            this.owner = owner;
+            root = routine;
+            stack.Push(routine);
+            handle.runner = this;
+        }
+
+        internal void Stop() { finished = true; owner.routines.Remove(this); }
+
+        internal bool Ready(bool atEndOfFrame)
+        {
+            if (finished) return false;
+            switch (waiting)
+            {
+                case WaitForEndOfFrame _: return atEndOfFrame;
+                case WaitForSeconds _: return !atEndOfFrame && Time.time >= waitUntil;
+                case Coroutine c: return !atEndOfFrame && c.done;
+                case AsyncOperation op: return !atEndOfFrame && op.isDone;
+                default: return !atEndOfFrame;
+            }
+        }
+
+        internal void Step()
+        {
+            waiting = null;
+            while (!finished && stack.Count > 0)
+            {
+                var top = stack.Peek();
+                bool more;
+                try { more = top.MoveNext(); }
+                catch (Exception ex) { Debug.LogException(ex, owner); Stop(); return; }
+                if (finished) return;
+                if (!more) { stack.Pop(); continue; }
+                var y = top.Current;
+                if (y is IEnumerator nested) { stack.Push(nested); continue; }
+                waiting = y;
+                if (y is WaitForSeconds w) waitUntil = Time.time + w.seconds;
+                return;
+            }
+            Stop();
+        }
+    }
+
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
+        public static ScriptableObject CreateInstance(Type type)
+        {
+            var so = (ScriptableObject)Activator.CreateInstance(type, true);
+            so.name = "";
+            so.Call("Awake");
+            so.Call("OnEnable");
+            return so;
+        }
+        public static ScriptableObject CreateInstance(string className) =>
+            CreateInstance(AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => { try { return a.GetTypes(); } catch { return new Type[0]; } }).First(t => t.Name == className));
+        void Call(string method) => MonoBehaviour.FindMethod(GetType(), method)?.Invoke(this, null);
+        public void SetDirty() { }
+    }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        public Type m_Type0, m_Type1, m_Type2;
+        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+        public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
+        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
+    }
+}

@@ -1,0 +1,477 @@
+// Stand-in for the Unity engine (stubs/UnityEngine): Debug (to the console), Time (advanced by StandIn.Frame),
+// Application, PlayerPrefs (a file under persistentDataPath), Resources (the files copied to <output>/Resources),
+// TextAsset, Screen, Input (nothing pressed), SystemInfo, QualitySettings, the attributes, and SceneManagement.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+    public enum LogType { Error, Assert, Warning, Log, Exception }
+
+    public static class Debug
+    {
+        public static bool isDebugBuild => true;
+        public static ILogger unityLogger { get; } = new Logger();
+
+        static void Write(LogType type, object message)
+        {
+            var text = message?.ToString() ?? "Null";
+            var w = type == LogType.Log ? Console.Out : Console.Error;
+            w.WriteLine(type == LogType.Log ? text : type + ": " + text);
+            Application.RaiseLog(text, type == LogType.Exception ? message is Exception e ? e.StackTrace : "" : "", type);
+        }
+        public static void Log(object message) => Write(LogType.Log, message);
+        public static void Log(object message, Object context) => Write(LogType.Log, message);
+        public static void LogWarning(object message) => Write(LogType.Warning, message);
+        public static void LogWarning(object message, Object context) => Write(LogType.Warning, message);
+        public static void LogError(object message) => Write(LogType.Error, message);
+        public static void LogError(object message, Object context) => Write(LogType.Error, message);
+        public static void LogException(Exception exception) => Write(LogType.Exception, exception);
+        public static void LogException(Exception exception, Object context) => Write(LogType.Exception, exception);
+        public static void LogFormat(string format, params object[] args) => Write(LogType.Log, string.Format(format, args));
+        public static void LogFormat(Object context, string format, params object[] args) => Write(LogType.Log, string.Format(format, args));
+        public static void LogWarningFormat(string format, params object[] args) => Write(LogType.Warning, string.Format(format, args));
+        public static void LogWarningFormat(Object context, string format, params object[] args) => Write(LogType.Warning, string.Format(format, args));
+        public static void LogErrorFormat(string format, params object[] args) => Write(LogType.Error, string.Format(format, args));
+        public static void LogErrorFormat(Object context, string format, params object[] args) => Write(LogType.Error, string.Format(format, args));
+        public static void LogAssertion(object message) => Write(LogType.Assert, message);
+        public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed"); }
+        public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, message); }
+        public static void Assert(bool condition, string message) { if (!condition) Write(LogType.Assert, message); }
+        public static void AssertFormat(bool condition, string format, params object[] args) { if (!condition) Write(LogType.Assert, string.Format(format, args)); }
+        public static void Break() { }
+        public static void DrawLine(Vector3 start, Vector3 end) { }
+        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
+        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
+        public static void DrawRay(Vector3 start, Vector3 dir) { }
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
+    }
+
+    public interface ILogger
+    {
+        bool logEnabled { get; set; }
+        void Log(object message);
+    }
+
+    public class Logger : ILogger
+    {
+        public bool logEnabled { get; set; } = true;
+        public void Log(object message) { if (logEnabled) Debug.Log(message); }
+    }
+
+    public static class Time
+    {
+        static readonly Stopwatch clock = Stopwatch.StartNew();
+        static float scale = 1;
+        public static float time { get; private set; }
+        public static float unscaledTime { get; private set; }
+        public static float timeSinceLevelLoad => time - levelLoadTime;
+        internal static float levelLoadTime;
+        public static float deltaTime => StandIn.FrameTime * scale;
+        public static float unscaledDeltaTime => StandIn.FrameTime;
+        public static float smoothDeltaTime => deltaTime;
+        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float fixedTime => time;
+        public static float maximumDeltaTime { get; set; } = 0.3333333f;
+        public static int frameCount { get; private set; }
+        public static int captureFramerate { get; set; }
+        public static float realtimeSinceStartup => (float)clock.Elapsed.TotalSeconds;
+        public static float timeScale { get => scale; set => scale = value; }
+        internal static void Advance() { frameCount++; time += deltaTime; unscaledTime += unscaledDeltaTime; }
+        internal static void Restart() { frameCount = 0; time = 0; unscaledTime = 0; levelLoadTime = 0; scale = 1; }
+    }
+
+    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17, WSAPlayerX86 = 18, WSAPlayerX64 = 19, WSAPlayerARM = 20, PS4 = 25, XboxOne = 27, tvOS = 31, Switch = 32 }
+    public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hugarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown, Hungarian = 18 }
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+
+    public static class Application
+    {
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+        public static event LogCallback logMessageReceived;
+        public static event LogCallback logMessageReceivedThreaded;
+        public static event Action quitting;
+        public static event Action<bool> focusChanged;
+        internal static void RaiseLog(string condition, string stackTrace, LogType type)
+        {
+            logMessageReceived?.Invoke(condition, stackTrace, type);
+            logMessageReceivedThreaded?.Invoke(condition, stackTrace, type);
+        }
+
+        public static bool isPlaying => true;
+        public static bool isEditor => false;
+        public static bool isMobilePlatform => false;
+        public static bool isConsolePlatform => false;
+        public static bool isFocused => true;
+        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
+        public static SystemLanguage systemLanguage => SystemLanguage.English;
+        public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
+        public static string version => "1.0";
+        public static string unityVersion => "5.6.0f3";
+        public static string productName => "Cyrevio";
+        public static string companyName => "Cyrevio";
+        public static string identifier => "com.cyrevio.client";
+        public static string bundleIdentifier => identifier;
+        public static int targetFrameRate { get; set; } = 60;
+        public static bool runInBackground { get; set; }
+        public static string dataPath => AppContext.BaseDirectory;
+        public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
+        public static string temporaryCachePath => Path.Combine(Path.GetTempPath(), companyName, productName);
+        // this machine's user folder, unless UNITY_PERSISTENT_DATA_PATH points elsewhere (tests isolate it so)
+        public static string persistentDataPath
+        {
+            get
+            {
+                var path = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
+                if (string.IsNullOrEmpty(path))
+                    path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), companyName, productName);
+                Directory.CreateDirectory(path);
+                return path;
+            }
+        }
+        public static void Quit() { quitting?.Invoke(); StandIn.QuitRequested = true; }
+        public static void Quit(int exitCode) => Quit();
+        public static void OpenURL(string url) => Debug.Log("Application.OpenURL: " + url);
+        public static bool CanStreamedLevelBeLoaded(string levelName) => true;
+        public static void ExternalCall(string functionName, params object[] args) { }
+    }
+
+    // the keys of PlayerPrefs, kept as JSON in PlayerPrefs.json under persistentDataPath
+    public static class PlayerPrefs
+    {
+        static Dictionary<string, string> values;
+        static string loadedFrom;
+        static string File => Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
+        static Dictionary<string, string> Values
+        {
+            get
+            {
+                var file = File;
+                if (values == null || loadedFrom != file)
+                {
+                    loadedFrom = file;
+                    values = System.IO.File.Exists(file) ? JsonSerializer.Deserialize<Dictionary<string, string>>(System.IO.File.ReadAllText(file)) : new Dictionary<string, string>();
+                }
+                return values;
+            }
+        }
+        static void Set(string key, string value) { Values[key] = value; Save(); }
+        static string Get(string key, char type) => Values.TryGetValue(key, out var v) && v.Length > 0 && v[0] == type ? v.Substring(1) : null;
+
+        public static void SetInt(string key, int value) => Set(key, "i" + value.ToString(CultureInfo.InvariantCulture));
+        public static void SetFloat(string key, float value) => Set(key, "f" + value.ToString("R", CultureInfo.InvariantCulture));
+        public static void SetString(string key, string value) => Set(key, "s" + value);
+        public static int GetInt(string key) => GetInt(key, 0);
+        public static int GetInt(string key, int defaultValue) => Get(key, 'i') is string s ? int.Parse(s, CultureInfo.InvariantCulture) : defaultValue;
+        public static float GetFloat(string key) => GetFloat(key, 0);
+        public static float GetFloat(string key, float defaultValue) => Get(key, 'f') is string s ? float.Parse(s, CultureInfo.InvariantCulture) : defaultValue;
+        public static string GetString(string key) => GetString(key, "");
+        public static string GetString(string key, string defaultValue) => Get(key, 's') ?? defaultValue;
+        public static bool HasKey(string key) => Values.ContainsKey(key);
+        public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
+        public static void DeleteAll() { Values.Clear(); Save(); }
+        public static void Save() => System.IO.File.WriteAllText(File, JsonSerializer.Serialize(Values));
+    }
+
+    public class TextAsset : Object
+    {
+        readonly byte[] data;
+        public TextAsset() : this("") { }
+        public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text); }
+        internal TextAsset(string name, byte[] bytes) { this.name = name; data = bytes; }
+        public byte[] bytes => data;
+        public string text
+        {
+            get
+            {
+                int skip = data.Length >= 3 && data[0] == 0xEF && data[1] == 0xBB && data[2] == 0xBF ? 3 : 0;
+                return Encoding.UTF8.GetString(data, skip, data.Length - skip);
+            }
+        }
+        public override string ToString() => text;
+    }
+
+    public class ResourceRequest : AsyncOperation
+    {
+        public Object asset { get; internal set; }
+    }
+
+    // Resources.Load reads <output>/Resources/<path>.<any extension> as a TextAsset; art and prefabs, which are
+    // not shipped, come back as a blank placeholder of the asked type (kept, so that each path gives one asset)
+    public static class Resources
+    {
+        static readonly Dictionary<(string, Type), Object> placeholders = new Dictionary<(string, Type), Object>();
+        static string Root => Path.Combine(AppContext.BaseDirectory, "Resources");
+
+        static string FindFile(string path)
+        {
+            var full = Path.Combine(Root, path.Replace('\\', '/'));
+            var dir = Path.GetDirectoryName(full);
+            if (!Directory.Exists(dir)) return null;
+            var name = Path.GetFileName(full);
+            return Directory.GetFiles(dir).Where(f => !f.EndsWith(".meta")).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == name);
+        }
+
+        public static Object Load(string path) => Load(path, typeof(Object));
+        public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
+        public static Object Load(string path, Type type)
+        {
+            var file = FindFile(path);
+            if (file != null && type.IsAssignableFrom(typeof(TextAsset)))
+                return new TextAsset(Path.GetFileNameWithoutExtension(file), File.ReadAllBytes(file));
+            return Placeholder(path, type);
+        }
+
+        static Object Placeholder(string path, Type type)
+        {
+            if (type.IsAbstract || type == typeof(Object) || type == typeof(TextAsset) || !typeof(Object).IsAssignableFrom(type)) return null;
+            if (placeholders.TryGetValue((path, type), out var found) && found) return found;
+            var name = Path.GetFileName(path);
+            Object asset;
+            if (type == typeof(GameObject)) asset = GameObject.NewAsset(name);
+            else if (typeof(Component).IsAssignableFrom(type)) asset = GameObject.NewAsset(name).AddComponent(type);
+            else if (typeof(ScriptableObject).IsAssignableFrom(type)) asset = ScriptableObject.CreateInstance(type);
+            else asset = (Object)Activator.CreateInstance(type, true);
+            asset.name = name;
+            return placeholders[(path, type)] = asset;
+        }
+
+        public static Object[] LoadAll(string path) => LoadAll(path, typeof(Object));
+        public static T[] LoadAll<T>(string path) where T : Object => LoadAll(path, typeof(T)).Cast<T>().ToArray();
+        public static Object[] LoadAll(string path, Type type)
+        {
+            var dir = Path.Combine(Root, path.Replace('\\', '/'));
+            if (!type.IsAssignableFrom(typeof(TextAsset)) || !Directory.Exists(dir)) return new Object[0];
+            return Directory.GetFiles(dir, "*", SearchOption.AllDirectories).Where(f => !f.EndsWith(".meta")).OrderBy(f => f, StringComparer.Ordinal)
+                .Select(f => (Object)new TextAsset(Path.GetFileNameWithoutExtension(f), File.ReadAllBytes(f))).ToArray();
+        }
+
+        public static ResourceRequest LoadAsync(string path) => LoadAsync(path, typeof(Object));
+        public static ResourceRequest LoadAsync<T>(string path) where T : Object => LoadAsync(path, typeof(T));
+        public static ResourceRequest LoadAsync(string path, Type type) => new ResourceRequest { asset = Load(path, type) };
+        public static void UnloadAsset(Object assetToUnload) { }
+        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
+        public static T[] FindObjectsOfTypeAll<T>() where T : Object => Object.FindObjectsOfType<T>();
+    }
+
+    public sealed class Resolution
+    {
+        public int width { get; set; }
+        public int height { get; set; }
+        public int refreshRate { get; set; }
+    }
+
+    public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
+    public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, MaximizedWindow, Windowed }
+
+    public static class Screen
+    {
+        public static int width { get; private set; } = 1920;
+        public static int height { get; private set; } = 1080;
+        public static float dpi => 96;
+        public static bool fullScreen { get; set; }
+        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
+        public static int sleepTimeout { get; set; }
+        public static bool autorotateToPortrait { get; set; }
+        public static bool autorotateToPortraitUpsideDown { get; set; }
+        public static bool autorotateToLandscapeLeft { get; set; }
+        public static bool autorotateToLandscapeRight { get; set; }
+        public static Resolution currentResolution => new Resolution { width = width, height = height, refreshRate = 60 };
+        public static Resolution[] resolutions => new[] { currentResolution };
+        public static Rect safeArea => new Rect(0, 0, width, height);
+        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
+        public static void SetResolution(int w, int h, bool full, int preferredRefreshRate) => SetResolution(w, h, full);
+    }
+
+    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+
+    public static class QualitySettings
+    {
+        public static string[] names { get; } = { "Low", "Medium", "High" };
+        static int level = 2;
+        public static int GetQualityLevel() => level;
+        public static void SetQualityLevel(int index) => level = index;
+        public static void SetQualityLevel(int index, bool applyExpensiveChanges) => level = index;
+        public static int vSyncCount { get; set; }
+        public static int antiAliasing { get; set; }
+    }
+
+    public enum DeviceType { Unknown, Handheld, Console, Desktop }
+    public enum OperatingSystemFamily { Other, MacOSX, Windows, Linux }
+
+    public static class SystemInfo
+    {
+        public static string deviceUniqueIdentifier => (Environment.MachineName + "-" + Environment.UserName).GetHashCode().ToString("x8");
+        public static string deviceName => Environment.MachineName;
+        public static string deviceModel => "PC";
+        public static DeviceType deviceType => DeviceType.Desktop;
+        public static string operatingSystem => Environment.OSVersion.ToString();
+        public static OperatingSystemFamily operatingSystemFamily => OperatingSystemFamily.Linux;
+        public static int systemMemorySize => 8192;
+        public static int graphicsMemorySize => 1024;
+        public static string graphicsDeviceName => "none";
+        public static int processorCount => Environment.ProcessorCount;
+        public static bool supportsVibration => false;
+        public static int maxTextureSize => 8192;
+        public static Rendering.GraphicsDeviceType graphicsDeviceType => Rendering.GraphicsDeviceType.Null;
+    }
+
+    public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9, A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, Delete = 127, KeypadEnter = 271, UpArrow = 273, DownArrow, RightArrow, LeftArrow, F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12, RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt, Mouse0 = 323, Mouse1, Mouse2 }
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+    public struct Touch
+    {
+        public int fingerId { get; set; }
+        public Vector2 position { get; set; }
+        public Vector2 deltaPosition { get; set; }
+        public float deltaTime { get; set; }
+        public int tapCount { get; set; }
+        public TouchPhase phase { get; set; }
+    }
+
+    // no device: nothing is ever pressed or touched
+    public static class Input
+    {
+        public static bool anyKey => false;
+        public static bool anyKeyDown => false;
+        public static Vector3 mousePosition => Vector3.zero;
+        public static Vector2 mouseScrollDelta => Vector2.zero;
+        public static int touchCount => 0;
+        public static Touch[] touches => new Touch[0];
+        public static bool touchSupported => false;
+        public static bool multiTouchEnabled { get; set; }
+        public static bool mousePresent => false;
+        public static string inputString => "";
+        public static Vector3 acceleration => Vector3.zero;
+        public static Touch GetTouch(int index) => throw new ArgumentException("Index out of bounds.");
+        public static bool GetKey(KeyCode key) => false;
+        public static bool GetKey(string name) => false;
+        public static bool GetKeyDown(KeyCode key) => false;
+        public static bool GetKeyDown(string name) => false;
+        public static bool GetKeyUp(KeyCode key) => false;
+        public static bool GetKeyUp(string name) => false;
+        public static bool GetMouseButton(int button) => false;
+        public static bool GetMouseButtonDown(int button) => false;
+        public static bool GetMouseButtonUp(int button) => false;
+        public static bool GetButton(string name) => false;
+        public static bool GetButtonDown(string name) => false;
+        public static bool GetButtonUp(string name) => false;
+        public static float GetAxis(string name) => 0;
+        public static float GetAxisRaw(string name) => 0;
+    }
+
+    public class UnityException : Exception
+    {
+        public UnityException() { }
+        public UnityException(string message) : base(message) { }
+        public UnityException(string message, Exception inner) : base(message, inner) { }
+    }
+
+    // the attributes exist and do nothing
+    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class PropertyAttribute : Attribute { }
+    public sealed class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
+    public sealed class TooltipAttribute : PropertyAttribute { public readonly string tooltip; public TooltipAttribute(string tooltip) { this.tooltip = tooltip; } }
+    public sealed class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
+    public sealed class RangeAttribute : PropertyAttribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
+    public sealed class MinAttribute : PropertyAttribute { public MinAttribute(float min) { } }
+    public sealed class MultilineAttribute : PropertyAttribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
+    public sealed class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
+    public sealed class ContextMenuItemAttribute : PropertyAttribute { public ContextMenuItemAttribute(string name, string function) { } }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteAlways : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } public AddComponentMenu(string menuName, int order) { } }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class CreateAssetMenuAttribute : Attribute { public string menuName { get; set; } public string fileName { get; set; } public int order { get; set; } }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class HelpURLAttribute : Attribute { public HelpURLAttribute(string url) { } }
+    [AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } public ContextMenu(string itemName, bool isValidateFunction) { } }
+    [AttributeUsage(AttributeTargets.Method)] public sealed class RuntimeInitializeOnLoadMethodAttribute : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class SelectionBaseAttribute : Attribute { }
+
+    public interface ISerializationCallbackReceiver
+    {
+        void OnBeforeSerialize();
+        void OnAfterDeserialize();
+    }
+}
+
+namespace UnityEngine.Serialization
+{
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    public sealed class FormerlySerializedAsAttribute : Attribute
+    {
+        public FormerlySerializedAsAttribute(string oldName) { this.oldName = oldName; }
+        public string oldName { get; }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode { Single, Additive }
+
+    public struct Scene
+    {
+        internal Scene(string name, int index) { this.name = name; buildIndex = index; }
+        public string name { get; }
+        public int buildIndex { get; }
+        public bool isLoaded => name != null;
+        public bool IsValid() => name != null;
+        public string path => name;
+        public int rootCount => GetRootGameObjects().Length;
+        public GameObject[] GetRootGameObjects() => GameObject.live.Where(g => g.transform.parent == null).ToArray();
+        public static bool operator ==(Scene a, Scene b) => a.name == b.name;
+        public static bool operator !=(Scene a, Scene b) => a.name != b.name;
+        public override bool Equals(object o) => o is Scene s && s == this;
+        public override int GetHashCode() => name?.GetHashCode() ?? 0;
+    }
+
+    // scenes are not written: loading one destroys what DontDestroyOnLoad did not keep, and StandIn.SceneLoader
+    // builds its root objects
+    public static class SceneManager
+    {
+        static Scene active = new Scene("", 0);
+        static readonly List<string> names = new List<string>();
+        public static event UnityEngine.Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
+        public static event UnityEngine.Events.UnityAction<Scene> sceneUnloaded;
+        public static event UnityEngine.Events.UnityAction<Scene, Scene> activeSceneChanged;
+        public static int sceneCount => 1;
+        public static int sceneCountInBuildSettings => names.Count;
+
+        public static Scene GetActiveScene() => active;
+        public static bool SetActiveScene(Scene scene) { var old = active; active = scene; activeSceneChanged?.Invoke(old, scene); return true; }
+        public static Scene GetSceneByName(string name) => active.name == name ? active : default;
+        public static Scene GetSceneAt(int index) => active;
+
+        public static void LoadScene(int sceneBuildIndex) => LoadScene(sceneBuildIndex < names.Count ? names[sceneBuildIndex] : sceneBuildIndex.ToString());
+        public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
+        public static void LoadScene(string sceneName, LoadSceneMode mode)
+        {
+            var old = active;
+            if (mode == LoadSceneMode.Single)
+            {
+                foreach (var go in GameObject.live.ToArray())
+                    if (go.transform.parent == null && !go.keptOnLoad) Object.DestroyImmediate(go);
+                sceneUnloaded?.Invoke(old);
+            }
+            if (!names.Contains(sceneName)) names.Add(sceneName);
+            var scene = new Scene(sceneName, names.IndexOf(sceneName));
+            if (mode == LoadSceneMode.Single) { active = scene; Time.levelLoadTime = Time.time; }
+            StandIn.SceneLoader?.Invoke(sceneName);
+            sceneLoaded?.Invoke(scene, mode);
+            if (mode == LoadSceneMode.Single) activeSceneChanged?.Invoke(old, scene);
+        }
+        public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(sceneName, LoadSceneMode.Single);
+        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { LoadScene(sceneBuildIndex); return new AsyncOperation(); }
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { LoadScene(sceneName, mode); return new AsyncOperation(); }
+        public static AsyncOperation UnloadSceneAsync(string sceneName) { sceneUnloaded?.Invoke(new Scene(sceneName, 0)); return new AsyncOperation(); }
+        public static AsyncOperation UnloadSceneAsync(Scene scene) { sceneUnloaded?.Invoke(scene); return new AsyncOperation(); }
+    }
+}

@@ -1,0 +1,436 @@
+// Stand-in for the Unity engine (stubs/UnityEngine): art, renderers, cameras, canvases, animators, particles,
+// lights, audio and physics as plain holders of what the code sets and reads; nothing is drawn or played.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12 }
+    public enum FilterMode { Point, Bilinear, Trilinear }
+    public enum TextureWrapMode { Repeat, Clamp, Mirror, MirrorOnce }
+    public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, Default = 7 }
+    public enum SpriteMeshType { FullRect, Tight }
+    public enum CursorMode { Auto, ForceSoftware }
+    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
+    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+    public enum LightType { Spot, Directional, Point, Area }
+    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum HorizontalWrapMode { Wrap, Overflow }
+    public enum VerticalWrapMode { Truncate, Overflow }
+    public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
+
+    public class Texture : Object
+    {
+        public virtual int width { get; set; } = 1;
+        public virtual int height { get; set; } = 1;
+        public FilterMode filterMode { get; set; }
+        public TextureWrapMode wrapMode { get; set; }
+        public int anisoLevel { get; set; }
+    }
+
+    public sealed class Texture2D : Texture
+    {
+        Color[] pixels;
+        public Texture2D(int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; }
+        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { this.format = format; }
+        public TextureFormat format { get; }
+        public static Texture2D whiteTexture => new Texture2D(4, 4);
+        public static Texture2D blackTexture => new Texture2D(4, 4);
+        public Color GetPixel(int x, int y) => pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)];
+        public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = color; }
+        public Color[] GetPixels() => (Color[])pixels.Clone();
+        public void SetPixels(Color[] colors) => Array.Copy(colors, pixels, Math.Min(colors.Length, pixels.Length));
+        public Color32[] GetPixels32() => Array.ConvertAll(pixels, c => (Color32)c);
+        public void SetPixels32(Color32[] colors) => SetPixels(Array.ConvertAll(colors, c => (Color)c));
+        public void Apply() { }
+        public void Apply(bool updateMipmaps) { }
+        public bool Resize(int w, int h) { width = w; height = h; pixels = new Color[w * h]; return true; }
+        public void ReadPixels(Rect source, int destX, int destY) { }
+        public byte[] EncodeToPNG() => new byte[0];
+        public byte[] EncodeToJPG() => new byte[0];
+        public bool LoadImage(byte[] data) => data != null && data.Length > 0;
+    }
+
+    public class RenderTexture : Texture
+    {
+        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
+        public RenderTexture(int width, int height, int depth, RenderTextureFormat format) : this(width, height, depth) { this.format = format; }
+        public int depth { get; set; }
+        public RenderTextureFormat format { get; set; }
+        public int antiAliasing { get; set; } = 1;
+        public static RenderTexture active { get; set; }
+        public bool Create() => true;
+        public void Release() { }
+        public bool IsCreated() => true;
+        public static RenderTexture GetTemporary(int width, int height) => new RenderTexture(width, height, 0);
+        public static RenderTexture GetTemporary(int width, int height, int depth) => new RenderTexture(width, height, depth);
+        public static void ReleaseTemporary(RenderTexture temp) { }
+    }
+
+    public sealed class Sprite : Object
+    {
+        public Texture2D texture { get; private set; }
+        public Rect rect { get; private set; }
+        public Rect textureRect => rect;
+        public Vector2 pivot { get; private set; }
+        public float pixelsPerUnit { get; private set; } = 100;
+        public Vector4 border { get; private set; }
+        public Bounds bounds => new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0));
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => Create(texture, rect, pivot, 100);
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) =>
+            new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit, name = texture?.name };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude, SpriteMeshType meshType, Vector4 border) =>
+            new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit, border = border };
+    }
+
+    public sealed class Shader : Object
+    {
+        public static Shader Find(string name) => new Shader { name = name };
+        public static int PropertyToID(string name) => name.GetHashCode();
+        public bool isSupported => true;
+    }
+
+    public class Material : Object
+    {
+        readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        public Material(Shader shader) { this.shader = shader; }
+        public Material(Material source) { shader = source.shader; values = new Dictionary<string, object>(source.values); name = source.name; }
+        public Shader shader { get; set; }
+        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
+        public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
+        public Vector2 mainTextureOffset { get; set; }
+        public Vector2 mainTextureScale { get; set; } = Vector2.one;
+        public int renderQueue { get; set; } = 2000;
+        public string[] shaderKeywords { get; set; } = new string[0];
+        T Get<T>(string n, T def) => values.TryGetValue(n, out var v) && v is T t ? t : def;
+        public bool HasProperty(string n) => values.ContainsKey(n);
+        public void SetColor(string n, Color c) => values[n] = c;
+        public Color GetColor(string n) => Get(n, Color.white);
+        public void SetFloat(string n, float f) => values[n] = f;
+        public float GetFloat(string n) => Get(n, 0f);
+        public void SetInt(string n, int i) => values[n] = (float)i;
+        public int GetInt(string n) => (int)Get(n, 0f);
+        public void SetVector(string n, Vector4 v) => values[n] = v;
+        public Vector4 GetVector(string n) => Get(n, Vector4.zero);
+        public void SetTexture(string n, Texture t) => values[n] = t;
+        public Texture GetTexture(string n) => Get<Texture>(n, null);
+        public void SetTextureOffset(string n, Vector2 o) => values[n + "_ST_offset"] = o;
+        public void SetTextureScale(string n, Vector2 s) => values[n + "_ST_scale"] = s;
+        public void EnableKeyword(string k) { }
+        public void DisableKeyword(string k) { }
+        public bool IsKeywordEnabled(string k) => false;
+        public void CopyPropertiesFromMaterial(Material m) { foreach (var p in m.values) values[p.Key] = p.Value; }
+    }
+
+    public sealed class MaterialPropertyBlock
+    {
+        readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        public bool isEmpty => values.Count == 0;
+        public void Clear() => values.Clear();
+        public void SetColor(string n, Color c) => values[n] = c;
+        public Color GetColor(string n) => values.TryGetValue(n, out var v) ? (Color)v : Color.clear;
+        public void SetFloat(string n, float f) => values[n] = f;
+        public float GetFloat(string n) => values.TryGetValue(n, out var v) ? (float)v : 0;
+        public void SetTexture(string n, Texture t) => values[n] = t;
+        public void SetVector(string n, Vector4 v) => values[n] = v;
+    }
+
+    public sealed class Mesh : Object
+    {
+        public Vector3[] vertices { get; set; } = new Vector3[0];
+        public Vector3[] normals { get; set; } = new Vector3[0];
+        public Vector2[] uv { get; set; } = new Vector2[0];
+        public Color[] colors { get; set; } = new Color[0];
+        public int[] triangles { get; set; } = new int[0];
+        public Bounds bounds { get; set; }
+        public int vertexCount => vertices.Length;
+        public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; }
+        public void RecalculateBounds()
+        {
+            if (vertices.Length == 0) { bounds = default; return; }
+            var b = new Bounds(vertices[0], Vector3.zero);
+            foreach (var v in vertices) b.Encapsulate(v);
+            bounds = b;
+        }
+        public void RecalculateNormals() { }
+    }
+
+    public class MeshFilter : Component
+    {
+        public Mesh mesh { get; set; } = new Mesh();
+        public Mesh sharedMesh { get => mesh; set => mesh = value; }
+    }
+
+    public class Renderer : Component
+    {
+        Material[] mats = { new Material((Shader)null) };
+        public bool enabled { get; set; } = true;
+        public bool isVisible => enabled && gameObject.activeInHierarchy;
+        public Material material { get => mats.Length > 0 ? mats[0] : null; set => mats = new[] { value }; }
+        public Material sharedMaterial { get => material; set => material = value; }
+        public Material[] materials { get => mats; set => mats = value; }
+        public Material[] sharedMaterials { get => mats; set => mats = value; }
+        public Bounds bounds => new Bounds(transform.position, Vector3.zero);
+        public int sortingOrder { get; set; }
+        public int sortingLayerID { get; set; }
+        public string sortingLayerName { get; set; } = "Default";
+        public bool receiveShadows { get; set; }
+        public Rendering.ShadowCastingMode shadowCastingMode { get; set; } = Rendering.ShadowCastingMode.On;
+        MaterialPropertyBlock block = new MaterialPropertyBlock();
+        public void GetPropertyBlock(MaterialPropertyBlock dest) { dest.Clear(); }
+        public void SetPropertyBlock(MaterialPropertyBlock properties) => block = properties;
+    }
+
+    public class MeshRenderer : Renderer { }
+    public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh { get; set; } public Transform[] bones { get; set; } = new Transform[0]; }
+    public sealed class SpriteRenderer : Renderer
+    {
+        public Sprite sprite { get; set; }
+        public Color color { get; set; } = Color.white;
+        public bool flipX { get; set; }
+        public bool flipY { get; set; }
+        public Vector2 size { get; set; }
+    }
+    public sealed class LineRenderer : Renderer
+    {
+        Vector3[] points = new Vector3[0];
+        public int positionCount { get => points.Length; set => Array.Resize(ref points, value); }
+        public void SetPosition(int index, Vector3 p) => points[index] = p;
+        public Vector3 GetPosition(int index) => points[index];
+        public void SetPositions(Vector3[] p) => points = (Vector3[])p.Clone();
+        public float startWidth { get; set; }
+        public float endWidth { get; set; }
+        public Color startColor { get; set; }
+        public Color endColor { get; set; }
+        public bool useWorldSpace { get; set; }
+    }
+    public sealed class TrailRenderer : Renderer { public float time { get; set; } public void Clear() { } }
+
+    public sealed class Camera : Behaviour
+    {
+        public static Camera main => FindObjectsOfType<Camera>() is Camera[] all && all.Length > 0 ? Array.Find(all, c => c.CompareTag("MainCamera")) ?? all[0] : null;
+        public static Camera current => main;
+        public static Camera[] allCameras => FindObjectsOfType<Camera>();
+        public float fieldOfView { get; set; } = 60;
+        public float orthographicSize { get; set; } = 5;
+        public bool orthographic { get; set; }
+        public float nearClipPlane { get; set; } = 0.3f;
+        public float farClipPlane { get; set; } = 1000;
+        public float depth { get; set; }
+        public float aspect { get; set; } = (float)Screen.width / Screen.height;
+        public int cullingMask { get; set; } = -1;
+        public Color backgroundColor { get; set; }
+        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
+        public RenderTexture targetTexture { get; set; }
+        public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
+        public Rect pixelRect => new Rect(0, 0, pixelWidth, pixelHeight);
+        public int pixelWidth => Screen.width;
+        public int pixelHeight => Screen.height;
+        public void Render() { }
+
+        // a simple pinhole projection of the camera's transform, so that conversions keep their geometry
+        float Scale(float z) => orthographic ? pixelHeight / (2 * orthographicSize) : pixelHeight / (2 * z * Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2));
+        public Vector3 WorldToScreenPoint(Vector3 p)
+        {
+            var l = Quaternion.Inverse(transform.rotation) * (p - transform.position);
+            var s = Scale(l.z == 0 ? 1e-5f : l.z);
+            return new Vector3(pixelWidth / 2f + l.x * s, pixelHeight / 2f + l.y * s, l.z);
+        }
+        public Vector3 ScreenToWorldPoint(Vector3 p)
+        {
+            var s = Scale(p.z == 0 ? 1e-5f : p.z);
+            var l = new Vector3((p.x - pixelWidth / 2f) / s, (p.y - pixelHeight / 2f) / s, p.z);
+            return transform.position + transform.rotation * l;
+        }
+        public Vector3 WorldToViewportPoint(Vector3 p) { var s = WorldToScreenPoint(p); return new Vector3(s.x / pixelWidth, s.y / pixelHeight, s.z); }
+        public Vector3 ViewportToWorldPoint(Vector3 p) => ScreenToWorldPoint(new Vector3(p.x * pixelWidth, p.y * pixelHeight, p.z));
+        public Vector3 ScreenToViewportPoint(Vector3 p) => new Vector3(p.x / pixelWidth, p.y / pixelHeight, p.z);
+        public Vector3 ViewportToScreenPoint(Vector3 p) => new Vector3(p.x * pixelWidth, p.y * pixelHeight, p.z);
+        public Ray ScreenPointToRay(Vector3 p)
+        {
+            if (orthographic) return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, nearClipPlane)), transform.forward);
+            var far = ScreenToWorldPoint(new Vector3(p.x, p.y, 1));
+            return new Ray(transform.position, far - transform.position);
+        }
+        public Ray ViewportPointToRay(Vector3 p) => ScreenPointToRay(ViewportToScreenPoint(p));
+    }
+
+    public sealed class Canvas : Behaviour
+    {
+        public RenderMode renderMode { get; set; }
+        public Camera worldCamera { get; set; }
+        public float scaleFactor { get; set; } = 1;
+        public float referencePixelsPerUnit { get; set; } = 100;
+        public bool overrideSorting { get; set; }
+        public bool pixelPerfect { get; set; }
+        public int sortingOrder { get; set; }
+        public int sortingLayerID { get; set; }
+        public string sortingLayerName { get; set; } = "Default";
+        public float planeDistance { get; set; } = 100;
+        public bool isRootCanvas => transform.parent == null || transform.parent.GetComponentInParent<Canvas>() == null;
+        public Canvas rootCanvas { get { var c = this; for (var t = transform.parent; t != null; t = t.parent) if (t.GetComponent<Canvas>() is Canvas p) c = p; return c; } }
+        public Rect pixelRect => new Rect(0, 0, Screen.width, Screen.height);
+        public static void ForceUpdateCanvases() { }
+    }
+
+    public sealed class CanvasGroup : Behaviour
+    {
+        public float alpha { get; set; } = 1;
+        public bool interactable { get; set; } = true;
+        public bool blocksRaycasts { get; set; } = true;
+        public bool ignoreParentGroups { get; set; }
+    }
+
+    public sealed class CanvasRenderer : Component
+    {
+        Color color = Color.white;
+        public void SetColor(Color c) => color = c;
+        public Color GetColor() => color;
+        public float GetAlpha() => color.a;
+        public void SetAlpha(float a) => color.a = a;
+        public bool cull { get; set; }
+        public void Clear() { }
+    }
+
+    public sealed class Light : Behaviour
+    {
+        public LightType type { get; set; } = LightType.Point;
+        public Color color { get; set; } = Color.white;
+        public float intensity { get; set; } = 1;
+        public float range { get; set; } = 10;
+        public float spotAngle { get; set; } = 30;
+    }
+
+    public sealed class Font : Object
+    {
+        public Font() { }
+        public Font(string name) { this.name = name; }
+        public int fontSize { get; set; } = 14;
+        public bool dynamic => true;
+    }
+
+    public struct Keyframe
+    {
+        public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = outTangent = 0; }
+        public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
+        public float time { get; set; }
+        public float value { get; set; }
+        public float inTangent { get; set; }
+        public float outTangent { get; set; }
+    }
+
+    // evaluated as Hermite segments between its keys, as Unity does
+    [Serializable]
+    public class AnimationCurve
+    {
+        public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
+        public Keyframe[] keys { get; set; }
+        public int length => keys.Length;
+        public Keyframe this[int i] => keys[i];
+        public WrapMode preWrapMode { get; set; }
+        public WrapMode postWrapMode { get; set; }
+        public int AddKey(float time, float value) => AddKey(new Keyframe(time, value));
+        public int AddKey(Keyframe key)
+        {
+            var list = new List<Keyframe>(keys) { key };
+            list.Sort((a, b) => a.time.CompareTo(b.time));
+            keys = list.ToArray();
+            return list.IndexOf(key);
+        }
+        public float Evaluate(float t)
+        {
+            if (keys.Length == 0) return 0;
+            if (t <= keys[0].time) return keys[0].value;
+            var last = keys[keys.Length - 1];
+            if (t >= last.time) return last.value;
+            int i = 0; while (keys[i + 1].time < t) i++;
+            Keyframe a = keys[i], b = keys[i + 1];
+            float dt = b.time - a.time, s = (t - a.time) / dt, s2 = s * s, s3 = s2 * s;
+            return (2 * s3 - 3 * s2 + 1) * a.value + (s3 - 2 * s2 + s) * dt * a.outTangent + (-2 * s3 + 3 * s2) * b.value + (s3 - s2) * dt * b.inTangent;
+        }
+        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
+        {
+            var slope = (valueEnd - valueStart) / (timeEnd - timeStart);
+            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0, slope), new Keyframe(timeEnd, valueEnd, slope, 0));
+        }
+        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd) =>
+            new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
+        public static AnimationCurve Constant(float timeStart, float timeEnd, float value) =>
+            new AnimationCurve(new Keyframe(timeStart, value), new Keyframe(timeEnd, value));
+    }
+
+    [Serializable]
+    public class Gradient
+    {
+        public Color Evaluate(float time) => Color.white;
+    }
+
+    public struct RaycastHit
+    {
+        public Vector3 point { get; set; }
+        public Vector3 normal { get; set; }
+        public float distance { get; set; }
+        public Collider collider { get; set; }
+        public Transform transform => collider?.transform;
+        public Rigidbody rigidbody => collider?.GetComponent<Rigidbody>();
+    }
+
+    public class Collider : Component
+    {
+        public bool enabled { get; set; } = true;
+        public bool isTrigger { get; set; }
+        public Bounds bounds => new Bounds(transform.position, Vector3.zero);
+        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = default; return false; }
+    }
+    public class BoxCollider : Collider { public Vector3 center { get; set; } public Vector3 size { get; set; } = Vector3.one; }
+    public class SphereCollider : Collider { public Vector3 center { get; set; } public float radius { get; set; } = 0.5f; }
+    public class MeshCollider : Collider { public Mesh sharedMesh { get; set; } }
+    public class Collider2D : Behaviour { }
+    public class BoxCollider2D : Collider2D { public Vector2 size { get; set; } = Vector2.one; public Vector2 offset { get; set; } }
+    public class Rigidbody : Component { public bool isKinematic { get; set; } public Vector3 velocity { get; set; } public bool useGravity { get; set; } = true; }
+
+    // no colliders are simulated: every ray misses
+    public static class Physics
+    {
+        public const int DefaultRaycastLayers = -5;
+        public static bool Raycast(Ray ray) => false;
+        public static bool Raycast(Ray ray, float maxDistance) => false;
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = default; return false; }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = default; return false; }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default; return false; }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { hitInfo = default; return false; }
+        public static RaycastHit[] RaycastAll(Ray ray) => new RaycastHit[0];
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) => new RaycastHit[0];
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask) => new RaycastHit[0];
+        public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
+    }
+
+    public struct LayerMask
+    {
+        public int value { get; set; }
+        public static implicit operator int(LayerMask m) => m.value;
+        public static implicit operator LayerMask(int v) => new LayerMask { value = v };
+        public static int NameToLayer(string layerName) => layerName == "UI" ? 5 : layerName == "Default" ? 0 : -1;
+        public static string LayerToName(int layer) => layer == 5 ? "UI" : layer == 0 ? "Default" : "";
+        public static int GetMask(params string[] names) { int m = 0; foreach (var n in names) { var l = NameToLayer(n); if (l >= 0) m |= 1 << l; } return m; }
+    }
+
+    public static class Cursor
+    {
+        public static bool visible { get; set; } = true;
+        public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) { }
+    }
+
+    public static class Handheld { public static void Vibrate() { } }
+
+    public static class Gizmos
+    {
+        public static Color color { get; set; }
+        public static void DrawLine(Vector3 from, Vector3 to) { }
+        public static void DrawWireSphere(Vector3 center, float radius) { }
+        public static void DrawWireCube(Vector3 center, Vector3 size) { }
+        public static void DrawSphere(Vector3 center, float radius) { }
+        public static void DrawCube(Vector3 center, Vector3 size) { }
+    }
+}

@@ -1,0 +1,85 @@
+// Stand-in for the Unity engine (stubs/UnityEngine): Analytics (events written to the log, nothing is sent),
+// UnityWebRequest (a real HTTP request through HttpClient), and the Rendering enums.
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace UnityEngine.Analytics
+{
+    public enum AnalyticsResult { Ok, NotInitialized, AnalyticsDisabled, TooManyItems, SizeLimitReached, TooManyRequests, InvalidData, UnsupportedPlatform }
+
+    public static class Analytics
+    {
+        public static bool enabled { get; set; } = true;
+        public static AnalyticsResult CustomEvent(string customEventName) => CustomEvent(customEventName, null);
+        public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
+        {
+            Debug.Log("Analytics: " + customEventName + (eventData == null ? "" : " " + string.Join(", ", eventData)));
+            return AnalyticsResult.Ok;
+        }
+    }
+}
+
+namespace UnityEngine.Networking
+{
+    public class DownloadHandler : IDisposable
+    {
+        public byte[] data { get; internal set; } = new byte[0];
+        public string text => System.Text.Encoding.UTF8.GetString(data);
+        public bool isDone { get; internal set; }
+        public void Dispose() { }
+    }
+
+    public class UnityWebRequestAsyncOperation : AsyncOperation
+    {
+        public UnityWebRequest webRequest { get; internal set; }
+    }
+
+    public class UnityWebRequest : IDisposable
+    {
+        static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+        Task task;
+        public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
+        public string url { get; set; }
+        public string method { get; set; }
+        public string error { get; private set; }
+        public bool isDone => task != null && task.IsCompleted;
+        public bool isError => isNetworkError || isHttpError;
+        public bool isNetworkError { get; private set; }
+        public bool isHttpError => responseCode >= 400;
+        public long responseCode { get; private set; }
+        public DownloadHandler downloadHandler { get; set; } = new DownloadHandler();
+        public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, "GET");
+
+        public UnityWebRequestAsyncOperation SendWebRequest()
+        {
+            var op = new UnityWebRequestAsyncOperation { webRequest = this, isDone = false };
+            task = Task.Run(async () =>
+            {
+                try
+                {
+                    using (var response = await client.SendAsync(new HttpRequestMessage(new HttpMethod(method), url)))
+                    {
+                        responseCode = (long)response.StatusCode;
+                        downloadHandler.data = await response.Content.ReadAsByteArrayAsync();
+                        if (!response.IsSuccessStatusCode) error = "HTTP/1.1 " + responseCode + " " + response.ReasonPhrase;
+                    }
+                }
+                catch (Exception ex) { isNetworkError = true; error = ex.Message; }
+                downloadHandler.isDone = true;
+                op.isDone = true;
+            });
+            return op;
+        }
+        public AsyncOperation Send() => SendWebRequest();
+        public void Abort() { }
+        public void Dispose() { }
+    }
+}
+
+namespace UnityEngine.Rendering
+{
+    public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
+    public enum GraphicsDeviceType { Direct3D11 = 2, Null = 4, OpenGLES2 = 8, OpenGLES3 = 11, Metal = 16, OpenGLCore = 17, Direct3D12 = 18, Vulkan = 21 }
+}

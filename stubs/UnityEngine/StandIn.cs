@@ -1,0 +1,66 @@
+// Stand-in for the Unity engine (stubs/UnityEngine): StandIn is the stand-in's own frame loop, not Unity API.
+// The start (player/) and the tests drive it: Frame() runs one frame of every live MonoBehaviour.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public static class StandIn
+    {
+        public const float FrameTime = 1f / 60f;
+        static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+        static readonly List<(Object obj, float at)> destroyQueue = new List<(Object, float)>();
+
+        // set by Application.Quit: the start ends its loop
+        public static bool QuitRequested { get; set; }
+
+        // builds the root objects of the scene of this name; called by SceneManager.LoadScene
+        public static Action<string> SceneLoader { get; set; }
+
+        internal static void Register(MonoBehaviour b) { if (!behaviours.Contains(b)) behaviours.Add(b); }
+        internal static void Unregister(MonoBehaviour b) => behaviours.Remove(b);
+        internal static void QueueDestroy(Object obj, float at) => destroyQueue.Add((obj, at));
+
+        // one frame: Start (before a behaviour's first Update), Update, Invoke, coroutines, LateUpdate,
+        // end-of-frame coroutines, then the objects whose Destroy is due
+        public static void Frame()
+        {
+            Time.Advance();
+            var all = behaviours.ToArray();
+            foreach (var b in all)
+                if (!b.started && b.isActiveAndEnabled && !b.destroyed) { b.started = true; b.CallByName("Start", null); }
+            foreach (var b in all) if (b.started && b.isActiveAndEnabled && !b.destroyed) b.CallByName("Update", null);
+            foreach (var b in all) if (b.isActiveAndEnabled && !b.destroyed) b.RunInvokes();
+            RunCoroutines(all, false);
+            foreach (var b in all) if (b.started && b.isActiveAndEnabled && !b.destroyed) b.CallByName("LateUpdate", null);
+            RunCoroutines(all, true);
+            foreach (var d in destroyQueue.ToArray())
+                if (d.at <= Time.time) { destroyQueue.Remove(d); if (d.obj) d.obj.DestroyNow(); }
+        }
+
+        static void RunCoroutines(MonoBehaviour[] all, bool atEndOfFrame)
+        {
+            foreach (var b in all)
+                foreach (var r in b.routines.ToArray())
+                    if (!b.destroyed && r.Ready(atEndOfFrame)) r.Step();
+        }
+
+        // runs frames until the condition holds or the count is spent; tells whether it held
+        public static bool RunUntil(Func<bool> condition, int maxFrames)
+        {
+            for (int i = 0; i < maxFrames; i++) { if (condition()) return true; Frame(); }
+            return condition();
+        }
+
+        // destroys every object and restarts time, so that tests start clean
+        public static void Reset()
+        {
+            foreach (var go in GameObject.live.ToArray()) if (go.transform.parent == null) go.DestroyNow();
+            behaviours.Clear();
+            destroyQueue.Clear();
+            QuitRequested = false;
+            Time.Restart();
+        }
+    }
+}
