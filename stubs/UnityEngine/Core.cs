@@ -65,6 +65,8 @@ namespace UnityEngine
             if (IsNull(obj)) return;
             StandIn.QueueDestroy(obj, Time.time + t);
         }
+        public static void DestroyObject(Object obj) => Destroy(obj);
+        public static void DestroyObject(Object obj, float t) => Destroy(obj, t);
         public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) obj.DestroyNow(); }
         public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => DestroyImmediate(obj);
 

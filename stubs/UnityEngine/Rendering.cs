@@ -8,7 +8,9 @@ namespace UnityEngine
     public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12 }
     public enum FilterMode { Point, Bilinear, Trilinear }
     public enum TextureWrapMode { Repeat, Clamp, Mirror, MirrorOnce }
-    public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, Default = 7 }
+    public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, Default = 7, RFloat = 14 }
+    [Flags] public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2, MotionVectors = 4 }
+    public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
     public enum SpriteMeshType { FullRect, Tight }
     public enum CursorMode { Auto, ForceSoftware }
     public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
@@ -62,6 +64,7 @@ namespace UnityEngine
         public static RenderTexture active { get; set; }
         public bool Create() => true;
         public void Release() { }
+        public void DiscardContents() { }
         public bool IsCreated() => true;
         public static RenderTexture GetTemporary(int width, int height) => new RenderTexture(width, height, 0);
         public static RenderTexture GetTemporary(int width, int height, int depth) => new RenderTexture(width, height, depth);
@@ -88,6 +91,7 @@ namespace UnityEngine
     {
         public static Shader Find(string name) => new Shader { name = name };
         public static int PropertyToID(string name) => name.GetHashCode();
+        public static int globalMaximumLOD { get; set; } = int.MaxValue;
         public bool isSupported => true;
     }
 
@@ -117,6 +121,7 @@ namespace UnityEngine
         public Texture GetTexture(string n) => Get<Texture>(n, null);
         public void SetTextureOffset(string n, Vector2 o) => values[n + "_ST_offset"] = o;
         public void SetTextureScale(string n, Vector2 s) => values[n + "_ST_scale"] = s;
+        public bool SetPass(int pass) => true;
         public void EnableKeyword(string k) { }
         public void DisableKeyword(string k) { }
         public bool IsKeywordEnabled(string k) => false;
@@ -183,7 +188,15 @@ namespace UnityEngine
     }
 
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh { get; set; } public Transform[] bones { get; set; } = new Transform[0]; }
+    public class SkinnedMeshRenderer : Renderer
+    {
+        readonly Dictionary<int, float> blendShapes = new Dictionary<int, float>();
+        public Mesh sharedMesh { get; set; }
+        public Transform[] bones { get; set; } = new Transform[0];
+        public Transform rootBone { get; set; }
+        public float GetBlendShapeWeight(int index) => blendShapes.TryGetValue(index, out var w) ? w : 0;
+        public void SetBlendShapeWeight(int index, float value) => blendShapes[index] = value;
+    }
     public sealed class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
@@ -222,6 +235,7 @@ namespace UnityEngine
         public int cullingMask { get; set; } = -1;
         public Color backgroundColor { get; set; }
         public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
+        public DepthTextureMode depthTextureMode { get; set; }
         public RenderTexture targetTexture { get; set; }
         public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
         public Rect pixelRect => new Rect(0, 0, pixelWidth, pixelHeight);
@@ -308,6 +322,14 @@ namespace UnityEngine
         public Font(string name) { this.name = name; }
         public int fontSize { get; set; } = 14;
         public bool dynamic => true;
+        // no glyphs: every character is half the size wide
+        public bool GetCharacterInfo(char ch, out CharacterInfo info, int size) { info = new CharacterInfo { index = ch, size = size, advance = size / 2 }; return true; }
+    }
+
+    public struct CharacterInfo
+    {
+        public int index, size;
+        public int advance { get; set; }
     }
 
     public struct Keyframe
@@ -423,6 +445,69 @@ namespace UnityEngine
     }
 
     public static class Handheld { public static void Vibrate() { } }
+
+    // immediate-mode drawing: nothing is drawn
+    public static class GL
+    {
+        public const int TRIANGLES = 4, TRIANGLE_STRIP = 5, QUADS = 7, LINES = 1, LINE_STRIP = 2;
+        public static void Begin(int mode) { }
+        public static void End() { }
+        public static void Vertex3(float x, float y, float z) { }
+        public static void Vertex(Vector3 v) { }
+        public static void TexCoord2(float x, float y) { }
+        public static void TexCoord(Vector3 v) { }
+        public static void Color(Color c) { }
+        public static void PushMatrix() { }
+        public static void PopMatrix() { }
+        public static void LoadOrtho() { }
+        public static void LoadPixelMatrix() { }
+        public static void Clear(bool clearDepth, bool clearColor, Color backgroundColor) { }
+    }
+
+    public static class Graphics
+    {
+        public static void Blit(Texture source, RenderTexture dest) { }
+        public static void Blit(Texture source, RenderTexture dest, Material mat) { }
+        public static void Blit(Texture source, RenderTexture dest, Material mat, int pass) { }
+    }
+
+    public static class GUI
+    {
+        public static Color color { get; set; } = UnityEngine.Color.white;
+        public static int depth { get; set; }
+        public static void DrawTexture(Rect position, Texture image) { }
+        public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { }
+    }
+
+    public static class GUIUtility
+    {
+        public static string systemCopyBuffer { get; set; } = "";
+    }
+
+    // screen and rectangle conversions through Camera's projection (a null camera is the overlay canvas: screen = world)
+    public static class RectTransformUtility
+    {
+        public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint) => cam == null ? (Vector2)worldPoint : (Vector2)cam.WorldToScreenPoint(worldPoint);
+        public static bool ScreenPointToWorldPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector3 worldPoint)
+        {
+            worldPoint = Vector2.zero;
+            var ray = cam == null ? new Ray(new Vector3(screenPoint.x, screenPoint.y, -100), Vector3.forward) : cam.ScreenPointToRay(screenPoint);
+            var plane = new Plane(rect.rotation * Vector3.back, rect.position);
+            if (!plane.Raycast(ray, out var enter)) return false;
+            worldPoint = ray.GetPoint(enter);
+            return true;
+        }
+        public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
+        {
+            localPoint = Vector2.zero;
+            if (!ScreenPointToWorldPointInRectangle(rect, screenPoint, cam, out var world)) return false;
+            localPoint = rect.InverseTransformPoint(world);
+            return true;
+        }
+        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint) => RectangleContainsScreenPoint(rect, screenPoint, null);
+        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam) =>
+            rect != null && ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out var local) && rect.rect.Contains(local);
+    }
 
     public static class Gizmos
     {

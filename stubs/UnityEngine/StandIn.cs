@@ -18,6 +18,9 @@ namespace UnityEngine
         // builds the root objects of the scene of this name; called by SceneManager.LoadScene
         public static Action<string> SceneLoader { get; set; }
 
+        // the billing stand-in (UnityEngine.Purchasing) answers unpaid unless a test sets this
+        public static bool PurchasesPaid { get; set; }
+
         internal static void Register(MonoBehaviour b) { if (!behaviours.Contains(b)) behaviours.Add(b); }
         internal static void Unregister(MonoBehaviour b) => behaviours.Remove(b);
         internal static void QueueDestroy(Object obj, float at) => destroyQueue.Add((obj, at));
@@ -60,6 +63,7 @@ namespace UnityEngine
             behaviours.Clear();
             destroyQueue.Clear();
             QuitRequested = false;
+            PurchasesPaid = false;
             Time.Restart();
         }
     }
