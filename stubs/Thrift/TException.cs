@@ -1,0 +1,12 @@
+// Replacement for the Apache Thrift runtime (stubs/Thrift): the base of the exceptions the protocol throws.
+using System;
+
+namespace Thrift
+{
+    public class TException : Exception
+    {
+        public TException(string message) : base(message)
+        {
+        }
+    }
+}
