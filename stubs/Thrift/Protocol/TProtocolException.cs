@@ -3,7 +3,6 @@ namespace Thrift.Protocol
 {
     public class TProtocolException : TException
     {
-        public const int UNKNOWN = 0;
         public const int INVALID_DATA = 1;
         public const int NEGATIVE_SIZE = 2;
 
