@@ -1,0 +1,16 @@
+// Replacement for the GameSparks SDK (stubs/GameSparks): the base of the messages that the service pushes.
+// Each message class registers its factory in handlers under its "@class" (script messages under ".ScriptMessage_" + extCode).
+using System;
+using System.Collections.Generic;
+
+namespace GameSparks.Core
+{
+    public abstract class GSMessage : GSTypedResponse
+    {
+        public static readonly Dictionary<string, Func<GSData, GSMessage>> handlers = new Dictionary<string, Func<GSData, GSMessage>>();
+
+        protected GSMessage(GSData data) : base(data) { }
+
+        public abstract void NotifyListeners();
+    }
+}

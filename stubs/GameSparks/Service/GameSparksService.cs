@@ -1,0 +1,60 @@
+// Plain in-process stand-in of the GameSparks service (stubs/GameSparks): the SDK's GSInstance hands it each request
+// and passes its answer back. Authentication, device authentication and registration answer with a signed-in player
+// whose id and display name are made from the request (user name or device id); every other request gets an answer
+// with no errors and no scriptData. It sends no messages of its own, finds no matches, and keeps nothing but the
+// signed-in player.
+
+namespace GameSparks.Core
+{
+    internal class GameSparksService
+    {
+        string userId;
+        string displayName;
+
+        internal GSObject Answer(GSRequestData request)
+        {
+            string type = request.GetString("@class") ?? ".Request";
+            var response = new GSObject(type.Substring(0, type.Length - "Request".Length) + "Response");
+            switch (type)
+            {
+                case ".AuthenticationRequest":
+                    SignIn(request.GetString("userName"), null, response);
+                    break;
+                case ".RegistrationRequest":
+                    SignIn(request.GetString("userName"), request.GetString("displayName"), response);
+                    response.BaseData["newPlayer"] = true;
+                    break;
+                case ".DeviceAuthenticationRequest":
+                    SignIn(request.GetString("deviceId"), null, response);
+                    break;
+                case ".ChangeUserDetailsRequest":
+                    if (userId != null && request.ContainsKey("displayName")) displayName = request.GetString("displayName");
+                    break;
+                case ".AccountDetailsRequest":
+                    if (userId != null)
+                    {
+                        response.BaseData["userId"] = userId;
+                        response.BaseData["displayName"] = displayName;
+                    }
+                    break;
+            }
+            return response;
+        }
+
+        void SignIn(string name, string newDisplayName, GSObject response)
+        {
+            userId = name;
+            displayName = newDisplayName ?? name;
+            response.BaseData["userId"] = userId;
+            response.BaseData["displayName"] = displayName;
+            response.BaseData["authToken"] = "token-" + userId;
+            response.BaseData["newPlayer"] = false;
+        }
+
+        internal void SignOut()
+        {
+            userId = null;
+            displayName = null;
+        }
+    }
+}
