@@ -1,6 +1,7 @@
 // Replacement for the GameSparks SDK (stubs/GameSparks): the SDK's standard messages that src/ uses, each with its
 // static Listener and registered in GSMessage.handlers under its "@class".
 using System;
+using GameSparks.Api.Responses;
 using GameSparks.Core;
 
 namespace GameSparks.Api.Messages
@@ -19,6 +20,293 @@ namespace GameSparks.Api.Messages
         public GSData Data { get { return response.GetGSData("data"); } }
 
         public string ExtCode { get { return response.GetString("extCode"); } }
+
+        public override void NotifyListeners()
+        {
+            if (Listener != null) Listener(this);
+        }
+    }
+
+    public class MatchFoundMessage : GSMessage
+    {
+        public static Action<MatchFoundMessage> Listener;
+
+        static MatchFoundMessage()
+        {
+            handlers.Add(".MatchFoundMessage", data => new MatchFoundMessage(data));
+        }
+
+        public MatchFoundMessage(GSData data) : base(data) { }
+
+        public string AccessToken { get { return response.GetString("accessToken"); } }
+
+        public string Host { get { return response.GetString("host"); } }
+
+        public int? Port { get { return response.GetInt("port"); } }
+
+        public string MatchId { get { return response.GetString("matchId"); } }
+
+        public GSEnumerable<_Participant> Participants
+        {
+            get { return new GSEnumerable<_Participant>(response.GetObjectList("participants"), data => new _Participant(data)); }
+        }
+
+        public class _Participant : GSTypedResponse
+        {
+            public _Participant(GSData data) : base(data) { }
+
+            public string Id { get { return response.GetString("id"); } }
+
+            public string DisplayName { get { return response.GetString("displayName"); } }
+
+            public int? PeerId { get { return response.GetInt("peerId"); } }
+        }
+
+        public override void NotifyListeners()
+        {
+            if (Listener != null) Listener(this);
+        }
+    }
+
+    public class MatchUpdatedMessage : GSMessage
+    {
+        public static Action<MatchUpdatedMessage> Listener;
+
+        static MatchUpdatedMessage()
+        {
+            handlers.Add(".MatchUpdatedMessage", data => new MatchUpdatedMessage(data));
+        }
+
+        public MatchUpdatedMessage(GSData data) : base(data) { }
+
+        public GSEnumerable<MatchFoundMessage._Participant> Participants
+        {
+            get { return new GSEnumerable<MatchFoundMessage._Participant>(response.GetObjectList("participants"), data => new MatchFoundMessage._Participant(data)); }
+        }
+
+        public override void NotifyListeners()
+        {
+            if (Listener != null) Listener(this);
+        }
+    }
+
+    public class MatchNotFoundMessage : GSMessage
+    {
+        public static Action<MatchNotFoundMessage> Listener;
+
+        static MatchNotFoundMessage()
+        {
+            handlers.Add(".MatchNotFoundMessage", data => new MatchNotFoundMessage(data));
+        }
+
+        public MatchNotFoundMessage(GSData data) : base(data) { }
+
+        public override void NotifyListeners()
+        {
+            if (Listener != null) Listener(this);
+        }
+    }
+
+    public class ChallengeIssuedMessage : GSMessage
+    {
+        public static Action<ChallengeIssuedMessage> Listener;
+
+        static ChallengeIssuedMessage()
+        {
+            handlers.Add(".ChallengeIssuedMessage", data => new ChallengeIssuedMessage(data));
+        }
+
+        public ChallengeIssuedMessage(GSData data) : base(data) { }
+
+        public ListChallengeResponse._Challenge Challenge { get { return new ListChallengeResponse._Challenge(response.GetGSData("challenge")); } }
+
+        public override void NotifyListeners()
+        {
+            if (Listener != null) Listener(this);
+        }
+    }
+
+    public class ChallengeStartedMessage : GSMessage
+    {
+        public static Action<ChallengeStartedMessage> Listener;
+
+        static ChallengeStartedMessage()
+        {
+            handlers.Add(".ChallengeStartedMessage", data => new ChallengeStartedMessage(data));
+        }
+
+        public ChallengeStartedMessage(GSData data) : base(data) { }
+
+        public ListChallengeResponse._Challenge Challenge { get { return new ListChallengeResponse._Challenge(response.GetGSData("challenge")); } }
+
+        public override void NotifyListeners()
+        {
+            if (Listener != null) Listener(this);
+        }
+    }
+
+    public class ChallengeJoinedMessage : GSMessage
+    {
+        public static Action<ChallengeJoinedMessage> Listener;
+
+        static ChallengeJoinedMessage()
+        {
+            handlers.Add(".ChallengeJoinedMessage", data => new ChallengeJoinedMessage(data));
+        }
+
+        public ChallengeJoinedMessage(GSData data) : base(data) { }
+
+        public string Who { get { return response.GetString("who"); } }
+
+        public override void NotifyListeners()
+        {
+            if (Listener != null) Listener(this);
+        }
+    }
+
+    public class ChallengeDeclinedMessage : GSMessage
+    {
+        public static Action<ChallengeDeclinedMessage> Listener;
+
+        static ChallengeDeclinedMessage()
+        {
+            handlers.Add(".ChallengeDeclinedMessage", data => new ChallengeDeclinedMessage(data));
+        }
+
+        public ChallengeDeclinedMessage(GSData data) : base(data) { }
+
+        public string Who { get { return response.GetString("who"); } }
+
+        public override void NotifyListeners()
+        {
+            if (Listener != null) Listener(this);
+        }
+    }
+
+    public class ChallengeLostMessage : GSMessage
+    {
+        public static Action<ChallengeLostMessage> Listener;
+
+        static ChallengeLostMessage()
+        {
+            handlers.Add(".ChallengeLostMessage", data => new ChallengeLostMessage(data));
+        }
+
+        public ChallengeLostMessage(GSData data) : base(data) { }
+
+        public override void NotifyListeners()
+        {
+            if (Listener != null) Listener(this);
+        }
+    }
+
+    public class ChallengeDrawnMessage : GSMessage
+    {
+        public static Action<ChallengeDrawnMessage> Listener;
+
+        static ChallengeDrawnMessage()
+        {
+            handlers.Add(".ChallengeDrawnMessage", data => new ChallengeDrawnMessage(data));
+        }
+
+        public ChallengeDrawnMessage(GSData data) : base(data) { }
+
+        public override void NotifyListeners()
+        {
+            if (Listener != null) Listener(this);
+        }
+    }
+
+    public class ChallengeChatMessage : GSMessage
+    {
+        public static Action<ChallengeChatMessage> Listener;
+
+        static ChallengeChatMessage()
+        {
+            handlers.Add(".ChallengeChatMessage", data => new ChallengeChatMessage(data));
+        }
+
+        public ChallengeChatMessage(GSData data) : base(data) { }
+
+        public string Who { get { return response.GetString("who"); } }
+
+        public string Message { get { return response.GetString("message"); } }
+
+        public override void NotifyListeners()
+        {
+            if (Listener != null) Listener(this);
+        }
+    }
+
+    public class TeamChatMessage : GSMessage
+    {
+        public static Action<TeamChatMessage> Listener;
+
+        static TeamChatMessage()
+        {
+            handlers.Add(".TeamChatMessage", data => new TeamChatMessage(data));
+        }
+
+        public TeamChatMessage(GSData data) : base(data) { }
+
+        public string TeamType { get { return response.GetString("teamType"); } }
+
+        public string FromId { get { return response.GetString("fromId"); } }
+
+        public string Who { get { return response.GetString("who"); } }
+
+        public string Message { get { return response.GetString("message"); } }
+
+        public override void NotifyListeners()
+        {
+            if (Listener != null) Listener(this);
+        }
+    }
+
+    public class FriendMessage : GSMessage
+    {
+        public static Action<FriendMessage> Listener;
+
+        static FriendMessage()
+        {
+            handlers.Add(".FriendMessage", data => new FriendMessage(data));
+        }
+
+        public FriendMessage(GSData data) : base(data) { }
+
+        public override void NotifyListeners()
+        {
+            if (Listener != null) Listener(this);
+        }
+    }
+
+    public class AchievementEarnedMessage : GSMessage
+    {
+        public static Action<AchievementEarnedMessage> Listener;
+
+        static AchievementEarnedMessage()
+        {
+            handlers.Add(".AchievementEarnedMessage", data => new AchievementEarnedMessage(data));
+        }
+
+        public AchievementEarnedMessage(GSData data) : base(data) { }
+
+        public override void NotifyListeners()
+        {
+            if (Listener != null) Listener(this);
+        }
+    }
+
+    public class SessionTerminatedMessage : GSMessage
+    {
+        public static Action<SessionTerminatedMessage> Listener;
+
+        static SessionTerminatedMessage()
+        {
+            handlers.Add(".SessionTerminatedMessage", data => new SessionTerminatedMessage(data));
+        }
+
+        public SessionTerminatedMessage(GSData data) : base(data) { }
 
         public override void NotifyListeners()
         {
