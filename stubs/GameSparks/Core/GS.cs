@@ -29,6 +29,8 @@ namespace GameSparks.Core
 
         internal static void Initialise() { instance.Initialised = true; }
 
+        internal static void ShutDown() { instance.ShutDown(); }
+
         internal static void Send(GSRequestData request, bool durable, Action<GSObject> callback)
         {
             instance.Send(request, durable, callback);
@@ -98,6 +100,16 @@ namespace GameSparks.Core
             service.SignOut();
             pending.RemoveAll(p => !p.Durable);
             Reconnect();
+        }
+
+        // the SDK is stopped: nothing pending, nobody signed in, not available until it is started again
+        internal void ShutDown()
+        {
+            pending.Clear();
+            UserId = null;
+            service.SignOut();
+            Available = false;
+            Initialised = false;
         }
 
         internal void Reconnect()

@@ -24,12 +24,6 @@ namespace GameSparks.RT
 
     public class RTPacket
     {
-        public RTPacket(int opCode, int sender)
-        {
-            OpCode = opCode;
-            Sender = sender;
-        }
-
         public int OpCode { get; private set; }
 
         public int Sender { get; private set; }
