@@ -8,10 +8,8 @@ using Cyrevio.GameLogic.Rules;
 
 using Cyrevio.GameLogic.Utilities;
 using Common.Unity.Framework;
-using SimpleMan;
 using Cyrevio.GameLogic.Controllers;
 using Cyrevio.Unity.Net;
-using DG.Tweening;
 using Common.Unity.Framework.Screens;
 using Common.Unity.Framework.Menus;
 using Common.Unity.Menu;

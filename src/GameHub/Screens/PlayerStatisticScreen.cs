@@ -12,7 +12,6 @@ using UnityEngine;
 using UnityGameBase.Core.Globalization;
 using UnityGameBase.Core.XUI;
 using Button = UnityGameBase.Core.XUI.Button;
-using Screen = UnityGameBase.Core.UI.Screens.Screen;
 
 namespace GameHub.Screens
 {

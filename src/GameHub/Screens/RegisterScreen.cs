@@ -4,7 +4,6 @@ using Common.Unity.UI.Screens;
 using GameHub.Misc;
 using UnityEngine;
 using UnityGameBase.Core.Globalization;
-using Screen = UnityGameBase.Core.UI.Screens.Screen;
 
 namespace GameHub.Screens
 {

@@ -2,7 +2,6 @@ using Common.Localization;
 using Common.Net;
 using Common.Unity.Cameras;
 using GameSparks.Core;
-using Stores;
 using GameHub.Misc;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using Common.GameLogic.Model;
 using Rivals.GameLogic.Model;
 using Rivals.GameLogic.Utilities;
-using RSG;
 using UnityEngine;
 using UnityGameBase;
 

@@ -4,7 +4,6 @@ using Common.Net.FriendManagment;
 using Common.Unity.DistributeEntries;
 using UnityEngine;
 using UnityGameBase.Core.XUI;
-using UI = UnityGameBase.UI;
 using Common.Net;
 using GameHub.Misc.ScreenAnimation;
 using Common.Net.MailSystem;

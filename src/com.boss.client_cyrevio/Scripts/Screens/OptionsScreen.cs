@@ -1,5 +1,4 @@
 using System;
-using UnityCommon;
 using UnityEngine;
 using UnityGameBase.Core.XUI;
 using UnityGameBase.Core.Globalization;

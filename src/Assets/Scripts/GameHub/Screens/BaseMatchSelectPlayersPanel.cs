@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using Common.Net;
 using UnityEngine;
 using UnityGameBase.Core.Globalization;
-using XUI.PlayerProfile;
 
 #endregion
 

@@ -6,7 +6,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityGameBase.Core.Globalization;
 using UnityGameBase.Core.XUI;
-using XUI.PlayerProfile;
 
 #endregion
 

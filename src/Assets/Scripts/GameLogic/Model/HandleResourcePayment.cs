@@ -6,7 +6,6 @@ using Common.GameLogic.Unity;
 using Common.GameLogic.Utilities;
 using Common.Unity;
 using Common.Unity.Utilities;
-using GoTools.Tweens;
 using Rivals;
 using Rivals.GameLogic.Rules;
 using Rivals.GameLogic.View;

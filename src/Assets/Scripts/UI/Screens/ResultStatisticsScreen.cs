@@ -8,7 +8,6 @@ using Common.GameLogic.Controllers;
 using Common.Net;
 using Common.Net.PlayerStatistics;
 using Common.Unity.PlayerPortrait;
-using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityGameBase.Core.Globalization;

@@ -9,7 +9,6 @@ using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Queries;
 using Cyrevio.Unity.Components;
 
-using DG.Tweening;
 
 namespace Cyrevio.Unity.Animation {
 	public class ResourceDistributionAnimator {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Rivals.GameLogic.Config;
 using UnityGameBase.Core.XUI;
-using SmartLocalization;
 using UnityGameBase.Core.Globalization;
 using UnityGameBase.Unity.Globalization;
 using Rivals.GameLogic.Model;
@@ -14,7 +13,6 @@ using UnityGameBase.Unity.Sound;
 using Common.GameLogic.Controllers;
 using Common.GameLogic.Model.Abstract;
 using Rivals.GameLogic.Model.CardTypes;
-using DG.Tweening;
 using Common.GameLogic.Unity.Animation;
 using Rivals.GameLogic.Config.RandomCards;
 

@@ -19,16 +19,13 @@ using Rivals.GameLogic.Model.CardTypes;
 using UnityGameBase.Core.Globalization;
 using UnityGameBase.Unity.Globalization;
 using UnityGameBase.Core;
-using Stores.Model;
 using UnityGameBase.Core.Resources;
 using Rivals.DragInput;
 using Common.Unity.Matchmaking;
 using Common.Net.CollectionService;
 using Rivals.GameLogic.Config.RandomCards;
 using Common.Unity.UI;
-using EasyMobile;
 using Rivals.Unity;
-using DG.Tweening;
 
 namespace Rivals.Unity
 {

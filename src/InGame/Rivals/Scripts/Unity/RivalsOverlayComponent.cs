@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityGameBase.Core.XUI;
-using SmartLocalization;
 using UnityGameBase.Core.Globalization;
 using UnityGameBase.Unity.Globalization;
 using Rivals.GameLogic.Model;

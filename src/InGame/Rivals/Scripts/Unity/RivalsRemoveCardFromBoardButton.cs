@@ -1,6 +1,5 @@
 using UnityEngine;
 using Rivals.GameLogic.Model;
-using SmartLocalization;
 using Rivals.GameLogic.Config;
 using UnityGameBase.Core.XUI;
 using Common.GameLogic.Model;

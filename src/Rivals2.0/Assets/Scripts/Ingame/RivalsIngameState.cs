@@ -16,7 +16,6 @@ using Common.Unity.Utilities;
 using Common.Utils;
 using Common.Vendors.GameSparks;
 using Common.Vendors.GameSparks.RuntimeAndThinClient.Model;
-using ExitGames.Client.Photon;
 using GameHub.Profile;
 using GameHub.RivalsGameHub;
 using Rivals.Drafting;

@@ -5,7 +5,6 @@ using Common.Unity.Utilities;
 using Common.Net;
 using Common.GameLogic.Model;
 using GameHub.Screens;
-using Jam;
 
 namespace GameHub.States
 {

@@ -10,7 +10,6 @@ using GameHub.Controllers;
 using Assets.GameHub.GameLogic.Utilities;
 using Rivals.Unity;
 using Rivals.GameLogic.Model;
-using Jam;
 
 namespace GameHub.States
 {

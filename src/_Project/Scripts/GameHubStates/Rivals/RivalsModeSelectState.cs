@@ -5,7 +5,6 @@ using Common.Unity;
 using Common.Unity.Utilities;
 using Common.Net;
 using GameHub.Screens;
-using Jam;
 using Cyrevio.GameLogic.Utilities;
 
 namespace GameHub.States

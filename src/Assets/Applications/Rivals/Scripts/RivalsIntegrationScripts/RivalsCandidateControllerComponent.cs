@@ -9,7 +9,6 @@ using Common.GameLogic.Unity;
 using Common.Net;
 using UnityEngine;
 using UnityGameBase;
-using RSG;
 using Rivals.GameLogic.Utilities;
 
 namespace Rivals.Unity

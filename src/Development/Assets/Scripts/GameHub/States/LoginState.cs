@@ -8,7 +8,6 @@ using GameHub.Screens;
 using GameSparks.Core;
 using UnityEngine;
 using UnityEngine.Analytics;
-using UnityEngine.XUI;
 using UnityGameBase.Core.Globalization;
 using UnityGameBase.Core.Utils;
 using UnityGameBase.Core.XUI;

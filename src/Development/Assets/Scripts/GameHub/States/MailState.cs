@@ -8,7 +8,6 @@ using Common.Screens.Overlay;
 using Common.Unity.Utilities;
 using GameHub.Screens;
 using GameSparks.RT;
-using UnityEngine.XUI;
 using UnityGameBase.Core.XUI;
 
 namespace GameHub.States

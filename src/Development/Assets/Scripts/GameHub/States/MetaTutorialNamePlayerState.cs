@@ -3,7 +3,6 @@ using Common.Net;
 using Common.Screens;
 using Common.Unity.Utilities;
 using UnityEngine;
-using UnityEngine.XUI;
 using UnityGameBase.Core.XUI;
 
 namespace GameHub.States

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Collections;
 using System.Collections.Generic;
-using SimpleJSON;
 using UnityEngine;
 using Thrift.Utilities;
 using UnityGameBase.Core.IO;

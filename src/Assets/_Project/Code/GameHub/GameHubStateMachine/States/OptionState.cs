@@ -8,7 +8,6 @@ using Common.Unity.Utilities;
 using GameHub.Screens;
 using GameHub.Views;
 using GameHub.Views.MenuDisplays;
-using Pixelplacement.XUI;
 using UnityEngine;
 using UnityEngine.Analytics;
 using UnityGameBase;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Cyrevio.GameLogic.Model;
 using Common.GameLogic.Actions;
 using Common.GameLogic.Model;
-using SimpleJSON;
 using Cyrevio.GameLogic.Rules;
 using UnityEngine;
 

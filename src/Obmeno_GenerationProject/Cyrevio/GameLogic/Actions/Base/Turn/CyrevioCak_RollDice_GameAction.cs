@@ -2,7 +2,6 @@ using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Rules;
 using Common.GameLogic.Actions;
 using Common.GameLogic.Model;
-using SimpleJSON;
 using System.Collections.Generic;
 
 namespace Cyrevio.GameLogic.Actions

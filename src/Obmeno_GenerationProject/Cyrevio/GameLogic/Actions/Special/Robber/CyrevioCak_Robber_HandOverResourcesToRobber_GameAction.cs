@@ -1,7 +1,6 @@
 using Cyrevio.GameLogic.Model;
 using Common.GameLogic.Actions;
 using Common.GameLogic.Model;
-using SimpleJSON;
 using System.Collections.Generic;
 using Cyrevio.GameLogic.Rules;
 

@@ -1,7 +1,6 @@
 using Common.GameLogic.Actions;
 using Common.GameLogic.Model;
 using Cyrevio.GameLogic.Model;
-using SimpleJSON;
 using System.Collections.Generic;
 using Cyrevio.GameLogic.Rules;
 using UnityEngine;
