@@ -4,7 +4,6 @@ using Common.Screens.Overlay;
 using Common.Unity.Utilities;
 using UnityEngine;
 using UnityGameBase.Core.Globalization;
-using UnityGameBase.Core.Screens;
 using UnityGameBase.Core.XUI;
 using UnityEngine.Analytics;
 using System;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Cyrevio.GameLogic.Model;
 using UnityEngine;
 using UnityGameBase.Core.XUI;
-using UnityGameBase.Game.Resource;
 
 [ExecuteInEditMode]
 public class ResourceCard : MonoBehaviour

@@ -3,7 +3,6 @@ using UnityEngine;
 using Common.Unity;
 using UnityGameBase;
 using UnityGameBase.Core.XUI;
-using UnityGameBase.Game.Resource;
 
 namespace Cyrevio.Unity.UI
 {

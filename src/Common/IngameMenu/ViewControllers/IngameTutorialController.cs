@@ -28,10 +28,7 @@ using Common.Unity.Utilities;
 using Common.Utility;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityGameBase.Core.Utility;
 using UnityGameBase.Core.XUI;
-using UnityGameBase.IGconfig;
-using UnityGameBase.Localization;
 
 namespace Common.IngameMenu.ViewControllers
 {

@@ -23,7 +23,6 @@ using Common.Unity.UI.ReceiveBooty;
 using Common.Unity.UI.ShopButton;
 using Common.Unity.UI.ToastMessages;
 using Rivals.Unity.UI.PlayerView;
-using UnityGameBase.Core.Utility;
 using UnityGameBase.Core.XUI;
 
 namespace Common.IngameMenu.ViewControllers

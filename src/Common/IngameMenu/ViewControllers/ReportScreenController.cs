@@ -13,7 +13,6 @@ using Common.Unity;
 using Common.Unity.Utilities;
 using Common.Unity.UI.SocialLog;
 using UnityEngine;
-using UnityGameBase.Core.Utility;
 using UnityGameBase.Core.XUI;
 
 namespace Common.IngameMenu.ViewControllers

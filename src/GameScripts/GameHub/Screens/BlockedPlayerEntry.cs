@@ -7,7 +7,6 @@ using Common.Unity.Utilities;
 using Common.Screens.Overlay;
 using UnityGameBase.Core.Globalization;
 using Common.Prefs.Logging;
-using UnityGameBase.Core.Logging.Logger;
 using Common.Net.Players;
 
 namespace GameHub.Screens

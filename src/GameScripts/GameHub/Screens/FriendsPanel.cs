@@ -6,7 +6,6 @@ using Common.Net.Players;
 using Common.Unity.Configuration;
 using Common.Unity.Utilities;
 using UnityGameBase.Core.Globalization;
-using UnityGameBase.Core.Logging.Logger;
 using Common.Screens;
 using System.Collections.Generic;
 using Common.Prefs.Logging;

@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityGameBase.Core.XUI;
 using System;
-using UnityGameBase.Core.XUI.Layer;
 using UnityGameBase.Core.Utils;
-using UnityGameBase.Core.XUI.Composite;
 using Common.Loca;
 using Common.Shared.GUI;
 using Common.Unity.GUI;

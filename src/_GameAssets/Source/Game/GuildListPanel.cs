@@ -8,7 +8,6 @@ using Common.Net.JsonDataObjects;
 using Common.JsonDataObjects;
 using Common.Unity.UI;
 using UnityGameBase.Core.Input;
-using UnityGameBase.Core.ApplicationCore;
 using Common.Unity.Utilities;
 
 namespace GameHub.Screens

@@ -9,7 +9,6 @@ using UnityGameBase.Core.Globalization;
 using UnityGameBase.Core.XUI;
 using Common.JsonDataObjects;
 using UnityGameBase.Core.Input;
-using UnityGameBase.Core.ApplicationCore;
 using Common.Unity.Utilities;
 
 namespace GameHub.Screens

@@ -11,7 +11,6 @@ using Common.Unity.UI;
 using Common.Unity.UI.ToolTips;
 using Common.Net.JsonDataObjects;
 using UnityGameBase.Core.Input;
-using UnityGameBase.Core.ApplicationCore;
 using GameHub.Misc;
 using Utils = Common.Unity.Utilities.Utils;
 

@@ -5,8 +5,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Assertions;
-using UnityGameBase.Core.Debug;
-using UnityGameBase.Core.Net;
 
 namespace Common.Promotion
 {

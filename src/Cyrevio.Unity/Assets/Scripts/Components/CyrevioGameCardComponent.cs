@@ -8,9 +8,7 @@ namespace Cyrevio.Unity.Components
 {
     using UnityEngine;
 
-    using UnityGameBase.Core.Settings;
     using UnityGameBase.Core.XUI;
-    using UnityGameBase.Core.Utilities;
     
     
     [ExecuteInEditMode]

@@ -16,7 +16,6 @@ namespace Cyrevio.Unity.Components
     using UnityEngine;
 
     using UnityGameBase;
-    using UnityGameBase.Core.Utilities;
 
     public class CyrevioGameCardSpawnComponent : GameComponent<GameRoot>
     {

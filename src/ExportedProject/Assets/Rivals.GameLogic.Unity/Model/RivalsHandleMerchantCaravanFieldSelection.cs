@@ -1,11 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityGameBase;
-using UnityGameBase.Core.Attributes;
 using UnityGameBase.Core.Input;
 using UnityGameBase.Core.Utils;
-using UnityGameBase.Framework.Systems.Tweens;
-using UnityGameBase.Platform.GameAssets;
 using Common.Unity.Renderers;
 using Common.GameLogic.Controllers;
 using Common.GameLogic.Model;

@@ -10,7 +10,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityGameBase.Core.BackEnd;
 using UnityGameBase.Core.Globalization;
 using UnityGameBase.Core.XUI;
 

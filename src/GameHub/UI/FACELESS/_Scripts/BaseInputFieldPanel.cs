@@ -2,7 +2,6 @@ using Common.Unity.Utilities;
 using System;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityGameBase.Core.BackEnd;
 using UnityGameBase.Core.XUI;
 
 namespace GameHub.Screens

@@ -3,7 +3,6 @@ using Common.Unity.Utilities;
 using GameHub.Misc.ScreenAnimation;
 using System;
 using UnityEngine;
-using UnityGameBase.Core.BackEnd;
 using UnityGameBase.Core.XUI;
 
 namespace GameHub.Screens

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityGameBase.Core.XUI;
 using UnityGameBase.Core.Globalization;
-using UnityGameBase.Unity.Globalization;
 using Rivals.GameLogic.Model;
 using Image = UnityGameBase.Core.XUI.Image;
 

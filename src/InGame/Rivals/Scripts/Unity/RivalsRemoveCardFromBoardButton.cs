@@ -4,7 +4,6 @@ using Rivals.GameLogic.Config;
 using UnityGameBase.Core.XUI;
 using Common.GameLogic.Model;
 using System;
-using UnityGameBase.Unity.Utilities;
 using Common.GameLogic.Net;
 using Common.GameLogic.Net.Protocol.Commands;
 using Rivals.GameLogic.Config.RandomCards;

@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityGameBase.Core.Globalization;
-using UnityGameBase.Core.Logging.Logger;
 using UnityGameBase.Core.XUI;
 using GameHub.Misc;
 

@@ -6,7 +6,6 @@ using System.Collections;
 using Common.Unity.Utilities;
 using System.Collections.Generic;
 using UnityGameBase.Core.Globalization;
-using UnityGameBase.Core.Logging.Logger;
 using UnityGameBase.Core.XUI;
 using Common.Screens.Overlay;
 using Common.Prefs.Logging;

@@ -4,13 +4,11 @@ using Common.Net;
 using Common.Screens;
 using Common.Unity.Configuration;
 using Common.Unity.Utilities;
-using UnityGameBase.Core.Logging.Logger;
 using Common.Prefs.Logging;
 using Common.Screens.Overlay;
 using System.Collections.Generic;
 using UnityGameBase.Core.Globalization;
 using Common.Net.Players;
-using UnityGameBase.Core.Helpers;
 using Common.Unity;
 
 namespace GameHub.Screens

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityGameBase.Core.XUI;
 using System;
 using UnityGameBase.Core.Utils;
-using UnityGameBase.Core.XUI.Composite;
 using System.Collections.Generic;
 using Common.Loca;
 using Common.Shared.GUI;

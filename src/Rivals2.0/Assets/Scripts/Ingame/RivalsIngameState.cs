@@ -34,9 +34,6 @@ using UnityEngine.UI;
 using UnityGameBase.Core;
 using UnityGameBase.Core.Utils;
 using UnityGameBase.Core.XUI;
-using UnityGameBase.Core.XUI.Animation;
-using UnityGameBase.Core.XUI.Composite;
-using UnityGameBase.Core.XUI.Layer;
 using Action = System.Action;
 using Common.Vendors.GameSparks.RuntimeAndThinClient.Responses;
 

@@ -15,8 +15,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using UnityGameBase;
-using UnityGameBase.Core.Packages;
-using UnityGameBase.Core.XText;
 using UnityGameBase.Core.XUI;
 
 namespace Common.Unity.UI

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityGameBase.Core.Globalization;
-using UnityGameBase.Core.Logging;
 
 namespace Common.Unity.GameLog
 {

@@ -9,7 +9,6 @@ using Rivals.Unity.Components;
 using UnityEngine;
 using UnityGameBase;
 using UnityGameBase.Core.Input;
-using UnityGameBase.Core.Scripts.Unity.Shell;
 using UnityGameBase.Core.Utils;
 
 namespace Rivals.GameLogic.Model

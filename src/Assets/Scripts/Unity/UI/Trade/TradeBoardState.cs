@@ -12,9 +12,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityGameBase.Core.Globalization;
-using UnityGameBase.Core.Tween;
 using UnityGameBase.Core.XUI;
-using UnityGameBase.Core.Utilities;
 using Cyrevio.GameLogic.Model;
 using Common.IngameMenu.ViewControllers;
 

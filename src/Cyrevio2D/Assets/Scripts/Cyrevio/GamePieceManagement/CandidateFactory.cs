@@ -19,8 +19,6 @@ using Cyrevio.GamePieceManagement;
 using Common.GameLogic.Model;
 using Cyrevio.Unity.UI.Buttons;
 using Cyrevio.GameLogic.Services;
-using UnityGameBase.Core.SerializationProxies.Game;
-using UnityGameBase.Core.SerializationProxies.Game.CommandPattern;
 using UnityGameBase.Core.XUI;
 using UnityGameBase.Core.Globalization;
 using Common.Unity.Audio;

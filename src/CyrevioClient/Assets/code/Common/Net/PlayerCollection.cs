@@ -6,7 +6,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityGameBase;
 using UnityGameBase.Core;
-using UnityGameBase.UI;
 
 namespace Common.Net
 {

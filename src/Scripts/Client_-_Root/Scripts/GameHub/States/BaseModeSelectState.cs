@@ -13,8 +13,6 @@ using GameHub.Screens;
 using UnityEngine;
 using UnityGameBase;
 using UnityGameBase.Core.Globalization;
-using UnityGameBase.Core.Metrics;
-using UnityGameBase.Screens.ScreenComponents.Buttons;
 
 namespace GameHub.States
 {

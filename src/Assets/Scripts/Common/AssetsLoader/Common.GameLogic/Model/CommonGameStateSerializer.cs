@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Thrift.Utilities;
 using UnityGameBase.Core.IO;
-using UnityGameBase.Core.Util;
 
 using Common.Filesystem.Model;
 using Common.Net;

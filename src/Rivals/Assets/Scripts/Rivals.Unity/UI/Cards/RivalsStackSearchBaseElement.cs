@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using Rivals.GameLogic.Model;
-using UnityGameBase.UnityUtility;
 
 using Rivals.DragInput;
 

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using Rivals.Unity.Components;
-using UnityGameBase.Core.Utility;
 using Common.GameLogic.Model;
 using Rivals.GameLogic.Model;
 using Rivals.DragInput;

@@ -8,8 +8,6 @@ using Common.Net;
 using Common.IngameMenu.ViewControllers;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityGameBase.Core.Unity.Utilitys;
-using UnityGameBase.Core.Utilities;
 using UnityGameBase.Core.XUI;
 
 namespace Common.IngameMenu.Screens

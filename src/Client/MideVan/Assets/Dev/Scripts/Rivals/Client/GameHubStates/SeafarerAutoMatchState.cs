@@ -1,7 +1,6 @@
 using Common.Net;
 using UnityGameBase.Core;
 using UnityGameBase.Core.Globalization;
-using UnityGameBase.Core.Screens.Overlay;
 using UnityGameBase.Core.Utils;
 using UnityGameBase.Core.XUI;
 using Common.Screens.Overlay;

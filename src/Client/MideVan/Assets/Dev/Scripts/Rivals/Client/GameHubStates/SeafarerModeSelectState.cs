@@ -4,7 +4,6 @@ using GameHub.Screens;
 using UnityEngine;
 using UnityGameBase.Core;
 using UnityGameBase.Core.Globalization;
-using UnityGameBase.Core.Screens.Overlay;
 using UnityGameBase.Core.Utils;
 using UnityGameBase.Core.XUI;
 using Cyrevio.GameLogic.Utilities;

@@ -7,7 +7,6 @@ using Common.Unity.Utilities;
 using UnityEngine;
 using UnityGameBase.Core;
 using UnityGameBase.Core.Globalization;
-using UnityGameBase.Core.Screens.Overlay;
 using UnityGameBase.Core.XUI;
 
 namespace GameHub.States

@@ -6,7 +6,6 @@ using UnityEngine;
 using UnityGameBase.Core;
 
 using UnityGameBase.Core.Globalization;
-using UnityGameBase.Core.Screens.Overlay;
 using UnityGameBase.Core.Utils;
 
 using Common.Screens.Overlay;
