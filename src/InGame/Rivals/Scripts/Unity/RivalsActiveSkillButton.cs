@@ -1,20 +1,14 @@
 using UnityEngine;
 using Rivals.GameLogic.Config;
 using UnityGameBase.Core.XUI;
-using SmartLocalization;
 using UnityGameBase.Core.Globalization;
-using UnityGameBase.Unity.Globalization;
 using Rivals.GameLogic.Model;
-using UnityGameBase.Core.Resources;
 using Common.GameLogic.Unity;
 using Common.Unity;
 using Common.GameLogic.Model;
-using UnityGameBase.Core.Sound;
-using UnityGameBase.Unity.Sound;
 using Common.GameLogic.Controllers;
 using Common.GameLogic.Model.Abstract;
 using Rivals.GameLogic.Model.CardTypes;
-using DG.Tweening;
 using Common.GameLogic.Unity.Animation;
 using Rivals.GameLogic.Config.RandomCards;
 

@@ -7,8 +7,6 @@ using UnityGameBase.Core.XUI;
 using Rivals.Unity.Components;
 using Common.GameLogic.Model;
 using Common.GameLogic.Unity;
-using UnityGameBase.Core.Sound;
-using UnityGameBase.Unity.Sound;
 using Rivals.GameLogic.Config;
 using Common.GameLogic.Net;
 using Common.GameLogic.Unity.CommandProcessors;
@@ -17,18 +15,13 @@ using Common.Unity;
 using UnityEngine.Events;
 using Rivals.GameLogic.Model.CardTypes;
 using UnityGameBase.Core.Globalization;
-using UnityGameBase.Unity.Globalization;
 using UnityGameBase.Core;
-using Stores.Model;
-using UnityGameBase.Core.Resources;
 using Rivals.DragInput;
 using Common.Unity.Matchmaking;
 using Common.Net.CollectionService;
 using Rivals.GameLogic.Config.RandomCards;
 using Common.Unity.UI;
-using EasyMobile;
 using Rivals.Unity;
-using DG.Tweening;
 
 namespace Rivals.Unity
 {

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityGameBase.Core.XUI;
-using SmartLocalization;
 using UnityGameBase.Core.Globalization;
-using UnityGameBase.Unity.Globalization;
 using Rivals.GameLogic.Model;
 using Image = UnityGameBase.Core.XUI.Image;
 

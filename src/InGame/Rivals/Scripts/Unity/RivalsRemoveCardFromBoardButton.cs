@@ -1,11 +1,9 @@
 using UnityEngine;
 using Rivals.GameLogic.Model;
-using SmartLocalization;
 using Rivals.GameLogic.Config;
 using UnityGameBase.Core.XUI;
 using Common.GameLogic.Model;
 using System;
-using UnityGameBase.Unity.Utilities;
 using Common.GameLogic.Net;
 using Common.GameLogic.Net.Protocol.Commands;
 using Rivals.GameLogic.Config.RandomCards;

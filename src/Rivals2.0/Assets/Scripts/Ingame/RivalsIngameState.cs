@@ -16,7 +16,6 @@ using Common.Unity.Utilities;
 using Common.Utils;
 using Common.Vendors.GameSparks;
 using Common.Vendors.GameSparks.RuntimeAndThinClient.Model;
-using ExitGames.Client.Photon;
 using GameHub.Profile;
 using GameHub.RivalsGameHub;
 using Rivals.Drafting;
@@ -35,9 +34,6 @@ using UnityEngine.UI;
 using UnityGameBase.Core;
 using UnityGameBase.Core.Utils;
 using UnityGameBase.Core.XUI;
-using UnityGameBase.Core.XUI.Animation;
-using UnityGameBase.Core.XUI.Composite;
-using UnityGameBase.Core.XUI.Layer;
 using Action = System.Action;
 using Common.Vendors.GameSparks.RuntimeAndThinClient.Responses;
 

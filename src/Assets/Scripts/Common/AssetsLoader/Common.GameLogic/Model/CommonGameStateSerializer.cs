@@ -2,11 +2,9 @@ using System;
 using System.IO;
 using System.Collections;
 using System.Collections.Generic;
-using SimpleJSON;
 using UnityEngine;
 using Thrift.Utilities;
 using UnityGameBase.Core.IO;
-using UnityGameBase.Core.Util;
 
 using Common.Filesystem.Model;
 using Common.Net;
