@@ -1,0 +1,8 @@
+namespace Common.GameLogic.Model
+{
+  public enum GameType
+  {
+    Cyrevio = 0,
+    Rivals = 1,
+  }
+}

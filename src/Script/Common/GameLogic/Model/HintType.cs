@@ -1,0 +1,7 @@
+namespace Common.GameLogic.Model
+{
+  public enum HintType
+  {
+    ActionNotAvailable = 0,
+  }
+}

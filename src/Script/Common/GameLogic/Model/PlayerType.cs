@@ -1,0 +1,8 @@
+namespace Common.GameLogic.Model
+{
+  public enum PlayerType
+  {
+    Human = 0,
+    PermanentAI = 1,
+  }
+}
