@@ -1,0 +1,7 @@
+namespace Common.Filesystem.Model
+{
+  public enum SaveGameType
+  {
+    LocalGame = 0,
+  }
+}
