@@ -272,7 +272,7 @@ public class GameLogic
 		if(ActionContext.HasSystemActions(gameState) == true)
 		{
 			List<CommonGameActionState> playedActions = new List<CommonGameActionState>();
-			var lastPlayedResult = ActionContext.PlaySystemActions(gameState, out playedActions);
+			var lastPlayedResult = ActionContext.PlaySystemActions(gameState, ref playedActions);
 			foreach (var connection in playerConnections.Values)
 			{
 				connection.Transport.SendSystemActionsPlayed(gameState, playedActions);
@@ -291,7 +291,7 @@ public class GameLogic
 		else if(ActionContext.HasAutomaticPlayerActions(gameState) == true)
 		{
 			List<CommonGameActionState> playedActions = new List<CommonGameActionState>();
-			var lastPlayedResult = ActionContext.PlayAutomaticPlayerActions(gameState, out playedActions);
+			var lastPlayedResult = ActionContext.PlayAutomaticPlayerActions(gameState, ref playedActions);
 			foreach (var connection in playerConnections.Values)
 			{
 				connection.Transport.SendAutomaticPlayerActionsPlayed(gameState, playedActions);

@@ -154,7 +154,7 @@ namespace Common.GameLogic.Actions
 
 		public enum ApplyActionResult
 		{
-			Successful,
+			NoError,
 			Failed,
 			GameEnded,
 			MissingPreviouslyAction
@@ -180,7 +180,7 @@ namespace Common.GameLogic.Actions
 					return ApplyActionResult.GameEnded;
 				}
 
-				return ApplyActionResult.Successful;
+				return ApplyActionResult.NoError;
 			}
 
 			if (actionState.UniqueId > (gameState.ContextState.NextUniqueId ?? int.MaxValue))
@@ -238,7 +238,7 @@ namespace Common.GameLogic.Actions
 			actions.Clear();
 			SaveCurrentGameState(gameState);
 
-			return ApplyActionResult.Successful;
+			return ApplyActionResult.NoError;
 		}
 
 
