@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Cyrevio.GameLogic.Model.Advanced
 {
-    class NumberChipRules
+    static class NumberChipRules
     {
         static double[] probability = { 1.0 / 36.0, 2.0 / 36.0, 3.0 / 36.0, 4.0 / 36.0, 5.0 / 36.0, 5.0 / 36.0, 4.0 / 36.0, 3.0 / 36.0, 2.0 / 36.0, 1.0 / 36.0 };
 
@@ -13,7 +13,7 @@ namespace Cyrevio.GameLogic.Model.Advanced
             return probability[ToIndex(valueChip)];
         }
 
-        public static int ToInt(ValueChipTypes valueChip)
+        public static int ToInt(this ValueChipTypes valueChip)
         {
             return (int)valueChip;
         }

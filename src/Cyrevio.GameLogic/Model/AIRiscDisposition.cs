@@ -1,0 +1,7 @@
+namespace Cyrevio.GameLogic.Model
+{
+  public enum AIRiscDisposition
+  {
+    High = 0
+  }
+}
