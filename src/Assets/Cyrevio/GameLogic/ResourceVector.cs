@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
-using Cyrevio.Communication.Model;
-using Cyrevio.Utilities;
 
 namespace Cyrevio.GameLogic.Model.Advanced
 {

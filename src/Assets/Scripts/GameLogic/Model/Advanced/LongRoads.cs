@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyrevio.GameLogic.Controllers.AI;
 using Cyrevio.GameLogic.Queries;
-using Cyrevio.GameLogic.Shared.Collections;
 
 namespace Cyrevio.GameLogic.Model.Advanced
 {
