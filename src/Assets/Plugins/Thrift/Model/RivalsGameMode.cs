@@ -1,0 +1,10 @@
+namespace Rivals.GameLogic.Model
+{
+  public enum RivalsGameMode
+  {
+    None = 0,
+    FirstCataner,
+    ThemeSets,
+    Duel
+  }
+}

@@ -1,0 +1,7 @@
+namespace Rivals.GameLogic.Model
+{
+  public enum RivalsHintId
+  {
+    NotValidInContext
+  }
+}

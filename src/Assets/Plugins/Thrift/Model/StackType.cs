@@ -1,0 +1,14 @@
+namespace Rivals.GameLogic.Model
+{
+  public enum StackType
+  {
+    DrawStack,
+    RoadStack,
+    SettlementStack,
+    CityStack,
+    RegionStack,
+    EventStack,
+    DiscardStack,
+    OpenBuildStack
+  }
+}

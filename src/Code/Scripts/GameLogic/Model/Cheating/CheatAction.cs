@@ -1,0 +1,11 @@
+namespace Rivals.GameLogic.Model.Cheating
+{
+  public enum CheatAction
+  {
+    Undefined = 0,
+    DiceResult,
+    EventCard,
+    DrawCard,
+    TurnResources
+  }
+}

@@ -1,0 +1,8 @@
+namespace Rivals.GameLogic.Model
+{
+  public enum RivalsHandleBaseRegionSelectionType
+  {
+    GainResources,
+    PayResources
+  }
+}
