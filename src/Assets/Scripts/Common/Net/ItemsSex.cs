@@ -1,0 +1,12 @@
+namespace Common.Net
+{
+    /// <summary>
+    /// Which avatar an item fits (the item definition's "sex").
+    /// </summary>
+    public enum ItemsSex
+    {
+        Both,
+        Male,
+        Female,
+    }
+}
