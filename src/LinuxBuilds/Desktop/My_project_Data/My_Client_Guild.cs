@@ -529,6 +529,7 @@ namespace GameSparks.Api.Requests{
         }
     }
     
+#if DUPLICATE_KEPT_IN_GAMESPARKSRT_LOGEVENTREQUEST // the same class stands in GameSparksRT/Requests/LogEventRequest.cs
     public class LogEventRequest_GUILD_DECLINE_ASPIRANT : GSTypedRequest<LogEventRequest_GUILD_DECLINE_ASPIRANT, LogEventResponse>
     {
         public LogEventRequest_GUILD_DECLINE_ASPIRANT() : base("LogEventRequest")
@@ -547,6 +548,7 @@ namespace GameSparks.Api.Requests{
             return this;
         }
     }
+#endif
     
     public class LogChallengeEventRequest_GUILD_DECLINE_ASPIRANT : GSTypedRequest<LogChallengeEventRequest_GUILD_DECLINE_ASPIRANT, LogChallengeEventResponse>
     {

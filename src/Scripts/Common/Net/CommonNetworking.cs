@@ -1,4 +1,3 @@
-using Common.Messaging;
 using Common.Unity.Utilities;
 using UnityEngine;
 using UnityGameBase;

@@ -1,5 +1,4 @@
 using Common.Net;
-using Common.PlayerAccount;
 using GameSparks.Core;
 using System;
 using System.Collections.Generic;

@@ -8,7 +8,6 @@ using Thrift.Protocol;
 using Thrift.Transport;
 using GameSparks.Core;
 using Common.GameLogic.Model;
-using Common.Utils;
 
 namespace Common.PlayerAccount.Almanac
 {

@@ -7,7 +7,6 @@ using Thrift.Collections;
 using Thrift.Protocol;
 using Thrift.Transport;
 using GameSparks.Core;
-using Common.Utils;
 
 namespace Common.PlayerAccount.Almanac
 {
