@@ -1,7 +1,6 @@
 using GameSparks.Api.Messages;
 using GameSparks.Api.Requests;
 using GameSparks.Api.Responses;
-using GameSparks.Api.Types;
 using GameSparks.Core;
 
 namespace GameSparks.Api.Requests{

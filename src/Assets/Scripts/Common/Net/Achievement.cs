@@ -142,7 +142,7 @@ namespace Common.Net
 
         public static EarnedAchievement Create(AchievementEarnedMessage message)
         {
-            return new EarnedAchievement { Id = message.AchievementShortCode, Name = message.AchievementName };
+            return new EarnedAchievement { Id = message.BaseData.GetString("achievementShortCode"), Name = message.BaseData.GetString("achievementName") };
         }
     }
 }
