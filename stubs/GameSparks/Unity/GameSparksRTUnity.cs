@@ -2,10 +2,9 @@
 // The stand-in service has no real-time server (it finds no matches): Connect reports the session not ready and
 // the data sent reaches no peer.
 using System;
-using GameSparks.RT;
 using UnityEngine;
 
-namespace GameSparks
+namespace GameSparks.RT
 {
     public class GameSparksRTUnity : MonoBehaviour
     {
