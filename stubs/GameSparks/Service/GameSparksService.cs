@@ -1,8 +1,10 @@
 // Plain in-process stand-in of the GameSparks service (stubs/GameSparks): the SDK's GSInstance hands it each request
 // and passes its answer back. Authentication, device authentication and registration answer with a signed-in player
-// whose id and display name are made from the request (user name or device id); every other request gets an answer
+// whose id and display name are made from the request (user name or device id); account details answer with that
+// player (no currency, empty script data), or say that nobody is signed in; every other request gets an answer
 // with no errors and no scriptData. It sends no messages of its own, finds no matches, and keeps nothing but the
 // signed-in player.
+using System.Collections.Generic;
 
 namespace GameSparks.Core
 {
@@ -31,11 +33,17 @@ namespace GameSparks.Core
                     if (userId != null && request.ContainsKey("displayName")) displayName = request.GetString("displayName");
                     break;
                 case ".AccountDetailsRequest":
-                    if (userId != null)
+                    // the signed-in player's account: no currency and no script data of his own
+                    if (userId == null)
                     {
-                        response.BaseData["userId"] = userId;
-                        response.BaseData["displayName"] = displayName;
+                        response.BaseData["error"] = new Dictionary<string, object> { { "authentication", "NOTAUTHORIZED" } };
+                        break;
                     }
+                    response.BaseData["userId"] = userId;
+                    response.BaseData["displayName"] = displayName;
+                    response.BaseData["currency1"] = 0L;
+                    response.BaseData["currency2"] = 0L;
+                    response.BaseData["scriptData"] = new Dictionary<string, object>();
                     break;
             }
             return response;
