@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Common.GameLogic.Diagnostics;
 using Common.GameLogic.Model;
 using Common.Net;
 using Common.Unity;

@@ -5,7 +5,6 @@ using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Model.Advanced;
 using Common.GameLogic.Communication;
 using Common.GameLogic.Model;
-using Common.GameLogic.Model.Interfaces;
 using UnityEngine;
 
 namespace Common.GameLogic.Controllers
