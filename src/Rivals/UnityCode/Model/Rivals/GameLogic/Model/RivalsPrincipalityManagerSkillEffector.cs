@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Rivals.GameLogic.Model.Skills;
 using UnityEngine;
 
 namespace Rivals.GameLogic.Model
