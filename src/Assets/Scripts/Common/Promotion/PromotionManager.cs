@@ -1,12 +1,9 @@
 using Common.Net;
-using Common.PlayerAccount;
 using GameSparks.Core;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Assertions;
-using UnityGameBase.Core.Debug;
-using UnityGameBase.Core.Net;
 
 namespace Common.Promotion
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Common.GameLogic.Diagnostics;
 using Common.GameLogic.Model;
 using Common.Net;
 using Common.Unity;
@@ -154,7 +153,7 @@ namespace Common.GameLogic.Actions
 
 		public enum ApplyActionResult
 		{
-			Successful,
+			NoError,
 			Failed,
 			GameEnded,
 			MissingPreviouslyAction
@@ -180,7 +179,7 @@ namespace Common.GameLogic.Actions
 					return ApplyActionResult.GameEnded;
 				}
 
-				return ApplyActionResult.Successful;
+				return ApplyActionResult.NoError;
 			}
 
 			if (actionState.UniqueId > (gameState.ContextState.NextUniqueId ?? int.MaxValue))
@@ -238,7 +237,7 @@ namespace Common.GameLogic.Actions
 			actions.Clear();
 			SaveCurrentGameState(gameState);
 
-			return ApplyActionResult.Successful;
+			return ApplyActionResult.NoError;
 		}
 
 
