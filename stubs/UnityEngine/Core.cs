@@ -99,7 +99,7 @@ namespace UnityEngine
     {
         internal static readonly List<GameObject> live = new List<GameObject>();
         internal readonly List<Component> components = new List<Component>();
-        internal bool inScene, keptOnLoad;
+        internal bool inScene, keptOnLoad, dying;
         bool active = true;
 
         public GameObject() : this("New Game Object") { }
@@ -273,12 +273,15 @@ namespace UnityEngine
 
         internal override void DestroyNow()
         {
-            if (destroyed) return;
+            if (destroyed || dying) return;
             if (activeInHierarchy) Deactivate();
+            dying = true;
             foreach (Transform child in transform.ChildrenCopy()) child.gameObject.DestroyNow();
-            foreach (var c in components.ToArray()) c.DestroyNow();
-            transform.parentInternal?.children.Remove(transform);
-            transform.parentInternal = null;
+            foreach (var c in components.ToArray()) if (!(c is Transform)) c.DestroyNow();
+            var t = transform;
+            t.parentInternal?.children.Remove(t);
+            t.parentInternal = null;
+            t.destroyed = true;
             live.Remove(this);
             base.DestroyNow();
         }
@@ -344,7 +347,7 @@ namespace UnityEngine
         internal override void DestroyNow()
         {
             if (destroyed) return;
-            if (this is Transform && !owner.destroyed) { Object.DestroyImmediate(owner); return; }
+            if (this is Transform) { if (!owner.dying) Object.DestroyImmediate(owner); return; }
             if (this is Behaviour b) b.BeforeDestroy();
             owner.components.Remove(this);
             base.DestroyNow();
@@ -550,6 +553,7 @@ namespace UnityEngine
         internal bool finished;
         object waiting;
         float waitUntil;
+        int yieldedAt;
         internal bool endOfFrame => waiting is WaitForEndOfFrame;
 
         public CoroutineRunner(MonoBehaviour owner, IEnumerator routine)
@@ -571,7 +575,7 @@ namespace UnityEngine
                 case WaitForSeconds _: return !atEndOfFrame && Time.time >= waitUntil;
                 case Coroutine c: return !atEndOfFrame && c.done;
                 case AsyncOperation op: return !atEndOfFrame && op.isDone;
-                default: return !atEndOfFrame;
+                default: return !atEndOfFrame && Time.frameCount > yieldedAt;
             }
         }
 
@@ -589,6 +593,7 @@ namespace UnityEngine
                 var y = top.Current;
                 if (y is IEnumerator nested) { stack.Push(nested); continue; }
                 waiting = y;
+                yieldedAt = Time.frameCount;
                 if (y is WaitForSeconds w) waitUntil = Time.time + w.seconds;
                 return;
             }
