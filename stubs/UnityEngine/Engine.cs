@@ -58,13 +58,32 @@ namespace UnityEngine
     public interface ILogger
     {
         bool logEnabled { get; set; }
+        LogType filterLogType { get; set; }
         void Log(object message);
+        void Log(string tag, object message);
+        void LogWarning(string tag, object message);
+        void LogError(string tag, object message);
+        void LogException(Exception exception);
+        void LogFormat(LogType logType, string format, params object[] args);
     }
 
+    // writes through Debug, with the tag before the message; types above filterLogType are dropped
     public class Logger : ILogger
     {
         public bool logEnabled { get; set; } = true;
-        public void Log(object message) { if (logEnabled) Debug.Log(message); }
+        public LogType filterLogType { get; set; } = LogType.Log;
+        bool Allowed(LogType type) => logEnabled && (type == LogType.Exception || type <= filterLogType);
+        public void Log(object message) { if (Allowed(LogType.Log)) Debug.Log(message); }
+        public void Log(string tag, object message) { if (Allowed(LogType.Log)) Debug.Log(tag + ": " + message); }
+        public void LogWarning(string tag, object message) { if (Allowed(LogType.Warning)) Debug.LogWarning(tag + ": " + message); }
+        public void LogError(string tag, object message) { if (Allowed(LogType.Error)) Debug.LogError(tag + ": " + message); }
+        public void LogException(Exception exception) { if (Allowed(LogType.Exception)) Debug.LogException(exception); }
+        public void LogFormat(LogType logType, string format, params object[] args)
+        {
+            if (!Allowed(logType)) return;
+            var text = string.Format(format, args);
+            if (logType == LogType.Log) Debug.Log(text); else if (logType == LogType.Warning) Debug.LogWarning(text); else Debug.LogError(text);
+        }
     }
 
     public static class Time
