@@ -79,9 +79,14 @@ namespace GameSparks.Api.Messages
 
         public MatchUpdatedMessage(GSData data) : base(data) { }
 
-        public GSEnumerable<MatchFoundMessage._Participant> Participants
+        public GSEnumerable<_Participant> Participants
         {
-            get { return new GSEnumerable<MatchFoundMessage._Participant>(response.GetObjectList("participants"), data => new MatchFoundMessage._Participant(data)); }
+            get { return new GSEnumerable<_Participant>(response.GetObjectList("participants"), data => new _Participant(data)); }
+        }
+
+        public class _Participant : MatchFoundMessage._Participant
+        {
+            public _Participant(GSData data) : base(data) { }
         }
 
         public override void NotifyListeners()
