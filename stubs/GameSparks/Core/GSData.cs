@@ -22,8 +22,6 @@ namespace GameSparks.Core
 
         public string JSON { get { return GSJson.To(_data); } }
 
-        public override string ToString() { return JSON; }
-
         public bool ContainsKey(string key) { return _data.ContainsKey(key); }
 
         object Value(string key)
@@ -117,8 +115,6 @@ namespace GameSparks.Core
 
         public GSRequestData(IDictionary<string, object> data) : base(data) { }
 
-        public GSRequestData(GSData data) : base(data == null ? null : data.BaseData) { }
-
         public GSRequestData Add(string key, object value)
         {
             GSData data = value as GSData;
@@ -130,8 +126,6 @@ namespace GameSparks.Core
 
         public GSRequestData AddNumber(string key, long value) { return Add(key, value); }
 
-        public GSRequestData AddNumber(string key, double value) { return Add(key, value); }
-
         public GSRequestData AddBoolean(string key, bool value) { return Add(key, value); }
 
         public GSRequestData AddObject(string key, GSData value) { return Add(key, value); }
@@ -139,16 +133,6 @@ namespace GameSparks.Core
         public GSRequestData AddStringList(string key, List<string> value)
         {
             return Add(key, value == null ? null : new List<object>(value));
-        }
-
-        public GSRequestData AddNumberList(string key, List<long> value)
-        {
-            return Add(key, value == null ? null : value.Cast<object>().ToList());
-        }
-
-        public GSRequestData AddObjectList(string key, List<GSData> value)
-        {
-            return Add(key, value == null ? null : value.Select(d => (object)(d == null ? null : d.BaseData)).ToList());
         }
     }
 
@@ -161,8 +145,6 @@ namespace GameSparks.Core
         }
 
         public GSObject(IDictionary<string, object> data) : base(data) { }
-
-        public string Type { get { return GetString("@class"); } }
 
         public static GSObject FromJson(string json)
         {

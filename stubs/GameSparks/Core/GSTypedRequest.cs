@@ -58,9 +58,5 @@ namespace GameSparks.Core
         public GSData Errors { get { return response.GetGSData("error"); } }
 
         public GSData ScriptData { get { return response.GetGSData("scriptData"); } }
-
-        public string RequestId { get { return response.GetString("requestId"); } }
-
-        public string JSON { get { return response.JSON; } }
     }
 }
