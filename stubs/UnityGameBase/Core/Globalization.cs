@@ -146,10 +146,11 @@ namespace UnityGameBase.Core.Localization
             return key ?? string.Empty;
         }
 
-        /// <summary>The two-letter name of this machine's language.</summary>
+        /// <summary>The two-letter name of this machine's language (English when the machine sets none).</summary>
         public static string GetSystemLanguageShort()
         {
-            return CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
+            var culture = CultureInfo.CurrentUICulture;
+            return culture.Equals(CultureInfo.InvariantCulture) ? "en" : culture.TwoLetterISOLanguageName;
         }
     }
 }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Common.GameLogic.Controllers;
 using Common.GameLogic.Model;
 using Common.GameLogic.Unity;
-using Game.BoardSystem.ContextStateMachine.UI;
 using Rivals.DragInput;
 using Rivals.GameLogic.Model;
 using UnityEngine;
