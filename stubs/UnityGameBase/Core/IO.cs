@@ -19,7 +19,6 @@ namespace UnityGameBase.Core.IO
         public string Path { get; private set; }
         public bool IsDone { get; internal set; }
         public bool FileExists { get; internal set; }
-        public Exception Error { get; internal set; }
 
         public string GetContent()
         {
@@ -81,7 +80,6 @@ namespace UnityGameBase.Core.IO
             }
             catch (Exception e)
             {
-                io.Error = e;
                 Debug.LogWarning("Storage: " + io.Path + ": " + e.Message);
             }
             io.IsDone = true;
