@@ -140,7 +140,7 @@ namespace UnityGameBase.Core.Utils
     /// <summary>Engine helpers.</summary>
     public static class UGBHelpers
     {
-        public static void SetLayerRecursively(Transform root, int layer)
+        public static void SetLayerRecursively(this Transform root, int layer)
         {
             root.gameObject.layer = layer;
             foreach (Transform child in root)
