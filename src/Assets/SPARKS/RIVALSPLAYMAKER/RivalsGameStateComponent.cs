@@ -6,7 +6,6 @@ using Common.Net;
 using Common.GameLogic.Unity;
 using Common.GameLogic.Controllers;
 using Common.GameLogic.Model;
-using Common.GameLogic.Utils;
 using GameSparks.RT;
 using Rivals.Unity;
 using Rivals.Unity.Components;

@@ -3,7 +3,6 @@ using Rivals.GameLogic.Rules;
 using Common.GameLogic.Controllers;
 using Common.GameLogic.Model;
 using Common.GameLogic.Unity;
-using Common.Unity.LocalizationComponents;
 using Common.Unity.Utilities;
 using UnityEngine;
 

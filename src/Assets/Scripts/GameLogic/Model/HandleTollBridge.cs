@@ -4,7 +4,6 @@ using Common.GameLogic.Model;
 using Common.GameLogic.Unity;
 using Common.Unity.Utilities;
 using Rivals.GameLogic.View;
-using Rivals.GameLogic.View.Factories;
 using UnityEngine;
 
 namespace Rivals.GameLogic.Model

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityGameBase;
 using UnityGameBase.Core.Input;
 using UnityGameBase.Core.Utils;
-using Common.Unity.Renderers;
 using Common.GameLogic.Controllers;
 using Common.GameLogic.Model;
 using Common.GameLogic.Unity;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Common.GameLogic.Controllers;
 using Common.GameLogic.Model;
-using Common.GameLogic.Rules;
 using Common.GameLogic.Unity;
 using Rivals.Unity;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using Common.GameLogic.Model;
-using Common.GameLogic.Rules;
 using Common.GameLogic.Unity;
 using Rivals.GameLogic.Rules;
 using Rivals.Unity;

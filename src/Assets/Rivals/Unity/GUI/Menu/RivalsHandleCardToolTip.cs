@@ -1,9 +1,7 @@
 using Common.Unity;
 using Common.Unity.Animation;
-using Common.Unity.Components;
 using Common.Unity.Utilities;
 using Rivals.GameLogic.Game;
-using Rivals.GameLogic.Game.Content;
 using Rivals.Unity;
 using Rivals.Unity.Components;
 using UnityEngine;

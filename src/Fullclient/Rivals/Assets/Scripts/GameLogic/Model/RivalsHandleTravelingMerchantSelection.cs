@@ -6,6 +6,7 @@ using Rivals.GameLogic.Rules;
 using Rivals.Unity;
 using Rivals.Unity.UI.BubbleSystem;
 using UnityEngine;
+using UnityGameBase;
 
 namespace Rivals.GameLogic.Model
 {

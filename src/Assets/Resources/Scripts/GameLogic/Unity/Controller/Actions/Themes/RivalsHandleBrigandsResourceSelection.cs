@@ -7,7 +7,6 @@ using Common.Screens;
 using Common.Screens.Overlay;
 using UnityGameBase.Core.Globalization;
 using Rivals.Unity;
-using Rivals.GameLogic.Rules.Base;
 using Rivals.GameLogic.Rules;
 using Common.GameLogic.Controllers;
 
