@@ -3,7 +3,6 @@ using GameSparks.Core;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Assertions;
 
 namespace Common.Promotion
 {
