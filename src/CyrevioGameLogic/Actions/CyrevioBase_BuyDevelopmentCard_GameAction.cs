@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Cyrevio.GameLogic.Rules;
 using Cyrevio.GameLogic.Operations;
 using Common.GameLogic.Model;
-using Common.GameView.ViewControllers;
 using Common.Unity.Utilities;
 using Common.IngameMenu.ViewControllers;
 using Common.GameLogic.Actions;

@@ -30,7 +30,7 @@ namespace Cyrevio.GameLogic.Game
 
             if (allRules.GameRules.ContainsKey(ruleId))
             {
-                List<CyrevioGameActionId> enabledActions = allRules.GameRules[ruleId];
+                List<CyrevioGameActionId> enabledActions = new List<CyrevioGameActionId>(allRules.GameRules[ruleId]);
                 foreach (CyrevioGameActionId gameActionId in enabledActions)
                 {
                     if (ruleId != CyrevioGameRuleId.TutorialBasis && ruleId != CyrevioGameRuleId.TutorialCak && ruleId != CyrevioGameRuleId.TutorialSf)

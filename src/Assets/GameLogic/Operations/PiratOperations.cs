@@ -1,4 +1,3 @@
-using Cyrevio.GameLogic.Common.State;
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Queries;
 using Cyrevio.GameLogic.Utilities;

@@ -1,8 +1,6 @@
-using Cyrevio.GameLogic.Common.State;
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Model.Advanced;
 using Cyrevio.Unity.Components;
-using Cak.Debug;
 using Common.GameLogic.Communication;
 using Common.GameLogic.Model;
 using Common.Unity;

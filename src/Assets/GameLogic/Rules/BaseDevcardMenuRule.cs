@@ -1,6 +1,5 @@
 using System;
 using Cyrevio.GameLogic.Model;
-using Cak.State;
 using Cyrevio.GameLogic.Operations;
 
 namespace Cyrevio.GameLogic.Rules {

@@ -12,6 +12,7 @@ using Common.GameLogic.Unity;
 using Common.IngameMenu.ViewControllers;
 using Common.Unity.Utilities;
 using UnityEngine;
+using ProgressCard = Cyrevio.GameLogic.Model.ProgressCard;
 
 namespace Cyrevio.GameLogic.Controllers
 {

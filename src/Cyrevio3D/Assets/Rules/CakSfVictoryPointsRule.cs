@@ -1,7 +1,5 @@
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Queries;
-using Cyrevio.GameLogic.Rules.Cak;
-using Cyrevio.GameLogic.Rules.Seafarer;
 using Cyrevio.GameLogic.Utilities;
 using System;
 

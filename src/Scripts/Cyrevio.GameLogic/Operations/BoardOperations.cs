@@ -1,6 +1,5 @@
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Queries;
-using Cyrevio.Unity.Providers;
 using System.Collections.Generic;
 
 namespace Cyrevio.GameLogic.Operations

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Queries;
 using Cyrevio.GameLogic.Model.Advanced;
-using Cyrevio.GameLogic.Model.DefaultData;
 
 namespace Cyrevio.GameLogic.Rules
 {

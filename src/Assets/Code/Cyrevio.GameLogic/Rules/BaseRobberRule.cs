@@ -2,11 +2,9 @@ using System.Collections.Generic;
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Operations;
 using Cyrevio.GameLogic.Queries;
-using Cyrevio.GameLogic.Model.DefaultData;
 using Cyrevio.GameLogic.Model.Advanced;
 using Cyrevio.GameLogic.Controllers.AI;
 using Common.GameLogic.Model;
-using Cyrevio.GameLogic.Model.Default;
 using Common.Unity.Utilities;
 using Common.IngameMenu.ViewControllers;
 

@@ -1,5 +1,4 @@
 using Cyrevio.GameLogic.Model;
-using Cyrevio.GameLogic.Model.Default;
 
 namespace Cyrevio.GameLogic.Rules
 {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Common.GameLogic.Model;
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Queries;
 

@@ -1,4 +1,5 @@
 using Cyrevio.GameLogic.Model;
+using Cyrevio.GameLogic.Operations;
 using Cyrevio.GameLogic.Queries;
 using Cyrevio.GameLogic.Utilities;
 using Common.GameLogic.Model;

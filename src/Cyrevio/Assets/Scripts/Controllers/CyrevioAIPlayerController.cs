@@ -13,6 +13,7 @@ using Cyrevio.Unity.Components;
 using Common.GameLogic.Controllers;
 using Common.GameLogic.Model;
 using Common.GameLogic.Unity;
+using ProgressCard = Cyrevio.GameLogic.Model.ProgressCard;
 
 #endregion
 

@@ -2,7 +2,6 @@ using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Operations;
 using Cyrevio.GameLogic.Queries;
 using System.Collections.Generic;
-using Cyrevio.GameLogic.Rules.Seafarer;
 
 namespace Cyrevio.GameLogic.Rules
 {

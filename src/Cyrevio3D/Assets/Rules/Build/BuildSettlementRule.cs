@@ -1,7 +1,6 @@
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Operations;
 using Cyrevio.GameLogic.Queries;
-using Cyrevio.GameLogic.Rules.Seafarer;
 using System.Collections.Generic;
 
 namespace Cyrevio.GameLogic.Rules

@@ -6,6 +6,7 @@ using Common.GameLogic.Model;
 
 namespace Cyrevio.GameLogic.Rules.Cheating
 {
+    using DevelopmentCard = Cyrevio.GameLogic.Model.DevelopmentCard; // the global DevelopmentCard is the card view
     public static class CheatRule
     {
         public static bool IsValid( CyrevioGameState gameState, int playerId )

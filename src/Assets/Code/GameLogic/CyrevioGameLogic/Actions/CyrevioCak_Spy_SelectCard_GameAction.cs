@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Common.GameLogic.Actions;
 using Cyrevio.GameLogic.Rules;
 using Common.GameLogic.Model;
-using Cyrevio.GameLogic.Diagnostics;
 
 namespace Cyrevio.GameLogic.Actions {
     public static class CyrevioCak_Spy_SelectCard_GameAction {

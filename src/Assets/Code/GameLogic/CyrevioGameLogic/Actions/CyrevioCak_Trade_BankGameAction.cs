@@ -1,10 +1,8 @@
 using Common.GameLogic.Actions;
 using System.Collections.Generic;
-using Common.EasyAssetStatistics;
 using Cyrevio.GameLogic.Model;
 using Common.GameLogic.Model;
 using Cyrevio.GameLogic.Rules.Trade;
-using Common.GameLogic.Rules;
 
 namespace Cyrevio.GameLogic.Actions {
     public static class CyrevioCak_Trade_Bank_GameAction {

@@ -1,6 +1,5 @@
 using Common.GameLogic.Actions;
 using System.Collections.Generic;
-using Common.EasyAssetStatistics;
 using Cyrevio.GameLogic.Model;
 using Common.GameLogic.Model;
 using Cyrevio.GameLogic.Rules.Trade;

@@ -1,6 +1,5 @@
 using Cyrevio.GameLogic.Model;
 using System.Collections.Generic;
-using Common.GameLogic.Rules;
 using Common.GameLogic.Model;
 using Cyrevio.GameLogic.Operations;
 using Common.GameLogic.Actions;

@@ -1,6 +1,5 @@
 using System;
 using Cyrevio.GameLogic.Model;
-using Cak.State;
 
 namespace Cyrevio.GameLogic.Rules {
 

@@ -3,7 +3,6 @@ using Common.GameLogic.Actions;
 using Cyrevio.GameLogic.Model;
 using Common.GameLogic.Model;
 using Cyrevio.GameLogic.Rules;
-using Cyrevio.GameLogic.Rules.Parameters;
 
 namespace Cyrevio.GameLogic.Actions
 {

@@ -23,7 +23,7 @@ namespace Cyrevio.GameLogic.Rules
 			int knightSum = 0;
 			foreach (PositionedGamePiece element in knights)
 			{
-				if (isHypotheticalStrength || element.Piece.IsActive ?? false)
+				if (isHypotheticalStrength || (element.Piece.IsActive ?? false))
 				{
 					knightSum += GetKnightStrengthValue(element.Piece.Type);
 				}

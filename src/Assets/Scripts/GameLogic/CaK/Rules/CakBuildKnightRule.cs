@@ -4,7 +4,6 @@ using UnityEngine;
 using Common.GameLogic.Model;
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Queries;
-using Cyrevio.GameLogic.Rules.Advanced;
 using Cyrevio.GameLogic.Model.Advanced;
 using Cyrevio.GameLogic.Operations;
 

@@ -4,7 +4,6 @@ using Cyrevio.GameLogic.Operations;
 using Cyrevio.GameLogic.Queries;
 using Cyrevio.GameLogic.Utilities;
 using Common.GameLogic.Model;
-using Common.Utility;
 using UnityEngine;
 
 namespace Cyrevio.GameLogic.Rules {

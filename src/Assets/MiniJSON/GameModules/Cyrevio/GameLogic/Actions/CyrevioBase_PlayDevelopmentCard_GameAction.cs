@@ -1,7 +1,6 @@
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Rules;
 using Common.GameLogic.Actions;
-using Common.GameLogic.Constants;
 using Common.GameLogic.Model;
 using System.Collections.Generic;
 

@@ -4,7 +4,6 @@ using Common.GameLogic.Model;
 using System.Collections.Generic;
 using Cyrevio.GameLogic.Rules;
 using Cyrevio.Helper;
-using Common.GameLogic.Constants;
 
 namespace Cyrevio.GameLogic.Actions
 {

@@ -4,8 +4,6 @@ using Common.GameLogic.Model;
 using System.Collections.Generic;
 using Cyrevio.GameLogic.Rules;
 using Cyrevio.GameLogic.Queries;
-using Cyrevio.GameLogic.Logic;
-using Common.GameLogic.Constants;
 
 namespace Cyrevio.GameLogic.Actions
 {

@@ -3,7 +3,6 @@ using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Rules;
 using Common.GameLogic.Actions;
 using Common.GameLogic.Model;
-using Common.GameLogic.Operations;
 
 namespace Cyrevio.GameLogic.Actions
 {

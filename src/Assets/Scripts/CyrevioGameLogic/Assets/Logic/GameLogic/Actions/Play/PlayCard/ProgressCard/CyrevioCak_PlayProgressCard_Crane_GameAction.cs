@@ -4,7 +4,6 @@ using Cyrevio.GameLogic.Operations;
 using Cyrevio.GameLogic.Rules;
 using Common.GameLogic.Actions;
 using Common.GameLogic.Model;
-using Common.GameLogic.Operations;
 
 namespace Cyrevio.GameLogic.Actions
 {

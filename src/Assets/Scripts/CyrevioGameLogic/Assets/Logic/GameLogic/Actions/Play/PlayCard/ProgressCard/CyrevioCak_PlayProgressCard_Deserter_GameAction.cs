@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Operations;
 using Cyrevio.GameLogic.Queries;
-using Common.GameLogic.Operations;
-using Tools.Model;
 
 namespace Cyrevio.GameLogic.Actions
 {
