@@ -239,11 +239,14 @@ namespace UnityEngine
             foreach (Transform child in transform.ChildrenCopy()) child.gameObject.BroadcastMessage(methodName, parameter, options);
         }
 
+        // a name, or a path from a root ("/Root/Child" or "Root/Child"); only active objects are found
         public static GameObject Find(string name)
         {
-            foreach (var go in live.ToArray())
-                if (go.activeInHierarchy && (go.name == name || (name.Contains("/") && go.transform.parent == null && go.transform.Find(name.Substring(name.IndexOf('/') + 1)) is Transform t && name.StartsWith(go.name + "/"))))
-                    return name.Contains("/") ? go.transform.Find(name.Substring(name.IndexOf('/') + 1)).gameObject : go;
+            var path = name.TrimStart('/');
+            int slash = path.IndexOf('/');
+            if (slash < 0) return live.FirstOrDefault(g => g.activeInHierarchy && g.name == path);
+            foreach (var root in live.Where(g => g.transform.parent == null && g.activeInHierarchy && g.name == path.Substring(0, slash)).ToArray())
+                if (root.transform.Find(path.Substring(slash + 1)) is Transform t && t.gameObject.activeInHierarchy) return t.gameObject;
             return null;
         }
         public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
