@@ -429,15 +429,17 @@ namespace UnityEngine
         }
 
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+        static readonly string[] messages = { "Awake", "OnEnable", "Start", "Update", "LateUpdate", "OnDisable", "OnDestroy", "OnApplicationQuit" };
+        // the method Unity would call by this name: the most derived one, parameterless for the engine's messages
         internal static MethodInfo FindMethod(Type type, string name)
         {
             if (methods.TryGetValue((type, name), out var m)) return m;
+            int maxArgs = Array.IndexOf(messages, name) >= 0 ? 0 : 1;
             for (var t = type; t != null && m == null; t = t.BaseType)
                 m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                     .Where(x => x.Name == name && x.GetParameters().Length <= 1 && !x.IsGenericMethodDefinition).OrderBy(x => x.GetParameters().Length).FirstOrDefault();
+                     .Where(x => x.Name == name && x.GetParameters().Length <= maxArgs && !x.IsGenericMethodDefinition).OrderBy(x => x.GetParameters().Length).FirstOrDefault();
             return methods[(type, name)] = m;
         }
-        internal bool HasMethod(string name) => FindMethod(GetType(), name) != null;
 
         internal object CallByName(string name, object arg)
         {

@@ -156,7 +156,7 @@ namespace UnityEngine
                 return path;
             }
         }
-        public static void Quit() { quitting?.Invoke(); StandIn.QuitRequested = true; }
+        public static void Quit() { StandIn.Quit(); quitting?.Invoke(); }
         public static void Quit(int exitCode) => Quit();
         public static void OpenURL(string url) => Debug.Log("Application.OpenURL: " + url);
         public static bool CanStreamedLevelBeLoaded(string levelName) => true;
@@ -182,6 +182,7 @@ namespace UnityEngine
                 return values;
             }
         }
+        internal static void Forget() => values = null;
         static void Set(string key, string value) { Values[key] = value; Save(); }
         static string Get(string key, char type) => Values.TryGetValue(key, out var v) && v.Length > 0 && v[0] == type ? v.Substring(1) : null;
 

@@ -21,6 +21,13 @@ namespace UnityEngine
         // the billing stand-in (UnityEngine.Purchasing) answers unpaid unless a test sets this
         public static bool PurchasesPaid { get; set; }
 
+        internal static void Quit()
+        {
+            if (QuitRequested) return;
+            QuitRequested = true;
+            foreach (var b in behaviours.ToArray()) if (!b.destroyed) b.CallByName("OnApplicationQuit", null);
+        }
+
         internal static void Register(MonoBehaviour b) { if (!behaviours.Contains(b)) behaviours.Add(b); }
         internal static void Unregister(MonoBehaviour b) => behaviours.Remove(b);
         internal static void QueueDestroy(Object obj, float at) => destroyQueue.Add((obj, at));
@@ -56,7 +63,7 @@ namespace UnityEngine
             return condition();
         }
 
-        // destroys every object and restarts time, so that tests start clean
+        // destroys every object, restarts time and rereads PlayerPrefs from its file, so that tests start clean
         public static void Reset()
         {
             foreach (var go in GameObject.live.ToArray()) if (go.transform.parent == null) go.DestroyNow();
@@ -64,6 +71,7 @@ namespace UnityEngine
             destroyQueue.Clear();
             QuitRequested = false;
             PurchasesPaid = false;
+            PlayerPrefs.Forget();
             Time.Restart();
         }
     }
