@@ -2,13 +2,13 @@ namespace Common.GameLogic.Model
 {
   public enum GameColor
   {
-    White = 0,
-    Red = 1,
-    Blue = 2,
-    Orange = 3,
-    Green = 4,
-    Brown = 5,
+    Red = 0,
+    Blue = 1,
+    Orange = 2,
+    CremeWhite = 3,
+    Brown = 4,
+    Green = 5,
     Black = 6,
-    CremeWhite = 7,
+    White = 7,
   }
 }
