@@ -175,7 +175,7 @@ namespace Rivals.GameLogic.Model
 			return totalValue;
 		}
 
-		public void IncreaseRotation(int value, RivalsPrincipalityState principality)
+		public void IncreaseRotation(int value, RivalsPrincipalityState principality = null)
 		{
 			//set to the next possible rotation on rotating forward
 			if ((int)RotationState + value < 3)

@@ -69,7 +69,7 @@ namespace Rivals.GameLogic.Model
         private void ScoutShowCardSelection()
         {
             RivalsCardStack stack = scoutEvent.RivalsGameState.BuildStacks[StackType.RegionStack];
-            List<RivalsCardData> cards = stack.Cards;
+            List<RivalsGameCardState> cards = stack.Cards;
             var stackSearch = new RivalsStackSearch(cards, scoutAction.RivalsGameActionState.DrawSelectedCards.TargetAmount);
             RivalsStackSearchManager.Instance.SelectCardsFromStack(stackSearch, false, ConfirmScoutPlayAction, "rivals_scout_choose_region_cards_text");
         }
