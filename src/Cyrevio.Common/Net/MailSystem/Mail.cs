@@ -116,7 +116,7 @@ namespace Common.Net.MailSystem
         public string GetToPlayerNames()
         {
             string unknown = new LString("mail_unknown").ToString();
-            Net.Friends.FriendsCollection fc = Common.CommonNetworking.Instance.LocalPlayer.Friends;
+            Net.Friends.FriendsCollection fc = Common.Net.CommonNetworking.Instance.LocalPlayer.Friends;
 
             string toString = string.Empty;
             for (int i = 0; i < ToPlayers.Count; ++i)

@@ -21,7 +21,7 @@ namespace Common.PlayerAccount.Blacklist
 
     private void OnAuthenticated()
     {
-      if (CommonNetworking.Instance.Authentication.AuthType != AuthType.Machine)
+      if (CommonNetworking.Instance.Authentication.AuthType != AuthenticationType.None)
       {
         CommonNetworking.Instance.GameSparksSender.SendGetBlockedPlayers(SetBlockedPlayers);
       }

@@ -88,7 +88,7 @@ namespace Common.Net
         {
             this.MatchMakingStatus = MatchMakingState.InProgress;
 
-            if (GameInfo.PlayersCount == MultiplayerGameInformation.PlayersCountEnum.AutoMatch_All)
+            if (GameInfo.PlayersCount == MultiplayerGameInformation.PlayersCountEnum.match_3_or_4_players)
             {
                 MultiplayerGameInformation infoCopy = new MultiplayerGameInformation(GameInfo);
                 if (this.autoMatchSwitchPoolFlag)
@@ -599,7 +599,7 @@ namespace Common.Net
             }
 
             OverlayGenerator.Instance.ClearAllQueues();
-            CommonNetworking.Instance.GameSparksSender.SendPlayerLeftGame(showFurtherActions: false);
+            CommonNetworking.Instance.GameSparksSender.SendPlayerLeftGame(false);
 
             MatchReconnectHandler.Instance.ReloadScene();
         }

@@ -48,7 +48,7 @@ namespace Common.Net.MailSystem
 		}
 
 
-		public static void SaveMailsCollection(string userId, MailsCollection collection, System.Action<bool> onMailsCollectionSaved)
+		public static void SaveMailsCollection(string userId, MailsCollection collection, System.Action<bool> onMailsCollectionSaved = null)
 		{
 			Serializer.CurrentFormat = Serializer.Format.binary;
 			
