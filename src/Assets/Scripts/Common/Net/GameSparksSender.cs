@@ -239,7 +239,7 @@ namespace Common.Net
 			GSRequestData allRequestData = new GSRequestData();
 			allRequestData.Add("appVersion", 8);
 			allRequestData.AddString("currentPlatform", GetCurrentPlatform());
-			allRequestData.AddString("lang", Game.Instance.gameLoca.currentLanguage);
+			allRequestData.AddString("lang", UnityGameBase.Game.Instance.gameLoca.currentLanguage);
 			return allRequestData;
 		}
 
@@ -482,7 +482,7 @@ namespace Common.Net
 		public void SendGetTOS(Action<TOSResponse> onDone)
 		{
 			LogEventRequest_TERMS_GET_TOS request = new LogEventRequest_TERMS_GET_TOS();
-			request.Set_LANGUAGE(Game.Instance.gameLoca.currentLanguage);
+			request.Set_LANGUAGE(UnityGameBase.Game.Instance.gameLoca.currentLanguage);
 			request.Send((resp) =>
 			{
 				if(resp.HasErrors)
@@ -499,7 +499,7 @@ namespace Common.Net
 		public void SendGetAGB(Action<TOSResponse> onDone)
 		{
 			LogEventRequest_TERMS_GET_AGB request = new LogEventRequest_TERMS_GET_AGB();
-			request.Set_LANGUAGE(Game.Instance.gameLoca.currentLanguage);
+			request.Set_LANGUAGE(UnityGameBase.Game.Instance.gameLoca.currentLanguage);
 			request.Send((resp) =>
 			{
 				if(resp.HasErrors)
