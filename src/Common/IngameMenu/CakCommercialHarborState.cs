@@ -1,6 +1,5 @@
 using Cyrevio.GameLogic.Model;
 using Cyrevio.IngameMenu.Screens;
-using Cyrevio.Unity.UI.GameEvents;
 using Cyrevio.Unity.UI.Hud;
 using Cyrevio.Unity.UI.Trade;
 using Common.GameLogic.Controllers;
@@ -15,7 +14,6 @@ using UnityGameBase.Core.Utils;
 using UnityGameBase.Core.XUI;
 using Common.Screens;
 using Cyrevio.GameLogic.Utilities;
-using Cyrevio.Unity.UI.Ingame;
 using Cyrevio.GameLogic.Model.Advanced;
 
 namespace Common.IngameMenu

@@ -2,17 +2,12 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using Cyrevio.GameLogic.Model;
-using Cyrevio.Unity.UI.Menus;
 using Common.Unity.UI;
 using Cyrevio.GameLogic.Rules;
 
 using Cyrevio.GameLogic.Utilities;
 using Common.Unity.Framework;
 using Cyrevio.GameLogic.Controllers;
-using Cyrevio.Unity.Net;
-using Common.Unity.Framework.Screens;
-using Common.Unity.Framework.Menus;
-using Common.Unity.Menu;
 
 namespace Cyrevio.Unity.UI.PlayerView
 {

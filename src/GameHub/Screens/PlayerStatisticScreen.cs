@@ -3,7 +3,6 @@ using System.Linq;
 using Common.AvatarSetup;
 using Common.Net;
 using Common.Shop;
-using Common.Unity.UI.Screens;
 using Common.Unity.Utilities;
 using Cyrevio.GamePieceManagement;
 using GameHub.Misc;

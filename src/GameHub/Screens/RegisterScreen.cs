@@ -1,6 +1,3 @@
-using Common.Unity.Affiliate;
-using Common.Unity.DRM;
-using Common.Unity.UI.Screens;
 using GameHub.Misc;
 using UnityEngine;
 using UnityGameBase.Core.Globalization;

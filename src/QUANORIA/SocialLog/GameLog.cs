@@ -4,7 +4,6 @@ using Cyrevio.Unity.Components;
 using Common.GameLogic.Model;
 using Common.GameLogic.Unity;
 using Common.GameLogic.Utilities;
-using Common.Screens.IngameSettings;
 using Common.Screens.SocialLog;
 using Common.Unity.GameLog;
 

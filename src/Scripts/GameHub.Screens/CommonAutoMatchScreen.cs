@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Common.Net;
-using Common.Screens.MatchGame.Maps;
 using UnityGameBase.Core.XUI;
 using UnityGameBase.Core.Globalization;
 using Common.Unity.UI;

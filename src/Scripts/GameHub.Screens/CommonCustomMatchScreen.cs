@@ -2,13 +2,10 @@ using UnityEngine;
 using UnityGameBase.Core.XUI;
 using UnityGameBase.Core.Globalization;
 using Common.Screens;
-using Common.Unity.UI.Buttons;
 using Common.Screens.Overlay;
 using Common.Net;
 using Common.Unity.Utilities;
 using Common.Screens.Chat;
-using Common.Unity.Utilities.Maths;
-using GameHub.Screens.MatchGame.Maps;
 
 namespace GameHub.Screens
 {  

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using Cyrevio.Common.Unity.Components;
 using Cyrevio.Unity.BoardPieces;
 
 using Common.GameLogic.Model;

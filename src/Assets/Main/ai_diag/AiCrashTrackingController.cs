@@ -6,15 +6,10 @@ using Cyrevio.GameLogic.Utilities;
 using Common.GameLogic.Utilities;
 using Common.GameLogic.Unity;
 using Common.GameLogic.Model;
-using Cyrevio.GameLogic.Logic;
-using Cyrevio.GameLogic.Logic.Actions;
-using Common.GameLogic.Parser;
 using UnityEngine.Events;
 using Common.GameLogic.Controllers;
 using System;
 using Cyrevio.GameLogic.Controllers;
-using Common.GameLogic.Dto;
-using Cyrevio.GameLogic.Dto;
 
 namespace Cyrevio.GameLogic.Controllers.AI
 {

@@ -8,9 +8,6 @@ using Cyrevio.GameLogic.Utilities;
 using Common.GameLogic.Utilities;
 using Common.GameLogic.Unity;
 using Common.GameLogic.Model;
-using Cyrevio.GameLogic.Logic;
-using Cyrevio.GameLogic.Logic.Actions;
-using Common.GameLogic.Parser;
 using System.IO;
 
 namespace Cyrevio.GameLogic.Controllers.AI

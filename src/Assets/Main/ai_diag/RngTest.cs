@@ -1,17 +1,9 @@
 using Cyrevio.GameLogic.Controllers.AI;
-using Cyrevio.GameLogic.Logic.Evaluations;
-using Cyrevio.GameLogic.Logic.LogEvaluations;
-using Cyrevio.GameLogic.Logic.Parsers;
-using Cyrevio.GameLogic.Logic.Setups;
-using Cyrevio.GameLogic.Logic.Utilities;
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Utilities;
-using Cyrevio.GameLogic.Utilities.Array;
 using Common.GameLogic;
 using Common.GameLogic.Model;
-using Common.GameLogic.Model.Serial;
 using Common.GameLogic.Utilities;
-using Common.GameLogic.Utilities.Serial;
 using UnityEngine;
 
 namespace Cyrevio.GameLogic.Controllers.AI

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Rivals.GameLogic.View;
 using Rivals.GameLogic.Model;
-using Rivals.GameLogic.Messaging;
 using System;
 
 namespace Rivals.Unity {

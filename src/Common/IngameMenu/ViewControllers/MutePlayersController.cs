@@ -10,18 +10,11 @@ using Cyrevio.Unity.UI.Trade;
 using Common.GameLogic.Controllers;
 using Common.Unity.Utilities;
 using Common.GameLogic.Model;
-using Common.Analytics;
 using Common.GameLogic.Unity;
-using Common.Localization;
-using Common.Logging;
 using Common.Screens;
 using Common.Shop;
 using Common.Unity.UI;
-using Common.Unity.UI.Init;
 using Common.Unity.UI.PlayerView;
-using Common.Unity.UI.ReceiveBooty;
-using Common.Unity.UI.ShopButton;
-using Common.Unity.UI.ToastMessages;
 using Rivals.Unity.UI.PlayerView;
 using UnityGameBase.Core.XUI;
 

@@ -2,10 +2,8 @@
 using System;
 using System.Text.RegularExpressions;
 using Cyrevio.GameLogic.Model.Advanced;
-using Common.Analytics;
 using Common.GameLogic.Controllers;
 using Common.GameLogic.Unity;
-using Common.Logging;
 using Common.Net;
 using Common.PlayerAccount.Blacklist;
 using Common.Screens;

@@ -2,15 +2,12 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyrevio.GameLogic.Model.Advanced;
-using Cyrevio.Unity.UI.Toast.Content;
-using Cyrevio.Unity.UI.Toast;
 using UnityGameBase.Core.Globalization;
 using UnityGameBase.Core.XUI;
 using Common.Unity.UI;
 using UnityGameBase.Core.Utils;
 using Common.GameLogic.Controllers;
 using Cyrevio.GameLogic.Utilities;
-using Cyrevio.GameLogic.Model.Intermediate;
 
 namespace Cyrevio.IngameMenu.Screens
 {

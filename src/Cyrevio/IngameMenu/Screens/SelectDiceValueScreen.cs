@@ -1,18 +1,11 @@
 using System;
 using UnityEngine;
 using UnityGameBase.Core.XUI;
-using Cyrevio.Unity.Model.CustomDialog;
 using UnityGameBase.Core.Globalization;
 using Common.GameLogic.Controllers;
 using Cyrevio.Unity.UI.Trade;
 using Cyrevio.GameLogic.Utilities;
 using Cyrevio.Unity.UI.Hud;
-using Cyrevio.GameLogic.Model.Intermediate;
-using Cyrevio.IngameMenu.Controller;
-using Cyrevio.Unity.UI.Toast;
-using Cyrevio.Unity.UI.Toast.Content;
-using Cyrevio.IngameMenu.StateMachine.States;
-using Cyrevio.IngameMenu.Logic;
 
 namespace Cyrevio.IngameMenu.Screens
 {

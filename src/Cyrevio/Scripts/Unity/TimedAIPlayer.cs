@@ -8,7 +8,6 @@ using Common.GameLogic.Unity;
 using UnityEngine;
 using Common.Unity;
 using UnityGameBase;
-using Common.GameLogic.Logging;
 
 namespace Cyrevio.Unity.Components
 {

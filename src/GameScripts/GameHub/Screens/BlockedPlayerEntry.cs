@@ -6,8 +6,6 @@ using Common.Net;
 using Common.Unity.Utilities;
 using Common.Screens.Overlay;
 using UnityGameBase.Core.Globalization;
-using Common.Prefs.Logging;
-using Common.Net.Players;
 
 namespace GameHub.Screens
 {

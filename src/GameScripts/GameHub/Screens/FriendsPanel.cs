@@ -2,13 +2,10 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using Common.Net;
-using Common.Net.Players;
-using Common.Unity.Configuration;
 using Common.Unity.Utilities;
 using UnityGameBase.Core.Globalization;
 using Common.Screens;
 using System.Collections.Generic;
-using Common.Prefs.Logging;
 using Common.Screens.Overlay;
 using UnityGameBase.Core.XUI;
 

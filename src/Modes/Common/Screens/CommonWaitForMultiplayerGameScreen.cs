@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Common.GameLogic;
 using Common.Net;
-using GameHub.Tutorial;
 using UnityEngine;
 using UnityEngine.Animations;
 using UnityEngine.UI;

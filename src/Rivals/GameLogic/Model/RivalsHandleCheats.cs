@@ -8,7 +8,6 @@ using Rivals.GameLogic.View;
 using Rivals.Unity;
 using Rivals.Unity.Components;
 using Rivals.GameLogic.Rules;
-using Common.Unity.LocalizationComponents;
 using System.Linq;
 using Common.Unity.Utilities;
 using UnityEngine;

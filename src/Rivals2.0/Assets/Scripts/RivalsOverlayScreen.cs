@@ -2,10 +2,6 @@ using UnityEngine;
 using UnityGameBase.Core.XUI;
 using System;
 using UnityGameBase.Core.Utils;
-using Common.Loca;
-using Common.Shared.GUI;
-using Common.Unity.GUI;
-using Common.Unity.Cinematics;
 using UnityGameBase.Core;
 using Common.Net;
 using Common.Unity.Utilities;
@@ -14,17 +10,8 @@ using Rivals;
 using Common.Unity;
 using UnityEngine.UI;
 using Rivals.GameLogic.Model;
-using Common.Logging;
 using XLog = Common.Logging.DLog;
-using Common.Vendors.GameSparks;
-using Common.Vendors.GameSparks.RuntimeAndThinClient.Model;
 using Common.Unity.UI;
-using Common.Shared;
-using Common.Unity.Jukebox;
-using Rivals.GameLogic.Model.CriticalError;
-using Rivals.GameLogic.Model.Actions;
-using Common.Utils;
-using Rivals.Client;
 using UnityEngine.EventSystems;
 
 namespace Rivals.IngameMenu {

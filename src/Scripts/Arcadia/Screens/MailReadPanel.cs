@@ -2,7 +2,6 @@ using System;
 using Common.Net;
 using Common.Net.Friends;
 using Common.Net.MailSystem;
-using Common.Unity.ScreenElementsAnimation;
 using Common.Unity.Utilities;
 using GameHub.Misc.ScreenAnimation;
 using UnityEngine;

@@ -3,7 +3,6 @@ using UnityGameBase;
 using UnityGameBase.Core.XUI;
 using UnityGameBase.Core.Localization;
 using UnityGameBase.Core.Globalization;
-using Rivals.Unity.Config;
 using Common.GameLogic.Model;
 using System;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Common.GameLogic.Controllers;
-using Common.GameLogic.GameActions;
 using Common.GameLogic.Unity;
 using UnityGameBase;
 using Common.Net;
@@ -8,8 +7,6 @@ using System.Collections.Generic;
 using Common.GameLogic.Communication;
 using Common.GameLogic.Model;
 using Common.GameLogic;
-using Common.Loaders;
-using Common.Unity.PlayerController;
 using Thrift.Utilities;
 using GameLogicBase = Common.GameLogic.GameLogic;
 

@@ -1,8 +1,6 @@
 using System;
 using Common.Net;
 using Common.Screens;
-using Common.Unity.Graphics;
-using GameHub.Core;
 using GameHub.Screens;
 using UnityEngine;
 using UnityEngine.UI;

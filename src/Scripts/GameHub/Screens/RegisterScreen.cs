@@ -1,6 +1,4 @@
-using Common.Localization;
 using Common.Net;
-using Common.Unity.Cameras;
 using GameSparks.Core;
 using GameHub.Misc;
 using UnityEngine;

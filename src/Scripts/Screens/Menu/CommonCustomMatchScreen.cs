@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CyrevioUI.ToolTips;
 using Common.GameLogic;
 using Common.Net;
 using Common.Unity;

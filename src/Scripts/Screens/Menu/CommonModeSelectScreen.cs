@@ -1,5 +1,4 @@
 using System;
-using CyrevioUI.ToolTips;
 using Cyrevio.GameLogic.Utilities;
 using Common.Net;
 using Common.Unity.UI.ToolTips;

@@ -2,7 +2,6 @@ using System;
 using Cyrevio.Unity.UI.PlayerView;
 using Common.GameLogic.Model;
 using Common.GameLogic.Unity;
-using Common.IngameMenu.Quests;
 using Common.IngameMenu.ViewControllers;
 using Common.Tutorials;
 using Common.Unity;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Common.Net;
 using Common.Unity.Utilities;
-using Common.Utils;
 using UnityEngine;
 using UnityGameBase.Core.Globalization;
 using UnityGameBase.Core.XUI;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Common.Net.FriendManagment;
 using Common.Unity.DistributeEntries;
 using UnityEngine;
 using UnityGameBase.Core.XUI;

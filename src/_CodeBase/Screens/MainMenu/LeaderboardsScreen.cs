@@ -7,8 +7,6 @@ using Common.Unity.DistributeEntries;
 using GameHub.Controllers;
 using GameSparks.Api.Requests;
 using GameHub.Misc;
-using GameHub.Extensions;
-using Common.Availability.Elo;
 using Common.Unity.Utilities;
 using Common;
 using UnityGameBase.Core.Globalization;

@@ -5,10 +5,6 @@ using GameSparks.Platforms;
 using Common.Net;
 using Common.Screens.Overlay;
 using GameHub.Misc;
-using Common.Utils;
-using Common.Screens.LoginSteps;
-using Common.Wrappers;
-using Common.Misc;
 using UnityGameBase.Core.Globalization;
 
 namespace GameHub.Screens

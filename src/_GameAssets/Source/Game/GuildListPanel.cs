@@ -4,8 +4,6 @@ using UnityEngine;
 using UnityGameBase.Core.Globalization;
 using UnityGameBase.Core.XUI;
 using Common.Net;
-using Common.Net.JsonDataObjects;
-using Common.JsonDataObjects;
 using Common.Unity.UI;
 using UnityGameBase.Core.Input;
 using Common.Unity.Utilities;

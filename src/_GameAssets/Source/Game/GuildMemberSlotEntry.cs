@@ -1,10 +1,7 @@
-using Common.Contracts;
 using Common.Net;
-using Common.Net.JsonDataObjects;
 using Common.Screens;
 using Common.Unity.UI;
 using Common.Unity.UI.ToolTips;
-using GameHub.Screens.CraftMenu;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

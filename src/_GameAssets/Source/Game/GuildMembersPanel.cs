@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityGameBase.Core.Globalization;
 using UnityGameBase.Core.XUI;
-using Common.JsonDataObjects;
 using UnityGameBase.Core.Input;
 using Common.Unity.Utilities;
 

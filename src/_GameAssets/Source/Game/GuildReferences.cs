@@ -1,5 +1,4 @@
 using Common.Unity.UI.ToolTips;
-using GameHub.Screens.GuildMap;
 using UnityEngine;
 using Common.Unity.Utilities;
 using UnityGameBase.Core.XUI;

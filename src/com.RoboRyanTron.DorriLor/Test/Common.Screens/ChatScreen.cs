@@ -5,7 +5,6 @@ using Common.Unity.UI;
 using Common.Unity.Utilities;
 using UnityEngine;
 using UnityEngine.UI;
-using Common.Champions;
 using UnityGameBase.Core.Globalization;
 using GameSparks.Api.Responses;
 using UnityGameBase.Core.XUI;

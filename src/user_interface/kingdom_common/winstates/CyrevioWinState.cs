@@ -7,7 +7,6 @@ using Common.GameLogic.Model;
 using Common.GameLogic.Unity;
 using Common.IngameMenu.IngameOptions;
 using Common.IngameMenu.Screens;
-using Common.IngameMenu.States;
 using Common.IngameMenu.ViewControllers;
 using Common.Net;
 using Common.Net.PlayerStatistics;

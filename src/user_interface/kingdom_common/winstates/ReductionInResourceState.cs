@@ -3,7 +3,6 @@ using Common.GameLogic.Controllers;
 using Common.GameLogic.Model;
 using Common.GameLogic.Unity;
 using Common.IngameMenu.Screens;
-using Common.IngameMenu.States;
 using Common.Screens;
 using Common.Screens.Overlay;
 using System;

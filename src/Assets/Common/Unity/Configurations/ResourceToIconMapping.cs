@@ -4,7 +4,6 @@ using Cyrevio.GameLogic.Model.Advanced;
 using UnityEngine;
 
 namespace Common.Unity {
-	using Utilities;
 
 	public class ResourceToIconMapping : MonoBehaviourSingleton<ResourceToIconMapping> {
 

@@ -1,7 +1,6 @@
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Utilities;
 using Cyrevio.Unity;
-using Cyrevio.Unity.Audio;
 using Cyrevio.Unity.BoardPieces;
 using Cyrevio.Unity.Components;
 using UnityEngine;

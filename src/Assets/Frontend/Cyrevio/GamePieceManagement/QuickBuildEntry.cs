@@ -1,4 +1,3 @@
-using Common.GameLogic.Service;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

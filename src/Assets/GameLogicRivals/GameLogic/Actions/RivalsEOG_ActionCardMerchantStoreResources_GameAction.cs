@@ -1,7 +1,6 @@
 namespace Rivals.GameLogic.Actions
 {
     using Common.GameLogic.Actions;
-    using Common.GameLogic.Logging;
     using Common.GameLogic.Model;
     using Rivals.GameLogic.Model;
     using System.Collections.Generic;

@@ -11,7 +11,6 @@ using Cyrevio.IngameMenu.Screens;
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Utilities;
 using Common.Net;
-using Common.Unity.UI.ProgressCards;
 using Common.IngameMenu.ViewControllers;
 using Common.Unity.Utilities;
 

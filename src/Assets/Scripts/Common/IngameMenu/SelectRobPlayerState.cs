@@ -12,7 +12,6 @@ using Cyrevio.IngameMenu.Screens;
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Utilities;
 using Common.Net;
-using Cyrevio.GameLogic.Types;
 using Cyrevio.Unity.UI.Hud;
 using Common.Unity.UI;
 using UnityEngine;

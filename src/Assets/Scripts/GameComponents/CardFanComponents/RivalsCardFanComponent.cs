@@ -6,7 +6,6 @@ using Common.GameLogic.Unity;
 using Common.Net;
 using Rivals.DragInput;
 using Rivals.GameLogic.Model;
-using Rivals.GameLogic.Model.Extensions;
 using Rivals.Unity.Components;
 using UnityEngine;
 using UnityEngine.Assertions;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using UnityEngine;
-using Rivals.GameLogic.Utils;
 using Rivals.GameLogic.Model;
 using Common.GameLogic.Model;
 

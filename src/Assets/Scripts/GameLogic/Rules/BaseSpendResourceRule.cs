@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Rivals.GameLogic.Utils;
 using Rivals.GameLogic.Model;
 
 namespace Rivals.GameLogic.Rules

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Rivals.GameLogic.Utils;
 using Rivals.GameLogic.Model;
 
 namespace Rivals.GameLogic.Rules

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Rivals.GameLogic.Utils;
 using Rivals.GameLogic.Model;
 using Common.GameLogic.Model;
 

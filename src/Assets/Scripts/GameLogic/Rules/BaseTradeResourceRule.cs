@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Rivals.GameLogic.Utils;
 using Rivals.GameLogic.Model;
 
 namespace Rivals.GameLogic.Rules

@@ -1,4 +1,3 @@
-using Rivals.GameLogic.Utils;
 using Rivals.GameLogic.Model;
 
 namespace Rivals.GameLogic.Rules

@@ -1,8 +1,6 @@
 using Common.GameLogic.Model;
 using Cyrevio.Unity;
 using Common.Net;
-using Common.Net.Command;
-using Common.Net.Response;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

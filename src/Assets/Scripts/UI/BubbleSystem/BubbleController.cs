@@ -3,8 +3,6 @@ using Common.GameLogic.Model;
 using Common.GameLogic.Unity;
 using Common.Net;
 using Rivals.GameLogic.Model;
-using Rivals.Unity.Destinies;
-using Rivals.Unity.Talents;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

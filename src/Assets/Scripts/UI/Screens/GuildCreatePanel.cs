@@ -2,7 +2,6 @@ using System;
 using Common.Net;
 using Common.Unity;
 using Common.Unity.Utilities;
-using Common.Unity.Clipboard;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityGameBase.Core.Globalization;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Common.Net;
 using Common.Unity;
 using Common.Unity.Utilities;
-using Common.Unity.Clipboard;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityGameBase.Core.Globalization;

@@ -8,8 +8,6 @@ using Common.GameLogic.Unity;
 using Cyrevio.Unity.Animation;
 using Cyrevio.Unity.UI.Hud;
 using Cyrevio.Unity.Components;
-using Cyrevio.Unity.Sessions;
-using Cyrevio.Unity.Model;
 
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Queries;

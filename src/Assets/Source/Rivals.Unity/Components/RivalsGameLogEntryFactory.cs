@@ -9,7 +9,6 @@ using Cyrevio.GameLogic.Utilities;
 using Cyrevio.Unity.UI;
 using Cyrevio.Unity.Components;
 
-using Common.GameLogic.Rules;
 using Common.GameLogic.Model;
 using Common.GameLogic;
 using Common.Net;

@@ -5,11 +5,9 @@ using Common.Unity.Utilities;
 using Common.AvatarSetup;
 using Common.Net;
 
-using Common.Authentication;
 
 using UnityEngine;
 using Common.Unity;
-using Common.Net.Db;
 
 namespace Cyrevio.GamePieceManagement
 {

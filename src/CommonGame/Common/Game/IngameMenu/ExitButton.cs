@@ -4,8 +4,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityGameBase.Core.Globalization;
-using Common.Eventing;
-using Common.Screens.Overlay.Events;
 
 namespace Common.IngameMenu
 {

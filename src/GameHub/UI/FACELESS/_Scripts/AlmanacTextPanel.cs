@@ -4,7 +4,6 @@ using Common.Unity;
 using Common.Unity.UI;
 using Common.Unity.Utilities;
 using GameHub.Controllers;
-using GameHub.DataModel;
 using GameHub.Misc;
 using System;
 using System.Collections;

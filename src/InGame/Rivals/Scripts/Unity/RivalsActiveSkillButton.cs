@@ -7,10 +7,7 @@ using Common.GameLogic.Unity;
 using Common.Unity;
 using Common.GameLogic.Model;
 using Common.GameLogic.Controllers;
-using Common.GameLogic.Model.Abstract;
-using Rivals.GameLogic.Model.CardTypes;
 using Common.GameLogic.Unity.Animation;
-using Rivals.GameLogic.Config.RandomCards;
 
 namespace Rivals.Unity
 {

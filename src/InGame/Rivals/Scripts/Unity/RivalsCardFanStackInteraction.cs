@@ -1,5 +1,4 @@
 using Rivals.GameLogic.Model;
-using Rivals.Unity.Config;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,13 +12,11 @@ using Common.GameLogic.Unity.CommandProcessors;
 using Common.Net;
 using Common.Unity;
 using UnityEngine.Events;
-using Rivals.GameLogic.Model.CardTypes;
 using UnityGameBase.Core.Globalization;
 using UnityGameBase.Core;
 using Rivals.DragInput;
 using Common.Unity.Matchmaking;
 using Common.Net.CollectionService;
-using Rivals.GameLogic.Config.RandomCards;
 using Common.Unity.UI;
 using Rivals.Unity;
 

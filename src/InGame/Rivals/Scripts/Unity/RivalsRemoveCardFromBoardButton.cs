@@ -5,8 +5,6 @@ using UnityGameBase.Core.XUI;
 using Common.GameLogic.Model;
 using System;
 using Common.GameLogic.Net;
-using Common.GameLogic.Net.Protocol.Commands;
-using Rivals.GameLogic.Config.RandomCards;
 
 namespace Rivals.Unity
 {

@@ -1,5 +1,4 @@
 using Common.Net.Friends;
-using Common.Net.Players;
 using Common.Screens;
 using Common.Unity.Utilities;
 using Common.Net;

@@ -8,8 +8,6 @@ using System.Collections.Generic;
 using UnityGameBase.Core.Globalization;
 using UnityGameBase.Core.XUI;
 using Common.Screens.Overlay;
-using Common.Prefs.Logging;
-using Common.Net.Players;
 using GameHub.Misc;
 
 namespace GameHub.Screens

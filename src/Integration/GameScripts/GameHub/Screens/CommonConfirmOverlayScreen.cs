@@ -2,10 +2,8 @@ using System.Collections;
 using UnityEngine;
 using UnityGameBase.Core.Globalization;
 using Common.Unity.Utilities;
-using Common.Net.Players;
 using Common.Screens;
 using Common.Screens.Overlay;
-using Common.Prefs;
 using System;
 
 namespace GameHub.Screens

@@ -1,14 +1,11 @@
 using UnityEngine;
-using Common.Unity.XUI;
 using UnityGameBase.Core.XUI;
-using Common.Unity.Configuration;
 using Common.Screens;
 using Common.Net.Friends;
 using Common.Unity.Utilities;
 using Common.Net;
 using System.Collections.Generic;
 using UnityGameBase.Core.Globalization;
-using Common.Net.Players;
 
 namespace GameHub.Screens
 {

@@ -2,13 +2,10 @@ using UnityEngine;
 using UnityGameBase.Core.XUI;
 using Common.Net;
 using Common.Screens;
-using Common.Unity.Configuration;
 using Common.Unity.Utilities;
-using Common.Prefs.Logging;
 using Common.Screens.Overlay;
 using System.Collections.Generic;
 using UnityGameBase.Core.Globalization;
-using Common.Net.Players;
 using Common.Unity;
 
 namespace GameHub.Screens

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Common.Net;
 using GameHub.Misc;
-using GameHub.Tutorial;
 using Common.GameLogic;
 using Common.Screens;
 using Common.Screens.Overlay;

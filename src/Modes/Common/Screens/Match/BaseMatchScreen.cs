@@ -1,15 +1,10 @@
 using Common.Net;
 using GameHub.Misc;
-using GameHub.Screens.DynamicImageLoader;
-using GameHub.Screens.Tutorial;
-using GameHub.Tutorial;
-using GameHub.Util;
 using Common.GameLogic;
 using Common.GameLogic.Model;
 using Common.Screens.Overlay;
 using Common.Tutorials;
 using Common.Unity.UI;
-using Common.Util;
 using UnityGameBase.Core.Globalization;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,11 +1,8 @@
 using Cyrevio.GameLogic.Model;
-using Cyrevio.GameLogic.View;
-using Common.Helper;
 using Common.IngameMenu.ViewControllers;
 using Common.Net;
 using Common.Net.Friends;
 using Common.PlayerAccount.Blacklist;
-using Common.PlayerAccount.ViewControllers;
 using Common.Screens;
 using Common.Screens.Overlay;
 using Common.Unity.UI.SocialLog;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Common.Unity.Gui;
 using Common.Unity.Utilities;
 using Common.GameLogic.Model;
 using Rivals.GameLogic.Model;

@@ -1,5 +1,4 @@
 using System;
-using Common.Configs;
 using Common.Net;
 using GameSparks.Core;
 using UnityEngine;

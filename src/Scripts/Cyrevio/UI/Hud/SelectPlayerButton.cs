@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityGameBase.Core.XUI;
 using Cyrevio.GameLogic.Utilities;
-using Cyrevio.GameplayBeheaviour.Data;
 using UnityGameBase;
 
 namespace Cyrevio.Unity.UI.Hud

@@ -3,7 +3,6 @@ using Common.GameLogic.Model;
 using Common.Net;
 using Common.Net.PlayerStatistics;
 using Common.Unity;
-using Common.Unity.ScenarioEditor;
 using Common.Unity.Utilities;
 using Rivals.Unity;
 using Cyrevio.GameLogic.Model;

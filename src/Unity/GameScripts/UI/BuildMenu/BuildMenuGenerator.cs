@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Utilities;
-using Cyrevio.Net;
 using Cyrevio.Unity;
 using Common.GameLogic.Controllers;
 using Common.GameLogic.Model;

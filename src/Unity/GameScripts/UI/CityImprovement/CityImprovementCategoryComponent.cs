@@ -1,6 +1,5 @@
 using Cyrevio.GameLogic;
 using Cyrevio.GameLogic.Model;
-using Cyrevio.Net;
 using Cyrevio.Unity.BoardPieces;
 using Cyrevio.Unity.Components;
 using Common.Net;

@@ -10,7 +10,6 @@ using Common.GameLogic.Unity;
 
 using Common.GameLogic.Model;
 
-using Cyrevio.Unity.UI.Highlighters;
 using Cyrevio.Unity.BoardPieces;
 
 using UnityGameBase;

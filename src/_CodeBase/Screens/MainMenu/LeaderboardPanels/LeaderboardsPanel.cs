@@ -7,14 +7,10 @@ using System.Collections.Generic;
 using Common.Screens.Overlay;
 using Common.Unity.DistributeEntries;
 using GameHub.Controllers;
-using Common.IngameMenu.ViewControllers.GameBrowser;
 using GameSparks.Api.Requests;
 using GameHub.Misc;
-using GameHub.Extensions;
-using Common.Availability.Elo;
 using Common.Unity.Utilities;
 using Common;
-using Common.Loc;
 using UnityGameBase.Core.Globalization;
 
 namespace GameHub.Screens

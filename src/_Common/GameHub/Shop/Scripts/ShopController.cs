@@ -4,7 +4,6 @@ using Common.Promotion;
 using Common.Screens;
 using Common.Screens.Overlay;
 using Common.Unity.Utilities;
-using Common.Unity.Utilities.Numerics;
 using GameHub;
 using GameHub.Screens;
 using GameHub.States;

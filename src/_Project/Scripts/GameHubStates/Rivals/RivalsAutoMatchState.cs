@@ -7,7 +7,6 @@ using Common.Unity.Utilities;
 using Common.Net;
 using GameHub.Screens;
 using GameHub.Controllers;
-using Assets.GameHub.GameLogic.Utilities;
 using Rivals.Unity;
 using Rivals.GameLogic.Model;
 

@@ -7,11 +7,9 @@ using UnityGameBase;
 using UnityGameBase.Core;
 using UnityGameBase.Core.XUI;
 using Common.GameLogic.Model;
-using Common.GameLogic.Operations;
 using Common.IngameMenu.ViewControllers;
 using Common.Net;
 using Common.Unity;
-using Common.Unity.UI.Buff;
 using Common.Unity.Utilities;
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Utilities;
@@ -20,7 +18,6 @@ using Cyrevio.GameLogic.Operations;
 using Cyrevio.Unity.Components;
 using Cyrevio.Unity.BoardPieces;
 using Cyrevio.Unity.UI;
-using Cyrevio.Unity.Rules;
 
 namespace Cyrevio.GamePieceManagement
 {

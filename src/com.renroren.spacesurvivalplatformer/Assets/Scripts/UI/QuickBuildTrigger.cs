@@ -9,7 +9,6 @@ using Cyrevio.GameLogic.Operations;
 using Cyrevio.Unity.Components;
 using Cyrevio.Unity.BoardPieces;
 using Cyrevio.Unity.UI;
-using Cyrevio.Unity.Rules;
 
 namespace Cyrevio.GamePieceManagement {
 	public class QuickBuildTrigger : MonoBehaviour {

@@ -1,5 +1,4 @@
 using System.Collections;
-using Common.Unity.Utilities.Extensions;
 using UnityEngine;
 using UnityEngine.UI;
 

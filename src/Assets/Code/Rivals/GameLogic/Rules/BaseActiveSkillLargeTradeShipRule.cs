@@ -1,5 +1,4 @@
 using Common.GameLogic.Model;
-using Common.GameLogic.Rules;
 using Rivals.GameLogic.Model;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,14 +1,11 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
-using Cyrevio.GameLogic.Analysis;
 using System.Diagnostics;
 using Common.GameLogic.Model;
 using Cyrevio.GameLogic.Model;
-using Cyrevio.GameLogic.Controllers.Game;
 using Cyrevio.GameLogic.Queries;
 using Cyrevio.GameLogic.Model.Advanced;
-using Cyrevio.GameLogic.Utility;
 
 namespace Cyrevio.GameLogic.Controllers.AI
 {

@@ -1,15 +1,10 @@
 using Cyrevio.GamePieceManagement;
 using Cyrevio.GameLogic.Model;
-using Cyrevio.GameLogic.Movement;
-using Cyrevio.Localization;
-using Cyrevio.NetworkInterface;
 using Cyrevio.Unity.Components;
-using Cyrevio.Unity.Resource;
 using Cyrevio.Unity.UI;
 using Cyrevio.Unity.UI.Cards;
 using Cyrevio.Unity.UI.Trade;
 using Common.Tutorials;
-using Common.Unity.UI.Ingame;
 using Common.Unity.UI;
 using Common.Unity.Utilities;
 using UnityEngine;

@@ -1,11 +1,9 @@
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Model.Advanced;
 using Cyrevio.Unity.Components;
-using Cyrevio.Unity.Resource;
 using Cyrevio.Unity.UI;
 using Cyrevio.Unity.UI.Trade;
 using Common.IngameMenu.ViewControllers;
-using Common.Unity.UI.Ingame;
 using Common.Unity.Utilities;
 using Common.Unity.UI;
 using Common.Tutorials;

@@ -1,5 +1,4 @@
 using Common.Unity.UI;
-using Common.Unity.UI.Ingame;
 using Common.Unity.Utilities;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,6 +1,5 @@
 using Common.Unity.UI.PlayerView;
 using UnityEngine;
-using Common.Unity.UI.Resources;
 using Cyrevio.GameLogic.Model;
 using Common.GameLogic.Model;
 using Common.GameLogic.Controllers;
@@ -8,7 +7,6 @@ using Common.GameLogic.Unity;
 using Common.Net;
 using System.Collections.Generic;
 using Common.Unity.Utilities;
-using Cyrevio.GameLogic.Controllers.Model;
 
 namespace Cyrevio.Unity.UI.PlayerView {
     public class CyrevioPlayerFrameControlComponent : PlayerFrameControlComponentBase<PlayerView> {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Model.Advanced;
-using Cyrevio.GameLogic.Messages.Actions.Request;
 
 using Cyrevio.GameLogic.Controllers;
 using Cyrevio.GameLogic.Controllers.Data;

@@ -1,6 +1,5 @@
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Model.Advanced;
-using Cyrevio.GameLogic.Messages.Actions.Request;
 
 using Cyrevio.GameLogic.Controllers;
 using Cyrevio.GameLogic.Controllers.Data;
@@ -8,7 +7,6 @@ using Cyrevio.GameLogic.Operations;
 using Cyrevio.GameLogic.Queries;
 
 using Common.GameLogic.Model;
-using Common.Util;
 
 namespace Cyrevio.GameLogic.Controllers.AI
 {

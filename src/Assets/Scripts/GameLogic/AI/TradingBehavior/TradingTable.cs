@@ -1,6 +1,4 @@
 using Cyrevio.GameLogic.Controllers.Data;
-using Cyrevio.GameLogic.Controllers.Messages;
-using Cyrevio.GameLogic.Messages.Actions.Request;
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Model.Advanced;
 using Cyrevio.GameLogic.Queries;
@@ -8,8 +6,6 @@ using Cyrevio.GameLogic.Rules.Trade;
 using Cyrevio.GameLogic.Operations;
 
 using Common.GameLogic.Model;
-using Common.Util;
-using Common.Util.Collections;
 
 namespace Cyrevio.GameLogic.Controllers.AI
 {

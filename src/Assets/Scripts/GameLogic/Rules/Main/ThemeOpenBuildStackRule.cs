@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Common.GameLogic.Model;
-using Common.GameLogic.Rules;
 using Rivals.GameLogic.Utilities;
 using Rivals.GameLogic.Model;
 

@@ -1,5 +1,4 @@
 using Common.GameLogic.Model;
-using Common.GameLogic.Validators.Util;
 using Rivals.GameLogic.Model;
 
 namespace Rivals.GameLogic.Rules {

@@ -1,6 +1,5 @@
 using Common.GameLogic.Model;
 using Rivals.GameLogic.Model;
-using Common.GameLogic.Validators.Util;
 
 namespace Rivals.GameLogic.Rules {
     public static class OnBuildDrawStackSearchRule {

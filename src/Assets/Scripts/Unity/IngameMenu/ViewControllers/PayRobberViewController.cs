@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 
-using Common.Error;
 using Common.Net;
 using Common.Unity.Utilities;
 using Common.GameLogic.Model;
@@ -24,10 +23,7 @@ using Cyrevio.GameLogic.Queries;
 using Cyrevio.GameLogic.Model.Advanced;
 using Cyrevio.GameLogic.Utilities;
 using Cyrevio.GameLogic.Controllers;
-using Cyrevio.Common.Unity;
 using Cyrevio.IngameMenu.Screens;
-using Cyrevio.IngameMenu.Widgets;
-using Cyrevio.Unity.Components.Highlight;
 
 namespace Cyrevio.IngameMenu.ViewControllers {
 	// Viewcontroller for progress cards "Wedding" and "Saboteur", and for resource handover to the robber after rolling a seven

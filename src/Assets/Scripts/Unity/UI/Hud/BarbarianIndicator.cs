@@ -1,10 +1,8 @@
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Rules;
-using Cyrevio.GameLogic.Tracks;
 using Common.GameLogic.Controllers;
 using Common.GameLogic.Model;
 using Common.GameLogic.Unity;
-using Common.Unity.XUi;
 using UnityEngine;
 using UnityGameBase.Core.XUI;
 

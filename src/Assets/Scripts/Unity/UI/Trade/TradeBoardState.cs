@@ -7,7 +7,6 @@ using Common.GameLogic.Controllers;
 using Common.GameLogic.Unity;
 using Common.Net;
 using Common.Unity.Utilities;
-using Common.Unity.Utilities.AssetBundles;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,6 +1,4 @@
 using Rivals.GameLogic.Model;
-using Rivals.GameLogic.Model.Expansion1;
-using Rivals.GameLogic.Model.Expansion2;
 using System.Collections.Generic;
 
 namespace Rivals.AI

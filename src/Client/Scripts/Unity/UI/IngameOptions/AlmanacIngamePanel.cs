@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Common.Net;
 using Common.Screens;
 using Common.PlayerAccount.Almanac;
-using Cyrevio.PlayerAccount.Almanac;
 
 using UnityEngine;
 

@@ -5,18 +5,13 @@ using UnityEngine;
 
 using Common.GameLogic.Model;
 using Common.GameLogic.Unity;
-using Common.Model;
 using Common.IngameMenu.IngameOptions;
 using Common.Unity.Utilities;
 using Common.GameLogic.Controllers;
 using Cyrevio.GameLogic.Controllers;
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Model.Cheating;
-using Cyrevio.GameLogic.Design;
 using Cyrevio.GameLogic.Utilities;
-using Cyrevio.GameLogic.Messaging;
-using Cyrevio.GameLogic.Model.Resources;
-using Cyrevio.Unity.GameComponents;
 using Rivals.GameLogic.Model;
 
 public class ChatCheatingComponent : MonoBehaviourSingleton<ChatCheatingComponent>

@@ -1,6 +1,5 @@
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Model.Advanced;
-using Cyrevio.GameLogic.Model.Challenges;
 using Cyrevio.GameLogic.Utilities;
 using Cyrevio.Unity.Components;
 using Common.GameLogic.Controllers;

@@ -1,6 +1,5 @@
 using System;
 using Common.Net;
-using Common.Net.Monetization;
 using Common.PlayerAccount;
 using Common.Unity.Utilities;
 using UnityEngine;

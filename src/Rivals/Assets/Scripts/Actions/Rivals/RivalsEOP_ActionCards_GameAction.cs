@@ -1,12 +1,6 @@
 using System.Collections.Generic;
 using Common.GameLogic.Actions;
-using Common.GameLogic.Exceptions;
-using Common.GameLogic.Extensions;
 using Common.GameLogic.Model;
-using Common.GameLogic.Model.Commands;
-using Rivals.GameLogic.Model.Commands;
-using Rivals.GameLogic.Model.States;
-using Common.GameLogic.Rules;
 using Rivals.GameLogic.Model;
 using Rivals.GameLogic.Rules;
 

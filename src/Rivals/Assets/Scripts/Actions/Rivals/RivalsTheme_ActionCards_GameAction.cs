@@ -1,13 +1,7 @@
 using System.Collections.Generic;
 using Common.GameLogic.Actions;
-using Common.GameLogic.Exceptions;
-using Common.GameLogic.Extensions;
 using Common.GameLogic.Model;
-using Common.GameLogic.Model.Commands;
-using Common.GameLogic.Rules;
 using Rivals.GameLogic.Model;
-using Rivals.GameLogic.Model.Commands;
-using Rivals.GameLogic.Model.States;
 using Rivals.GameLogic.Rules;
 
 namespace Rivals.GameLogic.Actions

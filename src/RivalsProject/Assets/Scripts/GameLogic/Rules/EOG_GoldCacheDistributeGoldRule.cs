@@ -1,8 +1,5 @@
 using Common.GameLogic.Model;
 using Rivals.GameLogic.Model;
-using Rivals.NetworkStubs;
-using Rivals.Tracking;
-using Rivals.Util;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -3,7 +3,6 @@ namespace Cyrevio.Unity.BoardPieces
     using UnityEngine;
 
     using Cyrevio.GameLogic.Model;
-    using Cyrevio.GameLogic.Session.AIController;
 
     public class CyrevioTreasureBoardPieceGameComponent : BoardPiece
     {

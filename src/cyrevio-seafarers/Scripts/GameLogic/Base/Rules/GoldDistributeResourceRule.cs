@@ -1,6 +1,5 @@
 namespace Cyrevio.GameLogic.Rules
 {
-    using Model;
 
     public static class GoldDistributeResourceRule
     {

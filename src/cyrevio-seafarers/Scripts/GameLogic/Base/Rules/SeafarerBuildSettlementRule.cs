@@ -1,7 +1,6 @@
 namespace Cyrevio.GameLogic.Rules
 {
     using Cyrevio.GameLogic.Model;
-    using Operations;
     using System.Collections.Generic;
 
     public static class SeafarerBuildSettlementRule

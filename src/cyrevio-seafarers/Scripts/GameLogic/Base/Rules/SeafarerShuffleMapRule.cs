@@ -1,7 +1,5 @@
 namespace Cyrevio.GameLogic.Rules
 {
-    using Model;
-    using Queries;
     using System.Collections.Generic;
 
     public static class SeafarerShuffleMapRule

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Common.IngameMenu.Inventory;
 using Common.IngameMenu.IngameOptions;
 using Common.IngameMenu.ViewControllers;
 using Common.Net;

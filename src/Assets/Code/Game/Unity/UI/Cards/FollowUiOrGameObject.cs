@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Common.Unity.Utilities;
-using Common.Unity.Utilities.Extensions;
 using UnityEngine;
 
 namespace Cyrevio.Unity.UI.Cards

@@ -5,7 +5,6 @@ using Common.GameLogic.Model;
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Model.Advanced;
 using Cyrevio.GameLogic.Queries;
-using Game.GameLogic;
 using Cyrevio.GameLogic.Rules;
 
 

@@ -4,7 +4,6 @@ using UnityGameBase.Core.Input;
 using Cyrevio.Unity.UI.Trade;
 using Cyrevio.Unity.Components;
 using Common.Net;
-using Common.Unity.UI.Utilities;
 
 namespace Common.Unity.UI.PlayerView {
     public class SwipePlayerView : MonoBehaviour {

@@ -6,8 +6,6 @@ using Common.Screens;
 using Common.Screens.Overlay;
 using Common.Unity.Utilities;
 using GameHub.Screens;
-using GameHub.Views;
-using GameHub.Views.MenuDisplays;
 using UnityEngine;
 using UnityEngine.Analytics;
 using UnityGameBase;

@@ -3,13 +3,10 @@ using Common.Net;
 using Common.Screens;
 using Common.Screens.Overlay;
 using GameHub.Screens;
-using GameHub.Views;
-using GameHub.Views.MenuDisplays;
 using UnityEngine;
 using UnityGameBase.Core;
 using UnityGameBase.Core.Globalization;
 using UnityGameBase.Core.XUI;
-using Utilities;
 
 namespace GameHub.States
 {

@@ -2,8 +2,6 @@ using System;
 using Common.Net;
 using Common.Unity.Utilities;
 using GameHub.Screens;
-using GameHub.Views;
-using GameHub.Views.MenuDisplays;
 using UnityEngine;
 using UnityGameBase.Core.XUI;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Cyrevio.GameLogic.Model;
-using Cyrevio.Net.Data.Buttons;
 using Cyrevio.Unity.UI.Buttons;
 using Cyrevio.Unity.UI.Hud;
 using Common.GameLogic.Controllers;

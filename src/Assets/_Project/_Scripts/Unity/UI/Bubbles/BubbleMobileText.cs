@@ -1,5 +1,4 @@
 using Common.Unity.UI;
-using GameHub.Core.Logic.UI;
 using UnityEngine;
 using UnityGameBase.Core.XUI;
 

@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Common.GameLogic.Unity;
 using Common.Unity.UI;
-using GameHub.Core.Logic.UI;
-using GameHub.GameEventSystem;
 using UnityEngine;
 using UnityEngine.UI;
 

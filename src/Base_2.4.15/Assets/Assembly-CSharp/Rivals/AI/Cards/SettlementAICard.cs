@@ -1,5 +1,4 @@
 using Rivals.GameLogic.Model;
-using Rivals.GameLogic.Model.Expansion2;
 using Rivals.GameLogic.Rules;
 using System.Collections.Generic;
 

@@ -1,5 +1,4 @@
 using Rivals.GameLogic.Model;
-using Rivals.GameLogic.Model.Expansion1;
 using Rivals.GameLogic.Rules;
 using Rivals.Helper;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using Common.GameLogic.Model;
 using Rivals.GameLogic;
 using Rivals.GameLogic.Model;
-using Rivals.GameLogic.Model.Expansion2;
 using Rivals.GameLogic.Rules;
 using Rivals.Helper;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using Common.GameLogic.Unity;
 using Common.Unity.Utilities;
 using Common.GameLogic.Controllers;
 using Cyrevio.GameLogic.Model;
-using Common.IngameMenu.Trading;
 
 using UnityEngine;
 

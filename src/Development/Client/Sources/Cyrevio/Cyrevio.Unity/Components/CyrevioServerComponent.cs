@@ -10,15 +10,9 @@ namespace Cyrevio.Unity.Components
     using Cyrevio.GameLogic.Controllers;
     using Cyrevio.GameLogic.Game;
     using Cyrevio.GameLogic.Model;
-    using Cyrevio.GameLogic.Session.AIController;
-    using Cyrevio.GameLogic.Unity;
     using Cyrevio.GameLogic.Utilities;
-    using Cyrevio.GameLogic.Messaging;
 
     using Common.GameLogic.Model;
-    using Common.GameLogic.Actions.CommonActions;
-    using Common.GameLogic.Session;
-    using Common.GameLogic.Conditions.CommonConditions;
     using Common.GameLogic.Unity;
 
     using UnityGameBase;

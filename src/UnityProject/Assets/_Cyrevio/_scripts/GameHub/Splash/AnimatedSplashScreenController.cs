@@ -3,7 +3,6 @@ using UnityEngine.SceneManagement;
 
 using Common.Unity.UI;
 using Common.Unity.Utilities;
-using Common.Web;
 
 namespace GameHub.AnimatedSplashScreen
 {

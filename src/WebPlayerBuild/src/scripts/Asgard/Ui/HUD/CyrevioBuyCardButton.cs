@@ -9,16 +9,13 @@ namespace Cyrevio.Unity.UI.Hud
 	using Common.IngameMenu;
 	using Common.IngameMenu.ViewControllers;
     using Common.Net;
-	using Common.IngameMenu.BaseGameMenu;
 	using Common.Screens;
 	using Common.Screens.Overlay;
 	using Common.Unity.Utilities;
-	using Common.Unity.KeyInput;
 	using Common.Unity.UI;
     using UnityEngine;
 	using UnityGameBase.Core.Globalization;
 	using Common.Unity.UI.ToolTips;
-	using Common.Unity.Net.GameSparks.Api;
 	using Common;
 
 	public class CyrevioBuyCardButton : CyrevioButtonBase<CyrevioBuyCardButton>

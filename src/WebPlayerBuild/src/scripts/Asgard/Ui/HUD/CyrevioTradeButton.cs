@@ -9,10 +9,8 @@ namespace Cyrevio.Unity.UI.Hud
 	using Common.GameLogic.Model;
 	using Common.GameLogic.Unity;
 	using Common.IngameMenu.ViewControllers;
-    using Common.IngameMenu.BaseGameMenu;
 	using Common.Net;
     using Common.Unity.Utilities;
-	using Cyrevio.Unity.UI.Sound;
 	using UnityEngine;
 
 	public class CyrevioTradeButton : CyrevioButtonWithActionBase<CyrevioTradeButton>

@@ -6,7 +6,6 @@ namespace Cyrevio.Unity.UI.Hud
 	using Cyrevio.Unity.UI.Buttons;
 	using Cyrevio.Unity.UI.Trade;
 	using Common;
-	using Common.Core.Globalization;
 	using Common.GameLogic.Controllers;
 	using Common.GameLogic.Model;
 	using Common.GameLogic.Unity;
@@ -17,9 +16,6 @@ namespace Cyrevio.Unity.UI.Hud
 	using Common.Unity.UI.ToolTips;
 	using Common.Unity.Utilities;
 	using UnityEngine;
-	using Common.IngameMenu.BaseGameMenu;
-	using Cyrevio.Unity.UI.Sound;
-	using Common.IngameMenu.IngameDialogue;
 	using UnityGameBase.Core;
 
     public class PlayerTurnButton : CyrevioButtonBase<PlayerTurnButton>

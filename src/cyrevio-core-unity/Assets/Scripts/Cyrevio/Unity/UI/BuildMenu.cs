@@ -13,7 +13,6 @@ using Common.IngameMenu;
 using Common.IngameMenu.ViewControllers;
 using Common.Net;
 using Common.Unity;
-using Common.Unity.Logging;
 using Common.Unity.UI;
 using Common.Unity.Utilities;
 

@@ -1,10 +1,8 @@
 using Common.GameLogic.Unity;
 using Common.GameLogic.Utilities;
-using Common.GameLogic.Utilities.Almanac;
 using UnityEngine;
 using UnityEngine.UI;
 
-using Common.Unity.UI.Trade;
 using UnityGameBase.Core.XUI;
 using UnityEngine.SceneManagement;
 using Cyrevio.Unity.UI.Trade;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Common.Tutorials;
 using Common.Unity;
 using GameHub.Misc;
-using GameHub.Screens.DynamicImageLoader;
 using Common.GameLogic.Model;
 using Common.Net;
 using UnityEngine;

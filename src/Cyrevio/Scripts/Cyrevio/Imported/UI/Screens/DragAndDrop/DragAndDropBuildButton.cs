@@ -1,6 +1,5 @@
 using System;
 using Cyrevio.GameLogic.Model;
-using Cyrevio.Unity.UI.BuildingPlacement;
 using Common.GameLogic.Model;
 using Common.GameLogic.Unity;
 using UnityEngine;

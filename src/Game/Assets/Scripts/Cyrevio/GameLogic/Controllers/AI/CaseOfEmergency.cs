@@ -1,7 +1,6 @@
 using Cyrevio.GameLogic.Model;
 using Common.GameLogic.Model;
 using Cyrevio.GameLogic.Model.Advanced;
-using Cyrevio.GameLogic.Debugging;
 
 namespace Cyrevio.GameLogic.Controllers.AI
 {

@@ -1,7 +1,5 @@
 using System;
-using Rivals.GameLogic.Logic;
 using Rivals.GameLogic.Model;
-using Rivals.GameLogic.Utility;
 using Common.GameLogic.Model;
 using Common.GameLogic.Actions;
 

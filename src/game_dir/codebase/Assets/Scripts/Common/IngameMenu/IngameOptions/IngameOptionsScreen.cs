@@ -19,7 +19,6 @@ using Common.IngameMenu;
 using Common.Screens.Chat;
 using Common.Screens.Overlay;
 using Common.Unity.UI;
-using Common.Unity.Unity3d;
 using Common.Unity.Utilities;
 using Common.GameLogic.Controllers;
 using Common.GameLogic.Unity;
@@ -29,8 +28,6 @@ using Common.Unity.UI.SocialLog;
 
 using Common.Net;
 using Common.IngameMenu.ViewControllers;
-using Common.Net.Messages.ServerResponse;
-using Common.Screens.Options;
 
 namespace Common.IngameMenu.IngameOptions
 {

@@ -3,13 +3,10 @@ using UnityEngine.UI;
 
 using Common;
 using Common.Screens;
-using Common.Screens.Options;
 using Common.GameLogic.Controllers;
 using Common.Net;
-using Common.Net.Messages.ServerResponse;
 using Common.Unity;
 using Common.Unity.UI;
-using Common.Unity.Unity3d;
 using Common.Unity.Utilities;
 
 using Common.IngameMenu.ViewControllers;

@@ -1,7 +1,4 @@
 using System;
-using Cyrevio.GameHub.Screens;
-using Cyrevio.GameHub.Utilities;
-using Cyrevio.Unity.Network;
 using Common.GameLogic;
 using Common.GameLogic.Model;
 using Common.Net;

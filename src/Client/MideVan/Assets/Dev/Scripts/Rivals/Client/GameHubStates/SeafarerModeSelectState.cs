@@ -1,4 +1,3 @@
-using Cyrevio.GameHub.Utilities;
 using Common.Net;
 using GameHub.Screens;
 using UnityEngine;

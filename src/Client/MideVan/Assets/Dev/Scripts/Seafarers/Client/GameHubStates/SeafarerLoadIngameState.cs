@@ -1,5 +1,4 @@
 using System;
-using Common.Config;
 
 
 namespace GameHub.States

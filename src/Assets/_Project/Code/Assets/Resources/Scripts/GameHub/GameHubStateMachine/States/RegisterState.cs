@@ -3,7 +3,6 @@ using Common.Net;
 using Common.Screens;
 using Common.Unity.Utilities;
 using GameHub.Screens;
-using GameHub.Views;
 using UnityEngine;
 
 namespace GameHub.States
