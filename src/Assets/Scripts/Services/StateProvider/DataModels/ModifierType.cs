@@ -1,0 +1,5 @@
+public enum ModifierType
+{
+  BuildModifier = 1,
+  TradeModifier = 2
+}
