@@ -14,13 +14,14 @@ namespace UnityEngine
     public class Object
     {
         static int nextId;
-        readonly int instanceId = ++nextId;
+        int instanceId = ++nextId;
         internal bool destroyed;
         string objectName;
 
         public virtual string name { get => objectName; set => objectName = value; }
         public HideFlags hideFlags { get; set; }
         public int GetInstanceID() => instanceId;
+        internal Object Copy() { var copy = (Object)MemberwiseClone(); copy.instanceId = ++nextId; copy.destroyed = false; return copy; }
         public override string ToString() => (name ?? "") + " (" + GetType().FullName + ")";
         public override int GetHashCode() => instanceId;
         public override bool Equals(object other) => other is Object o ? this == o : other == null && destroyed;
@@ -45,7 +46,7 @@ namespace UnityEngine
             GameObject source = original as GameObject ?? (original as Component)?.gameObject;
             if (source == null)
             {
-                var copy = (Object)original.MemberwiseClone();
+                var copy = original.Copy();
                 copy.name = original.name + "(Clone)";
                 return copy;
             }
@@ -328,9 +329,8 @@ namespace UnityEngine
 
         internal virtual Component CopyFor(GameObject copy)
         {
-            var c = (Component)MemberwiseClone();
+            var c = (Component)Copy();
             c.owner = copy;
-            c.destroyed = false;
             c.ResetCopy();
             return c;
         }
