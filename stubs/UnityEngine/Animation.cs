@@ -269,8 +269,6 @@ namespace UnityEngine
         public void SetParticles(Particle[] particles, int size) { }
     }
 
-    public sealed class ParticleSystemRenderer : Renderer { }
-
     public sealed class AudioClip : Object
     {
         public float length { get; set; }
@@ -280,12 +278,6 @@ namespace UnityEngine
         public bool LoadAudioData() => true;
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
             new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency, length = (float)lengthSamples / frequency };
-    }
-
-    public sealed class AudioListener : Behaviour
-    {
-        public static float volume { get; set; } = 1;
-        public static bool pause { get; set; }
     }
 
     public enum AudioRolloffMode { Logarithmic, Linear, Custom }

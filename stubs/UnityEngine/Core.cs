@@ -9,7 +9,6 @@ using System.Reflection;
 namespace UnityEngine
 {
     public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
     public class Object
     {
@@ -66,10 +65,8 @@ namespace UnityEngine
             if (IsNull(obj)) return;
             StandIn.QueueDestroy(obj, Time.time + t);
         }
-        public static void DestroyObject(Object obj) => Destroy(obj);
         public static void DestroyObject(Object obj, float t) => Destroy(obj, t);
         public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) obj.DestroyNow(); }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => DestroyImmediate(obj);
 
         internal virtual void DestroyNow() { destroyed = true; }
 
@@ -135,12 +132,8 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
-        public bool isStatic { get; set; }
         public bool activeSelf => active;
         public bool activeInHierarchy => inScene && !destroyed && active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public SceneManagement.Scene scene => SceneManagement.SceneManager.GetActiveScene();
-
-        public bool CompareTag(string t) => tag == t;
 
         public void SetActive(bool value)
         {
@@ -188,19 +181,13 @@ namespace UnityEngine
 
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
-        public Component GetComponent(string type) => components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type);
         public T[] GetComponents<T>() => GetComponents(typeof(T)).Cast<T>().ToArray();
-        public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
         public Component[] GetComponents(Type type) => components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-        public Component GetComponentInChildren(Type type) => GetComponentInChildren(type, false);
         public Component GetComponentInChildren(Type type, bool includeInactive) => GetComponentsInChildren(type, includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) => GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
-        public void GetComponentsInChildren<T>(List<T> results) { results.Clear(); results.AddRange(GetComponentsInChildren<T>(false)); }
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { results.Clear(); results.AddRange(GetComponentsInChildren<T>(includeInactive)); }
-        public Component[] GetComponentsInChildren(Type type) => GetComponentsInChildren(type, false);
         public Component[] GetComponentsInChildren(Type type, bool includeInactive)
         {
             var found = new List<Component>();
@@ -214,10 +201,7 @@ namespace UnityEngine
             foreach (Transform child in transform) child.gameObject.Collect(type, includeInactive, found);
         }
         public T GetComponentInParent<T>() => (T)(object)GetComponentInParent(typeof(T));
-        public T GetComponentInParent<T>(bool includeInactive) => (T)(object)GetComponentsInParent(typeof(T), includeInactive).FirstOrDefault();
         public Component GetComponentInParent(Type type) => GetComponentsInParent(type, false).FirstOrDefault();
-        public T[] GetComponentsInParent<T>() => GetComponentsInParent<T>(false);
-        public T[] GetComponentsInParent<T>(bool includeInactive) => GetComponentsInParent(typeof(T), includeInactive).Cast<T>().ToArray();
         public Component[] GetComponentsInParent(Type type, bool includeInactive)
         {
             var found = new List<Component>();
@@ -225,35 +209,6 @@ namespace UnityEngine
                 if (includeInactive || t.gameObject.activeInHierarchy) found.AddRange(t.gameObject.GetComponents(type));
             return found.ToArray();
         }
-
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            foreach (var c in components.ToArray()) if (c is MonoBehaviour m) m.CallByName(methodName, value);
-        }
-        public void BroadcastMessage(string methodName) => BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            SendMessage(methodName, parameter, options);
-            foreach (Transform child in transform.ChildrenCopy()) child.gameObject.BroadcastMessage(methodName, parameter, options);
-        }
-
-        // a name, or a path from a root ("/Root/Child" or "Root/Child"); only active objects are found
-        public static GameObject Find(string name)
-        {
-            var path = name.TrimStart('/');
-            int slash = path.IndexOf('/');
-            if (slash < 0) return live.FirstOrDefault(g => g.activeInHierarchy && g.name == path);
-            foreach (var root in live.Where(g => g.transform.parent == null && g.activeInHierarchy && g.name == path.Substring(0, slash)).ToArray())
-                if (root.transform.Find(path.Substring(slash + 1)) is Transform t && t.gameObject.activeInHierarchy) return t.gameObject;
-            return null;
-        }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-        public static GameObject[] FindGameObjectsWithTag(string tag) => live.Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
-        public static GameObject CreatePrimitive(PrimitiveType type) => new GameObject(type.ToString(), typeof(MeshFilter), typeof(MeshRenderer));
 
         internal GameObject CloneHierarchy(Dictionary<Object, Object> map)
         {
@@ -291,41 +246,20 @@ namespace UnityEngine
         }
     }
 
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
-
     public class Component : Object
     {
         internal GameObject owner;
         public GameObject gameObject => owner;
         public Transform transform => owner?.transform;
         public override string name { get => owner?.name; set { if (owner != null) owner.name = value; } }
-        public string tag { get => owner.tag; set => owner.tag = value; }
         public bool CompareTag(string t) => owner.tag == t;
 
         public T GetComponent<T>() => owner.GetComponent<T>();
-        public Component GetComponent(Type type) => owner.GetComponent(type);
-        public Component GetComponent(string type) => owner.GetComponent(type);
-        public bool TryGetComponent<T>(out T component) { component = owner.GetComponent<T>(); return component != null && !(component is Object o && o == null); }
         public T[] GetComponents<T>() => owner.GetComponents<T>();
-        public void GetComponents<T>(List<T> results) => owner.GetComponents(results);
-        public Component[] GetComponents(Type type) => owner.GetComponents(type);
         public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
-        public T GetComponentInChildren<T>(bool includeInactive) => owner.GetComponentInChildren<T>(includeInactive);
-        public Component GetComponentInChildren(Type type) => owner.GetComponentInChildren(type);
         public T[] GetComponentsInChildren<T>() => owner.GetComponentsInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive) => owner.GetComponentsInChildren<T>(includeInactive);
-        public void GetComponentsInChildren<T>(List<T> results) => owner.GetComponentsInChildren(results);
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) => owner.GetComponentsInChildren(includeInactive, results);
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => owner.GetComponentsInChildren(type, includeInactive);
         public T GetComponentInParent<T>() => owner.GetComponentInParent<T>();
-        public T GetComponentInParent<T>(bool includeInactive) => owner.GetComponentInParent<T>(includeInactive);
-        public Component GetComponentInParent(Type type) => owner.GetComponentInParent(type);
-        public T[] GetComponentsInParent<T>() => owner.GetComponentsInParent<T>();
-        public T[] GetComponentsInParent<T>(bool includeInactive) => owner.GetComponentsInParent<T>(includeInactive);
-        public void SendMessage(string methodName) => owner.SendMessage(methodName);
-        public void SendMessage(string methodName, object value) => owner.SendMessage(methodName, value);
-        public void SendMessage(string methodName, object value, SendMessageOptions options) => owner.SendMessage(methodName, value, options);
-        public void BroadcastMessage(string methodName) => owner.BroadcastMessage(methodName);
 
         internal virtual Component CopyFor(GameObject copy)
         {
@@ -402,9 +336,6 @@ namespace UnityEngine
         internal List<CoroutineRunner> routines = new List<CoroutineRunner>();
         internal List<InvokeEntry> invokes = new List<InvokeEntry>();
 
-        public bool useGUILayout { get; set; }
-        public static void print(object message) => Debug.Log(message);
-
         internal override void ResetCopy()
         {
             base.ResetCopy();
@@ -467,27 +398,11 @@ namespace UnityEngine
             runner.Step();
             return runner.handle;
         }
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            var m = FindMethod(GetType(), methodName);
-            var e = m?.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }) as IEnumerator;
-            if (e == null) return null;
-            var c = StartCoroutine(e);
-            if (c != null) c.methodName = methodName;
-            return c;
-        }
         public void StopCoroutine(IEnumerator routine) { foreach (var r in routines.ToArray()) if (r.root == routine) r.Stop(); }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.runner.Stop(); }
-        public void StopCoroutine(string methodName) { foreach (var r in routines.ToArray()) if (r.handle.methodName == methodName) r.Stop(); }
         public void StopAllCoroutines() { foreach (var r in routines.ToArray()) r.Stop(); }
 
         public void Invoke(string methodName, float time) => invokes.Add(new InvokeEntry { method = methodName, at = Time.time + time, rate = -1 });
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => invokes.Add(new InvokeEntry { method = methodName, at = Time.time + time, rate = repeatRate });
         public void CancelInvoke() => invokes.Clear();
-        public void CancelInvoke(string methodName) => invokes.RemoveAll(i => i.method == methodName);
-        public bool IsInvoking() => invokes.Count > 0;
-        public bool IsInvoking(string methodName) => invokes.Any(i => i.method == methodName);
 
         internal void RunInvokes()
         {
@@ -512,7 +427,6 @@ namespace UnityEngine
     public class YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction { internal readonly float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }

@@ -16,7 +16,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static bool isDebugBuild => true;
         public static ILogger unityLogger { get; } = new Logger();
         public static ILogger logger => unityLogger;
 
@@ -36,23 +35,8 @@ namespace UnityEngine
         public static void LogException(Exception exception) => Write(LogType.Exception, exception);
         public static void LogException(Exception exception, Object context) => Write(LogType.Exception, exception);
         public static void LogFormat(string format, params object[] args) => Write(LogType.Log, string.Format(format, args));
-        public static void LogFormat(Object context, string format, params object[] args) => Write(LogType.Log, string.Format(format, args));
-        public static void LogWarningFormat(string format, params object[] args) => Write(LogType.Warning, string.Format(format, args));
-        public static void LogWarningFormat(Object context, string format, params object[] args) => Write(LogType.Warning, string.Format(format, args));
         public static void LogErrorFormat(string format, params object[] args) => Write(LogType.Error, string.Format(format, args));
-        public static void LogErrorFormat(Object context, string format, params object[] args) => Write(LogType.Error, string.Format(format, args));
-        public static void LogAssertion(object message) => Write(LogType.Assert, message);
-        public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed"); }
-        public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, message); }
-        public static void Assert(bool condition, string message) { if (!condition) Write(LogType.Assert, message); }
-        public static void AssertFormat(bool condition, string format, params object[] args) { if (!condition) Write(LogType.Assert, string.Format(format, args)); }
-        public static void Break() { }
         public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
     }
 
     public interface ILogger
@@ -92,25 +76,16 @@ namespace UnityEngine
         static float scale = 1;
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float timeSinceLevelLoad => time - levelLoadTime;
         internal static float levelLoadTime;
         public static float deltaTime => StandIn.FrameTime * scale;
         public static float unscaledDeltaTime => StandIn.FrameTime;
-        public static float smoothDeltaTime => deltaTime;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float fixedTime => time;
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
         public static int frameCount { get; private set; }
-        public static int captureFramerate { get; set; }
         public static float realtimeSinceStartup => (float)clock.Elapsed.TotalSeconds;
-        public static float timeScale { get => scale; set => scale = value; }
         internal static void Advance() { frameCount++; time += deltaTime; unscaledTime += unscaledDeltaTime; }
         internal static void Restart() { frameCount = 0; time = 0; unscaledTime = 0; levelLoadTime = 0; scale = 1; }
     }
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17, WSAPlayerX86 = 18, WSAPlayerX64 = 19, WSAPlayerARM = 20, PS4 = 25, XboxOne = 27, tvOS = 31, Switch = 32 }
-    public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hugarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown, Hungarian = 18 }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
@@ -128,22 +103,11 @@ namespace UnityEngine
         public static bool isPlaying => true;
         public static bool isEditor => false;
         public static bool isMobilePlatform => false;
-        public static bool isConsolePlatform => false;
-        public static bool isFocused => true;
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-        public static SystemLanguage systemLanguage => SystemLanguage.English;
-        public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static string version => "1.0";
-        public static string unityVersion => "5.6.0f3";
         public static string productName => "Cyrevio";
         public static string companyName => "Cyrevio";
-        public static string identifier => "com.cyrevio.client";
-        public static string bundleIdentifier => identifier;
         public static int targetFrameRate { get; set; } = 60;
-        public static bool runInBackground { get; set; }
         public static string dataPath => AppContext.BaseDirectory;
-        public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
-        public static string temporaryCachePath => Path.Combine(Path.GetTempPath(), companyName, productName);
         // this machine's user folder, unless UNITY_PERSISTENT_DATA_PATH points elsewhere (tests isolate it so)
         public static string persistentDataPath
         {
@@ -157,10 +121,7 @@ namespace UnityEngine
             }
         }
         public static void Quit() { StandIn.Quit(); quitting?.Invoke(); }
-        public static void Quit(int exitCode) => Quit();
         public static void OpenURL(string url) => Debug.Log("Application.OpenURL: " + url);
-        public static bool CanStreamedLevelBeLoaded(string levelName) => true;
-        public static void ExternalCall(string functionName, params object[] args) { }
     }
 
     // the keys of PlayerPrefs, kept as JSON in PlayerPrefs.json under persistentDataPath
@@ -191,13 +152,10 @@ namespace UnityEngine
         public static void SetString(string key, string value) => Set(key, "s" + value);
         public static int GetInt(string key) => GetInt(key, 0);
         public static int GetInt(string key, int defaultValue) => Get(key, 'i') is string s ? int.Parse(s, CultureInfo.InvariantCulture) : defaultValue;
-        public static float GetFloat(string key) => GetFloat(key, 0);
         public static float GetFloat(string key, float defaultValue) => Get(key, 'f') is string s ? float.Parse(s, CultureInfo.InvariantCulture) : defaultValue;
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) => Get(key, 's') ?? defaultValue;
         public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static void Save() => System.IO.File.WriteAllText(File, JsonSerializer.Serialize(Values));
     }
 
@@ -219,11 +177,6 @@ namespace UnityEngine
         public override string ToString() => text;
     }
 
-    public class ResourceRequest : AsyncOperation
-    {
-        public Object asset { get; internal set; }
-    }
-
     // Resources.Load reads <output>/Resources/<path>.<any extension> as a TextAsset; art and prefabs, which are
     // not shipped, come back as a blank placeholder of the asked type (kept, so that each path gives one asset)
     public static class Resources
@@ -239,8 +192,6 @@ namespace UnityEngine
             var name = Path.GetFileName(full);
             return Directory.GetFiles(dir).Where(f => !f.EndsWith(".meta")).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == name);
         }
-
-        public static Object Load(string path) => Load(path, typeof(Object));
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
         public static Object Load(string path, Type type)
         {
@@ -263,23 +214,6 @@ namespace UnityEngine
             asset.name = name;
             return placeholders[(path, type)] = asset;
         }
-
-        public static Object[] LoadAll(string path) => LoadAll(path, typeof(Object));
-        public static T[] LoadAll<T>(string path) where T : Object => LoadAll(path, typeof(T)).Cast<T>().ToArray();
-        public static Object[] LoadAll(string path, Type type)
-        {
-            var dir = Path.Combine(Root, path.Replace('\\', '/'));
-            if (!type.IsAssignableFrom(typeof(TextAsset)) || !Directory.Exists(dir)) return new Object[0];
-            return Directory.GetFiles(dir, "*", SearchOption.AllDirectories).Where(f => !f.EndsWith(".meta")).OrderBy(f => f, StringComparer.Ordinal)
-                .Select(f => (Object)new TextAsset(Path.GetFileNameWithoutExtension(f), File.ReadAllBytes(f))).ToArray();
-        }
-
-        public static ResourceRequest LoadAsync(string path) => LoadAsync(path, typeof(Object));
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object => LoadAsync(path, typeof(T));
-        public static ResourceRequest LoadAsync(string path, Type type) => new ResourceRequest { asset = Load(path, type) };
-        public static void UnloadAsset(Object assetToUnload) { }
-        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
-        public static T[] FindObjectsOfTypeAll<T>() where T : Object => Object.FindObjectsOfType<T>();
     }
 
     public sealed class Resolution
@@ -290,7 +224,6 @@ namespace UnityEngine
     }
 
     public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
-    public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, MaximizedWindow, Windowed }
 
     public static class Screen
     {
@@ -310,8 +243,6 @@ namespace UnityEngine
         public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
         public static void SetResolution(int w, int h, bool full, int preferredRefreshRate) => SetResolution(w, h, full);
     }
-
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
     public static class QualitySettings
     {
@@ -365,27 +296,14 @@ namespace UnityEngine
         public static Vector3 mousePosition => Vector3.zero;
         public static Vector2 mouseScrollDelta => Vector2.zero;
         public static int touchCount => 0;
-        public static Touch[] touches => new Touch[0];
-        public static bool touchSupported => false;
-        public static bool multiTouchEnabled { get; set; }
-        public static bool mousePresent => false;
-        public static string inputString => "";
-        public static Vector3 acceleration => Vector3.zero;
         public static Touch GetTouch(int index) => throw new ArgumentException("Index out of bounds.");
         public static bool GetKey(KeyCode key) => false;
-        public static bool GetKey(string name) => false;
         public static bool GetKeyDown(KeyCode key) => false;
-        public static bool GetKeyDown(string name) => false;
         public static bool GetKeyUp(KeyCode key) => false;
-        public static bool GetKeyUp(string name) => false;
         public static bool GetMouseButton(int button) => false;
         public static bool GetMouseButtonDown(int button) => false;
         public static bool GetMouseButtonUp(int button) => false;
-        public static bool GetButton(string name) => false;
         public static bool GetButtonDown(string name) => false;
-        public static bool GetButtonUp(string name) => false;
-        public static float GetAxis(string name) => 0;
-        public static float GetAxisRaw(string name) => 0;
     }
 
     public class UnityException : Exception
@@ -401,21 +319,10 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)] public class PropertyAttribute : Attribute { }
     public sealed class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
     public sealed class TooltipAttribute : PropertyAttribute { public readonly string tooltip; public TooltipAttribute(string tooltip) { this.tooltip = tooltip; } }
-    public sealed class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
     public sealed class RangeAttribute : PropertyAttribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
-    public sealed class MinAttribute : PropertyAttribute { public MinAttribute(float min) { } }
-    public sealed class MultilineAttribute : PropertyAttribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
-    public sealed class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
-    public sealed class ContextMenuItemAttribute : PropertyAttribute { public ContextMenuItemAttribute(string name, string function) { } }
     [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteAlways : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } public AddComponentMenu(string menuName, int order) { } }
     [AttributeUsage(AttributeTargets.Class)] public sealed class CreateAssetMenuAttribute : Attribute { public string menuName { get; set; } public string fileName { get; set; } public int order { get; set; } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class HelpURLAttribute : Attribute { public HelpURLAttribute(string url) { } }
-    [AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } public ContextMenu(string itemName, bool isValidateFunction) { } }
-    [AttributeUsage(AttributeTargets.Method)] public sealed class RuntimeInitializeOnLoadMethodAttribute : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class SelectionBaseAttribute : Attribute { }
 
     public interface ISerializationCallbackReceiver
     {
@@ -463,15 +370,8 @@ namespace UnityEngine.SceneManagement
         public static event UnityEngine.Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
         public static event UnityEngine.Events.UnityAction<Scene> sceneUnloaded;
         public static event UnityEngine.Events.UnityAction<Scene, Scene> activeSceneChanged;
-        public static int sceneCount => 1;
-        public static int sceneCountInBuildSettings => names.Count;
 
         public static Scene GetActiveScene() => active;
-        public static bool SetActiveScene(Scene scene) { var old = active; active = scene; activeSceneChanged?.Invoke(old, scene); return true; }
-        public static Scene GetSceneByName(string name) => active.name == name ? active : default;
-        public static Scene GetSceneAt(int index) => active;
-
-        public static void LoadScene(int sceneBuildIndex) => LoadScene(sceneBuildIndex < names.Count ? names[sceneBuildIndex] : sceneBuildIndex.ToString());
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
         public static void LoadScene(string sceneName, LoadSceneMode mode)
         {
@@ -489,10 +389,5 @@ namespace UnityEngine.SceneManagement
             sceneLoaded?.Invoke(scene, mode);
             if (mode == LoadSceneMode.Single) activeSceneChanged?.Invoke(old, scene);
         }
-        public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(sceneName, LoadSceneMode.Single);
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { LoadScene(sceneBuildIndex); return new AsyncOperation(); }
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { LoadScene(sceneName, mode); return new AsyncOperation(); }
-        public static AsyncOperation UnloadSceneAsync(string sceneName) { sceneUnloaded?.Invoke(new Scene(sceneName, 0)); return new AsyncOperation(); }
-        public static AsyncOperation UnloadSceneAsync(Scene scene) { sceneUnloaded?.Invoke(scene); return new AsyncOperation(); }
     }
 }

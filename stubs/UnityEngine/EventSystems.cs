@@ -19,8 +19,6 @@ namespace UnityEngine.EventSystems
     public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
     public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
     public interface ISubmitHandler : IEventSystemHandler { void OnSubmit(BaseEventData eventData); }
-    public interface ICancelHandler : IEventSystemHandler { void OnCancel(BaseEventData eventData); }
-    public interface IUpdateSelectedHandler : IEventSystemHandler { void OnUpdateSelected(BaseEventData eventData); }
 
     public class AbstractEventData
     {
@@ -39,32 +37,15 @@ namespace UnityEngine.EventSystems
     public class PointerEventData : BaseEventData
     {
         public enum InputButton { Left, Right, Middle }
-        public enum FramePressState { Pressed, Released, PressedAndReleased, NotChanged }
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-        public GameObject pointerEnter { get; set; }
-        public GameObject lastPress { get; set; }
-        public GameObject rawPointerPress { get; set; }
-        public GameObject pointerPress { get; set; }
         public GameObject pointerDrag { get; set; }
-        public GameObject pointerCurrentRaycastGameObject => pointerCurrentRaycast.gameObject;
-        public RaycastResult pointerCurrentRaycast { get; set; }
         public RaycastResult pointerPressRaycast { get; set; }
-        public List<GameObject> hovered { get; } = new List<GameObject>();
-        public bool eligibleForClick { get; set; }
         public int pointerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
         public Vector2 pressPosition { get; set; }
-        public float clickTime { get; set; }
         public int clickCount { get; set; }
-        public Vector2 scrollDelta { get; set; }
-        public bool useDragThreshold { get; set; }
-        public bool dragging { get; set; }
         public InputButton button { get; set; }
-        public Camera enterEventCamera => pointerCurrentRaycast.module?.eventCamera;
         public Camera pressEventCamera => pointerPressRaycast.module?.eventCamera;
-        public bool IsPointerMoving() => delta.sqrMagnitude > 0;
-        public bool IsScrolling() => scrollDelta.sqrMagnitude > 0;
     }
 
     public struct RaycastResult
@@ -81,21 +62,9 @@ namespace UnityEngine.EventSystems
 
     public abstract class UIBehaviour : MonoBehaviour
     {
-        protected virtual void Awake() { }
         protected virtual void OnEnable() { }
-        protected virtual void Start() { }
         protected virtual void OnDisable() { }
-        protected virtual void OnDestroy() { }
-        protected virtual void OnValidate() { }
-        protected virtual void Reset() { }
-        protected virtual void OnRectTransformDimensionsChange() { }
-        protected virtual void OnBeforeTransformParentChanged() { }
-        protected virtual void OnTransformParentChanged() { }
-        protected virtual void OnDidApplyAnimationProperties() { }
-        protected virtual void OnCanvasGroupChanged() { }
-        protected virtual void OnCanvasHierarchyChanged() { }
         public virtual bool IsActive() => isActiveAndEnabled;
-        public bool IsDestroyed() => this == null;
     }
 
     public abstract class BaseRaycaster : UIBehaviour
@@ -104,14 +73,7 @@ namespace UnityEngine.EventSystems
         public abstract void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList);
     }
 
-    public class PhysicsRaycaster : BaseRaycaster
-    {
-        public override Camera eventCamera => GetComponent<Camera>();
-        public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList) { }
-    }
-
     public abstract class BaseInputModule : UIBehaviour { }
-    public class StandaloneInputModule : BaseInputModule { }
 
     public class EventSystem : UIBehaviour
     {

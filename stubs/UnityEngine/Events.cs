@@ -9,8 +9,6 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
     public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
     public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
-
-    public enum PersistentListenerMode { EventDefined, Void, Object, Int, Float, String, Bool }
     public enum UnityEventCallState { Off, EditorAndRuntime, RuntimeOnly }
 
     public abstract class UnityEventBase

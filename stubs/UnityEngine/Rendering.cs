@@ -16,10 +16,7 @@ namespace UnityEngine
     public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
     public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
     public enum LightType { Spot, Directional, Point, Area }
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-    public enum HorizontalWrapMode { Wrap, Overflow }
-    public enum VerticalWrapMode { Truncate, Overflow }
     public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
 
     public class Texture : Object
@@ -37,21 +34,8 @@ namespace UnityEngine
         public Texture2D(int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; }
         public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { this.format = format; }
         public TextureFormat format { get; }
-        public static Texture2D whiteTexture => new Texture2D(4, 4);
-        public static Texture2D blackTexture => new Texture2D(4, 4);
-        public Color GetPixel(int x, int y) => pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)];
         public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = color; }
-        public Color[] GetPixels() => (Color[])pixels.Clone();
-        public void SetPixels(Color[] colors) => Array.Copy(colors, pixels, Math.Min(colors.Length, pixels.Length));
-        public Color32[] GetPixels32() => Array.ConvertAll(pixels, c => (Color32)c);
-        public void SetPixels32(Color32[] colors) => SetPixels(Array.ConvertAll(colors, c => (Color)c));
         public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
-        public bool Resize(int w, int h) { width = w; height = h; pixels = new Color[w * h]; return true; }
-        public void ReadPixels(Rect source, int destX, int destY) { }
-        public byte[] EncodeToPNG() => new byte[0];
-        public byte[] EncodeToJPG() => new byte[0];
-        public bool LoadImage(byte[] data) => data != null && data.Length > 0;
     }
 
     public class RenderTexture : Texture
@@ -218,27 +202,17 @@ namespace UnityEngine
         public Color endColor { get; set; }
         public bool useWorldSpace { get; set; }
     }
-    public sealed class TrailRenderer : Renderer { public float time { get; set; } public void Clear() { } }
 
     public sealed class Camera : Behaviour
     {
         public static Camera main => FindObjectsOfType<Camera>() is Camera[] all && all.Length > 0 ? Array.Find(all, c => c.CompareTag("MainCamera")) ?? all[0] : null;
-        public static Camera current => main;
-        public static Camera[] allCameras => FindObjectsOfType<Camera>();
         public float fieldOfView { get; set; } = 60;
         public float orthographicSize { get; set; } = 5;
         public bool orthographic { get; set; }
         public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000;
-        public float depth { get; set; }
-        public float aspect { get; set; } = (float)Screen.width / Screen.height;
-        public int cullingMask { get; set; } = -1;
-        public Color backgroundColor { get; set; }
         public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
         public DepthTextureMode depthTextureMode { get; set; }
         public RenderTexture targetTexture { get; set; }
-        public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
-        public Rect pixelRect => new Rect(0, 0, pixelWidth, pixelHeight);
         public int pixelWidth => Screen.width;
         public int pixelHeight => Screen.height;
         public void Render() { }
@@ -257,17 +231,12 @@ namespace UnityEngine
             var l = new Vector3((p.x - pixelWidth / 2f) / s, (p.y - pixelHeight / 2f) / s, p.z);
             return transform.position + transform.rotation * l;
         }
-        public Vector3 WorldToViewportPoint(Vector3 p) { var s = WorldToScreenPoint(p); return new Vector3(s.x / pixelWidth, s.y / pixelHeight, s.z); }
-        public Vector3 ViewportToWorldPoint(Vector3 p) => ScreenToWorldPoint(new Vector3(p.x * pixelWidth, p.y * pixelHeight, p.z));
-        public Vector3 ScreenToViewportPoint(Vector3 p) => new Vector3(p.x / pixelWidth, p.y / pixelHeight, p.z);
-        public Vector3 ViewportToScreenPoint(Vector3 p) => new Vector3(p.x * pixelWidth, p.y * pixelHeight, p.z);
         public Ray ScreenPointToRay(Vector3 p)
         {
             if (orthographic) return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, nearClipPlane)), transform.forward);
             var far = ScreenToWorldPoint(new Vector3(p.x, p.y, 1));
             return new Ray(transform.position, far - transform.position);
         }
-        public Ray ViewportPointToRay(Vector3 p) => ScreenPointToRay(ViewportToScreenPoint(p));
     }
 
     public sealed class Canvas : Behaviour
@@ -382,50 +351,24 @@ namespace UnityEngine
             new AnimationCurve(new Keyframe(timeStart, value), new Keyframe(timeEnd, value));
     }
 
-    [Serializable]
-    public class Gradient
-    {
-        public Color Evaluate(float time) => Color.white;
-    }
-
     public struct RaycastHit
     {
         public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
         public float distance { get; set; }
         public Collider collider { get; set; }
-        public Transform transform => collider?.transform;
-        public Rigidbody rigidbody => collider?.GetComponent<Rigidbody>();
     }
 
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
-        public Bounds bounds => new Bounds(transform.position, Vector3.zero);
-        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = default; return false; }
     }
     public class BoxCollider : Collider { public Vector3 center { get; set; } public Vector3 size { get; set; } = Vector3.one; }
-    public class SphereCollider : Collider { public Vector3 center { get; set; } public float radius { get; set; } = 0.5f; }
-    public class MeshCollider : Collider { public Mesh sharedMesh { get; set; } }
-    public class Collider2D : Behaviour { }
-    public class BoxCollider2D : Collider2D { public Vector2 size { get; set; } = Vector2.one; public Vector2 offset { get; set; } }
-    public class Rigidbody : Component { public bool isKinematic { get; set; } public Vector3 velocity { get; set; } public bool useGravity { get; set; } = true; }
 
     // no colliders are simulated: every ray misses
     public static class Physics
     {
-        public const int DefaultRaycastLayers = -5;
-        public static bool Raycast(Ray ray) => false;
-        public static bool Raycast(Ray ray, float maxDistance) => false;
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = default; return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = default; return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default; return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { hitInfo = default; return false; }
         public static RaycastHit[] RaycastAll(Ray ray) => new RaycastHit[0];
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) => new RaycastHit[0];
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask) => new RaycastHit[0];
-        public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
     }
 
     public struct LayerMask
@@ -471,17 +414,16 @@ namespace UnityEngine
         public static void Blit(Texture source, RenderTexture dest, Material mat, int pass) { }
     }
 
+    public static class GUIUtility
+    {
+        public static string systemCopyBuffer { get; set; } = "";
+    }
+
     public static class GUI
     {
         public static Color color { get; set; } = UnityEngine.Color.white;
         public static int depth { get; set; }
-        public static void DrawTexture(Rect position, Texture image) { }
         public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { }
-    }
-
-    public static class GUIUtility
-    {
-        public static string systemCopyBuffer { get; set; } = "";
     }
 
     // screen and rectangle conversions through Camera's projection (a null camera is the overlay canvas: screen = world)

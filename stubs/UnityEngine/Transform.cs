@@ -20,7 +20,6 @@ namespace UnityEngine
         public Quaternion localRotation { get => localRot; set => localRot = value; }
         public Vector3 localScale { get => localScl; set => localScl = value; }
         public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRot = Quaternion.Euler(value); }
-        public bool hasChanged { get; set; }
 
         public Transform parent { get => parentInternal; set => SetParent(value); }
         public Transform root { get { var t = this; while (t.parentInternal != null) t = t.parentInternal; return t; } }
@@ -42,8 +41,6 @@ namespace UnityEngine
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => parentInternal == null ? localScl : Vector3.Scale(parentInternal.lossyScale, localScl);
         public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-        public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
-        public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
         public Matrix4x4 localToWorldMatrix => Matrix4x4.TRS(position, rotation, lossyScale);
         public Matrix4x4 worldToLocalMatrix => localToWorldMatrix.inverse;
 
@@ -52,7 +49,6 @@ namespace UnityEngine
             var q = localPos + localRot * Vector3.Scale(localScl, p);
             return parentInternal == null ? q : parentInternal.TransformPoint(q);
         }
-        public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             var q = parentInternal == null ? p : parentInternal.InverseTransformPoint(p);
@@ -60,36 +56,17 @@ namespace UnityEngine
         }
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
         public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-        public Vector3 TransformVector(Vector3 v) => TransformPoint(v) - TransformPoint(Vector3.zero);
-        public Vector3 InverseTransformVector(Vector3 v) => InverseTransformPoint(v) - InverseTransformPoint(Vector3.zero);
         static Vector3 Inv(Vector3 s) => new Vector3(s.x == 0 ? 0 : 1 / s.x, s.y == 0 ? 0 : 1 / s.y, s.z == 0 ? 0 : 1 / s.z);
 
         public void SetPositionAndRotation(Vector3 p, Quaternion r) { position = p; rotation = r; }
         public void Translate(Vector3 translation) => Translate(translation, Space.Self);
         public void Translate(Vector3 translation, Space relativeTo) => position += relativeTo == Space.World ? translation : TransformDirection(translation);
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
         public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
         public void Rotate(Vector3 eulers, Space relativeTo)
         {
             var r = Quaternion.Euler(eulers);
             if (relativeTo == Space.Self) localRot = localRot * r; else rotation = r * rotation;
         }
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
-        public void Rotate(Vector3 axis, float angle) => Rotate(axis, angle, Space.Self);
-        public void Rotate(Vector3 axis, float angle, Space relativeTo)
-        {
-            var r = Quaternion.AngleAxis(angle, axis);
-            if (relativeTo == Space.Self) localRot = localRot * r; else rotation = r * rotation;
-        }
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            var r = Quaternion.AngleAxis(angle, axis);
-            position = point + r * (position - point);
-            rotation = r * rotation;
-        }
-        public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
-        public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
-        public void LookAt(Vector3 worldPosition, Vector3 worldUp) { var d = worldPosition - position; if (d != Vector3.zero) rotation = Quaternion.LookRotation(d, worldUp); }
 
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
@@ -111,8 +88,6 @@ namespace UnityEngine
             if (wasActive && !isActive) gameObject.Deactivate();
             else if (!wasActive && isActive) gameObject.Activate();
         }
-        public void DetachChildren() { foreach (var c in ChildrenCopy()) c.SetParent(null); }
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentInternal) if (t == p) return true; return false; }
 
         public Transform Find(string n)
         {
@@ -139,8 +114,6 @@ namespace UnityEngine
 
     public sealed class RectTransform : Transform
     {
-        public enum Edge { Left, Right, Top, Bottom }
-        public enum Axis { Horizontal, Vertical }
 
         public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
@@ -152,16 +125,6 @@ namespace UnityEngine
             set => localPosition = new Vector3(value.x, value.y, localPosition.z);
         }
         public Vector3 anchoredPosition3D { get => localPosition; set => localPosition = value; }
-        public Vector2 offsetMin
-        {
-            get => anchoredPosition - Vector2.Scale(sizeDelta, pivot);
-            set { var d = value - offsetMin; sizeDelta -= d; anchoredPosition += Vector2.Scale(d, Vector2.one - pivot); }
-        }
-        public Vector2 offsetMax
-        {
-            get => anchoredPosition + Vector2.Scale(sizeDelta, Vector2.one - pivot);
-            set { var d = value - offsetMax; sizeDelta += d; anchoredPosition += Vector2.Scale(d, pivot); }
-        }
         // the rectangle in local space: the size is the parent's size between the anchors plus sizeDelta
         public Rect rect
         {
@@ -171,22 +134,6 @@ namespace UnityEngine
                 var size = Vector2.Scale(parentSize, anchorMax - anchorMin) + sizeDelta;
                 return new Rect(-size.x * pivot.x, -size.y * pivot.y, size.x, size.y);
             }
-        }
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            var parentSize = parent is RectTransform p ? p.rect.size : Vector2.zero;
-            var s = sizeDelta;
-            int i = (int)axis;
-            s[i] = size - parentSize[i] * (anchorMax[i] - anchorMin[i]);
-            sizeDelta = s;
-        }
-        public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
-        {
-            int axis = edge == Edge.Top || edge == Edge.Bottom ? 1 : 0;
-            bool end = edge == Edge.Top || edge == Edge.Right;
-            var min = anchorMin; var max = anchorMax; min[axis] = max[axis] = end ? 1 : 0; anchorMin = min; anchorMax = max;
-            var s = sizeDelta; s[axis] = size; sizeDelta = s;
-            var p = anchoredPosition; p[axis] = end ? -inset - size * (1 - pivot[axis]) : inset + size * pivot[axis]; anchoredPosition = p;
         }
         public void GetLocalCorners(Vector3[] corners)
         {
@@ -199,6 +146,5 @@ namespace UnityEngine
             GetLocalCorners(corners);
             for (int i = 0; i < 4; i++) corners[i] = TransformPoint(corners[i]);
         }
-        public void ForceUpdateRectTransforms() { }
     }
 }

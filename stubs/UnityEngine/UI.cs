@@ -26,7 +26,6 @@ namespace UnityEngine.UI
     public interface ICanvasElement { void Rebuild(CanvasUpdate executing); Transform transform { get; } }
     public interface IMaskable { void RecalculateMasking(); }
     public interface IClippable { void RecalculateClipping(); }
-    public interface IMeshModifier { void ModifyMesh(VertexHelper vh); }
     public enum CanvasUpdate { Prelayout, Layout, PostLayout, PreRender, LatePreRender }
 
     public class VertexHelper : IDisposable
@@ -48,27 +47,9 @@ namespace UnityEngine.UI
         Color graphicColor = Color.white;
         public virtual Color color { get => graphicColor; set => graphicColor = value; }
         public virtual Material material { get; set; }
-        public virtual Material materialForRendering => material;
-        public virtual Texture mainTexture => null;
-        public static Material defaultGraphicMaterial { get; } = new Material((Shader)null);
-        public Material defaultMaterial => defaultGraphicMaterial;
-        public bool raycastTarget { get; set; } = true;
         public RectTransform rectTransform => (RectTransform)transform;
-        public Canvas canvas => GetComponentInParent<Canvas>();
         public CanvasRenderer canvasRenderer => GetComponent<CanvasRenderer>() ?? gameObject.AddComponent<CanvasRenderer>();
-        public int depth => transform.GetSiblingIndex();
-        public virtual void SetAllDirty() { }
-        public virtual void SetLayoutDirty() { }
-        public virtual void SetVerticesDirty() { }
-        public virtual void SetMaterialDirty() { }
-        public virtual void SetNativeSize() { }
         public virtual void Rebuild(CanvasUpdate update) { }
-        protected virtual void OnPopulateMesh(VertexHelper vh) { vh.Clear(); }
-        public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha) => color = useAlpha ? targetColor : new Color(targetColor.r, targetColor.g, targetColor.b, color.a);
-        public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha, bool useRGB) => CrossFadeColor(targetColor, duration, ignoreTimeScale, useAlpha);
-        public virtual void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) => canvasRenderer.SetAlpha(alpha);
-        public virtual bool Raycast(Vector2 sp, Camera eventCamera) => false;
-        public virtual void OnCullingChanged() { }
     }
 
     public abstract class MaskableGraphic : Graphic, IMaskable, IClippable
@@ -82,30 +63,14 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic, ILayoutElement
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
-        public enum OriginHorizontal { Left, Right }
-        public enum OriginVertical { Bottom, Top }
-        public enum Origin90 { BottomLeft, TopLeft, TopRight, BottomRight }
-        public enum Origin180 { Bottom, Left, Top, Right }
-        public enum Origin360 { Bottom, Right, Top, Left }
 
         public Sprite sprite { get; set; }
         public Sprite overrideSprite { get => overridden ?? sprite; set => overridden = value; }
         Sprite overridden;
-        public Type type { get; set; }
         public bool preserveAspect { get; set; }
-        public bool fillCenter { get; set; } = true;
-        public FillMethod fillMethod { get; set; } = FillMethod.Radial360;
         public float fillAmount { get => fill; set => fill = Mathf.Clamp01(value); }
         float fill = 1;
-        public bool fillClockwise { get; set; } = true;
-        public int fillOrigin { get; set; }
-        public float alphaHitTestMinimumThreshold { get; set; }
-        public bool useSpriteMesh { get; set; }
-        public override Texture mainTexture => overrideSprite?.texture;
-        public bool hasBorder => overrideSprite != null && overrideSprite.border.sqrMagnitude() > 0;
-        public float pixelsPerUnit => overrideSprite?.pixelsPerUnit ?? 100;
+        public Texture mainTexture => overrideSprite?.texture;
         public float minWidth => 0;
         public float preferredWidth => overrideSprite?.rect.width ?? 0;
         public float flexibleWidth => -1;
@@ -115,7 +80,7 @@ namespace UnityEngine.UI
         public int layoutPriority => 0;
         public void CalculateLayoutInputHorizontal() { }
         public void CalculateLayoutInputVertical() { }
-        public override void SetNativeSize() { if (overrideSprite != null) rectTransform.sizeDelta = overrideSprite.rect.size; }
+        public void SetNativeSize() { if (overrideSprite != null) rectTransform.sizeDelta = overrideSprite.rect.size; }
     }
 
     static class SpriteBorder { internal static float sqrMagnitude(this Vector4 v) => v.x * v.x + v.y * v.y + v.z * v.z + v.w * v.w; }
@@ -123,9 +88,8 @@ namespace UnityEngine.UI
     public class RawImage : MaskableGraphic
     {
         public Texture texture { get; set; }
-        public Rect uvRect { get; set; } = new Rect(0, 0, 1, 1);
-        public override Texture mainTexture => texture;
-        public override void SetNativeSize() { if (texture != null) rectTransform.sizeDelta = new Vector2(texture.width, texture.height); }
+        public Texture mainTexture => texture;
+        public void SetNativeSize() { if (texture != null) rectTransform.sizeDelta = new Vector2(texture.width, texture.height); }
     }
 
     public class Text : MaskableGraphic, ILayoutElement
@@ -134,17 +98,7 @@ namespace UnityEngine.UI
         public virtual string text { get => value; set => this.value = value ?? ""; }
         public Font font { get; set; }
         public int fontSize { get; set; } = 14;
-        public FontStyle fontStyle { get; set; }
         public float lineSpacing { get; set; } = 1;
-        public bool supportRichText { get; set; } = true;
-        public TextAnchor alignment { get; set; }
-        public bool alignByGeometry { get; set; }
-        public bool resizeTextForBestFit { get; set; }
-        public int resizeTextMinSize { get; set; } = 10;
-        public int resizeTextMaxSize { get; set; } = 40;
-        public HorizontalWrapMode horizontalOverflow { get; set; }
-        public VerticalWrapMode verticalOverflow { get; set; }
-        public float pixelsPerUnit => 1;
         // a rough measure: each character half the font size wide, one line per line break
         public float minWidth => 0;
         public virtual float preferredWidth => (value.Split('\n').Max(l => l.Length)) * fontSize * 0.5f;
@@ -155,35 +109,6 @@ namespace UnityEngine.UI
         public int layoutPriority => 0;
         public void CalculateLayoutInputHorizontal() { }
         public void CalculateLayoutInputVertical() { }
-        public TextGenerator cachedTextGenerator => new TextGenerator(value);
-        public TextGenerator cachedTextGeneratorForLayout => cachedTextGenerator;
-        public TextGenerationSettings GetGenerationSettings(Vector2 extents) => new TextGenerationSettings();
-        public void FontTextureChanged() { }
-    }
-
-    public class Shadow : BaseMeshEffect
-    {
-        public Color effectColor { get; set; } = new Color(0, 0, 0, 0.5f);
-        public Vector2 effectDistance { get; set; } = new Vector2(1, -1);
-        public bool useGraphicAlpha { get; set; } = true;
-        public override void ModifyMesh(VertexHelper vh) { }
-    }
-    public class Outline : Shadow { }
-    public abstract class BaseMeshEffect : UIBehaviour, IMeshModifier
-    {
-        protected Graphic graphic => GetComponent<Graphic>();
-        public abstract void ModifyMesh(VertexHelper vh);
-    }
-
-    public class Mask : UIBehaviour
-    {
-        public bool showMaskGraphic { get; set; } = true;
-        public Graphic graphic => GetComponent<Graphic>();
-        public RectTransform rectTransform => (RectTransform)transform;
-    }
-    public class RectMask2D : UIBehaviour
-    {
-        public RectTransform rectTransform => (RectTransform)transform;
     }
 
     [Serializable]
@@ -204,24 +129,6 @@ namespace UnityEngine.UI
     }
 
     [Serializable]
-    public struct SpriteState
-    {
-        public Sprite highlightedSprite { get; set; }
-        public Sprite pressedSprite { get; set; }
-        public Sprite selectedSprite { get; set; }
-        public Sprite disabledSprite { get; set; }
-    }
-
-    [Serializable]
-    public class AnimationTriggers
-    {
-        public string normalTrigger { get; set; } = "Normal";
-        public string highlightedTrigger { get; set; } = "Highlighted";
-        public string pressedTrigger { get; set; } = "Pressed";
-        public string disabledTrigger { get; set; } = "Disabled";
-    }
-
-    [Serializable]
     public struct Navigation
     {
         [Flags] public enum Mode { None = 0, Horizontal = 1, Vertical = 2, Automatic = 3, Explicit = 4 }
@@ -235,24 +142,14 @@ namespace UnityEngine.UI
 
     public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler
     {
-        public enum Transition { None, ColorTint, SpriteSwap, Animation }
         protected enum SelectionState { Normal, Highlighted, Pressed, Selected, Disabled }
         static readonly List<Selectable> selectables = new List<Selectable>();
         public static List<Selectable> allSelectables => selectables;
-        public static Selectable[] allSelectablesArray => selectables.ToArray();
-        public static int allSelectableCount => selectables.Count;
 
         bool isInteractable = true;
         public bool interactable { get => isInteractable; set { isInteractable = value; OnInteractableChanged(); } }
         internal virtual void OnInteractableChanged() { }
-        public Transition transition { get; set; } = Transition.ColorTint;
-        public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
-        public SpriteState spriteState { get; set; }
-        public AnimationTriggers animationTriggers { get; set; } = new AnimationTriggers();
         public Navigation navigation { get; set; } = Navigation.defaultNavigation;
-        public Graphic targetGraphic { get; set; }
-        public Image image { get => targetGraphic as Image; set => targetGraphic = value; }
-        public Animator animator => GetComponent<Animator>();
         protected SelectionState currentSelectionState { get; private set; }
 
         protected override void OnEnable() { selectables.Add(this); }
@@ -267,10 +164,7 @@ namespace UnityEngine.UI
         public virtual void Select() => EventSystem.current?.SetSelectedGameObject(gameObject);
         public Selectable FindSelectableOnUp() => navigation.selectOnUp;
         public Selectable FindSelectableOnDown() => navigation.selectOnDown;
-        public Selectable FindSelectableOnLeft() => navigation.selectOnLeft;
-        public Selectable FindSelectableOnRight() => navigation.selectOnRight;
         protected virtual void DoStateTransition(SelectionState state, bool instant) => currentSelectionState = state;
-        protected bool IsPressed() => currentSelectionState == SelectionState.Pressed;
         public virtual void OnPointerDown(PointerEventData eventData) => DoStateTransition(SelectionState.Pressed, false);
         public virtual void OnPointerUp(PointerEventData eventData) => DoStateTransition(SelectionState.Normal, false);
         public virtual void OnPointerEnter(PointerEventData eventData) => DoStateTransition(SelectionState.Highlighted, false);
@@ -290,18 +184,11 @@ namespace UnityEngine.UI
 
     public class Toggle : Selectable, IPointerClickHandler, ISubmitHandler
     {
-        public enum ToggleTransition { None, Fade }
         [Serializable] public class ToggleEvent : UnityEvent<bool> { }
         bool on;
         ToggleGroup toggleGroup;
-        public ToggleTransition toggleTransition { get; set; } = ToggleTransition.Fade;
         public Graphic graphic { get; set; }
         public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
-        public ToggleGroup group
-        {
-            get => toggleGroup;
-            set { toggleGroup?.UnregisterToggle(this); toggleGroup = value; if (value != null && isActiveAndEnabled) { value.RegisterToggle(this); if (on) value.NotifyToggleOn(this); } }
-        }
         public bool isOn { get => on; set => Set(value, true); }
         public void SetIsOnWithoutNotify(bool value) => Set(value, false);
         void Set(bool value, bool notify)
@@ -341,13 +228,8 @@ namespace UnityEngine.UI
     public class InputField : Selectable, IPointerClickHandler, ISubmitHandler
     {
         public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
-        public enum InputType { Standard, AutoCorrect, Password }
-        public enum CharacterValidation { None, Integer, Decimal, Alphanumeric, Name, EmailAddress }
-        public enum LineType { SingleLine, MultiLineSubmit, MultiLineNewline }
-        public delegate char OnValidateInput(string text, int charIndex, char addedChar);
         [Serializable] public class SubmitEvent : UnityEvent<string> { }
         [Serializable] public class OnChangeEvent : UnityEvent<string> { }
-        [Serializable] public class EndEditEvent : UnityEvent<string> { }
 
         string value = "";
         bool focused;
@@ -364,38 +246,18 @@ namespace UnityEngine.UI
                 onValueChanged.Invoke(v);
             }
         }
-        public void SetTextWithoutNotify(string input) { value = input ?? ""; if (textComponent != null) textComponent.text = value; }
         public Text textComponent { get; set; }
-        public Graphic placeholder { get; set; }
         public int characterLimit { get; set; }
         public ContentType contentType { get; set; }
-        public InputType inputType { get; set; }
-        public CharacterValidation characterValidation { get; set; }
-        public LineType lineType { get; set; }
         public TouchScreenKeyboardType keyboardType { get; set; }
         public char asteriskChar { get; set; } = '*';
-        public bool readOnly { get; set; }
-        public bool multiLine => lineType != LineType.SingleLine;
-        public bool shouldHideMobileInput { get; set; }
-        public Color caretColor { get; set; }
-        public Color selectionColor { get; set; }
-        public float caretBlinkRate { get; set; } = 0.85f;
-        public int caretPosition { get; set; }
-        public int selectionAnchorPosition { get; set; }
-        public int selectionFocusPosition { get; set; }
         public bool isFocused => focused;
         public bool wasCanceled => false;
-        public OnValidateInput onValidateInput { get; set; }
         public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
         public SubmitEvent onSubmit { get; set; } = new SubmitEvent();
         public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
-        public OnChangeEvent onValueChange => onValueChanged;
-        public TouchScreenKeyboard touchScreenKeyboard => null;
         public void ActivateInputField() => focused = true;
         public void DeactivateInputField() { if (focused) { focused = false; onEndEdit.Invoke(value); } }
-        public void MoveTextEnd(bool shift) => caretPosition = value.Length;
-        public void MoveTextStart(bool shift) => caretPosition = 0;
-        public void ForceLabelUpdate() { }
         public override void Select() { base.Select(); ActivateInputField(); }
         public virtual void OnPointerClick(PointerEventData eventData) => ActivateInputField();
         public virtual void OnSubmit(BaseEventData eventData) { onSubmit.Invoke(value); DeactivateInputField(); }
@@ -403,23 +265,13 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable, IDragHandler, IInitializePotentialDragHandler
     {
-        public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
         [Serializable] public class SliderEvent : UnityEvent<float> { }
         float current;
         public float minValue { get; set; }
         public float maxValue { get; set; } = 1;
         public bool wholeNumbers { get; set; }
-        public Direction direction { get; set; }
-        public RectTransform fillRect { get; set; }
-        public RectTransform handleRect { get; set; }
         public SliderEvent onValueChanged { get; set; } = new SliderEvent();
         public float value { get => current; set => Set(value, true); }
-        public void SetValueWithoutNotify(float input) => Set(input, false);
-        public float normalizedValue
-        {
-            get => Mathf.Approximately(minValue, maxValue) ? 0 : Mathf.InverseLerp(minValue, maxValue, current);
-            set => this.value = Mathf.Lerp(minValue, maxValue, value);
-        }
         void Set(float input, bool notify)
         {
             var v = Mathf.Clamp(input, Math.Min(minValue, maxValue), Math.Max(minValue, maxValue));
@@ -434,16 +286,11 @@ namespace UnityEngine.UI
 
     public class Scrollbar : Selectable, IDragHandler, IBeginDragHandler
     {
-        public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
         [Serializable] public class ScrollEvent : UnityEvent<float> { }
         float current;
-        public RectTransform handleRect { get; set; }
-        public Direction direction { get; set; }
         public float size { get; set; } = 0.2f;
-        public int numberOfSteps { get; set; }
         public ScrollEvent onValueChanged { get; set; } = new ScrollEvent();
         public float value { get => current; set { var v = Mathf.Clamp01(value); if (current == v) return; current = v; onValueChanged.Invoke(v); } }
-        public void SetValueWithoutNotify(float input) => current = Mathf.Clamp01(input);
         public virtual void OnDrag(PointerEventData eventData) { }
         public virtual void OnBeginDrag(PointerEventData eventData) { }
     }
@@ -492,7 +339,6 @@ namespace UnityEngine.UI
             public string text { get; set; }
             public Sprite image { get; set; }
         }
-        public class OptionDataList { public List<OptionData> options { get; set; } = new List<OptionData>(); }
         [Serializable] public class DropdownEvent : UnityEvent<int> { }
         int current;
         public RectTransform template { get; set; }
@@ -555,19 +401,6 @@ namespace UnityEngine.UI
         public virtual void SetLayoutVertical() { }
     }
 
-    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
-    {
-        public float spacing { get; set; }
-        public bool childForceExpandWidth { get; set; } = true;
-        public bool childForceExpandHeight { get; set; } = true;
-        public bool childControlWidth { get; set; } = true;
-        public bool childControlHeight { get; set; } = true;
-        public bool childScaleWidth { get; set; }
-        public bool childScaleHeight { get; set; }
-    }
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-
     public class GridLayoutGroup : LayoutGroup
     {
         public enum Corner { UpperLeft, UpperRight, LowerLeft, LowerRight }
@@ -620,12 +453,6 @@ namespace UnityEngine.UI
         public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList) { }
     }
 
-    public static class LayoutRebuilder
-    {
-        public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
-        public static void MarkLayoutForRebuild(RectTransform rect) { }
-    }
-
     public static class LayoutUtility
     {
         public static float GetPreferredWidth(RectTransform rect) => rect.GetComponents<ILayoutElement>().Select(e => e.preferredWidth).DefaultIfEmpty(0).Max();
@@ -637,13 +464,6 @@ namespace UnityEngine.UI
     {
         public static void RegisterGraphicForCanvas(Canvas c, Graphic graphic) { }
         public static void UnregisterGraphicForCanvas(Canvas c, Graphic graphic) { }
-    }
-
-    public static class CanvasUpdateRegistry
-    {
-        public static bool IsRebuildingLayout() => false;
-        public static bool IsRebuildingGraphics() => false;
-        public static void RegisterCanvasElementForLayoutRebuild(ICanvasElement element) { }
     }
 }
 
