@@ -1,0 +1,11 @@
+namespace Rivals.GameLogic.Model
+{
+  public enum RivalsActionButtonStates
+  {
+    Deactivated,
+    RollDice,
+    EndActionPhase,
+    Confirm,
+    SkipOptionalAction
+  }
+}
