@@ -239,11 +239,14 @@ namespace UnityEngine
             foreach (Transform child in transform.ChildrenCopy()) child.gameObject.BroadcastMessage(methodName, parameter, options);
         }
 
+        // a name, or a path from a root ("/Root/Child" or "Root/Child"); only active objects are found
         public static GameObject Find(string name)
         {
-            foreach (var go in live.ToArray())
-                if (go.activeInHierarchy && (go.name == name || (name.Contains("/") && go.transform.parent == null && go.transform.Find(name.Substring(name.IndexOf('/') + 1)) is Transform t && name.StartsWith(go.name + "/"))))
-                    return name.Contains("/") ? go.transform.Find(name.Substring(name.IndexOf('/') + 1)).gameObject : go;
+            var path = name.TrimStart('/');
+            int slash = path.IndexOf('/');
+            if (slash < 0) return live.FirstOrDefault(g => g.activeInHierarchy && g.name == path);
+            foreach (var root in live.Where(g => g.transform.parent == null && g.activeInHierarchy && g.name == path.Substring(0, slash)).ToArray())
+                if (root.transform.Find(path.Substring(slash + 1)) is Transform t && t.gameObject.activeInHierarchy) return t.gameObject;
             return null;
         }
         public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
@@ -426,15 +429,17 @@ namespace UnityEngine
         }
 
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+        static readonly string[] messages = { "Awake", "OnEnable", "Start", "Update", "LateUpdate", "OnDisable", "OnDestroy", "OnApplicationQuit" };
+        // the method Unity would call by this name: the most derived one, parameterless for the engine's messages
         internal static MethodInfo FindMethod(Type type, string name)
         {
             if (methods.TryGetValue((type, name), out var m)) return m;
+            int maxArgs = Array.IndexOf(messages, name) >= 0 ? 0 : 1;
             for (var t = type; t != null && m == null; t = t.BaseType)
                 m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                     .Where(x => x.Name == name && x.GetParameters().Length <= 1 && !x.IsGenericMethodDefinition).OrderBy(x => x.GetParameters().Length).FirstOrDefault();
+                     .Where(x => x.Name == name && x.GetParameters().Length <= maxArgs && !x.IsGenericMethodDefinition).OrderBy(x => x.GetParameters().Length).FirstOrDefault();
             return methods[(type, name)] = m;
         }
-        internal bool HasMethod(string name) => FindMethod(GetType(), name) != null;
 
         internal object CallByName(string name, object arg)
         {
