@@ -226,3 +226,228 @@ namespace Program.Tests
         }
     }
 }
+
+// The set-up of each mode and the rules the Cyrevio jobs rest on, through the game's own set-up path
+// (scenario file, CyrevioGameLogicSetup, GameLogic with CyrevioGameLogicExtension, LocalPlayerConnectionTransport).
+// They use GameLogic, CommonGameState and the Cyrevio rules, which are still listed in src/Pending.props (the
+// classes of other parts they depend on are missing): define CYREVIO_GAME_IN_BUILD once those compile.
+#if CYREVIO_GAME_IN_BUILD
+namespace Program.Tests
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using Common.GameLogic;
+    using Common.GameLogic.Communication;
+    using Common.GameLogic.Controllers;
+    using Common.GameLogic.Model;
+    using Cyrevio.GameLogic.Game;
+    using Cyrevio.GameLogic.Model;
+    using Cyrevio.GameLogic.Operations;
+    using Cyrevio.GameLogic.Queries;
+    using Cyrevio.GameLogic.Rules;
+    using Cyrevio.GameLogic.Rules.Trade;
+    using Cyrevio.GameLogic.Utilities;
+    using Xunit;
+
+    public class CyrevioGameTests
+    {
+        static readonly HexGridPosition ForestCorner = HexGridUtil.GetCornerFromFace(new FacePosition(1, 0), HexGridCornerDirections.Top);
+
+        [Theory]
+        [InlineData("firstisland", CyrevioGameActionId.Base_StartPhase_BuildSettlement, CyrevioGameActionId.Base_StartPhase_BuildRoad)]
+        [InlineData("cakfirstisland", CyrevioGameActionId.Cak_StartPhase_BuildSettlement, CyrevioGameActionId.Cak_StartPhase_BuildRoad)]
+        [InlineData("SfHeadingForNewShores4Players", CyrevioGameActionId.Seafarer_StartPhase_BuildSettlement, CyrevioGameActionId.Seafarer_StartPhase_BuildRoadShip)]
+        public void EachModeSetsUpFromItsScenarioAndTakesTheFirstPlayersActions(string scenario, CyrevioGameActionId settlement, CyrevioGameActionId road)
+        {
+            var game = CyrevioGame.Start(scenario, 3);
+            int first = game.Logic.GameState.CyrevioGameState.Match.StartPlayerId;
+
+            game.Play(first, settlement);
+            game.Play(first, road);
+
+            var board = game.State.Board;
+            Assert.Single(board.GamePiecesBuildings.Values, p => p.Piece.OwnedByPlayer == first && p.Piece.Type == GamePieceType.Settlement);
+            Assert.Single(board.GamePiecesPath.Values, p => p.Piece.OwnedByPlayer == first);
+            Assert.Equal(4, game.State.Player[first].Inventory.GamePieces.Count(p => p.Piece.Type == GamePieceType.Settlement));
+            Assert.Contains(game.Seats, s => s.PlayerId != first && s.Available.Any(a => a.CyrevioGameActionState != null && a.CommonActionId.CyrevioActionId == settlement));
+        }
+
+        [Fact]
+        public void SettlementsKeepTheirDistanceAndCostWhatTheRulesSay()
+        {
+            var game = CyrevioGame.Start("firstisland", 3);
+            var state = game.State;
+            var neighbour = HexGridUtil.GetCornerFromFace(new FacePosition(1, 0), HexGridCornerDirections.RightTop);
+            Assert.Contains(neighbour, BuildSettlementStartPhaseRule.GetValidLocations(1, state));
+
+            CommonOperations.PlaceOnBoardFromInventory(GamePieceType.Settlement, ForestCorner, 0, state);
+
+            var valid = BuildSettlementStartPhaseRule.GetValidLocations(1, state);
+            Assert.DoesNotContain(ForestCorner, valid);
+            Assert.DoesNotContain(neighbour, valid);
+            var cost = state.StaticState.BuildCosts.Costs[CyrevioBuildCostType.Base_Settlement];
+            Assert.False(InventoryOperations.HasResources(cost, 1, state));
+            state.Player[1].Inventory.Resources.Add(cost);
+            Assert.True(InventoryOperations.HasResources(cost, 1, state));
+        }
+
+        [Fact]
+        public void DiceGiveTheTilesResourcesToSettlementsAndTwiceToCitiesButNotUnderTheRobber()
+        {
+            var game = CyrevioGame.Start("firstisland", 3);
+            var state = game.State;
+            CommonOperations.PlaceOnBoardFromInventory(GamePieceType.Settlement, ForestCorner, 0, state);
+            state.Match.DiceValues = new List<int> { 1, 2 };
+
+            Assert.Equal(1, Lumber(BaseDistributeResourcesRule.GetTileResources(state), 0));
+            CommonOperations.PlaceInInventoryFromBoard(GamePieceType.Settlement, ForestCorner, 0, state);
+            CommonOperations.PlaceOnBoardFromInventory(GamePieceType.City, ForestCorner, 0, state);
+            Assert.Equal(2, Lumber(BaseDistributeResourcesRule.GetTileResources(state), 0));
+            state.Board.GamePiecesRobber.Position = new HexGridPosition(new FacePosition(1, 0));
+            Assert.Equal(0, Lumber(BaseDistributeResourcesRule.GetTileResources(state), 0));
+        }
+
+        static int Lumber(Dictionary<HexGridPosition, Dictionary<int, CardBundleModel>> resources, int playerId)
+        {
+            return resources.Values.Where(p => p.ContainsKey(playerId)).Sum(p => p[playerId].GetAmount(BaseResourceType.Lumber));
+        }
+
+        [Fact]
+        public void TheRobberTakesHalfOfMoreThanSevenCards()
+        {
+            var game = CyrevioGame.Start("firstisland", 3);
+            var resources = game.State.Player[0].Inventory.Resources;
+            resources.AddAmount(BaseResourceType.Ore, 7);
+            Assert.Equal(0, BaseRobberRule.GetAmountOfHandOverResources(game.State, 0));
+            resources.AddAmount(BaseResourceType.Wool, 2);
+            Assert.Equal(4, BaseRobberRule.GetAmountOfHandOverResources(game.State, 0));
+        }
+
+        [Fact]
+        public void TheBankTradesFourToOneAndHarboursBetter()
+        {
+            var game = CyrevioGame.Start("firstisland", 3);
+            var state = game.State;
+            Assert.Equal(4, TradeInitRule.GenerateTradeRatio(0, state).GetAmount(BaseResourceType.Wool));
+
+            var woolHarbor = HexGridUtil.GetEdgeFromFace(new FacePosition(2, -3), HexGridEdgeDirections.LeftBottom).AsEdgePos;
+            var genericHarbor = HexGridUtil.GetEdgeFromFace(new FacePosition(0, -3), HexGridEdgeDirections.RightBottom).AsEdgePos;
+            CommonOperations.PlaceOnBoardFromInventory(GamePieceType.Settlement, new HexGridPosition(HexGridUtil.GetCornersForEdge(woolHarbor)[0]), 0, state);
+            CommonOperations.PlaceOnBoardFromInventory(GamePieceType.Settlement, new HexGridPosition(HexGridUtil.GetCornersForEdge(genericHarbor)[0]), 1, state);
+
+            var ratio = TradeInitRule.GenerateTradeRatio(0, state);
+            Assert.Equal(2, ratio.GetAmount(BaseResourceType.Wool));
+            Assert.Equal(4, ratio.GetAmount(BaseResourceType.Ore));
+            Assert.Equal(3, TradeInitRule.GenerateTradeRatio(1, state).GetAmount(BaseResourceType.Ore));
+        }
+
+        [Fact]
+        public void FiveConnectedRoadsMakeTheLongestRoadAndThreeKnightsTheLargestArmy()
+        {
+            var game = CyrevioGame.Start("firstisland", 3);
+            var state = game.State;
+            for (int d = 0; d < 4; d++)
+            {
+                CommonOperations.PlaceOnBoardFromInventory(GamePieceType.Road, HexGridUtil.GetEdgeFromFace(new FacePosition(-1, 1), (HexGridEdgeDirections)d), 2, state);
+            }
+            Assert.Equal(-1, BaseCheckLongestRoadRule.GenerateLongestRoadActionState(state).CurrentLongestRoadPlayerId);
+            CommonOperations.PlaceOnBoardFromInventory(GamePieceType.Road, HexGridUtil.GetEdgeFromFace(new FacePosition(-1, 1), HexGridEdgeDirections.LeftBottom), 2, state);
+            Assert.Equal(5, BaseCheckLongestRoadRule.CalculateRoadLengthOfPlayer(state, 2));
+            Assert.Equal(2, BaseCheckLongestRoadRule.GenerateLongestRoadActionState(state).CurrentLongestRoadPlayerId);
+
+            for (int k = 0; k < 3; k++)
+            {
+                Assert.Equal(-1, BaseCheckLargestArmyRule.CreateActionState(game.Common).CurrentLargestArmyPlayerId);
+                var knight = GameCard.CreateEmpty();
+                knight.Type = GameCardType.DevelopmentCard;
+                knight.AsDevelopmentCard = new Cyrevio.GameLogic.Model.DevelopmentCard();
+                knight.AsDevelopmentCard.CardType = DevelopmentCardType.Knight;
+                state.Player[1].Inventory.PlayedCards.Add(knight);
+            }
+            Assert.Equal(1, BaseCheckLargestArmyRule.CreateActionState(game.Common).CurrentLargestArmyPlayerId);
+        }
+
+        [Fact]
+        public void ActiveKnightsAsStrongAsTheCitiesDefeatTheBarbarians()
+        {
+            var game = CyrevioGame.Start("cakfirstisland", 3);
+            var state = game.State;
+            CommonOperations.PlaceOnBoardFromInventory(GamePieceType.City, ForestCorner, 0, state);
+            CommonOperations.PlaceOnBoardFromInventory(GamePieceType.City, HexGridUtil.GetCornerFromFace(new FacePosition(-1, 1), HexGridCornerDirections.Bottom), 1, state);
+            var knight = HexGridUtil.GetCornerFromFace(new FacePosition(1, 0), HexGridCornerDirections.Bottom);
+            CommonOperations.PlaceOnBoardFromInventory(GamePieceType.Knight_Strong, knight, 0, state);
+
+            Assert.False(CakBarbarianRule.GetBarbariansAreDefeated(state));
+            BoardOperations.SetActivaStateOfUnitAtPosition(state, knight, true);
+            Assert.True(CakBarbarianRule.GetBarbariansAreDefeated(state));
+        }
+
+        [Fact]
+        public void APlayerWinsWithTheScenariosVictoryPoints()
+        {
+            var game = CyrevioGame.Start("firstisland", 3);
+            game.State.StaticState.VictoryPoints = 2;
+            CommonOperations.PlaceOnBoardFromInventory(GamePieceType.Settlement, ForestCorner, 0, game.State);
+            Assert.False(WinRule.IsWon(game.Common));
+            CommonOperations.PlaceOnBoardFromInventory(GamePieceType.Settlement, HexGridUtil.GetCornerFromFace(new FacePosition(-1, 1), HexGridCornerDirections.Bottom), 0, game.State);
+            Assert.True(WinRule.IsWon(game.Common));
+            Assert.Equal(new List<int> { 0 }, WinRule.GetWinners(game.Common));
+        }
+    }
+
+    /// <summary>A Cyrevio game set up as CyrevioGameComponent sets it up, with a seat that records each player's actions.</summary>
+    public class CyrevioGame
+    {
+        public class Seat : PlayerController
+        {
+            public List<CommonGameActionState> Available = new List<CommonGameActionState>();
+            public override void OnReceiveStart(CommonGameState gameState, int playerId) { }
+            public override void OnReceiveGameFinished() { }
+            public override void OnReceiveSystemActionsPlayed(List<CommonGameActionState> actions) { }
+            public override void OnReceiveAutomaticPlayerActionsPlayed(List<CommonGameActionState> actions) { }
+            public override void OnReceivePlayerActionPlayed(CommonGameActionState action) { }
+            public override void OnReceiveNewAvailableActions(List<CommonGameActionState> actions) { Available = actions; }
+            public override void OnReceiveClearAvailableActions() { Available = new List<CommonGameActionState>(); }
+            public override void OnReceiveActionContextSwitched(CommonContextId newContextId, CommonContextId previousContextId) { }
+        }
+
+        public GameLogic Logic;
+        public List<Seat> Seats = new List<Seat>();
+        public CommonGameState Common { get { return Logic.GameState; } }
+        public CyrevioGameState State { get { return Logic.GameState.CyrevioGameState; } }
+
+        public static CyrevioGame Start(string scenario, int players)
+        {
+            if (Common.Net.CommonNetworking.Instance == null)
+            {
+                new UnityEngine.GameObject("CommonNetworking").AddComponent<Common.Net.CommonNetworking>();
+            }
+            CommonGameState loaded = null;
+            CommonGameStateSerializer.LoadScenario(GameType.Cyrevio, scenario, s => loaded = s);
+            loaded.RandomNumberState = new FastRandom(42).AsState();
+            loaded.CyrevioGameState.StaticState.PlayerCount = players;
+            var game = new CyrevioGame { Logic = new GameLogic(CyrevioGameLogicSetup.SetupNewGame(loaded), new CyrevioGameLogicExtension()) };
+            CyrevioBoardCache.Init(game.State);
+            for (int i = 0; i < players; i++)
+            {
+                game.Logic.CreateNewPlayer("player" + i, i, PlayerType.Human, AIDifficulty.Normal);
+                var seat = new Seat();
+                game.Seats.Add(seat);
+                PlayerConnection.CreateAndAttach("player" + i, new LocalPlayerConnectionTransport(), seat, game.Logic);
+            }
+            game.Logic.Start();
+            return game;
+        }
+
+        public void Play(int playerId, CyrevioGameActionId actionId)
+        {
+            var seat = Seats[playerId];
+            var action = seat.Available.First(a => a.CommonActionId.CyrevioActionId == actionId);
+            var candidates = action.CyrevioGameActionState.AsCandidates;
+            candidates.SelectedPosition = candidates.ValidPositions[0];
+            seat.PlayAction(action);
+        }
+    }
+}
+#endif
