@@ -223,15 +223,12 @@ namespace UnityEngine
         public int refreshRate { get; set; }
     }
 
-    public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
-
     public static class Screen
     {
         public static int width { get; private set; } = 1920;
         public static int height { get; private set; } = 1080;
         public static float dpi => 96;
         public static bool fullScreen { get; set; }
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
         public static int sleepTimeout { get; set; }
         public static bool autorotateToPortrait { get; set; }
         public static bool autorotateToPortraitUpsideDown { get; set; }
@@ -256,7 +253,6 @@ namespace UnityEngine
     }
 
     public enum DeviceType { Unknown, Handheld, Console, Desktop }
-    public enum OperatingSystemFamily { Other, MacOSX, Windows, Linux }
 
     public static class SystemInfo
     {
@@ -265,7 +261,6 @@ namespace UnityEngine
         public static string deviceModel => "PC";
         public static DeviceType deviceType => DeviceType.Desktop;
         public static string operatingSystem => Environment.OSVersion.ToString();
-        public static OperatingSystemFamily operatingSystemFamily => OperatingSystemFamily.Linux;
         public static int systemMemorySize => 8192;
         public static int graphicsMemorySize => 1024;
         public static string graphicsDeviceName => "none";

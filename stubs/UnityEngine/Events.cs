@@ -9,7 +9,6 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
     public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
     public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
-    public enum UnityEventCallState { Off, EditorAndRuntime, RuntimeOnly }
 
     public abstract class UnityEventBase
     {
@@ -18,7 +17,6 @@ namespace UnityEngine.Events
         public int GetPersistentEventCount() => 0;
         public string GetPersistentMethodName(int index) => null;
         public Object GetPersistentTarget(int index) => null;
-        public void SetPersistentListenerState(int index, UnityEventCallState state) { }
         internal void Add(Delegate d) => listeners.Add(d);
         internal void Remove(Delegate d) => listeners.Remove(d);
         internal Delegate[] Snapshot() => listeners.ToArray();

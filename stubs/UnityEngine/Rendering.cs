@@ -5,26 +5,16 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12 }
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp, Mirror, MirrorOnce }
     public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, Default = 7, RFloat = 14 }
     [Flags] public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2, MotionVectors = 4 }
     public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
-    public enum SpriteMeshType { FullRect, Tight }
     public enum CursorMode { Auto, ForceSoftware }
     public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-    public enum LightType { Spot, Directional, Point, Area }
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-    public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
 
     public class Texture : Object
     {
         public virtual int width { get; set; } = 1;
         public virtual int height { get; set; } = 1;
-        public FilterMode filterMode { get; set; }
-        public TextureWrapMode wrapMode { get; set; }
         public int anisoLevel { get; set; }
     }
 
@@ -32,8 +22,6 @@ namespace UnityEngine
     {
         Color[] pixels;
         public Texture2D(int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { this.format = format; }
-        public TextureFormat format { get; }
         public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = color; }
         public void Apply() { }
     }
@@ -67,8 +55,6 @@ namespace UnityEngine
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => Create(texture, rect, pivot, 100);
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) =>
             new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit, name = texture?.name };
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude, SpriteMeshType meshType, Vector4 border) =>
-            new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit, border = border };
     }
 
     public sealed class Shader : Object
@@ -189,19 +175,6 @@ namespace UnityEngine
         public bool flipY { get; set; }
         public Vector2 size { get; set; }
     }
-    public sealed class LineRenderer : Renderer
-    {
-        Vector3[] points = new Vector3[0];
-        public int positionCount { get => points.Length; set => Array.Resize(ref points, value); }
-        public void SetPosition(int index, Vector3 p) => points[index] = p;
-        public Vector3 GetPosition(int index) => points[index];
-        public void SetPositions(Vector3[] p) => points = (Vector3[])p.Clone();
-        public float startWidth { get; set; }
-        public float endWidth { get; set; }
-        public Color startColor { get; set; }
-        public Color endColor { get; set; }
-        public bool useWorldSpace { get; set; }
-    }
 
     public sealed class Camera : Behaviour
     {
@@ -241,7 +214,6 @@ namespace UnityEngine
 
     public sealed class Canvas : Behaviour
     {
-        public RenderMode renderMode { get; set; }
         public Camera worldCamera { get; set; }
         public float scaleFactor { get; set; } = 1;
         public float referencePixelsPerUnit { get; set; } = 100;
@@ -278,7 +250,6 @@ namespace UnityEngine
 
     public sealed class Light : Behaviour
     {
-        public LightType type { get; set; } = LightType.Point;
         public Color color { get; set; } = Color.white;
         public float intensity { get; set; } = 1;
         public float range { get; set; } = 10;
@@ -319,8 +290,6 @@ namespace UnityEngine
         public Keyframe[] keys { get; set; }
         public int length => keys.Length;
         public Keyframe this[int i] => keys[i];
-        public WrapMode preWrapMode { get; set; }
-        public WrapMode postWrapMode { get; set; }
         public int AddKey(float time, float value) => AddKey(new Keyframe(time, value));
         public int AddKey(Keyframe key)
         {
@@ -369,16 +338,6 @@ namespace UnityEngine
     {
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = default; return false; }
         public static RaycastHit[] RaycastAll(Ray ray) => new RaycastHit[0];
-    }
-
-    public struct LayerMask
-    {
-        public int value { get; set; }
-        public static implicit operator int(LayerMask m) => m.value;
-        public static implicit operator LayerMask(int v) => new LayerMask { value = v };
-        public static int NameToLayer(string layerName) => layerName == "UI" ? 5 : layerName == "Default" ? 0 : -1;
-        public static string LayerToName(int layer) => layer == 5 ? "UI" : layer == 0 ? "Default" : "";
-        public static int GetMask(params string[] names) { int m = 0; foreach (var n in names) { var l = NameToLayer(n); if (l >= 0) m |= 1 << l; } return m; }
     }
 
     public static class Cursor

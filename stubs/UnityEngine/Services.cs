@@ -31,11 +31,6 @@ namespace UnityEngine.Networking
         public void Dispose() { }
     }
 
-    public class UnityWebRequestAsyncOperation : AsyncOperation
-    {
-        public UnityWebRequest webRequest { get; internal set; }
-    }
-
     public class UnityWebRequest : IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
@@ -52,9 +47,9 @@ namespace UnityEngine.Networking
         public DownloadHandler downloadHandler { get; set; } = new DownloadHandler();
         public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, "GET");
 
-        public UnityWebRequestAsyncOperation SendWebRequest()
+        public AsyncOperation SendWebRequest()
         {
-            var op = new UnityWebRequestAsyncOperation { webRequest = this, isDone = false };
+            var op = new AsyncOperation { isDone = false };
             task = Task.Run(async () =>
             {
                 try

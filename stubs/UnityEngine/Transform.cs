@@ -7,7 +7,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum Space { World, Self }
 
     public class Transform : Component, IEnumerable
     {
@@ -59,14 +58,8 @@ namespace UnityEngine
         static Vector3 Inv(Vector3 s) => new Vector3(s.x == 0 ? 0 : 1 / s.x, s.y == 0 ? 0 : 1 / s.y, s.z == 0 ? 0 : 1 / s.z);
 
         public void SetPositionAndRotation(Vector3 p, Quaternion r) { position = p; rotation = r; }
-        public void Translate(Vector3 translation) => Translate(translation, Space.Self);
-        public void Translate(Vector3 translation, Space relativeTo) => position += relativeTo == Space.World ? translation : TransformDirection(translation);
-        public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
-        public void Rotate(Vector3 eulers, Space relativeTo)
-        {
-            var r = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self) localRot = localRot * r; else rotation = r * rotation;
-        }
+        public void Translate(Vector3 translation) => position += TransformDirection(translation);
+        public void Rotate(Vector3 eulers) => localRot = localRot * Quaternion.Euler(eulers);
 
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)

@@ -20,36 +20,16 @@ namespace UnityEngine.UI
         void CalculateLayoutInputHorizontal();
         void CalculateLayoutInputVertical();
     }
-    public interface ILayoutController { void SetLayoutHorizontal(); void SetLayoutVertical(); }
-    public interface ILayoutGroup : ILayoutController { }
-    public interface ILayoutSelfController : ILayoutController { }
-    public interface ICanvasElement { void Rebuild(CanvasUpdate executing); Transform transform { get; } }
     public interface IMaskable { void RecalculateMasking(); }
     public interface IClippable { void RecalculateClipping(); }
-    public enum CanvasUpdate { Prelayout, Layout, PostLayout, PreRender, LatePreRender }
 
-    public class VertexHelper : IDisposable
-    {
-        readonly List<UIVertex> verts = new List<UIVertex>();
-        public int currentVertCount => verts.Count;
-        public void Clear() => verts.Clear();
-        public void PopulateUIVertex(ref UIVertex vertex, int i) => vertex = verts[i];
-        public void SetUIVertex(UIVertex vertex, int i) => verts[i] = vertex;
-        public void AddVert(UIVertex v) => verts.Add(v);
-        public void AddTriangle(int a, int b, int c) { }
-        public void GetUIVertexStream(List<UIVertex> stream) { stream.Clear(); stream.AddRange(verts); }
-        public void AddUIVertexTriangleStream(List<UIVertex> stream) => verts.AddRange(stream);
-        public void Dispose() { }
-    }
-
-    public abstract class Graphic : UIBehaviour, ICanvasElement
+    public abstract class Graphic : UIBehaviour
     {
         Color graphicColor = Color.white;
         public virtual Color color { get => graphicColor; set => graphicColor = value; }
         public virtual Material material { get; set; }
         public RectTransform rectTransform => (RectTransform)transform;
         public CanvasRenderer canvasRenderer => GetComponent<CanvasRenderer>() ?? gameObject.AddComponent<CanvasRenderer>();
-        public virtual void Rebuild(CanvasUpdate update) { }
     }
 
     public abstract class MaskableGraphic : Graphic, IMaskable, IClippable
@@ -109,23 +89,6 @@ namespace UnityEngine.UI
         public int layoutPriority => 0;
         public void CalculateLayoutInputHorizontal() { }
         public void CalculateLayoutInputVertical() { }
-    }
-
-    [Serializable]
-    public struct ColorBlock
-    {
-        public Color normalColor { get; set; }
-        public Color highlightedColor { get; set; }
-        public Color pressedColor { get; set; }
-        public Color selectedColor { get; set; }
-        public Color disabledColor { get; set; }
-        public float colorMultiplier { get; set; }
-        public float fadeDuration { get; set; }
-        public static ColorBlock defaultColorBlock => new ColorBlock
-        {
-            normalColor = Color.white, highlightedColor = new Color(0.96f, 0.96f, 0.96f), pressedColor = new Color(0.78f, 0.78f, 0.78f),
-            selectedColor = new Color(0.96f, 0.96f, 0.96f), disabledColor = new Color(0.78f, 0.78f, 0.78f, 0.5f), colorMultiplier = 1, fadeDuration = 0.1f
-        };
     }
 
     [Serializable]
@@ -227,7 +190,6 @@ namespace UnityEngine.UI
 
     public class InputField : Selectable, IPointerClickHandler, ISubmitHandler
     {
-        public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
         [Serializable] public class SubmitEvent : UnityEvent<string> { }
         [Serializable] public class OnChangeEvent : UnityEvent<string> { }
 
@@ -242,13 +204,11 @@ namespace UnityEngine.UI
                 if (characterLimit > 0 && v.Length > characterLimit) v = v.Substring(0, characterLimit);
                 if (this.value == v) return;
                 this.value = v;
-                if (textComponent != null) textComponent.text = contentType == ContentType.Password ? new string(asteriskChar, v.Length) : v;
                 onValueChanged.Invoke(v);
             }
         }
         public Text textComponent { get; set; }
         public int characterLimit { get; set; }
-        public ContentType contentType { get; set; }
         public TouchScreenKeyboardType keyboardType { get; set; }
         public char asteriskChar { get; set; } = '*';
         public bool isFocused => focused;
@@ -286,26 +246,21 @@ namespace UnityEngine.UI
 
     public class Scrollbar : Selectable, IDragHandler, IBeginDragHandler
     {
-        [Serializable] public class ScrollEvent : UnityEvent<float> { }
         float current;
+        public float value { get => current; set => current = Mathf.Clamp01(value); }
         public float size { get; set; } = 0.2f;
-        public ScrollEvent onValueChanged { get; set; } = new ScrollEvent();
-        public float value { get => current; set { var v = Mathf.Clamp01(value); if (current == v) return; current = v; onValueChanged.Invoke(v); } }
         public virtual void OnDrag(PointerEventData eventData) { }
         public virtual void OnBeginDrag(PointerEventData eventData) { }
     }
 
     public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler, IScrollHandler, IInitializePotentialDragHandler
     {
-        public enum MovementType { Unrestricted, Elastic, Clamped }
-        public enum ScrollbarVisibility { Permanent, AutoHide, AutoHideAndExpandViewport }
         [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
         Vector2 normalized;
         public RectTransform content { get; set; }
         public RectTransform viewport { get; set; }
         public bool horizontal { get; set; } = true;
         public bool vertical { get; set; } = true;
-        public MovementType movementType { get; set; } = MovementType.Elastic;
         public float elasticity { get; set; } = 0.1f;
         public bool inertia { get; set; } = true;
         public float decelerationRate { get; set; } = 0.135f;
@@ -313,8 +268,6 @@ namespace UnityEngine.UI
         public Vector2 velocity { get; set; }
         public Scrollbar horizontalScrollbar { get; set; }
         public Scrollbar verticalScrollbar { get; set; }
-        public ScrollbarVisibility horizontalScrollbarVisibility { get; set; }
-        public ScrollbarVisibility verticalScrollbarVisibility { get; set; }
         public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
         public Vector2 normalizedPosition { get => normalized; set { if (normalized == value) return; normalized = value; onValueChanged.Invoke(value); } }
         public float horizontalNormalizedPosition { get => normalized.x; set => normalizedPosition = new Vector2(value, normalized.y); }
@@ -325,48 +278,6 @@ namespace UnityEngine.UI
         public virtual void OnEndDrag(PointerEventData eventData) { }
         public virtual void OnScroll(PointerEventData data) { }
         public virtual void OnInitializePotentialDrag(PointerEventData eventData) { }
-        public virtual void Rebuild(CanvasUpdate executing) { }
-    }
-
-    public class Dropdown : Selectable, IPointerClickHandler, ISubmitHandler
-    {
-        public class OptionData
-        {
-            public OptionData() { }
-            public OptionData(string text) { this.text = text; }
-            public OptionData(Sprite image) { this.image = image; }
-            public OptionData(string text, Sprite image) { this.text = text; this.image = image; }
-            public string text { get; set; }
-            public Sprite image { get; set; }
-        }
-        [Serializable] public class DropdownEvent : UnityEvent<int> { }
-        int current;
-        public RectTransform template { get; set; }
-        public Text captionText { get; set; }
-        public Image captionImage { get; set; }
-        public Text itemText { get; set; }
-        public Image itemImage { get; set; }
-        public List<OptionData> options { get; set; } = new List<OptionData>();
-        public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
-        public int value { get => current; set => Set(value, true); }
-        public void SetValueWithoutNotify(int input) => Set(input, false);
-        void Set(int v, bool notify)
-        {
-            if (options.Count > 0) v = Mathf.Clamp(v, 0, options.Count - 1);
-            if (current == v) return;
-            current = v;
-            RefreshShownValue();
-            if (notify) onValueChanged.Invoke(v);
-        }
-        public void RefreshShownValue() { if (captionText != null) captionText.text = current < options.Count ? options[current].text : ""; }
-        public void AddOptions(List<OptionData> list) { options.AddRange(list); RefreshShownValue(); }
-        public void AddOptions(List<string> list) => AddOptions(list.Select(s => new OptionData(s)).ToList());
-        public void AddOptions(List<Sprite> list) => AddOptions(list.Select(s => new OptionData(s)).ToList());
-        public void ClearOptions() { options.Clear(); current = 0; RefreshShownValue(); }
-        public void Show() { }
-        public void Hide() { }
-        public virtual void OnPointerClick(PointerEventData eventData) => Show();
-        public virtual void OnSubmit(BaseEventData eventData) => Show();
     }
 
     public class LayoutElement : UIBehaviour, ILayoutElement
@@ -383,10 +294,8 @@ namespace UnityEngine.UI
         public void CalculateLayoutInputVertical() { }
     }
 
-    public abstract class LayoutGroup : UIBehaviour, ILayoutElement, ILayoutGroup
+    public abstract class LayoutGroup : UIBehaviour, ILayoutElement
     {
-        public RectOffset padding { get; set; } = new RectOffset();
-        public TextAnchor childAlignment { get; set; }
         public float minWidth => 0;
         public float preferredWidth => 0;
         public float flexibleWidth => -1;
@@ -414,52 +323,6 @@ namespace UnityEngine.UI
         public int constraintCount { get; set; } = 2;
     }
 
-    public class ContentSizeFitter : UIBehaviour, ILayoutSelfController
-    {
-        public enum FitMode { Unconstrained, MinSize, PreferredSize }
-        public FitMode horizontalFit { get; set; }
-        public FitMode verticalFit { get; set; }
-        public void SetLayoutHorizontal() { }
-        public void SetLayoutVertical() { }
-    }
-
-    public class AspectRatioFitter : UIBehaviour, ILayoutSelfController
-    {
-        public enum AspectMode { None, WidthControlsHeight, HeightControlsWidth, FitInParent, EnvelopeParent }
-        public AspectMode aspectMode { get; set; }
-        public float aspectRatio { get; set; } = 1;
-        public void SetLayoutHorizontal() { }
-        public void SetLayoutVertical() { }
-    }
-
-    public class CanvasScaler : UIBehaviour
-    {
-        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
-        public enum ScreenMatchMode { MatchWidthOrHeight, Expand, Shrink }
-        public ScaleMode uiScaleMode { get; set; }
-        public ScreenMatchMode screenMatchMode { get; set; }
-        public Vector2 referenceResolution { get; set; } = new Vector2(800, 600);
-        public float matchWidthOrHeight { get; set; }
-        public float scaleFactor { get; set; } = 1;
-        public float referencePixelsPerUnit { get; set; } = 100;
-    }
-
-    public class GraphicRaycaster : BaseRaycaster
-    {
-        public enum BlockingObjects { None, TwoD, ThreeD, All }
-        public bool ignoreReversedGraphics { get; set; } = true;
-        public BlockingObjects blockingObjects { get; set; }
-        public override Camera eventCamera => GetComponent<Canvas>()?.worldCamera;
-        public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList) { }
-    }
-
-    public static class LayoutUtility
-    {
-        public static float GetPreferredWidth(RectTransform rect) => rect.GetComponents<ILayoutElement>().Select(e => e.preferredWidth).DefaultIfEmpty(0).Max();
-        public static float GetPreferredHeight(RectTransform rect) => rect.GetComponents<ILayoutElement>().Select(e => e.preferredHeight).DefaultIfEmpty(0).Max();
-        public static float GetPreferredSize(RectTransform rect, int axis) => axis == 0 ? GetPreferredWidth(rect) : GetPreferredHeight(rect);
-    }
-
     public static class GraphicRegistry
     {
         public static void RegisterGraphicForCanvas(Canvas c, Graphic graphic) { }
@@ -469,53 +332,7 @@ namespace UnityEngine.UI
 
 namespace UnityEngine
 {
-    [Serializable]
-    public class RectOffset
-    {
-        public RectOffset() { }
-        public RectOffset(int left, int right, int top, int bottom) { this.left = left; this.right = right; this.top = top; this.bottom = bottom; }
-        public int left { get; set; }
-        public int right { get; set; }
-        public int top { get; set; }
-        public int bottom { get; set; }
-        public int horizontal => left + right;
-        public int vertical => top + bottom;
-    }
-
-    public struct UIVertex
-    {
-        public Vector3 position, normal;
-        public Color32 color;
-        public Vector2 uv0, uv1;
-        public static UIVertex simpleVert => new UIVertex { color = new Color32(255, 255, 255, 255), normal = Vector3.back };
-    }
-
-    public struct TextGenerationSettings { }
-
-    public class TextGenerator
-    {
-        readonly string text;
-        public TextGenerator() : this("") { }
-        internal TextGenerator(string text) { this.text = text ?? ""; }
-        public int lineCount => text.Split('\n').Length;
-        public int characterCount => text.Length;
-        public int characterCountVisible => text.Length;
-        public float GetPreferredWidth(string str, TextGenerationSettings settings) => (str ?? "").Length * 7;
-        public float GetPreferredHeight(string str, TextGenerationSettings settings) => (str ?? "").Split('\n').Length * 14;
-    }
 
     public enum TouchScreenKeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad, PhonePad, NamePhonePad, EmailAddress }
 
-    public class TouchScreenKeyboard
-    {
-        public static bool isSupported => false;
-        public static bool visible => false;
-        public static bool hideInput { get; set; }
-        public string text { get; set; } = "";
-        public bool active { get; set; }
-        public bool done => true;
-        public static TouchScreenKeyboard Open(string text) => new TouchScreenKeyboard { text = text };
-        public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType) => Open(text);
-        public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline, bool secure) => Open(text);
-    }
 }
