@@ -1,0 +1,12 @@
+namespace Rivals.AI
+{
+	public enum RivalsTradePriority
+	{
+		NoPriority,
+		TradeShip,
+		GoldShip,
+		Goldsmith,
+		MerchantCaravan,
+		GenericTrade,
+	}
+}

@@ -1,0 +1,32 @@
+namespace Rivals.Unity
+{
+	public enum RivalsHighlightType
+	{
+		None,
+		ActiveSkill,
+		Brigitta,
+		CardPossibleToPlay,
+		CityAvailable,
+		Default,
+		Discard,
+		DrawCard,
+		DrawStartCard,
+		EnemyHandCardDiscard,
+		FeudCandidateSelected,
+		FeudCandidateUnselected,
+		FeudDownHighlight,
+		FeudUpHighlight,
+		GainResources,
+		Invalid,
+		OpenBuildStackCardPlayable,
+		PayResources,
+		PlaceRegion,
+		RelocationEnd,
+		RelocationStart,
+		RoadAvailable,
+		SettlementAvailable,
+		StackHighlightOnHandCardDrag,
+		StackSearch,
+		TradeAvailable,
+	}
+}

@@ -1,0 +1,14 @@
+namespace Common.Net
+{
+    public enum ExpansionsEnum
+    {
+        None = 0,
+        CyrevioBaseGame,
+        CyrevioCitiesAndKnights,
+        CyrevioSeafarer,
+        CyrevioArrivalAtCyrevio,
+        RivalsBaseGame,
+        RivalsAgeOfDarkness,
+        RivalsAgeOfEnlightenment,
+    }
+}
