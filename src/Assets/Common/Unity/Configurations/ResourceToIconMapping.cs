@@ -4,6 +4,7 @@ using Cyrevio.GameLogic.Model.Advanced;
 using UnityEngine;
 
 namespace Common.Unity {
+	using Utilities;
 
 	public class ResourceToIconMapping : MonoBehaviourSingleton<ResourceToIconMapping> {
 

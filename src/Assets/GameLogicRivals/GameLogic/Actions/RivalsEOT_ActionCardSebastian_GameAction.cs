@@ -2,6 +2,8 @@ namespace Rivals.GameLogic.Actions
 {
     using Common.GameLogic.Actions;
     using Common.GameLogic.Model;
+    using Model;
+    using Rules;
     using System.Collections.Generic;
 
     public class RivalsEOT_ActionCardSebastian_GameAction
