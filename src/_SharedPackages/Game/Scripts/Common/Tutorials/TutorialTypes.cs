@@ -42,3 +42,13 @@ namespace Common.Tutorials
         Custommatch,
     }
 }
+
+namespace Common.Tutorials
+{
+    /// <summary>When an in-game action tutorial starts: once its action is available, or once it is played.</summary>
+    public enum ActionTriggerState
+    {
+        Available,
+        ActionPlayed,
+    }
+}
