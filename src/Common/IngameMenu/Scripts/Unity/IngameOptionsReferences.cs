@@ -1,38 +1,18 @@
 using UnityEngine;
 using Common.Screens;
-using Common.IngameMenu.Scenarios.Wonders;
 using Common.Screens.Chat;
 using UnityGameBase.Core.XUI;
 using Common.Unity.Utilities;
 using Common.Screens.SocialLog;
-using Common.Nodes.Social;
-using Common.PlayerAccount.Scenarios;
-using Common.PlayerAccount.Scenarios.Units;
 using Common;
-using Common.BuildingsAndAssets;
-using Common.BuildingsAndAssets.Views;
-using Common.BuildingsAndAssets.Descriptions;
-using Common.Database.Model;
-using Common.Nodes;
 using Common.GameLogic.Model;
-using Common.Player;
 using Common.Screens.Overlay;
-using Common.Nodes.GameLog;
-using Common.GameLogic.ScenarioGenerator;
 using Common.GameLogic.Unity;
 using Common.GameLogic.Controllers;
-using Common.Screens.Timer;
-using Common.Screens.Timer.UI;
-using Common.Nodes.GameLog.Legacy;
 using Common.Unity.UI;
 
-using Cyrevio.PlayerAccount.Scenarios.Wonders;
-using Common.Screens.VisualScenarioInfos;
 using Common.PlayerAccount.Almanac;
-using Common.Nodes.Bots;
 using UnityGameBase.Core.Globalization;
-using Common.Unity.ViewEffects;
-using Common.PlayerAccount.Scenarios.TriggeredEffects;
 
 namespace Common.IngameMenu.IngameOptions
 {
