@@ -52,7 +52,7 @@ namespace Common.Unity.Utilities
                 return;
             elapsed += Time.deltaTime;
             float t = duration > 0f ? Mathf.Clamp01(elapsed / duration) : 1f;
-            rectTransform.anchoredPosition = Vector2.Lerp(from, to, t);
+            rectTransform.anchoredPosition = from + (to - from) * t;
             moving = t < 1f;
         }
     }
