@@ -252,6 +252,24 @@ namespace Program.Tests
 
     public class CyrevioGameTests
     {
+        // src/Assets/Resources/scenarios/cyrevio/*.bytes are made from Cyrevio.GameLogic.Game.CyrevioScenarioBoards:
+        //   CYREVIO_WRITE_DATA=1 dotnet test tests/Program.Tests --filter CyrevioScenarioFiles
+        [Fact]
+        public void CyrevioScenarioFilesAreMadeFromTheirSource()
+        {
+            Thrift.Utilities.Serializer.CurrentFormat = Thrift.Utilities.Serializer.Format.binary;
+            foreach (string name in CyrevioScenarioBoards.ScenarioNames)
+            {
+                string path = System.IO.Path.Combine(CyrevioRulesData.RepositoryRoot(), "src/Assets/Resources/scenarios/cyrevio", name + ".bytes");
+                byte[] made = Thrift.Utilities.Serializer.Save(CyrevioScenarioBoards.Build(name));
+                if (Environment.GetEnvironmentVariable("CYREVIO_WRITE_DATA") == "1")
+                {
+                    System.IO.File.WriteAllBytes(path, made);
+                }
+                Assert.Equal(made, System.IO.File.ReadAllBytes(path));
+            }
+        }
+
         static readonly HexGridPosition ForestCorner = HexGridUtil.GetCornerFromFace(new FacePosition(1, 0), HexGridCornerDirections.Top);
 
         [Theory]
@@ -347,14 +365,19 @@ namespace Program.Tests
         {
             var game = CyrevioGame.Start("firstisland", 3);
             var state = game.State;
+            // BaseCheckLongestRoadRule measures through each player's controller cache, on the controller's game state
+            var roads = game.Seats[2].DataCache;
+            var seatState = game.Seats[2].GameState.CyrevioGameState;
             for (int d = 0; d < 4; d++)
             {
-                CommonOperations.PlaceOnBoardFromInventory(GamePieceType.Road, HexGridUtil.GetEdgeFromFace(new FacePosition(-1, 1), (HexGridEdgeDirections)d), 2, state);
+                CommonOperations.PlaceOnBoardFromInventory(GamePieceType.Road, HexGridUtil.GetEdgeFromFace(new FacePosition(-1, 1), (HexGridEdgeDirections)d), 2, seatState);
             }
-            Assert.Equal(-1, BaseCheckLongestRoadRule.GenerateLongestRoadActionState(state).CurrentLongestRoadPlayerId);
-            CommonOperations.PlaceOnBoardFromInventory(GamePieceType.Road, HexGridUtil.GetEdgeFromFace(new FacePosition(-1, 1), HexGridEdgeDirections.LeftBottom), 2, state);
-            Assert.Equal(5, BaseCheckLongestRoadRule.CalculateRoadLengthOfPlayer(state, 2));
-            Assert.Equal(2, BaseCheckLongestRoadRule.GenerateLongestRoadActionState(state).CurrentLongestRoadPlayerId);
+            CommonOperations.PlaceOnBoardFromInventory(GamePieceType.Road, HexGridUtil.GetEdgeFromFace(new FacePosition(1, -1), HexGridEdgeDirections.Left), 2, seatState);
+            roads.SetDirtyRoads();
+            Assert.Equal(4, roads.LongestRoadLength(2));
+            CommonOperations.PlaceOnBoardFromInventory(GamePieceType.Road, HexGridUtil.GetEdgeFromFace(new FacePosition(-1, 1), HexGridEdgeDirections.LeftBottom), 2, seatState);
+            roads.SetDirtyRoads();
+            Assert.Equal(5, roads.LongestRoadLength(2));
 
             for (int k = 0; k < 3; k++)
             {

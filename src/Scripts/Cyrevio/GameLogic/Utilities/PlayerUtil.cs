@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Common.GameLogic.Model;
 
 namespace Cyrevio.GameLogic.Utilities {
+    using Model;
 
     public static class PlayerUtil {
         public static List<GameCard> GetCardsOfType(CyrevioPlayerState player, DevelopmentCardType cardType) {

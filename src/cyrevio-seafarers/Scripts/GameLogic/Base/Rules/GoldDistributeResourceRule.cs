@@ -1,5 +1,6 @@
 namespace Cyrevio.GameLogic.Rules
 {
+    using Model;
 
     public static class GoldDistributeResourceRule
     {

@@ -1,6 +1,7 @@
 namespace Cyrevio.GameLogic.Rules
 {
     using Cyrevio.GameLogic.Model;
+    using Operations;
     using System.Collections.Generic;
 
     public static class SeafarerBuildSettlementRule

@@ -1,5 +1,7 @@
 namespace Cyrevio.GameLogic.Rules
 {
+    using Model;
+    using Queries;
     using System.Collections.Generic;
 
     public static class SeafarerShuffleMapRule
