@@ -90,7 +90,7 @@ namespace Common.GameLogic.Model
 
 		public CommonActionId CopyMeasured(ref int memoryConsumption)
 		{
-			return Serializer.Clone<CommonActionId>(this, out memoryConsumption);
+			return Serializer.Clone<CommonActionId>(this, ref memoryConsumption);
 		}
 
 		public void Read(TProtocol iprot)
