@@ -6,7 +6,6 @@ using GameHub.Screens;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Tutorial;
 using UnityEngine;
 
 namespace GameHub.States
