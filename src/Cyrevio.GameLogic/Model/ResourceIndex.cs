@@ -1,4 +1,4 @@
-namespace Cyrevio.GameLogic.Model
+namespace Cyrevio.GameLogic.Model.Advanced
 {
   /// <summary>The first five follow BaseResourceType, the next three CakResourceType (ResourceEngine and TradeBoard convert by number).</summary>
   public enum ResourceIndex
