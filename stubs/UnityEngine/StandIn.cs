@@ -18,9 +18,6 @@ namespace UnityEngine
         // builds the root objects of the scene of this name; called by SceneManager.LoadScene
         public static Action<string> SceneLoader { get; set; }
 
-        // the billing stand-in (UnityEngine.Purchasing) answers unpaid unless a test sets this
-        public static bool PurchasesPaid { get; set; }
-
         internal static void Quit()
         {
             if (QuitRequested) return;
@@ -70,7 +67,6 @@ namespace UnityEngine
             behaviours.Clear();
             destroyQueue.Clear();
             QuitRequested = false;
-            PurchasesPaid = false;
             PlayerPrefs.Forget();
             Time.Restart();
         }

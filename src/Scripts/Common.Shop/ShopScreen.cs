@@ -8,7 +8,6 @@ using UnityGameBase.Core.XUI;
 using UnityGameBase.Core.Globalization;
 using GameHub.Screens;
 
-using UnityEngine.Purchasing;
 using Common.Net;
 using Common.Screens.Overlay;
 using Common.Unity.Utilities;
