@@ -347,6 +347,15 @@ namespace UnityEngine
     }
 
     public static class Handheld { public static void Vibrate() { } }
+    // The Android bridge: this machine is no Android device, so a Java object here is inert (calls do nothing, fields read as empty objects).
+    public class AndroidJavaObject
+    {
+        public void Call(string methodName, params object[] args) { }
+        public T Call<T>(string methodName, params object[] args) => Empty<T>();
+        public T GetStatic<T>(string fieldName) => Empty<T>();
+        static T Empty<T>() => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject() : default(T);
+    }
+    public class AndroidJavaClass : AndroidJavaObject { public AndroidJavaClass(string className) { } }
 
     // immediate-mode drawing: nothing is drawn
     public static class GL

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Common.GameLogic;
 using Common.Net;
 using UnityEngine;
-using UnityEngine.Animations;
 using UnityEngine.UI;
 using UnityGameBase.Core.Globalization;
 using UnityGameBase.Core.XUI;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityGameBase.Core.XUI;
 using Common.Screens;
-using GameSparks.Platforms;
 using Common.Net;
 using Common.Screens.Overlay;
 using GameHub.Misc;
