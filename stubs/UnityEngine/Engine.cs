@@ -201,7 +201,7 @@ namespace UnityEngine
             return Placeholder(path, type);
         }
 
-        static Object Placeholder(string path, Type type)
+        internal static Object Placeholder(string path, Type type)
         {
             if (type.IsAbstract || type == typeof(Object) || type == typeof(TextAsset) || !typeof(Object).IsAssignableFrom(type)) return null;
             if (placeholders.TryGetValue((path, type), out var found) && found) return found;
@@ -210,10 +210,19 @@ namespace UnityEngine
             if (type == typeof(GameObject)) asset = GameObject.NewAsset(name);
             else if (typeof(Component).IsAssignableFrom(type)) asset = GameObject.NewAsset(name).AddComponent(type);
             else if (typeof(ScriptableObject).IsAssignableFrom(type)) asset = ScriptableObject.CreateInstance(type);
+            else if (type == typeof(Texture2D)) asset = new Texture2D(1, 1);
             else asset = (Object)Activator.CreateInstance(type, true);
             asset.name = name;
             return placeholders[(path, type)] = asset;
         }
+    }
+
+    // An asset bundle: the stand-in reads no bundle format, so its assets are blank placeholders of the asked type
+    public sealed class AssetBundle : Object
+    {
+        public static AssetBundle LoadFromMemory(byte[] binary) => binary == null || binary.Length == 0 ? null : new AssetBundle();
+        public T LoadAsset<T>(string name) where T : Object => (T)Resources.Placeholder(name, typeof(T));
+        public void Unload(bool unloadAllLoadedObjects) { }
     }
 
     public sealed class Resolution

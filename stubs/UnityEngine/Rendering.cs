@@ -37,6 +37,7 @@ namespace UnityEngine
         public bool Create() => true;
         public void Release() { }
         public void DiscardContents() { }
+        public void DiscardContents(bool discardColor, bool discardDepth) { }
         public bool IsCreated() => true;
         public static RenderTexture GetTemporary(int width, int height) => new RenderTexture(width, height, 0);
         public static RenderTexture GetTemporary(int width, int height, int depth) => new RenderTexture(width, height, depth);

@@ -14,14 +14,6 @@ namespace UnityGameBase.Core.XUI
     {
     }
 
-    /// <summary>An entry of a list on a screen, showing one data object.</summary>
-    public interface IEntry<T>
-    {
-        GameObject gameObject { get; }
-        T DataObject { get; }
-        void SetInteractable(bool interactable);
-    }
-
     /// <summary>A widget that only marks an object of the screen for its code to find.</summary>
     public class WidgetReference : MonoBehaviour, IWidget { }
 
@@ -37,9 +29,9 @@ namespace UnityGameBase.Core.XUI
 
         public int eventID;
 
-        public void SetToggleIsOn(bool value, bool sendEvent = false)
+        public void SetToggleIsOn(bool value, bool sendNotification = false)
         {
-            if (sendEvent)
+            if (sendNotification)
                 isOn = value;
             else
                 SetIsOnWithoutNotify(value);

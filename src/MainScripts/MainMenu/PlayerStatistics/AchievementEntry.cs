@@ -4,6 +4,7 @@ using Common.Unity.Utilities;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityGameBase.Core.XUI;
+using Slider = UnityEngine.UI.Slider;
 
 namespace GameHub.Screens
 {

@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityGameBase.Core.Globalization;
 using UnityGameBase.Core.XUI;
+using Image = UnityEngine.UI.Image;
 
 namespace Common.Unity.UI.PlayerView
 {
