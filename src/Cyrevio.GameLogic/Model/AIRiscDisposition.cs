@@ -2,6 +2,7 @@ namespace Cyrevio.GameLogic.Model
 {
   public enum AIRiscDisposition
   {
-    High = 0
+    High = 0,
+    Careful = 1,
   }
 }

@@ -3,7 +3,6 @@ using Cyrevio.GameLogic.Utilities;
 using Cyrevio.Unity.Components;
 using Common.GameLogic.Model;
 using Common.GameLogic.Unity;
-using Common.GameLogic.Utilities;
 using Common.Screens.SocialLog;
 using Common.Unity.GameLog;
 

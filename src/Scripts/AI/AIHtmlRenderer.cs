@@ -435,10 +435,10 @@ namespace Cyrevio.GameLogic.Controllers.AI
                 }
                 else
                 {
-                    PositionedGamePiece building = CyrevioBoardBridge.GetBuildingAtPosition( aiData.GameState, corner.position );
-                    if ( building != null && aiData.Board.players[building.Piece.OwnedByPlayer].ports.Contains( corner ) )
+                    PositionedGamePiece portBuilding = CyrevioBoardBridge.GetBuildingAtPosition( aiData.GameState, corner.position );
+                    if ( portBuilding != null && aiData.Board.players[portBuilding.Piece.OwnedByPlayer].ports.Contains( corner ) )
                     {
-                        this.tag( "td", "text-center", this.FormatPlayerBox( building.Piece.OwnedByPlayer, "Port" ) );
+                        this.tag( "td", "text-center", this.FormatPlayerBox( portBuilding.Piece.OwnedByPlayer, "Port" ) );
                     }
                     else
                     {

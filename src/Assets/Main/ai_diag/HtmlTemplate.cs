@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using Common.Net;
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Utilities;
-using Common.GameLogic.Utilities;
 using Common.GameLogic.Unity;
 using Common.GameLogic.Model;
 using System.IO;

@@ -3,7 +3,6 @@ using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Utilities;
 using Common.GameLogic;
 using Common.GameLogic.Model;
-using Common.GameLogic.Utilities;
 using UnityEngine;
 
 namespace Cyrevio.GameLogic.Controllers.AI

@@ -96,7 +96,7 @@ namespace Rivals.GameLogic.Controller
 				RivalsCardFanComponent.Instance.stackInteraction.SetDrawStackObject(cardStackComponent.gameObject);
 
                 actionDrawACard.RivalsGameActionState.DrawSelectedCards.DrawStackIndex = drawStackIndex;
-                List<RivalsCardData> cardsInStack = cardStack.Cards;
+                List<RivalsGameCardState> cardsInStack = cardStack.Cards;
 
 				RivalsStackSearch rivalsStackSearch = new RivalsStackSearch(cardsInStack, actionDrawACard.RivalsGameActionState.DrawSelectedCards.TargetAmount);
                 RivalsStackSearchManager.Instance.SelectCardsFromStack(rivalsStackSearch, true, PlayActionAfterSelection, "rivals_cheat_draw_card_headline");

@@ -151,7 +151,7 @@ namespace Common.Net
             setupGameInfo();
 
             Common.GameLogic.Model.GameType gameType = GameInfo.GetGameType();
-            if (gameType == Common.GameLogic.Model.GameType.LEGACY)
+            if (gameType == Common.GameLogic.Model.GameType.Cyrevio)
             {
                 GameInfo.PlayersCount = MultiplayerGameInformation.PlayersCountEnum.match_3_or_4_players;
             }

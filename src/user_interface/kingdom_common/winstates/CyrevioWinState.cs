@@ -227,7 +227,7 @@ namespace Common.IngameMenu {
             if (action.CyrevioGameActionState != null) {
                 for (int winner = 0; winner < action.CyrevioGameActionState.AsWinLosePlayers.Winners.Count; winner++) {
                     int winningPlayerIndex = action.CyrevioGameActionState.AsWinLosePlayers.Winners[winner];
-                    if (CyrevioGameComponent.Instance.CyrevioServer.gameLogic.GameState.CyrevioGameState.Player[winningPlayerIndex].PlayerType == PlayerType.HUMAN) {
+                    if (CyrevioGameComponent.Instance.CyrevioServer.gameLogic.GameState.CyrevioGameState.Player[winningPlayerIndex].PlayerType == PlayerType.Human) {
                         if (CommonNetworking.Instance.LocalPlayer.Details.Index == winningPlayerIndex) {
                             return true;
                         }
@@ -347,7 +347,7 @@ namespace Common.IngameMenu {
             for (int winner = 0; winner < action.CyrevioGameActionState.AsWinLosePlayers.Winners.Count; winner++) {
                 int winningPlayerIndex = action.CyrevioGameActionState.AsWinLosePlayers.Winners[winner];
                 if (action.CyrevioGameActionState.AsWinLosePlayers.Winners.Count > 0 &&
-                    cyrevioGameState.Player[winningPlayerIndex].PlayerType == PlayerType.HUMAN) {
+                    cyrevioGameState.Player[winningPlayerIndex].PlayerType == PlayerType.Human) {
                     hasWinner = true;
                     break;
                 }
@@ -357,7 +357,7 @@ namespace Common.IngameMenu {
                 for (int loser = 0; loser < action.CyrevioGameActionState.AsWinLosePlayers.Losers.Count; loser++) {
                     int losingPlayerIndex = action.CyrevioGameActionState.AsWinLosePlayers.Losers[loser];
                     // if the local player has the same index as the losing human player, he IS the human player
-                    if (cyrevioGameState.Player[losingPlayerIndex].PlayerType == PlayerType.HUMAN) {
+                    if (cyrevioGameState.Player[losingPlayerIndex].PlayerType == PlayerType.Human) {
                         return losingPlayerIndex == CommonNetworking.Instance.LocalPlayer.Details.Index;
                     }
                 }

@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
+using Friends = Common.Net.Friends;
 namespace Common.GameLogic {
 
   [System.Serializable]

@@ -38,7 +38,7 @@ namespace Common.Unity {
 			ExpansionsEnum[] expansions = new ExpansionsEnum[] { expansion };
             GameInfo.SetExpansions( expansions );
 
-			if (GameInfo.GetGameType() == GameInformation.GameType.Classical) {
+			if (GameInfo.GetGameType() == Common.GameLogic.Model.GameType.Cyrevio) {
 				string[] chosenScenarios = new string[] { setup.ScenarioName };
                 GameInfo.SetScenarios( chosenScenarios );
 				GameInfo.UseShuffleMap = setup.MapShuffleMode != ShuffleMode.NoShuffeling;

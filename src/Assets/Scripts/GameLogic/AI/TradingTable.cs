@@ -5,6 +5,7 @@ using Cyrevio.GameLogic.Controllers;
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Model.Advanced;
 using Cyrevio.GameLogic.Rules.Trade;
+using Common.GameLogic.Model;
 
 
 namespace Cyrevio.GameLogic.Controllers.AI
@@ -60,7 +61,7 @@ namespace Cyrevio.GameLogic.Controllers.AI
 				i++;
 			}
 
-			if (aiData.Difficulty == AiDifficultyLevel.Easy)
+			if (aiData.Difficulty == AIDifficulty.Easy)
 			{
 				myResources.paper = 0;
 				myResources.cloth = 0;

@@ -42,7 +42,7 @@ namespace Cyrevio.GameLogic.Controllers.AI
                 }
 			}
 
-			if (aiData.Difficulty == AIDifficulty.EASY)
+			if (aiData.Difficulty == AIDifficulty.Easy)
 			{
 				if (mediumChip.HasHighest)
 				{

@@ -30,7 +30,7 @@ namespace Cyrevio.GameLogic.Controllers.AI
 			}
 			else
 			{
-				if (aiData.Difficulty == AIDifficulty.EASY)
+				if (aiData.Difficulty == AIDifficulty.Easy)
 				{
 					ShouldPlay = IsRequiredToSolveEmergency || IsRequiredToSolveProject;
 				}

@@ -215,7 +215,7 @@ namespace Common.GameLogic.Controllers
                 }
                 else
                 {
-                    this.DataCache.UpdateCache(GameState.CyrevioGameState, actionMap );
+                    this.DataCache.UpdateCache(GameState.CyrevioGameState, actionMap, this.DataCache.MemoryState);
 
 
                 }

@@ -10,6 +10,7 @@ using System.Linq;
 
 namespace Cyrevio.GameLogic.Controllers.AI
 {
+    using DevelopmentCard = Cyrevio.GameLogic.Model.DevelopmentCard; // the global DevelopmentCard is the card view
     internal class DevCards
     {
         public static bool ShouldPlayKnightCard(global::Cyrevio.GameLogic.Model.Advanced.CyrevioPlayerDataCache aiData, bool beforeDiceRoll = false)

@@ -9,6 +9,7 @@ using Cyrevio.GameLogic.Model.Advanced;
 
 namespace Cyrevio.GameLogic.Controllers.AI
 {
+    using DevelopmentCard = Cyrevio.GameLogic.Model.DevelopmentCard; // the global DevelopmentCard is the card view
     internal class IHaveACunningPlan
     {
         public static CunningPlan Think( CyrevioPlayerDataCache aiData )
@@ -322,7 +323,7 @@ namespace Cyrevio.GameLogic.Controllers.AI
                 {
                     bool changedState = false;
                 
-                    if( aiData.MemoryState.currentThinkPhase == DecisionTable.ThinkPhase.RegularRound )
+                    if( aiData.MemoryState.currentThinkPhase == DecisionTable.ThinkPhase.Normal )
                     {
                         aiData.MemoryState.SetThinkPhase( DecisionTable.ThinkPhase.AlternativeProject );
 

@@ -31,7 +31,7 @@ namespace Cyrevio.GameLogic.Controllers.AI
 
 			ShouldPlay = false;
 
-			if( aiData.Difficulty == AIPlayerDifficulty.EASY ){
+			if( aiData.Difficulty == AIDifficulty.Easy ){
 				ShouldPlay = ResourceEngine.FindBaseResourcesToDemand( aiData, 3, out resourceIndexToChoose );
 			} else {
 				bool retVariable = ResourceEngine.FindBaseResourcesToDemand( aiData, 4, out resourceIndexToChoose );

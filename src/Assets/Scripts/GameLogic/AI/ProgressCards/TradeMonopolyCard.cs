@@ -30,7 +30,7 @@ namespace Cyrevio.GameLogic.Controllers.AI
 
 			ShouldPlay = false;
 
-			if( aiData.Difficulty == AIPlayerDifficulty.EASY ){
+			if( aiData.Difficulty == AIDifficulty.Easy ){
 				ShouldPlay = ResourceEngine.FindCommoditiesForPreferedImprovement(aiData, 2, out resourceIndexToChoose);
 			} else {
 				ShouldPlay = ResourceEngine.FindCommoditiesToSolveEmergency(aiData, 1, out resourceIndexToChoose)

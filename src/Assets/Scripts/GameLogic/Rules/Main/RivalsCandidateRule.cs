@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using Rivals.GameLogic.Model;
 
-using Common.GameLogic.Utilities;
 using Common.GameLogic.Model;
 using Rivals.GameLogic.Utilities;
 

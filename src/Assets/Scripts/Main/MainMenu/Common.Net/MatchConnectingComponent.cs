@@ -240,7 +240,7 @@ namespace Common.Net
         {
             GameInfo = info;
 
-            if (GameInfo.GetGameType() == GameType.CYREVIO)
+            if (GameInfo.GetGameType() == GameType.Cyrevio)
             {
                 gameState.CyrevioGameState.StaticState.PlayerCount = playerList.Count;
                 gameState.CyrevioGameState.StaticState.FriendlyRobberActive = GameInfo.FriendlyRobber;

@@ -9,6 +9,7 @@ using System.Diagnostics;
 
 namespace Cyrevio.GameLogic.Model.Advanced
 {
+	using ProgressCard = Cyrevio.GameLogic.Controllers.AI.ProgressCard; // the AI's view of a progress card, not the model's card
 	// ReSharper disable CompareOfFloatsByEqualityOperator
 	// ReSharper disable RedundantLogicalConditionalExpressionOperand
 	// ReSharper disable InconsistentNaming

@@ -6,6 +6,7 @@ using Cyrevio.GameLogic.Model.Advanced;
 using Cyrevio.GameLogic.Operations;
 using Cyrevio.GameLogic.Queries;
 using Cyrevio.GameLogic.Rules;
+using Common.GameLogic.Model;
 
 namespace Cyrevio.GameLogic.Controllers.AI
 {
@@ -452,7 +453,7 @@ namespace Cyrevio.GameLogic.Controllers.AI
                         if (!ActivateKnightIfInactive(aiData, targetProject.Thrd, targetProject.Fst, projects, targetCorner.position)) {
                             var movedKnight = CyrevioBoardCache.GetAllFastCorners(aiData.GameState)[saveCorner].piece;
                             var canMoveKnight = CakKnightMoveRule.CanMoveKnight(aiData.GameState, movedKnight);
-                            var moveList = CakKnightMoveRule.GetPossibleKnightMoves(aiData.GameState, aiData.PlayerId, movedKnight);
+                            var moveList = CakKnightMoveRule.GetPossibleKnightMoves(aiData.GameState, aiData.PlayerId, movedKnight, false);
                             if (canMoveKnight && moveList.Contains(targetProject.Frth)) {
                                 AddProject(projects, aiData, AIBuildingProject.BuildProjectType.MoveKnight, targetProject.Thrd - 1d, targetProject.Frth, null, targetProject.Fst, saveCorner.ToHexGridPosition);
                             }
@@ -531,7 +532,7 @@ namespace Cyrevio.GameLogic.Controllers.AI
         private static int GetKnightDifferenceToCities(CyrevioPlayerDataCache aiData)
         {
             var citiesBuild = BoardQuery.GetAllCitiesByPlayer(aiData.GameState, aiData.PlayerId).Count;
-            var knightStrength = CakBarbarianRule.GetKnightStrengthByPlayer(aiData.GameState, aiData.PlayerId, includeAllPlayers: true);
+            var knightStrength = CakBarbarianRule.GetKnightStrengthByPlayer(aiData.GameState, aiData.PlayerId, isHypotheticalStrength: true);
             return Math.Max(0, citiesBuild - knightStrength);
         }
         
@@ -539,7 +540,7 @@ namespace Cyrevio.GameLogic.Controllers.AI
         {
             if (aiData.IsCaK) {
                 var smallestEnemyForce = int.MaxValue;
-                var myForce = CakBarbarianRule.GetKnightStrengthByPlayer(aiData.GameState, aiData.PlayerId, includeAllPlayers: true);
+                var myForce = CakBarbarianRule.GetKnightStrengthByPlayer(aiData.GameState, aiData.PlayerId, isHypotheticalStrength: true);
 
                 foreach (var opponent in aiData.OpponentPlayers) {
                     var enemyForce = CakBarbarianRule.GetKnightStrengthByPlayer(aiData.GameState, opponent.playerId, true);

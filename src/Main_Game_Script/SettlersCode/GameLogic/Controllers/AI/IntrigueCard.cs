@@ -46,7 +46,7 @@ namespace Cyrevio.GameLogic.Controllers.AI
         {
             foreach(var project in aiData.BuildingProjects)
             {
-                if((project.GetBuildingProjectType() == AIBuildingProject.BuildProjectType.BuildSettlement) ||
+                if((project.GetBuildingProjectType() == AIBuildingProject.BuildProjectType.Settlement) ||
                    (project.GetBuildingProjectType() == AIBuildingProject.BuildProjectType.BuildKnight))
                 {
                     if(project.PositionIncludesCorner(aiData, knightCorner))

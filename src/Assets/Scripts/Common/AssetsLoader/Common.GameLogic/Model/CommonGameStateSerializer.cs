@@ -22,7 +22,7 @@ namespace Common.GameLogic.Model
 
     #region public
 
-    public static void SaveLocalGame(GameType gameType, CommonGameState gameState, Action<bool> onLocalGameSaved)
+    public static void SaveLocalGame(GameType gameType, CommonGameState gameState, Action<bool> onLocalGameSaved = null)
     {
       Serializer.CurrentFormat = SaveGameFormat;
       var serializedSaveGame = Serializer.SaveAsText(gameState);

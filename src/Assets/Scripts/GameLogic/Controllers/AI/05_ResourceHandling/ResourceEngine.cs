@@ -148,7 +148,7 @@ namespace Cyrevio.GameLogic.Controllers.AI
             ResourceDistribution resourceDistribution = aiData.PlayerResourceDistribution[aiData.PlayerId];
             foreach (var resourceIndex in ResourceVector.Indices)
             {
-                double noProductionProbability = resourceDistribution.Probability(resourceIndex);
+                double noProductionProbability = resourceDistribution.Probability(resourceIndex, 0);
                 resourcesByProbability.Add(new Tuple<ResourceIndex, double>(resourceIndex, 1 - noProductionProbability));
             }
             resourcesByProbability.Sort((a, b) => a.Snd.CompareTo(b.Snd));

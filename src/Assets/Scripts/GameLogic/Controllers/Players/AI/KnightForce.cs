@@ -139,7 +139,7 @@ namespace Cyrevio.GameLogic.Controllers.AI
 
         public static HashSet<int> BarbarianVictims(CyrevioPlayerDataCache aiData)
         {
-            return new HashSet<int> (CakBarbarianRule.GetAffectedPlayers(aiData.GameState, allowFirstStageTiebreak: false));
+            return new HashSet<int> (CakBarbarianRule.GetAffectedPlayers(aiData.GameState, barbarResult: false));
         }
 
         public static HashSet<int> BarbarianVictimsAfterChangeKnightStrength(CyrevioPlayerDataCache aiData, int modifyPlayerId, int modifyStrength)
@@ -156,7 +156,7 @@ namespace Cyrevio.GameLogic.Controllers.AI
                 {
                     continue;
                 }
-                int playerStrength = CakBarbarianRule.GetKnightStrengthByPlayer(stateBefore, playerId, includeInactive:false);
+                int playerStrength = CakBarbarianRule.GetKnightStrengthByPlayer(stateBefore, playerId, isHypotheticalStrength:false);
                 playerStrength += playerId == modifyPlayerId ? modifyStrength : 0;
                 if(playerStrength < minStrength)
                 {
@@ -330,7 +330,7 @@ namespace Cyrevio.GameLogic.Controllers.AI
                 totalKnightsStrength += KnightStrength(item.Piece.Type);
             }
 
-            int barbDistanceMin = (aiData.RiscDisposition == eRiscDisposition.Careful) ? 4 : 3;
+            int barbDistanceMin = (aiData.RiscDisposition == AIRiscDisposition.Careful) ? 4 : 3;
             bool safeDistance = (BarbarianDistance(aiData) > barbDistanceMin) || IsImmuneToBarbarians(aiData);
             bool safeStrength = (BarbarianDefenceValue(aiData) + totalKnightsStrength <= 0) || (BarbarianDefenceValue(aiData) <= 0 && HasGrainForActivation(aiData, withoutResources, knights.Count));
             bool canReplaceKnight = safeDistance || safeStrength;
@@ -382,7 +382,7 @@ namespace Cyrevio.GameLogic.Controllers.AI
                         && IsStrongestKnightInWholeNeighborhood(aiData, targetCorner, KnightStrength(knight.Piece.Type))
                         && !currentlyProtectingEmergency)
                     {
-                        List<HexGridPosition> knightMoves = CakKnightMoveRule.GetPossibleKnightMoves(aiData.GameState, aiData.PlayerId, knight, onlyStealMove: false);
+                        List<HexGridPosition> knightMoves = CakKnightMoveRule.GetPossibleKnightMoves(aiData.GameState, aiData.PlayerId, knight, needEmptyCorner: false);
                         if (knightMoves.Contains(targetCorner.hexGridPosition))
                         {
                             findBest.Add(knight.Position.AsCornerPos, KnightStrength(knight.Piece.Type), double.MaxValue, double.MaxValue );
@@ -422,7 +422,7 @@ namespace Cyrevio.GameLogic.Controllers.AI
                 {
                     if (knight.Piece.OwnedByPlayer == opponentId && KnightStrength(knight.Piece.Type) > strength)
                     {
-                        List<HexGridPosition> knightMoved = CakKnightMoveRule.GetPossibleKnightMoves(aiData.GameState, opponentId, knight, onlyStealMove: false);
+                        List<HexGridPosition> knightMoved = CakKnightMoveRule.GetPossibleKnightMoves(aiData.GameState, opponentId, knight, needEmptyCorner: false);
                         if(knightMoved.Contains(targetCorner.hexGridPosition))
                         {
                                 return false;
@@ -448,8 +448,8 @@ namespace Cyrevio.GameLogic.Controllers.AI
                     int ownStrength = KnightStrength(knight.Piece.Type);
 
                     PositionedGamePiece unit = CyrevioBoardCache.GetAllFastCorners(aiData.GameState)[knightCorner].piece;
-                    List<HexGridPosition> knightMoves = CakKnightMoveRule.GetPossibleKnightMoves(aiData.GameState, aiData.PlayerId, unit, onlyStealMove: false, 
-                                                                                useLimitedKnightMove: true);
+                    List<HexGridPosition> knightMoves = CakKnightMoveRule.GetPossibleKnightMoves(aiData.GameState, aiData.PlayerId, unit, needEmptyCorner: false, 
+                                                                                ignoreEnemyKnights: true);
                     if(knightMoves.Contains(targetCorner.hexGridPosition))
                     {
                         if(ownStrength > opponentStrength)	
@@ -481,7 +481,7 @@ namespace Cyrevio.GameLogic.Controllers.AI
                 {
                     PositionedGamePiece knight = targetCornerKnight.piece;
                     
-                    List<HexGridPosition> knightsMoves = CakKnightMoveRule.GetPossibleKnightMoves(aiData.GameState, aiData.PlayerId, knight, onlyStealMove: false);
+                    List<HexGridPosition> knightsMoves = CakKnightMoveRule.GetPossibleKnightMoves(aiData.GameState, aiData.PlayerId, knight, needEmptyCorner: false);
                     if(knightsMoves.Count > 0)
                         {
 
@@ -529,7 +529,7 @@ namespace Cyrevio.GameLogic.Controllers.AI
             ChooseLowest<int> findWeakestPlayer = new ChooseLowest<int>();
             foreach (int playerId in aiData.PlayerIds)
             {
-                findWeakestPlayer.Add(playerId, CakBarbarianRule.GetKnightStrengthByPlayer(aiData.GameState, playerId, includeInactive:false), double.MaxValue, double.MaxValue);
+                findWeakestPlayer.Add(playerId, CakBarbarianRule.GetKnightStrengthByPlayer(aiData.GameState, playerId, isHypotheticalStrength:false), double.MaxValue, double.MaxValue);
             }
             return findWeakestPlayer.Lowest;
         }
@@ -589,7 +589,7 @@ namespace Cyrevio.GameLogic.Controllers.AI
 
                 if(corner.isUnit && corner.piece.Piece.OwnedByPlayer == dataCache.PlayerId)
                 {
-                    List<HexGridPosition> possibleMoves = CakKnightMoveRule.GetPossibleKnightMoves(dataCache.GameState, dataCache.PlayerId, corner.piece, onlyStealMove: true, useLimitedKnightMove: false);
+                    List<HexGridPosition> possibleMoves = CakKnightMoveRule.GetPossibleKnightMoves(dataCache.GameState, dataCache.PlayerId, corner.piece, needEmptyCorner: true, ignoreEnemyKnights: false);
                     if(possibleMoves.Count == 0)
                     {
                         knightCornerTasks [corner].Add(KnightTask.IsBlocked);    
@@ -609,7 +609,7 @@ namespace Cyrevio.GameLogic.Controllers.AI
             var emergencies = DecisionTable.EmergencyProjects;
             foreach (var projectEmergRule in emergencies)
             {
-                if (dataCache.CaseOfEmergency(projectEmergRule.Fst) != null && projectEmergRule.Snd == AIBuildingProject.BuildProjectType.BuildSettlement)
+                if (dataCache.CaseOfEmergency(projectEmergRule.Fst) != null && projectEmergRule.Snd == AIBuildingProject.BuildProjectType.Settlement)
                 {
                     if ( (dataCache.IsCaseOfEmergency(CaseOfEmergencyType.NoAttractivePointOfSettlementEmergency) ||
                         dataCache.IsCaseOfEmergency(CaseOfEmergencyType.EndGameWinBySettlement) ||

@@ -65,7 +65,7 @@ namespace Rivals.AI
 
             foreach (RivalsPlayerState pState in gameState.RivalsGameState.PlayerState)
             {
-                RivalsAICardLocation pCardLocation = (pState.PlayerType == RivalsPlayerType.AI) ? RivalsAICardLocation.HandcardsAI : RivalsAICardLocation.HandcardsOpponent;
+                RivalsAICardLocation pCardLocation = (pState.PlayerType == PlayerType.PermanentAI) ? RivalsAICardLocation.HandcardsAI : RivalsAICardLocation.HandcardsOpponent;
                 RivalsBrainCardFactory.GenerateListOfCards(pState.HandCards, pCardLocation, ref cardIndex);
             }
 

@@ -1,6 +1,5 @@
 using Common.GameLogic.Model;
 using Common.GameLogic.Unity;
-using Common.GameLogic.Utilities;
 using Common.Net;
 using GameSparks.Core;
 using System;

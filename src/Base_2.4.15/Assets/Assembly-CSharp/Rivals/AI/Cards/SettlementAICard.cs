@@ -15,7 +15,7 @@ namespace Rivals.AI
 		{
 			List<CardGridPosition> candidates = new List<CardGridPosition> ();
 			int currentPlayerIndex = RivalsAiUtils.GetAiPlayerIndex ();
-			CardDefinition overrideDefinition = CardDefinitionsResourceComponent.Instance.GetCardDefinitionById (RivalsCardIds.Settlement);
+			RivalsGameCardDefinition overrideDefinition = CardDefinitionsResourceComponent.Instance.GetCardDefinitionById (RivalsCardIds.Settlement);
 			List<CardGridPosition> settlementCandidates = RivalsCandidateRule.GetCandidates (overrideDefinition, rivalsGameState, currentPlayerIndex);
 			foreach (CardGridPosition settlementCandidate in settlementCandidates) {
 				candidates.Add (settlementCandidate);

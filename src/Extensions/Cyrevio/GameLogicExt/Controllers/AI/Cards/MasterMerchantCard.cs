@@ -30,7 +30,7 @@ namespace Cyrevio.GameLogic.Controllers.AI
 			Type = ProgressCardType.MasterMerchant;
 			LeadingOpponents = ResourceEngine.GetLeadingOpponentsWithAtLeastXResources(aiData, 2);
 
-			if (aiData.Difficulty == AIDifficulty.EASY)
+			if (aiData.Difficulty == AIDifficulty.Easy)
 			{
 				victimId = Sympathy.GetLessSympathicOpponent(aiData, LeadingOpponents);
 				if (victimId >= 0)

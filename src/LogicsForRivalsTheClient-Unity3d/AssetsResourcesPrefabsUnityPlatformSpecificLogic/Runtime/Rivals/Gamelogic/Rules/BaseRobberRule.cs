@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Rivals.GameLogic.Model;
+using Common.GameLogic.Model;
 
 namespace Rivals.GameLogic.Rules
 {

@@ -5,6 +5,7 @@ using System.Linq;
 using Cyrevio.GameLogic.Operations;
 using Cyrevio.GameLogic.Rules;
 using Cyrevio.GameLogic.Queries;
+using Common.GameLogic.Model;
 
 namespace Cyrevio.GameLogic.Controllers.AI {
     class DegreesOfFreedom {
@@ -400,9 +401,9 @@ namespace Cyrevio.GameLogic.Controllers.AI {
 
             attraction = 0d;
             // Look at all the fog corners and choose the discovery that is most attractive when all other methods fail
-            bool isAdjacentToFog = aiData.FogBonusState != FogTransition.FogBonus && bestSettlementTarget != null &&
+            bool isAdjacentToFog = aiData.FogBonusState != AIExpansion.High && bestSettlementTarget != null &&
                                    bestSettlementTarget.Value.Path.Count == 0 &&  bestSettlementTarget.Value.cornerPosition.neighbors.Where((n) => n != null && n.isFog).Count() >= 1;
-            bool presentNonFog = aiData.FogBonusState == FogTransition.FogBonus && bestSettlementTarget != null && 
+            bool presentNonFog = aiData.FogBonusState == AIExpansion.High && bestSettlementTarget != null && 
                                  bestSettlementTarget.Value.cornerPosition.isDiscovered && bestSettlementTarget.Attraction < aiData.FogBonus;
             shouldDiscoverFog = bestFogDiscoverTarget != null && bestFogDiscoverTarget.Value.Path.Count > 0 && bestSettlementTarget != null &&
                                 (bestFogDiscoverTarget.Attraction > bestSettlementTarget.Attraction || isAdjacentToFog || presentNonFog);

@@ -1,5 +1,4 @@
 using Common.GameLogic.Unity;
-using Common.GameLogic.Utilities;
 using UnityEngine;
 using UnityEngine.UI;
 

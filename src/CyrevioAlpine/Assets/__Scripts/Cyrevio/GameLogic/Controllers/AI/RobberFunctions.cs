@@ -91,9 +91,9 @@ namespace Cyrevio.GameLogic.Controllers.AI
                         int ownerId = building.Piece.OwnedByPlayer;
                         if (ownerId == aiData.PlayerId) // Priority 2: AI on fields
                             aiOnTile = true;
-                        if (!aiOnTile && aiData.GameState.Player[ownerId].PlayerType == CyrevioConstants.BOARD_CYREVIO_PLAYER_TYPE && !leadingPlayers.Contains(ownerId))
+                        if (!aiOnTile && aiData.GameState.Player[ownerId].PlayerType == PlayerType.Human && !leadingPlayers.Contains(ownerId))
                         {
-                            if (aiData.Difficulty == CyrevioGameDifficulty.Simple)
+                            if (aiData.Difficulty == AIDifficulty.Easy)
                             {
                                 aiBlocked = true;
                             }

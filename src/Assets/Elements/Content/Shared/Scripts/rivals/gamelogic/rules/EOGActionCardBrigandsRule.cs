@@ -223,7 +223,7 @@ namespace Rivals.GameLogic.Rules
 			foreach (RivalsCardData chosenRegion in action.ThemeBrigandsPayRegions.ChosenRegions)
 			{
 				RivalsGameCardState gameStateOfChosenCard = chosenRegion.GetCardState(principality);
-				gameStateOfChosenCard.DecreaseRotation(target: 1, principalityState: principality);
+				gameStateOfChosenCard.DecreaseRotation(value: 1, principality: principality);
 			}
 				commonGameState.RivalsGameState.IntermediateState.RivalsBrigandsAmountToGain = null;
 				commonGameState.RivalsGameState.IntermediateState.BrigandsSelectedRegion = null;
