@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Cyrevio.GameLogic.Model;
 using Common.GameLogic.Model;
+using Common.GameLogic.Controllers;
 using Common.GameLogic.Unity;
 using UnityEngine;
 using Cyrevio.Unity.UI;

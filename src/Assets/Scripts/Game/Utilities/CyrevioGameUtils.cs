@@ -8,7 +8,7 @@ using Common.Net;
 
 namespace Cyrevio.GameLogic.Utilities
 {
-    public class CyrevioGameUtils
+    public static class CyrevioGameUtils
     {
         public enum ExpansionId : int
         {
@@ -155,7 +155,7 @@ namespace Cyrevio.GameLogic.Utilities
             return false;
         }
 
-        public static bool IsCakOrCakSfExpansion(CyrevioGameRuleId ruleId)
+        public static bool IsCakOrCakSfExpansion(this CyrevioGameRuleId ruleId)
         {
             return IsCakOrCakSfExpansion(GetExpansionId(ruleId));
         }

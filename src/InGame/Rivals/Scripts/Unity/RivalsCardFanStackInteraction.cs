@@ -5,6 +5,7 @@ using UnityEngine.UI;
 using UnityGameBase.Core.XUI;
 using Rivals.Unity.Components;
 using Common.GameLogic.Model;
+using Common.GameLogic.Controllers;
 using Common.GameLogic.Unity;
 using Rivals.GameLogic.Config;
 using Common.GameLogic.Net;

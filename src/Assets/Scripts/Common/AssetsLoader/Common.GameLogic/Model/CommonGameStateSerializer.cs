@@ -86,7 +86,7 @@ namespace Common.GameLogic.Model
       Storage.Save(fullFolderPath + "/" +fileName + ".bin", serializedSaveGame);
     }
 
-    public static void RemoveLocalGame(GameType gameType, string id, Action<bool> onLocalGameRemoved)
+    public static void RemoveLocalGame(GameType gameType, string id, Action<bool> onLocalGameRemoved = null)
     {
       var path = GetSaveGamePath(gameType, id);
       var myDelete = Storage.Delete(path);

@@ -43,7 +43,7 @@ namespace Rivals.GameLogic.Rules
 			}
 		}
 
-		public static bool IsValid(CommonGameActionState action, CommonGameState gameState, bool validationBeforeApply)
+		public static bool IsValid(CommonGameActionState action, CommonGameState gameState, bool validationBeforeApply = false)
 		{
 			var numberCards = action.RivalsGameActionState.InventionCard.ResourcesToChoose;
 			if (numberCards != null && !(numberCards > 0))

@@ -106,7 +106,7 @@ namespace Rivals.GameLogic.Rules
 			return isValid;
 		}
 
-		public static bool IsValidTravelingMerchantPlay(CommonGameActionState action, CommonGameState commonGameState, bool validationBeforeApply)
+		public static bool IsValidTravelingMerchantPlay(CommonGameActionState action, CommonGameState commonGameState, bool validationBeforeApply = false)
 		{
 			var statePcl = commonGameState.RivalsGameState.GetPrincipalityStateForPlayer(action.PlayerId.Value);
 

@@ -88,7 +88,7 @@ namespace Rivals.GameLogic.Rules {
             return true;
         }
 
-        public static bool IsValid(CommonGameActionState action, CommonGameState commonGameState, bool validationBeforeApply) {
+        public static bool IsValid(CommonGameActionState action, CommonGameState commonGameState, bool validationBeforeApply = false) {
             if (action.RivalsGameActionState.TargetFields == null || action.RivalsGameActionState.TargetFields.SelectedFields.Count <= 0) {
                 return false;
             }

@@ -42,7 +42,7 @@ namespace Rivals.GameLogic.Rules {
             return true;
         }
 
-        public static bool IsValid(CommonGameActionState action, CommonGameState commonGameState, bool validationBeforeApply) {
+        public static bool IsValid(CommonGameActionState action, CommonGameState commonGameState, bool validationBeforeApply = false) {
             if (action.RivalsGameActionState.GoldOnPlentifulHarvest.TargetAmount <= 0) {
                 return false;
             }
