@@ -22,7 +22,7 @@ namespace Common.GameLogic.Model
 
     #region public
 
-    public static void SaveLocalGame(GameType gameType, CommonGameState gameState, Action<bool> onLocalGameSaved)
+    public static void SaveLocalGame(GameType gameType, CommonGameState gameState, Action<bool> onLocalGameSaved = null)
     {
       Serializer.CurrentFormat = SaveGameFormat;
       var serializedSaveGame = Serializer.SaveAsText(gameState);
@@ -86,7 +86,7 @@ namespace Common.GameLogic.Model
       Storage.Save(fullFolderPath + "/" +fileName + ".bin", serializedSaveGame);
     }
 
-    public static void RemoveLocalGame(GameType gameType, string id, Action<bool> onLocalGameRemoved)
+    public static void RemoveLocalGame(GameType gameType, string id, Action<bool> onLocalGameRemoved = null)
     {
       var path = GetSaveGamePath(gameType, id);
       var myDelete = Storage.Delete(path);
