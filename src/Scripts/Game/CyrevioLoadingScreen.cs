@@ -9,7 +9,6 @@ using UnityGameBase.Core.Utils;
 using UnityGameBase.Core.XUI;
 using Common.Unity.Audio;
 using GameHub;
-using Cyrevio.Resources;
 using Common.GameLogic.Model;
 using Common.Net;
 using Common.Unity;

@@ -3,6 +3,7 @@ namespace GameHub.Screens
   using Cyrevio.Unity.UI;
   using Common.GameLogic.Model;
   using Common.Net;
+  using PlayerStatistics = Common.Net.PlayerStatistics;
   using GameHub.Misc;
   using GameHub.States;
   using System;

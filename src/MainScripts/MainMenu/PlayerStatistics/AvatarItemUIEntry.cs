@@ -120,7 +120,7 @@ namespace GameHub.Screens
                 Item.ItemUpdatedEvent -= ShowSprite;
                 itemImage.sprite = Item.Sprite;
                 fadeCanvasGroup.ShowCanvas(
-                    shouldShow: true
+                    show: true
                 );
             }
         }

@@ -68,6 +68,12 @@ namespace GameHub.Screens
 		#endregion
 		
 		#region Public Methods
+		public void EnableInput( bool enable )
+		{
+			this.refs.inputEmail.interactable = enable;
+			this.refs.sendButton.interactable = enable && !string.IsNullOrEmpty( this.refs.inputEmail.text );
+		}
+
 		public void ShowEmailHint( string hint )
 		{
 			this.refs.hintText.text = hint;

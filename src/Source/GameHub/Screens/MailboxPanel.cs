@@ -43,7 +43,7 @@ namespace GameHub.Screens
                     this.searchMailInput.text = string.Empty;
                     this.currentSearch = string.Empty;
 
-                    if (Screens.GameRoot.UsesMobileInput())
+                    if (GameRoot.UsesMobileInput())
                     {
                         this.searchMailInput.TouchKeyboardInputFinishedEvent -= OnTouchKeyboardInputFinished;
                         this.searchMailInput.TouchKeyboardInputFinishedEvent += OnTouchKeyboardInputFinished;
@@ -71,7 +71,7 @@ namespace GameHub.Screens
 
             if (this.searchMailInput != null)
             {
-                if (Screens.GameRoot.UsesMobileInput())
+                if (GameRoot.UsesMobileInput())
                 {
                     this.searchMailInput.TouchKeyboardInputFinishedEvent -= OnTouchKeyboardInputFinished;
                 }

@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityGameBase.Core.XUI;
-using Common.IngameMenu.ViewControllers.BadgeGenerator;
+using static Common.IngameMenu.ViewControllers.BadgeGenerator;
 using Common.Net;
 
 namespace GameHub.Screens

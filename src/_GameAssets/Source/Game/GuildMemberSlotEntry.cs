@@ -5,7 +5,6 @@ using Common.Unity.UI.ToolTips;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Utils = Common.Unity.Utilities.Utils;
 using UnityGameBase.Core.XUI;
 using Common;
 

@@ -10,7 +10,6 @@ using Common.Unity.UI;
 using Common.Unity.UI.ToolTips;
 using UnityGameBase.Core.Input;
 using GameHub.Misc;
-using Utils = Common.Unity.Utilities.Utils;
 
 namespace GameHub.Screens
 {

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityGameBase.Core.XUI;
 using UnityGameBase.Core.Globalization;
 using Common.Unity.Audio;
-using Common.Signals;
 using Common.Screens;
 using Common.Screens.Overlay;
 

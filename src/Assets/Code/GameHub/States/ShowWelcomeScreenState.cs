@@ -43,7 +43,7 @@ namespace GameHub.States {
 		public override void Dispose() {}
 
 		protected override void BackToLastState() {
-			var lastState = CommonNetworking.Instance.Authentication.AuthType != Common.Net.GSAuthenticationType.None ? LastMainState : GameHubMenuStates.Login;
+			var lastState = CommonNetworking.Instance.Authentication.AuthType != Common.Net.AuthenticationType.None ? LastMainState : GameHubMenuStates.Login;
 			SetState(lastState);
 		}
 

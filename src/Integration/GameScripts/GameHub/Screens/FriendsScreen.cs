@@ -7,6 +7,7 @@ using Common.Screens.Overlay;
 using System.Collections.Generic;
 using UnityGameBase.Core.Globalization;
 using Common.Unity;
+using Common.Net.Friends;
 
 namespace GameHub.Screens
 {

@@ -14,7 +14,6 @@ using UnityGameBase.Core.XUI;
 using Action = System.Action;
 
 
-using XLog = Common.Logging.DLog;
 
 namespace GameHub {
     public class RivalsIngameState : BaseState {

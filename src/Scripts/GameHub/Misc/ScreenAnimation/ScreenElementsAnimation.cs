@@ -1,5 +1,3 @@
-using Common.Game;
-using GameHub.ScriptableObjects;
 using System;
 using System.Collections;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Common.Game;
 using GameHub.Misc.ScreenAnimation;
 using UnityEngine;
 using UnityEngine.UI;

@@ -10,6 +10,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityGameBase.Core.Globalization;
 using UnityGameBase.Core.XUI;
+using Friends = Common.Net.Friends;
 
 namespace GameHub.States
 {

@@ -240,12 +240,12 @@ public class CheatMessageAnalyser
 
                 for (int i = 0; i < param.Amount[0]; i++)
                 {
-                    DevelopmentCard newDevCard = DevelopmentCard.CreateEmpty();
+                    Cyrevio.GameLogic.Model.DevelopmentCard newDevCard = Cyrevio.GameLogic.Model.DevelopmentCard.CreateEmpty();
                     newDevCard.BoughtInTurn = -1;
                     newDevCard.Id = DevelopmentCardDefinition.CheatCreateNextCardId();
                     if (!cheatActionState.DevCards.ContainsKey(param.GameStateValue))
                     {
-                        cheatActionState.DevCards.Add(param.GameStateValue, new List<DevelopmentCard>());
+                        cheatActionState.DevCards.Add(param.GameStateValue, new List<Cyrevio.GameLogic.Model.DevelopmentCard>());
                     }
                     cheatActionState.DevCards[param.GameStateValue].Add(newDevCard);
                 }

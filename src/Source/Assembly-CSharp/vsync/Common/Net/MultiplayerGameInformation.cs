@@ -15,7 +15,8 @@ namespace Common.Net
 			match_3_or_4_players = 0,
 			match_3_players = 1,
 			match_4_players = 2,
-			size = 3
+			size = 3,
+			RANDOM
 		}
 
 		public string ChallengeId { get; set; }

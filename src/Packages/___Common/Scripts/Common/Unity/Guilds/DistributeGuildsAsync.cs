@@ -41,7 +41,7 @@ namespace GameHub.Screens
 					return second.DataObject.Elo.CompareTo(first.DataObject.Elo);
 				});
 			}
-			else if (CurrentToggleState == GuildListPanel.ToggleState.MEMBER_COUNT)
+			else if (CurrentToggleState == GuildListPanel.ToggleState.MEMBERCOUNT)
 			{
 				entries.Sort((first, second) =>
 				{

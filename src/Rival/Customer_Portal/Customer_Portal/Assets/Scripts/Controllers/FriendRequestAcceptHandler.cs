@@ -9,6 +9,8 @@ using UnityGameBase.Core.Globalization;
 using UnityGameBase.Core.XUI;
 using System.Collections;
 using GameHub.Screens;
+using Friends = Common.Net.Friends;
+using Overlay = Common.Screens.Overlay;
 
 namespace GameHub.States
 {

@@ -6,6 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityGameBase.Core.Globalization;
+using Overlay = Common.Screens.Overlay;
 
 namespace GameHub.States
 {

@@ -6,6 +6,7 @@ using GameHub.Screens;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityGameBase.Core.XUI;
+using MailSystem = Common.Net.MailSystem;
 
 namespace GameHub.Handlers
 {

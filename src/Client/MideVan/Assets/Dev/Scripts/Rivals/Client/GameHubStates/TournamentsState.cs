@@ -8,6 +8,7 @@ using UnityEngine;
 using UnityGameBase.Core;
 using UnityGameBase.Core.Globalization;
 using UnityGameBase.Core.XUI;
+using Overlay = Common.Screens.Overlay;
 
 namespace GameHub.States
 {

@@ -8,7 +8,9 @@ using UnityGameBase.Core;
 using UnityGameBase.Core.Globalization;
 using UnityGameBase.Core.Utils;
 
+using Common.Screens;
 using Common.Screens.Overlay;
+using Overlay = Common.Screens.Overlay;
 
 namespace GameHub.States
 {

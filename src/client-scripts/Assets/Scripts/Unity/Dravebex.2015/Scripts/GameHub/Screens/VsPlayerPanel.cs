@@ -1,5 +1,6 @@
 using System;
 using Cyrevio.GameLogic.Utilities;
+using Common.GameLogic;
 using Common.Net;
 using Common.Unity.PlayerPortrait;
 using Common.Unity.UI;
