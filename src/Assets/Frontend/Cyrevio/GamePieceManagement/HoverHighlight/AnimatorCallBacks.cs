@@ -2,8 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// A state machine behaviour on an Animator's state that tells its listeners when the state is entered
-/// (the highlights, the result screen and the event overlay wait on it).
+/// A behaviour on an animator's states that tells its listeners when a state is entered.
 /// </summary>
 public class AnimatorCallBacks : StateMachineBehaviour
 {
@@ -12,6 +11,9 @@ public class AnimatorCallBacks : StateMachineBehaviour
     public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
         if (stateEnter != null)
+        {
             stateEnter(animator, stateInfo, layerIndex);
+        }
     }
+
 }
