@@ -136,7 +136,7 @@ namespace Common.Net
             return null;
         }
 
-        public static GameType GetGameType(ExpansionsEnum first)
+        public static GameType GetGameType(this ExpansionsEnum first)
         {
             switch(first)
             {
