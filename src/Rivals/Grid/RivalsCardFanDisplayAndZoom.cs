@@ -1,4 +1,5 @@
 using UnityEngine;
+using Common.Unity.Animation;
 using System.Collections;
 using System.Collections.Generic;
 using UnityGameBase;

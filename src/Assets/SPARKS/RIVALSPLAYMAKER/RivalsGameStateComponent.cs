@@ -1,4 +1,5 @@
 using UnityEngine;
+using Common.Unity.Animation;
 using System;
 using System.Collections.Generic;
 using System.Linq;

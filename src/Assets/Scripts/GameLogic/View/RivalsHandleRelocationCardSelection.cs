@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using Common.Unity.Animation;
 using Rivals.GameLogic.Rules;
 using Rivals.DragInput;
 using Common.GameLogic.Model;

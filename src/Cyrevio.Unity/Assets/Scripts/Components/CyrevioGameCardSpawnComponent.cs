@@ -10,6 +10,7 @@ using Cyrevio.Unity.UI;
 using Common.GameLogic.Controllers;
 using Common.GameLogic.Utilities;
 using Common.Unity.Settings;
+using Common.Unity.Animation;
 
 namespace Cyrevio.Unity.Components
 {

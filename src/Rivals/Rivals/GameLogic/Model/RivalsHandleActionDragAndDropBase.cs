@@ -6,6 +6,7 @@ using Rivals.GameLogic.Utilities;
 using Rivals.Unity;
 using Rivals.Unity.Components;
 using UnityEngine;
+using Common.Unity.Animation;
 
 namespace Rivals.GameLogic.Model
 {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using Common.Unity.Animation;
 using Common.GameLogic.Model;
 using Common.GameLogic.Controllers;
 using Common.GameLogic.Unity;

@@ -17,6 +17,7 @@ using Common.Unity.Settings;
 using Common.Unity.UI;
 using Common.Unity.Utilities;
 using UnityEngine;
+using Common.Unity.Animation;
 using UnityGameBase;
 
 #endregion

@@ -7,6 +7,7 @@ using Rivals.Unity;
 using Rivals.Unity.Components;
 using Rivals.DragInput;
 using UnityEngine;
+using Common.Unity.Animation;
 using Rivals.Unity.UI;
 using UnityGameBase;
 

@@ -11,6 +11,7 @@ using Common.IngameMenu.ViewControllers;
 using Common.Unity.UI;
 using Common.Unity.Utilities;
 using UnityEngine;
+using Common.Unity.Animation;
 using UnityGameBase;
 
 /// <summary>
