@@ -1,4 +1,5 @@
 using System;
+using Bundles;
 using System.Collections.Generic;
 using Cyrevio.GameLogic.Model;
 using Common.AvatarSetup;
