@@ -7,7 +7,6 @@ using Common.GameLogic.Unity;
 using Common.IngameMenu.ViewControllers;
 using Common.TouchHandling;
 using Common.Tutorials;
-using Common.Unity.Components.Utilities;
 using Common.Unity.Utilities;
 
 namespace Cyrevio.Unity.BoardPieces
