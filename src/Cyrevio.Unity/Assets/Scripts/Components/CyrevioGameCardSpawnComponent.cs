@@ -9,6 +9,7 @@ using Cyrevio.Unity.UI;
 
 using Common.GameLogic.Controllers;
 using Common.Unity.Settings;
+using Common.Unity.Animation;
 
 namespace Cyrevio.Unity.Components
 {
