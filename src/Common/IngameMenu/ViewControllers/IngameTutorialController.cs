@@ -3,7 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Cyrevio.GamePieceManagement.Candidate;
+using static Cyrevio.GamePieceManagement.Candidate;
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Model.Advanced;
 using Cyrevio.Unity.UI.PlayerView;

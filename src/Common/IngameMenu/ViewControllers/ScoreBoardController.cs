@@ -35,7 +35,7 @@ namespace Common.IngameMenu.ViewControllers
         }
         
 
-        private void OnStartDelegate(DelayedControllerEvent delayedEvent)
+        protected void OnStartDelegate(DelayedControllerEvent delayedEvent)
         {
             Reset();
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Model.Advanced;
-using Cyrevio.GamePieceManagement.Candidate;
+using static Cyrevio.GamePieceManagement.Candidate;
 using Common.IngameMenu;
 using Common.IngameMenu.ViewControllers;
 using Common.Unity.UI;

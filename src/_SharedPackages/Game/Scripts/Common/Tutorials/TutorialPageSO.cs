@@ -1,6 +1,6 @@
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Model.Advanced;
-using Cyrevio.GamePieceManagement.Candidate;
+using static Cyrevio.GamePieceManagement.Candidate;
 using Common.IngameMenu;
 using UnityEngine;
 using GamePieceType = Cyrevio.GameLogic.Model.GamePieceType;

@@ -4,6 +4,7 @@ using Common.Tutorials;
 using Common.Screens;
 using UnityEngine;
 using Common.Screens.Overlay;
+using Overlay = Common.Screens.Overlay;
 using GameHub;
 using GameHub.States;
 using UnityGameBase;
