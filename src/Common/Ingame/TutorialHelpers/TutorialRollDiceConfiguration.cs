@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Cyrevio.GameLogic.Model;
 using UnityEngine;
 
 namespace Common.Ingame.TutorialHelpers

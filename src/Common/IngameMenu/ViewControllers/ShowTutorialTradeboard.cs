@@ -36,7 +36,7 @@ namespace Common.IngameMenu.ViewControllers
             }
 
             isShowing = true;
-            MonoBehaviourSingleton<global::IngameTutorialController>.Instance.SetClickableButton(Common.Unity.UI.TutorialUiReferences.UiElement.NONE);
+            MonoBehaviourSingleton<IngameTutorialController>.Instance.SetClickableButton(Common.Unity.UI.TutorialUiReferences.UiElement.NONE);
             if (WaitForTradeboardOpened && !TradeBoardController.Instance.Tradeboard.IsBoardVisible)
             {
                 TradeBoardController.Instance.Tradeboard.OnVisible += OnTradeBoardVisible;
@@ -71,7 +71,7 @@ namespace Common.IngameMenu.ViewControllers
             SelectedCardType cardType = GetCardType();
             ResourceIndex resourceIndex = GetResourceIndex(cardType);
             
-            MonoBehaviourSingleton<global::IngameTutorialController>.Instance.SetAllowedTradeBoardAction(cardType, resourceIndex);
+            MonoBehaviourSingleton<IngameTutorialController>.Instance.SetAllowedTradeBoardAction(cardType, resourceIndex);
 
             ingameRefs.normalBackground.gameObject.SetActive(false);
         }
@@ -110,7 +110,7 @@ namespace Common.IngameMenu.ViewControllers
         private void HookCardSelected(CyrevioGameCardComponent card, SelectedCardType cardType)
         {
             ResourceIndex resource = TradeBoard.GetResourceIndex(card);
-            if (!MonoBehaviourSingleton<global::IngameTutorialController>.Instance.IsTradeboadCardSelectable(cardType, resource))
+            if (!MonoBehaviourSingleton<IngameTutorialController>.Instance.IsTradeboadCardSelectable(cardType, resource))
             {
                 return;
             }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Cyrevio.GameLogic.Model;
-using Common.GameLogic.Unity.GamePieceAnnotation;
 using Common;
 
 namespace Common.Tutorials

@@ -7,7 +7,6 @@ using Cyrevio.GameLogic.Utilities;
 using Common.IngameMenu.ViewControllers;
 using Common.GameLogic.Controllers;
 using Common.GameLogic.Unity;
-using Common.GameLogic.Events;
 using Common.Net;
 using Common.Unity;
 using Common.Unity.Utilities;

@@ -6,6 +6,7 @@ using UnityGameBase.Core.Utils;
 
 using GameSparks.Core;
 
+using Common.IngameMenu;
 using Common.Net;
 using GameHub.States;
 using GameHub;

@@ -52,7 +52,7 @@ namespace Common.Screens
             xOffset = 1 - Mathf.Clamp01((Screen.width - point.x) / worldSize.x);
 
 
-            refs.panelToMove.SetPivot(new Vector2(xOffset, yOffset));
+            Utilities.SetPivot(refs.panelToMove, new Vector2(xOffset, yOffset));
 
             refs.panelToMove.position = point;
         }

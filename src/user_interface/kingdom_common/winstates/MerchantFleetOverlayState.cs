@@ -7,7 +7,6 @@ using Common.Net;
 using Common.Screens;
 using Common.Screens.Overlay;
 using Common.Unity;
-using Common.Unity.Components;
 using System;
 using UnityEngine;
 using UnityGameBase.Core.Globalization;

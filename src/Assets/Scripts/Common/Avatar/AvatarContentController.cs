@@ -51,7 +51,7 @@ namespace Common.AvatarSetup
 				CommonNetworking.Instance.LocalPlayer.Details.AvatarData.TimeCode = timestamp;
 			}
 			AuthenticationDetails details = new AuthenticationDetails (CommonNetworking.Instance.Authentication.AuthType, CommonNetworking.Instance.LocalPlayer.Details);
-			AuthenticationDetailsSerializer.SaveAuthenticationDetails (details);
+			AuthenticationDetailsSerializer.SaveAuthenticationDetails (details, null);
 		}
 
 		private void TrySendItemsLoaded()

@@ -505,7 +505,7 @@ namespace Common.IngameMenu.IngameOptions
                 refs.localPlayerPanel.SetActive(true);
 
                 
-                PlayerStatisticsPlayer localPlayersStats = serverStats.LocalPlayersStats;
+                ServerStatistics.StatsForPlayer localPlayersStats = serverStats.LocalPlayersStats;
 
                 int experience = localPlayersStats.XpEarned;
                 string boostString = string.Empty;

@@ -5,7 +5,6 @@ using Common.GameLogic.Unity;
 using Common.Net;
 using Common.Screens;
 using Common.Screens.Overlay;
-using Common.Unity.Components;
 using UnityGameBase.Core.Utils;
 using UnityGameBase.Core.XUI;
 

@@ -7,7 +7,6 @@ using Common.Net.PlayerStatistics;
 using Common.Screens;
 using Common.Screens.Overlay;
 using Common.Unity.Audio;
-using Common.Unity.Components;
 using System.Collections.Generic;
 using UnityGameBase.Core.Globalization;
 using UnityGameBase.Core.XUI;

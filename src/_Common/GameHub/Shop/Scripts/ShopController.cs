@@ -16,6 +16,7 @@ using UnityGameBase;
 using UnityGameBase.Core;
 using UnityGameBase.Core.Globalization;
 using UnityGameBase.Core.XUI;
+using XUI = UnityGameBase.Core.XUI;
 
 namespace Common.Shop
 {

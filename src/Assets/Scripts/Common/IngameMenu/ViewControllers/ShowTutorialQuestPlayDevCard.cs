@@ -75,7 +75,7 @@ namespace Common.IngameMenu.ViewControllers
         protected override void Setup(bool showQuestPanel = true)
         {
             base.Setup(showQuestPanel);
-            IngameTutorialController.Instance.StartQuest(Common.Tutorials.TutorialQuestType.Devcard_Play, onDoneAction);
+            IngameTutorialController.Instance.StartQuest(TutorialQuestType.Devcard_Play, onDoneAction);
             IngameTutorialController.Instance.UpdateQuest(false);
             ingameRefs.normalBackground.gameObject.SetActive(false);
 

@@ -26,7 +26,7 @@ namespace Common.IngameMenu.ViewControllers
             }
 
             isShowing = true;
-            MonoBehaviourSingleton<global::IngameTutorialController>.Instance.SetClickableButton(uiElementToShow);
+            MonoBehaviourSingleton<IngameTutorialController>.Instance.SetClickableButton(uiElementToShow);
             ingameRefs.normalBackground.gameObject.SetActive(false);
             ingameRefs.panelToMove.gameObject.SetActive(false);
             onDoneAction();

@@ -9,6 +9,7 @@ using UnityGameBase.Core.Globalization;
 using UnityGameBase.Core.Localization;
 using UnityGameBase.Core.XUI;
 using lString = UnityGameBase.Core.Globalization.LString;
+using AuthType = Common.Net.AuthenticationType;
 
 namespace Common.Screens.Chat
 {

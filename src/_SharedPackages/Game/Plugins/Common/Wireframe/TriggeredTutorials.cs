@@ -27,7 +27,7 @@ namespace Common.Tutorials {
         }
 
         void OnNewPlayer() {
-            if (CommonNetworking.Instance.Authentication.AuthType == AuthType.LOGIN_TYPE_INVALID) {
+            if (CommonNetworking.Instance.Authentication.AuthType == AuthenticationType.Invalid) {
                 return;
             }
 

@@ -1,5 +1,4 @@
 using Common.Tutorials;
-using Common.Unity.Components;
 using Common.Unity.Utilities;
 using UnityEngine;
 using UnityEngine.UI;

@@ -2,7 +2,6 @@ using System;
 using Cyrevio.GameLogic.Model;
 using Cyrevio.Unity.Components;
 using Common.Tutorials;
-using Common.Unity.Components;
 using Common.Unity.UI;
 using Common.Unity.Utilities;
 using UnityEngine.UI;

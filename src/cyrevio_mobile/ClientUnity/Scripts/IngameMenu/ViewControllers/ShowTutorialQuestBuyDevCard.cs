@@ -3,7 +3,6 @@ using Cyrevio.Unity.UI;
 using Cyrevio.Unity.UI.Buttons;
 using Cyrevio.Unity.UI.Hud;
 using Common.Tutorials;
-using Common.Unity.Components;
 using Common.Unity.Utilities;
 using UnityEngine.UI;
 using Common.Unity;

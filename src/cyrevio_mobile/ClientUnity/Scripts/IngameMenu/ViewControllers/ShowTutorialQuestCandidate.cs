@@ -3,7 +3,6 @@ using Cyrevio.GameLogic.Model;
 using Cyrevio.Unity.Components;
 using Common.Tutorials;
 using Common.Unity;
-using Common.Unity.Components;
 using Common.Unity.UI;
 using Common.Unity.Utilities;
 using UnityEngine;

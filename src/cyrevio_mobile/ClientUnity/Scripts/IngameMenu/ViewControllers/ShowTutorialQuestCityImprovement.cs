@@ -3,7 +3,6 @@ using Cyrevio.GameLogic.Model;
 using Cyrevio.GamePieceManagement;
 using Cyrevio.Unity.UI;
 using Common.Tutorials;
-using Common.Unity.Components;
 using Common.Unity.Utilities;
 using UnityEngine;
 

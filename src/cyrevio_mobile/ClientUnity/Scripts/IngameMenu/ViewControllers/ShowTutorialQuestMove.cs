@@ -5,7 +5,6 @@ using Cyrevio.Unity.Components;
 using Common.IngameMenu.Screens;
 using Common.Tutorials;
 using Common.Unity;
-using Common.Unity.Components;
 using Common.Unity.UI;
 using Common.Unity.Utilities;
 using UnityEngine;

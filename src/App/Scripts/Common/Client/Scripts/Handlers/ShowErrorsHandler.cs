@@ -2,14 +2,12 @@ using System.Collections.Generic;
 using UnityEngine;
 using Common.Net;
 using Common.Shop;
-using Common.Nodes;
 using UnityGameBase.Core.Globalization;
 using System.Collections;
 using Common;
 using Common.Screens;
 using Common.Screens.Overlay;
 using Common.Unity.Utilities;
-using Messages = Common.Net.Messages;
 
 namespace Common.IngameMenu.Handlers
 {

@@ -12,7 +12,6 @@ using Common.Unity.Audio;
 
 using UnityGameBase.Core.XUI;
 
-using Messages = Common.Net.Messages;
 
 namespace Common.IngameMenu.Handlers
 {

@@ -49,7 +49,7 @@ namespace Common.IngameMenu.ViewControllers
         bool isShowing;
         Queue<Badge> badgeQueue = new Queue<Badge>();
 
-        public void ShowBadge(BadgeConfiguration.ConfigType type, string text1, string text2, Action onDone)
+        public void ShowBadge(BadgeConfiguration.ConfigType type, string text1, string text2, Action onDone = null)
         {
             var config = configs.Find(c => c.type == type);
 

@@ -1,5 +1,6 @@
 using Common.GameLogic.Model;
 using Common.GameLogic.Unity;
+using Common.Net;
 using Common.Unity.Utilities;
 using Common.GameLogic.Controllers;
 using Cyrevio.GameLogic.Model;

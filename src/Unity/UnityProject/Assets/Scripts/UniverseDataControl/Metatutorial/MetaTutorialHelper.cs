@@ -46,7 +46,7 @@ namespace Common.Metatutorial
 
 				if (outDated)
 				{
-					CommonGameStateSerializer.RemoveLocalGame(GameType.Cyrevio, existingGame.Id);
+					CommonGameStateSerializer.RemoveLocalGame(GameType.Cyrevio, existingGame.Id, null);
 					existingGame = null;
 				}
 
@@ -56,7 +56,7 @@ namespace Common.Metatutorial
 				}
 				else
 				{
-					GameType gt = expansion.GetGameType();
+					GameType gt = Expansions.GetGameType(expansion);
 					CommonGameStateSerializer.LoadLocalGame(gt, setup.ScenarioName, (CommonGameState loadedSaveGame) =>
 					{
 						List<string> sortedPlayerIds = new List<string>();
