@@ -6,6 +6,7 @@ using Common.GameLogic.Controllers;
 using Common.GameLogic.Model;
 using Common.GameLogic.Unity;
 using Common.Unity;
+using Cyrevio.Unity.Components;
 using UnityEngine;
 
 namespace Cyrevio.Unity.Component 

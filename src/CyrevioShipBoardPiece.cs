@@ -37,7 +37,7 @@ namespace Cyrevio.Unity.BoardPieces
         {
             if (activeAction != null && !GameComponentSingleton<CyrevioCandidateControllerComponent>.Instance.IsSelectionActive()
                 && MonoBehaviourSingleton<IngameTutorialController>.Instance.IsQuestEnabled(TutorialQuestType.Move)
-                && TradeBoardController.Instance.CurrentState == TradeState.None
+                && (TradeBoardController.Instance.CurrentState == TradeboardStateEnum.Undefined || TradeBoardController.Instance.CurrentState == TradeboardStateEnum.Closed)
                 && activeAction.CyrevioGameActionState.AsMoveShip.PossibleMovePositionsPerShip.ContainsKey(BoardPosition.HexPosition))
             {
                 activeAction.CyrevioGameActionState.AsMoveShip.MovedShip = BoardPosition.HexPosition;

@@ -1,12 +1,12 @@
 using System.Collections.Generic;
 using Cyrevio.GameLogic.Model;
-using Cyrevio.GameLogic.Model.Tile;
 using Cyrevio.GameLogic.Rules;
 using Common.GameLogic.Controllers;
 using Common.GameLogic.Model;
 using Common.GameLogic.Unity;
 using Common.IngameMenu.ViewControllers;
-using Common.Unity.Utilities.Utilities;
+using Common.Unity.Utilities;
+using static Common.Unity.Utilities.Utilities;
 using UnityEngine;
 using UnityGameBase.Core.Globalization;
 

@@ -6,7 +6,6 @@ using Common.Unity.UI;
 using Cyrevio.GameLogic.Rules;
 
 using Cyrevio.GameLogic.Utilities;
-using Common.Unity.Framework;
 using Cyrevio.GameLogic.Controllers;
 
 namespace Cyrevio.Unity.UI.PlayerView

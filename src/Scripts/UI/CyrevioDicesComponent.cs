@@ -64,7 +64,7 @@ namespace Cyrevio.Unity.UI
         private void OnGameStart(DelayedControllerEvent delayedEvent)
         {
             UpdateDiceValues(delayedEvent.CyrevioGameState);
-            if (delayedEvent.CyrevioGameState.StaticState.RuleId.IsCakOrCakSfExpansion())
+            if (CyrevioGameUtils.IsCakOrCakSfExpansion(delayedEvent.CyrevioGameState.StaticState.RuleId))
             {
 				TintCakDice();
 				UnityPlayerController.Instance.WhenActionPlayed(CyrevioGameActionId.Base_Cheat.AsCyrevioId(), gameObject, OnRollDiceCaK);

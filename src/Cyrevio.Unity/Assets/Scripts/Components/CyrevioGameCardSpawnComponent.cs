@@ -8,7 +8,6 @@ using Cyrevio.Unity;
 using Cyrevio.Unity.UI;
 
 using Common.GameLogic.Controllers;
-using Common.GameLogic.Utilities;
 using Common.Unity.Settings;
 
 namespace Cyrevio.Unity.Components

@@ -73,7 +73,7 @@ namespace Cyrevio.Unity.Components
             if (PieceMesh != null || PieceSkinnedMesh != null)
                 return;
 
-            GamePieceReference referenceSet = CyrevioBoardPieceReferenceManager.Instance.GetBoardPieceReferenceForActiveSet();
+            CyrevioBoardPieceReference referenceSet = CyrevioBoardPieceReferenceManager.Instance.GetBoardPieceReferenceForActiveSet();
             GameObject prefab = referenceSet.GetPrefabByType(type);
             if (prefab == null)
                 return;

@@ -62,7 +62,7 @@ namespace Cyrevio.Unity.UI.Particles {
                     }
 
                     float depth;
-                    particle.transform.position = source.GetWorldPosFromUiRectCenter( plane, out depth );
+                    particle.transform.position = Common.Unity.Utilities.Utilities.GetWorldPosFromUiRectCenter( source, plane, out depth );
                    
                     UnityEngine.RectTransform target;
                     if ( task.toPlayerIdx == CommonNetworking.Instance.LocalPlayer.Details.Index) {

@@ -67,7 +67,7 @@ namespace Cyrevio.Unity.UI.Particles {
                     }
 
                     float depth;
-                    particle.transform.position = source.GetWorldPosFromUiRectCenter( plane, out depth );
+                    particle.transform.position = Common.Unity.Utilities.Utilities.GetWorldPosFromUiRectCenter( source, plane, out depth );
 
                     // set target
                     particle.SetTarget(robber.transform.position, (p) => {

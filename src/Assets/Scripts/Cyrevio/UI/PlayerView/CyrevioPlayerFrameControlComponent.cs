@@ -37,7 +37,7 @@ namespace Cyrevio.Unity.UI.PlayerView {
            base.OnStartDelegate( delayedEvent );
         }
 
-        public Dictionary<int,List<RectTransformTools.Boundary>> GetResourceSlotBoundariesLocalSpace(Camera camera, Transform targetParent, float zDistance){
+        public Dictionary<int,List<RectTransformTools.Boundary>> GetResourceSlotBoundariesLocalSpace(Camera camera, Transform targetParent, float zDistance = 1f){
             
             Dictionary<int,List<RectTransformTools.Boundary>> boundaries = new Dictionary<int, List<RectTransformTools.Boundary>>();
             foreach( var pair in this.playerViewsDict) {
@@ -46,7 +46,7 @@ namespace Cyrevio.Unity.UI.PlayerView {
             return boundaries;
         }
 
-        public Dictionary<int,List<RectTransformTools.Boundary>> GetResourceSlotBoundaries(Camera camera, float zDistance){
+        public Dictionary<int,List<RectTransformTools.Boundary>> GetResourceSlotBoundaries(Camera camera, float zDistance = 1f){
             
             Dictionary<int,List<RectTransformTools.Boundary>> boundaries = new Dictionary<int, List<RectTransformTools.Boundary>>();
             foreach( var pair in this.playerViewsDict) {

@@ -151,7 +151,7 @@ namespace Cyrevio.Unity.Components
         {
             if (delayedEvent.CyrevioGameState != null)
             {
-                if (delayedEvent.CyrevioGameState.StaticState.RuleId.IsCakOrCakSfExpansion())
+                if (CyrevioGameUtils.IsCakOrCakSfExpansion(delayedEvent.CyrevioGameState.StaticState.RuleId))
                 {
                     ResourceCardFanInstance = cakResourceFanInstance;
                     EventCardFanInstance    = progressCardFanInstance;

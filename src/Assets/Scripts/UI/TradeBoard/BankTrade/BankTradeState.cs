@@ -1,6 +1,7 @@
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Model.Advanced;
 using Cyrevio.GameLogic.Rules.Trade;
+using Cyrevio.GameLogic.Utilities;
 using Cyrevio.Unity.Components;
 using Common.GameLogic.Controllers;
 using Common.GameLogic.Model;
@@ -170,7 +171,7 @@ namespace Cyrevio.Unity.UI.Trade
             boardInfo.OpponentCards = ResourceVector.Zero;
             boardInfo.OpponentCardsSelected = ResourceVector.Zero;
 
-            boardInfo.TradeRatio = ActiveExpansionId == CyrevioExpansionId.Vanilla
+            boardInfo.TradeRatio = ActiveExpansionId == CyrevioGameUtils.ExpansionId.CyrevioBase
                 ? TradeInitRule.GenerateTradeRatio(pSlot, gameState).ToResourceVector()
                 : TradeInitRule.GenerateCakTradeRatio(pSlot, gameState).ToResourceVector();
 
@@ -197,7 +198,7 @@ namespace Cyrevio.Unity.UI.Trade
             var playerCards = cardBundle.ToResourceVector();
 
             // calculate trade ration
-            boardInfo.TradeRatio = ActiveExpansionId == CyrevioExpansionId.Vanilla
+            boardInfo.TradeRatio = ActiveExpansionId == CyrevioGameUtils.ExpansionId.CyrevioBase
                 ? TradeInitRule.GenerateTradeRatio(pSlot, gameState).ToResourceVector()
                 : TradeInitRule.GenerateCakTradeRatio(pSlot, gameState).ToResourceVector();
             // update the player's stuff

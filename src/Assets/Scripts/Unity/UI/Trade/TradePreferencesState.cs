@@ -3,6 +3,7 @@ using Cyrevio.GameLogic.Model.Advanced;
 using Cyrevio.Unity.Components;
 using Cyrevio.Unity.UI.Buttons;
 using Common.GameLogic.Controllers;
+using Common.GameLogic.Model;
 using Common.GameLogic.Unity;
 using Common.IngameMenu.ViewControllers;
 using Common.Net;
