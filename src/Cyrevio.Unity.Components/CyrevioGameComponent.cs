@@ -27,7 +27,7 @@ namespace Cyrevio.Unity.Components
 		{
 			Instance = this;
 
-			if(Game.Instance != null)
+			if(UnityGameBase.Game.Instance != null)
 			{
 				scenarioSettings = ScenarioSetupComponent.Instance;
 			}

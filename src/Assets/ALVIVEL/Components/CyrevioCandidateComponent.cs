@@ -121,7 +121,7 @@ namespace Cyrevio.Unity.Components
         private IEnumerator SnapPrevPieces() {
             yield return new WaitForEndOfFrame();
             foreach( GameObject boardPiece in prevBoardPieces ) {
-                boardPiece.GetComponent<GamePieceComponent>().SnapWorldSpacePosition(snapToGrid: false);
+                boardPiece.GetComponent<GamePieceComponent>().SnapWorldSpacePosition(useUpdateAfterSnap: false);
             }
         }
 

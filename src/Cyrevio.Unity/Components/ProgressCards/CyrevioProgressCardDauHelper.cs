@@ -70,7 +70,7 @@ namespace Cyrevio.Unity.Component
 
 		private static bool CheckLordOfWar(CyrevioGameState gameState, int playerId, ref string headline, ref string text)
 		{
-			List<int> valideKnightId = CakKnightActivateRule.GetValidKnightList(gameState, playerId);
+			List<HexGridPosition> valideKnightId = CakKnightActivateRule.GetValidKnightList(gameState, playerId);
 
 			if(valideKnightId.Count > 0)
 			{

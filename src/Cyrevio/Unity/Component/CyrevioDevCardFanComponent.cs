@@ -87,7 +87,7 @@ namespace Cyrevio.Unity.Component
                 }
                 if (amountOfDevCard > 0)
                 {
-                    DevelopmentCard developmentCard = DevelopmentCard.CreateEmpty();
+                    Cyrevio.GameLogic.Model.DevelopmentCard developmentCard = Cyrevio.GameLogic.Model.DevelopmentCard.CreateEmpty();
                     developmentCard.CardType = devCardType;
                     CreateCardStack(GameCard.Create(developmentCard, amountOfDevCard), ids);
                 }

@@ -43,7 +43,7 @@ namespace Cyrevio.IngameMenu {
             LString description = new LString("sf_greatCyrevio_reductionInResources_description");
             OverlaySetup setup = OverlaySetup.CreateWithEndAction(OverlayType.INGAME_NONBLOCKING, description, title, onDone, GotoIngameState);
 
-            OverlayGenerator.Instance.EnqueueOverlay(OverlayLayer.WINDOW, this, setup, Blocking: false);
+            OverlayGenerator.Instance.EnqueueOverlay(OverlayLayer.WINDOW, this, setup, false);
         }
 
         private void GotoIngameState() {

@@ -140,7 +140,7 @@ namespace Cyrevio.Unity.UI.BubbleSystem
 
             foreach (BubbleMapping.ActionToBubbleMappingEntry a in availableEntries)
             {
-                ShowEntry(a, ((a.mandatory || availableEntries.Count == 1) ? BubbleEntry.BubbleState.Mandatory : BubbleEntry.BubbleState.Available));
+                ShowEntry(a, ((a.mandatory || availableEntries.Count == 1) ? BubbleEntry.BubbleState.Mandatory : BubbleEntry.BubbleState.Optional));
             }
 
             foreach (BubbleMapping.ActionToBubbleMappingEntry a in playedEntries)

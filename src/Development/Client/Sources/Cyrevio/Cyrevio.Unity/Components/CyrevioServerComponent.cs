@@ -106,7 +106,7 @@ namespace Cyrevio.Unity.Components
                 else
                 {
                     // Stop and return false, if the client is a player and none local and the first.
-                    if (this.gameLogic.GameState.CyrevioGameState.Player[i].PlayerType == PlayerType.IsPlayer)
+                    if (this.gameLogic.GameState.CyrevioGameState.Player[i].PlayerType == PlayerType.Human)
                     {
                         return false;
                     }
