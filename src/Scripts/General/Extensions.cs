@@ -2,26 +2,19 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Common.Net;
-using Common.GameLogic.Net;
-using Common.Net.CollectionService;
-using Common.GameLogic.Unity.CommandProcessors;
 using Common.GameLogic.Model;
 using Common.GameLogic.Unity;
 using Common.GameLogic.Controllers;
 using Rivals.GameLogic.Model;
 using UnityEngine.UI;
-using Common.Unity.Matchmaking;
-using Rivals.GameLogic.Config;
 using Common.Unity.UI;
 using Rivals.Unity;
-using Common.GameLogic.Events;
 using UnityGameBase.Core;
 using UnityGameBase.Core.XUI;
 using Rivals.GameLogic;
 using Button = UnityGameBase.Core.XUI.Button;
 using Rivals.Unity.Components;
 using Rivals.DragInput;
-using Common.GameLogic.Unity.Animation;
 using Rivals.Unity.UI;
 
 namespace Rivals.Unity

@@ -15,7 +15,6 @@ using GameSparks.Core;
 using Rivals.GameLogic.Model;
 using UnityEngine;
 using UnityGameBase.Core.Globalization;
-using Messages = Common.Net.Messages;
 
 namespace Rivals.Unity
 {

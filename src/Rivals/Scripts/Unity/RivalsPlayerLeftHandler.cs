@@ -8,7 +8,6 @@ using Common.Screens.Overlay;
 using Common.Unity.Audio;
 using Common.Unity.UI;
 using UnityGameBase.Core.Globalization;
-using Messages = Common.Net.Messages;
 
 namespace Rivals.Unity
 {

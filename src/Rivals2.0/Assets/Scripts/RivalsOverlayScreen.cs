@@ -10,7 +10,6 @@ using Rivals;
 using Common.Unity;
 using UnityEngine.UI;
 using Rivals.GameLogic.Model;
-using XLog = Common.Logging.DLog;
 using Common.Unity.UI;
 using UnityEngine.EventSystems;
 

@@ -65,7 +65,7 @@ namespace Rivals.Unity.Components
 
             var localWorldPosition = transform.position - transform.parent.position;
 
-            QuadGridWorldSpace.GetFacePosition(localWorldPosition, this.spacing.Value, out this.PositionOnGrid);
+            QuadGridWorldSpace.GetFacePosition(localWorldPosition, this.spacing.Value, ref this.PositionOnGrid);
         }
 
         private void CheckSpacing()

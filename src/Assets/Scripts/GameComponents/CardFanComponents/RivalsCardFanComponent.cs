@@ -8,7 +8,6 @@ using Rivals.DragInput;
 using Rivals.GameLogic.Model;
 using Rivals.Unity.Components;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityGameBase;
 using UnityGameBase.Core;
 using UnityGameBase.Core.Utils;

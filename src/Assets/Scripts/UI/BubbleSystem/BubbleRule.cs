@@ -201,7 +201,7 @@ namespace Rivals.Unity.UI.BubbleSystem
           {
             var state = Common.GameLogic.Model.CommonGameActionState.CreateRivalsAction(RivalsGameActionId.Base_MarketplaceBonusResource);
             BaseMarketplaceRule.SetupMarketplaceAction(delayedEvent.GameState, state, playerId);
-            if (BaseMarketplaceRule.IsValid(state, delayedEvent.GameState))
+            if (BaseMarketplaceRule.IsValid(state, delayedEvent.GameState, false))
             {
               validPlayers.Add(playerId);
               continue;
@@ -251,7 +251,7 @@ namespace Rivals.Unity.UI.BubbleSystem
           {
             var state = Common.GameLogic.Model.CommonGameActionState.CreateRivalsAction(RivalsGameActionId.Base_BonusResourcesAfterPlentifulHarvest);
             BaseTollBridgeRule.SetupBonusPlentifulHarvestAction(delayedEvent.GameState, state, playerId);
-            if (BaseTollBridgeRule.IsValid(state, delayedEvent.GameState))
+            if (BaseTollBridgeRule.IsValid(state, delayedEvent.GameState, false))
             {
               validPlayers.Add(playerId);
               continue;
@@ -300,7 +300,7 @@ namespace Rivals.Unity.UI.BubbleSystem
             var state = Common.GameLogic.Model.CommonGameActionState.CreateRivalsAction(RivalsGameActionId.Base_EventCardInventionGainResources);
             state.PlayerId = playerId;
             BaseEventCardInventionRule.Setup(state, delayedEvent.GameState);
-            if (BaseEventCardInventionRule.IsValid(state, delayedEvent.GameState))
+            if (BaseEventCardInventionRule.IsValid(state, delayedEvent.GameState, false))
             {
               validPlayers.Add(playerId);
               continue;
@@ -322,7 +322,7 @@ namespace Rivals.Unity.UI.BubbleSystem
             var state = Common.GameLogic.Model.CommonGameActionState.CreateRivalsAction(RivalsGameActionId.Base_EventCardTravelingMerchant);
             state.PlayerId = playerId;
             BaseEventCardTravelingMerchantRule.SetupTravelingMerchantAction(delayedEvent.RivalsGameState, state.RivalsGameActionState, playerId);
-            if (BaseEventCardTravelingMerchantRule.IsValidTravelingMerchantPlay(state, delayedEvent.GameState))
+            if (BaseEventCardTravelingMerchantRule.IsValidTravelingMerchantPlay(state, delayedEvent.GameState, false))
             {
               validPlayers.Add(playerId);
               continue;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Rivals.GameLogic.Config;
 using UnityGameBase.Core.XUI;
 using UnityGameBase.Core.Globalization;
 using Rivals.GameLogic.Model;
@@ -7,7 +6,6 @@ using Common.GameLogic.Unity;
 using Common.Unity;
 using Common.GameLogic.Model;
 using Common.GameLogic.Controllers;
-using Common.GameLogic.Unity.Animation;
 
 namespace Rivals.Unity
 {

@@ -2,7 +2,6 @@ using Common.GameLogic.Controllers;
 using Common.GameLogic.Model;
 using Common.GameLogic.Unity;
 using Common.Net;
-using Common.Unity.Matchmaking;
 using Rivals.GameLogic.Model;
 using System;
 using System.Collections.Generic;

@@ -1,10 +1,8 @@
 using UnityEngine;
 using Rivals.GameLogic.Model;
-using Rivals.GameLogic.Config;
 using UnityGameBase.Core.XUI;
 using Common.GameLogic.Model;
 using System;
-using Common.GameLogic.Net;
 
 namespace Rivals.Unity
 {

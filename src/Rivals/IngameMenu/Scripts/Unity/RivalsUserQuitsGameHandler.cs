@@ -1,5 +1,4 @@
 using Common.IngameMenu.Handlers;
-using Messages = Common.Net.Messages;
 using Common.Screens.Overlay;
 using Common.Screens;
 using Common.Unity.Audio;

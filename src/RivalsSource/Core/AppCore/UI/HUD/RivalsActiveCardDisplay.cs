@@ -224,8 +224,7 @@ namespace Rivals.Unity
 
             UpdateCardCompo();
 
-            RivalsHandleCardToolTip.Instance.ShowCardToolTip(dummyState, dummyCardTransform.position, dummyCardTransform.lossyScale, 
-            										displayCardTitle: true);
+            RivalsHandleCardToolTip.Instance.ShowCardToolTip(dummyState, dummyCardTransform.position, dummyCardTransform.lossyScale);
         }
     }
 }
