@@ -21,7 +21,7 @@ namespace Rivals.Unity {
 			Instance = this;
 		}
 
-		public void SelectCardsFromStack(RivalsStackSearch stackSearch, bool canBeCanceled, Action<RivalsStackSearch> _confirmSelection, string headlineKey = null, Action _cancelSelectionCallback = null)
+		public void SelectCardsFromStack(RivalsStackSearch stackSearch, bool canBeCanceled, Action<RivalsStackSearch> _confirmSelection, string headlineKey = "", Action _cancelSelectionCallback = null)
 		{
 			search = stackSearch;
 			confirmSelection = _confirmSelection;
