@@ -7,17 +7,12 @@ using Rivals.Unity.Components;
 using Common.GameLogic.Model;
 using Common.GameLogic.Controllers;
 using Common.GameLogic.Unity;
-using Rivals.GameLogic.Config;
-using Common.GameLogic.Net;
-using Common.GameLogic.Unity.CommandProcessors;
 using Common.Net;
 using Common.Unity;
 using UnityEngine.Events;
 using UnityGameBase.Core.Globalization;
 using UnityGameBase.Core;
 using Rivals.DragInput;
-using Common.Unity.Matchmaking;
-using Common.Net.CollectionService;
 using Common.Unity.UI;
 using Rivals.Unity;
 
