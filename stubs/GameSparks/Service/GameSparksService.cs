@@ -1,8 +1,9 @@
 // Plain in-process stand-in of the GameSparks service (stubs/GameSparks): the SDK's GSInstance hands it each request
 // and passes its answer back. Authentication, device authentication and registration answer with a signed-in player
 // whose id and display name are made from the request (user name or device id); account details answer with that
-// player (no currency, empty script data), or say that nobody is signed in; every other request gets an answer
-// with no errors and no scriptData. It sends no messages of its own, finds no matches, and keeps nothing but the
+// player (no currency, empty script data), or say that nobody is signed in; the game's own events (LogEvent,
+// LogChallengeEvent) find no cloud code here and answer with an error on their eventKey; every other request gets
+// an answer with no errors and no scriptData. It sends no messages of its own, finds no matches, and keeps nothing but the
 // signed-in player.
 using System.Collections.Generic;
 
@@ -31,6 +32,11 @@ namespace GameSparks.Core
                     break;
                 case ".ChangeUserDetailsRequest":
                     if (userId != null && request.ContainsKey("displayName")) displayName = request.GetString("displayName");
+                    break;
+                case ".LogEventRequest":
+                case ".LogChallengeEventRequest":
+                    // the service holds none of this game's cloud code
+                    response.BaseData["error"] = new Dictionary<string, object> { { "eventKey", "INVALID" } };
                     break;
                 case ".AccountDetailsRequest":
                     // the signed-in player's account: no currency and no script data of his own
