@@ -15,6 +15,10 @@ namespace Common.Unity.Utilities
                     instance = FindObjectOfType<T>();
                 return instance;
             }
+            protected set
+            {
+                instance = value;
+            }
         }
 
         protected virtual void Awake()
