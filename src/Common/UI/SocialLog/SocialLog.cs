@@ -101,7 +101,7 @@ namespace Common.Unity.UI.SocialLog
 
         private void OpenChatWindow()
         {
-            if (!OverlayGenerator.Instance.IsShowingOverlay(Overlay.OverlayLayer.WINDOW) && IsNoInputFieldSelected())
+            if (!OverlayGenerator.Instance.IsShowingOverlay(OverlayLayer.WINDOW) && IsNoInputFieldSelected())
             {
                 IngameOptionsScreen.SetSocialLogState(SocialLogState.CHAT);
             }
@@ -122,7 +122,7 @@ namespace Common.Unity.UI.SocialLog
 
         private bool IsInGuild()
         {
-            return CommonNetworking.Instance.Authentication.AuthType != AuthType.INVALID && CommonNetworking.Instance.LocalPlayer.Details.IsInGuild();
+            return CommonNetworking.Instance.Authentication.AuthType != AuthenticationType.Invalid && CommonNetworking.Instance.LocalPlayer.Details.IsInGuild();
         }
 
         private void ShowLog()

@@ -74,7 +74,7 @@ namespace Common.Unity.UI
         /// <param name="_useTooltipHeadline">if set to <c>true</c> [use arrow and tooltip headline].</param>
         public void ShowToolTip(string tooltip, string tooltipHeadline, Color tooltipColor, ToolTipComponent comp, bool _useTooltipHeadline = true)
         {
-            var gameOptions = Game.Instance.gameOptions as CyrevioUniverseGameOptions;
+            var gameOptions = Game.gameOptions as CyrevioUniverseGameOptions;
             if (gameOptions.ShowTooltips)
             {
                 this.currentComp = comp;

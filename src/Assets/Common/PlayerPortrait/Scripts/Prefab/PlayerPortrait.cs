@@ -31,7 +31,7 @@ namespace Common.Unity.PlayerPortrait {
 			return (player.IsAi ?? false) ? player.Name : player.Id;
 		}
 
-		public void CreatePlayerPortrait(string newId, PlayerDetails details, bool fadeInImmediately = false) {
+		public void CreatePlayerPortrait(string newId, PlayerDetails details = null, bool fadeInImmediately = false) {
 			RawImage img = GetComponent<RawImage>();
 			if (img == null) return;
 
