@@ -35,7 +35,7 @@ namespace Common.IngameMenu.ViewControllers
             screen.CancelClicked -= OnCancelClicked;
         }
 
-        public void ShowReport(PlayerDetails player, Action onCancel)
+        public void ShowReport(PlayerDetails player, Action onCancel = null)
         {
             this.onCancelAction = onCancel;
             this.selectedPlayer = player;
