@@ -293,7 +293,7 @@ namespace Cyrevio.Unity.UI
             {
                 float boardPosXOffset =  CyrevioGameUtils.IsCakOrCakSfExpansion(expansion) ? 2f : 1.25f;
                 costBoard.gameObject.transform.SetParent(gameObject.transform);
-                costBoardBounds = Utilities.GetBounds(costBoard);
+                costBoardBounds = costBoard.GetBounds();
                 costBoard.transform.localPosition -= new Vector3(costBoardBounds.max.x + boardPosXOffset + 0.3f, 0.05f, costBoardBounds.max.z);
             }
 
@@ -306,8 +306,8 @@ namespace Cyrevio.Unity.UI
             if (devCardStack != null)
             {
                 devCardStack.gameObject.transform.SetParent(gameObject.transform);
-                Bounds bounds = Utilities.GetBounds(gameObject);
-                Bounds devStackBounds = Utilities.GetBounds(devCardStack.gameObject);
+                Bounds bounds = gameObject.GetBounds();
+                Bounds devStackBounds = devCardStack.gameObject.GetBounds();
 
                 devCardStack.transform.localPosition += new Vector3(bounds.max.x - (devStackBounds.size.x / 2), 0, -devStackBounds.size.z / 2);
                 devCardStack.CanBuyCards = enableBuyDevcard;
@@ -637,7 +637,7 @@ namespace Cyrevio.Unity.UI
                 float xOffset = CyrevioGameUtils.IsCakOrCakSfExpansion(expansion) ? 2f : 1.25f;
 
                 buildMenuGroup.gameObject.transform.localPosition -= new Vector3(xOffset, 0.05f, currentPos);
-                Bounds groupBounds = Utilities.GetBounds(buildMenuGroup.gameObject);
+                Bounds groupBounds = buildMenuGroup.gameObject.GetBounds();
                 currentPos += groupBounds.size.z + 0.15f;
                 
             }
@@ -648,7 +648,7 @@ namespace Cyrevio.Unity.UI
         
         public void AutoPlaceInFrontOf(GameObject go, BuildMenuGenerator.EBuildMenuDirection direction)
         {
-            Bounds bounds = Utilities.GetBounds(go);
+            Bounds bounds = go.GetBounds();
 
             switch (direction)
             {
