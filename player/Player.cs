@@ -1,13 +1,75 @@
-// The start: plays the Unity player's part for GameRoot (see README).
+// The start: plays the Unity player's part for GameRoot (see README). Unity would build the first scene and the
+// main menu scene from the project's scene files, which are not shipped. FirstScene builds each scene as a blank
+// placeholder (as the stand-in gives any asset that is not shipped: every part its fields name is there, blank)
+// holding the scripts that scene holds, and the player runs frames of the stand-in engine.
 using System;
+using UnityEngine;
 
 namespace Player
 {
+    public static class FirstScene
+    {
+        // the scripts of the first scene, on GameRoot's object (which outlives the scene changes): the command line,
+        // the options, the shop's billing stand-in, the program-wide controllers, GameRoot and the online layer
+        static readonly Type[] FirstSceneScripts =
+        {
+            typeof(Common.Unity.Utilities.CommandLineController), typeof(CyrevioUniverseGameOptions), typeof(Common.Payment.PaymentController),
+            typeof(BackButtonHandler), typeof(Common.Unity.KeyboardInputHandler), typeof(Common.Screens.TickerOverlayGenerator),
+            typeof(Common.Unity.UI.ContextMenuController), typeof(Common.IngameMenu.ViewControllers.ReportScreenController),
+            typeof(Common.IngameMenu.ViewControllers.BadgeGenerator), typeof(Common.IngameMenu.ViewControllers.MutePlayersController),
+            typeof(Common.Screens.Chat.ChatController), typeof(Common.Shop.ShopController), typeof(Common.Shop.ShopContentController),
+            typeof(Common.PlayerAccount.Almanac.AlmanacController), typeof(Common.Metatutorial.MetaTutorialController),
+            typeof(Common.Unity.ResourceToIconMapping), typeof(Cyrevio.GamePieceManagement.CyrevioBoardPieceReferenceManager),
+            typeof(ContinuousDataDownloader),
+            typeof(GameRoot), typeof(Common.Net.CommonNetworking),
+        };
+
+        // the scripts of the main menu scene
+        static readonly Type[] MainMenuScripts =
+        {
+            typeof(GameHub.MainMenu), typeof(GameHub.Controllers.ChatMenuController), typeof(GameHub.Controllers.AltkundenbonusController),
+            typeof(GameHub.Controllers.WaitForMultiplayerGameController), typeof(GameHub.Screens.AchievementValuesMapping),
+        };
+
+        public static GameRoot Build()
+        {
+            StandIn.SceneLoader = LoadScene;
+            return Load("GameRoot", FirstSceneScripts).GetComponent<GameRoot>();
+        }
+
+        // the root objects of a scene GameRoot loads by name
+        public static void LoadScene(string name)
+        {
+            if (name == GameRoot.GetMainMenuScene())
+                Load(name, MainMenuScripts);
+        }
+
+        static GameObject Load(string name, Type[] scripts)
+        {
+            var scene = Resources.Load<GameObject>("scenes/" + name);
+            foreach (var script in scripts)
+                if (scene.GetComponent(script) == null) scene.AddComponent(script);
+            var root = UnityEngine.Object.Instantiate(scene);
+            root.name = name;
+            return root;
+        }
+    }
+
     public static class PlayerProgram
     {
+        // runs frames until the program quits or the frames are spent (default 600, ten seconds of game time),
+        // telling each menu state that becomes active
         public static int Main(string[] args)
         {
-            Console.WriteLine("player: GameRoot is not in the build yet");
+            int frames = args.Length > 0 ? int.Parse(args[0]) : 600;
+            var root = FirstScene.Build();
+            string shown = null;
+            for (int i = 0; i < frames && !StandIn.QuitRequested; i++)
+            {
+                StandIn.Frame();
+                var state = root.ScreenStateMachine == null ? null : root.GetActiveMenuState();
+                if (!string.IsNullOrEmpty(state) && state != shown) Console.WriteLine("player: menu state " + (shown = state));
+            }
             return 0;
         }
     }

@@ -98,6 +98,8 @@ namespace UnityEngine
         internal static readonly List<GameObject> live = new List<GameObject>();
         internal readonly List<Component> components = new List<Component>();
         internal bool inScene, keptOnLoad, dying;
+        // a blank placeholder of a prefab that is not shipped (see Resources), or a part of one
+        internal bool blank;
         bool active = true;
 
         public GameObject() : this("New Game Object") { }
@@ -114,7 +116,7 @@ namespace UnityEngine
         // an asset (a loaded prefab) is outside the scene: its components get no lifecycle until instantiated
         internal static GameObject NewAsset(string name)
         {
-            var go = new GameObject(false) { name = name };
+            var go = new GameObject(false) { name = name, blank = true };
             go.AddInternal(new RectTransform());
             return go;
         }
@@ -174,6 +176,7 @@ namespace UnityEngine
                     if (t != null && GetComponent(t) == null) AddComponent(t);
             if (typeof(Transform).IsAssignableFrom(type)) return GetComponent(type) ?? transform;
             var c = (Component)Activator.CreateInstance(type, true);
+            if (c is MonoBehaviour) SerializedDefaults(c, blank ? this : null);
             AddInternal(c);
             if (c is Behaviour b && activeInHierarchy) b.ObjectActivated();
             return c;
@@ -185,7 +188,55 @@ namespace UnityEngine
         public Component[] GetComponents(Type type) => components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-        public Component GetComponentInChildren(Type type, bool includeInactive) => GetComponentsInChildren(type, includeInactive).FirstOrDefault();
+        public Component GetComponentInChildren(Type type, bool includeInactive) => GetComponentsInChildren(type, includeInactive).FirstOrDefault() ?? BlankPart(type);
+
+        // As Unity's serializer leaves a new script: no serialized string, array, list or serializable class is null.
+        // A blank placeholder (a prefab that is not shipped, see Resources) also holds, blank, the objects, parts and
+        // settings assets its fields name, a few levels deep.
+        [ThreadStatic] static int fillDepth;
+        internal static void SerializedDefaults(object o, GameObject blankOwner)
+        {
+            if (fillDepth > 4) return;
+            fillDepth++;
+            try
+            {
+                for (var t = o.GetType(); t != null && t.Assembly != typeof(GameObject).Assembly && t != typeof(object); t = t.BaseType)
+                    foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+                    {
+                        if (f.IsInitOnly || f.IsNotSerialized || (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) || f.GetValue(o) != null) continue;
+                        var ft = f.FieldType;
+                        if (ft == typeof(string)) f.SetValue(o, "");
+                        else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
+                        else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(o, Activator.CreateInstance(ft));
+                        else if (ft.IsClass && !ft.IsAbstract && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
+                        { var v = Activator.CreateInstance(ft); SerializedDefaults(v, blankOwner); f.SetValue(o, v); }
+                        else if (blankOwner == null || fillDepth > 3) continue;
+                        else if (ft == typeof(GameObject)) f.SetValue(o, blankOwner.BlankChild(f.Name));
+                        else if (typeof(Component).IsAssignableFrom(ft)) f.SetValue(o, blankOwner.BlankPart(ft));
+                        else if (typeof(ScriptableObject).IsAssignableFrom(ft) && !ft.IsAbstract)
+                        { var so = ScriptableObject.CreateInstance(ft); so.name = f.Name; SerializedDefaults(so, blankOwner); f.SetValue(o, so); }
+                    }
+            }
+            finally { fillDepth--; }
+        }
+
+        GameObject BlankChild(string childName)
+        {
+            var child = new GameObject(false) { name = childName, blank = true, active = false };
+            child.AddInternal(new RectTransform());
+            child.transform.SetParent(transform, false);
+            return child;
+        }
+
+        // the blank part of type T that a blank placeholder holds for its code to find
+        Component BlankPart(Type type)
+        {
+            if (!blank || type.IsAbstract || type.IsInterface || !typeof(Component).IsAssignableFrom(type) || typeof(Transform).IsAssignableFrom(type) || type.GetConstructor(Type.EmptyTypes) == null) return null;
+            var child = BlankChild(type.Name);
+            var c = child.AddComponent(type);
+            child.SetActive(true);
+            return c;
+        }
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) => GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
         public Component[] GetComponentsInChildren(Type type, bool includeInactive)
@@ -212,7 +263,7 @@ namespace UnityEngine
 
         internal GameObject CloneHierarchy(Dictionary<Object, Object> map)
         {
-            var copy = new GameObject(false) { name = name, tag = tag, layer = layer, active = active };
+            var copy = new GameObject(false) { name = name, tag = tag, layer = layer, active = active, blank = blank };
             map[this] = copy;
             foreach (var c in components)
             {
@@ -515,6 +566,7 @@ namespace UnityEngine
         {
             var so = (ScriptableObject)Activator.CreateInstance(type, true);
             so.name = "";
+            GameObject.SerializedDefaults(so, null);
             so.Call("Awake");
             so.Call("OnEnable");
             return so;

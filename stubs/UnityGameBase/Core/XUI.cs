@@ -182,7 +182,7 @@ namespace UnityGameBase.Core.XUI
         }
     }
 
-    /// <summary>Finds the screens by name; a screen that no scene holds is created, hidden, under the manager.</summary>
+    /// <summary>Finds the screens by name; a screen that no scene holds is made from its prefab, hidden, under the manager.</summary>
     public class ScreenManager : MonoBehaviour
     {
         static ScreenManager instance;
@@ -212,10 +212,10 @@ namespace UnityGameBase.Core.XUI
                 if (found.name == screenName)
                     return (T)(screens[screenName] = found);
 
-            var go = new GameObject(screenName);
-            go.transform.SetParent(transform, false);
-            var created = go.AddComponent<T>();
-            go.SetActive(false);
+            // the screen's prefab is not shipped: a blank placeholder of it (see Resources.Load)
+            var created = Instantiate(Resources.Load<T>(screenName), transform, false);
+            created.name = screenName;
+            created.gameObject.SetActive(false);
             screens[screenName] = created;
             return created;
         }

@@ -1,0 +1,27 @@
+using Player;
+using UnityEngine;
+using Xunit;
+
+// the engine stand-in's frame loop and the game's singletons are static: the tests run one at a time
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Program.Tests
+{
+    /// <summary>The start (player/): GameRoot's object as the first scene builds it.</summary>
+    public class StartTests
+    {
+        // Job 1: GameRoot sets the game up, loads the main menu scene, whose MainMenu registers the GameHub states,
+        // and the Login state becomes active.
+        [Fact]
+        public void TheProgramStartsIntoTheLoginState()
+        {
+            StandIn.Reset();
+            var root = FirstScene.Build();
+
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
+            Assert.Equal(Thrift.Utilities.Serializer.Format.binary, Thrift.Utilities.Serializer.CurrentFormat);
+            Assert.Equal(UnityGameBase.Core.Utils.BaseStateMachine.ResultCode.StateTransitionActivated, root.SetActiveMenuState("Register"));
+            StandIn.Reset();
+        }
+    }
+}
