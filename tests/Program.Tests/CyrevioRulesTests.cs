@@ -250,6 +250,7 @@ namespace Program.Tests
     using Cyrevio.GameLogic.Utilities;
     using Xunit;
 
+    [Collection("StandIn")]
     public class CyrevioGameTests
     {
         // src/Assets/Resources/scenarios/cyrevio/*.bytes are made from Cyrevio.GameLogic.Game.CyrevioScenarioBoards:
@@ -442,15 +443,16 @@ namespace Program.Tests
 
         public static CyrevioGame Start(string scenario, int players)
         {
-            if (Common.Net.CommonNetworking.Instance == null)
-            {
-                new UnityEngine.GameObject("CommonNetworking").AddComponent<Common.Net.CommonNetworking>();
-            }
+            var program = SingleplayerGame.Create(global::Common.Net.ExpansionsEnum.CyrevioBaseGame, scenario, AIDifficulty.Normal);
+            program.CreateIngame();
             CommonGameState loaded = null;
             CommonGameStateSerializer.LoadScenario(GameType.Cyrevio, scenario, s => loaded = s);
             loaded.RandomNumberState = new FastRandom(42).AsState();
             loaded.CyrevioGameState.StaticState.PlayerCount = players;
-            var game = new CyrevioGame { Logic = new GameLogic(CyrevioGameLogicSetup.SetupNewGame(loaded), new CyrevioGameLogicExtension()) };
+            loaded.GameStateInfo = GameStateInfo.CreateEmpty();
+            // the game's server, advanced by each played action rather than by its Update
+            var game = new CyrevioGame { Logic = program.Server.CreateNewServer(loaded, false) };
+            game.Logic.AdvanceLogicExternal = false;
             CyrevioBoardCache.Init(game.State);
             for (int i = 0; i < players; i++)
             {

@@ -1,0 +1,209 @@
+// These tests need the game's core in the build (src/Pending.props holds it until the cycle through GameRoot closes): define CYREVIO_GAME_IN_BUILD once it compiles.
+#if CYREVIO_GAME_IN_BUILD
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Common.Filesystem.Model;
+using Common.GameLogic;
+using Common.GameLogic.Actions;
+using Common.GameLogic.Communication;
+using Common.GameLogic.Model;
+using Common.GameLogic.Unity;
+using Common.Net;
+using Common.Unity;
+using Cyrevio.GameLogic.Controllers;
+using Cyrevio.GameLogic.Model;
+using Cyrevio.Unity.Components;
+using Thrift.Utilities;
+using UnityEngine;
+using Xunit;
+
+namespace Program.Tests
+{
+    // the stand-in engine (its frame loop, the singletons) is one per process: the tests that run games run one after another
+    [Collection("StandIn")]
+    public class CommonLogicTests
+    {
+        // job 9: a running game saved on this machine (as ActionContext saves it after a context switch) loads back the same,
+        // the index lists it, and the single player game resumes from it through CommonGameComponent.LoadSavedGame to a winner
+        [Fact]
+        public void AGameSavedOnThisMachineResumesInTheSameStateAndPlaysOn()
+        {
+            var game = SingleplayerGame.Create(ExpansionsEnum.CyrevioBaseGame, "firstisland", AIDifficulty.Normal);
+            game.StartIngame();
+            Assert.True(StandIn.RunUntil(() => game.Logic.GameState.CyrevioGameState.Match.TurnNumber >= 3, 20000));
+            game.Server.enabled = false;
+            StandIn.Frame();
+            StandIn.Frame();
+            var running = game.Logic.GameState;
+
+            bool written = false;
+            CommonGameState saved = null;
+            SaveGames index = null;
+            CommonGameStateSerializer.SaveLocalGame(GameType.Cyrevio, running, ok => written = ok);
+            Assert.True(StandIn.RunUntil(() => written, 100));
+            StandIn.Frame();
+            CommonGameStateSerializer.LoadLocalGame(GameType.Cyrevio, running.Id, s => saved = s);
+            CommonGameStateSerializer.LoadSaveGameIndex(i => index = i);
+            Assert.True(StandIn.RunUntil(() => saved != null && index != null, 100));
+            Assert.Equal(Serializer.SaveAsText(running), Serializer.SaveAsText(saved));
+            Assert.Contains(index.SaveGameEntries, e => e.Id == running.Id);
+
+            game.Scenario.GameInfo.SaveGameToLoad = running.Id;
+            game.StartIngame();
+            Assert.Equal(saved.CyrevioGameState.Match.TurnNumber, game.Logic.GameState.CyrevioGameState.Match.TurnNumber);
+            Assert.True(StandIn.RunUntil(() => game.Logic.GameFinished, 60000));
+
+            bool removed = false;
+            CommonGameStateSerializer.RemoveLocalGame(GameType.Cyrevio, running.Id, ok => removed = ok);
+            CommonGameStateSerializer.LoadSaveGameIndex(i => index = i);
+            Assert.True(StandIn.RunUntil(() => removed, 100));
+            StandIn.Frame();
+            Assert.DoesNotContain(index.SaveGameEntries, e => e.Id == running.Id);
+        }
+
+        [Fact]
+        public void TheEngineStartsOnlyWhenEveryPlayerIsConnected()
+        {
+            var game = SingleplayerGame.Create(ExpansionsEnum.CyrevioBaseGame, "firstisland", AIDifficulty.Normal);
+            game.CreateIngame();
+            CommonGameState loaded = null;
+            CommonGameStateSerializer.LoadScenario(GameType.Cyrevio, "firstisland", s => loaded = s);
+            loaded.GameStateInfo = GameStateInfo.CreateEmpty();
+            var logic = game.Server.CreateNewServer(loaded, false);
+            logic.CreateNewPlayer("me", 0, PlayerType.Human, AIDifficulty.Normal);
+            logic.CreateNewPlayer("Vincent", 1, PlayerType.PermanentAI, AIDifficulty.Normal);
+            PlayerConnection.CreateAndAttach("me", new LocalPlayerConnectionTransport(), game.Ui.CreateAndSetDelayedPlayerController(), logic);
+
+            var e = Assert.Throws<Exception>(() => logic.Start());
+            Assert.Contains("Not all players", e.Message);
+        }
+
+        [Fact]
+        public void AnActionOutOfItsContextIsRefusedAndChangesNothing()
+        {
+            var game = SingleplayerGame.Create(ExpansionsEnum.CyrevioBaseGame, "firstisland", AIDifficulty.Normal);
+            var settlements = new List<CommonGameActionState>();
+            game.CreateIngame();
+            game.Ui.WhenActionPlayed(CommonActionId.AsCyrevioId(CyrevioGameActionId.Base_StartPhase_BuildSettlement), this, (a, ev) => settlements.Add(a));
+            game.Game.StartLogic();
+            Assert.True(StandIn.RunUntil(() => game.Logic.GameState.ContextState.CurrentContextId.CyrevioContextId == CyrevioGameActionContextId.Base_InTurn, 20000));
+            StandIn.Frame();
+            var state = game.Logic.GameState;
+            string before = Serializer.SaveAsText(state);
+
+            Assert.NotEmpty(settlements);
+            Assert.Equal(ActionContext.ApplyActionResult.Failed, ActionContext.ApplyGameAction(settlements[0], state));
+            Assert.Equal(before, Serializer.SaveAsText(state));
+        }
+    }
+
+    /// <summary>
+    /// A game against the computer joined as the program joins it: GameRoot's object with its parts (their serialized fields set
+    /// as the scene sets them), what the single player options state sets on start, then the in-game scene and
+    /// CommonGameComponent.StartLogic. The human's seat is played as TurnTimer plays it when the time runs out
+    /// (a CyrevioAIPlayerController made for the turn); it offers no trades of its own to the others.
+    /// </summary>
+    public class SingleplayerGame
+    {
+        public ScenarioSetupComponent Scenario;
+        public PlayerCollection Players;
+        public UnityPlayerController Ui;
+        public CyrevioServerComponent Server;
+        public CyrevioGameComponent Game;
+        public Common.GameLogic.GameLogic Logic { get { return Server.gameLogic; } }
+        GameObject ingame;
+
+        static void Set(object target, string field, object value)
+        {
+            target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
+        }
+
+        public static SingleplayerGame Create(ExpansionsEnum expansion, string scenario, AIDifficulty difficulty)
+        {
+            StandIn.Reset();
+            UnityEngine.Random.InitState(1);
+            var game = new SingleplayerGame();
+            var root = new GameObject("GameRoot");
+            root.AddComponent<Common.Unity.Utilities.CommandLineController>();
+            var localPlayer = root.AddComponent<LocalPlayer>();
+            var authentication = root.AddComponent<Authentication>();
+            Set(authentication, "localPlayer", localPlayer);
+            var networking = root.AddComponent<CommonNetworking>();
+            Set(networking, "authentication", authentication);
+            game.Players = root.AddComponent<PlayerCollection>();
+            game.Scenario = root.AddComponent<ScenarioSetupComponent>();
+            var catalog = root.AddComponent<ScenarioSetupCollection>();
+            var setup = new ScenarioSetup { ScenarioName = scenario };
+            foreach (var f in new[] { "cyrevioScenarios", "cakScenarios", "seafarerScenarios", "cakSfScenarios", "rivalsScenarios", "cyrevioTutorialScenarios", "sfTutorialScenarios", "cakTutorialScenarios" })
+            {
+                Set(catalog, f, new ScenarioSetup[0]);
+            }
+            Set(catalog, expansion == ExpansionsEnum.CyrevioCitiesAndKnights ? "cakScenarios" : expansion == ExpansionsEnum.CyrevioSeafarer ? "seafarerScenarios" : "cyrevioScenarios", new[] { setup });
+            var ais = new List<PlayerDetails>();
+            foreach (var name in new[] { "Vincent", "Lin" })
+            {
+                var ai = PlayerDetails.CreateEmpty();
+                ai.Id = name; ai.Name = name; ai.IsAi = true; ai.AiDifficulty = difficulty;
+                ais.Add(ai);
+            }
+            Set(game.Players, "aiPlayerCollection", new AiPlayerCollection { AiPlayerTemplates = ais });
+            StandIn.Frame();
+            localPlayer.Details.Id = "me";
+            localPlayer.Details.Name = "tester";
+
+            // the single player options state on start
+            game.Scenario.SetupSingleplayerGame(expansion, setup);
+            game.Scenario.GameInfo.SortedPlayerIds = new List<string> { "me", "Vincent", "Lin" };
+            game.Scenario.GameInfo.VictoryPoints = 10;
+            game.Players.PlayersInCurrentGame.Clear();
+            localPlayer.Details.Index = 0;
+            game.Players.AddPlayer(localPlayer.Details);
+            for (int i = 0; i < ais.Count; i++)
+            {
+                ais[i].Index = i + 1;
+                game.Players.AddPlayer(ais[i]);
+            }
+            return game;
+        }
+
+        public void StartIngame()
+        {
+            CreateIngame();
+            Game.StartLogic();
+        }
+
+        public void CreateIngame()
+        {
+            if (ingame != null)
+            {
+                UnityEngine.Object.Destroy(ingame);
+                StandIn.Frame();
+            }
+            ingame = new GameObject("Ingame");
+            Ui = ingame.AddComponent<UnityPlayerController>();
+            ingame.AddComponent<Common.IngameMenu.ViewControllers.IngameTutorialController>();
+            ingame.AddComponent<TimedAIPlayer>();
+            Server = ingame.AddComponent<CyrevioServerComponent>();
+            Game = ingame.AddComponent<CyrevioGameComponent>();
+            Game.CyrevioServer = Server;
+            Game.uiPlayerController = Ui;
+            StandIn.Frame();
+
+            CyrevioAIPlayerController turnTimer = null;
+            Ui.WhenAnyActionAvailable(this, (actions, ev) =>
+            {
+                if (turnTimer == null)
+                {
+                    turnTimer = new CyrevioAIPlayerController();
+                    turnTimer.InitForHandleTurn(ev.GameState, ev.PlayerId);
+                    turnTimer.IsHumanOrTurnTimer = true;
+                }
+                turnTimer.HandleActions(actions.Where(a => a.CommonActionId.CyrevioActionId != CyrevioGameActionId.Trade_Init
+                    && a.CommonActionId.CyrevioActionId != CyrevioGameActionId.Cak_Trade_Init).ToList(), ev.GameState, ev.PlayerId);
+            });
+        }
+    }
+}
+#endif
