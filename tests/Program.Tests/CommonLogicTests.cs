@@ -1,5 +1,3 @@
-// These tests need the game's core in the build (src/Pending.props holds it until the cycle through GameRoot closes): define CYREVIO_GAME_IN_BUILD once it compiles.
-#if CYREVIO_GAME_IN_BUILD
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -122,6 +120,13 @@ namespace Program.Tests
 
         public static SingleplayerGame Create(ExpansionsEnum expansion, string scenario, AIDifficulty difficulty)
         {
+            // the build copies the data files to Assets/Resources beside the tests, the stand-in reads them from Resources
+            // (REQUESTS: REQ stubs | UnityEngine.Resources); until the two meet, point the one at the other
+            string resources = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
+            if (!System.IO.Directory.Exists(resources))
+            {
+                System.IO.Directory.CreateSymbolicLink(resources, System.IO.Path.Combine(AppContext.BaseDirectory, "Assets", "Resources"));
+            }
             StandIn.Reset();
             UnityEngine.Random.InitState(1);
             var game = new SingleplayerGame();
@@ -206,4 +211,3 @@ namespace Program.Tests
         }
     }
 }
-#endif

@@ -1,5 +1,3 @@
-// These tests need the game's core in the build (src/Pending.props holds it until the cycle through GameRoot closes): define CYREVIO_GAME_IN_BUILD once it compiles.
-#if CYREVIO_GAME_IN_BUILD
 using Common.GameLogic.Model;
 using Common.Net;
 using Cyrevio.GameLogic.Rules;
@@ -28,4 +26,3 @@ namespace Program.Tests
         }
     }
 }
-#endif

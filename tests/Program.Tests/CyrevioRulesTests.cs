@@ -228,10 +228,7 @@ namespace Program.Tests
 }
 
 // The set-up of each mode and the rules the Cyrevio jobs rest on, through the game's own set-up path
-// (scenario file, CyrevioGameLogicSetup, GameLogic with CyrevioGameLogicExtension, LocalPlayerConnectionTransport).
-// They use GameLogic, CommonGameState and the Cyrevio rules, which are still listed in src/Pending.props (the
-// classes of other parts they depend on are missing): define CYREVIO_GAME_IN_BUILD once those compile.
-#if CYREVIO_GAME_IN_BUILD
+// (scenario file, CyrevioGameLogicSetup, the game's server with CyrevioGameLogicExtension, LocalPlayerConnectionTransport).
 namespace Program.Tests
 {
     using System;
@@ -475,4 +472,3 @@ namespace Program.Tests
         }
     }
 }
-#endif
