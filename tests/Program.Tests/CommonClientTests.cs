@@ -1,0 +1,179 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Common.AvatarSetup;
+using Common.Net;
+using Common.Unity.Animation;
+using Common.Unity.Audio;
+using Common.Unity.AvatarSetup;
+using Common.Unity.DistributeEntries;
+using Common.Unity.Utilities;
+using GameHub;
+using UnityEngine;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>The Unity client shared by both games (part common-client).</summary>
+    public class CommonClientTests
+    {
+        // ---- common-unity: lists of entries, avatar items, the start options, menu sounds, card animations ----
+
+        static bool RunFrames(Func<bool> done, int maxFrames, int sleepMs = 0)
+        {
+            for (int i = 0; i < maxFrames && !done(); i++)
+            {
+                StandIn.Frame();
+                if (sleepMs > 0)
+                    Thread.Sleep(sleepMs);
+            }
+            return done();
+        }
+
+        public class Row : IEntryDataObject
+        {
+            public Row(string id) { EntryId = id; }
+            public string EntryId { get; private set; }
+        }
+
+        public class RowEntry : MonoBehaviour, IEntry<Row>
+        {
+            public int Updates;
+            public Row DataObject { get; private set; }
+            public string EntryId { get { return DataObject.EntryId; } }
+            public void UpdateEntry(Row row) { DataObject = row; Updates++; }
+            public void DestroyEntry() { Destroy(gameObject); }
+            public void SetInteractable(bool connected) { }
+        }
+
+        public class RowList : DistributeEntriesAsync<RowEntry, Row>
+        {
+            public RowEntry Prefab;
+            public GameObject EmptyPanel { set { emptyMessagePanel = value; } }
+            public bool Busy { get { return CoroutineRunning; } }
+            public List<RowEntry> Entries { get { return entries; } }
+            protected override RowEntry GetSlotPrefab(Row row) { return Prefab; }
+            protected override void SortEntries() { entries.Sort((a, b) => string.CompareOrdinal(a.EntryId, b.EntryId)); }
+            protected override void SetupSlot(RowEntry slot) { }
+        }
+
+        static void Show(RowList list, params string[] ids)
+        {
+            list.UpdateListOfSlots(ids.Select(id => new Row(id)).ToList());
+            Assert.True(RunFrames(() => !list.Busy, 200));
+            StandIn.Frame();
+        }
+
+        // The friends, mail, guild and leaderboard lists: one entry for each row, sorted, beside the prefab; a row seen
+        // again keeps its entry, the entry of a row that is gone is destroyed, and an empty list shows the empty panel.
+        [Fact]
+        public void AListKeepsOneEntryForEachRow()
+        {
+            GameObject container = new GameObject("Entries");
+            RowEntry prefab = new GameObject("Entry").AddComponent<RowEntry>();
+            prefab.transform.SetParent(container.transform);
+            prefab.gameObject.SetActive(false);
+            GameObject emptyPanel = new GameObject("Empty");
+            RowList list = new GameObject("List").AddComponent<RowList>();
+            list.Prefab = prefab;
+            list.EmptyPanel = emptyPanel;
+
+            Show(list, "b", "a");
+            Assert.Equal(new[] { "a", "b" }, list.Entries.Select(e => e.EntryId));
+            Assert.All(list.Entries, e => Assert.True(e.gameObject.activeSelf && e.transform.parent == container.transform));
+            Assert.False(emptyPanel.activeSelf);
+            RowEntry b = list.Entries[1];
+
+            Show(list, "c", "b");
+            Assert.Equal(new[] { "b", "c" }, list.Entries.Select(e => e.EntryId));
+            Assert.Same(b, list.Entries[0]);
+            Assert.Equal(1, b.Updates);
+            Assert.Equal(3, container.transform.childCount); // the hidden prefab, b and c
+
+            Show(list);
+            Assert.Empty(list.Entries);
+            Assert.True(emptyPanel.activeSelf);
+
+            UnityEngine.Object.DestroyImmediate(list.gameObject);
+            UnityEngine.Object.DestroyImmediate(container);
+            UnityEngine.Object.DestroyImmediate(emptyPanel);
+        }
+
+        // Avatar set-up: an item whose bundle cannot be downloaded is tried MAX_DOWNLOAD_TRIES times, then given up
+        // (the avatar is told it is applied, so it does not wait for it) without being loaded.
+        [Fact]
+        public void AnAvatarItemThatCannotBeDownloadedIsGivenUpAfterItsTries()
+        {
+            DisplayedItem item = new DisplayedItem(null, new Item("hat", Categories.Hair, "nobundle://items/hat.unity3d"));
+            int applied = 0;
+            item.ItemAppliedEvent += () => applied++;
+
+            item.Load();
+            Assert.True(RunFrames(() => applied > 0, 500, 10)); // the downloads run on the thread pool
+            RunFrames(() => false, 10);
+            Assert.Equal(1, applied);
+            Assert.False(item.IsLoaded);
+            Assert.Null(item.gameObject);
+        }
+
+        // Sign in: the environment given on the command line picks the GameSparks build and key that CommonNetworking
+        // sets when it starts; an unknown environment changes nothing.
+        [Fact]
+        public void TheCommandLineChoosesTheServerCommonNetworkingStartsWith()
+        {
+            CommandLineController commandLine = new GameObject("CommandLine").AddComponent<CommandLineController>();
+            commandLine.ApplyArguments(new[] { "-environment", "Staging", "-apiKey", "key1", "-apiSecret", "secret1" });
+            commandLine.ApplyArguments(new[] { "-environment", "Moon" });
+            GameObject networking = new GameObject("CommonNetworking");
+            networking.AddComponent<CommonNetworking>();
+
+            Assert.True(commandLine.IsStagingEnvironment);
+            Assert.False(commandLine.IsProductionEnvironment);
+            Assert.False(GameSparksSettings.PreviewBuild);
+            Assert.Equal("key1", GameSparksSettings.ApiKey);
+            Assert.Equal("secret1", GameSparksSettings.ApiSecret);
+            Assert.NotNull(CommonNetworking.Instance.GameSparksSender);
+
+            UnityEngine.Object.DestroyImmediate(networking);
+            UnityEngine.Object.DestroyImmediate(commandLine.gameObject);
+        }
+
+        // Main menu: choosing a game plays its ambient sound, looping, until another is chosen; a game without one stops it.
+        [Fact]
+        public void TheMainMenuPlaysTheAmbientOfTheChosenGame()
+        {
+            MainMenu.PlayMenuAmbientSounds(ExpansionsEnum.CyrevioSeafarer);
+            Assert.Equal(FX.AmbientMenuSF, AudioResources.CurrentAmbient);
+            MainMenu.PlayMenuAmbientSounds(ExpansionsEnum.RivalsBaseGame);
+            Assert.Equal(FX.AmbientMenuRivals, AudioResources.CurrentAmbient);
+            MainMenu.PlayMenuAmbientSounds(ExpansionsEnum.RivalsAgeOfDarkness);
+            Assert.Null(AudioResources.CurrentAmbient);
+        }
+
+        // Card animations (resource cards, Rivals hands): the card ends on the target and its handler runs once, which
+        // is what goes on with the game (the card joins the fan or is destroyed); a faded card ends transparent.
+        [Fact]
+        public void ACardAnimationEndsOnItsTargetAndCallsItsHandlerOnce()
+        {
+            GameObject card = new GameObject("Card");
+            card.AddComponent<MeshRenderer>();
+            CyrevioGameCardAnimator animator = card.AddComponent<CyrevioGameCardAnimator>();
+            int finished = 0;
+
+            animator.AnimateTo(new Vector3(1, 2, 3), new Vector3(0.05f, 0.05f, 0.05f), Quaternion.Euler(0, 180, 0), 0.1f, tween => finished++);
+            Assert.True(RunFrames(() => finished > 0, 60));
+            RunFrames(() => false, 10);
+            Assert.Equal(1, finished);
+            Assert.True(Vector3.Distance(new Vector3(1, 2, 3), card.transform.localPosition) < 1e-4f);
+            Assert.True(Vector3.Distance(new Vector3(0.05f, 0.05f, 0.05f), card.transform.localScale) < 1e-4f);
+            Assert.True(Quaternion.Angle(Quaternion.Euler(0, 180, 0), card.transform.localRotation) < 0.01f);
+
+            animator.FadeOut(0.1f, tween => finished++);
+            Assert.True(RunFrames(() => finished > 1, 60));
+            Assert.Equal(0f, card.GetComponent<MeshRenderer>().material.color.a);
+
+            UnityEngine.Object.DestroyImmediate(card);
+        }
+    }
+}
