@@ -31,6 +31,10 @@ namespace Player
             typeof(GameHub.Controllers.WaitForMultiplayerGameController), typeof(GameHub.Screens.AchievementValuesMapping),
         };
 
+        // the scripts of the ingame scenes
+        static readonly Type[] CyrevioIngameScripts = { typeof(Cyrevio.Unity.Components.CyrevioGameComponent) };
+        static readonly Type[] RivalsIngameScripts = { typeof(Rivals.Unity.Components.RivalsGameComponent) };
+
         public static GameRoot Build()
         {
             StandIn.SceneLoader = LoadScene;
@@ -42,6 +46,13 @@ namespace Player
         {
             if (name == GameRoot.GetMainMenuScene())
                 Load(name, MainMenuScripts);
+            else if (name == GameRoot.UniverseGameState.CyrevioIngame + GameRoot.GetSceneSuffix())
+                Load(name, CyrevioIngameScripts);
+            else if (name == GameRoot.UniverseGameState.RivalsIngame + GameRoot.GetSceneSuffix())
+                Load(name, RivalsIngameScripts);
+            else
+                return;
+            Console.WriteLine("player: scene " + name + " loaded");
         }
 
         static GameObject Load(string name, Type[] scripts)
@@ -63,12 +74,16 @@ namespace Player
         {
             int frames = args.Length > 0 ? int.Parse(args[0]) : 600;
             var root = FirstScene.Build();
+            Console.WriteLine("player: languages " + string.Join(", ", System.Linq.Enumerable.Select(UnityGameBase.Core.Globalization.Languages.Enumerate(), i => ((UnityGameBase.Core.Globalization.Languages)i).Name)));
+            Console.WriteLine("player: screen state machine " + (root.ScreenStateMachine != null ? "ready" : "missing") + ", serializer format " + Thrift.Utilities.Serializer.CurrentFormat);
             string shown = null;
             for (int i = 0; i < frames && !StandIn.QuitRequested; i++)
             {
                 StandIn.Frame();
                 var state = root.ScreenStateMachine == null ? null : root.GetActiveMenuState();
-                if (!string.IsNullOrEmpty(state) && state != shown) Console.WriteLine("player: menu state " + (shown = state));
+                if (string.IsNullOrEmpty(state) || state == shown) continue;
+                if (shown == null) Console.WriteLine("player: GameHub states registered: " + System.Linq.Enumerable.Count(Enum.GetNames(typeof(GameHub.States.GameHubMenuStates)), n => root.ScreenStateMachine.GetState(n) != null));
+                Console.WriteLine("player: menu state " + (shown = state));
             }
             return 0;
         }
