@@ -7,6 +7,14 @@ using Xunit;
 
 namespace Program.Tests
 {
+    static class TestRun
+    {
+        // the games saved by the tests go to a folder of this run, not to this machine's user folder
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void IsolateSavedData() =>
+            System.Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", System.IO.Directory.CreateTempSubdirectory("program-tests-").FullName);
+    }
+
     /// <summary>The start (player/): GameRoot's object as the first scene builds it.</summary>
     public class StartTests
     {
