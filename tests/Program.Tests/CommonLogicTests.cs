@@ -145,9 +145,10 @@ namespace Program.Tests
             {
                 Set(catalog, f, new ScenarioSetup[0]);
             }
-            Set(catalog, expansion == ExpansionsEnum.CyrevioCitiesAndKnights ? "cakScenarios" : expansion == ExpansionsEnum.CyrevioSeafarer ? "seafarerScenarios" : "cyrevioScenarios", new[] { setup });
+            bool rivals = expansion == ExpansionsEnum.RivalsBaseGame;
+            Set(catalog, rivals ? "rivalsScenarios" : expansion == ExpansionsEnum.CyrevioCitiesAndKnights ? "cakScenarios" : expansion == ExpansionsEnum.CyrevioSeafarer ? "seafarerScenarios" : "cyrevioScenarios", new[] { setup });
             var ais = new List<PlayerDetails>();
-            foreach (var name in new[] { "Vincent", "Lin" })
+            foreach (var name in rivals ? new[] { "Candamir" } : new[] { "Vincent", "Lin" })
             {
                 var ai = PlayerDetails.CreateEmpty();
                 ai.Id = name; ai.Name = name; ai.IsAi = true; ai.AiDifficulty = difficulty;
@@ -160,7 +161,8 @@ namespace Program.Tests
 
             // the single player options state on start
             game.Scenario.SetupSingleplayerGame(expansion, setup);
-            game.Scenario.GameInfo.SortedPlayerIds = new List<string> { "me", "Vincent", "Lin" };
+            game.Scenario.GameInfo.SortedPlayerIds = new List<string> { "me" };
+            game.Scenario.GameInfo.SortedPlayerIds.AddRange(ais.Select(a => a.Id));
             game.Scenario.GameInfo.VictoryPoints = 10;
             game.Players.PlayersInCurrentGame.Clear();
             localPlayer.Details.Index = 0;

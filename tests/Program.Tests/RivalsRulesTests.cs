@@ -1,0 +1,338 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Common.GameLogic.Model;
+using Rivals.GameLogic.Model;
+using Thrift.Utilities;
+using UnityEngine;
+using Xunit;
+using A = Rivals.GameLogic.Model.RivalsCardAttribute;
+
+namespace Program.Tests
+{
+    [Collection("StandIn")]
+    public class RivalsRulesTests
+    {
+        // src/Assets/Resources/rules/rivals/* and scenarios/rivals/* are made from RivalsRulesData below:
+        //   RIVALS_WRITE_DATA=1 dotnet test tests/Program.Tests --filter RivalsDataFiles
+        [Fact]
+        public void RivalsDataFilesAreMadeFromTheirSource()
+        {
+            string root = Path.Combine(CyrevioRulesData.RepositoryRoot(), "src/Assets/Resources");
+            Serializer.CurrentFormat = Serializer.Format.binary;
+            var files = new Dictionary<string, byte[]>();
+            var definitions = RivalsRulesData.CardDefinitions();
+            files["rules/rivals/RivalsCardDefinitions.txt"] = System.Text.Encoding.UTF8.GetBytes(Serializer.SaveAsText(definitions));
+            files["rules/rivals/RivalsThemeSetDefinitions.bytes"] = Serializer.Save(RivalsRulesData.ThemeSets());
+            foreach (var scenario in RivalsRulesData.Scenarios)
+            {
+                files["scenarios/rivals/" + scenario.Name + ".bytes"] = Serializer.Save(RivalsRulesData.Scenario(scenario.Name, definitions));
+            }
+            foreach (var file in files)
+            {
+                string path = Path.Combine(root, file.Key);
+                if (Environment.GetEnvironmentVariable("RIVALS_WRITE_DATA") == "1")
+                {
+                    Directory.CreateDirectory(Path.GetDirectoryName(path));
+                    File.WriteAllBytes(path, file.Value);
+                }
+                Assert.Equal(file.Value, File.ReadAllBytes(path));
+            }
+        }
+    }
+
+    /// <summary>
+    /// The readable source of the Rivals data: the card definitions (rules/rivals/RivalsCardDefinitions), the base set and
+    /// the theme sets (rules/rivals/RivalsThemeSetDefinitions), and the scenario game states RivalsScenarioSelectState offers
+    /// (scenarios/rivals): two principalities of settlement - road - settlement with their six regions.
+    /// </summary>
+    public static class RivalsRulesData
+    {
+        public class ScenarioInfo
+        {
+            public string Name;
+            public RivalsGameMode Mode;
+            public RivalsThemeSetTypes[] ThemeSets;
+        }
+
+        public static readonly ScenarioInfo[] Scenarios =
+        {
+            new ScenarioInfo { Name = "RivalsFirstCatanians", Mode = RivalsGameMode.FirstCataner, ThemeSets = new RivalsThemeSetTypes[0] },
+            new ScenarioInfo { Name = "RivalsEraOfProgress", Mode = RivalsGameMode.ThemeSets, ThemeSets = new[] { RivalsThemeSetTypes.EraOfProgress } },
+            new ScenarioInfo { Name = "RivalsEraOfGold", Mode = RivalsGameMode.ThemeSets, ThemeSets = new[] { RivalsThemeSetTypes.EraOfGold } },
+            new ScenarioInfo { Name = "RivalsEraOfTurmoil", Mode = RivalsGameMode.ThemeSets, ThemeSets = new[] { RivalsThemeSetTypes.EraOfTurmoil } },
+            new ScenarioInfo { Name = "RivalsDuelOfThePrinces", Mode = RivalsGameMode.Duel, ThemeSets = new[] { RivalsThemeSetTypes.EraOfProgress, RivalsThemeSetTypes.EraOfGold, RivalsThemeSetTypes.EraOfTurmoil } },
+        };
+
+        static readonly (string Name, A Resource)[] RegionTypes =
+        {
+            ("Forest", A.Lumber), ("Hills", A.Brick), ("Pasture", A.Wool), ("Fields", A.Grain), ("Mountains", A.Ore), ("GoldField", A.Gold)
+        };
+
+        public static RivalsCardIds Region(string type, int dice)
+        {
+            return (RivalsCardIds)Enum.Parse(typeof(RivalsCardIds), type + dice);
+        }
+
+        static Dictionary<A, int> Amounts(params (A, int)[] amounts)
+        {
+            var result = new Dictionary<A, int>();
+            foreach (var a in amounts)
+            {
+                result[a.Item1] = a.Item2;
+            }
+            return result;
+        }
+
+        static RivalsGameCardDefinition Card(RivalsCardIds id, RivalsCardCategory category, RivalsCardLocations place, (A, int)[] costs, (A, int)[] points = null,
+            RivalsCardSkillID skill = RivalsCardSkillID.None, RivalsCardSkillTargetResource target = RivalsCardSkillTargetResource.Invalid, int skillValue = 0, bool unique = false)
+        {
+            var card = RivalsGameCardDefinition.CreateEmpty();
+            card.Id = id;
+            card.Category = category;
+            card.PlacingType = place;
+            card.Unique = unique;
+            card.Costs = Amounts(costs);
+            card.StaticAttributes = Amounts(points ?? new (A, int)[0]);
+            card.RotationAttributes = new Dictionary<RotationStates, Dictionary<A, int>>();
+            card.Skills = new List<RivalsCardSkillDefinition>();
+            if (skill != RivalsCardSkillID.None)
+            {
+                card.Skills.Add(new RivalsCardSkillDefinition { SkillID = skill, SkillTargetResource = target, SkillAddValue = skillValue });
+            }
+            card.Requirements = RivalsCardRequirement.CreateEmpty();
+            card.DescriptionHeadlineLoca = "rivals_card_" + id + "_headline";
+            card.DescriptionContentLoca = "rivals_card_" + id + "_text";
+            return card;
+        }
+
+        static (A, int) C(A a, int n) { return (a, n); }
+
+        public static RivalsCardDefinitions CardDefinitions()
+        {
+            const RivalsCardLocations Exp = RivalsCardLocations.ExpansionSettlement, ExpCity = RivalsCardLocations.ExpansionCity, None = RivalsCardLocations.EndOfGameItem;
+            var cards = new List<RivalsGameCardDefinition>
+            {
+                Card(RivalsCardIds.Road, RivalsCardCategory.Road, RivalsCardLocations.CenterRoad, new[] { C(A.Brick, 2), C(A.Lumber, 1) }),
+                Card(RivalsCardIds.Settlement, RivalsCardCategory.Settlement, RivalsCardLocations.CenterSettlement, new[] { C(A.Brick, 1), C(A.Grain, 1), C(A.Wool, 1), C(A.Lumber, 1) }, new[] { C(A.VictoryPoint, 1) }),
+                Card(RivalsCardIds.City, RivalsCardCategory.City, RivalsCardLocations.CenterCity, new[] { C(A.Ore, 3), C(A.Grain, 2) }, new[] { C(A.VictoryPoint, 2) }),
+
+                // the basic set: buildings, units, action cards
+                Card(RivalsCardIds.BrickFactory, RivalsCardCategory.Building, Exp, new[] { C(A.Brick, 1), C(A.Ore, 1) }, null, RivalsCardSkillID.BonusDiceAmountForTargetResource, RivalsCardSkillTargetResource.Brick, 1, true),
+                Card(RivalsCardIds.GrainMill, RivalsCardCategory.Building, Exp, new[] { C(A.Lumber, 1), C(A.Wool, 1) }, null, RivalsCardSkillID.BonusDiceAmountForTargetResource, RivalsCardSkillTargetResource.Grain, 1, true),
+                Card(RivalsCardIds.IronFoundry, RivalsCardCategory.Building, Exp, new[] { C(A.Brick, 1), C(A.Ore, 1) }, null, RivalsCardSkillID.BonusDiceAmountForTargetResource, RivalsCardSkillTargetResource.Ore, 1, true),
+                Card(RivalsCardIds.LumberCamp, RivalsCardCategory.Building, Exp, new[] { C(A.Lumber, 1), C(A.Brick, 1) }, null, RivalsCardSkillID.BonusDiceAmountForTargetResource, RivalsCardSkillTargetResource.Lumber, 1, true),
+                Card(RivalsCardIds.WeaversShop, RivalsCardCategory.Building, Exp, new[] { C(A.Lumber, 1), C(A.Grain, 1) }, null, RivalsCardSkillID.BonusDiceAmountForTargetResource, RivalsCardSkillTargetResource.Wool, 1, true),
+                Card(RivalsCardIds.Abbey, RivalsCardCategory.Building, Exp, new[] { C(A.Brick, 1), C(A.Lumber, 1), C(A.Ore, 1) }, new[] { C(A.ProgressPoint, 1) }),
+                Card(RivalsCardIds.Marketplace, RivalsCardCategory.Building, Exp, new[] { C(A.Wool, 1), C(A.Grain, 1) }, null, RivalsCardSkillID.Marketplace, RivalsCardSkillTargetResource.Any, 1, true),
+                Card(RivalsCardIds.ParishHall, RivalsCardCategory.Building, Exp, new[] { C(A.Brick, 2), C(A.Grain, 1) }, null, RivalsCardSkillID.ParishHall, RivalsCardSkillTargetResource.Invalid, 1, true),
+                Card(RivalsCardIds.Storehouse, RivalsCardCategory.Building, Exp, new[] { C(A.Lumber, 1), C(A.Wool, 1) }, null, RivalsCardSkillID.Storehouse),
+                Card(RivalsCardIds.TollBridge, RivalsCardCategory.Building, Exp, new[] { C(A.Brick, 1), C(A.Ore, 1) }, new[] { C(A.TradePoint, 1) }, RivalsCardSkillID.GoldOnPlentifulHarvest, RivalsCardSkillTargetResource.Gold, 2, true),
+                Card(RivalsCardIds.BrickShip, RivalsCardCategory.UnitTradeShip, Exp, new[] { C(A.Lumber, 1), C(A.Wool, 1) }, null, RivalsCardSkillID.TradeShipForTargetResource, RivalsCardSkillTargetResource.Brick, 2),
+                Card(RivalsCardIds.GrainShip, RivalsCardCategory.UnitTradeShip, Exp, new[] { C(A.Lumber, 1), C(A.Wool, 1) }, null, RivalsCardSkillID.TradeShipForTargetResource, RivalsCardSkillTargetResource.Grain, 2),
+                Card(RivalsCardIds.OreShip, RivalsCardCategory.UnitTradeShip, Exp, new[] { C(A.Lumber, 1), C(A.Wool, 1) }, null, RivalsCardSkillID.TradeShipForTargetResource, RivalsCardSkillTargetResource.Ore, 2),
+                Card(RivalsCardIds.LumberShip, RivalsCardCategory.UnitTradeShip, Exp, new[] { C(A.Lumber, 1), C(A.Wool, 1) }, null, RivalsCardSkillID.TradeShipForTargetResource, RivalsCardSkillTargetResource.Lumber, 2),
+                Card(RivalsCardIds.WoolShip, RivalsCardCategory.UnitTradeShip, Exp, new[] { C(A.Lumber, 1), C(A.Wool, 1) }, null, RivalsCardSkillID.TradeShipForTargetResource, RivalsCardSkillTargetResource.Wool, 2),
+                Card(RivalsCardIds.GoldShip, RivalsCardCategory.UnitTradeShip, Exp, new[] { C(A.Lumber, 1), C(A.Wool, 1) }, null, RivalsCardSkillID.TradeShipForTargetResource, RivalsCardSkillTargetResource.Gold, 2),
+                Card(RivalsCardIds.LargeTradeShip, RivalsCardCategory.UnitTradeShip, Exp, new[] { C(A.Lumber, 1), C(A.Wool, 1) }, null, RivalsCardSkillID.LargeTradeShip),
+                Card(RivalsCardIds.Austin, RivalsCardCategory.UnitHero, Exp, new[] { C(A.Grain, 1), C(A.Wool, 1), C(A.Ore, 1) }, new[] { C(A.StrengthPoint, 1), C(A.SkillPoint, 2) }),
+                Card(RivalsCardIds.Harald, RivalsCardCategory.UnitHero, Exp, new[] { C(A.Grain, 1), C(A.Wool, 1), C(A.Ore, 1) }, new[] { C(A.StrengthPoint, 2), C(A.SkillPoint, 1) }),
+                Card(RivalsCardIds.Inga, RivalsCardCategory.UnitHero, Exp, new[] { C(A.Grain, 1), C(A.Wool, 1), C(A.Ore, 1) }, new[] { C(A.StrengthPoint, 1), C(A.SkillPoint, 3) }),
+                Card(RivalsCardIds.Osmund, RivalsCardCategory.UnitHero, Exp, new[] { C(A.Grain, 1), C(A.Wool, 1), C(A.Ore, 1) }, new[] { C(A.StrengthPoint, 2), C(A.SkillPoint, 2) }),
+                Card(RivalsCardIds.Siglind, RivalsCardCategory.UnitHero, Exp, new[] { C(A.Grain, 1), C(A.Wool, 1), C(A.Ore, 2) }, new[] { C(A.StrengthPoint, 3), C(A.SkillPoint, 1) }),
+                Card(RivalsCardIds.Candamir, RivalsCardCategory.UnitHero, Exp, new[] { C(A.Grain, 1), C(A.Wool, 2), C(A.Ore, 1) }, new[] { C(A.StrengthPoint, 4) }),
+                Card(RivalsCardIds.BrigittaTheWiseWoman, RivalsCardCategory.ActionNeutral, None, new[] { C(A.Gold, 1) }),
+                Card(RivalsCardIds.Goldsmith, RivalsCardCategory.ActionNeutral, None, new[] { C(A.Gold, 3) }),
+                Card(RivalsCardIds.MerchantCaravan, RivalsCardCategory.ActionNeutral, None, new[] { C(A.Grain, 1), C(A.Wool, 1) }),
+                Card(RivalsCardIds.Relocation, RivalsCardCategory.ActionNeutral, None, new[] { C(A.Gold, 1) }),
+                Card(RivalsCardIds.Scout, RivalsCardCategory.ActionNeutral, None, new[] { C(A.Grain, 1) }),
+                // the basic set's events
+                Card(RivalsCardIds.Feud, RivalsCardCategory.Event, None, new (A, int)[0]),
+                Card(RivalsCardIds.FraternalFeuds, RivalsCardCategory.Event, None, new (A, int)[0]),
+                Card(RivalsCardIds.Invention, RivalsCardCategory.Event, None, new (A, int)[0]),
+                Card(RivalsCardIds.TradeShipsRace, RivalsCardCategory.Event, None, new (A, int)[0]),
+                Card(RivalsCardIds.TravelingMerchant, RivalsCardCategory.Event, None, new (A, int)[0]),
+                Card(RivalsCardIds.YearOfPlenty, RivalsCardCategory.Event, None, new (A, int)[0]),
+                Card(RivalsCardIds.Yule, RivalsCardCategory.Event, None, new (A, int)[0]),
+
+                // Era of Gold
+                Card(RivalsCardIds.EOG_Brigands, RivalsCardCategory.ActionOffense, None, new[] { C(A.Gold, 1) }),
+                Card(RivalsCardIds.EOG_GiftForThePrince, RivalsCardCategory.Event, None, new (A, int)[0]),
+                Card(RivalsCardIds.EOG_GoldCache, RivalsCardCategory.Building, Exp, new[] { C(A.Lumber, 1), C(A.Brick, 1) }, null, RivalsCardSkillID.GoldCache),
+                Card(RivalsCardIds.EOG_Gudrun, RivalsCardCategory.ActionNeutral, None, new[] { C(A.Gold, 1) }),
+                Card(RivalsCardIds.EOG_Harbor, RivalsCardCategory.Building, Exp, new[] { C(A.Lumber, 1), C(A.Gold, 2) }, new[] { C(A.VictoryPoint, 1) }, RivalsCardSkillID.Harbor, RivalsCardSkillTargetResource.Any, 1),
+                Card(RivalsCardIds.EOG_Merchant, RivalsCardCategory.UnitHero, Exp, new[] { C(A.Grain, 1), C(A.Gold, 1) }, new[] { C(A.TradePoint, 1) }, RivalsCardSkillID.TradeGoldOncePerRound),
+                Card(RivalsCardIds.EOG_Mint, RivalsCardCategory.Building, Exp, new[] { C(A.Ore, 2), C(A.Brick, 1) }),
+                Card(RivalsCardIds.EOG_PirateShip, RivalsCardCategory.UnitShip, Exp, new[] { C(A.Lumber, 1), C(A.Ore, 1) }, new[] { C(A.StrengthPoint, 1) }, RivalsCardSkillID.OnBuild_DestroyEnemyShip),
+                Card(RivalsCardIds.EOG_Reiner, RivalsCardCategory.UnitHero, Exp, new[] { C(A.Grain, 1), C(A.Ore, 1) }, new[] { C(A.StrengthPoint, 1), C(A.SkillPoint, 1) }),
+                Card(RivalsCardIds.EOG_TradeMaster, RivalsCardCategory.Building, ExpCity, new[] { C(A.Gold, 2), C(A.Wool, 1) }, new[] { C(A.TradePoint, 2) }),
+                // Era of Progress
+                Card(RivalsCardIds.EOP_BathHouse, RivalsCardCategory.Building, Exp, new[] { C(A.Brick, 1), C(A.Ore, 1) }, null, RivalsCardSkillID.BathHouse),
+                Card(RivalsCardIds.EOP_Benjamin, RivalsCardCategory.UnitSage, Exp, new[] { C(A.Grain, 1), C(A.Wool, 1) }, new[] { C(A.ProgressPoint, 1) }),
+                Card(RivalsCardIds.EOP_Doctor, RivalsCardCategory.ActionNeutral, None, new[] { C(A.Grain, 1) }),
+                Card(RivalsCardIds.EOP_Guido, RivalsCardCategory.ActionNeutral, None, new[] { C(A.Wool, 1) }),
+                Card(RivalsCardIds.EOP_Gustav, RivalsCardCategory.ActionNeutral, None, new[] { C(A.Wool, 1) }),
+                Card(RivalsCardIds.EOP_MineralMining, RivalsCardCategory.ActionNeutral, None, new[] { C(A.Lumber, 1) }),
+                Card(RivalsCardIds.EOP_Plague, RivalsCardCategory.Event, None, new (A, int)[0]),
+                Card(RivalsCardIds.EOP_ThreeFieldSystem, RivalsCardCategory.ActionNeutral, None, new[] { C(A.Lumber, 1) }),
+                Card(RivalsCardIds.EOP_TownHall, RivalsCardCategory.Building, ExpCity, new[] { C(A.Brick, 1), C(A.Ore, 1), C(A.Lumber, 1) }, new[] { C(A.ProgressPoint, 1) }, RivalsCardSkillID.Pharmacy),
+                // Era of Turmoil
+                Card(RivalsCardIds.EOT_Archer, RivalsCardCategory.ActionOffense, None, new[] { C(A.Ore, 1) }),
+                Card(RivalsCardIds.EOT_Arsonist, RivalsCardCategory.ActionOffense, None, new[] { C(A.Grain, 1) }),
+                Card(RivalsCardIds.EOT_Riots, RivalsCardCategory.Event, None, new (A, int)[0]),
+                Card(RivalsCardIds.EOT_Sebastian, RivalsCardCategory.UnitHero, Exp, new[] { C(A.Grain, 1), C(A.Ore, 1) }, new[] { C(A.StrengthPoint, 2) }),
+                Card(RivalsCardIds.EOT_Traitor, RivalsCardCategory.ActionOffense, None, new[] { C(A.Wool, 1) }),
+                Card(RivalsCardIds.EOT_VoyageOfPlunder, RivalsCardCategory.ActionOffense, None, new[] { C(A.Lumber, 1) }),
+            };
+            foreach (var type in RegionTypes)
+            {
+                for (int dice = 1; dice <= 6; dice++)
+                {
+                    var region = Card(Region(type.Name, dice), RivalsCardCategory.Region, RivalsCardLocations.CenterRegion, new (A, int)[0]);
+                    region.DiceProductionValue = dice;
+                    for (int r = 0; r < 4; r++)
+                    {
+                        region.RotationAttributes[(RotationStates)r] = Amounts(C(type.Resource, r));
+                    }
+                    cards.Add(region);
+                }
+            }
+            var definitions = RivalsCardDefinitions.CreateEmpty();
+            foreach (var card in cards)
+            {
+                definitions.Cards[card.Id] = card;
+            }
+            return definitions;
+        }
+
+        static List<ThemeCardDefinition> Themed(RivalsThemeSetTypes set, params RivalsCardIds[] ids)
+        {
+            return ids.Select(id => new ThemeCardDefinition { ThemeSet = set, Id = id }).ToList();
+        }
+
+        static RivalsGameThemeSetDefinition Set(List<ThemeCardDefinition> cards, List<ThemeCardDefinition> events, List<ThemeCardDefinition> open = null, int? victoryPoints = null)
+        {
+            return new RivalsGameThemeSetDefinition
+            {
+                CardList = cards,
+                CardExcludedDuelList = new List<ThemeCardDefinition>(),
+                OpenCardList = open ?? new List<ThemeCardDefinition>(),
+                OpenCardExcludedDuelList = new List<ThemeCardDefinition>(),
+                CardEventList = events,
+                CardEventExcludedDuelList = new List<ThemeCardDefinition>(),
+                ThemeGameVictoryPoints = victoryPoints,
+            };
+        }
+
+        // the regions of the region stack (the six starting regions of each principality are in the scenarios)
+        static readonly (string, int)[] StackRegions =
+        {
+            ("Forest", 2), ("Forest", 5), ("Hills", 1), ("Hills", 6), ("Pasture", 3), ("Pasture", 4),
+            ("Fields", 1), ("Fields", 6), ("Mountains", 2), ("Mountains", 5), ("GoldField", 3), ("GoldField", 4),
+        };
+
+        public static RivalsThemeSetDefinition ThemeSets()
+        {
+            const RivalsThemeSetTypes Build = RivalsThemeSetTypes.BasicBuildSet, Basic = RivalsThemeSetTypes.BasicSet;
+            var buildSet = new List<ThemeCardDefinition>();
+            for (int i = 0; i < 7; i++) buildSet.AddRange(Themed(Build, RivalsCardIds.Road));
+            for (int i = 0; i < 5; i++) buildSet.AddRange(Themed(Build, RivalsCardIds.Settlement));
+            for (int i = 0; i < 7; i++) buildSet.AddRange(Themed(Build, RivalsCardIds.City));
+            buildSet.AddRange(Themed(Build, StackRegions.Select(r => Region(r.Item1, r.Item2)).ToArray()));
+
+            var sets = RivalsThemeSetDefinition.CreateEmpty();
+            sets.ThemeSets = new Dictionary<RivalsThemeSetTypes, RivalsGameThemeSetDefinition>();
+            sets.ThemeSets[Build] = Set(buildSet, new List<ThemeCardDefinition>());
+            sets.ThemeSets[Basic] = Set(Themed(Basic, RivalsCardIds.BrickFactory, RivalsCardIds.GrainMill, RivalsCardIds.IronFoundry, RivalsCardIds.LumberCamp,
+                    RivalsCardIds.WeaversShop, RivalsCardIds.Abbey, RivalsCardIds.Marketplace, RivalsCardIds.ParishHall, RivalsCardIds.Storehouse, RivalsCardIds.TollBridge,
+                    RivalsCardIds.BrickShip, RivalsCardIds.GrainShip, RivalsCardIds.OreShip, RivalsCardIds.LumberShip, RivalsCardIds.WoolShip, RivalsCardIds.GoldShip,
+                    RivalsCardIds.LargeTradeShip, RivalsCardIds.Austin, RivalsCardIds.Harald, RivalsCardIds.Inga, RivalsCardIds.Osmund, RivalsCardIds.Siglind, RivalsCardIds.Candamir,
+                    RivalsCardIds.BrigittaTheWiseWoman, RivalsCardIds.BrigittaTheWiseWoman, RivalsCardIds.Goldsmith, RivalsCardIds.Goldsmith, RivalsCardIds.MerchantCaravan,
+                    RivalsCardIds.MerchantCaravan, RivalsCardIds.Relocation, RivalsCardIds.Relocation, RivalsCardIds.Scout, RivalsCardIds.Scout, RivalsCardIds.Abbey,
+                    RivalsCardIds.Storehouse, RivalsCardIds.Marketplace),
+                Themed(Basic, RivalsCardIds.Feud, RivalsCardIds.FraternalFeuds, RivalsCardIds.Invention, RivalsCardIds.TradeShipsRace,
+                    RivalsCardIds.TravelingMerchant, RivalsCardIds.YearOfPlenty, RivalsCardIds.Yule, RivalsCardIds.YearOfPlenty, RivalsCardIds.Invention));
+            sets.ThemeSets[RivalsThemeSetTypes.EraOfGold] = Set(Themed(RivalsThemeSetTypes.EraOfGold, RivalsCardIds.EOG_Brigands, RivalsCardIds.EOG_Gudrun,
+                    RivalsCardIds.EOG_Merchant, RivalsCardIds.EOG_PirateShip, RivalsCardIds.EOG_Reiner, RivalsCardIds.EOG_GoldCache, RivalsCardIds.EOG_GoldCache),
+                Themed(RivalsThemeSetTypes.EraOfGold, RivalsCardIds.EOG_GiftForThePrince),
+                Themed(RivalsThemeSetTypes.EraOfGold, RivalsCardIds.EOG_Harbor, RivalsCardIds.EOG_Mint, RivalsCardIds.EOG_TradeMaster), 12);
+            sets.ThemeSets[RivalsThemeSetTypes.EraOfProgress] = Set(Themed(RivalsThemeSetTypes.EraOfProgress, RivalsCardIds.EOP_Benjamin, RivalsCardIds.EOP_Doctor,
+                    RivalsCardIds.EOP_Guido, RivalsCardIds.EOP_Gustav, RivalsCardIds.EOP_MineralMining, RivalsCardIds.EOP_ThreeFieldSystem),
+                Themed(RivalsThemeSetTypes.EraOfProgress, RivalsCardIds.EOP_Plague),
+                Themed(RivalsThemeSetTypes.EraOfProgress, RivalsCardIds.EOP_BathHouse, RivalsCardIds.EOP_TownHall), 12);
+            sets.ThemeSets[RivalsThemeSetTypes.EraOfTurmoil] = Set(Themed(RivalsThemeSetTypes.EraOfTurmoil, RivalsCardIds.EOT_Archer, RivalsCardIds.EOT_Arsonist,
+                    RivalsCardIds.EOT_Sebastian, RivalsCardIds.EOT_Traitor, RivalsCardIds.EOT_VoyageOfPlunder, RivalsCardIds.EOT_Traitor),
+                Themed(RivalsThemeSetTypes.EraOfTurmoil, RivalsCardIds.EOT_Riots),
+                null, 12);
+            return sets;
+        }
+
+        // each principality: settlement - road - settlement in the middle row, a region on each free corner of the settlements
+        static readonly (int X, int Y, string Type, int Dice)[][] StartRegions =
+        {
+            new[] { (-2, 1, "Forest", 1), (0, 1, "GoldField", 2), (2, 1, "Fields", 3), (-2, -1, "Hills", 4), (0, -1, "Pasture", 5), (2, -1, "Mountains", 6) },
+            new[] { (-2, 1, "Mountains", 1), (0, 1, "Pasture", 2), (2, 1, "Hills", 3), (-2, -1, "Fields", 4), (0, -1, "GoldField", 5), (2, -1, "Forest", 6) },
+        };
+
+        static RivalsGameCardState Placed(RivalsThemeSetTypes set, RivalsCardIds id, int owner, int x, int y, RotationStates rotation = RotationStates.First)
+        {
+            var card = RivalsGameCardState.CreateEmpty();
+            card.CardData.ThemeCardDefinition = new ThemeCardDefinition { ThemeSet = set, Id = id };
+            card.CardData.OwnerPlayerID = owner;
+            card.CardData.GridPosition = new CardGridPosition(x, y);
+            card.RotationState = rotation;
+            return card;
+        }
+
+        public static CommonGameState Scenario(string name, RivalsCardDefinitions definitions)
+        {
+            var info = Scenarios.First(s => s.Name == name);
+            var rivals = RivalsGameState.CreateEmpty();
+            rivals.MatchState.RequiredVictoryPoints = info.Mode == RivalsGameMode.FirstCataner ? 7 : 12;
+            rivals.MatchState.GameMode = info.Mode;
+            rivals.MatchState.ThemeSetList = info.ThemeSets.ToList();
+            rivals.DrawStacksAmountBase = info.Mode == RivalsGameMode.FirstCataner ? 4 : 3;
+            rivals.DrawStacksAmountTheme1 = info.ThemeSets.Length > 0 ? 1 : 0;
+            rivals.DrawStacksAmountTheme2 = info.ThemeSets.Length > 1 ? 1 : 0;
+            rivals.DrawStacksAmountTheme3 = info.ThemeSets.Length > 2 ? 1 : 0;
+            rivals.UseThemeGameVictoryPoints = info.Mode != RivalsGameMode.FirstCataner;
+            rivals.DiscardStack = RivalsCardStack.CreateEmpty();
+            rivals.OpenBuildStacks = new Dictionary<RivalsCardIds, RivalsCardStack>();
+            for (int player = 0; player < 2; player++)
+            {
+                var state = RivalsPlayerState.CreateEmpty();
+                state.Id = player;
+                state.PlayerType = player == 0 ? PlayerType.Human : PlayerType.PermanentAI;
+                rivals.PlayerState.Add(state);
+
+                var principality = RivalsPrincipalityState.CreateEmpty();
+                principality.PlayerId = player;
+                var cards = new List<RivalsGameCardState>
+                {
+                    Placed(RivalsThemeSetTypes.BasicBuildSet, RivalsCardIds.Settlement, player, -1, 0),
+                    Placed(RivalsThemeSetTypes.BasicBuildSet, RivalsCardIds.Road, player, 0, 0),
+                    Placed(RivalsThemeSetTypes.BasicBuildSet, RivalsCardIds.Settlement, player, 1, 0),
+                };
+                foreach (var region in StartRegions[player])
+                {
+                    cards.Add(Placed(RivalsThemeSetTypes.BasicBuildSet, Region(region.Type, region.Dice), player, region.X, region.Y,
+                        region.Type == "GoldField" ? RotationStates.First : RotationStates.Second));
+                }
+                foreach (var card in cards)
+                {
+                    card.CardData.ThemeCardDefinition.TargetStack = definitions.Cards[card.CardData.ThemeCardDefinition.Id].GetStackType();
+                    RivalsPrincipalityManager.cards.AddCardToPosition(principality, card.CardData.GridPosition, card, false);
+                }
+                rivals.BoardState.Principalities.Add(principality);
+            }
+
+            var gameState = CommonGameState.CreateEmpty();
+            gameState.GameType = GameType.Rivals;
+            gameState.Id = name;
+            gameState.RivalsGameState = rivals;
+            return gameState;
+        }
+    }
+}
