@@ -1,11 +1,20 @@
+using System.Collections.Generic;
+using System.Reflection;
+using Common.GameLogic.Model;
 using Common.Net;
+using Common.Net.MailSystem;
+using Common.PlayerAccount.Almanac;
+using Common.Promotion;
+using Common.Unity.Utilities;
 using GameSparks.Api.Responses;
 using GameSparks.Core;
+using UnityEngine;
 using Xunit;
 
 namespace Program.Tests
 {
     /// <summary>The online layer (part net): the answers of the GameSparks service as the game reads them.</summary>
+    [Collection("StandIn")]
     public class NetTests
     {
         static LogEventResponse Answer(string json)
@@ -53,6 +62,175 @@ namespace Program.Tests
             news.InitializeWithResponse(Answer("{\"scriptData\":{\"news\":{\"title\":\"Hi\",\"seenByPlayer\":false}}}"));
             Assert.False(news.SeenByPlayer);
             Assert.Equal("Hi", news.Title);
+        }
+            // Job 2: signing in through CommonNetworking, GameSparksSender and the service stand-in.
+        [Fact]
+        public void SignInWithEmailAndPasswordThenWithTheDeviceAndSetTheDisplayName()
+        {
+            FirstScene.Load();
+            Authentication auth = CommonNetworking.Instance.Authentication;
+            Assert.Equal(AuthenticationType.None, auth.AuthType);
+
+            auth.LoginWithCredentials("Ann@Example.org", "secret1", null);
+            Assert.True(StandIn.RunUntil(() => auth.AuthType == AuthenticationType.Credentials, 60));
+            Assert.Equal("ann@example.org", CommonNetworking.Instance.LocalPlayer.Details.Id);
+
+            auth.LoginWithDevice();
+            Assert.True(StandIn.RunUntil(() => auth.AuthType == AuthenticationType.Device, 60));
+
+            ErrorCode named = ErrorCode.Unknown;
+            CommonNetworking.Instance.GameSparksSender.SendSetDisplayName("Berta", e => named = e);
+            Assert.True(StandIn.RunUntil(() => named != ErrorCode.Unknown, 60));
+            Assert.Equal(ErrorCode.None, named);
+
+            // lost password: the e-mail is checked before anything is sent
+            Assert.Equal(ErrorCode.AccountNameIsNotAnEmail, Validation.ValidateEmail(""));
+        }
+
+        // Job 8: an auto match registers with the matchmaking; the stand-in runs no matchmaking script, so its
+        // answer comes back as the code's error, and the match making is cancelled.
+        [Fact]
+        public void AnAutoMatchStartsMatchMakingAndIsCancelled()
+        {
+            FirstScene.Load();
+            CommonNetworking.Instance.Authentication.LoginWithDevice();
+            StandIn.RunUntil(() => CommonNetworking.Instance.Authentication.AuthType == AuthenticationType.Device, 60);
+            MatchConnectingComponent match = CommonNetworking.Instance.MatchConnecting;
+            match.GameInfo.SetAutoMatch(new HashSet<ExpansionsEnum> { ExpansionsEnum.CyrevioBaseGame }, new HashSet<string> { "firstisland" }, null);
+
+            ErrorCode answer = ErrorCode.None;
+            match.StartMatch((error, offline, ingame) => answer = error);
+            Assert.Equal(MatchConnectingComponent.MatchMakingState.InProgress, match.MatchMakingStatus);
+            Assert.True(StandIn.RunUntil(() => answer != ErrorCode.None, 60));
+            Assert.Equal(ErrorCode.Unknown, answer);
+
+            match.CancelMatchMaking();
+            Assert.Equal(MatchConnectingComponent.MatchMakingState.NotRunning, match.MatchMakingStatus);
+        }
+
+        // Job 10: the friends, mail and guild requests come back through their callbacks (the stand-in has no cloud
+        // code: each answer takes the code's error path, with empty lists); a report goes out and expects no answer.
+        [Fact]
+        public void FriendsMailGuildAndReportRequestsComeBackThroughTheirCallbacks()
+        {
+            FirstScene.Load();
+            GameSparksSender sender = CommonNetworking.Instance.GameSparksSender;
+            var errors = new List<ErrorCode>();
+            sender.ErrorEvent += e => errors.Add(e.Code);
+
+            List<PlayerDetails> friends = null;
+            List<Mail> mails = null;
+            List<Guild> guilds = null;
+            sender.SendRequestFriendship("bob", f => friends = f);
+            sender.SendGetListOfLatestMails(0, (index, m) => mails = m);
+            sender.SendGetGuildsSortedByMemberCount(0, g => guilds = g);
+            sender.SendReport("bob", Common.PlayerAccount.Blacklist.ReportReason.ANTI_SOCIAL, "rude");
+
+            Assert.True(StandIn.RunUntil(() => friends != null && mails != null && guilds != null && errors.Count == 3, 60));
+            Assert.Empty(friends);
+            Assert.Empty(mails);
+            Assert.Empty(guilds);
+            Assert.All(errors, e => Assert.Equal(ErrorCode.Unknown, e));
+        }
+
+        // Job 11: a ranking comes back from the leaderboard; the almanac, as the server sends it, is kept on this
+        // machine and the AlmanacController of the next start serves its entries by id and game.
+        [Fact]
+        public void RankingsAndTheAlmanacKeptOnThisMachine()
+        {
+            FirstScene.Load();
+            List<Common.LeaderboardEntry> ranking = null;
+            ErrorCode rankingError = ErrorCode.Unknown;
+            CommonNetworking.Instance.GameSparksSender.SendGetPlayerLeaderboardForExpansion(ExpansionsEnum.CyrevioBaseGame, 10, 0, false,
+                (entries, error) => { ranking = entries; rankingError = error; });
+            Assert.True(StandIn.RunUntil(() => ranking != null, 60));
+            Assert.Equal(ErrorCode.None, rankingError);
+
+            GSData answer = GSObject.FromJson("{\"almanac\":[" +
+                "{\"category\":\"Robber\",\"entries\":[{\"id\":\"almanac_44\",\"headline\":\"Robber\",\"content\":\"Moves on a 7.\"}]}," +
+                "{\"category\":\"Feuds\",\"gameTypes\":[\"Rivals\"],\"entries\":[{\"id\":\"rivals_1\",\"headline\":\"Feud\",\"content\":\"\"}]}]}");
+            bool saved = false;
+            CommonCyrevioSerializer.SaveAlmanac(new Almanac(Category.CreateFromJson(answer), 3), ok => saved = ok);
+            Assert.True(StandIn.RunUntil(() => saved, 60));
+
+            FirstScene.Load();
+            new GameObject("Almanac").AddComponent<AlmanacController>();
+            Assert.True(StandIn.RunUntil(() => MonoBehaviourSingleton<AlmanacController>.Instance.Almanac != null, 60));
+            AlmanacController almanac = MonoBehaviourSingleton<AlmanacController>.Instance;
+            Assert.Equal("Moves on a 7.", almanac.GetEntryByID("almanac_44").Text);
+            Assert.Null(almanac.GetEntryByID("almanac_45"));
+            Assert.Equal("Feuds", Assert.Single(almanac.Almanac.GetCategories(GameType.Rivals)).Name);
+            Assert.Equal("Robber", Assert.Single(almanac.Almanac.GetCategories(GameType.Cyrevio)).Name);
+            Assert.True(CommonCyrevioSerializer.DeleteAlmanac());
+        }
+
+        // Job 12: a promotion code goes out through PromotionManager; a code the service does not know ends as
+        // PromotionCodeResults.UNKNOWN_ERROR without a promotion.
+        [Fact]
+        public void APromotionCodeTheServiceDoesNotKnowIsAnUnknownError()
+        {
+            FirstScene.Load();
+            var promotions = new GameObject("Promotions").AddComponent<PromotionManager>();
+            PromotionCodeResults result = (PromotionCodeResults)(-1);
+            Promotion promotion = null;
+            promotions.ActivatePromotionCode("WINTER", (r, p) => { result = r; promotion = p; });
+            Assert.True(StandIn.RunUntil(() => (int)result != -1, 60));
+            Assert.Equal(PromotionCodeResults.UNKNOWN_ERROR, result);
+            Assert.Null(promotion);
+        }
+    }
+
+    /// <summary>
+    /// The first scene as Unity loads it: GameRoot's object with the game options, the command line, CommonNetworking
+    /// and GameRoot; each serialized reference that the scene sets is a blank object of its type. Tests start from it.
+    /// </summary>
+    static class FirstScene
+    {
+        public static GameRoot Load(bool loadMainMenu = false)
+        {
+            StandIn.Reset();
+            var go = new GameObject("GameRoot");
+            go.SetActive(false);
+            go.AddComponent<CyrevioUniverseGameOptions>();
+            go.AddComponent<CommandLineController>();
+            go.AddComponent<CommonNetworking>();
+            go.AddComponent<GameRoot>().testing = !loadMainMenu;
+            foreach (var c in go.GetComponents<Component>())
+                FillSerializedFields(c, 0);
+            go.SetActive(true);
+            StandIn.RunUntil(() => GameSparks.Core.GS.Available, 30);
+            return go.GetComponent<GameRoot>();
+        }
+
+        public static void FillSerializedFields(Component c, int depth)
+        {
+            for (var t = c.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if ((!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || f.FieldType.IsAbstract
+                        || (f.GetValue(c) is UnityEngine.Object o && o))
+                        continue;
+                    if (typeof(Component).IsAssignableFrom(f.FieldType) && depth < 3)
+                    {
+                        var child = new GameObject(f.Name);
+                        child.SetActive(false);
+                        child.transform.SetParent(c.transform);
+                        var value = typeof(Transform).IsAssignableFrom(f.FieldType) ? child.transform : child.AddComponent(f.FieldType);
+                        f.SetValue(c, value);
+                        FillSerializedFields(value, depth + 1);
+                        child.SetActive(true);
+                    }
+                    else if (f.FieldType == typeof(GameObject))
+                    {
+                        var child = new GameObject(f.Name);
+                        child.transform.SetParent(c.transform);
+                        f.SetValue(c, child);
+                    }
+                    else if (typeof(ScriptableObject).IsAssignableFrom(f.FieldType))
+                    {
+                        f.SetValue(c, ScriptableObject.CreateInstance(f.FieldType));
+                    }
+                }
         }
     }
 }
