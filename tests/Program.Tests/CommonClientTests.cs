@@ -70,6 +70,7 @@ namespace Program.Tests
         [Fact]
         public void AListKeepsOneEntryForEachRow()
         {
+            StandIn.Reset();
             GameObject container = new GameObject("Entries");
             RowEntry prefab = new GameObject("Entry").AddComponent<RowEntry>();
             prefab.transform.SetParent(container.transform);
@@ -95,9 +96,7 @@ namespace Program.Tests
             Assert.Empty(list.Entries);
             Assert.True(emptyPanel.activeSelf);
 
-            UnityEngine.Object.DestroyImmediate(list.gameObject);
-            UnityEngine.Object.DestroyImmediate(container);
-            UnityEngine.Object.DestroyImmediate(emptyPanel);
+            StandIn.Reset();
         }
 
         // Avatar set-up: an item whose bundle cannot be downloaded is tried MAX_DOWNLOAD_TRIES times, then given up
@@ -105,6 +104,7 @@ namespace Program.Tests
         [Fact]
         public void AnAvatarItemThatCannotBeDownloadedIsGivenUpAfterItsTries()
         {
+            StandIn.Reset();
             DisplayedItem item = new DisplayedItem(null, new Item("hat", Categories.Hair, "nobundle://items/hat.unity3d"));
             int applied = 0;
             item.ItemAppliedEvent += () => applied++;
@@ -115,6 +115,7 @@ namespace Program.Tests
             Assert.Equal(1, applied);
             Assert.False(item.IsLoaded);
             Assert.Null(item.gameObject);
+            StandIn.Reset();
         }
 
         // Sign in: the environment given on the command line picks the GameSparks build and key that CommonNetworking
@@ -122,6 +123,7 @@ namespace Program.Tests
         [Fact]
         public void TheCommandLineChoosesTheServerCommonNetworkingStartsWith()
         {
+            StandIn.Reset();
             CommandLineController commandLine = new GameObject("CommandLine").AddComponent<CommandLineController>();
             commandLine.ApplyArguments(new[] { "-environment", "Staging", "-apiKey", "key1", "-apiSecret", "secret1" });
             commandLine.ApplyArguments(new[] { "-environment", "Moon" });
@@ -135,20 +137,21 @@ namespace Program.Tests
             Assert.Equal("secret1", GameSparksSettings.ApiSecret);
             Assert.NotNull(CommonNetworking.Instance.GameSparksSender);
 
-            UnityEngine.Object.DestroyImmediate(networking);
-            UnityEngine.Object.DestroyImmediate(commandLine.gameObject);
+            StandIn.Reset();
         }
 
         // Main menu: choosing a game plays its ambient sound, looping, until another is chosen; a game without one stops it.
         [Fact]
         public void TheMainMenuPlaysTheAmbientOfTheChosenGame()
         {
+            StandIn.Reset();
             MainMenu.PlayMenuAmbientSounds(ExpansionsEnum.CyrevioSeafarer);
             Assert.Equal(FX.AmbientMenuSF, AudioResources.CurrentAmbient);
             MainMenu.PlayMenuAmbientSounds(ExpansionsEnum.RivalsBaseGame);
             Assert.Equal(FX.AmbientMenuRivals, AudioResources.CurrentAmbient);
             MainMenu.PlayMenuAmbientSounds(ExpansionsEnum.RivalsAgeOfDarkness);
             Assert.Null(AudioResources.CurrentAmbient);
+            StandIn.Reset();
         }
 
         // Card animations (resource cards, Rivals hands): the card ends on the target and its handler runs once, which
@@ -156,6 +159,7 @@ namespace Program.Tests
         [Fact]
         public void ACardAnimationEndsOnItsTargetAndCallsItsHandlerOnce()
         {
+            StandIn.Reset();
             GameObject card = new GameObject("Card");
             card.AddComponent<MeshRenderer>();
             CyrevioGameCardAnimator animator = card.AddComponent<CyrevioGameCardAnimator>();
@@ -173,7 +177,7 @@ namespace Program.Tests
             Assert.True(RunFrames(() => finished > 1, 60));
             Assert.Equal(0f, card.GetComponent<MeshRenderer>().material.color.a);
 
-            UnityEngine.Object.DestroyImmediate(card);
+            StandIn.Reset();
         }
     }
 }
