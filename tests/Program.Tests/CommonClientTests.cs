@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Reflection;
 using System.Threading;
 using Common.AvatarSetup;
 using Common.Net;
@@ -115,6 +117,48 @@ namespace Program.Tests
             Assert.Equal(1, applied);
             Assert.False(item.IsLoaded);
             Assert.Null(item.gameObject);
+            StandIn.Reset();
+        }
+
+        // Avatar set-up: an equipped item is downloaded as its asset bundle, its model is put on the avatar's body, and
+        // once every item is there the avatar tells it is fully loaded (the portrait then fades in).
+        [Fact]
+        public void AnEquippedItemIsDownloadedAndPutOnTheAvatar()
+        {
+            StandIn.Reset();
+            HttpListener server = new HttpListener();
+            System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            server.Prefixes.Add("http://localhost:" + port + "/");
+            server.Start();
+            server.BeginGetContext(result =>
+            {
+                HttpListenerContext context = server.EndGetContext(result);
+                byte[] bundle = { 0x55, 0x6e, 0x69, 0x74, 0x79, 0x46, 0x53 };
+                context.Response.OutputStream.Write(bundle, 0, bundle.Length);
+                context.Response.Close();
+            }, null);
+
+            AvatarDisplay avatar = new GameObject("Avatar").AddComponent<AvatarDisplay>();
+            GameObject body = new GameObject("Body");
+            body.AddComponent<SkinnedMeshRenderer>();
+            typeof(AvatarDisplay).GetField("maleBodyDefs", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(avatar, new[] { new AvatarDisplay.BodyDefinition { body = body } });
+            avatar.SetSex(Sex.Male);
+            bool loaded = false;
+            avatar.ModelFullyLoadedEvent += () => loaded = true;
+
+            Item hat = new Item("hat", Categories.Hair, "http://localhost:" + port + "/items/hat.unity3d");
+            hat.Color = new ItemColor();
+            avatar.SetEquipment(new List<Item> { hat });
+            Assert.True(RunFrames(() => loaded, 500, 10));
+            server.Stop();
+
+            Transform item = avatar.bodyGO.transform.Cast<Transform>().Single();
+            Assert.Equal("- Item: hat (" + hat.Name + ")", item.name);
+            Assert.Equal(avatar.bodyGO.layer, item.gameObject.layer);
             StandIn.Reset();
         }
 
