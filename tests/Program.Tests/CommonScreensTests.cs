@@ -1,0 +1,128 @@
+using System.Collections.Generic;
+using Common.IngameMenu.Screens;
+using Common.IngameMenu.ViewControllers;
+using Common.Screens;
+using Common.Tutorials;
+using Player;
+using UnityEngine;
+using UnityGameBase.Core.Globalization;
+using UnityGameBase.Core.XUI;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>The in-game menus, the tutorials, the meta tutorial and the shop (part common-client, common-screens half).</summary>
+    public class CommonScreensTests
+    {
+        static TutorialPage Page(string header, string text, params string[] hints)
+        {
+            var page = ScriptableObject.CreateInstance<TutorialPage>();
+            page.headerLoca = header;
+            page.textLoca = text;
+            page.action = TutorialAction.READ;
+            if (hints.Length > 0)
+            {
+                page.tutorialHints = ScriptableObject.CreateInstance<TutorialHint>();
+                page.tutorialHints.texts.AddRange(hints);
+            }
+            return page;
+        }
+
+        static string Loca(string key)
+        {
+            return new LString(key).ToString();
+        }
+
+        // Job 7: an in-game tutorial shows its pages one after the other on OK; a page with hints has the hint button,
+        // whose pages go back and forth within the hints; OK on the last page tells the tutorial it was viewed.
+        [Fact]
+        public void AnIngameTutorialWalksItsPagesAndTheHintsOfAPage()
+        {
+            StandIn.Reset();
+            var root = FirstScene.Build();
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
+            var tutorial = new TutorialInstance("BuildRoad", new[]
+            {
+                Page("tutorial_road_header", "tutorial_road_text", "tutorial_road_hint1", "tutorial_road_hint2"),
+                Page("tutorial_done_header", "tutorial_done_text"),
+            }, TutorialPosition.BOTTOM, 0f);
+            var viewed = new List<bool>();
+            tutorial.OnTutorialViewed += neverShowAgain => viewed.Add(neverShowAgain);
+
+            // as IngameTutorialController shows it: the screen, a helper for each page to read, then the tutorial
+            var screen = ScreenManager.Instance.GetScreen<IngameTutorialScreen>("IngameTutorialScreen");
+            screen.Show();
+            // the panels the screen's prefab holds (its blank placeholder holds no transforms of its own)
+            screen.IngameRefs.normalBackground = (RectTransform)new GameObject("NormalBackground").transform;
+            screen.IngameRefs.panelToMove = (RectTransform)new GameObject("PanelToMove").transform;
+            foreach (var page in tutorial.Pages)
+                page.ShowTutorialHelper = new ShowTutorialDefault();
+            screen.Setup(tutorial);
+            IngameTutorialReferences refs = screen.IngameRefs;
+
+            Assert.Equal(Loca("tutorial_road_header"), refs.header.text);
+            Assert.Equal(Loca("tutorial_road_text"), refs.text.text);
+            Assert.True(refs.hintButton.gameObject.activeSelf);
+
+            refs.hintButton.onClick.Invoke();
+            Assert.Equal(Loca("tutorial_road_hint1"), refs.text.text);
+            Assert.False(refs.previousButton.gameObject.activeSelf);
+            refs.nextButton.onClick.Invoke();
+            Assert.Equal(Loca("tutorial_road_hint2"), refs.text.text);
+            Assert.False(refs.nextButton.gameObject.activeSelf);
+            refs.previousButton.onClick.Invoke();
+            Assert.Equal(Loca("tutorial_road_hint1"), refs.text.text);
+            refs.hintButton.onClick.Invoke();
+
+            refs.okButton.onClick.Invoke();
+            Assert.Equal(Loca("tutorial_done_header"), refs.header.text);
+            Assert.False(refs.hintButton.gameObject.activeSelf);
+            Assert.Empty(viewed);
+
+            refs.okButton.onClick.Invoke();
+            Assert.Equal(new[] { false }, viewed);
+            StandIn.Reset();
+        }
+
+        // Job 7: the menu's triggered tutorials queue up on the tutorial screen: one at a time, its pages with next
+        // and previous, and OK on the last page shows the next tutorial, passing on "never show again".
+        [Fact]
+        public void QueuedTutorialsShowOneAfterTheOtherAndPassOnNeverShowAgain()
+        {
+            StandIn.Reset();
+            new GameObject("GameRoot").AddComponent<TutorialQueue>();
+            StandIn.Frame();
+            var first = new TutorialInstance("ScenarioSelection", new[] { Page("tut_a1", "text_a1"), Page("tut_a2", "text_a2") }, TutorialPosition.BOTTOM, 0f);
+            var second = new TutorialInstance("Multiplayer", new[] { Page("tut_b1", "text_b1") }, TutorialPosition.BOTTOM, 0f);
+            var viewed = new List<string>();
+            first.OnTutorialViewed += never => viewed.Add("ScenarioSelection " + never);
+            second.OnTutorialViewed += never => viewed.Add("Multiplayer " + never);
+
+            TutorialQueue.Instance.EnqueueTutorialInstance(first);
+            TutorialQueue.Instance.EnqueueTutorialInstance(second);
+            var screen = ScreenManager.Instance.GetScreen<TutorialScreen>("Tutorial");
+            TutorialReferences refs = screen.screenInstance.GetComponentInChildren<TutorialReferences>(true);
+
+            Assert.True(screen.IsVisible);
+            Assert.Equal(Loca("tut_a1"), refs.header.text);
+            Assert.False(refs.previousButton.gameObject.activeSelf);
+            Assert.False(refs.okButton.gameObject.activeSelf);
+            refs.nextButton.onClick.Invoke();
+            Assert.Equal(Loca("tut_a2"), refs.header.text);
+            Assert.True(refs.okButton.gameObject.activeSelf);
+            refs.previousButton.onClick.Invoke();
+            Assert.Equal(Loca("tut_a1"), refs.header.text);
+            refs.nextButton.onClick.Invoke();
+
+            refs.neverShowAgainToggle.isOn = true;
+            refs.okButton.onClick.Invoke();
+            Assert.Equal(Loca("tut_b1"), refs.header.text);
+            refs.neverShowAgainToggle.isOn = false;
+            refs.okButton.onClick.Invoke();
+
+            Assert.Equal(new[] { "ScenarioSelection True", "Multiplayer False" }, viewed);
+            Assert.False(screen.IsVisible);
+            StandIn.Reset();
+        }
+    }
+}
