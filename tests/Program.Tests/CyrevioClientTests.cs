@@ -1,0 +1,345 @@
+using System.Collections.Generic;
+using System.Reflection;
+using Common.GameLogic;
+using Common.GameLogic.Communication;
+using Common.GameLogic.Model;
+using Common.GameLogic.Unity;
+using Common.IngameMenu.ViewControllers;
+using Common.Net;
+using Common.Unity;
+using Cyrevio.GameLogic.Actions;
+using Cyrevio.GameLogic.Game;
+using Cyrevio.GameLogic.Model;
+using Cyrevio.GameLogic.Model.Advanced;
+using Cyrevio.GameLogic.Utilities;
+using Cyrevio.Unity.Components;
+using Cyrevio.Unity.UI.Hud;
+using Cyrevio.Unity.UI.Trade;
+using UnityEngine;
+using UnityGameBase.Core.XUI;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>Cyrevio's client (part cyrevio-client): the trade board on top of a game's state and actions.</summary>
+    public class CyrevioClientTests
+    {
+        // Jobs 3-5, trading with the bank: the board offers the player's own cards, moves them in steps of the
+        // bank's ratio, lets him confirm only as many wanted cards as his selection pays for, plays the rules' own
+        // bank trade with it, and closes once the game has played it.
+        [Fact]
+        public void TheBankTradeBoardConfirmsOnlyWhatTheRatioPaysForAndClosesWhenTheTradeIsPlayed()
+        {
+            var board = TradeBoardFixture.Create(lumber: 5);
+            board.Available(CyrevioGameActionId.Trade_Bank);
+
+            board.Controller.SetState(TradeboardStateEnum.BankTrade);
+            Assert.Equal(TradeboardStateEnum.BankTrade, board.Controller.CurrentState);
+            Assert.Equal(5, board.Card(board.PlayerSlots, ResourceIndex.Lumber).GameCard.Amount);
+
+            board.Click(board.PlayerSlots, ResourceIndex.Lumber, SelectedCardType.PLAYER_INVENTORY, times: 1);
+            Assert.Equal(1, board.Card(board.PlayerSlots, ResourceIndex.Lumber).GameCard.Amount);
+            Assert.Equal(4, board.Card(board.PlayerGiveSlots, ResourceIndex.Lumber).GameCard.Amount);
+            Assert.False(board.Ui.OkButton.interactable);
+
+            board.Click(board.OpponentSlots, ResourceIndex.Ore, SelectedCardType.OPPONENT_INVENTORY, times: 2);
+            Assert.False(board.Ui.OkButton.interactable);
+
+            board.Click(board.OpponentGiveSlots, ResourceIndex.Ore, SelectedCardType.OPPONENT_WANT, times: 1);
+            Assert.True(board.Ui.OkButton.interactable);
+
+            board.Ui.OkButton.onClick.Invoke();
+            var played = Assert.Single(board.Played);
+            Assert.Equal(CyrevioGameActionId.Trade_Bank, played.CommonActionId.CyrevioActionId);
+            Assert.Equal(4, played.CyrevioGameActionState.AsTradeFinish.Offer.Give.GetAmount(BaseResourceType.Lumber));
+            Assert.Equal(1, played.CyrevioGameActionState.AsTradeFinish.Offer.Want.GetAmount(BaseResourceType.Ore));
+            Assert.True(CyrevioTrade_Bank_GameAction.IsValid(board.GameState, played, true));
+
+            board.PlayInGame(played);
+            Assert.Equal(TradeboardStateEnum.Closed, board.Controller.CurrentState);
+            StandIn.Reset();
+        }
+
+        // Jobs 3-5, trading with the other players: the offer made on the board is the rules' own trade offer; each
+        // opponent's answer shows on his button, and the trade can only be closed with one who accepted.
+        [Fact]
+        public void AnOfferGoesToTheOpponentsAndOnlyOneWhoAcceptedCanCloseTheTrade()
+        {
+            var board = TradeBoardFixture.Create(lumber: 2);
+            board.Available(CyrevioGameActionId.Trade_Init);
+            board.Controller.SetState(TradeboardStateEnum.Initial);
+            board.Click(board.PlayerSlots, ResourceIndex.Lumber, SelectedCardType.PLAYER_INVENTORY, times: 1);
+            board.Click(board.OpponentSlots, ResourceIndex.Ore, SelectedCardType.OPPONENT_INVENTORY, times: 1);
+            Assert.True(board.Ui.OkButton.interactable);
+
+            board.Ui.OkButton.onClick.Invoke();
+            var offer = Assert.Single(board.Played);
+            Assert.Equal(CyrevioGameActionId.Trade_Init, offer.CommonActionId.CyrevioActionId);
+            Assert.True(CyrevioTrade_Init_GameAction.IsValid(board.GameState, offer, true));
+            board.PlayInGame(offer);
+
+            board.Available(CyrevioGameActionId.Trade_FinishTrade, CyrevioGameActionId.Trade_CancelTrade);
+            Assert.Equal(TradeboardStateEnum.ChoosePlayer, board.Controller.CurrentState);
+            Assert.Equal(PlayerButtonState.WAITING, board.Ui.GetPlayerButton(0).CurrentState);
+            Assert.Equal(PlayerButtonState.WAITING, board.Ui.GetPlayerButton(1).CurrentState);
+
+            board.Answer(playerId: 1, accepted: false);
+            board.Answer(playerId: 2, accepted: true);
+            Assert.Equal(PlayerButtonState.DENIED, board.Ui.GetPlayerButton(0).CurrentState);
+            Assert.Equal(PlayerButtonState.ACCEPTED, board.Ui.GetPlayerButton(1).CurrentState);
+            Assert.False(board.Ui.OkButton.interactable);
+
+            board.Ui.GetPlayerButton(0).GetComponent<Button>().onClick.Invoke();
+            Assert.False(board.Ui.OkButton.interactable);
+
+            board.Ui.GetPlayerButton(1).GetComponent<Button>().onClick.Invoke();
+            Assert.True(board.Ui.OkButton.interactable);
+
+            board.Ui.OkButton.onClick.Invoke();
+            var closing = board.Played[1];
+            Assert.Equal(CyrevioGameActionId.Trade_FinishTrade, closing.CommonActionId.CyrevioActionId);
+            Assert.Equal(2, closing.CyrevioGameActionState.AsTradeFinish.AcceptedPlayerId);
+            Assert.True(CyrevioTrade_FinishTrade_GameAction.IsValid(board.GameState, closing, true));
+            Assert.Equal(TradeboardStateEnum.Closed, board.Controller.CurrentState);
+            StandIn.Reset();
+        }
+    }
+
+    /// <summary>
+    /// The trade board as the ingame scene holds it, for the local player of a three player game: its states
+    /// registered by TradeBoardController.Setup, and the player's controller fed by a transport that stands where
+    /// the game logic would (it starts the game, offers actions and tells what was played).
+    /// </summary>
+    class TradeBoardFixture
+    {
+        public TradeBoardController Controller;
+        public TradeBoardUiReferences Ui;
+        public UnityPlayerController Player;
+        public LocalPlayerConnectionTransport Transport;
+        public CommonGameState GameState;
+        public List<GameObject> PlayerSlots, PlayerGiveSlots, OpponentSlots, OpponentGiveSlots;
+        public List<CommonGameActionState> Played = new List<CommonGameActionState>();
+
+        public static TradeBoardFixture Create(int lumber)
+        {
+            StandIn.Reset();
+            var f = new TradeBoardFixture();
+
+            new GameObject("CommandLineController").AddComponent<Common.Unity.Utilities.CommandLineController>();
+            var net = new GameObject("CommonNetworking");
+            var auth = net.AddComponent<Authentication>();
+            var local = net.AddComponent<LocalPlayer>();
+            Set(local, "<Details>k__BackingField", new PlayerDetails { Id = "player0", Name = "player0", Index = 0, IsAi = false });
+            Set(auth, "localPlayer", local);
+            net.SetActive(false);
+            Set(net.AddComponent<CommonNetworking>(), "authentication", auth);
+            net.SetActive(true);
+
+            var scenario = new GameObject("Scenario").AddComponent<ScenarioSetupComponent>();
+            scenario.Scenario = new ScenarioSetup();
+            scenario.Start();
+            new GameObject("IngameTutorialController").AddComponent<IngameTutorialController>();
+            new GameObject("CameraController").AddComponent<CameraController>();
+            var trade = new GameObject("TradeButton");
+            trade.AddComponent<Button>();
+            trade.AddComponent<CyrevioTradeButton>();
+            var block = new GameObject("BlockTradeButton");
+            block.SetActive(false);
+            block.AddComponent<Button>();
+            Set(block.AddComponent<CyrevioBlockTradeButton>(), "indicator", new GameObject("indicator"));
+            block.SetActive(true);
+            var players = new GameObject("PlayerCollection").AddComponent<PlayerCollection>();
+            players.Start();
+            players.AddPlayer(local.Details);
+            players.AddPlayer(new PlayerDetails { Id = "player1", Name = "player1", Index = 1, IsAi = true });
+            players.AddPlayer(new PlayerDetails { Id = "player2", Name = "player2", Index = 2, IsAi = true });
+            f.Player = new GameObject("UnityPlayerController").AddComponent<UnityPlayerController>();
+
+            CommonGameState loaded = CyrevioScenarioBoards.Build("firstisland");
+            loaded.RandomNumberState = new FastRandom(42).AsState();
+            loaded.GameStateInfo = GameStateInfo.CreateEmpty();
+            loaded.CyrevioGameState.StaticState.PlayerCount = 3;
+            var logic = new GameLogic(CyrevioGameLogicSetup.SetupNewGame(loaded), new CyrevioGameLogicExtension());
+            for (int i = 0; i < 3; i++)
+            {
+                logic.CreateNewPlayer("player" + i, i, PlayerType.Human, AIDifficulty.Normal);
+            }
+            f.GameState = logic.GameState;
+            f.Player.AvailableGameActionsIds = logic.EnabledGameActions;
+            f.GameState.CyrevioGameState.Match.StartPlayerId = 0;
+            f.GameState.CyrevioGameState.Match.TurnNumber = 0;
+            var resources = CardBundleModel.CreateEmpty();
+            resources.AddAmount(BaseResourceType.Lumber, lumber);
+            f.GameState.CyrevioGameState.Player[0].Inventory.Resources = resources;
+            CyrevioBoardCache.Init(f.GameState.CyrevioGameState);
+
+            f.BuildBoard();
+
+            f.Transport = new LocalPlayerConnectionTransport();
+            new PlayerConnection("player0", f.Transport, f.Player.CreateAndSetDelayedPlayerController());
+            f.Transport.OnReceivePlayAction += action => f.Played.Add(action);
+            f.Controller.Setup();
+            f.Transport.SendStart(f.GameState, 0);
+            f.Dispatch();
+            return f;
+        }
+
+        void BuildBoard()
+        {
+            var root = new GameObject("TradeBoard");
+            root.SetActive(false);
+            var callback = root.AddComponent<AnimationShowCallback>();
+            var animator = root.AddComponent<Animator>();
+            Ui = root.AddComponent<TradeBoardUiReferences>();
+            var board = root.AddComponent<TradeBoard>();
+            root.AddComponent<TradeBoardTouchHandler>();
+            Controller = root.AddComponent<TradeBoardController>();
+
+            PlayerSlots = Slots(root, false);
+            PlayerGiveSlots = Slots(root, false);
+            OpponentSlots = Slots(root, false);
+            OpponentGiveSlots = Slots(root, false);
+            var ratios = new List<LocalizedTextComponent>();
+            for (int i = 0; i < 8; i++)
+            {
+                var slot = new GameObject("ratio" + i);
+                slot.transform.SetParent(root.transform);
+                var text = new GameObject("text").AddComponent<LocalizedTextComponent>();
+                text.transform.SetParent(slot.transform);
+                ratios.Add(text);
+            }
+            Set(board, "boardAnimator", animator);
+            Set(board, "animationShowCallback", callback);
+            Set(board, "handcardSlots", PlayerSlots);
+            Set(board, "handcardGiveSlots", PlayerGiveSlots);
+            Set(board, "opponentSlots", OpponentSlots);
+            Set(board, "opponentGiveSlots", OpponentGiveSlots);
+            Set(board, "ratioSlots", ratios);
+            Set(board, "uiReferences", Ui);
+
+            Set(Ui, "okButton", Widget<Button>(root, "ok"));
+            Set(Ui, "cancelButton", Widget<Button>(root, "cancel"));
+            Set(Ui, "bankToggle", Widget<Toggle>(root, "bank"));
+            Set(Ui, "playerToggle", Widget<Toggle>(root, "player"));
+            Set(Ui, "preferencesToggle", Widget<Toggle>(root, "preferences"));
+            Set(Ui, "title", Widget<LocalizedTextComponent>(root, "title"));
+            Set(Ui, "descriptionText", Widget<LocalizedTextComponent>(root, "description"));
+            Set(Ui, "titleContainer", Widget<Transform>(root, "titleContainer").gameObject);
+            Set(Ui, "tradeTypePanel", Widget<Transform>(root, "tradeTypePanel").gameObject);
+            var buttons = new List<PlayerButton>();
+            for (int i = 0; i < 3; i++)
+            {
+                var go = new GameObject("playerButton" + i);
+                go.transform.SetParent(root.transform);
+                go.SetActive(false);
+                var button = go.AddComponent<PlayerButton>();
+                Set(button, "button", go.AddComponent<Button>());
+                go.SetActive(true);
+                buttons.Add(button);
+            }
+            Set(Ui, "playerButtons", buttons);
+            root.SetActive(true);
+        }
+
+        static List<GameObject> Slots(GameObject root, bool unused)
+        {
+            var slots = new List<GameObject>();
+            foreach (ResourceIndex index in System.Enum.GetValues(typeof(ResourceIndex)))
+            {
+                if (index == ResourceIndex.Gold)
+                {
+                    continue;
+                }
+                var slot = new GameObject("slot" + index);
+                slot.transform.SetParent(root.transform);
+                var card = new GameObject("card").AddComponent<CyrevioGameCardComponent>();
+                card.transform.SetParent(slot.transform);
+                card.amountCondition = int.MaxValue;
+                card.GameCard = (int)index < 5 ? GameCard.Create((BaseResourceType)(int)index, 0) : GameCard.Create((CakResourceType)((int)index - 5), 0);
+                slots.Add(slot);
+            }
+            return slots;
+        }
+
+        static T Widget<T>(GameObject root, string name) where T : Component
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(root.transform);
+            return go.GetComponent<T>() ?? go.AddComponent<T>();
+        }
+
+        static void Set(object target, string field, object value)
+        {
+            FieldInfo info = null;
+            for (var type = target.GetType(); info == null && type != null; type = type.BaseType)
+            {
+                info = type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            }
+            info.SetValue(target, value);
+        }
+
+        public CyrevioGameCardComponent Card(List<GameObject> slots, ResourceIndex index)
+        {
+            return slots[(int)index].GetComponentInChildren<CyrevioGameCardComponent>();
+        }
+
+        /// <summary>Clicks a card of the board as its touch handler reports it.</summary>
+        public void Click(List<GameObject> slots, ResourceIndex index, SelectedCardType line, int times)
+        {
+            var touch = Controller.Tradeboard.GetComponent<TradeBoardTouchHandler>();
+            var selected = typeof(TradeBoardTouchHandler).GetField("CardSelected", BindingFlags.Instance | BindingFlags.NonPublic);
+            for (int i = 0; i < times; i++)
+            {
+                var handler = (System.Action<CyrevioGameCardComponent, SelectedCardType>)selected.GetValue(touch);
+                handler(Card(slots, index), line);
+            }
+        }
+
+        /// <summary>Offers the player the actions of these ids as the rules make them for him; returns the first.</summary>
+        public CommonGameActionState Available(params CyrevioGameActionId[] ids)
+        {
+            var actions = new List<CommonGameActionState>();
+            foreach (var id in ids)
+            {
+                actions.Add(Generate(id, 0));
+            }
+            Transport.SendNewAvailableActions(actions);
+            Dispatch();
+            return actions[0];
+        }
+
+        CommonGameActionState Generate(CyrevioGameActionId id, int playerId)
+        {
+            var made = new List<CommonGameActionState>();
+            var args = new object[] { GameState, playerId, made };
+            typeof(CyrevioTrade_Bank_GameAction).Assembly.GetType("Cyrevio.GameLogic.Actions.Cyrevio" + id + "_GameAction")
+                .GetMethod("GenerateAll").Invoke(null, args);
+            return ((List<CommonGameActionState>)args[2])[0];
+        }
+
+        /// <summary>Another player's answer to the local player's offer, played in the game and told to him.</summary>
+        public void Answer(int playerId, bool accepted)
+        {
+            var answer = Generate(CyrevioGameActionId.Trade_HandleOffer, playerId);
+            answer.CyrevioGameActionState.AsTradeOffer.AcceptedOffer = accepted;
+            PlayInGame(answer);
+        }
+
+        /// <summary>The game plays the action on its state and tells the player that it was played.</summary>
+        public void PlayInGame(CommonGameActionState action)
+        {
+            GameState.Apply(action);
+            Transport.SendPlayerActionPlayed(GameState, action);
+            Dispatch();
+        }
+
+        /// <summary>Hands the player controller's waiting events to the UI, as its Update does each frame.</summary>
+        public void Dispatch()
+        {
+            for (int i = 0; i < 20; i++)
+            {
+                Player.Update();
+            }
+        }
+    }
+}
