@@ -179,7 +179,7 @@ namespace Rivals.Unity.Components
             themeDef.TargetStack = stackType;
 
             var cardData = RivalsGameCardState.CreateEmpty();
-            cardData.CardData.ThemeCardDefinition = themeDef;
+            cardData.CardData.ThemeCardDefinition = themeDef.Copy();
             cardData.CardData.ThemeCardDefinition.ThemeSet = targetThemeSet;
 
             if (!openBuildStacks.ContainsKey(themeDef.Id))
