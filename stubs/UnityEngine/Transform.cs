@@ -11,7 +11,9 @@ namespace UnityEngine
     public class Transform : Component, IEnumerable
     {
         internal Transform parentInternal;
-        internal readonly List<Transform> children = new List<Transform>();
+        internal List<Transform> children = new List<Transform>();
+        // a copy (Instantiate) starts with no children and no parent of its own: the clone fills them in
+        internal override void ResetCopy() { children = new List<Transform>(); parentInternal = null; }
         Vector3 localPos, localScl = Vector3.one;
         Quaternion localRot = Quaternion.identity;
 

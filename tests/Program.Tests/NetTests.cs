@@ -67,7 +67,7 @@ namespace Program.Tests
         [Fact]
         public void SignInWithEmailAndPasswordThenWithTheDeviceAndSetTheDisplayName()
         {
-            FirstScene.Load();
+            OnlineScene.Load();
             Authentication auth = CommonNetworking.Instance.Authentication;
             Assert.Equal(AuthenticationType.None, auth.AuthType);
 
@@ -92,7 +92,7 @@ namespace Program.Tests
         [Fact]
         public void AnAutoMatchStartsMatchMakingAndIsCancelled()
         {
-            FirstScene.Load();
+            OnlineScene.Load();
             CommonNetworking.Instance.Authentication.LoginWithDevice();
             StandIn.RunUntil(() => CommonNetworking.Instance.Authentication.AuthType == AuthenticationType.Device, 60);
             MatchConnectingComponent match = CommonNetworking.Instance.MatchConnecting;
@@ -113,7 +113,7 @@ namespace Program.Tests
         [Fact]
         public void FriendsMailGuildAndReportRequestsComeBackThroughTheirCallbacks()
         {
-            FirstScene.Load();
+            OnlineScene.Load();
             GameSparksSender sender = CommonNetworking.Instance.GameSparksSender;
             var errors = new List<ErrorCode>();
             sender.ErrorEvent += e => errors.Add(e.Code);
@@ -138,7 +138,7 @@ namespace Program.Tests
         [Fact]
         public void RankingsAndTheAlmanacKeptOnThisMachine()
         {
-            FirstScene.Load();
+            OnlineScene.Load();
             List<Common.LeaderboardEntry> ranking = null;
             ErrorCode rankingError = ErrorCode.Unknown;
             CommonNetworking.Instance.GameSparksSender.SendGetPlayerLeaderboardForExpansion(ExpansionsEnum.CyrevioBaseGame, 10, 0, false,
@@ -153,7 +153,7 @@ namespace Program.Tests
             CommonCyrevioSerializer.SaveAlmanac(new Almanac(Category.CreateFromJson(answer), 3), ok => saved = ok);
             Assert.True(StandIn.RunUntil(() => saved, 60));
 
-            FirstScene.Load();
+            OnlineScene.Load(freshInstall: false);
             new GameObject("Almanac").AddComponent<AlmanacController>();
             Assert.True(StandIn.RunUntil(() => MonoBehaviourSingleton<AlmanacController>.Instance.Almanac != null, 60));
             AlmanacController almanac = MonoBehaviourSingleton<AlmanacController>.Instance;
@@ -169,7 +169,7 @@ namespace Program.Tests
         [Fact]
         public void APromotionCodeTheServiceDoesNotKnowIsAnUnknownError()
         {
-            FirstScene.Load();
+            OnlineScene.Load();
             var promotions = new GameObject("Promotions").AddComponent<PromotionManager>();
             PromotionCodeResults result = (PromotionCodeResults)(-1);
             Promotion promotion = null;
@@ -180,57 +180,17 @@ namespace Program.Tests
         }
     }
 
-    /// <summary>
-    /// The first scene as Unity loads it: GameRoot's object with the game options, the command line, CommonNetworking
-    /// and GameRoot; each serialized reference that the scene sets is a blank object of its type. Tests start from it.
-    /// </summary>
-    static class FirstScene
+    /// <summary>The first scene (of a fresh install, unless told otherwise) as the start builds it (player/), without going on to the main menu; GameSparks available.</summary>
+    static class OnlineScene
     {
-        public static GameRoot Load(bool loadMainMenu = false)
+        public static GameRoot Load(bool freshInstall = true)
         {
+            if (freshInstall) TestRun.FreshInstall();
             StandIn.Reset();
-            var go = new GameObject("GameRoot");
-            go.SetActive(false);
-            go.AddComponent<CyrevioUniverseGameOptions>();
-            go.AddComponent<CommandLineController>();
-            go.AddComponent<CommonNetworking>();
-            go.AddComponent<GameRoot>().testing = !loadMainMenu;
-            foreach (var c in go.GetComponents<Component>())
-                FillSerializedFields(c, 0);
-            go.SetActive(true);
+            var root = Player.FirstScene.Build();
+            root.testing = true;
             StandIn.RunUntil(() => GameSparks.Core.GS.Available, 30);
-            return go.GetComponent<GameRoot>();
-        }
-
-        public static void FillSerializedFields(Component c, int depth)
-        {
-            for (var t = c.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
-                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if ((!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || f.FieldType.IsAbstract
-                        || (f.GetValue(c) is UnityEngine.Object o && o))
-                        continue;
-                    if (typeof(Component).IsAssignableFrom(f.FieldType) && depth < 3)
-                    {
-                        var child = new GameObject(f.Name);
-                        child.SetActive(false);
-                        child.transform.SetParent(c.transform);
-                        var value = typeof(Transform).IsAssignableFrom(f.FieldType) ? child.transform : child.AddComponent(f.FieldType);
-                        f.SetValue(c, value);
-                        FillSerializedFields(value, depth + 1);
-                        child.SetActive(true);
-                    }
-                    else if (f.FieldType == typeof(GameObject))
-                    {
-                        var child = new GameObject(f.Name);
-                        child.transform.SetParent(c.transform);
-                        f.SetValue(c, child);
-                    }
-                    else if (typeof(ScriptableObject).IsAssignableFrom(f.FieldType))
-                    {
-                        f.SetValue(c, ScriptableObject.CreateInstance(f.FieldType));
-                    }
-                }
+            return root;
         }
     }
 }

@@ -9,9 +9,10 @@ namespace Program.Tests
 {
     static class TestRun
     {
-        // the games saved by the tests go to a folder of this run, not to this machine's user folder
+        // what the tests save (games, PlayerPrefs) goes to a new folder, not to this machine's user folder: a fresh
+        // install, once the engine stand-in is reset
         [System.Runtime.CompilerServices.ModuleInitializer]
-        internal static void IsolateSavedData() =>
+        internal static void FreshInstall() =>
             System.Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", System.IO.Directory.CreateTempSubdirectory("program-tests-").FullName);
     }
 
@@ -23,6 +24,7 @@ namespace Program.Tests
         [Fact]
         public void TheProgramStartsIntoTheLoginState()
         {
+            TestRun.FreshInstall();
             StandIn.Reset();
             var root = FirstScene.Build();
 
