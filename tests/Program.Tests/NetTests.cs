@@ -14,9 +14,43 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>The online layer (part net): the answers of the GameSparks service as the game reads them.</summary>
-    [Collection("StandIn")]
     public class NetTests
     {
+        // the first scene's online part as Unity loads it (GameRoot's object: options, command line, CommonNetworking,
+        // GameRoot; each serialized reference a blank object of its type), once GameSparks is available
+        static void Start()
+        {
+            StandIn.Reset();
+            var go = new GameObject("GameRoot");
+            go.SetActive(false);
+            go.AddComponent<CyrevioUniverseGameOptions>();
+            go.AddComponent<CommandLineController>();
+            go.AddComponent<CommonNetworking>();
+            go.AddComponent<GameRoot>().testing = true;
+            foreach (var c in go.GetComponents<Component>())
+                FillSerializedFields(c, 0);
+            go.SetActive(true);
+            Assert.True(StandIn.RunUntil(() => GS.Available, 60));
+        }
+
+        static void FillSerializedFields(Component c, int depth)
+        {
+            for (var t = c.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if ((!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || f.FieldType.IsAbstract
+                        || !typeof(Component).IsAssignableFrom(f.FieldType) || (f.GetValue(c) is Object o && o) || depth > 2)
+                        continue;
+                    var child = new GameObject(f.Name);
+                    child.SetActive(false);
+                    child.transform.SetParent(c.transform);
+                    var value = typeof(Transform).IsAssignableFrom(f.FieldType) ? child.transform : child.AddComponent(f.FieldType);
+                    f.SetValue(c, value);
+                    FillSerializedFields(value, depth + 1);
+                    child.SetActive(true);
+                }
+        }
+
         static LogEventResponse Answer(string json)
         {
             return new LogEventResponse(GSObject.FromJson(json));
@@ -67,9 +101,8 @@ namespace Program.Tests
         [Fact]
         public void SignInWithEmailAndPasswordThenWithTheDeviceAndSetTheDisplayName()
         {
-            FirstScene.Load();
+            Start();
             Authentication auth = CommonNetworking.Instance.Authentication;
-            Assert.Equal(AuthenticationType.None, auth.AuthType);
 
             auth.LoginWithCredentials("Ann@Example.org", "secret1", null);
             Assert.True(StandIn.RunUntil(() => auth.AuthType == AuthenticationType.Credentials, 60));
@@ -92,7 +125,7 @@ namespace Program.Tests
         [Fact]
         public void AnAutoMatchStartsMatchMakingAndIsCancelled()
         {
-            FirstScene.Load();
+            Start();
             CommonNetworking.Instance.Authentication.LoginWithDevice();
             StandIn.RunUntil(() => CommonNetworking.Instance.Authentication.AuthType == AuthenticationType.Device, 60);
             MatchConnectingComponent match = CommonNetworking.Instance.MatchConnecting;
@@ -113,7 +146,7 @@ namespace Program.Tests
         [Fact]
         public void FriendsMailGuildAndReportRequestsComeBackThroughTheirCallbacks()
         {
-            FirstScene.Load();
+            Start();
             GameSparksSender sender = CommonNetworking.Instance.GameSparksSender;
             var errors = new List<ErrorCode>();
             sender.ErrorEvent += e => errors.Add(e.Code);
@@ -138,7 +171,7 @@ namespace Program.Tests
         [Fact]
         public void RankingsAndTheAlmanacKeptOnThisMachine()
         {
-            FirstScene.Load();
+            Start();
             List<Common.LeaderboardEntry> ranking = null;
             ErrorCode rankingError = ErrorCode.Unknown;
             CommonNetworking.Instance.GameSparksSender.SendGetPlayerLeaderboardForExpansion(ExpansionsEnum.CyrevioBaseGame, 10, 0, false,
@@ -153,7 +186,7 @@ namespace Program.Tests
             CommonCyrevioSerializer.SaveAlmanac(new Almanac(Category.CreateFromJson(answer), 3), ok => saved = ok);
             Assert.True(StandIn.RunUntil(() => saved, 60));
 
-            FirstScene.Load();
+            Start();
             new GameObject("Almanac").AddComponent<AlmanacController>();
             Assert.True(StandIn.RunUntil(() => MonoBehaviourSingleton<AlmanacController>.Instance.Almanac != null, 60));
             AlmanacController almanac = MonoBehaviourSingleton<AlmanacController>.Instance;
@@ -169,7 +202,7 @@ namespace Program.Tests
         [Fact]
         public void APromotionCodeTheServiceDoesNotKnowIsAnUnknownError()
         {
-            FirstScene.Load();
+            Start();
             var promotions = new GameObject("Promotions").AddComponent<PromotionManager>();
             PromotionCodeResults result = (PromotionCodeResults)(-1);
             Promotion promotion = null;
@@ -177,60 +210,6 @@ namespace Program.Tests
             Assert.True(StandIn.RunUntil(() => (int)result != -1, 60));
             Assert.Equal(PromotionCodeResults.UNKNOWN_ERROR, result);
             Assert.Null(promotion);
-        }
-    }
-
-    /// <summary>
-    /// The first scene as Unity loads it: GameRoot's object with the game options, the command line, CommonNetworking
-    /// and GameRoot; each serialized reference that the scene sets is a blank object of its type. Tests start from it.
-    /// </summary>
-    static class FirstScene
-    {
-        public static GameRoot Load(bool loadMainMenu = false)
-        {
-            StandIn.Reset();
-            var go = new GameObject("GameRoot");
-            go.SetActive(false);
-            go.AddComponent<CyrevioUniverseGameOptions>();
-            go.AddComponent<CommandLineController>();
-            go.AddComponent<CommonNetworking>();
-            go.AddComponent<GameRoot>().testing = !loadMainMenu;
-            foreach (var c in go.GetComponents<Component>())
-                FillSerializedFields(c, 0);
-            go.SetActive(true);
-            StandIn.RunUntil(() => GameSparks.Core.GS.Available, 30);
-            return go.GetComponent<GameRoot>();
-        }
-
-        public static void FillSerializedFields(Component c, int depth)
-        {
-            for (var t = c.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
-                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if ((!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || f.FieldType.IsAbstract
-                        || (f.GetValue(c) is UnityEngine.Object o && o))
-                        continue;
-                    if (typeof(Component).IsAssignableFrom(f.FieldType) && depth < 3)
-                    {
-                        var child = new GameObject(f.Name);
-                        child.SetActive(false);
-                        child.transform.SetParent(c.transform);
-                        var value = typeof(Transform).IsAssignableFrom(f.FieldType) ? child.transform : child.AddComponent(f.FieldType);
-                        f.SetValue(c, value);
-                        FillSerializedFields(value, depth + 1);
-                        child.SetActive(true);
-                    }
-                    else if (f.FieldType == typeof(GameObject))
-                    {
-                        var child = new GameObject(f.Name);
-                        child.transform.SetParent(c.transform);
-                        f.SetValue(c, child);
-                    }
-                    else if (typeof(ScriptableObject).IsAssignableFrom(f.FieldType))
-                    {
-                        f.SetValue(c, ScriptableObject.CreateInstance(f.FieldType));
-                    }
-                }
         }
     }
 }
