@@ -171,8 +171,12 @@ namespace Program.Tests
             CommandLineController commandLine = new GameObject("CommandLine").AddComponent<CommandLineController>();
             commandLine.ApplyArguments(new[] { "-environment", "Staging", "-apiKey", "key1", "-apiSecret", "secret1" });
             commandLine.ApplyArguments(new[] { "-environment", "Moon" });
+            // as the first scene holds it: CommonNetworking with its Authentication (a Lobby's finalizer reaches it later)
             GameObject networking = new GameObject("CommonNetworking");
-            networking.AddComponent<CommonNetworking>();
+            networking.SetActive(false);
+            typeof(CommonNetworking).GetField("authentication", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .SetValue(networking.AddComponent<CommonNetworking>(), networking.AddComponent<Authentication>());
+            networking.SetActive(true);
 
             Assert.True(commandLine.IsStagingEnvironment);
             Assert.False(commandLine.IsProductionEnvironment);
