@@ -14,43 +14,9 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>The online layer (part net): the answers of the GameSparks service as the game reads them.</summary>
+    [Collection("StandIn")]
     public class NetTests
     {
-        // the first scene's online part as Unity loads it (GameRoot's object: options, command line, CommonNetworking,
-        // GameRoot; each serialized reference a blank object of its type), once GameSparks is available
-        static void Start()
-        {
-            StandIn.Reset();
-            var go = new GameObject("GameRoot");
-            go.SetActive(false);
-            go.AddComponent<CyrevioUniverseGameOptions>();
-            go.AddComponent<CommandLineController>();
-            go.AddComponent<CommonNetworking>();
-            go.AddComponent<GameRoot>().testing = true;
-            foreach (var c in go.GetComponents<Component>())
-                FillSerializedFields(c, 0);
-            go.SetActive(true);
-            Assert.True(StandIn.RunUntil(() => GS.Available, 60));
-        }
-
-        static void FillSerializedFields(Component c, int depth)
-        {
-            for (var t = c.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
-                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if ((!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || f.FieldType.IsAbstract
-                        || !typeof(Component).IsAssignableFrom(f.FieldType) || (f.GetValue(c) is Object o && o) || depth > 2)
-                        continue;
-                    var child = new GameObject(f.Name);
-                    child.SetActive(false);
-                    child.transform.SetParent(c.transform);
-                    var value = typeof(Transform).IsAssignableFrom(f.FieldType) ? child.transform : child.AddComponent(f.FieldType);
-                    f.SetValue(c, value);
-                    FillSerializedFields(value, depth + 1);
-                    child.SetActive(true);
-                }
-        }
-
         static LogEventResponse Answer(string json)
         {
             return new LogEventResponse(GSObject.FromJson(json));
@@ -101,8 +67,9 @@ namespace Program.Tests
         [Fact]
         public void SignInWithEmailAndPasswordThenWithTheDeviceAndSetTheDisplayName()
         {
-            Start();
+            OnlineScene.Load();
             Authentication auth = CommonNetworking.Instance.Authentication;
+            Assert.Equal(AuthenticationType.None, auth.AuthType);
 
             auth.LoginWithCredentials("Ann@Example.org", "secret1", null);
             Assert.True(StandIn.RunUntil(() => auth.AuthType == AuthenticationType.Credentials, 60));
@@ -125,7 +92,7 @@ namespace Program.Tests
         [Fact]
         public void AnAutoMatchStartsMatchMakingAndIsCancelled()
         {
-            Start();
+            OnlineScene.Load();
             CommonNetworking.Instance.Authentication.LoginWithDevice();
             StandIn.RunUntil(() => CommonNetworking.Instance.Authentication.AuthType == AuthenticationType.Device, 60);
             MatchConnectingComponent match = CommonNetworking.Instance.MatchConnecting;
@@ -146,7 +113,7 @@ namespace Program.Tests
         [Fact]
         public void FriendsMailGuildAndReportRequestsComeBackThroughTheirCallbacks()
         {
-            Start();
+            OnlineScene.Load();
             GameSparksSender sender = CommonNetworking.Instance.GameSparksSender;
             var errors = new List<ErrorCode>();
             sender.ErrorEvent += e => errors.Add(e.Code);
@@ -171,7 +138,7 @@ namespace Program.Tests
         [Fact]
         public void RankingsAndTheAlmanacKeptOnThisMachine()
         {
-            Start();
+            OnlineScene.Load();
             List<Common.LeaderboardEntry> ranking = null;
             ErrorCode rankingError = ErrorCode.Unknown;
             CommonNetworking.Instance.GameSparksSender.SendGetPlayerLeaderboardForExpansion(ExpansionsEnum.CyrevioBaseGame, 10, 0, false,
@@ -186,7 +153,7 @@ namespace Program.Tests
             CommonCyrevioSerializer.SaveAlmanac(new Almanac(Category.CreateFromJson(answer), 3), ok => saved = ok);
             Assert.True(StandIn.RunUntil(() => saved, 60));
 
-            Start();
+            OnlineScene.Load(freshInstall: false);
             new GameObject("Almanac").AddComponent<AlmanacController>();
             Assert.True(StandIn.RunUntil(() => MonoBehaviourSingleton<AlmanacController>.Instance.Almanac != null, 60));
             AlmanacController almanac = MonoBehaviourSingleton<AlmanacController>.Instance;
@@ -202,7 +169,7 @@ namespace Program.Tests
         [Fact]
         public void APromotionCodeTheServiceDoesNotKnowIsAnUnknownError()
         {
-            Start();
+            OnlineScene.Load();
             var promotions = new GameObject("Promotions").AddComponent<PromotionManager>();
             PromotionCodeResults result = (PromotionCodeResults)(-1);
             Promotion promotion = null;
@@ -210,6 +177,20 @@ namespace Program.Tests
             Assert.True(StandIn.RunUntil(() => (int)result != -1, 60));
             Assert.Equal(PromotionCodeResults.UNKNOWN_ERROR, result);
             Assert.Null(promotion);
+        }
+    }
+
+    /// <summary>The first scene (of a fresh install, unless told otherwise) as the start builds it (player/), without going on to the main menu; GameSparks available.</summary>
+    static class OnlineScene
+    {
+        public static GameRoot Load(bool freshInstall = true)
+        {
+            if (freshInstall) TestRun.FreshInstall();
+            StandIn.Reset();
+            var root = Player.FirstScene.Build();
+            root.testing = true;
+            StandIn.RunUntil(() => GameSparks.Core.GS.Available, 30);
+            return root;
         }
     }
 }
