@@ -1,4 +1,6 @@
+using System.Linq;
 using UnityEngine;
+using UnityGameBase.Core.XUI;
 using Xunit;
 
 namespace Program.Tests
@@ -26,6 +28,32 @@ namespace Program.Tests
             set.ShowTooltips = true;
             set.EnableFreematch = false;
             set.SetAntiAliasing(2);
+        }
+            // Job 13: the credits screen lays out common/credits line by line: headlines (*1, *2), spaces (--), names.
+        [Fact]
+        public void TheCreditsScreenShowsTheCreditsText()
+        {
+            OnlineScene.Load();
+            var screen = new GameObject("CreditsScreen").AddComponent<CreditsScreen>();
+            var refs = new GameObject("References").AddComponent<CreditsScreenReferences>();
+            refs.transform.SetParent(screen.transform);
+            refs.contentRoot = new GameObject("Content");
+            refs.headlinePrefab = new GameObject("Headline", typeof(LocalizedTextComponent));
+            refs.minorHeadlinePrefab = new GameObject("MinorHeadline", typeof(LocalizedTextComponent));
+            refs.namePrefab = new GameObject("Name", typeof(LocalizedTextComponent));
+            refs.emptySpacePrefab = new GameObject("Space");
+
+            screen.Show(null);
+
+            var lines = refs.contentRoot.transform.Cast<Transform>().ToList();
+            Assert.Equal(9, lines.Count);
+            Assert.StartsWith("Headline", lines[0].name);
+            Assert.Equal("Cyrevio Universe", lines[0].GetComponent<LocalizedTextComponent>().text);
+            Assert.StartsWith("Space", lines[1].name);
+            Assert.StartsWith("MinorHeadline", lines[2].name);
+            Assert.Equal("Cyrevio", lines[2].GetComponent<LocalizedTextComponent>().text);
+            Assert.StartsWith("Name", lines[3].name);
+            Assert.Equal("Thank you for playing", lines[8].GetComponent<LocalizedTextComponent>().text);
         }
     }
 }
