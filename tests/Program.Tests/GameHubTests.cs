@@ -1,4 +1,6 @@
 using System.Linq;
+using Common.Net;
+using GameHub.Screens;
 using UnityEngine;
 using UnityGameBase.Core.XUI;
 using Xunit;
@@ -54,6 +56,25 @@ namespace Program.Tests
             Assert.Equal("Cyrevio", lines[2].GetComponent<LocalizedTextComponent>().text);
             Assert.StartsWith("Name", lines[3].name);
             Assert.Equal("Thank you for playing", lines[8].GetComponent<LocalizedTextComponent>().text);
+        }
+            // Job 2: the Login state takes the e-mail and password typed on its screen, signs in through the online layer
+        // and the service stand-in, and goes on to the main menu.
+        [Fact]
+        public void TheLoginStateSignsInAndGoesOnToTheMainMenu()
+        {
+            TestRun.FreshInstall();
+            StandIn.Reset();
+            GameRoot root = Player.FirstScene.Build();
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
+
+            var refs = ScreenManager.Instance.GetScreen<LoginScreen>("Login").screenInstance.GetComponentInChildren<LoginReferences>();
+            refs.emailInput.text = "ann@example.org";
+            refs.passwordInput.text = "secret1";
+            refs.loginButton.onClick.Invoke();
+
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main", 300));
+            Assert.Equal(AuthenticationType.Credentials, CommonNetworking.Instance.Authentication.AuthType);
+            Assert.Equal("ann@example.org", GameHub.States.LoginState.LastLoginEmail);
         }
     }
 }
