@@ -35,7 +35,8 @@ namespace Program.Tests
         [Fact]
         public void TheCreditsScreenShowsTheCreditsText()
         {
-            OnlineScene.Load();
+            StandIn.Reset();
+            Player.FirstScene.Build().testing = true;
             var screen = new GameObject("CreditsScreen").AddComponent<CreditsScreen>();
             var refs = new GameObject("References").AddComponent<CreditsScreenReferences>();
             refs.transform.SetParent(screen.transform);

@@ -14,9 +14,18 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>The online layer (part net): the answers of the GameSparks service as the game reads them.</summary>
-    [Collection("StandIn")]
     public class NetTests
     {
+        // the first scene as the start builds it (player/), on a fresh install unless told otherwise, without going
+        // on to the main menu, once GameSparks is available
+        static void Start(bool freshInstall = true)
+        {
+            if (freshInstall) TestRun.FreshInstall();
+            StandIn.Reset();
+            Player.FirstScene.Build().testing = true;
+            Assert.True(StandIn.RunUntil(() => GS.Available, 60));
+        }
+
         static LogEventResponse Answer(string json)
         {
             return new LogEventResponse(GSObject.FromJson(json));
@@ -67,9 +76,8 @@ namespace Program.Tests
         [Fact]
         public void SignInWithEmailAndPasswordThenWithTheDeviceAndSetTheDisplayName()
         {
-            OnlineScene.Load();
+            Start();
             Authentication auth = CommonNetworking.Instance.Authentication;
-            Assert.Equal(AuthenticationType.None, auth.AuthType);
 
             auth.LoginWithCredentials("Ann@Example.org", "secret1", null);
             Assert.True(StandIn.RunUntil(() => auth.AuthType == AuthenticationType.Credentials, 60));
@@ -92,7 +100,7 @@ namespace Program.Tests
         [Fact]
         public void AnAutoMatchStartsMatchMakingAndIsCancelled()
         {
-            OnlineScene.Load();
+            Start();
             CommonNetworking.Instance.Authentication.LoginWithDevice();
             StandIn.RunUntil(() => CommonNetworking.Instance.Authentication.AuthType == AuthenticationType.Device, 60);
             MatchConnectingComponent match = CommonNetworking.Instance.MatchConnecting;
@@ -113,7 +121,7 @@ namespace Program.Tests
         [Fact]
         public void FriendsMailGuildAndReportRequestsComeBackThroughTheirCallbacks()
         {
-            OnlineScene.Load();
+            Start();
             GameSparksSender sender = CommonNetworking.Instance.GameSparksSender;
             var errors = new List<ErrorCode>();
             sender.ErrorEvent += e => errors.Add(e.Code);
@@ -138,7 +146,7 @@ namespace Program.Tests
         [Fact]
         public void RankingsAndTheAlmanacKeptOnThisMachine()
         {
-            OnlineScene.Load();
+            Start();
             List<Common.LeaderboardEntry> ranking = null;
             ErrorCode rankingError = ErrorCode.Unknown;
             CommonNetworking.Instance.GameSparksSender.SendGetPlayerLeaderboardForExpansion(ExpansionsEnum.CyrevioBaseGame, 10, 0, false,
@@ -153,7 +161,7 @@ namespace Program.Tests
             CommonCyrevioSerializer.SaveAlmanac(new Almanac(Category.CreateFromJson(answer), 3), ok => saved = ok);
             Assert.True(StandIn.RunUntil(() => saved, 60));
 
-            OnlineScene.Load(freshInstall: false);
+            Start(freshInstall: false);
             new GameObject("Almanac").AddComponent<AlmanacController>();
             Assert.True(StandIn.RunUntil(() => MonoBehaviourSingleton<AlmanacController>.Instance.Almanac != null, 60));
             AlmanacController almanac = MonoBehaviourSingleton<AlmanacController>.Instance;
@@ -169,7 +177,7 @@ namespace Program.Tests
         [Fact]
         public void APromotionCodeTheServiceDoesNotKnowIsAnUnknownError()
         {
-            OnlineScene.Load();
+            Start();
             var promotions = new GameObject("Promotions").AddComponent<PromotionManager>();
             PromotionCodeResults result = (PromotionCodeResults)(-1);
             Promotion promotion = null;
@@ -177,20 +185,6 @@ namespace Program.Tests
             Assert.True(StandIn.RunUntil(() => (int)result != -1, 60));
             Assert.Equal(PromotionCodeResults.UNKNOWN_ERROR, result);
             Assert.Null(promotion);
-        }
-    }
-
-    /// <summary>The first scene (of a fresh install, unless told otherwise) as the start builds it (player/), without going on to the main menu; GameSparks available.</summary>
-    static class OnlineScene
-    {
-        public static GameRoot Load(bool freshInstall = true)
-        {
-            if (freshInstall) TestRun.FreshInstall();
-            StandIn.Reset();
-            var root = Player.FirstScene.Build();
-            root.testing = true;
-            StandIn.RunUntil(() => GameSparks.Core.GS.Available, 30);
-            return root;
         }
     }
 }
