@@ -101,20 +101,57 @@ namespace Program.Tests
             StandIn.Reset();
         }
 
-        // Avatar set-up: an item whose bundle cannot be downloaded is tried MAX_DOWNLOAD_TRIES times, then given up
-        // (the avatar is told it is applied, so it does not wait for it) without being loaded.
-        [Fact]
-        public void AnAvatarItemThatCannotBeDownloadedIsGivenUpAfterItsTries()
+        // A local stand-in of the items' download server: answers each request with the status (and a bundle on 200).
+        static HttpListener ServeBundles(int status, List<string> requests, out string baseUrl)
+        {
+            System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            baseUrl = "http://localhost:" + port + "/";
+            HttpListener server = new HttpListener();
+            server.Prefixes.Add(baseUrl);
+            server.Start();
+            AsyncCallback answer = null;
+            answer = result =>
+            {
+                HttpListenerContext context;
+                try { context = server.EndGetContext(result); }
+                catch (Exception) { return; } // stopped
+                lock (requests)
+                    requests.Add(context.Request.Url.AbsolutePath);
+                context.Response.StatusCode = status;
+                byte[] bundle = { 0x55, 0x6e, 0x69, 0x74, 0x79, 0x46, 0x53 };
+                if (status == 200)
+                    context.Response.OutputStream.Write(bundle, 0, bundle.Length);
+                context.Response.Close();
+                server.BeginGetContext(answer, null);
+            };
+            server.BeginGetContext(answer, null);
+            return server;
+        }
+
+        // Avatar set-up: an item the server does not have (404) is given up at once, one that fails otherwise is tried
+        // MAX_DOWNLOAD_TRIES times; either way the avatar is told it is applied (so it does not wait for it), unloaded.
+        [Theory]
+        [InlineData(404, 1)]
+        [InlineData(500, 3)]
+        public void AnAvatarItemThatCannotBeDownloadedIsGivenUp(int status, int tries)
         {
             StandIn.Reset();
-            DisplayedItem item = new DisplayedItem(null, new Item("hat", Categories.Hair, "nobundle://items/hat.unity3d"));
+            List<string> requests = new List<string>();
+            string baseUrl;
+            HttpListener server = ServeBundles(status, requests, out baseUrl);
+            DisplayedItem item = new DisplayedItem(null, new Item("hat", Categories.Hair, baseUrl + "items/hat.unity3d"));
             int applied = 0;
             item.ItemAppliedEvent += () => applied++;
 
             item.Load();
             Assert.True(RunFrames(() => applied > 0, 500, 10)); // the downloads run on the thread pool
             RunFrames(() => false, 10);
+            server.Stop();
             Assert.Equal(1, applied);
+            Assert.Equal(tries, requests.Count);
             Assert.False(item.IsLoaded);
             Assert.Null(item.gameObject);
             StandIn.Reset();
@@ -126,20 +163,9 @@ namespace Program.Tests
         public void AnEquippedItemIsDownloadedAndPutOnTheAvatar()
         {
             StandIn.Reset();
-            HttpListener server = new HttpListener();
-            System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            server.Prefixes.Add("http://localhost:" + port + "/");
-            server.Start();
-            server.BeginGetContext(result =>
-            {
-                HttpListenerContext context = server.EndGetContext(result);
-                byte[] bundle = { 0x55, 0x6e, 0x69, 0x74, 0x79, 0x46, 0x53 };
-                context.Response.OutputStream.Write(bundle, 0, bundle.Length);
-                context.Response.Close();
-            }, null);
+            List<string> requests = new List<string>();
+            string baseUrl;
+            HttpListener server = ServeBundles(200, requests, out baseUrl);
 
             AvatarDisplay avatar = new GameObject("Avatar").AddComponent<AvatarDisplay>();
             GameObject body = new GameObject("Body");
@@ -150,12 +176,13 @@ namespace Program.Tests
             bool loaded = false;
             avatar.ModelFullyLoadedEvent += () => loaded = true;
 
-            Item hat = new Item("hat", Categories.Hair, "http://localhost:" + port + "/items/hat.unity3d");
+            Item hat = new Item("hat", Categories.Hair, baseUrl + "items/hat.unity3d");
             hat.Color = new ItemColor();
             avatar.SetEquipment(new List<Item> { hat });
             Assert.True(RunFrames(() => loaded, 500, 10));
             server.Stop();
 
+            Assert.Equal(new[] { "/items/hat.unity3d" }, requests);
             Transform item = avatar.bodyGO.transform.Cast<Transform>().Single();
             Assert.Equal("- Item: hat (" + hat.Name + ")", item.name);
             Assert.Equal(avatar.bodyGO.layer, item.gameObject.layer);
