@@ -1,9 +1,11 @@
 using System.Collections.Generic;
 using Common.IngameMenu.Screens;
 using Common.IngameMenu.ViewControllers;
+using Common.Payment;
 using Common.Screens;
+using Common.Shop;
 using Common.Tutorials;
-using Player;
+using Common.Unity.Utilities;
 using UnityEngine;
 using UnityGameBase.Core.Globalization;
 using UnityGameBase.Core.XUI;
@@ -39,8 +41,8 @@ namespace Program.Tests
         public void AnIngameTutorialWalksItsPagesAndTheHintsOfAPage()
         {
             StandIn.Reset();
-            var root = FirstScene.Build();
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
+            // the game's root, whose scene changes the tutorial screen listens to
+            new GameObject("GameRoot").AddComponent<GameRoot>();
             var tutorial = new TutorialInstance("BuildRoad", new[]
             {
                 Page("tutorial_road_header", "tutorial_road_text", "tutorial_road_hint1", "tutorial_road_hint2"),
@@ -122,6 +124,25 @@ namespace Program.Tests
 
             Assert.Equal(new[] { "ScenarioSelection True", "Multiplayer False" }, viewed);
             Assert.False(screen.IsVisible);
+            StandIn.Reset();
+        }
+        // Job 12: buying coins goes from the shop's purchase to the billing stand-in, which answers unpaid: the shop
+        // hands back no product.
+        [Fact]
+        public void ACoinPurchaseThroughTheShopAnswersUnpaid()
+        {
+            StandIn.Reset();
+            var root = new GameObject("GameRoot");
+            root.AddComponent<PaymentController>();
+            root.AddComponent<ShopContentController>();
+            var coins = new Product("coins_500", "500", "4.99", "", "", false, true, false, ProductCategoryEnum.Coins, "EUR", 500);
+
+            bool answered = false;
+            List<Product> bought = new List<Product>();
+            MonoBehaviourSingleton<ShopContentController>.Instance.Purchase(coins, products => { answered = true; bought = products; });
+
+            Assert.True(answered);
+            Assert.Null(bought);
             StandIn.Reset();
         }
     }
