@@ -5,6 +5,8 @@ using Common.Payment;
 using Common.Screens;
 using Common.Shop;
 using Common.Tutorials;
+using Common.Unity.UI;
+using Common.Unity.UI.ToolTips;
 using Common.Unity.Utilities;
 using UnityEngine;
 using UnityGameBase.Core.Globalization;
@@ -143,6 +145,37 @@ namespace Program.Tests
 
             Assert.True(answered);
             Assert.Null(bought);
+            StandIn.Reset();
+        }
+
+        // Job 13: the tooltip option: with tooltips on, a control's tooltip shows its text where the pointer is (on a
+        // phone at once) until the control lets it go; with them off, none shows.
+        [Fact]
+        public void ATooltipShowsOnlyWhileTheOptionIsOn()
+        {
+            StandIn.Reset();
+            var root = new GameObject("GameRoot");
+            var options = root.AddComponent<CyrevioUniverseGameOptions>();
+            root.AddComponent<GameRoot>();
+            root.AddComponent<ToolTipController>();
+            StandIn.Frame();
+            var control = new GameObject("BuildButton").AddComponent<ToolTipComponent>();
+            var screen = ScreenManager.Instance.GetScreen<ToolTipScreen>("ToolTipWithHeadlineAndArrow");
+            var refs = screen.screenInstance.GetComponentInChildren<ToolTipReferences>(true);
+
+            options.ShowTooltips = true;
+            ToolTipController.Instance.ShowToolTip("Build a road", control);
+            Assert.True(StandIn.RunUntil(() => screen.IsVisible, 10));
+            Assert.Equal("Build a road", refs.text.text);
+            ToolTipController.Instance.HideToolTip(control);
+            Assert.False(screen.IsVisible);
+
+            options.ShowTooltips = false;
+            ToolTipController.Instance.ShowToolTip("Build a road", control);
+            StandIn.Frame();
+            StandIn.Frame();
+            Assert.False(screen.IsVisible);
+            options.ShowTooltips = true;
             StandIn.Reset();
         }
     }
