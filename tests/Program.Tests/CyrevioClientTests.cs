@@ -11,8 +11,10 @@ using Cyrevio.GameLogic.Actions;
 using Cyrevio.GameLogic.Game;
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Model.Advanced;
+using Cyrevio.GameLogic.Rules;
 using Cyrevio.GameLogic.Utilities;
 using Cyrevio.Unity.Components;
+using Cyrevio.Unity.UI.Buttons;
 using Cyrevio.Unity.UI.Hud;
 using Cyrevio.Unity.UI.Trade;
 using UnityEngine;
@@ -103,6 +105,39 @@ namespace Program.Tests
             Assert.Equal(TradeboardStateEnum.Closed, board.Controller.CurrentState);
             StandIn.Reset();
         }
+        // Jobs 3-5, the HUD's turn button: it offers rolling the dice, then ending the turn, when the game offers them to
+        // the player, shows nothing while another build button is up, plays the offered action, and shows the other
+        // players' turns as theirs.
+        [Fact]
+        public void TheTurnButtonOffersWhatThePlayerCanDoNowAndPlaysIt()
+        {
+            var board = TradeBoardFixture.Create(lumber: 0, withTurnButton: true);
+            var hud = board.TurnButtonUi;
+            Assert.True(board.TurnButton.gameObject.activeSelf);
+
+            board.Available(CyrevioGameActionId.Base_RollDice);
+            Assert.True(hud.RollDice.activeSelf);
+            Assert.False(hud.EndTurn.activeSelf);
+
+            board.ConfirmBuild.ShowButton();
+            Assert.False(hud.RollDice.activeSelf);
+            board.ConfirmBuild.HideButton();
+            Assert.True(hud.RollDice.activeSelf);
+
+            board.TurnButton.InvokeButtonAction();
+            Assert.Equal(CyrevioGameActionId.Base_RollDice, Assert.Single(board.Played).CommonActionId.CyrevioActionId);
+
+            board.Available(CyrevioGameActionId.Base_EndTurn);
+            Assert.False(hud.RollDice.activeSelf);
+            Assert.True(hud.EndTurn.activeSelf);
+            Assert.True(hud.Button.interactable);
+
+            board.PlayInGame(board.Generate(CyrevioGameActionId.Base_NextPlayer, 0));
+            Assert.False(hud.EndTurn.activeSelf);
+            Assert.True(hud.OpponentsTurn.activeSelf);
+            Assert.False(hud.Button.interactable);
+            StandIn.Reset();
+        }
     }
 
     /// <summary>
@@ -120,7 +155,11 @@ namespace Program.Tests
         public List<GameObject> PlayerSlots, PlayerGiveSlots, OpponentSlots, OpponentGiveSlots;
         public List<CommonGameActionState> Played = new List<CommonGameActionState>();
 
-        public static TradeBoardFixture Create(int lumber)
+        public PlayerTurnButton TurnButton;
+        public TurnButtonParts TurnButtonUi;
+        public CyrevioConfirmBuildButton ConfirmBuild;
+
+        public static TradeBoardFixture Create(int lumber, bool withTurnButton = false)
         {
             StandIn.Reset();
             var f = new TradeBoardFixture();
@@ -168,6 +207,7 @@ namespace Program.Tests
             f.Player.AvailableGameActionsIds = logic.EnabledGameActions;
             f.GameState.CyrevioGameState.Match.StartPlayerId = 0;
             f.GameState.CyrevioGameState.Match.TurnNumber = 0;
+            BaseStartPhaseRule.SkipStartPhase(f.GameState.CyrevioGameState);
             var resources = CardBundleModel.CreateEmpty();
             resources.AddAmount(BaseResourceType.Lumber, lumber);
             f.GameState.CyrevioGameState.Player[0].Inventory.Resources = resources;
@@ -179,6 +219,10 @@ namespace Program.Tests
             new PlayerConnection("player0", f.Transport, f.Player.CreateAndSetDelayedPlayerController());
             f.Transport.OnReceivePlayAction += action => f.Played.Add(action);
             f.Controller.Setup();
+            if (withTurnButton)
+            {
+                f.BuildTurnButton();
+            }
             f.Transport.SendStart(f.GameState, 0);
             f.Dispatch();
             return f;
@@ -239,6 +283,54 @@ namespace Program.Tests
             }
             Set(Ui, "playerButtons", buttons);
             root.SetActive(true);
+        }
+
+        /// <summary>The HUD's turn button with the build buttons and the overlays it watches, set up as IngameUiStarter does.</summary>
+        void BuildTurnButton()
+        {
+            BuildButton<CyrevioCancelBuildButton>("CancelBuild").HideButton();
+            ConfirmBuild = BuildButton<CyrevioConfirmBuildButton>("ConfirmBuild");
+            ConfirmBuild.HideButton();
+            var overlays = new GameObject("OverlayGenerator").AddComponent<Common.Screens.OverlayGenerator>();
+            typeof(Common.Screens.OverlayGenerator).GetProperty("Instance").GetSetMethod(true).Invoke(null, new object[] { overlays });
+
+            var root = new GameObject("PlayerTurnButton");
+            root.SetActive(false);
+            var ui = root.AddComponent<PlayerTurnButtonUiController>();
+            TurnButtonUi = new TurnButtonParts
+            {
+                Button = Widget<Button>(root, "button"),
+                RollDice = Widget<Transform>(root, "rollDice").gameObject,
+                EndTurn = Widget<Transform>(root, "endTurn").gameObject,
+                OpponentsTurn = Widget<Transform>(root, "opponentsTurn").gameObject,
+            };
+            Set(ui, "turnButton", TurnButtonUi.Button);
+            Set(ui, "buttonImage", Widget<Image>(root, "image"));
+            Set(ui, "rollDiceImage", TurnButtonUi.RollDice);
+            Set(ui, "nextTurnImage", TurnButtonUi.EndTurn);
+            Set(ui, "tradeboardImage", Widget<Transform>(root, "tradeboard").gameObject);
+            Set(ui, "buttonCanvasGroup", Widget<CanvasGroup>(root, "canvas"));
+            Set(ui, "opponentsTurnAnimator", Widget<Animator>(root, "opponentsAnimator"));
+            Set(ui, "opponentsTurnGO", TurnButtonUi.OpponentsTurn);
+            Set(ui, "playerColorImages", new[] { Widget<UnityEngine.UI.Image>(root, "color") });
+            Set(ui, "onlyOpponentColorImages", new[] { Widget<UnityEngine.UI.Image>(root, "opponentColor") });
+            TurnButton = root.AddComponent<PlayerTurnButton>();
+            Set(TurnButton, "uiController", ui);
+            root.SetActive(true);
+            TurnButton.Setup();
+        }
+
+        static T BuildButton<T>(string name) where T : Component
+        {
+            var go = new GameObject(name);
+            Widget<Button>(go, "button");
+            return go.AddComponent<T>();
+        }
+
+        public class TurnButtonParts
+        {
+            public Button Button;
+            public GameObject RollDice, EndTurn, OpponentsTurn;
         }
 
         static List<GameObject> Slots(GameObject root, bool unused)
@@ -308,7 +400,7 @@ namespace Program.Tests
             return actions[0];
         }
 
-        CommonGameActionState Generate(CyrevioGameActionId id, int playerId)
+        public CommonGameActionState Generate(CyrevioGameActionId id, int playerId)
         {
             var made = new List<CommonGameActionState>();
             var args = new object[] { GameState, playerId, made };
