@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Reflection;
 using System.Threading;
 using Common.AvatarSetup;
 using Common.Net;
@@ -70,6 +72,7 @@ namespace Program.Tests
         [Fact]
         public void AListKeepsOneEntryForEachRow()
         {
+            StandIn.Reset();
             GameObject container = new GameObject("Entries");
             RowEntry prefab = new GameObject("Entry").AddComponent<RowEntry>();
             prefab.transform.SetParent(container.transform);
@@ -95,9 +98,7 @@ namespace Program.Tests
             Assert.Empty(list.Entries);
             Assert.True(emptyPanel.activeSelf);
 
-            UnityEngine.Object.DestroyImmediate(list.gameObject);
-            UnityEngine.Object.DestroyImmediate(container);
-            UnityEngine.Object.DestroyImmediate(emptyPanel);
+            StandIn.Reset();
         }
 
         // Avatar set-up: an item whose bundle cannot be downloaded is tried MAX_DOWNLOAD_TRIES times, then given up
@@ -105,6 +106,7 @@ namespace Program.Tests
         [Fact]
         public void AnAvatarItemThatCannotBeDownloadedIsGivenUpAfterItsTries()
         {
+            StandIn.Reset();
             DisplayedItem item = new DisplayedItem(null, new Item("hat", Categories.Hair, "nobundle://items/hat.unity3d"));
             int applied = 0;
             item.ItemAppliedEvent += () => applied++;
@@ -115,6 +117,49 @@ namespace Program.Tests
             Assert.Equal(1, applied);
             Assert.False(item.IsLoaded);
             Assert.Null(item.gameObject);
+            StandIn.Reset();
+        }
+
+        // Avatar set-up: an equipped item is downloaded as its asset bundle, its model is put on the avatar's body, and
+        // once every item is there the avatar tells it is fully loaded (the portrait then fades in).
+        [Fact]
+        public void AnEquippedItemIsDownloadedAndPutOnTheAvatar()
+        {
+            StandIn.Reset();
+            HttpListener server = new HttpListener();
+            System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            server.Prefixes.Add("http://localhost:" + port + "/");
+            server.Start();
+            server.BeginGetContext(result =>
+            {
+                HttpListenerContext context = server.EndGetContext(result);
+                byte[] bundle = { 0x55, 0x6e, 0x69, 0x74, 0x79, 0x46, 0x53 };
+                context.Response.OutputStream.Write(bundle, 0, bundle.Length);
+                context.Response.Close();
+            }, null);
+
+            AvatarDisplay avatar = new GameObject("Avatar").AddComponent<AvatarDisplay>();
+            GameObject body = new GameObject("Body");
+            body.AddComponent<SkinnedMeshRenderer>();
+            typeof(AvatarDisplay).GetField("maleBodyDefs", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(avatar, new[] { new AvatarDisplay.BodyDefinition { body = body } });
+            avatar.SetSex(Sex.Male);
+            bool loaded = false;
+            avatar.ModelFullyLoadedEvent += () => loaded = true;
+
+            Item hat = new Item("hat", Categories.Hair, "http://localhost:" + port + "/items/hat.unity3d");
+            hat.Color = new ItemColor();
+            avatar.SetEquipment(new List<Item> { hat });
+            Assert.True(RunFrames(() => loaded, 500, 10));
+            server.Stop();
+
+            Transform item = avatar.bodyGO.transform.Cast<Transform>().Single();
+            Assert.Equal("- Item: hat (" + hat.Name + ")", item.name);
+            Assert.Equal(avatar.bodyGO.layer, item.gameObject.layer);
+            StandIn.Reset();
         }
 
         // Sign in: the environment given on the command line picks the GameSparks build and key that CommonNetworking
@@ -122,6 +167,7 @@ namespace Program.Tests
         [Fact]
         public void TheCommandLineChoosesTheServerCommonNetworkingStartsWith()
         {
+            StandIn.Reset();
             CommandLineController commandLine = new GameObject("CommandLine").AddComponent<CommandLineController>();
             commandLine.ApplyArguments(new[] { "-environment", "Staging", "-apiKey", "key1", "-apiSecret", "secret1" });
             commandLine.ApplyArguments(new[] { "-environment", "Moon" });
@@ -135,20 +181,21 @@ namespace Program.Tests
             Assert.Equal("secret1", GameSparksSettings.ApiSecret);
             Assert.NotNull(CommonNetworking.Instance.GameSparksSender);
 
-            UnityEngine.Object.DestroyImmediate(networking);
-            UnityEngine.Object.DestroyImmediate(commandLine.gameObject);
+            StandIn.Reset();
         }
 
         // Main menu: choosing a game plays its ambient sound, looping, until another is chosen; a game without one stops it.
         [Fact]
         public void TheMainMenuPlaysTheAmbientOfTheChosenGame()
         {
+            StandIn.Reset();
             MainMenu.PlayMenuAmbientSounds(ExpansionsEnum.CyrevioSeafarer);
             Assert.Equal(FX.AmbientMenuSF, AudioResources.CurrentAmbient);
             MainMenu.PlayMenuAmbientSounds(ExpansionsEnum.RivalsBaseGame);
             Assert.Equal(FX.AmbientMenuRivals, AudioResources.CurrentAmbient);
             MainMenu.PlayMenuAmbientSounds(ExpansionsEnum.RivalsAgeOfDarkness);
             Assert.Null(AudioResources.CurrentAmbient);
+            StandIn.Reset();
         }
 
         // Card animations (resource cards, Rivals hands): the card ends on the target and its handler runs once, which
@@ -156,6 +203,7 @@ namespace Program.Tests
         [Fact]
         public void ACardAnimationEndsOnItsTargetAndCallsItsHandlerOnce()
         {
+            StandIn.Reset();
             GameObject card = new GameObject("Card");
             card.AddComponent<MeshRenderer>();
             CyrevioGameCardAnimator animator = card.AddComponent<CyrevioGameCardAnimator>();
@@ -173,7 +221,7 @@ namespace Program.Tests
             Assert.True(RunFrames(() => finished > 1, 60));
             Assert.Equal(0f, card.GetComponent<MeshRenderer>().material.color.a);
 
-            UnityEngine.Object.DestroyImmediate(card);
+            StandIn.Reset();
         }
     }
 }
