@@ -105,6 +105,20 @@ namespace Program.Tests
             Assert.Equal(TradeboardStateEnum.Closed, board.Controller.CurrentState);
             StandIn.Reset();
         }
+        // Job 3: CyrevioGameComponent seats the computer players with the strategy their character stands for
+        // (Vincent plays for revenue, Lin for the longest road); the human seat gets none.
+        [Fact]
+        public void TheComputerSeatsPlayTheStrategyOfTheirCharacter()
+        {
+            var game = SingleplayerGame.Create(ExpansionsEnum.CyrevioBaseGame, "firstisland", AIDifficulty.Normal);
+            game.StartIngame();
+            var players = game.Logic.GameState.CyrevioGameState.Player;
+            Assert.Null(players[0].AiStrategy);
+            Assert.Equal(AIStrategy.Revenue, players[1].AiStrategy);
+            Assert.Equal(AIStrategy.LongestRoad, players[2].AiStrategy);
+            StandIn.Reset();
+        }
+
         // Jobs 3-5, the HUD's turn button: it offers rolling the dice, then ending the turn, when the game offers them to
         // the player, shows nothing while another build button is up, plays the offered action, and shows the other
         // players' turns as theirs.
