@@ -105,6 +105,36 @@ namespace Program.Tests
             Assert.Equal(TradeboardStateEnum.Closed, board.Controller.CurrentState);
             StandIn.Reset();
         }
+        // Job 3, the inventor card: the board opens itself on the upper line, takes exactly the two resources the card
+        // gives (then locks the rest), and plays the card's action with them.
+        [Fact]
+        public void TheInventorTakesExactlyTheResourcesTheCardGives()
+        {
+            var board = TradeBoardFixture.Create(lumber: 0);
+            board.Available(CyrevioGameActionId.Base_DevCard_Inventor_SelectResources);
+            Assert.Equal(TradeboardStateEnum.ChooseResource, board.Controller.CurrentState);
+
+            board.Click(board.OpponentSlots, ResourceIndex.Ore, SelectedCardType.OPPONENT_INVENTORY, times: 1);
+            Assert.False(board.Ui.OkButton.interactable);
+            board.Click(board.OpponentSlots, ResourceIndex.Grain, SelectedCardType.OPPONENT_INVENTORY, times: 2);
+            Assert.True(board.Ui.OkButton.interactable);
+            Assert.Equal(1, board.Card(board.OpponentGiveSlots, ResourceIndex.Grain).GameCard.Amount);
+
+            board.Click(board.OpponentGiveSlots, ResourceIndex.Grain, SelectedCardType.OPPONENT_WANT, times: 1);
+            Assert.False(board.Ui.OkButton.interactable);
+            board.Click(board.OpponentSlots, ResourceIndex.Lumber, SelectedCardType.OPPONENT_INVENTORY, times: 1);
+            Assert.True(board.Ui.OkButton.interactable);
+
+            board.Ui.OkButton.onClick.Invoke();
+            var played = Assert.Single(board.Played);
+            var chosen = played.CyrevioGameActionState.AsResourcesToChoose.ChosenResources;
+            Assert.Equal(1, chosen.GetAmount(BaseResourceType.Ore));
+            Assert.Equal(1, chosen.GetAmount(BaseResourceType.Lumber));
+            Assert.Equal(0, chosen.GetAmount(BaseResourceType.Grain));
+            Assert.Equal(TradeboardStateEnum.Closed, board.Controller.CurrentState);
+            StandIn.Reset();
+        }
+
         // Job 3: CyrevioGameComponent seats the computer players with the strategy their character stands for
         // (Vincent plays for revenue, Lin for the longest road); the human seat gets none.
         [Fact]
