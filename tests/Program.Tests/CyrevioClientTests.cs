@@ -105,6 +105,31 @@ namespace Program.Tests
             Assert.Equal(TradeboardStateEnum.Closed, board.Controller.CurrentState);
             StandIn.Reset();
         }
+        // Job 3, the robber: a player with more than seven cards hands over half of them on the board; it waits as the
+        // pending trade until he opens it, takes exactly that many of his own cards, and plays the robber's action.
+        [Fact]
+        public void ThePlayerHandsOverHalfHisCardsToTheRobber()
+        {
+            var board = TradeBoardFixture.Create(lumber: 9);
+            board.Available(CyrevioGameActionId.Base_Robber_HandOverResourcesToRobber);
+            Assert.Equal(TradeboardStateEnum.ChooseRobbedResource, board.Controller.PendingTradeState);
+
+            board.Controller.SetState(board.Controller.PendingTradeState);
+            board.Click(board.PlayerSlots, ResourceIndex.Lumber, SelectedCardType.PLAYER_INVENTORY, times: 3);
+            Assert.False(board.Ui.OkButton.interactable);
+            board.Click(board.PlayerSlots, ResourceIndex.Lumber, SelectedCardType.PLAYER_INVENTORY, times: 2);
+            Assert.True(board.Ui.OkButton.interactable);
+            Assert.Equal(4, board.Card(board.PlayerGiveSlots, ResourceIndex.Lumber).GameCard.Amount);
+            Assert.Equal(5, board.Card(board.PlayerSlots, ResourceIndex.Lumber).GameCard.Amount);
+
+            board.Ui.OkButton.onClick.Invoke();
+            var played = Assert.Single(board.Played);
+            Assert.Equal(4, played.CyrevioGameActionState.AsRobbedResources.ChosenResources.GetAmount(BaseResourceType.Lumber));
+            Assert.Equal(TradeboardStateEnum.Closed, board.Controller.CurrentState);
+            Assert.Equal(TradeboardStateEnum.Undefined, board.Controller.PendingTradeState);
+            StandIn.Reset();
+        }
+
         // Job 3, the inventor card: the board opens itself on the upper line, takes exactly the two resources the card
         // gives (then locks the rest), and plays the card's action with them.
         [Fact]
