@@ -1,9 +1,10 @@
 // Plain in-process stand-in of the GameSparks service (stubs/GameSparks): the SDK's GSInstance hands it each request
 // and passes its answer back. Authentication, device authentication and registration answer with a signed-in player
 // whose id and display name are made from the request (user name or device id); account details answer with that
-// player (no currency, empty script data), or say that nobody is signed in; the game's own events (LogEvent,
-// LogChallengeEvent) find no cloud code here and answer with an error on their eventKey; every other request gets
-// an answer with no errors and no scriptData. It sends no messages of its own, finds no matches, and keeps nothing but the
+// player (no currency, empty script data), or say that nobody is signed in; the sign-in service's own events
+// (terms of service, password and e-mail checks) have nothing to object and answer with no errors and no
+// scriptData; the game's other events (LogEvent, LogChallengeEvent) find no cloud code here and answer with an
+// error on their eventKey; every other request gets an answer with no errors and no scriptData. It sends no messages of its own, finds no matches, and keeps nothing but the
 // signed-in player.
 using System.Collections.Generic;
 
@@ -11,6 +12,12 @@ namespace GameSparks.Core
 {
     internal class GameSparksService
     {
+        static readonly HashSet<string> SignInEvents = new HashSet<string>
+        {
+            "TERMS_GET_TOS", "TERMS_GET_AGB", "TERMS_ACCEPT_TOS", "TERMS_ACCEPT_AGB", "ACCOUNT_CHANGE_PASSWORD_REQUEST",
+            "ACCOUNT_CHANGE_PASSWORD", "ACCOUNT_RESEND_ACTIVATION_CODE", "ACCOUNT_EMAIL_VERIFY",
+        };
+
         string userId;
         string displayName;
 
@@ -35,8 +42,9 @@ namespace GameSparks.Core
                     break;
                 case ".LogEventRequest":
                 case ".LogChallengeEventRequest":
-                    // the service holds none of this game's cloud code
-                    response.BaseData["error"] = new Dictionary<string, object> { { "eventKey", "INVALID" } };
+                    // the service holds none of this game's cloud code but the sign-in's
+                    if (!SignInEvents.Contains(request.GetString("eventKey")))
+                        response.BaseData["error"] = new Dictionary<string, object> { { "eventKey", "INVALID" } };
                     break;
                 case ".AccountDetailsRequest":
                     // the signed-in player's account: no currency and no script data of his own
