@@ -10,7 +10,8 @@ namespace Player
     public static class FirstScene
     {
         // the scripts of the first scene, on GameRoot's object (which outlives the scene changes): the command line,
-        // the options, the shop's billing stand-in, the program-wide controllers, GameRoot and the online layer
+        // the options, the shop's billing stand-in, the program-wide controllers, the game set-up the menu fills in,
+        // GameRoot and the online layer with the players
         static readonly Type[] FirstSceneScripts =
         {
             typeof(Common.Unity.Utilities.CommandLineController), typeof(CyrevioUniverseGameOptions), typeof(Common.Payment.PaymentController),
@@ -20,8 +21,8 @@ namespace Player
             typeof(Common.Screens.Chat.ChatController), typeof(Common.Shop.ShopController), typeof(Common.Shop.ShopContentController),
             typeof(Common.PlayerAccount.Almanac.AlmanacController), typeof(Common.Metatutorial.MetaTutorialController),
             typeof(Common.Unity.ResourceToIconMapping), typeof(Cyrevio.GamePieceManagement.CyrevioBoardPieceReferenceManager),
-            typeof(ContinuousDataDownloader),
-            typeof(GameRoot), typeof(Common.Net.CommonNetworking),
+            typeof(ContinuousDataDownloader), typeof(Common.Unity.ScenarioSetupComponent), typeof(ScenarioSetupCollection),
+            typeof(GameRoot), typeof(Common.Net.CommonNetworking), typeof(Common.Net.PlayerCollection),
         };
 
         // the scripts of the main menu scene
@@ -32,8 +33,19 @@ namespace Player
         };
 
         // the scripts of the ingame scenes
-        static readonly Type[] CyrevioIngameScripts = { typeof(Cyrevio.Unity.Components.CyrevioGameComponent) };
-        static readonly Type[] RivalsIngameScripts = { typeof(Rivals.Unity.Components.RivalsGameComponent) };
+        static readonly Type[] CyrevioIngameScripts =
+        {
+            typeof(Common.GameLogic.Unity.UnityPlayerController), typeof(Cyrevio.Unity.Components.CyrevioServerComponent),
+            typeof(Common.IngameMenu.ViewControllers.IngameTutorialController), typeof(Cyrevio.Unity.Components.CyrevioGameComponent),
+        };
+        static readonly Type[] RivalsIngameScripts =
+        {
+            typeof(Common.GameLogic.Unity.UnityPlayerController), typeof(Rivals.Unity.Components.RivalsServerComponent),
+            typeof(CardDefinitionsResourceComponent), typeof(Rivals.GameLogic.Model.RivalsHandleActionManager), typeof(Rivals.Unity.AI.RivalsAIManager),
+            typeof(Common.IngameMenu.ViewControllers.IngameTutorialController), typeof(Rivals.DragInput.RivalsDragInputManager),
+            typeof(Rivals.Unity.Components.RivalsDrawStackMenuComponent), typeof(Rivals.Unity.RivalsBuildMenu),
+            typeof(Rivals.Unity.Components.RivalsProceduralCardStacks), typeof(Rivals.Unity.Components.RivalsGameComponent),
+        };
 
         public static GameRoot Build()
         {

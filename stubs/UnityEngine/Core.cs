@@ -192,7 +192,7 @@ namespace UnityEngine
 
         // As Unity's serializer leaves a new script: no serialized string, array, list or serializable class is null.
         // A blank placeholder (a prefab that is not shipped, see Resources) also holds, blank, the objects, parts and
-        // settings assets its fields name, a few levels deep.
+        // settings assets its fields name, a few levels deep (a part of the type on the same object serves).
         [ThreadStatic] static int fillDepth;
         internal static void SerializedDefaults(object o, GameObject blankOwner)
         {
@@ -212,7 +212,7 @@ namespace UnityEngine
                         { var v = Activator.CreateInstance(ft); SerializedDefaults(v, blankOwner); f.SetValue(o, v); }
                         else if (blankOwner == null || fillDepth > 3) continue;
                         else if (ft == typeof(GameObject)) f.SetValue(o, blankOwner.BlankChild(f.Name));
-                        else if (typeof(Component).IsAssignableFrom(ft)) f.SetValue(o, blankOwner.BlankPart(ft));
+                        else if (typeof(Component).IsAssignableFrom(ft)) f.SetValue(o, blankOwner.GetComponent(ft) ?? blankOwner.BlankPart(ft));
                         else if (typeof(ScriptableObject).IsAssignableFrom(ft) && !ft.IsAbstract)
                         { var so = ScriptableObject.CreateInstance(ft); so.name = f.Name; SerializedDefaults(so, blankOwner); f.SetValue(o, so); }
                     }
