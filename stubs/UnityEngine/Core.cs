@@ -211,7 +211,8 @@ namespace UnityEngine
                         else if (ft.IsClass && !ft.IsAbstract && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
                         { var v = Activator.CreateInstance(ft); SerializedDefaults(v, blankOwner); f.SetValue(o, v); }
                         else if (blankOwner == null || fillDepth > 3) continue;
-                        else if (ft == typeof(GameObject)) f.SetValue(o, blankOwner.BlankChild(f.Name));
+                        else if (ft == typeof(GameObject)) f.SetValue(o, blankOwner.BlankChild(f.Name, true));
+                        else if (typeof(Transform).IsAssignableFrom(ft)) f.SetValue(o, blankOwner.BlankChild(f.Name, true).transform);
                         else if (typeof(Component).IsAssignableFrom(ft)) f.SetValue(o, blankOwner.GetComponent(ft) ?? blankOwner.BlankPart(ft));
                         else if (typeof(ScriptableObject).IsAssignableFrom(ft) && !ft.IsAbstract)
                         { var so = ScriptableObject.CreateInstance(ft); so.name = f.Name; SerializedDefaults(so, blankOwner); f.SetValue(o, so); }
@@ -220,9 +221,10 @@ namespace UnityEngine
             finally { fillDepth--; }
         }
 
-        GameObject BlankChild(string childName)
+        // a blank child object, inactive until its parts are in (active: at once)
+        GameObject BlankChild(string childName, bool active = false)
         {
-            var child = new GameObject(false) { name = childName, blank = true, active = false };
+            var child = new GameObject(false) { name = childName, blank = true, active = active };
             child.AddInternal(new RectTransform());
             child.transform.SetParent(transform, false);
             return child;
@@ -234,6 +236,11 @@ namespace UnityEngine
             if (!blank || type.IsAbstract || type.IsInterface || !typeof(Component).IsAssignableFrom(type) || typeof(Transform).IsAssignableFrom(type) || type.GetConstructor(Type.EmptyTypes) == null) return null;
             var child = BlankChild(type.Name);
             var c = child.AddComponent(type);
+            if (c is UI.ScrollRect scroll)
+            {
+                scroll.viewport = (RectTransform)child.BlankChild("Viewport", true).transform;
+                scroll.content = (RectTransform)scroll.viewport.gameObject.BlankChild("Content", true).transform;
+            }
             child.SetActive(true);
             return c;
         }
@@ -252,7 +259,16 @@ namespace UnityEngine
             foreach (Transform child in transform) child.gameObject.Collect(type, includeInactive, found);
         }
         public T GetComponentInParent<T>() => (T)(object)GetComponentInParent(typeof(T));
-        public Component GetComponentInParent(Type type) => GetComponentsInParent(type, false).FirstOrDefault();
+        public Component GetComponentInParent(Type type) => GetComponentsInParent(type, false).FirstOrDefault() ?? BlankRootPart(type);
+
+        // a blank placeholder's root holds, blank, what its parts look for above them (a screen's Canvas)
+        Component BlankRootPart(Type type)
+        {
+            GameObject top = null;
+            for (var t = transform; t != null && t.gameObject.blank; t = t.parentInternal) top = t.gameObject;
+            if (top == null || type.IsAbstract || type.IsInterface || typeof(Transform).IsAssignableFrom(type) || type.GetConstructor(Type.EmptyTypes) == null) return null;
+            return top.AddComponent(type);
+        }
         public Component[] GetComponentsInParent(Type type, bool includeInactive)
         {
             var found = new List<Component>();
