@@ -77,5 +77,24 @@ namespace Program.Tests
             Assert.Equal(AuthenticationType.Credentials, CommonNetworking.Instance.Authentication.AuthType);
             Assert.Equal("ann@example.org", GameHub.States.LoginState.LastLoginEmail);
         }
+            // Job 2, lost password: an empty e-mail gets the code's own hint, and the state stays.
+        [Fact]
+        public void LostPasswordWithAnEmptyEmailGivesTheCodesOwnHint()
+        {
+            TestRun.FreshInstall();
+            StandIn.Reset();
+            GameRoot root = Player.FirstScene.Build();
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
+            root.SetActiveMenuState("LostPassword");
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "LostPassword", 300));
+
+            var refs = ScreenManager.Instance.GetScreen<LostPasswordScreen>("LostPassword").screenInstance.GetComponentInChildren<LostPasswordReferences>();
+            refs.inputEmail.text = "";
+            refs.sendButton.onClick.Invoke();
+            StandIn.RunUntil(() => false, 30);
+            Assert.Equal("LostPassword", root.GetActiveMenuState());
+            Assert.True(refs.hintAlert.activeSelf);
+            Assert.Equal(new Error(ErrorCode.AccountNameIsNotAnEmail).Description, refs.hintText.text);
+        }
     }
 }
