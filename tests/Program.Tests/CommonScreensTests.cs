@@ -1,13 +1,16 @@
 using System.Collections.Generic;
+using Common.IngameMenu;
 using Common.IngameMenu.Screens;
 using Common.IngameMenu.ViewControllers;
 using Common.Payment;
 using Common.Screens;
+using Common.Screens.Overlay;
 using Common.Shop;
 using Common.Tutorials;
 using Common.Unity.UI;
 using Common.Unity.UI.ToolTips;
 using Common.Unity.Utilities;
+using GameHub.Screens;
 using UnityEngine;
 using UnityGameBase.Core.Globalization;
 using UnityGameBase.Core.XUI;
@@ -56,9 +59,6 @@ namespace Program.Tests
             // as IngameTutorialController shows it: the screen, a helper for each page to read, then the tutorial
             var screen = ScreenManager.Instance.GetScreen<IngameTutorialScreen>("IngameTutorialScreen");
             screen.Show();
-            // the panels the screen's prefab holds (its blank placeholder holds no transforms of its own)
-            screen.IngameRefs.normalBackground = (RectTransform)new GameObject("NormalBackground").transform;
-            screen.IngameRefs.panelToMove = (RectTransform)new GameObject("PanelToMove").transform;
             foreach (var page in tutorial.Pages)
                 page.ShowTutorialHelper = new ShowTutorialDefault();
             screen.Setup(tutorial);
@@ -176,6 +176,38 @@ namespace Program.Tests
             StandIn.Frame();
             Assert.False(screen.IsVisible);
             options.ShowTooltips = true;
+            StandIn.Reset();
+        }
+
+        // Job 13: leaving the game from the in-game menu asks first on a blocking overlay; the answer (back to the game,
+        // or leave) runs once the overlay is gone, and only the chosen one.
+        [Fact]
+        public void TheExitDialogueRunsTheChosenAnswerOnceItsOverlayIsGone()
+        {
+            StandIn.Reset();
+            var root = new GameObject("GameRoot");
+            root.AddComponent<GameRoot>();
+            root.AddComponent<BackButtonHandler>();
+            root.AddComponent<OverlayGenerator>();
+            StandIn.Frame();
+            var answers = new List<string>();
+            var menu = new object();
+
+            IngameUtils.ShowExitDialogue(menu, "quit_game_text", "quit_game_header", () => answers.Add("leave"), () => answers.Add("stay"));
+            StandIn.Frame();
+            Assert.True(OverlayGenerator.Instance.IsShowingOverlay(OverlayLayer.WINDOW));
+            var overlay = ScreenManager.Instance.GetScreen<BlockingVerticalOverlayScreen>("BlockingVerticalOverlayScreen");
+            var buttons = overlay.screenInstance.GetComponentInChildren<BaseOverlayReferences>(true);
+            Assert.Equal(Loca("quit_game_header"), buttons.header.text);
+            buttons.cancelButton.onClick.Invoke();
+            Assert.True(StandIn.RunUntil(() => answers.Count > 0, 60));
+            Assert.False(OverlayGenerator.Instance.IsShowingOverlay(OverlayLayer.WINDOW));
+
+            IngameUtils.ShowExitDialogue(menu, "quit_game_text", "quit_game_header", () => answers.Add("leave"), () => answers.Add("stay"));
+            StandIn.Frame();
+            buttons.confirmButton.onClick.Invoke();
+            Assert.True(StandIn.RunUntil(() => answers.Count > 1, 60));
+            Assert.Equal(new[] { "stay", "leave" }, answers);
             StandIn.Reset();
         }
     }
