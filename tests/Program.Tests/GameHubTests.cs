@@ -77,9 +77,10 @@ namespace Program.Tests
             Assert.Equal(AuthenticationType.Credentials, CommonNetworking.Instance.Authentication.AuthType);
             Assert.Equal("ann@example.org", GameHub.States.LoginState.LastLoginEmail);
         }
-            // Job 2, lost password: an empty e-mail gets the code's own hint, and the state stays.
+            // Job 2, lost password: an empty e-mail gets the code's own hint and the state stays; a valid one sends the
+        // reset code through the online layer and goes on to CreateNewPassword.
         [Fact]
-        public void LostPasswordWithAnEmptyEmailGivesTheCodesOwnHint()
+        public void LostPasswordChecksTheEmailThenSendsTheResetCode()
         {
             TestRun.FreshInstall();
             StandIn.Reset();
@@ -95,6 +96,11 @@ namespace Program.Tests
             Assert.Equal("LostPassword", root.GetActiveMenuState());
             Assert.True(refs.hintAlert.activeSelf);
             Assert.Equal(new Error(ErrorCode.AccountNameIsNotAnEmail).Description, refs.hintText.text);
+
+            refs.inputEmail.text = "ann@example.org";
+            refs.sendButton.onClick.Invoke();
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CreateNewPassword", 300));
+            Assert.Equal("ann@example.org", GameHub.States.CreateNewPasswordState.Email);
         }
     }
 }
