@@ -21,7 +21,8 @@ namespace Player
             typeof(Common.Screens.Chat.ChatController), typeof(Common.Shop.ShopController), typeof(Common.Shop.ShopContentController),
             typeof(Common.PlayerAccount.Almanac.AlmanacController), typeof(Common.Metatutorial.MetaTutorialController),
             typeof(Common.Unity.ResourceToIconMapping), typeof(Cyrevio.GamePieceManagement.CyrevioBoardPieceReferenceManager),
-            typeof(ContinuousDataDownloader), typeof(Common.Unity.ScenarioSetupComponent), typeof(ScenarioSetupCollection),
+            typeof(ContinuousDataDownloader), typeof(Common.Promotion.PromotionManager), typeof(GameHub.Handlers.SpriteLoader),
+            typeof(Common.Unity.ScenarioSetupComponent), typeof(ScenarioSetupCollection),
             typeof(GameRoot), typeof(Common.Net.CommonNetworking), typeof(Common.Net.PlayerCollection),
         };
 
