@@ -198,11 +198,14 @@ namespace Program.Tests
             CommandLineController commandLine = new GameObject("CommandLine").AddComponent<CommandLineController>();
             commandLine.ApplyArguments(new[] { "-environment", "Staging", "-apiKey", "key1", "-apiSecret", "secret1" });
             commandLine.ApplyArguments(new[] { "-environment", "Moon" });
-            // as the first scene holds it: CommonNetworking with its Authentication (a Lobby's finalizer reaches it later)
+            // as the first scene holds it: CommonNetworking with its Authentication and local player (its Lobby reads
+            // them when it is made, and the Lobby's finalizer reaches them later)
             GameObject networking = new GameObject("CommonNetworking");
             networking.SetActive(false);
-            typeof(CommonNetworking).GetField("authentication", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                .SetValue(networking.AddComponent<CommonNetworking>(), networking.AddComponent<Authentication>());
+            var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            var authentication = networking.AddComponent<Authentication>();
+            typeof(Authentication).GetField("localPlayer", flags).SetValue(authentication, networking.AddComponent<LocalPlayer>());
+            typeof(CommonNetworking).GetField("authentication", flags).SetValue(networking.AddComponent<CommonNetworking>(), authentication);
             networking.SetActive(true);
 
             Assert.True(commandLine.IsStagingEnvironment);
