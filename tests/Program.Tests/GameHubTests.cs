@@ -77,5 +77,30 @@ namespace Program.Tests
             Assert.Equal(AuthenticationType.Credentials, CommonNetworking.Instance.Authentication.AuthType);
             Assert.Equal("ann@example.org", GameHub.States.LoginState.LastLoginEmail);
         }
+            // Job 2, lost password: an empty e-mail gets the code's own hint and the state stays; a valid one sends the
+        // reset code through the online layer and goes on to CreateNewPassword.
+        [Fact]
+        public void LostPasswordChecksTheEmailThenSendsTheResetCode()
+        {
+            TestRun.FreshInstall();
+            StandIn.Reset();
+            GameRoot root = Player.FirstScene.Build();
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
+            root.SetActiveMenuState("LostPassword");
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "LostPassword", 300));
+
+            var refs = ScreenManager.Instance.GetScreen<LostPasswordScreen>("LostPassword").screenInstance.GetComponentInChildren<LostPasswordReferences>();
+            refs.inputEmail.text = "";
+            refs.sendButton.onClick.Invoke();
+            StandIn.RunUntil(() => false, 30);
+            Assert.Equal("LostPassword", root.GetActiveMenuState());
+            Assert.True(refs.hintAlert.activeSelf);
+            Assert.Equal(new Error(ErrorCode.AccountNameIsNotAnEmail).Description, refs.hintText.text);
+
+            refs.inputEmail.text = "ann@example.org";
+            refs.sendButton.onClick.Invoke();
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CreateNewPassword", 300));
+            Assert.Equal("ann@example.org", GameHub.States.CreateNewPasswordState.Email);
+        }
     }
 }
