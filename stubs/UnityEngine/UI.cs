@@ -76,7 +76,8 @@ namespace UnityEngine.UI
     {
         string value = "";
         public virtual string text { get => value; set => this.value = value ?? ""; }
-        public Font font { get; set; }
+        // the font a Text gets when it is made (Unity gives Arial)
+        public Font font { get; set; } = new Font("Arial");
         public int fontSize { get; set; } = 14;
         public float lineSpacing { get; set; } = 1;
         // a rough measure: each character half the font size wide, one line per line break
