@@ -1,13 +1,103 @@
-// The start: plays the Unity player's part for GameRoot (see README).
+// The start: plays the Unity player's part for GameRoot (see README). Unity would build the first scene and the
+// main menu scene from the project's scene files, which are not shipped. FirstScene builds each scene as a blank
+// placeholder (as the stand-in gives any asset that is not shipped: every part its fields name is there, blank)
+// holding the scripts that scene holds, and the player runs frames of the stand-in engine.
 using System;
+using UnityEngine;
 
 namespace Player
 {
+    public static class FirstScene
+    {
+        // the scripts of the first scene, on GameRoot's object (which outlives the scene changes): the command line,
+        // the options, the shop's billing stand-in, the program-wide controllers, the game set-up the menu fills in,
+        // GameRoot and the online layer with the players
+        static readonly Type[] FirstSceneScripts =
+        {
+            typeof(Common.Unity.Utilities.CommandLineController), typeof(CyrevioUniverseGameOptions), typeof(Common.Payment.PaymentController),
+            typeof(BackButtonHandler), typeof(Common.Unity.KeyboardInputHandler), typeof(Common.Screens.TickerOverlayGenerator),
+            typeof(Common.Unity.UI.ContextMenuController), typeof(Common.IngameMenu.ViewControllers.ReportScreenController),
+            typeof(Common.IngameMenu.ViewControllers.BadgeGenerator), typeof(Common.IngameMenu.ViewControllers.MutePlayersController),
+            typeof(Common.Screens.Chat.ChatController), typeof(Common.Shop.ShopController), typeof(Common.Shop.ShopContentController),
+            typeof(Common.PlayerAccount.Almanac.AlmanacController), typeof(Common.Metatutorial.MetaTutorialController),
+            typeof(Common.Unity.ResourceToIconMapping), typeof(Cyrevio.GamePieceManagement.CyrevioBoardPieceReferenceManager),
+            typeof(ContinuousDataDownloader), typeof(Common.Promotion.PromotionManager), typeof(GameHub.Handlers.SpriteLoader),
+            typeof(Common.Unity.ScenarioSetupComponent), typeof(ScenarioSetupCollection),
+            typeof(GameRoot), typeof(Common.Net.CommonNetworking), typeof(Common.Net.PlayerCollection),
+        };
+
+        // the scripts of the main menu scene
+        static readonly Type[] MainMenuScripts =
+        {
+            typeof(GameHub.MainMenu), typeof(GameHub.Controllers.ChatMenuController), typeof(GameHub.Controllers.AltkundenbonusController),
+            typeof(GameHub.Controllers.WaitForMultiplayerGameController), typeof(GameHub.Screens.AchievementValuesMapping),
+        };
+
+        // the scripts of the ingame scenes
+        static readonly Type[] CyrevioIngameScripts =
+        {
+            typeof(Common.GameLogic.Unity.UnityPlayerController), typeof(Cyrevio.Unity.Components.CyrevioServerComponent),
+            typeof(Common.IngameMenu.ViewControllers.IngameTutorialController), typeof(Cyrevio.Unity.Components.CyrevioGameComponent),
+        };
+        static readonly Type[] RivalsIngameScripts =
+        {
+            typeof(Common.GameLogic.Unity.UnityPlayerController), typeof(Rivals.Unity.Components.RivalsServerComponent),
+            typeof(CardDefinitionsResourceComponent), typeof(Rivals.GameLogic.Model.RivalsHandleActionManager), typeof(Rivals.Unity.AI.RivalsAIManager),
+            typeof(Common.IngameMenu.ViewControllers.IngameTutorialController), typeof(Rivals.DragInput.RivalsDragInputManager),
+            typeof(Rivals.Unity.Components.RivalsDrawStackMenuComponent), typeof(Rivals.Unity.RivalsBuildMenu),
+            typeof(Rivals.Unity.Components.RivalsProceduralCardStacks), typeof(Rivals.Unity.Components.RivalsGameComponent),
+        };
+
+        public static GameRoot Build()
+        {
+            StandIn.SceneLoader = LoadScene;
+            return Load("GameRoot", FirstSceneScripts).GetComponent<GameRoot>();
+        }
+
+        // the root objects of a scene GameRoot loads by name
+        public static void LoadScene(string name)
+        {
+            if (name == GameRoot.GetMainMenuScene())
+                Load(name, MainMenuScripts);
+            else if (name == GameRoot.UniverseGameState.CyrevioIngame + GameRoot.GetSceneSuffix())
+                Load(name, CyrevioIngameScripts);
+            else if (name == GameRoot.UniverseGameState.RivalsIngame + GameRoot.GetSceneSuffix())
+                Load(name, RivalsIngameScripts);
+            else
+                return;
+            Console.WriteLine("player: scene " + name + " loaded");
+        }
+
+        static GameObject Load(string name, Type[] scripts)
+        {
+            var scene = Resources.Load<GameObject>("scenes/" + name);
+            foreach (var script in scripts)
+                if (scene.GetComponent(script) == null) scene.AddComponent(script);
+            var root = UnityEngine.Object.Instantiate(scene);
+            root.name = name;
+            return root;
+        }
+    }
+
     public static class PlayerProgram
     {
+        // runs frames until the program quits or the frames are spent (default 600, ten seconds of game time),
+        // telling each menu state that becomes active
         public static int Main(string[] args)
         {
-            Console.WriteLine("player: GameRoot is not in the build yet");
+            int frames = args.Length > 0 ? int.Parse(args[0]) : 600;
+            var root = FirstScene.Build();
+            Console.WriteLine("player: languages " + string.Join(", ", System.Linq.Enumerable.Select(UnityGameBase.Core.Globalization.Languages.Enumerate(), i => ((UnityGameBase.Core.Globalization.Languages)i).Name)));
+            Console.WriteLine("player: screen state machine " + (root.ScreenStateMachine != null ? "ready" : "missing") + ", serializer format " + Thrift.Utilities.Serializer.CurrentFormat);
+            string shown = null;
+            for (int i = 0; i < frames && !StandIn.QuitRequested; i++)
+            {
+                StandIn.Frame();
+                var state = root.ScreenStateMachine == null ? null : root.GetActiveMenuState();
+                if (string.IsNullOrEmpty(state) || state == shown) continue;
+                if (shown == null) Console.WriteLine("player: GameHub states registered: " + System.Linq.Enumerable.Count(Enum.GetNames(typeof(GameHub.States.GameHubMenuStates)), n => root.ScreenStateMachine.GetState(n) != null));
+                Console.WriteLine("player: menu state " + (shown = state));
+            }
             return 0;
         }
     }
