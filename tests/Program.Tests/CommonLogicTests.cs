@@ -120,13 +120,6 @@ namespace Program.Tests
 
         public static SingleplayerGame Create(ExpansionsEnum expansion, string scenario, AIDifficulty difficulty)
         {
-            // the build copies the data files to Assets/Resources beside the tests, the stand-in reads them from Resources
-            // (REQUESTS: REQ stubs | UnityEngine.Resources); until the two meet, point the one at the other
-            string resources = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
-            if (!System.IO.Directory.Exists(resources))
-            {
-                System.IO.Directory.CreateSymbolicLink(resources, System.IO.Path.Combine(AppContext.BaseDirectory, "Assets", "Resources"));
-            }
             StandIn.Reset();
             UnityEngine.Random.InitState(1);
             var game = new SingleplayerGame();
