@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Common.IngameMenu;
 using Common.IngameMenu.Screens;
 using Common.IngameMenu.ViewControllers;
+using Common.Net;
 using Common.Payment;
 using Common.Screens;
 using Common.Screens.Overlay;
@@ -11,6 +12,8 @@ using Common.Unity.UI;
 using Common.Unity.UI.ToolTips;
 using Common.Unity.Utilities;
 using GameHub.Screens;
+using GameHub.States;
+using Player;
 using UnityEngine;
 using UnityGameBase.Core.Globalization;
 using UnityGameBase.Core.XUI;
@@ -176,6 +179,36 @@ namespace Program.Tests
             StandIn.Frame();
             Assert.False(screen.IsVisible);
             options.ShowTooltips = true;
+            StandIn.Reset();
+        }
+
+        // Job 7: naming the player through the meta tutorial: a signed-in player types a name on the meta tutorial's
+        // name screen (a name too short gives no OK but the code's error); the name goes to the online service, comes
+        // back with the account, and the main menu shows.
+        [Fact]
+        public void TheMetaTutorialNamesThePlayerThroughTheOnlineService()
+        {
+            StandIn.Reset();
+            var root = FirstScene.Build();
+            Assert.True(StandIn.RunUntil(() => root.ScreenStateMachine != null && root.GetActiveMenuState() == "Login", 600));
+            // signed in with the device (the service stand-in holds no cloud code, so the terms it asks for next never come)
+            CommonNetworking.Instance.Authentication.LoginWithDevice();
+            Assert.True(StandIn.RunUntil(() => CommonNetworking.Instance.Authentication.AuthType == AuthenticationType.Device, 600));
+
+            root.SetActiveMenuState(GameHubMenuStates.MetaTutorialNamePlayerState.ToString());
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "MetaTutorialNamePlayerState", 600));
+            var screen = ScreenManager.Instance.GetScreen<MetaTutorialNamePlayerScreen>("MetaTutorialNamePlayer");
+            var refs = screen.screenInstance.GetComponentInChildren<MetaTutorialNamePlayerReferences>(true);
+
+            refs.nameInput.text = "A";
+            Assert.False(refs.button.interactable);
+            Assert.True(refs.errorHighlight.activeSelf);
+            refs.nameInput.text = "Hildegard";
+            Assert.True(refs.button.interactable);
+            refs.button.onClick.Invoke();
+
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main", 600));
+            Assert.Equal("Hildegard", CommonNetworking.Instance.LocalPlayer.Details.Name);
             StandIn.Reset();
         }
 
