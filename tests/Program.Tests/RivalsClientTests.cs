@@ -72,8 +72,7 @@ namespace Program.Tests
         // the basic build set; the draw stacks of the basic set and of each chosen theme set; a theme set game's open cards as
         // open build stacks (a duel has none); the event cards of every set in play. When the game starts, the draw stack menu
         // and the build menu put a stack on the table for each stack of the game, showing its number of cards
-        // (skipped until rules/rivals/RivalsCardDefinitions gives every definition its Costs: the AI's start reads them; REQ rivals-rules)
-        [Fact(Skip = "waits for the card definitions' Costs (REQ rivals-rules): RivalsAIManager.GenerateGenericTrade reads a null Costs")]
+        [Fact]
         public void StartLogicSetsUpTheIntroductoryGameEachThemeSetGameAndADuelFromTheMenusChoices()
         {
             var intro = StartRivals("RivalsFirstCatanians", RivalsGameMode.FirstCataner);
