@@ -123,7 +123,9 @@ namespace Program.Tests
             StandIn.Reset();
             UnityEngine.Random.InitState(1);
             var game = new SingleplayerGame();
+            // the parts are added to the inactive object and their serialized fields set before it becomes active, as a scene loads
             var root = new GameObject("GameRoot");
+            root.SetActive(false);
             root.AddComponent<Common.Unity.Utilities.CommandLineController>();
             var localPlayer = root.AddComponent<LocalPlayer>();
             var authentication = root.AddComponent<Authentication>();
@@ -148,6 +150,7 @@ namespace Program.Tests
                 ais.Add(ai);
             }
             Set(game.Players, "aiPlayerCollection", new AiPlayerCollection { AiPlayerTemplates = ais });
+            root.SetActive(true);
             StandIn.Frame();
             localPlayer.Details.Id = "me";
             localPlayer.Details.Name = "tester";
