@@ -46,6 +46,9 @@ namespace Program.Tests
             CommonGameStateSerializer.LoadSaveGameIndex(i => index = i);
             Assert.True(StandIn.RunUntil(() => saved != null && index != null, 100));
             Assert.Equal(Serializer.SaveAsText(running), Serializer.SaveAsText(saved));
+            // the game state copies and comes back from its text whole, as the game's own copies and saves take it
+            Assert.Equal(Serializer.SaveAsText(running), Serializer.SaveAsText(Serializer.Clone(running)));
+            Assert.Equal(Serializer.SaveAsText(running), Serializer.SaveAsText(Serializer.LoadAsText<CommonGameState>(Serializer.SaveAsText(running))));
             Assert.Contains(index.SaveGameEntries, e => e.Id == running.Id);
 
             game.Scenario.GameInfo.SaveGameToLoad = running.Id;
