@@ -250,7 +250,7 @@ namespace Program.Tests
     [Collection("StandIn")]
     public class CyrevioGameTests
     {
-        // src/Assets/Resources/scenarios/cyrevio/*.bytes are made from Cyrevio.GameLogic.Game.CyrevioScenarioBoards:
+        // src/Assets/Resources/scenarios/cyrevio/*.bytes are made from Cyrevio.GameLogic.Game.CyrevioScenarioBoards (tests/Program.Tests/CyrevioScenarioBoards.cs):
         //   CYREVIO_WRITE_DATA=1 dotnet test tests/Program.Tests --filter CyrevioScenarioFiles
         [Fact]
         public void CyrevioScenarioFilesAreMadeFromTheirSource()
