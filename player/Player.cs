@@ -45,7 +45,11 @@ namespace Player
             typeof(CardDefinitionsResourceComponent), typeof(Rivals.GameLogic.Model.RivalsHandleActionManager), typeof(Rivals.Unity.AI.RivalsAIManager),
             typeof(Common.IngameMenu.ViewControllers.IngameTutorialController), typeof(Rivals.DragInput.RivalsDragInputManager),
             typeof(Rivals.Unity.Components.RivalsDrawStackMenuComponent), typeof(Rivals.Unity.RivalsBuildMenu),
-            typeof(Rivals.Unity.Components.RivalsProceduralCardStacks), typeof(Rivals.Unity.Components.RivalsGameComponent),
+            typeof(Rivals.Unity.Components.RivalsProceduralCardStacks), typeof(Rivals.GameLogic.Model.RivalsPrincipalitysComponent),
+            typeof(Rivals.Unity.RivalsCardFanComponent), typeof(Rivals.Unity.RivalsCardClick), typeof(Rivals.Unity.RivalsActionButton),
+            typeof(Rivals.Unity.RivalsStackSearchManager), typeof(Rivals.GameLogic.Model.RivalsHandleCardToolTip), typeof(Rivals.Unity.RivalsOverlayController),
+            typeof(Rivals.Unity.DiceSelectionUI), typeof(Rivals.Unity.RivalsCardTextures), typeof(Rivals.Unity.AnimationManager),
+            typeof(Rivals.Unity.RivalsDicesComponent), typeof(Rivals.Unity.Components.RivalsGameComponent),
         };
 
         public static GameRoot Build()

@@ -3,12 +3,14 @@ using System.Linq;
 using Common.GameLogic.Model;
 using Common.GameLogic.Unity;
 using Common.Net;
+using Common.Unity;
 using Rivals.GameLogic.Model;
 using Rivals.Unity;
 using Rivals.Unity.AI;
 using Rivals.Unity.Components;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 namespace Program.Tests
 {
@@ -21,26 +23,74 @@ namespace Program.Tests
             target.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).SetValue(target, value);
         }
 
+        static GameObject Prefab(string name, params System.Type[] scripts)
+        {
+            var asset = Resources.Load<GameObject>("prefabs/rivals/" + name);
+            foreach (var script in scripts)
+            {
+                if (asset.GetComponent(script) == null) asset.AddComponent(script);
+            }
+            return asset;
+        }
+
+        static void SetPrefabs(GameObject asset, Dictionary<string, GameObject> prefabs)
+        {
+            foreach (var part in asset.GetComponentsInChildren<MonoBehaviour>(true))
+            {
+                for (var t = part.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+                {
+                    foreach (var f in t.GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly))
+                    {
+                        if (f.FieldType == typeof(GameObject) && prefabs.ContainsKey(f.Name)) f.SetValue(part, prefabs[f.Name]);
+                    }
+                }
+            }
+        }
+
+        // the parts of the Rivals in-game scene beside its game scripts
+        static readonly System.Type[] ScenePartTypes =
+        {
+            typeof(Rivals.DragInput.RivalsDragInputManager), typeof(RivalsDrawStackMenuComponent), typeof(RivalsBuildMenu), typeof(RivalsProceduralCardStacks),
+            typeof(RivalsPrincipalitysComponent), typeof(RivalsCardFanComponent), typeof(RivalsCardClick), typeof(RivalsActionButton),
+            typeof(RivalsStackSearchManager), typeof(RivalsHandleCardToolTip), typeof(RivalsOverlayController), typeof(DiceSelectionUI),
+            typeof(RivalsCardTextures), typeof(AnimationManager), typeof(RivalsDicesComponent),
+        };
+
+        // the program started (GameRoot's first scene, with the Rivals scenario and the computer player the scenes hold), then
         // what RivalsScenarioSelectState leaves on start (the local player against one computer player, the game mode and
         // theme sets), then the Rivals in-game scene's game scripts and its table (no scene file is shipped: their serialized
         // fields are set as the scene sets them) and RivalsGameComponent.StartLogic, as GameRoot calls it when the scene is loaded
         static RivalsGameComponent StartRivals(string scenario, RivalsGameMode mode, params RivalsThemeSetTypes[] themeSets)
         {
-            var game = SingleplayerGame.Create(ExpansionsEnum.RivalsBaseGame, scenario, AIDifficulty.Normal);
-            var info = game.Scenario.GameInfo;
+            TestRun.FreshInstall();
+            StandIn.Reset();
+            UnityEngine.Random.InitState(1);
+            var root = Player.FirstScene.Build();
+            Assert.True(StandIn.RunUntil(() => root.ScreenStateMachine != null && root.GetActiveMenuState() == "Login", 600));
+            var setup = new ScenarioSetup { ScenarioName = scenario };
+            Set(root.GetComponent<ScenarioSetupCollection>(), "rivalsScenarios", new[] { setup });
+            var candamir = PlayerDetails.CreateEmpty();
+            candamir.Id = candamir.Name = "Candamir";
+            candamir.IsAi = true;
+            Set(PlayerCollection.Instance, "aiPlayerCollection", new AiPlayerCollection { AiPlayerTemplates = new List<PlayerDetails> { candamir } });
+            var me = CommonNetworking.Instance.LocalPlayer.Details;
+            me.Id = "me";
+            me.Name = "tester";
+
+            ScenarioSetupComponent.Instance.SetupSingleplayerGame(ExpansionsEnum.RivalsBaseGame, setup);
+            var info = ScenarioSetupComponent.Instance.GameInfo;
             info.SelectedGameMode = mode;
             info.SelectedThemeSet1 = themeSets.Length > 0 ? themeSets[0] : RivalsThemeSetTypes.None;
             info.SelectedThemeSet2 = themeSets.Length > 1 ? themeSets[1] : RivalsThemeSetTypes.None;
             info.SelectedThemeSet3 = themeSets.Length > 2 ? themeSets[2] : RivalsThemeSetTypes.None;
-            game.Players.PlayersInCurrentGame.Clear();
-            var me = CommonNetworking.Instance.LocalPlayer.Details;
+            PlayerCollection.Instance.PlayersInCurrentGame.Clear();
             me.Index = 0;
-            game.Players.AddPlayer(me);
-            var ai = game.Players.AIplayerTemplates[0];
-            ai.Index = 1;
-            game.Players.AddPlayer(ai);
+            PlayerCollection.Instance.AddPlayer(me);
+            candamir.Index = 1;
+            PlayerCollection.Instance.AddPlayer(candamir);
             info.SortedPlayerIds = new List<string> { me.Id };
-            info.AddInvitedPlayer(ai);
+            info.AddInvitedPlayer(candamir);
+            info.VictoryPoints = ScenarioSetupComponent.Instance.Scenario.DefaultVictoryPoints;
 
             var ingame = new GameObject("RivalsIngame");
             var ui = ingame.AddComponent<UnityPlayerController>();
@@ -54,15 +104,19 @@ namespace Program.Tests
             rivals.RivalsServer = ingame.AddComponent<RivalsServerComponent>();
             rivals.uiPlayerController = ui;
 
-            // the stacks on the table: the draw stack menu and the build menu with the stack prefab they instantiate
-            var stackPrefab = new GameObject("RivalsCardStack");
-            stackPrefab.AddComponent<RivalsGameStackComponent>();
-            stackPrefab.SetActive(false);
-            var table = new GameObject("Table");
-            table.AddComponent<Rivals.DragInput.RivalsDragInputManager>();
-            Set(table.AddComponent<RivalsDrawStackMenuComponent>(), "stackPrefab", stackPrefab);
-            Set(new GameObject("BuildMenu").AddComponent<RivalsBuildMenu>(), "stackPrefab", stackPrefab);
-            table.AddComponent<RivalsProceduralCardStacks>();
+            // the scene's prefabs: a card (on the table, in the hand fan, in a stack) and a card stack, each a blank placeholder
+            // holding its scripts, and the parts of the table and the HUD, each a blank placeholder holding its script with the
+            // prefab references the scene gives it
+            var card = Prefab("RivalsCard", typeof(QuadGridAlignedGameComponent), typeof(RivalsGameCardComponent), typeof(Rivals.DragInput.DragAndDropHandler), typeof(RivalsCardAnimator));
+            var prefabs = new Dictionary<string, GameObject> { ["cardPrefab"] = card, ["rivalsCardPrefab"] = card };
+            var stackPrefab = prefabs["stackPrefab"] = Prefab("RivalsCardStack", typeof(RivalsGameStackComponent));
+            SetPrefabs(stackPrefab, prefabs);
+            foreach (var part in ScenePartTypes)
+            {
+                var asset = Prefab("RivalsIngame" + part.Name, part);
+                SetPrefabs(asset, prefabs);
+                Object.Instantiate(asset);
+            }
             StandIn.Frame();
             rivals.StartLogic();
             return rivals;
@@ -108,7 +162,51 @@ namespace Program.Tests
             Assert.Equal(themes, state.MatchState.ThemeSetList);
             Assert.All(themes, t => Assert.Contains(state.DrawStacks, s => s.ThemeSet == t));
             Assert.True(state.OpenBuildStacks == null || state.OpenBuildStacks.Count == 0);
+            StandIn.Reset();
         }
 
+        // job 6, the human's seat: the actions the game offers the local player reach the in-game scene's UI handlers through
+        // the Unity player controller (the test hears of them after every handler has), and what a handler plays with the
+        // player's choice goes through to the game: the draw stack tapped for the start cards gives the player's hand
+        [Fact]
+        public void TheHumanSeatsActionsReachItsUiHandlersAndWhatTheyPlayGoesThrough()
+        {
+            var rivals = StartRivals("RivalsFirstCatanians", RivalsGameMode.FirstCataner);
+            var state = rivals.RivalsServer.gameLogic.GameState.RivalsGameState;
+            List<CommonGameActionState> offered = null;
+            UnityPlayerController.Instance.WhenAnyActionAvailable(this, (actions, ev) => offered = actions);
+
+            Assert.True(StandIn.RunUntil(() => offered != null, 100));
+            var drawStartCards = HumanChoice(offered, state);
+            Assert.Equal(RivalsGameActionId.FC_DrawStartCard, drawStartCards.CommonActionId.RivalsActionId);
+            int stack = drawStartCards.RivalsGameActionState.DrawStackInteraction.StackIndex;
+            int cards = state.DrawStacks[stack].Cards.Count;
+            UnityPlayerController.Instance.PlayAction(drawStartCards);
+            Assert.True(StandIn.RunUntil(() => state.PlayerState[0].HandCards.Count > 0, 10));
+            Assert.Equal(cards - state.PlayerState[0].HandCards.Count, state.DrawStacks[stack].Cards.Count);
+            Assert.Equal(stack, state.IntermediateState.StartDrawCardsLastSelectedStack);
+            StandIn.Reset();
+        }
+
+        // what the human's UI handlers play for an available action: the draw stack tapped for the start cards, the dice, the
+        // action button that skips or ends a phase
+        static CommonGameActionState HumanChoice(List<CommonGameActionState> actions, RivalsGameState state)
+        {
+            foreach (var action in actions)
+            {
+                var id = action.CommonActionId.RivalsActionId;
+                if (id == RivalsGameActionId.FC_DrawStartCard || id == RivalsGameActionId.Theme_DrawStartCard)
+                {
+                    var last = state.IntermediateState.StartDrawCardsLastSelectedStack;
+                    action.RivalsGameActionState.DrawStackInteraction.StackIndex = state.DrawStacks.FindIndex(s => s.ThemeSet == RivalsThemeSetTypes.BasicSet && s.Cards.Count > 0 && state.DrawStacks.IndexOf(s) != last);
+                    return action;
+                }
+                if (id == RivalsGameActionId.Base_RollDice || id == RivalsGameActionId.Base_SkipSwapACard || id == RivalsGameActionId.Base_TurnFinished)
+                {
+                    return action;
+                }
+            }
+            return null;
+        }
     }
 }
