@@ -201,9 +201,21 @@ namespace UnityEngine
             return Placeholder(path, type);
         }
 
+        // a prefab asked for by an abstract script holds one of its concrete scripts: the only one, or the one of the
+        // mobile build (the game runs as GameRoot.IsMobile())
+        static Type ConcreteComponent(Type type)
+        {
+            var concrete = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).SelectMany(a =>
+            {
+                try { return a.GetTypes(); } catch (System.Reflection.ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); }
+            }).Where(t => !t.IsAbstract && type.IsAssignableFrom(t)).ToList();
+            return concrete.Count == 1 ? concrete[0] : concrete.FirstOrDefault(t => t.Name.EndsWith("Mobile"));
+        }
+
         internal static Object Placeholder(string path, Type type)
         {
-            if (type.IsAbstract || type == typeof(Object) || type == typeof(TextAsset) || !typeof(Object).IsAssignableFrom(type)) return null;
+            if (type.IsAbstract && typeof(Component).IsAssignableFrom(type)) type = ConcreteComponent(type);
+            if (type == null || type.IsAbstract || type == typeof(Object) || type == typeof(TextAsset) || !typeof(Object).IsAssignableFrom(type)) return null;
             if (placeholders.TryGetValue((path, type), out var found) && found) return found;
             var name = Path.GetFileName(path);
             Object asset;

@@ -1,5 +1,5 @@
 // Plain in-process stand-in of the GameSparks service (stubs/GameSparks): the SDK's GSInstance hands it each request
-// and passes its answer back. Authentication, device authentication and registration answer with a signed-in player
+// and passes its answer back. Authentication without a user name or password is refused (DETAILS UNRECOGNISED); authentication, device authentication and registration answer with a signed-in player
 // whose id and display name are made from the request (user name or device id); account details answer with that
 // player (no currency, empty script data), or say that nobody is signed in; the sign-in service's own events
 // (terms of service, password and e-mail checks) have nothing to object and answer with no errors and no
@@ -28,6 +28,11 @@ namespace GameSparks.Core
             switch (type)
             {
                 case ".AuthenticationRequest":
+                    if (string.IsNullOrEmpty(request.GetString("userName")) || string.IsNullOrEmpty(request.GetString("password")))
+                    {
+                        response.BaseData["error"] = new Dictionary<string, object> { { "DETAILS", "UNRECOGNISED" } };
+                        break;
+                    }
                     SignIn(request.GetString("userName"), null, response);
                     break;
                 case ".RegistrationRequest":
