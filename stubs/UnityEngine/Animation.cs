@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (stubs/UnityEngine): Animator, Animation, particles and audio as plain holders:
-// parameters and states are kept as set, nothing is animated, emitted or played.
+// parameters and states are kept as set, nothing is animated, emitted or played (a blank animator enters its state, see Animator).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -53,8 +53,8 @@ namespace UnityEngine
         public void SetInteger(int id, int value) => parameters[id] = value;
         public int GetInteger(string name) => Get<int>(StringToHash(name));
         public int GetInteger(int id) => Get<int>(id);
-        public void SetTrigger(string name) => parameters[StringToHash(name)] = true;
-        public void SetTrigger(int id) => parameters[id] = true;
+        public void SetTrigger(string name) => SetTrigger(StringToHash(name));
+        public void SetTrigger(int id) { parameters[id] = true; Replay(); }
         public void ResetTrigger(string name) => parameters.Remove(StringToHash(name));
         public void ResetTrigger(int id) => parameters.Remove(id);
 
@@ -63,7 +63,7 @@ namespace UnityEngine
         public void Play(string stateName, int layer, float normalizedTime) => Play(StringToHash(stateName), layer, normalizedTime);
         public void Play(int stateNameHash) => Play(stateNameHash, -1, 0);
         public void Play(int stateNameHash, int layer) => Play(stateNameHash, layer, 0);
-        public void Play(int stateNameHash, int layer, float normalizedTime) { state = stateNameHash; stateTime = float.IsNegativeInfinity(normalizedTime) ? 0 : normalizedTime; }
+        public void Play(int stateNameHash, int layer, float normalizedTime) { state = stateNameHash; stateTime = float.IsNegativeInfinity(normalizedTime) ? 0 : normalizedTime; Replay(); }
         public void CrossFade(string stateName, float transitionDuration) => Play(stateName);
         public void CrossFade(string stateName, float transitionDuration, int layer) => Play(stateName, layer);
         public void CrossFade(string stateName, float transitionDuration, int layer, float normalizedTime) => Play(stateName, layer, normalizedTime);
@@ -80,8 +80,31 @@ namespace UnityEngine
         public void SetLayerWeight(int layerIndex, float weight) { }
         public int GetLayerIndex(string layerName) => 0;
         public string GetLayerName(int layerIndex) => "Base Layer";
-        public T GetBehaviour<T>() where T : StateMachineBehaviour => behaviours.OfType<T>().FirstOrDefault();
-        public T[] GetBehaviours<T>() where T : StateMachineBehaviour => behaviours.OfType<T>().ToArray();
+        public T GetBehaviour<T>() where T : StateMachineBehaviour => GetBehaviours<T>().FirstOrDefault();
+        public T[] GetBehaviours<T>() where T : StateMachineBehaviour
+        {
+            if (owner != null && owner.blank && !behaviours.OfType<T>().Any() && !typeof(T).IsAbstract) behaviours.Add(ScriptableObject.CreateInstance<T>());
+            return behaviours.OfType<T>().ToArray();
+        }
+
+        // a blank animator (its controller is art that is not shipped) holds, blank, the behaviours its code asks for,
+        // and plays its blank animation to its end: on the frame after it is enabled or played, it enters its state
+        bool entering;
+        internal override void Enabled() => Replay();
+        void Replay()
+        {
+            if (owner == null || !owner.blank) return;
+            entering = true;
+            StandIn.Animate(this);
+        }
+        internal bool EnterState()
+        {
+            if (!entering || !isActiveAndEnabled) return true;
+            entering = false;
+            var info = GetCurrentAnimatorStateInfo(0);
+            foreach (var b in behaviours.ToArray()) b.OnStateEnter(this, info, 0);
+            return true;
+        }
     }
 
     public abstract class StateMachineBehaviour : ScriptableObject

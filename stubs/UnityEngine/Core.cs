@@ -173,8 +173,8 @@ namespace UnityEngine
         {
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (var t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (t != null && GetComponent(t) == null) AddComponent(t);
-            if (typeof(Transform).IsAssignableFrom(type)) return GetComponent(type) ?? transform;
+                    if (t != null && FindComponent(t) == null) AddComponent(t);
+            if (typeof(Transform).IsAssignableFrom(type)) return FindComponent(type) ?? transform;
             var c = (Component)Activator.CreateInstance(type, true);
             if (c is MonoBehaviour) SerializedDefaults(c, blank ? this : null);
             AddInternal(c);
@@ -183,7 +183,8 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-        public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
+        public Component GetComponent(Type type) => FindComponent(type) ?? BlankOwnPart(type);
+        internal Component FindComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
         public T[] GetComponents<T>() => GetComponents(typeof(T)).Cast<T>().ToArray();
         public Component[] GetComponents(Type type) => components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
@@ -206,19 +207,36 @@ namespace UnityEngine
                         if (f.IsInitOnly || f.IsNotSerialized || (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) || f.GetValue(o) != null) continue;
                         var ft = f.FieldType;
                         if (ft == typeof(string)) f.SetValue(o, "");
-                        else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
+                        else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(o, BlankArray(ft.GetElementType(), blankOwner));
                         else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(o, Activator.CreateInstance(ft));
                         else if (ft.IsClass && !ft.IsAbstract && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
                         { var v = Activator.CreateInstance(ft); SerializedDefaults(v, blankOwner); f.SetValue(o, v); }
                         else if (blankOwner == null || fillDepth > 3) continue;
                         else if (ft == typeof(GameObject)) f.SetValue(o, blankOwner.BlankChild(f.Name, true));
                         else if (typeof(Transform).IsAssignableFrom(ft)) f.SetValue(o, blankOwner.BlankChild(f.Name, true).transform);
-                        else if (typeof(Component).IsAssignableFrom(ft)) f.SetValue(o, blankOwner.GetComponent(ft) ?? blankOwner.BlankPart(ft));
+                        else if (typeof(Component).IsAssignableFrom(ft)) f.SetValue(o, blankOwner.FindComponent(ft) ?? blankOwner.BlankPart(ft));
                         else if (typeof(ScriptableObject).IsAssignableFrom(ft) && !ft.IsAbstract)
                         { var so = ScriptableObject.CreateInstance(ft); so.name = f.Name; SerializedDefaults(so, blankOwner); f.SetValue(o, so); }
                     }
             }
             finally { fillDepth--; }
+        }
+
+        // an empty array; a blank placeholder's array of serializable settings holds one blank entry
+        static Array BlankArray(Type element, GameObject blankOwner)
+        {
+            bool entry = blankOwner != null && element.IsClass && element.IsSerializable && element.Assembly != typeof(GameObject).Assembly
+                && !typeof(Object).IsAssignableFrom(element) && element != typeof(string) && element.GetConstructor(Type.EmptyTypes) != null;
+            var array = Array.CreateInstance(element, entry ? 1 : 0);
+            if (entry) { var v = Activator.CreateInstance(element); SerializedDefaults(v, blankOwner); array.SetValue(v, 0); }
+            return array;
+        }
+
+        // a blank placeholder holds, blank, the part its code asks it for
+        Component BlankOwnPart(Type type)
+        {
+            if (!blank || dying || destroyed || type.IsAbstract || type.IsInterface || !typeof(Component).IsAssignableFrom(type) || typeof(Transform).IsAssignableFrom(type) || type.GetConstructor(Type.EmptyTypes) == null) return null;
+            return AddComponent(type);
         }
 
         // a blank child object, inactive until its parts are in (active: at once)
@@ -328,24 +346,90 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive) => owner.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => owner.GetComponentInParent<T>();
 
+        // as Unity's Instantiate: the copy's serialized fields are copies of the original's (lists, arrays and
+        // serializable classes too), its other fields hold what a new script starts with
         internal virtual Component CopyFor(GameObject copy)
         {
             var c = (Component)Copy();
             c.owner = copy;
             c.ResetCopy();
+            if (this is MonoBehaviour)
+            {
+                var fresh = Activator.CreateInstance(GetType(), true);
+                foreach (var f in ScriptFields(GetType()))
+                    f.SetValue(c, IsSerialized(f) ? CopySerialized(f.GetValue(this), 0) : f.GetValue(fresh));
+            }
             return c;
         }
         internal virtual void ResetCopy() { }
 
-        // point fields that refer to objects of the copied hierarchy at their copies, as Unity's Instantiate does
-        internal void RemapReferences(Dictionary<Object, Object> map)
+        static IEnumerable<FieldInfo> ScriptFields(Type type)
         {
-            for (var t = GetType(); t != null && t != typeof(Component); t = t.BaseType)
-            {
-                if (t.Assembly == typeof(Component).Assembly) continue;
+            for (var t = type; t != null && t.Assembly != typeof(Component).Assembly && t != typeof(object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (typeof(Object).IsAssignableFrom(f.FieldType) && f.GetValue(this) is Object v && map.TryGetValue(v, out var to)) f.SetValue(this, to);
+                    yield return f;
+        }
+
+        static bool IsSerialized(FieldInfo f) =>
+            !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && IsSerializable(f.FieldType, 0);
+
+        static bool IsSerializable(Type t, int depth)
+        {
+            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
+            if (t.IsArray) return t.GetArrayRank() == 1 && depth == 0 && IsSerializable(t.GetElementType(), 1);
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return depth == 0 && IsSerializable(t.GetGenericArguments()[0], 1);
+            if (typeof(Delegate).IsAssignableFrom(t) || t.IsInterface || t.IsAbstract) return false;
+            if (t.Assembly == typeof(Component).Assembly) return true;
+            return t.IsSerializable && !(t.Namespace ?? "").StartsWith("System");
+        }
+
+        static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+        static object CopySerialized(object v, int depth)
+        {
+            if (v == null || v is string || v is Object || v.GetType().IsValueType || depth > 10) return v;
+            if (v is Array a)
+            {
+                var copy = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
+                for (int i = 0; i < a.Length; i++) copy.SetValue(CopySerialized(a.GetValue(i), depth + 1), i);
+                return copy;
             }
+            if (v is System.Collections.IList list && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>))
+            {
+                var copy = (System.Collections.IList)Activator.CreateInstance(v.GetType());
+                foreach (var e in list) copy.Add(CopySerialized(e, depth + 1));
+                return copy;
+            }
+            if (v.GetType().Assembly == typeof(Component).Assembly) return v;
+            var clone = memberwiseClone.Invoke(v, null);
+            foreach (var f in ScriptFields(v.GetType()))
+                if (IsSerialized(f)) f.SetValue(clone, CopySerialized(f.GetValue(v), depth + 1));
+            return clone;
+        }
+
+        // point fields that refer to objects of the copied hierarchy at their copies, as Unity's Instantiate does,
+        // in the copy's own serialized lists, arrays and serializable classes too
+        internal void RemapReferences(Dictionary<Object, Object> map) => Remap(this, map, 0);
+
+        static object Remap(object o, Dictionary<Object, Object> map, int depth)
+        {
+            if (o is Object obj && !(o is Component && depth == 0)) return map.TryGetValue(obj, out var to) ? to : o;
+            if (o == null || o is string || o.GetType().IsValueType || depth > 10) return o;
+            if (o is System.Collections.IList list && (o is Array || o.GetType().IsGenericType && o.GetType().GetGenericTypeDefinition() == typeof(List<>)))
+            {
+                for (int i = 0; i < list.Count; i++) list[i] = Remap(list[i], map, depth + 1);
+                return o;
+            }
+            if (o.GetType().Assembly == typeof(Component).Assembly && depth > 0) return o;
+            foreach (var f in ScriptFields(o.GetType()))
+            {
+                var v = f.GetValue(o);
+                if (v is Object || v != null && !(v is string) && !v.GetType().IsValueType && IsSerialized(f))
+                {
+                    var to = Remap(v, map, depth + 1);
+                    if (!ReferenceEquals(to, v)) f.SetValue(o, to);
+                }
+            }
+            return o;
         }
 
         internal override void DestroyNow()

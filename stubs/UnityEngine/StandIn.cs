@@ -11,6 +11,7 @@ namespace UnityEngine
         public const float FrameTime = 1f / 60f;
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static readonly List<(Object obj, float at)> destroyQueue = new List<(Object, float)>();
+        static readonly List<Animator> animating = new List<Animator>();
 
         // set by Application.Quit: the start ends its loop
         public static bool QuitRequested { get; set; }
@@ -28,8 +29,9 @@ namespace UnityEngine
         internal static void Register(MonoBehaviour b) { if (!behaviours.Contains(b)) behaviours.Add(b); }
         internal static void Unregister(MonoBehaviour b) => behaviours.Remove(b);
         internal static void QueueDestroy(Object obj, float at) => destroyQueue.Add((obj, at));
+        internal static void Animate(Animator animator) { if (!animating.Contains(animator)) animating.Add(animator); }
 
-        // one frame: Start (before a behaviour's first Update), Update, Invoke, coroutines, LateUpdate,
+        // one frame: Start (before a behaviour's first Update), Update, blank animators' states, Invoke, coroutines, LateUpdate,
         // end-of-frame coroutines, then the objects whose Destroy is due
         public static void Frame()
         {
@@ -38,6 +40,7 @@ namespace UnityEngine
             foreach (var b in all)
                 if (!b.started && b.isActiveAndEnabled && !b.destroyed) { b.started = true; b.CallByName("Start", null); }
             foreach (var b in all) if (b.started && b.isActiveAndEnabled && !b.destroyed) b.CallByName("Update", null);
+            foreach (var a in animating.ToArray()) if (a.EnterState()) animating.Remove(a);
             foreach (var b in all) if (b.isActiveAndEnabled && !b.destroyed) b.RunInvokes();
             RunCoroutines(all, false);
             foreach (var b in all) if (b.started && b.isActiveAndEnabled && !b.destroyed) b.CallByName("LateUpdate", null);
@@ -66,6 +69,7 @@ namespace UnityEngine
             foreach (var go in GameObject.live.ToArray()) if (go.transform.parent == null) go.DestroyNow();
             behaviours.Clear();
             destroyQueue.Clear();
+            animating.Clear();
             QuitRequested = false;
             PlayerPrefs.Forget();
             Time.Restart();
