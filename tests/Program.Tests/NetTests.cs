@@ -5,6 +5,8 @@ using Common.Net;
 using Common.Net.MailSystem;
 using Common.PlayerAccount.Almanac;
 using Common.Promotion;
+using Common.Screens.Chat;
+using Common.Shop;
 using Common.Unity.Utilities;
 using GameSparks.Api.Responses;
 using GameSparks.Core;
@@ -116,10 +118,11 @@ namespace Program.Tests
             Assert.Equal(MatchConnectingComponent.MatchMakingState.NotRunning, match.MatchMakingStatus);
         }
 
-        // Job 10: the friends, mail and guild requests come back through their callbacks (the stand-in has no cloud
-        // code: each answer takes the code's error path, with empty lists); a report goes out and expects no answer.
+        // Job 10: the friends, mail, guild and chat requests come back through their callbacks (the stand-in has no cloud
+        // code: each answer takes the code's error path, with empty lists, and a name the chat looks up is nobody's); a
+        // report goes out and expects no answer; a lobby chat message goes out as a team message, which the service takes.
         [Fact]
-        public void FriendsMailGuildAndReportRequestsComeBackThroughTheirCallbacks()
+        public void FriendsMailGuildChatAndReportRequestsComeBackThroughTheirCallbacks()
         {
             Start();
             GameSparksSender sender = CommonNetworking.Instance.GameSparksSender;
@@ -133,26 +136,43 @@ namespace Program.Tests
             sender.SendGetListOfLatestMails(0, (index, m) => mails = m);
             sender.SendGetGuildsSortedByMemberCount(0, g => guilds = g);
             sender.SendReport("bob", Common.PlayerAccount.Blacklist.ReportReason.ANTI_SOCIAL, "rude");
+            ChatController chat = MonoBehaviourSingleton<ChatController>.Instance;
+            PlayerIDNamePair? whisperTo = null;
+            chat.FindPlayerName("Bob", p => whisperTo = p);
+            chat.Whisper("bob", "hi");
+            chat.CreateLobbyChat();
+            chat.LobbyChat.SendMessage("hello lobby");
 
-            Assert.True(StandIn.RunUntil(() => friends != null && mails != null && guilds != null && errors.Count == 3, 60));
+            Assert.True(StandIn.RunUntil(() => friends != null && mails != null && guilds != null && whisperTo != null && errors.Count == 4, 60));
+            StandIn.Frame();
             Assert.Empty(friends);
             Assert.Empty(mails);
             Assert.Empty(guilds);
+            Assert.Equal("", whisperTo.Value.playerId);
+            Assert.Equal(4, errors.Count); // friendship, mails, guilds, the whisper; the lobby message has none
             Assert.All(errors, e => Assert.Equal(ErrorCode.Unknown, e));
         }
 
-        // Job 11: a ranking comes back from the leaderboard; the almanac, as the server sends it, is kept on this
+        // Job 11: a ranking comes back from the leaderboard, the tournaments (none: the service holds no tournament script)
+        // from theirs; an achievement counted on the server is kept with the player's details; the almanac, as the server sends it, is kept on this
         // machine and the AlmanacController of the next start serves its entries by id and game.
         [Fact]
         public void RankingsAndTheAlmanacKeptOnThisMachine()
         {
             Start();
+            CommonNetworking.Instance.Authentication.LoginWithDevice();
+            Assert.True(StandIn.RunUntil(() => CommonNetworking.Instance.Authentication.AuthType == AuthenticationType.Device, 60));
             List<Common.LeaderboardEntry> ranking = null;
             ErrorCode rankingError = ErrorCode.Unknown;
             CommonNetworking.Instance.GameSparksSender.SendGetPlayerLeaderboardForExpansion(ExpansionsEnum.CyrevioBaseGame, 10, 0, false,
                 (entries, error) => { ranking = entries; rankingError = error; });
-            Assert.True(StandIn.RunUntil(() => ranking != null, 60));
+            List<TournamentInformation> tournaments = null;
+            CommonNetworking.Instance.GameSparksSender.SendGetListOfTournaments(t => tournaments = t);
+            CommonNetworking.Instance.LocalPlayer.Achievements.IncreaseAchievementProgress(AchievementId.COMMON_ROAD_BUILDER);
+            Assert.True(StandIn.RunUntil(() => ranking != null && tournaments != null, 60));
             Assert.Equal(ErrorCode.None, rankingError);
+            Assert.Empty(tournaments);
+            Assert.Equal(1, Assert.Single(CommonNetworking.Instance.LocalPlayer.Details.EarnedAchievements).Progress);
 
             GSData answer = GSObject.FromJson("{\"almanac\":[" +
                 "{\"category\":\"Robber\",\"entries\":[{\"id\":\"almanac_44\",\"headline\":\"Robber\",\"content\":\"Moves on a 7.\"}]}," +
@@ -173,11 +193,22 @@ namespace Program.Tests
         }
 
         // Job 12: a promotion code goes out through PromotionManager; a code the service does not know ends as
-        // PromotionCodeResults.UNKNOWN_ERROR without a promotion.
+        // PromotionCodeResults.UNKNOWN_ERROR without a promotion. The shop content comes from the service: a category's
+        // products (none here: an error, no category) and a booster bought with the player's coins (nothing bought).
         [Fact]
-        public void APromotionCodeTheServiceDoesNotKnowIsAnUnknownError()
+        public void APromotionCodeTheServiceDoesNotKnowIsAnUnknownErrorAndTheShopSellsNothing()
         {
             Start();
+            bool listed = false;
+            ProductCategory coins = null;
+            CommonNetworking.Instance.GameSparksSender.SendGetListOfProducts(ProductCategoryEnum.Coins, c => { listed = true; coins = c; });
+            List<Product> bought = null;
+            var booster = new Product("booster_1", "Booster", "100", "", "", false, true, false, ProductCategoryEnum.Booster, "coins", 1);
+            MonoBehaviourSingleton<ShopContentController>.Instance.Purchase(booster, p => bought = p);
+            Assert.True(StandIn.RunUntil(() => listed && bought != null, 60));
+            Assert.Null(coins);
+            Assert.Empty(bought);
+
             var promotions = new GameObject("Promotions").AddComponent<PromotionManager>();
             PromotionCodeResults result = (PromotionCodeResults)(-1);
             Promotion promotion = null;
