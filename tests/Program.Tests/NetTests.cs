@@ -74,19 +74,28 @@ namespace Program.Tests
             Assert.False(news.SeenByPlayer);
             Assert.Equal("Hi", news.Title);
         }
-            // Job 2: signing in through CommonNetworking, GameSparksSender and the service stand-in.
+        // Job 2: signing in through CommonNetworking, GameSparksSender and the service stand-in: a new account is
+        // registered with its display name, then the player signs in with the device, with e-mail and password, and
+        // sets a new display name.
         [Fact]
-        public void SignInWithEmailAndPasswordThenWithTheDeviceAndSetTheDisplayName()
+        public void RegisterThenSignInWithTheDeviceAndWithEmailAndPasswordAndSetTheDisplayName()
         {
             Start();
             Authentication auth = CommonNetworking.Instance.Authentication;
 
-            auth.LoginWithCredentials("Ann@Example.org", "secret1", null);
-            Assert.True(StandIn.RunUntil(() => auth.AuthType == AuthenticationType.Credentials, 60));
-            Assert.Equal("ann@example.org", CommonNetworking.Instance.LocalPlayer.Details.Id);
+            PlayerDetailsResponse registered = null;
+            auth.RegisterWithCredentials("Cid@Example.org", "secret1", "Cid", r => registered = r);
+            Assert.True(StandIn.RunUntil(() => registered != null, 60));
+            Assert.False(registered.HasError());
+            Assert.Equal(AuthenticationType.Credentials, auth.AuthType);
+            Assert.Equal("Cid", CommonNetworking.Instance.LocalPlayer.Details.Name);
 
             auth.LoginWithDevice();
             Assert.True(StandIn.RunUntil(() => auth.AuthType == AuthenticationType.Device, 60));
+
+            auth.LoginWithCredentials("Ann@Example.org", "secret1", null);
+            Assert.True(StandIn.RunUntil(() => auth.AuthType == AuthenticationType.Credentials, 60));
+            Assert.Equal("ann@example.org", CommonNetworking.Instance.LocalPlayer.Details.Id);
 
             ErrorCode named = ErrorCode.Unknown;
             CommonNetworking.Instance.GameSparksSender.SendSetDisplayName("Berta", e => named = e);
