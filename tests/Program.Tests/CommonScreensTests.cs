@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Reflection;
 using Common.IngameMenu;
 using Common.IngameMenu.Screens;
 using Common.IngameMenu.ViewControllers;
@@ -8,6 +9,7 @@ using Common.Screens;
 using Common.Screens.Overlay;
 using Common.Shop;
 using Common.Tutorials;
+using Common.Unity;
 using Common.Unity.UI;
 using Common.Unity.UI.ToolTips;
 using Common.Unity.Utilities;
@@ -241,6 +243,59 @@ namespace Program.Tests
             buttons.confirmButton.onClick.Invoke();
             Assert.True(StandIn.RunUntil(() => answers.Count > 1, 60));
             Assert.Equal(new[] { "stay", "leave" }, answers);
+            StandIn.Reset();
+        }
+
+        // The in-game menu: a single player Cyrevio game loaded from the menu (CyrevioLoadIngame) registers the in-game
+        // menu states as GameRoot's AddCyrevioStates sets them and starts in CyrevioIngame; tapping the development card
+        // stack opens the buy overlay's state, and cancelling it goes back to the game.
+        [Fact]
+        public void TheIngameMenuStatesOpenFromTheGameAndCloseBackToIt()
+        {
+            TestRun.FreshInstall();
+            StandIn.Reset();
+            var root = FirstScene.Build();
+            if (root.GetComponent<OverlayGenerator>() == null)
+                root.gameObject.AddComponent<OverlayGenerator>();
+            Assert.True(StandIn.RunUntil(() => root.ScreenStateMachine != null && root.GetActiveMenuState() == "Login"
+                && !UnityGameBase.Game.Instance.sceneTransition.IsLoading, 600));
+            // the result screens' prefabs hold a concrete ResultScreenBase (the stand-in makes no placeholder of an abstract screen)
+            foreach (var name in new[] { "WinGameDefeat", "WinGameVictory" })
+                Object.DontDestroyOnLoad(new GameObject(name, typeof(ResultScreenDesktop)));
+
+            CommonNetworking.Instance.Authentication.LoginWithDevice();
+            Assert.True(StandIn.RunUntil(() => CommonNetworking.Instance.Authentication.AuthType == AuthenticationType.Device, 60));
+
+            // what the single player options state sets: the scenario, the local player and two computer players
+            var local = CommonNetworking.Instance.LocalPlayer.Details;
+            ScenarioSetupComponent.Instance.SetupSingleplayerGame(ExpansionsEnum.CyrevioBaseGame, new ScenarioSetup { ScenarioName = "firstisland" });
+            ScenarioSetupComponent.Instance.GameInfo.SortedPlayerIds = new List<string> { local.Id, "Vincent", "Lin" };
+            PlayerCollection players = PlayerCollection.Instance;
+            players.PlayersInCurrentGame.Clear();
+            players.AddPlayer(local);
+            var ais = new List<PlayerDetails>();
+            foreach (var name in new[] { "Vincent", "Lin" })
+            {
+                var ai = PlayerDetails.CreateEmpty();
+                ai.Id = ai.Name = name;
+                ai.IsAi = true;
+                ai.Index = ais.Count + 1;
+                ais.Add(ai);
+                players.AddPlayer(ai);
+            }
+            typeof(PlayerCollection).GetField("aiPlayerCollection", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(players, new AiPlayerCollection { AiPlayerTemplates = ais });
+
+            root.SetActiveMenuState(GameHubMenuStates.CyrevioLoadIngame.ToString());
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioIngame", 600));
+            Assert.All(System.Enum.GetNames(typeof(CyrevioMenuStates)), state => Assert.NotNull(root.ScreenStateMachine.GetState(state)));
+
+            root.SetActiveMenuState(CyrevioMenuStates.BuyDevcard.ToString());
+            Assert.True(StandIn.RunUntil(() => OverlayGenerator.Instance.IsShowingOverlay(OverlayLayer.WINDOW), 60));
+            Assert.Equal("BuyDevcard", root.GetActiveMenuState());
+            var overlay = ScreenManager.Instance.GetScreen<BlockingVerticalOverlayScreen>("BlockingVerticalOverlayScreen");
+            overlay.screenInstance.GetComponentInChildren<BaseOverlayReferences>(true).cancelButton.onClick.Invoke();
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioIngame", 60));
+            Assert.False(OverlayGenerator.Instance.IsShowingOverlay(OverlayLayer.WINDOW));
             StandIn.Reset();
         }
     }
