@@ -74,6 +74,19 @@ namespace Program.Tests
             Assert.False(news.SeenByPlayer);
             Assert.Equal("Hi", news.Title);
         }
+        // The account's expansion flags: a player owns exactly the expansions whose bits the server set (bought or
+        // through a promotion), so the base game alone opens neither Seafarers nor Rivals.
+        [Fact]
+        public void AnAccountOwnsOnlyTheExpansionsItsFlagsName()
+        {
+            long baseGame = (long)ExpansionsEnum.CyrevioBaseGame;
+            Assert.True(Expansions.HasPlayerExpansion(ExpansionsEnum.CyrevioBaseGame, baseGame));
+            Assert.False(Expansions.HasPlayerExpansion(ExpansionsEnum.CyrevioSeafarer, baseGame));
+            Assert.False(Expansions.HasPlayerExpansion(ExpansionsEnum.RivalsBaseGame, baseGame));
+            Assert.False(Expansions.HasPlayerExpansion(ExpansionsEnum.CyrevioSeafarer, (long)ExpansionsEnum.CyrevioCitiesAndKnights));
+            Assert.True(Expansions.HasPlayerExpansion(ExpansionsEnum.RivalsBaseGame, baseGame, (long)ExpansionsEnum.RivalsBaseGame));
+        }
+
         // Job 2: signing in through CommonNetworking, GameSparksSender and the service stand-in: a new account is
         // registered with its display name, then the player signs in with the device, with e-mail and password, and
         // sets a new display name.
