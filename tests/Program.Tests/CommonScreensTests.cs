@@ -259,9 +259,6 @@ namespace Program.Tests
                 root.gameObject.AddComponent<OverlayGenerator>();
             Assert.True(StandIn.RunUntil(() => root.ScreenStateMachine != null && root.GetActiveMenuState() == "Login"
                 && !UnityGameBase.Game.Instance.sceneTransition.IsLoading, 600));
-            // the result screens' prefabs hold a concrete ResultScreenBase (the stand-in makes no placeholder of an abstract screen)
-            foreach (var name in new[] { "WinGameDefeat", "WinGameVictory" })
-                Object.DontDestroyOnLoad(new GameObject(name, typeof(ResultScreenDesktop)));
 
             CommonNetworking.Instance.Authentication.LoginWithDevice();
             Assert.True(StandIn.RunUntil(() => CommonNetworking.Instance.Authentication.AuthType == AuthenticationType.Device, 60));

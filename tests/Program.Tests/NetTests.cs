@@ -87,14 +87,21 @@ namespace Program.Tests
             Assert.True(Expansions.HasPlayerExpansion(ExpansionsEnum.RivalsBaseGame, baseGame, (long)ExpansionsEnum.RivalsBaseGame));
         }
 
-        // Job 2: signing in through CommonNetworking, GameSparksSender and the service stand-in: a new account is
-        // registered with its display name, then the player signs in with the device, with e-mail and password, and
-        // sets a new display name.
+        // Job 2: signing in through CommonNetworking, GameSparksSender and the service stand-in: without an e-mail or
+        // password the service refuses and the code gives its own error; a new account is registered with its display
+        // name, then the player signs in with the device, with e-mail and password, and sets a new display name.
         [Fact]
         public void RegisterThenSignInWithTheDeviceAndWithEmailAndPasswordAndSetTheDisplayName()
         {
             Start();
             Authentication auth = CommonNetworking.Instance.Authentication;
+
+            var refused = new List<PlayerDetailsResponse>();
+            auth.LoginWithCredentials("", "secret1", refused.Add);
+            auth.LoginWithCredentials("ann@example.org", "", refused.Add);
+            Assert.True(StandIn.RunUntil(() => refused.Count == 2, 60));
+            Assert.All(refused, r => Assert.True(r.IsError(ErrorCode.AccountDoesntExistOrWrongPassword)));
+            Assert.Equal(AuthenticationType.none, auth.AuthType);
 
             PlayerDetailsResponse registered = null;
             auth.RegisterWithCredentials("Cid@Example.org", "secret1", "Cid", r => registered = r);
