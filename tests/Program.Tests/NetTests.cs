@@ -182,11 +182,11 @@ namespace Program.Tests
             Assert.All(errors, e => Assert.Equal(ErrorCode.Unknown, e));
         }
 
-        // Job 11: a ranking comes back from the leaderboard, the tournaments (none: the service holds no tournament script)
-        // from theirs; an achievement counted on the server is kept with the player's details; the almanac, as the server sends it, is kept on this
-        // machine and the AlmanacController of the next start serves its entries by id and game.
+        // Job 11: a ranking comes back from the leaderboard, the tournaments from theirs (none: the service holds no
+        // tournament script); an achievement counted on the server is kept with the player's details; the almanac, as
+        // the server sends it, is kept on this machine and the AlmanacController of the next start serves its entries.
         [Fact]
-        public void RankingsAndTheAlmanacKeptOnThisMachine()
+        public void RankingsTournamentsAchievementsAndTheAlmanacKeptOnThisMachine()
         {
             Start();
             CommonNetworking.Instance.Authentication.LoginWithDevice();
