@@ -49,7 +49,7 @@ namespace Player
             typeof(Rivals.Unity.RivalsCardFanComponent), typeof(Rivals.Unity.RivalsCardClick), typeof(Rivals.Unity.RivalsActionButton),
             typeof(Rivals.Unity.RivalsStackSearchManager), typeof(Rivals.GameLogic.Model.RivalsHandleCardToolTip), typeof(Rivals.Unity.RivalsOverlayController),
             typeof(Rivals.Unity.DiceSelectionUI), typeof(Rivals.Unity.RivalsCardTextures), typeof(Rivals.Unity.AnimationManager),
-            typeof(Rivals.Unity.RivalsDicesComponent), typeof(Rivals.Unity.Components.RivalsGameComponent),
+            typeof(Rivals.Unity.RivalsDicesComponent), typeof(VFXOptionManager), typeof(RivalsColorHelper), typeof(Rivals.Unity.Components.RivalsGameComponent),
         };
 
         public static GameRoot Build()

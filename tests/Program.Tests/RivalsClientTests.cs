@@ -33,7 +33,8 @@ namespace Program.Tests
             return asset;
         }
 
-        static void SetPrefabs(GameObject asset, Dictionary<string, GameObject> prefabs)
+        // sets each field named in data of each part the asset holds
+        static void SetSceneData(GameObject asset, Dictionary<string, object> data)
         {
             foreach (var part in asset.GetComponentsInChildren<MonoBehaviour>(true))
             {
@@ -41,7 +42,7 @@ namespace Program.Tests
                 {
                     foreach (var f in t.GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly))
                     {
-                        if (f.FieldType == typeof(GameObject) && prefabs.ContainsKey(f.Name)) f.SetValue(part, prefabs[f.Name]);
+                        if (data.ContainsKey(f.Name) && f.FieldType.IsInstanceOfType(data[f.Name])) f.SetValue(part, data[f.Name]);
                     }
                 }
             }
@@ -53,7 +54,7 @@ namespace Program.Tests
             typeof(Rivals.DragInput.RivalsDragInputManager), typeof(RivalsDrawStackMenuComponent), typeof(RivalsBuildMenu), typeof(RivalsProceduralCardStacks),
             typeof(RivalsPrincipalitysComponent), typeof(RivalsCardFanComponent), typeof(RivalsCardClick), typeof(RivalsActionButton),
             typeof(RivalsStackSearchManager), typeof(RivalsHandleCardToolTip), typeof(RivalsOverlayController), typeof(DiceSelectionUI),
-            typeof(RivalsCardTextures), typeof(AnimationManager), typeof(RivalsDicesComponent),
+            typeof(RivalsCardTextures), typeof(AnimationManager), typeof(RivalsDicesComponent), typeof(VFXOptionManager), typeof(RivalsColorHelper),
         };
 
         // the program started (GameRoot's first scene, with the Rivals scenario and the computer player the scenes hold), then
@@ -104,17 +105,28 @@ namespace Program.Tests
             rivals.RivalsServer = ingame.AddComponent<RivalsServerComponent>();
             rivals.uiPlayerController = ui;
 
-            // the scene's prefabs: a card (on the table, in the hand fan, in a stack) and a card stack, each a blank placeholder
-            // holding its scripts, and the parts of the table and the HUD, each a blank placeholder holding its script with the
-            // prefab references the scene gives it
+            // the scene's data: its prefabs, each a blank placeholder holding its scripts (a card on the table, in the hand fan and
+            // in a stack, its canvas with the images of its four edges, a card stack, the highlight of the visual effects' set),
+            // then the parts of the table and the HUD, each a blank placeholder holding its script with the data the scene gives it
             var card = Prefab("RivalsCard", typeof(QuadGridAlignedGameComponent), typeof(RivalsGameCardComponent), typeof(Rivals.DragInput.DragAndDropHandler), typeof(RivalsCardAnimator));
-            var prefabs = new Dictionary<string, GameObject> { ["cardPrefab"] = card, ["rivalsCardPrefab"] = card };
-            var stackPrefab = prefabs["stackPrefab"] = Prefab("RivalsCardStack", typeof(RivalsGameStackComponent));
-            SetPrefabs(stackPrefab, prefabs);
+            var highlight = Prefab("Highlight", typeof(Common.Unity.UI.HighlightColorHelper));
+            var vfx = ScriptableObject.CreateInstance<VFXOptionSet>();
+            Set(vfx, "rivalsCardHighlight", highlight);
+            Set(vfx, "rivalsStackHighlight", highlight);
+            var prefabs = new Dictionary<string, object>
+            {
+                ["cardPrefab"] = card, ["rivalsCardPrefab"] = card, ["cardUIPrefab"] = Prefab("RivalsCardUI", typeof(RivalsCardUI)),
+                ["edgeImages"] = Enumerable.Range(0, 4).Select(i => new Common.Unity.UI.ListOfImage()).ToList(), ["options"] = new List<VFXOptionSet> { vfx },
+            };
+            var stackPrefab = Prefab("RivalsCardStack", typeof(RivalsGameStackComponent));
+            prefabs["stackPrefab"] = stackPrefab;
+            SetSceneData(card, prefabs);
+            SetSceneData((GameObject)prefabs["cardUIPrefab"], prefabs);
+            SetSceneData(stackPrefab, prefabs);
             foreach (var part in ScenePartTypes)
             {
                 var asset = Prefab("RivalsIngame" + part.Name, part);
-                SetPrefabs(asset, prefabs);
+                SetSceneData(asset, prefabs);
                 Object.Instantiate(asset);
             }
             StandIn.Frame();
@@ -199,6 +211,12 @@ namespace Program.Tests
                 {
                     var last = state.IntermediateState.StartDrawCardsLastSelectedStack;
                     action.RivalsGameActionState.DrawStackInteraction.StackIndex = state.DrawStacks.FindIndex(s => s.ThemeSet == RivalsThemeSetTypes.BasicSet && s.Cards.Count > 0 && state.DrawStacks.IndexOf(s) != last);
+                    return action;
+                }
+                if (id == RivalsGameActionId.Base_CelebrationResourceChoice)
+                {
+                    var choice = action.RivalsGameActionState.CelebrationResourceChoice;
+                    choice.ChosenRegions = choice.PossibleRegions.Take(choice.TargetAmount).ToList();
                     return action;
                 }
                 if (id == RivalsGameActionId.Base_RollDice || id == RivalsGameActionId.Base_SkipSwapACard || id == RivalsGameActionId.Base_TurnFinished)
