@@ -15,7 +15,7 @@ namespace UnityEngine
         static int nextId;
         int instanceId = ++nextId;
         internal bool destroyed;
-        string objectName;
+        string objectName = "";
 
         public virtual string name { get => objectName; set => objectName = value; }
         public HideFlags hideFlags { get; set; }
@@ -192,8 +192,8 @@ namespace UnityEngine
         public Component GetComponentInChildren(Type type, bool includeInactive) => GetComponentsInChildren(type, includeInactive).FirstOrDefault() ?? BlankPart(type);
 
         // As Unity's serializer leaves a new script: no serialized string, array, list or serializable class is null.
-        // A blank placeholder (a prefab that is not shipped, see Resources) also holds, blank, the objects, parts and
-        // settings assets its fields name, a few levels deep (a part of the type on the same object serves).
+        // A blank placeholder (a prefab that is not shipped, see Resources) also holds, blank, the objects, parts, art
+        // (meshes, materials, ...) and settings assets its fields name, a few levels deep (a part of the type on the same object serves).
         [ThreadStatic] static int fillDepth;
         internal static void SerializedDefaults(object o, GameObject blankOwner)
         {
@@ -211,9 +211,12 @@ namespace UnityEngine
                         else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(o, Activator.CreateInstance(ft));
                         else if (ft.IsClass && !ft.IsAbstract && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
                         { var v = Activator.CreateInstance(ft); SerializedDefaults(v, blankOwner); f.SetValue(o, v); }
-                        else if (blankOwner == null || fillDepth > 3) continue;
+                        else if (blankOwner == null) continue;
                         else if (ft == typeof(GameObject)) f.SetValue(o, blankOwner.BlankChild(f.Name, true));
                         else if (typeof(Transform).IsAssignableFrom(ft)) f.SetValue(o, blankOwner.BlankChild(f.Name, true).transform);
+                        else if (typeof(Object).IsAssignableFrom(ft) && ft.Assembly == typeof(GameObject).Assembly && ft != typeof(Object) && !typeof(Component).IsAssignableFrom(ft) && !typeof(ScriptableObject).IsAssignableFrom(ft) && !ft.IsAbstract && ft.GetConstructor(Type.EmptyTypes) != null)
+                        { var art = (Object)Activator.CreateInstance(ft); art.name = f.Name; f.SetValue(o, art); }
+                        else if (fillDepth > 3) continue;
                         else if (typeof(Component).IsAssignableFrom(ft)) f.SetValue(o, blankOwner.FindComponent(ft) ?? blankOwner.BlankPart(ft));
                         else if (typeof(ScriptableObject).IsAssignableFrom(ft) && !ft.IsAbstract)
                         { var so = ScriptableObject.CreateInstance(ft); so.name = f.Name; SerializedDefaults(so, blankOwner); f.SetValue(o, so); }
