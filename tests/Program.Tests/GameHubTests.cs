@@ -1,5 +1,10 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using Common.GameLogic.Model;
 using Common.Net;
+using Common.Unity;
+using GameSparks.Core;
 using GameHub.Screens;
 using UnityEngine;
 using UnityGameBase.Core.XUI;
@@ -101,6 +106,119 @@ namespace Program.Tests
             refs.sendButton.onClick.Invoke();
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CreateNewPassword", 300));
             Assert.Equal("ann@example.org", GameHub.States.CreateNewPasswordState.Email);
+        }
+        // What the scenes and the service give the menu, which the stand-ins hold no copy of: the scenario catalog and
+        // the tutorials (ScenarioSetupCollection's scene data), the computer players and the almanac (from the service).
+        static ScenarioSetup Scenario(string name, int victoryPoints, bool tutorial = false)
+        {
+            var setup = new ScenarioSetup { ScenarioName = name };
+            Set(setup, "defaultVictoryPoints", victoryPoints);
+            Set(setup, "almanacID", "almanac_" + name);
+            Set(setup, "isTutorial", tutorial);
+            return setup;
+        }
+
+        static void Set(object target, string field, object value)
+        {
+            target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
+        }
+
+        static T Get<T>(object target, string field)
+        {
+            return (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+        }
+
+        // a click or drag as the EventSystem runs it: an exception in a listener is logged and the frame goes on (the
+        // screens whose art is not shipped, such as the player portraits, throw where they read it)
+        static void Ui(System.Action input)
+        {
+            try { input(); }
+            catch (System.Exception e) { Debug.LogException(e); }
+        }
+
+        static void Click(UnityEngine.UI.Button button)
+        {
+            Ui(button.onClick.Invoke);
+        }
+
+        // the program started on a fresh install, signed in with the device, in the main menu scene once its loading
+        // is done; the almanac the service sent before is kept on this machine
+        static GameRoot SignedIn()
+        {
+            TestRun.FreshInstall();
+            StandIn.Reset();
+            bool saved = false;
+            Common.GameLogic.Model.CommonCyrevioSerializer.SaveAlmanac(new Common.PlayerAccount.Almanac.Almanac(Common.PlayerAccount.Almanac.Category.CreateFromJson(GSObject.FromJson(
+                "{\"almanac\":[{\"category\":\"Scenarios\",\"entries\":[{\"id\":\"almanac_firstisland\",\"headline\":\"The first island\",\"content\":\"\"}]}]}")), 1), ok => saved = ok);
+            Assert.True(StandIn.RunUntil(() => saved, 60));
+            StandIn.Reset();
+            GameRoot root = Player.FirstScene.Build();
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
+            CommonNetworking.Instance.Authentication.LoginWithDevice();
+            Assert.True(StandIn.RunUntil(() => CommonNetworking.Instance.Authentication.AuthType == AuthenticationType.Device, 600));
+            StandIn.RunUntil(() => false, 30);
+            Assert.True(StandIn.RunUntil(() => !UnityGameBase.Game.Instance.sceneTransition.IsLoading, 600));
+            return root;
+        }
+
+        // the computer players as the service's GAME_GET_AI_PLAYERDETAILS answer lists them, one per difficulty
+        static void ComputerPlayers()
+        {
+            PlayerCollection.Instance.OnAiPlayerDetailsDownloaded(PlayerDetails.CreateListOfPlayerDetailsFromScriptData(GSObject.FromJson("{\"playerDetails\":[" +
+                "{\"userId\":\"Vincent_easy\",\"displayName\":\"Vincent\",\"isAi\":true,\"difficulty\":0}," +
+                "{\"userId\":\"Lin_hard\",\"displayName\":\"Lin\",\"isAi\":true,\"difficulty\":2}," +
+                "{\"userId\":\"Jean\",\"displayName\":\"Jean\",\"isAi\":true,\"difficulty\":1}]}")));
+        }
+
+        // Jobs 3 to 5, the set-up: single player chosen in the mode select (an account that owns the base game), a
+        // scenario started in the scenario select, the seats filled with the computer players and the victory points
+        // raised in the options; their start loads the ingame scene, where GameRoot hands on to CyrevioGameComponent.
+        // StartLogic: the game runs on the chosen scenario with those seats, difficulties and victory points.
+        [Fact]
+        public void TheSingleplayerGameChosenInTheMenuIsTheGameTheIngameSceneStarts()
+        {
+            GameRoot root = SignedIn();
+            Set(ScenarioSetupCollection.Instance, "cyrevioScenarios", new[] { Scenario("firstisland", 10) });
+            ComputerPlayers();
+            // the result screens (prefabs, not shipped) of the ingame states GameRoot adds
+            ScreenManager.Instance.GetScreen<Common.IngameMenu.Screens.ResultScreenDesktop>("WinGameVictory");
+            ScreenManager.Instance.GetScreen<Common.IngameMenu.Screens.ResultScreenDesktop>("WinGameDefeat");
+
+            root.SetActiveMenuState("CyrevioModeSelect");
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioModeSelect", 300));
+            var mode = ScreenManager.Instance.GetScreen<CommonModeSelectScreen>("CommonModeSelect").screenInstance.GetComponentInChildren<CommonModeSelectReferences>();
+            // without the base game the purchase check stays in force: the state offers the shop and stays
+            Click(mode.singleplayerButton.button);
+            StandIn.Frame();
+            Assert.Equal("CyrevioModeSelect", root.GetActiveMenuState());
+            Assert.True(Common.Screens.OverlayGenerator.Instance.IsShowingOverlay(Common.Screens.Overlay.OverlayLayer.WINDOW));
+            Common.Screens.OverlayGenerator.Instance.HideOverlays(Common.Screens.Overlay.OverlayLayer.WINDOW, null);
+            // the account owns the base game as the service reports it after a purchase
+            CommonNetworking.Instance.LocalPlayer.Details.ExpansionsFlags = (long)ExpansionsEnum.CyrevioBaseGame;
+            Click(mode.singleplayerButton.button);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioScenarioSelect", 300));
+
+            var select = ScreenManager.Instance.GetScreen<CommonScenarioSelectScreen>("CommonScenarioSelect");
+            select.GetAllEntries().Single().gameObject.GetComponentInChildren<Toggle>().isOn = true;
+            Click(Get<Button>(select.screenInstance.GetComponentInChildren<CommonScenarioSelectReferences>().scenarioRightPanel, "startButton"));
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioSingleplayerOptions", 300));
+
+            var options = ScreenManager.Instance.GetScreen<CommonSingleplayerOptionsScreen>("CommonSingleplayerOptions").screenInstance;
+            Ui(() => options.GetComponentInChildren<BaseCustomizableMatchReferences>().victoryPointsSlider.value = 2);
+            Click(options.GetComponentInChildren<BaseMatchReferences>().startButton);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioIngame", 600));
+
+            var seats = ScenarioSetupComponent.Instance.GameInfo.SortedPlayerIds;
+            Assert.Equal(CommonNetworking.Instance.LocalPlayer.Details.Id, seats[0]);
+            Assert.Equal(new[] { "Jean", "Lin_hard", "Vincent_easy" }, seats.Skip(1).OrderBy(id => id));
+            CommonGameState game = Cyrevio.Unity.Components.CyrevioGameComponent.Instance.CyrevioServer.gameLogic.GameState;
+            Assert.Equal("firstisland", game.Id);
+            Assert.Equal(12, game.CyrevioGameState.StaticState.VictoryPoints);
+            Assert.Equal(seats, game.CommonPlayerStates.OrderBy(p => p.SlotIdx).Select(p => p.CommunicationId));
+            var difficulty = new Dictionary<string, AIDifficulty> { { "Vincent_easy", AIDifficulty.Easy }, { "Lin_hard", AIDifficulty.Hard }, { "Jean", AIDifficulty.Normal } };
+            for (int seat = 1; seat < 4; seat++)
+                Assert.Equal(difficulty[seats[seat]], game.CyrevioGameState.Player[seat].AiDifficulty);
+            StandIn.Reset();
         }
     }
 }
