@@ -167,7 +167,7 @@ namespace Program.Tests
             PlayerCollection.Instance.OnAiPlayerDetailsDownloaded(PlayerDetails.CreateListOfPlayerDetailsFromScriptData(GSObject.FromJson("{\"playerDetails\":[" +
                 "{\"userId\":\"Vincent_easy\",\"displayName\":\"Vincent\",\"isAi\":true,\"difficulty\":0}," +
                 "{\"userId\":\"Lin_hard\",\"displayName\":\"Lin\",\"isAi\":true,\"difficulty\":2}," +
-                "{\"userId\":\"Jean\",\"displayName\":\"Jean\",\"isAi\":true,\"difficulty\":1}]}")));
+                "{\"userId\":\"Jean_easy\",\"displayName\":\"Jean\",\"isAi\":true,\"difficulty\":0}]}")));
         }
 
         // Jobs 3 to 5, the set-up: single player chosen in the mode select (an account that owns the base game), a
@@ -210,15 +210,113 @@ namespace Program.Tests
 
             var seats = ScenarioSetupComponent.Instance.GameInfo.SortedPlayerIds;
             Assert.Equal(CommonNetworking.Instance.LocalPlayer.Details.Id, seats[0]);
-            Assert.Equal(new[] { "Jean", "Lin_hard", "Vincent_easy" }, seats.Skip(1).OrderBy(id => id));
+            Assert.Equal(new[] { "Jean_easy", "Lin_hard", "Vincent_easy" }, seats.Skip(1).OrderBy(id => id));
             CommonGameState game = Cyrevio.Unity.Components.CyrevioGameComponent.Instance.CyrevioServer.gameLogic.GameState;
             Assert.Equal("firstisland", game.Id);
             Assert.Equal(12, game.CyrevioGameState.StaticState.VictoryPoints);
             Assert.Equal(seats, game.CommonPlayerStates.OrderBy(p => p.SlotIdx).Select(p => p.CommunicationId));
-            var difficulty = new Dictionary<string, AIDifficulty> { { "Vincent_easy", AIDifficulty.Easy }, { "Lin_hard", AIDifficulty.Hard }, { "Jean", AIDifficulty.Normal } };
+            var difficulty = new Dictionary<string, AIDifficulty> { { "Vincent_easy", AIDifficulty.Easy }, { "Lin_hard", AIDifficulty.Hard }, { "Jean_easy", AIDifficulty.Easy } };
             for (int seat = 1; seat < 4; seat++)
                 Assert.Equal(difficulty[seats[seat]], game.CyrevioGameState.Player[seat].AiDifficulty);
             StandIn.Reset();
+        }
+        // Job 7: the tutorial (free: no purchase check) chosen in the mode select and started in the tutorial select
+        // loads its game from scenarios/tutorials into the ingame scene, the local player in the tutorial's seat 0;
+        // the tutorial's chapter for that game (the ingame scene's IngameTutorial) shows its first step, with its
+        // hints, when the step's action comes up.
+        [Fact]
+        public void ATutorialChosenInTheMenuPlaysItsGameFromTheTutorialFileWithItsSteps()
+        {
+            GameRoot root = SignedIn();
+            Set(ScenarioSetupCollection.Instance, "cyrevioTutorialScenarios", new[] { Scenario("TutorialBasis", 10, tutorial: true) });
+            ComputerPlayers();
+            ScreenManager.Instance.GetScreen<Common.IngameMenu.Screens.ResultScreenDesktop>("WinGameVictory");
+            ScreenManager.Instance.GetScreen<Common.IngameMenu.Screens.ResultScreenDesktop>("WinGameDefeat");
+            var page = ScriptableObject.CreateInstance<Common.Tutorials.TutorialPage>();
+            page.headerLoca = "tutorial_settlement_header";
+            page.textLoca = "tutorial_settlement_text";
+            page.tutorialHints = ScriptableObject.CreateInstance<Common.Tutorials.TutorialHint>();
+            page.tutorialHints.texts.Add("tutorial_settlement_hint");
+            var step = ScriptableObject.CreateInstance<Common.Tutorials.IngameActionTutorialSetup>();
+            step.stage = Cyrevio.GameLogic.Model.CyrevioGameActionId.Base_StartPhase_BuildSettlement;
+            step.trigger = Common.Tutorials.ActionTriggerState.Available;
+            step.pages = new[] { page };
+            var chapter = ScriptableObject.CreateInstance<Common.Tutorials.IngameTutorialChapter>();
+            chapter.savegame = "TutorialBasis";
+            chapter.Tutorials.Add(step);
+            var tutorial = ScriptableObject.CreateInstance<Common.Tutorials.IngameTutorial>();
+            tutorial.ChapterList.Add(chapter);
+            var scene = Resources.Load<GameObject>("scenes/" + GameRoot.UniverseGameState.CyrevioIngame + GameRoot.GetSceneSuffix());
+            var tutorials = scene.GetComponent<Common.IngameMenu.ViewControllers.IngameTutorialController>() ?? scene.AddComponent<Common.IngameMenu.ViewControllers.IngameTutorialController>();
+            Set(tutorials, "baseTutorial", tutorial);
+
+            root.SetActiveMenuState("CyrevioModeSelect");
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioModeSelect", 300));
+            Click(ScreenManager.Instance.GetScreen<CommonModeSelectScreen>("CommonModeSelect").screenInstance.GetComponentInChildren<CommonModeSelectReferences>().tutorialButton.button);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioTutorialSelect", 300));
+            var entry = ScreenManager.Instance.GetScreen<CommonTutorialSelectScreen>("CommonTutorialSelect").screenInstance.GetComponentInChildren<CommonTutorialSelectReferences>().tutorialPanel.GetComponentInChildren<TutorialEntry>();
+            Ui(() => Get<Toggle>(entry, "toggle").isOn = true);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioIngame", 600));
+
+            CommonGameState game = Cyrevio.Unity.Components.CyrevioGameComponent.Instance.CyrevioServer.gameLogic.GameState;
+            Assert.Equal(Cyrevio.GameLogic.Model.CyrevioGameRuleId.TutorialBasis, game.CyrevioGameState.StaticState.RuleId);
+            Assert.Equal(new[] { CommonNetworking.Instance.LocalPlayer.LoggedInUserId }.Concat(CyrevioTutorials.ComputerPlayers), game.CommonPlayerStates.Select(p => p.CommunicationId));
+            var screen = ScreenManager.Instance.GetScreen<Common.IngameMenu.Screens.IngameTutorialScreen>("IngameTutorialScreen");
+            Assert.True(StandIn.RunUntil(() => screen.IsVisible && screen.IngameRefs.header.text == new UnityGameBase.Core.Globalization.LString("tutorial_settlement_header").ToString(), 600));
+            screen.IngameRefs.hintButton.onClick.Invoke();
+            Assert.Equal(new UnityGameBase.Core.Globalization.LString("tutorial_settlement_hint").ToString(), screen.IngameRefs.text.text);
+            Set(tutorials, "baseTutorial", null);
+            StandIn.Reset();
+        }
+
+        // src/Assets/Resources/scenarios/tutorials/<name>.txt, which CommonGameStateSerializer.LoadTutorial reads (the
+        // text of the Thrift binary), are made from CyrevioTutorials below:
+        //   CYREVIO_WRITE_DATA=1 dotnet test tests/Program.Tests --filter TutorialFiles
+        [Fact]
+        public void TheTutorialFilesAreMadeFromTheirSource()
+        {
+            // the program's parts that a game's set-up saves through
+            SingleplayerGame.Create(ExpansionsEnum.CyrevioBaseGame, "firstisland", AIDifficulty.Easy);
+            foreach (string name in CyrevioTutorials.Names)
+            {
+                string path = System.IO.Path.Combine(CyrevioRulesData.RepositoryRoot(), "src/Assets/Resources/scenarios/tutorials", name + ".txt");
+                Thrift.Utilities.Serializer.CurrentFormat = Thrift.Utilities.Serializer.Format.binary;
+                string made = Thrift.Utilities.Serializer.SaveAsText(CyrevioTutorials.Build(name));
+                if (System.Environment.GetEnvironmentVariable("CYREVIO_WRITE_DATA") == "1")
+                    System.IO.File.WriteAllText(path, made);
+                Assert.Equal(made, System.IO.File.ReadAllText(path));
+            }
+            StandIn.Reset();
+        }
+    }
+
+    /// <summary>
+    /// The readable source of the tutorial games under Resources/scenarios/tutorials: a scenario board under its
+    /// tutorial rules, set up as a single player game of three (the local player in seat 0, the computer players of
+    /// the tutorial beside), before the start; CommonGameComponent resumes it with the local player's id in seat 0.
+    /// </summary>
+    public static class CyrevioTutorials
+    {
+        public static readonly string[] Names = { "TutorialBasis" };
+        public static readonly string[] ComputerPlayers = { "Vincent_easy", "Jean_easy" };
+
+        public static CommonGameState Build(string name)
+        {
+            CommonGameState board = Cyrevio.GameLogic.Game.CyrevioScenarioBoards.Build("firstisland");
+            board.Id = name;
+            var cyrevio = board.CyrevioGameState;
+            cyrevio.StaticState.RuleId = Cyrevio.GameLogic.Model.CyrevioGameRuleId.TutorialBasis;
+            cyrevio.StaticState.PlayerCount = 3;
+            cyrevio.StaticState.ScenarioTextKey = name;
+            board.RandomNumberState = new Cyrevio.GameLogic.Utilities.FastRandom(1).AsState();
+            board.GameStateInfo = GameStateInfo.CreateEmpty();
+            var logic = new Common.GameLogic.GameLogic(Cyrevio.GameLogic.Game.CyrevioGameLogicSetup.SetupNewGame(board), new Cyrevio.GameLogic.Game.CyrevioGameLogicExtension());
+            logic.CreateNewPlayer("tutorial", 0, PlayerType.Human, AIDifficulty.Easy);
+            for (int i = 0; i < ComputerPlayers.Length; i++)
+                logic.CreateNewPlayer(ComputerPlayers[i], i + 1, PlayerType.PermanentAI, AIDifficulty.Easy);
+            // no play time yet (the set-up's save stamps it)
+            logic.GameState.GameStateInfo = GameStateInfo.CreateEmpty();
+            return logic.GameState;
         }
     }
 }
