@@ -269,6 +269,35 @@ namespace Program.Tests
             StandIn.Reset();
         }
 
+        // Job 8, a custom match: the custom match button of the mode select (a named, connected player who owns the
+        // base game) opens the custom match, which asks the online layer for a lobby of its game, a custom match of the
+        // base game on its scenario hosted by the local player; the service stand-in holds no lobby code, so the
+        // answer is the code's own error, and the state leaves the lobby it never entered for the mode select.
+        [Fact]
+        public void ACustomMatchAsksTheOnlineLayerForALobbyAndGoesBackWhenTheServiceHasNone()
+        {
+            GameRoot root = SignedIn();
+            Set(ScenarioSetupCollection.Instance, "cyrevioScenarios", new[] { Scenario("firstisland", 10) });
+            CommonNetworking.Instance.LocalPlayer.Details.ExpansionsFlags = (long)ExpansionsEnum.CyrevioBaseGame;
+            var errors = new List<ErrorCode>();
+            CommonNetworking.Instance.GameSparksSender.ErrorEvent += e => errors.Add(e.Code);
+
+            root.SetActiveMenuState("CyrevioModeSelect");
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioModeSelect", 300));
+            Click(ScreenManager.Instance.GetScreen<CommonModeSelectScreen>("CommonModeSelect").screenInstance.GetComponentInChildren<CommonModeSelectReferences>().custommatchButton.button);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioCustomMatch", 300));
+            MultiplayerGameInformation match = CommonNetworking.Instance.MatchConnecting.GameInfo;
+            Assert.Equal(MatchType.CUSTOM_MATCH, match.Match);
+            Assert.Equal(new[] { ExpansionsEnum.CyrevioBaseGame }, match.SelectedExpansions);
+            Assert.Equal(new[] { "firstisland" }, match.SelectedScenarios);
+            Assert.Equal(new[] { CommonNetworking.Instance.LocalPlayer.Details.Id }, match.SortedPlayerIds);
+
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioModeSelect", 300));
+            Assert.Equal(new[] { ErrorCode.Unknown }, errors);
+            Assert.False(CommonNetworking.Instance.Lobby.IsInLobby);
+            StandIn.Reset();
+        }
+
         // src/Assets/Resources/scenarios/tutorials/<name>.txt, which CommonGameStateSerializer.LoadTutorial reads (the
         // text of the Thrift binary), are made from CyrevioTutorials below:
         //   CYREVIO_WRITE_DATA=1 dotnet test tests/Program.Tests --filter TutorialFiles
