@@ -274,6 +274,7 @@ namespace Program.Tests
             page.tutorialHints.texts.Add("tutorial_settlement_hint");
             var step = ScriptableObject.CreateInstance<Common.Tutorials.IngameActionTutorialSetup>();
             step.stage = Cyrevio.GameLogic.Model.CyrevioGameActionId.Base_StartPhase_BuildSettlement;
+            step.turnNumber = 0;
             step.trigger = Common.Tutorials.ActionTriggerState.Available;
             step.pages = new[] { page };
             var chapter = ScriptableObject.CreateInstance<Common.Tutorials.IngameTutorialChapter>();
@@ -281,16 +282,15 @@ namespace Program.Tests
             chapter.Tutorials.Add(step);
             var tutorial = ScriptableObject.CreateInstance<Common.Tutorials.IngameTutorial>();
             tutorial.ChapterList.Add(chapter);
-            var scene = Resources.Load<GameObject>("scenes/" + GameRoot.UniverseGameState.CyrevioIngame + GameRoot.GetSceneSuffix());
-            var tutorials = scene.GetComponent<Common.IngameMenu.ViewControllers.IngameTutorialController>() ?? scene.AddComponent<Common.IngameMenu.ViewControllers.IngameTutorialController>();
-            Set(tutorials, "baseTutorial", tutorial);
-
             root.SetActiveMenuState("CyrevioModeSelect");
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioModeSelect", 300));
             Click(ScreenManager.Instance.GetScreen<CommonModeSelectScreen>("CommonModeSelect").screenInstance.GetComponentInChildren<CommonModeSelectReferences>().tutorialButton.button);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioTutorialSelect", 300));
             var entry = ScreenManager.Instance.GetScreen<CommonTutorialSelectScreen>("CommonTutorialSelect").screenInstance.GetComponentInChildren<CommonTutorialSelectReferences>().tutorialPanel.GetComponentInChildren<TutorialEntry>();
             Ui(() => Get<Toggle>(entry, "toggle").isOn = true);
+            // the ingame scene's tutorial controller holds the tutorial (scene data, given as the scene loads)
+            Assert.True(StandIn.RunUntil(() => Object.FindObjectOfType<Common.IngameMenu.ViewControllers.IngameTutorialController>() != null, 600));
+            Set(Object.FindObjectOfType<Common.IngameMenu.ViewControllers.IngameTutorialController>(), "baseTutorial", tutorial);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioIngame", 600));
 
             CommonGameState game = Cyrevio.Unity.Components.CyrevioGameComponent.Instance.CyrevioServer.gameLogic.GameState;
@@ -300,7 +300,6 @@ namespace Program.Tests
             Assert.True(StandIn.RunUntil(() => screen.IsVisible && screen.IngameRefs.header.text == new UnityGameBase.Core.Globalization.LString("tutorial_settlement_header").ToString(), 600));
             screen.IngameRefs.hintButton.onClick.Invoke();
             Assert.Equal(new UnityGameBase.Core.Globalization.LString("tutorial_settlement_hint").ToString(), screen.IngameRefs.text.text);
-            Set(tutorials, "baseTutorial", null);
             StandIn.Reset();
         }
 
@@ -355,21 +354,23 @@ namespace Program.Tests
     }
 
     /// <summary>
-    /// The readable source of the tutorial games under Resources/scenarios/tutorials: a scenario board under its
-    /// tutorial rules, set up as a single player game of three (the local player in seat 0, the computer players of
-    /// the tutorial beside), before the start; CommonGameComponent resumes it with the local player's id in seat 0.
+    /// The readable source of the tutorial games under Resources/scenarios/tutorials, one for each tutorial rule set
+    /// (base game, Seafarers, Cities &amp; Knights), named after it: a scenario board under the tutorial rules, set up as a
+    /// single player game of three (the local player in seat 0, the computer players of the tutorial beside), before the start; CommonGameComponent resumes it with the local player's id in seat 0.
     /// </summary>
     public static class CyrevioTutorials
     {
-        public static readonly string[] Names = { "TutorialBasis" };
+        public static readonly string[] Names = { "TutorialBasis", "TutorialSf", "TutorialCak" };
         public static readonly string[] ComputerPlayers = { "Vincent_easy", "Jean_easy" };
 
         public static CommonGameState Build(string name)
         {
-            CommonGameState board = Cyrevio.GameLogic.Game.CyrevioScenarioBoards.Build("firstisland");
+            var rule = (Cyrevio.GameLogic.Model.CyrevioGameRuleId)System.Enum.Parse(typeof(Cyrevio.GameLogic.Model.CyrevioGameRuleId), name);
+            string scenario = name == "TutorialSf" ? "SfHeadingForNewShores3Players" : name == "TutorialCak" ? "cakfirstisland" : "firstisland";
+            CommonGameState board = Cyrevio.GameLogic.Game.CyrevioScenarioBoards.Build(scenario);
             board.Id = name;
             var cyrevio = board.CyrevioGameState;
-            cyrevio.StaticState.RuleId = Cyrevio.GameLogic.Model.CyrevioGameRuleId.TutorialBasis;
+            cyrevio.StaticState.RuleId = rule;
             cyrevio.StaticState.PlayerCount = 3;
             cyrevio.StaticState.ScenarioTextKey = name;
             board.RandomNumberState = new Cyrevio.GameLogic.Utilities.FastRandom(1).AsState();
