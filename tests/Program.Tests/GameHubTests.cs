@@ -180,9 +180,6 @@ namespace Program.Tests
             GameRoot root = SignedIn();
             Set(ScenarioSetupCollection.Instance, "cyrevioScenarios", new[] { Scenario("firstisland", 10) });
             ComputerPlayers();
-            // the result screens (prefabs, not shipped) of the ingame states GameRoot adds
-            ScreenManager.Instance.GetScreen<Common.IngameMenu.Screens.ResultScreenDesktop>("WinGameVictory");
-            ScreenManager.Instance.GetScreen<Common.IngameMenu.Screens.ResultScreenDesktop>("WinGameDefeat");
 
             root.SetActiveMenuState("CyrevioModeSelect");
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioModeSelect", 300));
@@ -265,8 +262,6 @@ namespace Program.Tests
             GameRoot root = SignedIn();
             Set(ScenarioSetupCollection.Instance, "cyrevioTutorialScenarios", new[] { Scenario("TutorialBasis", 10, tutorial: true) });
             ComputerPlayers();
-            ScreenManager.Instance.GetScreen<Common.IngameMenu.Screens.ResultScreenDesktop>("WinGameVictory");
-            ScreenManager.Instance.GetScreen<Common.IngameMenu.Screens.ResultScreenDesktop>("WinGameDefeat");
             var page = ScriptableObject.CreateInstance<Common.Tutorials.TutorialPage>();
             page.headerLoca = "tutorial_settlement_header";
             page.textLoca = "tutorial_settlement_text";
