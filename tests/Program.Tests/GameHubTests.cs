@@ -107,6 +107,7 @@ namespace Program.Tests
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CreateNewPassword", 300));
             Assert.Equal("ann@example.org", GameHub.States.CreateNewPasswordState.Email);
         }
+
         // What the scenes and the service give the menu, which the stand-ins hold no copy of: the scenario catalog and
         // the tutorials (ScenarioSetupCollection's scene data), the computer players and the almanac (from the service).
         static ScenarioSetup Scenario(string name, int victoryPoints, bool tutorial = false)
@@ -189,7 +190,6 @@ namespace Program.Tests
             StandIn.Frame();
             Assert.Equal("CyrevioModeSelect", root.GetActiveMenuState());
             Assert.True(Common.Screens.OverlayGenerator.Instance.IsShowingOverlay(Common.Screens.Overlay.OverlayLayer.WINDOW));
-            Common.Screens.OverlayGenerator.Instance.HideOverlays(Common.Screens.Overlay.OverlayLayer.WINDOW, null);
             // the account owns the base game as the service reports it after a purchase
             CommonNetworking.Instance.LocalPlayer.Details.ExpansionsFlags = (long)ExpansionsEnum.CyrevioBaseGame;
             Click(mode.singleplayerButton.button);
@@ -217,6 +217,7 @@ namespace Program.Tests
                 Assert.Equal(difficulty[seats[seat]], game.CyrevioGameState.Player[seat].AiDifficulty);
             StandIn.Reset();
         }
+
         // Job 6, the set-up: single player in the Rivals mode select and a theme set game chosen in its scenario select
         // load the Rivals ingame scene, where GameRoot hands on to RivalsGameComponent.StartLogic: the game runs the
         // chosen theme set against one computer player.
@@ -226,12 +227,6 @@ namespace Program.Tests
             GameRoot root = SignedIn();
             Set(ScenarioSetupCollection.Instance, "rivalsScenarios", new[] { "RivalsFirstCatanians", "RivalsEraOfProgress", "RivalsEraOfGold", "RivalsEraOfTurmoil", "RivalsDuelOfThePrinces" }.Select(n => Scenario(n, 7)).ToArray());
             ComputerPlayers();
-            // the computer player's character (the ingame scene's RivalsAIManager)
-            var scene = Resources.Load<GameObject>("scenes/" + GameRoot.UniverseGameState.RivalsIngame + GameRoot.GetSceneSuffix());
-            var character = ScriptableObject.CreateInstance<Rivals.AI.RivalsAICharacter>();
-            character.name = "Candamir";
-            var ai = scene.GetComponent<Rivals.Unity.AI.RivalsAIManager>() ?? scene.AddComponent<Rivals.Unity.AI.RivalsAIManager>();
-            Set(ai, "characters", new List<Rivals.AI.RivalsAICharacter> { character });
 
             root.SetActiveMenuState("RivalsModeSelect");
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "RivalsModeSelect", 300));
@@ -239,6 +234,11 @@ namespace Program.Tests
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "RivalsScenarioSelect", 300));
             var select = ScreenManager.Instance.GetScreen<CommonScenarioSelectScreen>("CommonScenarioSelect");
             Ui(() => select.GetAllEntries()[2].gameObject.GetComponentInChildren<Toggle>().isOn = true);
+            // the computer player's character (the ingame scene's RivalsAIManager: scene data, given as the scene loads)
+            Assert.True(StandIn.RunUntil(() => Object.FindObjectOfType<Rivals.Unity.AI.RivalsAIManager>() != null, 600));
+            var character = ScriptableObject.CreateInstance<Rivals.AI.RivalsAICharacter>();
+            character.name = "Candamir";
+            Set(Object.FindObjectOfType<Rivals.Unity.AI.RivalsAIManager>(), "characters", new List<Rivals.AI.RivalsAICharacter> { character });
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "RivalsIngame", 600));
 
             var info = ScenarioSetupComponent.Instance.GameInfo;
