@@ -262,6 +262,7 @@ namespace Program.Tests
             GameRoot root = SignedIn();
             Set(ScenarioSetupCollection.Instance, "cyrevioTutorialScenarios", new[] { Scenario("TutorialBasis", 10, tutorial: true) });
             ComputerPlayers();
+            // the tutorial's chapter for this game: its first step, a page with a hint (the IngameTutorial asset data)
             var page = ScriptableObject.CreateInstance<Common.Tutorials.TutorialPage>();
             page.headerLoca = "tutorial_settlement_header";
             page.textLoca = "tutorial_settlement_text";
@@ -277,6 +278,7 @@ namespace Program.Tests
             chapter.Tutorials.Add(step);
             var tutorial = ScriptableObject.CreateInstance<Common.Tutorials.IngameTutorial>();
             tutorial.ChapterList.Add(chapter);
+
             root.SetActiveMenuState("CyrevioModeSelect");
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioModeSelect", 300));
             Click(ScreenManager.Instance.GetScreen<CommonModeSelectScreen>("CommonModeSelect").screenInstance.GetComponentInChildren<CommonModeSelectReferences>().tutorialButton.button);
