@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
+using Common.GameLogic.Controllers;
 using Common.GameLogic;
 using Common.GameLogic.Communication;
 using Common.GameLogic.Model;
@@ -8,15 +10,19 @@ using Common.IngameMenu.ViewControllers;
 using Common.Net;
 using Common.Unity;
 using Cyrevio.GameLogic.Actions;
+using Cyrevio.GameLogic.Controllers;
 using Cyrevio.GameLogic.Game;
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Model.Advanced;
 using Cyrevio.GameLogic.Rules;
 using Cyrevio.GameLogic.Utilities;
+using Cyrevio.IngameMenu.Screens;
 using Cyrevio.Unity.Components;
 using Cyrevio.Unity.UI.Buttons;
 using Cyrevio.Unity.UI.Hud;
 using Cyrevio.Unity.UI.Trade;
+using GameHub.Screens;
+using GameHub.States;
 using UnityEngine;
 using UnityGameBase.Core.XUI;
 using Xunit;
@@ -26,6 +32,65 @@ namespace Program.Tests
     /// <summary>Cyrevio's client (part cyrevio-client): the trade board on top of a game's state and actions.</summary>
     public class CyrevioClientTests
     {
+        // Jobs 3, 4 and 5: a game against the computer set up from the menu. The player signs in, the menu leaves its choices
+        // in the game information (MetaTutorialHelper.StartSingleplayerGame, as the options states leave them), GameRoot loads
+        // the ingame scene and calls CyrevioGameComponent.StartLogic; the human seat plays through the player controller what
+        // its UI would, the computer seats play theirs, and the game reaches its winner.
+        [Theory(Skip = "REQ stubs in REQUESTS.md: a blank placeholder of the abstract ResultScreenBase stops GameRoot.AddCyrevioStates before StartLogic; a blank Animator holds no AnimatorCallBacks, so no badge overlay ends")]
+        [InlineData(ExpansionsEnum.CyrevioBaseGame, "firstisland", "cyrevioScenarios", GameHubMenuStates.CyrevioLoadIngame, 10)]
+        [InlineData(ExpansionsEnum.CyrevioCitiesAndKnights, "cakfirstisland", "cakScenarios", GameHubMenuStates.CakLoadIngame, 13)]
+        [InlineData(ExpansionsEnum.CyrevioSeafarer, "SfHeadingForNewShores3Players", "seafarerScenarios", GameHubMenuStates.SeafarerLoadIngame, 12)]
+        public void AGameAgainstTheComputerStartedFromTheMenuRunsToAWinner(ExpansionsEnum expansion, string scenario, string catalog, GameHubMenuStates load, int victoryPoints)
+        {
+            TestRun.FreshInstall();
+            StandIn.Reset();
+            GameRoot root = Player.FirstScene.Build();
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
+            var login = ScreenManager.Instance.GetScreen<LoginScreen>("Login").screenInstance.GetComponentInChildren<LoginReferences>();
+            login.emailInput.text = "ann@example.org";
+            login.passwordInput.text = "secret1";
+            login.loginButton.onClick.Invoke();
+            var transition = Object.FindObjectOfType<UnityGameBase.Core.SceneTransition>();
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main" && !transition.IsLoading, 600));
+
+            // the scene's data: the scenario catalog, the computer players, the badges and the select-player screen's buttons
+            var setup = new ScenarioSetup { ScenarioName = scenario };
+            SceneData.Set(setup, "defaultVictoryPoints", victoryPoints);
+            SceneData.Set(ScenarioSetupCollection.Instance, catalog, new[] { setup });
+            var ais = new[] { "Vincent", "Lin" }.Select(name => new PlayerDetails { Id = name, Name = name, GuildName = "", IsAi = true, AiDifficulty = AIDifficulty.Normal, AvatarData = Common.AvatarSetup.PlayerAvatar.CreateEmpty() }).ToList();
+            SceneData.Set(PlayerCollection.Instance, "aiPlayerCollection", new AiPlayerCollection { AiPlayerTemplates = ais });
+            SceneData.Set(Object.FindObjectOfType<BadgeGenerator>(), "configs", System.Enum.GetValues(typeof(BadgeConfiguration.ConfigType)).Cast<BadgeConfiguration.ConfigType>()
+                .Select(type => { var config = ScriptableObject.CreateInstance<BadgeConfiguration>(); config.type = type; return config; }).ToList());
+            var select = ScreenManager.Instance.GetScreen<SelectPlayerScreen>("SelectPlayer").screenInstance.GetComponentInChildren<SelectPlayerReferences>();
+            select.playerButtons = Enumerable.Range(0, 3).Select(i => Object.Instantiate(Resources.Load<SelectPlayerButton>("SelectPlayerButton"), select.transform)).ToArray();
+
+            Common.Metatutorial.MetaTutorialHelper.StartSingleplayerGame(expansion, setup, load, ais);
+            Assert.True(StandIn.RunUntil(() => CyrevioGameComponent.Instance != null, 2000));
+            var seat = new HumanSeat(UnityPlayerController.Instance, root, select);
+            var server = CyrevioGameComponent.Instance.CyrevioServer;
+            bool finished = StandIn.RunUntil(() => server.gameLogic != null && server.gameLogic.GameFinished, 60000);
+            UnityPlayerController.Instance.RemoveSubscriptions(seat);
+
+            Assert.True(finished);
+            Assert.Equal(victoryPoints, server.gameLogic.GameState.CyrevioGameState.StaticState.VictoryPoints);
+            Assert.Single(WinRule.GetWinners(server.gameLogic.GameState));
+            Assert.True(seat.Built > 3 && seat.Rolled > 3 && seat.Ended > 3);
+            StandIn.Reset();
+        }
+
+        // Jobs 3-5, the game log: the factory reads the shipped data file of the actions the log leaves out and writes an
+        // entry for each action that is played.
+        [Fact]
+        public void TheGameLogReadsItsDataFileAndWritesAnEntryForAPlayedAction()
+        {
+            var board = TradeBoardFixture.Create(lumber: 4);
+            var factory = new CyrevioGameLogEntryFactory();
+            factory.Initalize();
+            var entries = factory.CreateGameLogEntries(board.GameState, board.Generate(CyrevioGameActionId.Base_EndTurn, 0));
+            Assert.Equal("cyrevio_gamelog_Base_EndTurn", Assert.Single(entries).text);
+            StandIn.Reset();
+        }
+
         // Jobs 3-5, trading with the bank: the board offers the player's own cards, moves them in steps of the
         // bank's ratio, lets him confirm only as many wanted cards as his selection pays for, plays the rules' own
         // bank trade with it, and closes once the game has played it.
@@ -501,6 +566,96 @@ namespace Program.Tests
             {
                 Player.Update();
             }
+        }
+    }
+    /// <summary>The serialized fields a scene or a prefab would fill in.</summary>
+    static class SceneData
+    {
+        public static void Set(object target, string field, object value)
+        {
+            target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
+        }
+    }
+
+    /// <summary>
+    /// The human seat of a game from the menu, played as its UI plays it: a place offered as a candidate for a piece the
+    /// build menu offers and he can pay for, the turn button (roll the dice, end the turn), a bank trade on the trade board
+    /// once a turn when he holds more of a resource than the ratio, a player's button on the select-player screen. What
+    /// else the game asks of him is played as TurnTimer plays it when the time runs out (without offers of his own).
+    /// </summary>
+    class HumanSeat
+    {
+        readonly UnityPlayerController ui;
+        readonly GameRoot root;
+        readonly SelectPlayerReferences select;
+        CyrevioAIPlayerController turnTimer;
+        int tradedInTurn = -1;
+        public int Built, Traded, Rolled, Ended;
+
+        public HumanSeat(UnityPlayerController ui, GameRoot root, SelectPlayerReferences select)
+        {
+            this.ui = ui;
+            this.root = root;
+            this.select = select;
+            ui.WhenAnyActionAvailable(this, OnActions);
+        }
+
+        static string Id(CommonGameActionState a) => a.CommonActionId.CyrevioActionId.ToString();
+
+        void OnActions(List<CommonGameActionState> actions, DelayedControllerEvent ev)
+        {
+            var mine = ev.CyrevioGameState.Player[ev.PlayerId].Inventory.Resources;
+            if ((root.GetActiveMenuState() == "SelectRobPlayer" || root.GetActiveMenuState() == "SelectPlayer") && actions.Any(a => a.CyrevioGameActionState.AsSelectAblePlayers != null))
+            {
+                select.playerButtons.First(b => b.gameObject.activeSelf && b.Button.interactable).Button.onClick.Invoke();
+                return;
+            }
+            var build = actions.FirstOrDefault(a => Id(a).Contains("Build") && a.CyrevioGameActionState.AsCandidates != null && a.CyrevioGameActionState.AsCandidates.ValidPositions.Count > 0
+                && (Id(a).Contains("StartPhase") || a.CyrevioGameActionState.AsResourceCosts == null || mine.Contains(a.CyrevioGameActionState.AsResourceCosts)));
+            if (build != null)
+            {
+                var candidates = build.CyrevioGameActionState.AsCandidates;
+                candidates.SelectedPosition = candidates.ValidPositions[0];
+                candidates.ValidPositions.Clear();
+                Built++;
+                ui.PlayAction(build);
+                return;
+            }
+            var roll = actions.FirstOrDefault(a => Id(a).EndsWith("RollDice"));
+            if (roll != null)
+            {
+                Rolled++;
+                ui.PlayAction(roll);
+                return;
+            }
+            var bank = actions.FirstOrDefault(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Trade_Bank);
+            var types = new[] { BaseResourceType.Brick, BaseResourceType.Lumber, BaseResourceType.Wool, BaseResourceType.Grain, BaseResourceType.Ore };
+            if (bank != null && tradedInTurn != ev.CyrevioGameState.Match.TurnNumber && types.Any(t => mine.GetAmount(t) > bank.CyrevioGameActionState.AsTradeInit.Ratio.GetAmount(t)))
+            {
+                var ratio = bank.CyrevioGameActionState.AsTradeInit.Ratio;
+                var give = types.First(t => mine.GetAmount(t) > ratio.GetAmount(t));
+                bank.CyrevioGameActionState.AsTradeFinish.Offer.Give.AddAmount(give, ratio.GetAmount(give));
+                bank.CyrevioGameActionState.AsTradeFinish.Offer.Want.AddAmount(types.OrderBy(t => mine.GetAmount(t)).First(), 1);
+                tradedInTurn = ev.CyrevioGameState.Match.TurnNumber;
+                Traded++;
+                ui.PlayAction(bank);
+                return;
+            }
+            var end = actions.FirstOrDefault(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_EndTurn);
+            if (end != null)
+            {
+                Ended++;
+                ui.PlayAction(end);
+                return;
+            }
+            if (turnTimer == null)
+            {
+                turnTimer = new CyrevioAIPlayerController();
+                turnTimer.InitForHandleTurn(ev.GameState, ev.PlayerId);
+                turnTimer.IsHumanOrTurnTimer = true;
+            }
+            turnTimer.HandleActions(actions.Where(a => a.CommonActionId.CyrevioActionId != CyrevioGameActionId.Trade_Init
+                && a.CommonActionId.CyrevioActionId != CyrevioGameActionId.Cak_Trade_Init).ToList(), ev.GameState, ev.PlayerId);
         }
     }
 }
