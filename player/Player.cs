@@ -15,7 +15,7 @@ namespace Player
         static readonly Type[] FirstSceneScripts =
         {
             typeof(Common.Unity.Utilities.CommandLineController), typeof(CyrevioUniverseGameOptions), typeof(Common.Payment.PaymentController),
-            typeof(BackButtonHandler), typeof(Common.Unity.KeyboardInputHandler), typeof(Common.Screens.TickerOverlayGenerator),
+            typeof(BackButtonHandler), typeof(Common.Unity.KeyboardInputHandler), typeof(Common.Screens.TickerOverlayGenerator), typeof(Common.Screens.OverlayGenerator),
             typeof(Common.Unity.UI.ContextMenuController), typeof(Common.IngameMenu.ViewControllers.ReportScreenController),
             typeof(Common.IngameMenu.ViewControllers.BadgeGenerator), typeof(Common.IngameMenu.ViewControllers.MutePlayersController),
             typeof(Common.Screens.Chat.ChatController), typeof(Common.Shop.ShopController), typeof(Common.Shop.ShopContentController),
@@ -39,6 +39,7 @@ namespace Player
             typeof(Common.GameLogic.Unity.UnityPlayerController), typeof(Cyrevio.Unity.Components.CyrevioServerComponent),
             typeof(Common.IngameMenu.ViewControllers.IngameTutorialController), typeof(Cyrevio.Unity.Components.CyrevioGameComponent),
             typeof(Cyrevio.Unity.Components.TimedAIPlayer), typeof(Cyrevio.Unity.Components.TurnTimer),
+            typeof(Common.Unity.UI.IngameHudController), typeof(Cyrevio.Unity.UI.Buttons.CyrevioInTurnButtonGroup), typeof(Cyrevio.Unity.UI.Buttons.CyrevioConfirmButtonGroup), typeof(Common.Unity.UI.SocialLog.SocialLog), typeof(Common.Unity.UI.IngameOptions),
         };
         static readonly Type[] RivalsIngameScripts =
         {

@@ -35,12 +35,12 @@ namespace Program.Tests
         // Jobs 3, 4 and 5: a game against the computer set up from the menu. The player signs in, the menu leaves its choices
         // in the game information (MetaTutorialHelper.StartSingleplayerGame, as the options states leave them), GameRoot loads
         // the ingame scene and calls CyrevioGameComponent.StartLogic; the human seat plays through the player controller what
-        // its UI would, the computer seats play theirs, and the game reaches its winner.
-        [Theory(Skip = "REQ stubs in REQUESTS.md: a blank placeholder of the abstract ResultScreenBase stops GameRoot.AddCyrevioStates before StartLogic; a blank Animator holds no AnimatorCallBacks, so no badge overlay ends")]
+        // its UI would, the computer seats play theirs, and the game reaches its winner and the result screen with the statistics.
+        [Theory(Skip = "REQ stubs in REQUESTS.md: a blank Animator holds no AnimatorCallBacks, so no badge overlay (largest army, longest road) ever ends and the game stops there")]
         [InlineData(ExpansionsEnum.CyrevioBaseGame, "firstisland", "cyrevioScenarios", GameHubMenuStates.CyrevioLoadIngame, 10)]
         [InlineData(ExpansionsEnum.CyrevioCitiesAndKnights, "cakfirstisland", "cakScenarios", GameHubMenuStates.CakLoadIngame, 13)]
         [InlineData(ExpansionsEnum.CyrevioSeafarer, "SfHeadingForNewShores3Players", "seafarerScenarios", GameHubMenuStates.SeafarerLoadIngame, 12)]
-        public void AGameAgainstTheComputerStartedFromTheMenuRunsToAWinner(ExpansionsEnum expansion, string scenario, string catalog, GameHubMenuStates load, int victoryPoints)
+        public void AGameAgainstTheComputerStartedFromTheMenuRunsToItsResult(ExpansionsEnum expansion, string scenario, string catalog, GameHubMenuStates load, int victoryPoints)
         {
             TestRun.FreshInstall();
             StandIn.Reset();
@@ -53,7 +53,8 @@ namespace Program.Tests
             var transition = Object.FindObjectOfType<UnityGameBase.Core.SceneTransition>();
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main" && !transition.IsLoading, 600));
 
-            // the scene's data: the scenario catalog, the computer players, the badges and the select-player screen's buttons
+            // the scene's and prefabs' data: the scenario catalog, the computer players, the badges, the select-player screen's
+            // buttons and the result screens' karma stars
             var setup = new ScenarioSetup { ScenarioName = scenario };
             SceneData.Set(setup, "defaultVictoryPoints", victoryPoints);
             SceneData.Set(ScenarioSetupCollection.Instance, catalog, new[] { setup });
@@ -63,6 +64,12 @@ namespace Program.Tests
                 .Select(type => { var config = ScriptableObject.CreateInstance<BadgeConfiguration>(); config.type = type; return config; }).ToList());
             var select = ScreenManager.Instance.GetScreen<SelectPlayerScreen>("SelectPlayer").screenInstance.GetComponentInChildren<SelectPlayerReferences>();
             select.playerButtons = Enumerable.Range(0, 3).Select(i => Object.Instantiate(Resources.Load<SelectPlayerButton>("SelectPlayerButton"), select.transform)).ToArray();
+
+            foreach (var name in new[] { "WinGameVictory", "WinGameDefeat" })
+            {
+                var result = ScreenManager.Instance.GetScreen<Common.IngameMenu.Screens.ResultScreenBase>(name).screenInstance.GetComponentInChildren<Common.IngameMenu.Screens.ResultReferences>();
+                result.karmaStars = Enumerable.Range(0, 5).Select(i => new GameObject("star" + i).AddComponent<Image>()).ToArray();
+            }
 
             Common.Metatutorial.MetaTutorialHelper.StartSingleplayerGame(expansion, setup, load, ais);
             Assert.True(StandIn.RunUntil(() => CyrevioGameComponent.Instance != null, 2000));
@@ -75,6 +82,14 @@ namespace Program.Tests
             Assert.Equal(victoryPoints, server.gameLogic.GameState.CyrevioGameState.StaticState.VictoryPoints);
             Assert.Single(WinRule.GetWinners(server.gameLogic.GameState));
             Assert.True(seat.Built > 3 && seat.Rolled > 3 && seat.Ended > 3);
+
+            // the result screen of the local player's victory or defeat, with the statistics of the game
+            bool won = WinRule.GetWinners(server.gameLogic.GameState).Contains(0);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == (won ? "WinGameVictory" : "WinGameDefeat"), 600), root.GetActiveMenuState());
+            var statistics = Common.Net.PlayerStatistics.PlayerStatistics.CurrentPlayerStatistics;
+            Assert.Equal(3, statistics.Count);
+            Assert.Equal(WinRule.GetWinners(server.gameLogic.GameState).Single(), statistics[0].index);
+            Assert.True(statistics[0].rank == 1 && statistics[0].victoryPoints >= victoryPoints && statistics[2].rank > 1);
             StandIn.Reset();
         }
 
@@ -605,7 +620,7 @@ namespace Program.Tests
         void OnActions(List<CommonGameActionState> actions, DelayedControllerEvent ev)
         {
             var mine = ev.CyrevioGameState.Player[ev.PlayerId].Inventory.Resources;
-            if ((root.GetActiveMenuState() == "SelectRobPlayer" || root.GetActiveMenuState() == "SelectPlayer") && actions.Any(a => a.CyrevioGameActionState.AsSelectAblePlayers != null))
+            if (ScreenManager.Instance.GetScreen<SelectPlayerScreen>("SelectPlayer").IsVisible && actions.Any(a => a.CyrevioGameActionState.AsSelectAblePlayers != null))
             {
                 select.playerButtons.First(b => b.gameObject.activeSelf && b.Button.interactable).Button.onClick.Invoke();
                 return;
