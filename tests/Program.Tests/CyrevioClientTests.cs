@@ -36,7 +36,7 @@ namespace Program.Tests
         // in the game information (MetaTutorialHelper.StartSingleplayerGame, as the options states leave them), GameRoot loads
         // the ingame scene and calls CyrevioGameComponent.StartLogic; the human seat plays through the player controller what
         // its UI would, the computer seats play theirs, and the game reaches its winner and the result screen with the statistics.
-        [Theory(Skip = "REQ stubs in REQUESTS.md: a blank Animator holds no AnimatorCallBacks, so no badge overlay (largest army, longest road) ever ends and the game stops there")]
+        [Theory]
         [InlineData(ExpansionsEnum.CyrevioBaseGame, "firstisland", "cyrevioScenarios", GameHubMenuStates.CyrevioLoadIngame, 10)]
         [InlineData(ExpansionsEnum.CyrevioCitiesAndKnights, "cakfirstisland", "cakScenarios", GameHubMenuStates.CakLoadIngame, 13)]
         [InlineData(ExpansionsEnum.CyrevioSeafarer, "SfHeadingForNewShores3Players", "seafarerScenarios", GameHubMenuStates.SeafarerLoadIngame, 12)]
@@ -620,7 +620,8 @@ namespace Program.Tests
         void OnActions(List<CommonGameActionState> actions, DelayedControllerEvent ev)
         {
             var mine = ev.CyrevioGameState.Player[ev.PlayerId].Inventory.Resources;
-            if (ScreenManager.Instance.GetScreen<SelectPlayerScreen>("SelectPlayer").IsVisible && actions.Any(a => a.CyrevioGameActionState.AsSelectAblePlayers != null))
+            if ((root.GetActiveMenuState() == "SelectRobPlayer" || root.GetActiveMenuState() == "SelectPlayer") 
+                && ScreenManager.Instance.GetScreen<SelectPlayerScreen>("SelectPlayer").IsVisible && actions.Any(a => a.CyrevioGameActionState.AsSelectAblePlayers != null))
             {
                 select.playerButtons.First(b => b.gameObject.activeSelf && b.Button.interactable).Button.onClick.Invoke();
                 return;
