@@ -15,7 +15,7 @@ namespace Player
         static readonly Type[] FirstSceneScripts =
         {
             typeof(Common.Unity.Utilities.CommandLineController), typeof(CyrevioUniverseGameOptions), typeof(Common.Payment.PaymentController),
-            typeof(BackButtonHandler), typeof(Common.Unity.KeyboardInputHandler), typeof(Common.Screens.TickerOverlayGenerator), typeof(Common.Screens.OverlayGenerator),
+            typeof(BackButtonHandler), typeof(Common.Unity.KeyboardInputHandler), typeof(Common.Screens.TickerOverlayGenerator),
             typeof(Common.Unity.UI.ContextMenuController), typeof(Common.IngameMenu.ViewControllers.ReportScreenController),
             typeof(Common.IngameMenu.ViewControllers.BadgeGenerator), typeof(Common.IngameMenu.ViewControllers.MutePlayersController),
             typeof(Common.Screens.Chat.ChatController), typeof(Common.Shop.ShopController), typeof(Common.Shop.ShopContentController),
