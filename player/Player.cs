@@ -47,13 +47,17 @@ namespace Player
         {
             typeof(Common.GameLogic.Unity.UnityPlayerController), typeof(Rivals.Unity.Components.RivalsServerComponent),
             typeof(CardDefinitionsResourceComponent), typeof(Rivals.GameLogic.Model.RivalsHandleActionManager), typeof(Rivals.Unity.AI.RivalsAIManager),
-            typeof(Common.IngameMenu.ViewControllers.IngameTutorialController), typeof(Rivals.DragInput.RivalsDragInputManager),
-            typeof(Rivals.Unity.Components.RivalsDrawStackMenuComponent), typeof(Rivals.Unity.RivalsBuildMenu),
+            typeof(Common.IngameMenu.ViewControllers.IngameTutorialController), typeof(Rivals.Unity.Components.RivalsGameComponent),
+        };
+        // the Rivals table's and HUD's parts, each on its own object (the stack menus destroy the children of theirs when the game starts)
+        public static readonly Type[] RivalsIngameParts =
+        {
+            typeof(Rivals.DragInput.RivalsDragInputManager), typeof(Rivals.Unity.Components.RivalsDrawStackMenuComponent), typeof(Rivals.Unity.RivalsBuildMenu),
             typeof(Rivals.Unity.Components.RivalsProceduralCardStacks), typeof(Rivals.GameLogic.Model.RivalsPrincipalitysComponent),
             typeof(Rivals.Unity.RivalsCardFanComponent), typeof(Rivals.Unity.RivalsCardClick), typeof(Rivals.Unity.RivalsActionButton),
             typeof(Rivals.Unity.RivalsStackSearchManager), typeof(Rivals.GameLogic.Model.RivalsHandleCardToolTip), typeof(Rivals.Unity.RivalsOverlayController),
             typeof(Rivals.Unity.DiceSelectionUI), typeof(Rivals.Unity.RivalsCardTextures), typeof(Rivals.Unity.AnimationManager),
-            typeof(Rivals.Unity.RivalsDicesComponent), typeof(VFXOptionManager), typeof(RivalsColorHelper), typeof(Rivals.Unity.Components.RivalsGameComponent),
+            typeof(Rivals.Unity.RivalsDicesComponent), typeof(VFXOptionManager), typeof(RivalsColorHelper),
         };
 
         public static GameRoot Build()
@@ -70,7 +74,10 @@ namespace Player
             else if (name == GameRoot.UniverseGameState.CyrevioIngame + GameRoot.GetSceneSuffix())
                 Load(name, CyrevioIngameScripts);
             else if (name == GameRoot.UniverseGameState.RivalsIngame + GameRoot.GetSceneSuffix())
+            {
+                foreach (var part in RivalsIngameParts) Load(name + "/" + part.Name, new[] { part });
                 Load(name, RivalsIngameScripts);
+            }
             else
                 return;
             Console.WriteLine("player: scene " + name + " loaded");

@@ -48,15 +48,6 @@ namespace Program.Tests
             }
         }
 
-        // the parts of the Rivals in-game scene beside its game scripts
-        static readonly System.Type[] ScenePartTypes =
-        {
-            typeof(Rivals.DragInput.RivalsDragInputManager), typeof(RivalsDrawStackMenuComponent), typeof(RivalsBuildMenu), typeof(RivalsProceduralCardStacks),
-            typeof(RivalsPrincipalitysComponent), typeof(RivalsCardFanComponent), typeof(RivalsCardClick), typeof(RivalsActionButton),
-            typeof(RivalsStackSearchManager), typeof(RivalsHandleCardToolTip), typeof(RivalsOverlayController), typeof(DiceSelectionUI),
-            typeof(RivalsCardTextures), typeof(AnimationManager), typeof(RivalsDicesComponent), typeof(VFXOptionManager), typeof(RivalsColorHelper),
-        };
-
         // the program started (GameRoot's first scene, with the Rivals scenario and the computer player the scenes hold), then
         // what RivalsScenarioSelectState leaves on start (the local player against one computer player, the game mode and
         // theme sets), then the Rivals in-game scene's game scripts and its table (no scene file is shipped: their serialized
@@ -123,7 +114,7 @@ namespace Program.Tests
             SetSceneData(card, prefabs);
             SetSceneData((GameObject)prefabs["cardUIPrefab"], prefabs);
             SetSceneData(stackPrefab, prefabs);
-            foreach (var part in ScenePartTypes)
+            foreach (var part in Player.FirstScene.RivalsIngameParts)
             {
                 var asset = Prefab("RivalsIngame" + part.Name, part);
                 SetSceneData(asset, prefabs);
