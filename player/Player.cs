@@ -43,7 +43,7 @@ namespace Player
             typeof(Cyrevio.Unity.Components.TimedAIPlayer), typeof(Cyrevio.Unity.Components.TurnTimer),
             typeof(Common.Unity.UI.IngameHudController), typeof(Cyrevio.Unity.UI.Buttons.CyrevioInTurnButtonGroup), typeof(Cyrevio.Unity.UI.Buttons.CyrevioConfirmButtonGroup), typeof(Common.Unity.UI.SocialLog.SocialLog), typeof(Common.Unity.UI.IngameOptions),
         };
-        static readonly Type[] RivalsIngameScripts =
+        public static readonly Type[] RivalsIngameScripts =
         {
             typeof(Common.GameLogic.Unity.UnityPlayerController), typeof(Rivals.Unity.Components.RivalsServerComponent),
             typeof(CardDefinitionsResourceComponent), typeof(Rivals.GameLogic.Model.RivalsHandleActionManager), typeof(Rivals.Unity.AI.RivalsAIManager),
@@ -57,7 +57,8 @@ namespace Player
             typeof(Rivals.Unity.RivalsCardFanComponent), typeof(Rivals.Unity.RivalsCardClick), typeof(Rivals.Unity.RivalsActionButton),
             typeof(Rivals.Unity.RivalsStackSearchManager), typeof(Rivals.GameLogic.Model.RivalsHandleCardToolTip), typeof(Rivals.Unity.RivalsOverlayController),
             typeof(Rivals.Unity.DiceSelectionUI), typeof(Rivals.Unity.RivalsCardTextures), typeof(Rivals.Unity.AnimationManager),
-            typeof(Rivals.Unity.RivalsDicesComponent), typeof(VFXOptionManager), typeof(RivalsColorHelper),
+            typeof(Rivals.Unity.RivalsDicesComponent), typeof(VFXOptionManager), typeof(RivalsColorHelper), typeof(Rivals.Unity.RivalsHandleAudio),
+            typeof(Rivals.Unity.RivalsGameEndHandler), typeof(Rivals.Unity.RivalsPayIndicatorComponent),
         };
 
         public static GameRoot Build()

@@ -25,7 +25,7 @@ namespace Program.Tests
 
         static GameObject Prefab(string name, params System.Type[] scripts)
         {
-            var asset = Resources.Load<GameObject>("prefabs/rivals/" + name);
+            var asset = Resources.Load<GameObject>("sceneData/rivals/" + name);
             foreach (var script in scripts)
             {
                 if (asset.GetComponent(script) == null) asset.AddComponent(script);
@@ -84,42 +84,37 @@ namespace Program.Tests
             info.AddInvitedPlayer(candamir);
             info.VictoryPoints = ScenarioSetupComponent.Instance.Scenario.DefaultVictoryPoints;
 
-            var ingame = new GameObject("RivalsIngame");
-            var ui = ingame.AddComponent<UnityPlayerController>();
-            ingame.AddComponent<Common.IngameMenu.ViewControllers.IngameTutorialController>();
-            ingame.AddComponent<CardDefinitionsResourceComponent>();
-            ingame.AddComponent<RivalsHandleActionManager>();
+            // the scene's data: its sceneData, each a blank placeholder holding its scripts (a card on the table, in the hand fan and
+            // in a stack, its canvas with the images of its four edges, a card stack, the highlight of the visual effects' set),
+            // then the parts of the table and the HUD and the scene's root with the game's scripts, each a blank placeholder holding
+            // its scripts with the data the scene gives them (the computer player's character)
+            var card = Prefab("RivalsCard", typeof(QuadGridAlignedGameComponent), typeof(RivalsGameCardComponent), typeof(Rivals.DragInput.DragAndDropHandler), typeof(RivalsCardAnimator));
             var character = ScriptableObject.CreateInstance<Rivals.AI.RivalsAICharacter>();
             character.name = "Candamir";
-            Set(ingame.AddComponent<RivalsAIManager>(), "characters", new List<Rivals.AI.RivalsAICharacter> { character });
-            var rivals = ingame.AddComponent<RivalsGameComponent>();
-            rivals.RivalsServer = ingame.AddComponent<RivalsServerComponent>();
-            rivals.uiPlayerController = ui;
-
-            // the scene's data: its prefabs, each a blank placeholder holding its scripts (a card on the table, in the hand fan and
-            // in a stack, its canvas with the images of its four edges, a card stack, the highlight of the visual effects' set),
-            // then the parts of the table and the HUD, each a blank placeholder holding its script with the data the scene gives it
-            var card = Prefab("RivalsCard", typeof(QuadGridAlignedGameComponent), typeof(RivalsGameCardComponent), typeof(Rivals.DragInput.DragAndDropHandler), typeof(RivalsCardAnimator));
             var highlight = Prefab("Highlight", typeof(Common.Unity.UI.HighlightColorHelper));
             var vfx = ScriptableObject.CreateInstance<VFXOptionSet>();
             Set(vfx, "rivalsCardHighlight", highlight);
             Set(vfx, "rivalsStackHighlight", highlight);
-            var prefabs = new Dictionary<string, object>
+            var sceneData = new Dictionary<string, object>
             {
                 ["cardPrefab"] = card, ["rivalsCardPrefab"] = card, ["cardUIPrefab"] = Prefab("RivalsCardUI", typeof(RivalsCardUI)),
                 ["edgeImages"] = Enumerable.Range(0, 4).Select(i => new Common.Unity.UI.ListOfImage()).ToList(), ["options"] = new List<VFXOptionSet> { vfx },
+                ["characters"] = new List<Rivals.AI.RivalsAICharacter> { character },
             };
             var stackPrefab = Prefab("RivalsCardStack", typeof(RivalsGameStackComponent));
-            prefabs["stackPrefab"] = stackPrefab;
-            SetSceneData(card, prefabs);
-            SetSceneData((GameObject)prefabs["cardUIPrefab"], prefabs);
-            SetSceneData(stackPrefab, prefabs);
+            sceneData["stackPrefab"] = stackPrefab;
+            SetSceneData(card, sceneData);
+            SetSceneData((GameObject)sceneData["cardUIPrefab"], sceneData);
+            SetSceneData(stackPrefab, sceneData);
             foreach (var part in Player.FirstScene.RivalsIngameParts)
             {
                 var asset = Prefab("RivalsIngame" + part.Name, part);
-                SetSceneData(asset, prefabs);
+                SetSceneData(asset, sceneData);
                 Object.Instantiate(asset);
             }
+            var ingame = Prefab("RivalsIngame", Player.FirstScene.RivalsIngameScripts);
+            SetSceneData(ingame, sceneData);
+            var rivals = Object.Instantiate(ingame).GetComponent<RivalsGameComponent>();
             StandIn.Frame();
             rivals.StartLogic();
             return rivals;
@@ -168,31 +163,64 @@ namespace Program.Tests
             StandIn.Reset();
         }
 
-        // job 6, the human's seat: the actions the game offers the local player reach the in-game scene's UI handlers through
-        // the Unity player controller (the test hears of them after every handler has), and what a handler plays with the
-        // player's choice goes through to the game: the draw stack tapped for the start cards gives the player's hand
+        // job 6, the human's seat, in the introductory game and a theme set game: each action the game offers the local player
+        // reaches the in-game scene's UI handlers through the Unity player controller (the test hears of it after every handler
+        // has), and the human plays as the UI lets it: what a handler set on the action button (confirm the regions, roll the
+        // dice, end the turn, skip the swap) by clicking it, the draw stack tapped for the start cards and the cards picked
+        // from a stack search as the handler would pass them on. The computer draws its start cards and, once the human's
+        // turn is over, rolls in its own
         [Fact]
-        public void TheHumanSeatsActionsReachItsUiHandlersAndWhatTheyPlayGoesThrough()
+        public void TheHumanSeatPlaysItsFirstTurnThroughItsUiHandlersAndTheComputerTakesItsOwn()
         {
-            var rivals = StartRivals("RivalsFirstCatanians", RivalsGameMode.FirstCataner);
-            var state = rivals.RivalsServer.gameLogic.GameState.RivalsGameState;
-            List<CommonGameActionState> offered = null;
-            UnityPlayerController.Instance.WhenAnyActionAvailable(this, (actions, ev) => offered = actions);
+            var turn = new[] { "0 FC_DrawStartCard", "1 FC_DrawStartCard", "0 Base_RollDice", "0 Base_TurnFinished", "0 Base_SkipSwapACard", "1 Base_RollDice" };
+            var intro = StartRivals("RivalsFirstCatanians", RivalsGameMode.FirstCataner);
+            var played = PlayUntilTheComputerRolls(intro);
+            Assert.Equal(turn, played.Where(turn.Contains));
+            Assert.Equal(3, intro.RivalsServer.gameLogic.GameState.RivalsGameState.PlayerState[0].HandCards.Count);
 
-            Assert.True(StandIn.RunUntil(() => offered != null, 100));
-            var drawStartCards = HumanChoice(offered, state);
-            Assert.Equal(RivalsGameActionId.FC_DrawStartCard, drawStartCards.CommonActionId.RivalsActionId);
-            int stack = drawStartCards.RivalsGameActionState.DrawStackInteraction.StackIndex;
-            int cards = state.DrawStacks[stack].Cards.Count;
-            UnityPlayerController.Instance.PlayAction(drawStartCards);
-            Assert.True(StandIn.RunUntil(() => state.PlayerState[0].HandCards.Count > 0, 10));
-            Assert.Equal(cards - state.PlayerState[0].HandCards.Count, state.DrawStacks[stack].Cards.Count);
-            Assert.Equal(stack, state.IntermediateState.StartDrawCardsLastSelectedStack);
+            turn = new[] { "0 Theme_DrawStartCard", "0 Theme_DrawStartCardStackSearch", "1 Theme_DrawStartCardStackSearch", "0 Theme_RearrangeRegions", "0 Base_RollDice", "0 Base_TurnFinished", "1 Base_RollDice" };
+            played = PlayUntilTheComputerRolls(StartRivals("RivalsEraOfGold", RivalsGameMode.ThemeSets, RivalsThemeSetTypes.EraOfGold));
+            Assert.Equal(turn, played.Where(turn.Contains));
             StandIn.Reset();
         }
 
-        // what the human's UI handlers play for an available action: the draw stack tapped for the start cards, the dice, the
-        // action button that skips or ends a phase
+        static List<string> PlayUntilTheComputerRolls(RivalsGameComponent rivals)
+        {
+            var played = new List<string>();
+            List<CommonGameActionState> offered = null;
+            UnityPlayerController.Instance.WhenAnyActionAvailable(rivals, (actions, ev) => offered = actions);
+            UnityPlayerController.Instance.WhenAnyActionPlayed(rivals, (action, ev) => played.Add(action.PlayerId + " " + action.CommonActionId.RivalsActionId));
+            for (int frame = 0; frame < 600 && !played.Contains("1 Base_RollDice"); frame++)
+            {
+                StandIn.Frame();
+                if (offered != null)
+                {
+                    var actions = offered;
+                    offered = null;
+                    PlayAsTheHuman(actions, rivals.RivalsServer.gameLogic.GameState.RivalsGameState);
+                }
+            }
+            return played;
+        }
+
+        // what the human plays when actions are offered: the choice a handler passes on once the player has tapped and
+        // picked, else the action button, if a handler set it
+        static void PlayAsTheHuman(List<CommonGameActionState> offered, RivalsGameState state)
+        {
+            var choice = HumanChoice(offered, state);
+            var button = RivalsActionButton.Instance.GetComponentInChildren<UnityGameBase.Core.XUI.Button>();
+            if (choice != null)
+            {
+                UnityPlayerController.Instance.PlayAction(choice);
+            }
+            else if (button.interactable)
+            {
+                button.onClick.Invoke();
+            }
+        }
+
+        // what a handler plays with the player's choice: the draw stack tapped for the start cards, the first cards of a
+        // stack search, the first regions offered for a resource
         static CommonGameActionState HumanChoice(List<CommonGameActionState> actions, RivalsGameState state)
         {
             foreach (var action in actions)
@@ -204,14 +232,24 @@ namespace Program.Tests
                     action.RivalsGameActionState.DrawStackInteraction.StackIndex = state.DrawStacks.FindIndex(s => s.ThemeSet == RivalsThemeSetTypes.BasicSet && s.Cards.Count > 0 && state.DrawStacks.IndexOf(s) != last);
                     return action;
                 }
+                if (id == RivalsGameActionId.Theme_DrawStartCardStackSearch)
+                {
+                    var search = action.RivalsGameActionState.DrawSelectedCards;
+                    search.SelectedCardIndices = Enumerable.Range(0, search.TargetAmount).ToList();
+                    return action;
+                }
                 if (id == RivalsGameActionId.Base_CelebrationResourceChoice)
                 {
                     var choice = action.RivalsGameActionState.CelebrationResourceChoice;
                     choice.ChosenRegions = choice.PossibleRegions.Take(choice.TargetAmount).ToList();
                     return action;
                 }
-                if (id == RivalsGameActionId.Base_RollDice || id == RivalsGameActionId.Base_SkipSwapACard || id == RivalsGameActionId.Base_TurnFinished)
+                if (id == RivalsGameActionId.Base_ChooseAResource)
                 {
+                    // the first of the player's regions that can take one more resource, as RivalsHandleResourceChoice highlights them
+                    var principality = state.GetPrincipalityStateForPlayer(action.PlayerId.Value);
+                    action.RivalsGameActionState.ChosenBoardCard = RivalsPrincipalityManager.regions.GetRegionCardsIncludingSpecial(principality)
+                        .Select(r => RivalsPrincipalityManager.cards.GetCardAtPosition(principality, r.GridPosition)).First(c => c.GetTotalAttributeAmountFromRotation() < 3);
                     return action;
                 }
             }
