@@ -46,7 +46,7 @@ namespace Program.Tests
     /// <summary>
     /// The readable source of the Rivals data: the card definitions (rules/rivals/RivalsCardDefinitions), the base set and
     /// the theme sets (rules/rivals/RivalsThemeSetDefinitions), and the scenario game states RivalsScenarioSelectState offers
-    /// (scenarios/rivals): two principalities of settlement - road - settlement with their six regions.
+    /// (scenarios/rivals): two principalities of settlement - road - settlement with their six regions (the players' states are added by GameLogic.CreateNewPlayer).
     /// </summary>
     public static class RivalsRulesData
     {
@@ -112,7 +112,8 @@ namespace Program.Tests
 
         public static RivalsCardDefinitions CardDefinitions()
         {
-            const RivalsCardLocations Exp = RivalsCardLocations.ExpansionSettlement, ExpCity = RivalsCardLocations.ExpansionCity, None = RivalsCardLocations.EndOfGameItem;
+            // an action or event card is never placed: its placing type is the enum's default (Base_BuildHandCard still asks the candidates of each hand card)
+            const RivalsCardLocations Exp = RivalsCardLocations.ExpansionSettlement, ExpCity = RivalsCardLocations.ExpansionCity, None = default(RivalsCardLocations);
             var cards = new List<RivalsGameCardDefinition>
             {
                 // the empty card (RivalsCardData.CreateEmpty), which the AI's generic trade is made of
@@ -304,11 +305,6 @@ namespace Program.Tests
             rivals.OpenBuildStacks = new Dictionary<RivalsCardIds, RivalsCardStack>();
             for (int player = 0; player < 2; player++)
             {
-                var state = RivalsPlayerState.CreateEmpty();
-                state.Id = player;
-                state.PlayerType = player == 0 ? PlayerType.Human : PlayerType.PermanentAI;
-                rivals.PlayerState.Add(state);
-
                 var principality = RivalsPrincipalityState.CreateEmpty();
                 principality.PlayerId = player;
                 var cards = new List<RivalsGameCardState>
