@@ -170,7 +170,7 @@ namespace Program.Tests
                 Card(RivalsCardIds.EOG_Mint, RivalsCardCategory.Building, Exp, new[] { C(A.Ore, 2), C(A.Brick, 1) }),
                 Card(RivalsCardIds.EOG_PirateShip, RivalsCardCategory.UnitShip, Exp, new[] { C(A.Lumber, 1), C(A.Ore, 1) }, new[] { C(A.StrengthPoint, 1) }, RivalsCardSkillID.OnBuild_DestroyEnemyShip),
                 Card(RivalsCardIds.EOG_Reiner, RivalsCardCategory.UnitHero, Exp, new[] { C(A.Grain, 1), C(A.Ore, 1) }, new[] { C(A.StrengthPoint, 1), C(A.SkillPoint, 1) }),
-                Card(RivalsCardIds.EOG_TradeMaster, RivalsCardCategory.Building, ExpCity, new[] { C(A.Gold, 2), C(A.Wool, 1) }, new[] { C(A.TradePoint, 2) }),
+                Card(RivalsCardIds.EOG_TradeMaster, RivalsCardCategory.ActionNeutral, None, new[] { C(A.Gold, 1) }),
                 // Era of Progress
                 Card(RivalsCardIds.EOP_BathHouse, RivalsCardCategory.Building, Exp, new[] { C(A.Brick, 1), C(A.Ore, 1) }, null, RivalsCardSkillID.BathHouse),
                 Card(RivalsCardIds.EOP_Benjamin, RivalsCardCategory.UnitSage, Exp, new[] { C(A.Grain, 1), C(A.Wool, 1) }, new[] { C(A.ProgressPoint, 1) }),
@@ -258,9 +258,9 @@ namespace Program.Tests
                 Themed(Basic, RivalsCardIds.Feud, RivalsCardIds.FraternalFeuds, RivalsCardIds.Invention, RivalsCardIds.TradeShipsRace,
                     RivalsCardIds.TravelingMerchant, RivalsCardIds.YearOfPlenty, RivalsCardIds.Yule, RivalsCardIds.YearOfPlenty, RivalsCardIds.Invention));
             sets.ThemeSets[RivalsThemeSetTypes.EraOfGold] = Set(Themed(RivalsThemeSetTypes.EraOfGold, RivalsCardIds.EOG_Brigands, RivalsCardIds.EOG_Gudrun,
-                    RivalsCardIds.EOG_Merchant, RivalsCardIds.EOG_PirateShip, RivalsCardIds.EOG_Reiner, RivalsCardIds.EOG_GoldCache, RivalsCardIds.EOG_GoldCache),
+                    RivalsCardIds.EOG_Merchant, RivalsCardIds.EOG_PirateShip, RivalsCardIds.EOG_Reiner, RivalsCardIds.EOG_GoldCache, RivalsCardIds.EOG_GoldCache, RivalsCardIds.EOG_TradeMaster),
                 Themed(RivalsThemeSetTypes.EraOfGold, RivalsCardIds.EOG_GiftForThePrince),
-                Themed(RivalsThemeSetTypes.EraOfGold, RivalsCardIds.EOG_Harbor, RivalsCardIds.EOG_Mint, RivalsCardIds.EOG_TradeMaster), 12);
+                Themed(RivalsThemeSetTypes.EraOfGold, RivalsCardIds.EOG_Harbor, RivalsCardIds.EOG_Mint), 12);
             sets.ThemeSets[RivalsThemeSetTypes.EraOfProgress] = Set(Themed(RivalsThemeSetTypes.EraOfProgress, RivalsCardIds.EOP_Benjamin, RivalsCardIds.EOP_Doctor,
                     RivalsCardIds.EOP_Guido, RivalsCardIds.EOP_Gustav, RivalsCardIds.EOP_MineralMining, RivalsCardIds.EOP_ThreeFieldSystem),
                 Themed(RivalsThemeSetTypes.EraOfProgress, RivalsCardIds.EOP_Plague),

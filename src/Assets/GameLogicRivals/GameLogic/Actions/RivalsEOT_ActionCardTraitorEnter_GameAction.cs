@@ -33,6 +33,7 @@ namespace Rivals.GameLogic.Actions
             CommonGameState commonGameState,
             CommonGameActionState action)
         {
+            BaseSharedRules.MarkPlayActionCard(commonGameState.RivalsGameState, action.RivalsGameActionState, action.PlayerId.Value);
             BaseBuildHandCardRule.ApplyDiscardHandCardAtIndex(commonGameState.RivalsGameState, action.RivalsGameActionState, action.PlayerId.Value);
         }
 

@@ -344,7 +344,7 @@ namespace Rivals.AI
 
 		internal static int GetBestStackIndex(RivalsAICardLocation location, Common.GameLogic.Model.CommonGameState gameState)
 		{
-			if (location == RivalsAICardLocation.BuildStack)
+			if (location == RivalsAICardLocation.BuildStack || location == RivalsAICardLocation.Unknown)
 			{
 				// stack with most cards
 				int result = 0;

@@ -119,7 +119,8 @@ namespace Rivals.GameLogic.Rules
 			// payed gold valid
 			if (validationBeforeApply && BaseActionCardGoldsmithRule.GetTotalAmountForSelection(action.RivalsGameActionState.SpecialTradeState.SelectedFieldsPay) > 0)
 			{
-				if (!SelectedPayedGoldValid(commonGameState, action))
+				// up to 2 gold (the computer player pays only what its building project lacks)
+				if (BaseActionCardGoldsmithRule.GetTotalAmountForSelection(action.RivalsGameActionState.SpecialTradeState.SelectedFieldsPay) > Mathf.Min(totalGold, action.RivalsGameActionState.SpecialTradeState.RequiredAmount))
 				{
 					return false;
 				}

@@ -114,7 +114,20 @@ namespace Rivals.GameLogic.Controllers
                             || rgai == RivalsGameActionId.Base_ActionCardRelocationEnter
                             || rgai == RivalsGameActionId.EOP_ActionCardBenjamin 
                             || rgai == RivalsGameActionId.Cheat_CommandLine
-                            || rgai == RivalsGameActionId.EOT_ActionCardSebastian)
+                            || rgai == RivalsGameActionId.EOT_ActionCardSebastian
+                            || rgai == RivalsGameActionId.Theme_ActionCardBrigandsEnter
+                            || rgai == RivalsGameActionId.EOG_ActionCardGudrunEnter
+                            || rgai == RivalsGameActionId.EOG_ActionCardMerchantEnter
+                            || rgai == RivalsGameActionId.EOG_ActionCardTradeMasterEnter
+                            || rgai == RivalsGameActionId.EOG_ActiveSkillMintTradeGoldEnter
+                            || rgai == RivalsGameActionId.EOP_ActionCardDoctorEnter
+                            || rgai == RivalsGameActionId.EOP_ActionCardGuidoEnter
+                            || rgai == RivalsGameActionId.EOP_ActionCardGustavEnter
+                            || rgai == RivalsGameActionId.EOP_ActionCardMineralMiningEnter
+                            || rgai == RivalsGameActionId.EOP_ActionCardThreeFieldSystemEnter
+                            || rgai == RivalsGameActionId.EOT_ActionCardArcherEnter
+                            || rgai == RivalsGameActionId.EOT_ActionCardArsonistEnter
+                            || rgai == RivalsGameActionId.EOT_ActionCardVoyageOfPlunderEnter)
                         {
                             continue;
                         }
@@ -311,6 +324,24 @@ namespace Rivals.GameLogic.Controllers
                                 {
                                     rga.EotVoyageOfPlunderGainRegions.ChosenRegions.Add(rga.EotVoyageOfPlunderGainRegions.PossibleRegions[i]);
                                 }
+                            }
+                        }
+                        else if (rgai == RivalsGameActionId.EOT_EventCardRiots)
+                        {
+                            //pay the gold if there is enough, else lose a unit
+                            var riots = rga.EotRiotsPayRegions;
+                            foreach (var pr in riots.PossibleGoldPayRegions)
+                            {
+                                for (int i = pr.GetCardState(GameState.RivalsGameState.BoardState.Principalities[action.PlayerId.Value])
+                                    .GetTotalAttributeAmountFromRotation(); i > 0 && riots.ChosenGoldPayRegions.Count < riots.GoldToPay; --i)
+                                {
+                                    riots.ChosenGoldPayRegions.Add(pr);
+                                }
+                            }
+                            if (riots.ChosenGoldPayRegions.Count < riots.GoldToPay)
+                            {
+                                riots.ChosenGoldPayRegions.Clear();
+                                riots.ChosenUnit = riots.DiscardableUnits[0];
                             }
                         }
                         else if (rgai == RivalsGameActionId.EOT_ActionCardArcherDiscardUnit)
