@@ -23,23 +23,29 @@ namespace Program.Tests
             target.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).SetValue(target, value);
         }
 
-        // the scene's RivalsAIManager data (ScriptableObject assets in Unity): the character "Candamir", the id
-        // RivalsGameComponent gives the computer player, with every card in strategy class 2 and the expansive strategy first,
-        // and the strategy table (a card type's value by strategy class: 100, 80, 60, 40; the brain builds above 50)
+        // a ScriptableObject asset of the scene, from its fields as Unity's JsonUtility writes them (src/Assets/Resources/ai/rivals)
+        static T Asset<T>(string name) where T : ScriptableObject
+        {
+            var asset = ScriptableObject.CreateInstance<T>();
+            asset.name = name;
+            var json = System.Text.Encoding.UTF8.GetString(Resources.Load<TextAsset>("ai/rivals/" + name).bytes);
+            var options = new System.Text.Json.JsonSerializerOptions { IncludeFields = true };
+            foreach (var field in System.Text.Json.JsonDocument.Parse(json).RootElement.EnumerateObject())
+            {
+                var info = typeof(T).GetField(field.Name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                info.SetValue(asset, System.Text.Json.JsonSerializer.Deserialize(field.Value.GetRawText(), info.FieldType, options));
+            }
+            return asset;
+        }
+
+        // the scene's RivalsAIManager holds the character "Candamir" (the id RivalsGameComponent gives the computer player:
+        // every card in strategy class 2, the expansive strategy first) and the strategy table (a card type's value by
+        // strategy class: 100, 80, 60, 40; the brain builds above 50)
         static RivalsAIManager AiManager(GameObject scene)
         {
-            var character = ScriptableObject.CreateInstance<RivalsAICharacter>();
-            character.name = "Candamir";
-            foreach (var f in new[] { "competitionStrength", "competitionSkill", "competitionTrade" }) Set(character, f, 1);
-            var strategy = new RivalsAICentralStrategySet { expansiveStrategy = new RivalsAICentralStrategyEntry { isStartingStrategy = true }, concentratedStrategy = new RivalsAICentralStrategyEntry() };
-            Set(character, "strategy", new RivalsAICentralStrategy { normalStrategy = strategy, themeDuelStrategy = strategy });
-            Set(character, "characterValues", Enum.GetValues(typeof(RivalsCardIds)).Cast<RivalsCardIds>().Select(id => new RivalsAICharacterValueEntry { cardId = id, characterValue = 2, characterValueSpecial = 2 }).ToList());
-            var table = ScriptableObject.CreateInstance<StrategyClassCardTypeTable>();
-            Set(table, "cardTypeEntries", Enum.GetValues(typeof(RivalsAICardType)).Cast<RivalsAICardType>().Select(t => new CardTypeTableEntry { type = t,
-                strategyClassEntries = Enumerable.Range(0, 4).Select(c => new StrategyClassTableEntry { strategyClass = (RivalsAIStrategyClass)c, value = 100 - 20 * c }).ToList() }).ToList());
             var manager = scene.AddComponent<RivalsAIManager>();
-            Set(manager, "characters", new List<RivalsAICharacter> { character });
-            Set(manager, "strategyValueTable", table);
+            Set(manager, "characters", new List<RivalsAICharacter> { Asset<RivalsAICharacter>("Candamir") });
+            Set(manager, "strategyValueTable", Asset<StrategyClassCardTypeTable>("StrategyClassCardTypeTable"));
             return manager;
         }
 
