@@ -193,7 +193,7 @@ namespace UnityEngine
 
         // As Unity's serializer leaves a new script: no serialized string, array, list or serializable class is null.
         // A blank placeholder (a prefab that is not shipped, see Resources) also holds, blank, the objects, parts, art
-        // (meshes, materials, ...) and settings assets its fields name, a few levels deep (a part of the type on the same object serves).
+        // (meshes, materials, ...) and settings assets its fields name (not those hidden from the editor), a few levels deep (a part of the type on the same object serves).
         [ThreadStatic] static int fillDepth;
         internal static void SerializedDefaults(object o, GameObject blankOwner)
         {
@@ -211,7 +211,7 @@ namespace UnityEngine
                         else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(o, Activator.CreateInstance(ft));
                         else if (ft.IsClass && !ft.IsAbstract && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
                         { var v = Activator.CreateInstance(ft); SerializedDefaults(v, blankOwner); f.SetValue(o, v); }
-                        else if (blankOwner == null) continue;
+                        else if (blankOwner == null || f.IsDefined(typeof(HideInInspector), true)) continue;
                         else if (ft == typeof(GameObject)) f.SetValue(o, blankOwner.BlankChild(f.Name, true));
                         else if (typeof(Transform).IsAssignableFrom(ft)) f.SetValue(o, blankOwner.BlankChild(f.Name, true).transform);
                         else if (typeof(Object).IsAssignableFrom(ft) && ft.Assembly == typeof(GameObject).Assembly && ft != typeof(Object) && !typeof(Component).IsAssignableFrom(ft) && !typeof(ScriptableObject).IsAssignableFrom(ft) && !ft.IsAbstract && ft.GetConstructor(Type.EmptyTypes) != null)
