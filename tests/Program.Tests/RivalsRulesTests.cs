@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using Common.GameLogic.Model;
 using Rivals.GameLogic.Model;
+using Rivals.GameLogic.Rules;
 using Thrift.Utilities;
 using UnityEngine;
 using Xunit;
@@ -40,6 +41,39 @@ namespace Program.Tests
                 }
                 Assert.Equal(file.Value, File.ReadAllBytes(path));
             }
+        }
+        // the Traveling Merchant event: up to 2 gold, each for one other resource (the computer player pays only what its
+        // building project lacks); gaining more than is paid, or paying more gold than the player has, is refused
+        [Fact]
+        public void TheTravelingMerchantTradesUpToTwoGoldEachForOneResource()
+        {
+            StandIn.Reset();
+            new GameObject("Rules").AddComponent<CardDefinitionsResourceComponent>();
+            StandIn.Frame();
+            var game = RivalsRulesData.Scenario("RivalsFirstCatanians", RivalsRulesData.CardDefinitions());
+            var principality = game.RivalsGameState.BoardState.Principalities[0];
+            RivalsPrincipalityManager.UpdatePrincipality(principality);
+            var regions = RivalsPrincipalityManager.regions.GetRegionCardsIncludingSpecial(principality);
+            RivalsGameCardState Region(A type) => regions.First(r => r.GetResourceType() == type).GetCardState(principality);
+            Region(A.Gold).IncreaseRotation(2, principality);
+
+            CommonGameActionState Trade(int pay, int gain)
+            {
+                var action = CommonGameActionState.CreateRivalsAction(RivalsGameActionId.Base_EventCardTravelingMerchant);
+                action.PlayerId = 0;
+                BaseEventCardTravelingMerchantRule.SetupTravelingMerchantAction(game.RivalsGameState, action.RivalsGameActionState, 0);
+                action.RivalsGameActionState.SpecialTradeState.SelectedFieldsPay[Region(A.Gold).CardData.GridPosition] = pay;
+                action.RivalsGameActionState.SpecialTradeState.SelectedFieldsGain[Region(A.Lumber).CardData.GridPosition] = gain;
+                return action;
+            }
+            Assert.False(BaseEventCardTravelingMerchantRule.IsValidTravelingMerchantPlay(Trade(1, 2), game, true));
+            Assert.False(BaseEventCardTravelingMerchantRule.IsValidTravelingMerchantPlay(Trade(3, 2), game, true));
+            var trade = Trade(1, 1);
+            Assert.True(BaseEventCardTravelingMerchantRule.IsValidTravelingMerchantPlay(trade, game, true));
+            BaseEventCardTravelingMerchantRule.ApplyTravelingMerchantPlay(game, trade.RivalsGameActionState, 0);
+            Assert.Equal(1, Region(A.Gold).GetTotalAttributeAmountFromRotation());
+            Assert.Equal(2, Region(A.Lumber).GetTotalAttributeAmountFromRotation());
+            Assert.True(BaseEventCardTravelingMerchantRule.IsValidTravelingMerchantPlay(Trade(1, 1), game, true));
         }
     }
 
