@@ -50,8 +50,9 @@ namespace Cyrevio.GameLogic.Controllers.AI
 
                 if( newAction.selectedAction == null )
                 {
-                    if( aiData.MemoryState.currentThinkPhase == DecisionTable.ThinkPhase.AlternativeProject 
-                        || aiData.MemoryState.currentThinkPhase == DecisionTable.ThinkPhase.PartialProject )
+                    // think again only where the turn could end (the new phase was set there); any other action (a card's choice) is left to the controller
+                    if( ( aiData.MemoryState.currentThinkPhase == DecisionTable.ThinkPhase.AlternativeProject 
+                        || aiData.MemoryState.currentThinkPhase == DecisionTable.ThinkPhase.PartialProject ) && aiData.IsActionAvailable( CyrevioGameActionId.Base_EndTurn ) )
                     {
                         return Think( aiData );
                     }
@@ -288,6 +289,16 @@ namespace Cyrevio.GameLogic.Controllers.AI
 
                     return action;
                 }
+            }
+
+            // the medicine card is played: its city must be placed now, on a valid position, also when the city project is not the first one any more
+            if( aiData.TryGetAction( CyrevioGameActionId.Cak_Medicine_BuildCity, out action ) )
+            {
+                var bestCity = DegreesOfFreedom.BestPointForCity( aiData, aiData.PlayerId );
+                action.CyrevioGameActionState.AsCandidates.SelectedPosition = bestCity != null && bestCity.Value != null
+                    ? bestCity.Value.ToHexGridPosition
+                    : action.CyrevioGameActionState.AsCandidates.ValidPositions.First();
+                return action;
             }
 
             if( aiData.TryGetAction( CyrevioGameActionId.Cak_Deserter_BuildKnight, out action ) )
