@@ -1,5 +1,10 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using Common.GameLogic.Model;
 using Common.Net;
+using Common.Unity;
+using GameSparks.Core;
 using GameHub.Screens;
 using UnityEngine;
 using UnityGameBase.Core.XUI;
@@ -101,6 +106,279 @@ namespace Program.Tests
             refs.sendButton.onClick.Invoke();
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CreateNewPassword", 300));
             Assert.Equal("ann@example.org", GameHub.States.CreateNewPasswordState.Email);
+        }
+
+        // What the scenes and the service give the menu, which the stand-ins hold no copy of: the scenario catalog and
+        // the tutorials (ScenarioSetupCollection's scene data), the computer players and the almanac (from the service).
+        static ScenarioSetup Scenario(string name, int victoryPoints, bool tutorial = false)
+        {
+            var setup = new ScenarioSetup { ScenarioName = name };
+            Set(setup, "defaultVictoryPoints", victoryPoints);
+            Set(setup, "almanacID", "almanac_" + name);
+            Set(setup, "isTutorial", tutorial);
+            return setup;
+        }
+
+        static void Set(object target, string field, object value)
+        {
+            target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
+        }
+
+        static T Get<T>(object target, string field)
+        {
+            return (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+        }
+
+        // a click or drag as the EventSystem runs it: an exception in a listener is logged and the frame goes on (the
+        // screens whose art is not shipped, such as the player portraits, throw where they read it)
+        static void Ui(System.Action input)
+        {
+            try { input(); }
+            catch (System.Exception e) { Debug.LogException(e); }
+        }
+
+        static void Click(UnityEngine.UI.Button button)
+        {
+            Ui(button.onClick.Invoke);
+        }
+
+        // the program started on a fresh install, signed in with the device, in the main menu scene once its loading
+        // is done; the almanac the service sent before is kept on this machine
+        static GameRoot SignedIn()
+        {
+            TestRun.FreshInstall();
+            StandIn.Reset();
+            bool saved = false;
+            Common.GameLogic.Model.CommonCyrevioSerializer.SaveAlmanac(new Common.PlayerAccount.Almanac.Almanac(Common.PlayerAccount.Almanac.Category.CreateFromJson(GSObject.FromJson(
+                "{\"almanac\":[{\"category\":\"Scenarios\",\"entries\":[{\"id\":\"almanac_firstisland\",\"headline\":\"The first island\",\"content\":\"\"}]}]}")), 1), ok => saved = ok);
+            Assert.True(StandIn.RunUntil(() => saved, 60));
+            StandIn.Reset();
+            GameRoot root = Player.FirstScene.Build();
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
+            CommonNetworking.Instance.Authentication.LoginWithDevice();
+            Assert.True(StandIn.RunUntil(() => CommonNetworking.Instance.Authentication.AuthType == AuthenticationType.Device, 600));
+            StandIn.RunUntil(() => false, 30);
+            Assert.True(StandIn.RunUntil(() => !UnityGameBase.Game.Instance.sceneTransition.IsLoading, 600));
+            return root;
+        }
+
+        // the computer players as the service's GAME_GET_AI_PLAYERDETAILS answer lists them, one per difficulty
+        static void ComputerPlayers()
+        {
+            PlayerCollection.Instance.OnAiPlayerDetailsDownloaded(PlayerDetails.CreateListOfPlayerDetailsFromScriptData(GSObject.FromJson("{\"playerDetails\":[" +
+                "{\"userId\":\"Vincent_easy\",\"displayName\":\"Vincent\",\"isAi\":true,\"difficulty\":0}," +
+                "{\"userId\":\"Lin_hard\",\"displayName\":\"Lin\",\"isAi\":true,\"difficulty\":2}," +
+                "{\"userId\":\"Jean_easy\",\"displayName\":\"Jean\",\"isAi\":true,\"difficulty\":0}]}")));
+        }
+
+        // Jobs 3 to 5, the set-up: single player chosen in the mode select (an account that owns the base game), a
+        // scenario started in the scenario select, the seats filled with the computer players and the victory points
+        // raised in the options; their start loads the ingame scene, where GameRoot hands on to CyrevioGameComponent.
+        // StartLogic: the game runs on the chosen scenario with those seats, difficulties and victory points.
+        [Fact]
+        public void TheSingleplayerGameChosenInTheMenuIsTheGameTheIngameSceneStarts()
+        {
+            GameRoot root = SignedIn();
+            Set(ScenarioSetupCollection.Instance, "cyrevioScenarios", new[] { Scenario("firstisland", 10) });
+            ComputerPlayers();
+
+            root.SetActiveMenuState("CyrevioModeSelect");
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioModeSelect", 300));
+            var mode = ScreenManager.Instance.GetScreen<CommonModeSelectScreen>("CommonModeSelect").screenInstance.GetComponentInChildren<CommonModeSelectReferences>();
+            // without the base game the purchase check stays in force: the state offers the shop and stays
+            Click(mode.singleplayerButton.button);
+            StandIn.Frame();
+            Assert.Equal("CyrevioModeSelect", root.GetActiveMenuState());
+            Assert.True(Common.Screens.OverlayGenerator.Instance.IsShowingOverlay(Common.Screens.Overlay.OverlayLayer.WINDOW));
+            // the account owns the base game as the service reports it after a purchase
+            CommonNetworking.Instance.LocalPlayer.Details.ExpansionsFlags = (long)ExpansionsEnum.CyrevioBaseGame;
+            Click(mode.singleplayerButton.button);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioScenarioSelect", 300));
+
+            var select = ScreenManager.Instance.GetScreen<CommonScenarioSelectScreen>("CommonScenarioSelect");
+            select.GetAllEntries().Single().gameObject.GetComponentInChildren<Toggle>().isOn = true;
+            Click(Get<Button>(select.screenInstance.GetComponentInChildren<CommonScenarioSelectReferences>().scenarioRightPanel, "startButton"));
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioSingleplayerOptions", 300));
+
+            var options = ScreenManager.Instance.GetScreen<CommonSingleplayerOptionsScreen>("CommonSingleplayerOptions").screenInstance;
+            Ui(() => options.GetComponentInChildren<BaseCustomizableMatchReferences>().victoryPointsSlider.value = 2);
+            Click(options.GetComponentInChildren<BaseMatchReferences>().startButton);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioIngame", 600));
+
+            var seats = ScenarioSetupComponent.Instance.GameInfo.SortedPlayerIds;
+            Assert.Equal(CommonNetworking.Instance.LocalPlayer.Details.Id, seats[0]);
+            Assert.Equal(new[] { "Jean_easy", "Lin_hard", "Vincent_easy" }, seats.Skip(1).OrderBy(id => id));
+            CommonGameState game = Cyrevio.Unity.Components.CyrevioGameComponent.Instance.CyrevioServer.gameLogic.GameState;
+            Assert.Equal("firstisland", game.Id);
+            Assert.Equal(12, game.CyrevioGameState.StaticState.VictoryPoints);
+            Assert.Equal(seats, game.CommonPlayerStates.OrderBy(p => p.SlotIdx).Select(p => p.CommunicationId));
+            var difficulty = new Dictionary<string, AIDifficulty> { { "Vincent_easy", AIDifficulty.Easy }, { "Lin_hard", AIDifficulty.Hard }, { "Jean_easy", AIDifficulty.Easy } };
+            for (int seat = 1; seat < 4; seat++)
+                Assert.Equal(difficulty[seats[seat]], game.CyrevioGameState.Player[seat].AiDifficulty);
+            StandIn.Reset();
+        }
+
+        // Job 6, the set-up: single player in the Rivals mode select and a theme set game chosen in its scenario select
+        // load the Rivals ingame scene, where GameRoot hands on to RivalsGameComponent.StartLogic: the game runs the
+        // chosen theme set against one computer player.
+        [Fact]
+        public void TheRivalsGameChosenInTheMenuIsTheGameTheIngameSceneStarts()
+        {
+            GameRoot root = SignedIn();
+            Set(ScenarioSetupCollection.Instance, "rivalsScenarios", new[] { "RivalsFirstCatanians", "RivalsEraOfProgress", "RivalsEraOfGold", "RivalsEraOfTurmoil", "RivalsDuelOfThePrinces" }.Select(n => Scenario(n, 7)).ToArray());
+            ComputerPlayers();
+
+            root.SetActiveMenuState("RivalsModeSelect");
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "RivalsModeSelect", 300));
+            Click(ScreenManager.Instance.GetScreen<CommonModeSelectScreen>("CommonModeSelect").screenInstance.GetComponentInChildren<CommonModeSelectReferences>().singleplayerButton.button);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "RivalsScenarioSelect", 300));
+            var select = ScreenManager.Instance.GetScreen<CommonScenarioSelectScreen>("CommonScenarioSelect");
+            Ui(() => select.GetAllEntries()[2].gameObject.GetComponentInChildren<Toggle>().isOn = true);
+            // the computer player's character (the ingame scene's RivalsAIManager: scene data, given as the scene loads)
+            Assert.True(StandIn.RunUntil(() => Object.FindObjectOfType<Rivals.Unity.AI.RivalsAIManager>() != null, 600));
+            var character = ScriptableObject.CreateInstance<Rivals.AI.RivalsAICharacter>();
+            character.name = "Candamir";
+            Set(Object.FindObjectOfType<Rivals.Unity.AI.RivalsAIManager>(), "characters", new List<Rivals.AI.RivalsAICharacter> { character });
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "RivalsIngame", 600));
+
+            var info = ScenarioSetupComponent.Instance.GameInfo;
+            Assert.Equal(Rivals.GameLogic.Model.RivalsGameMode.ThemeSets, info.SelectedGameMode);
+            Assert.Equal(Rivals.GameLogic.Model.RivalsThemeSetTypes.EraOfGold, info.SelectedThemeSet1);
+            var game = Rivals.Unity.Components.RivalsGameComponent.Instance.RivalsServer.gameLogic.GameState;
+            Assert.Equal("RivalsEraOfGold", game.Id);
+            Assert.Contains(game.RivalsGameState.DrawStacks, stack => stack.ThemeSet == Rivals.GameLogic.Model.RivalsThemeSetTypes.EraOfGold);
+            Assert.Equal(2, game.CommonPlayerStates.Count);
+            Assert.Contains(game.CommonPlayerStates, p => p.CommunicationId == CommonNetworking.Instance.LocalPlayer.Details.Id);
+            StandIn.Reset();
+        }
+
+        // Job 7: the tutorial (free: no purchase check) chosen in the mode select and started in the tutorial select
+        // loads its game from scenarios/tutorials into the ingame scene, the local player in the tutorial's seat 0;
+        // the tutorial's chapter for that game (the ingame scene's IngameTutorial) shows its first step, with its
+        // hints, when the step's action comes up.
+        [Fact]
+        public void ATutorialChosenInTheMenuPlaysItsGameFromTheTutorialFileWithItsSteps()
+        {
+            GameRoot root = SignedIn();
+            Set(ScenarioSetupCollection.Instance, "cyrevioTutorialScenarios", new[] { Scenario("TutorialBasis", 10, tutorial: true) });
+            ComputerPlayers();
+            // the tutorial's chapter for this game: its first step, a page with a hint (the IngameTutorial asset data)
+            var page = ScriptableObject.CreateInstance<Common.Tutorials.TutorialPage>();
+            page.headerLoca = "tutorial_settlement_header";
+            page.textLoca = "tutorial_settlement_text";
+            page.tutorialHints = ScriptableObject.CreateInstance<Common.Tutorials.TutorialHint>();
+            page.tutorialHints.texts.Add("tutorial_settlement_hint");
+            var step = ScriptableObject.CreateInstance<Common.Tutorials.IngameActionTutorialSetup>();
+            step.stage = Cyrevio.GameLogic.Model.CyrevioGameActionId.Base_StartPhase_BuildSettlement;
+            step.turnNumber = 0;
+            step.trigger = Common.Tutorials.ActionTriggerState.Available;
+            step.pages = new[] { page };
+            var chapter = ScriptableObject.CreateInstance<Common.Tutorials.IngameTutorialChapter>();
+            chapter.savegame = "TutorialBasis";
+            chapter.Tutorials.Add(step);
+            var tutorial = ScriptableObject.CreateInstance<Common.Tutorials.IngameTutorial>();
+            tutorial.ChapterList.Add(chapter);
+
+            root.SetActiveMenuState("CyrevioModeSelect");
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioModeSelect", 300));
+            Click(ScreenManager.Instance.GetScreen<CommonModeSelectScreen>("CommonModeSelect").screenInstance.GetComponentInChildren<CommonModeSelectReferences>().tutorialButton.button);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioTutorialSelect", 300));
+            var entry = ScreenManager.Instance.GetScreen<CommonTutorialSelectScreen>("CommonTutorialSelect").screenInstance.GetComponentInChildren<CommonTutorialSelectReferences>().tutorialPanel.GetComponentInChildren<TutorialEntry>();
+            Ui(() => Get<Toggle>(entry, "toggle").isOn = true);
+            // the ingame scene's tutorial controller holds the tutorial (scene data, given as the scene loads)
+            Assert.True(StandIn.RunUntil(() => Object.FindObjectOfType<Common.IngameMenu.ViewControllers.IngameTutorialController>() != null, 600));
+            Set(Object.FindObjectOfType<Common.IngameMenu.ViewControllers.IngameTutorialController>(), "baseTutorial", tutorial);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioIngame", 600));
+
+            CommonGameState game = Cyrevio.Unity.Components.CyrevioGameComponent.Instance.CyrevioServer.gameLogic.GameState;
+            Assert.Equal(Cyrevio.GameLogic.Model.CyrevioGameRuleId.TutorialBasis, game.CyrevioGameState.StaticState.RuleId);
+            Assert.Equal(new[] { CommonNetworking.Instance.LocalPlayer.LoggedInUserId }.Concat(CyrevioTutorials.ComputerPlayers), game.CommonPlayerStates.Select(p => p.CommunicationId));
+            var screen = ScreenManager.Instance.GetScreen<Common.IngameMenu.Screens.IngameTutorialScreen>("IngameTutorialScreen");
+            Assert.True(StandIn.RunUntil(() => screen.IsVisible && screen.IngameRefs.header.text == new UnityGameBase.Core.Globalization.LString("tutorial_settlement_header").ToString(), 600));
+            screen.IngameRefs.hintButton.onClick.Invoke();
+            Assert.Equal(new UnityGameBase.Core.Globalization.LString("tutorial_settlement_hint").ToString(), screen.IngameRefs.text.text);
+            StandIn.Reset();
+        }
+
+        // Job 8, a custom match: the custom match button of the mode select (a named, connected player who owns the
+        // base game) opens the custom match, which asks the online layer for a lobby of its game, a custom match of the
+        // base game on its scenario hosted by the local player; the service stand-in holds no lobby code, so the
+        // answer is the code's own error, and the state leaves the lobby it never entered for the mode select.
+        [Fact]
+        public void ACustomMatchAsksTheOnlineLayerForALobbyAndGoesBackWhenTheServiceHasNone()
+        {
+            GameRoot root = SignedIn();
+            Set(ScenarioSetupCollection.Instance, "cyrevioScenarios", new[] { Scenario("firstisland", 10) });
+            CommonNetworking.Instance.LocalPlayer.Details.ExpansionsFlags = (long)ExpansionsEnum.CyrevioBaseGame;
+            var errors = new List<ErrorCode>();
+            CommonNetworking.Instance.GameSparksSender.ErrorEvent += e => errors.Add(e.Code);
+
+            root.SetActiveMenuState("CyrevioModeSelect");
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioModeSelect", 300));
+            Click(ScreenManager.Instance.GetScreen<CommonModeSelectScreen>("CommonModeSelect").screenInstance.GetComponentInChildren<CommonModeSelectReferences>().custommatchButton.button);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioCustomMatch", 300));
+            MultiplayerGameInformation match = CommonNetworking.Instance.MatchConnecting.GameInfo;
+            Assert.Equal(MatchType.CUSTOM_MATCH, match.Match);
+            Assert.Equal(new[] { ExpansionsEnum.CyrevioBaseGame }, match.SelectedExpansions);
+            Assert.Equal(new[] { "firstisland" }, match.SelectedScenarios);
+            Assert.Equal(new[] { CommonNetworking.Instance.LocalPlayer.Details.Id }, match.SortedPlayerIds);
+
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioModeSelect", 300));
+            Assert.Equal(new[] { ErrorCode.Unknown }, errors);
+            Assert.False(CommonNetworking.Instance.Lobby.IsInLobby);
+            StandIn.Reset();
+        }
+
+        // src/Assets/Resources/scenarios/tutorials/<name>.txt, which CommonGameStateSerializer.LoadTutorial reads (the
+        // text of the Thrift binary), are made from CyrevioTutorials below:
+        //   CYREVIO_WRITE_DATA=1 dotnet test tests/Program.Tests --filter TutorialFiles
+        [Fact]
+        public void TheTutorialFilesAreMadeFromTheirSource()
+        {
+            // the program's parts that a game's set-up saves through
+            SingleplayerGame.Create(ExpansionsEnum.CyrevioBaseGame, "firstisland", AIDifficulty.Easy);
+            foreach (string name in CyrevioTutorials.Names)
+            {
+                string path = System.IO.Path.Combine(CyrevioRulesData.RepositoryRoot(), "src/Assets/Resources/scenarios/tutorials", name + ".txt");
+                Thrift.Utilities.Serializer.CurrentFormat = Thrift.Utilities.Serializer.Format.binary;
+                string made = Thrift.Utilities.Serializer.SaveAsText(CyrevioTutorials.Build(name));
+                if (System.Environment.GetEnvironmentVariable("CYREVIO_WRITE_DATA") == "1")
+                    System.IO.File.WriteAllText(path, made);
+                Assert.Equal(made, System.IO.File.ReadAllText(path));
+            }
+            StandIn.Reset();
+        }
+    }
+
+    /// <summary>
+    /// The readable source of the tutorial games under Resources/scenarios/tutorials, one for each tutorial rule set
+    /// (base game, Seafarers, Cities &amp; Knights), named after it: a scenario board under the tutorial rules, set up as a
+    /// single player game of three (the local player in seat 0, the computer players of the tutorial beside), before the start; CommonGameComponent resumes it with the local player's id in seat 0.
+    /// </summary>
+    public static class CyrevioTutorials
+    {
+        public static readonly string[] Names = { "TutorialBasis", "TutorialSf", "TutorialCak" };
+        public static readonly string[] ComputerPlayers = { "Vincent_easy", "Jean_easy" };
+
+        public static CommonGameState Build(string name)
+        {
+            var rule = (Cyrevio.GameLogic.Model.CyrevioGameRuleId)System.Enum.Parse(typeof(Cyrevio.GameLogic.Model.CyrevioGameRuleId), name);
+            string scenario = name == "TutorialSf" ? "SfHeadingForNewShores3Players" : name == "TutorialCak" ? "cakfirstisland" : "firstisland";
+            CommonGameState board = Cyrevio.GameLogic.Game.CyrevioScenarioBoards.Build(scenario);
+            board.Id = name;
+            var cyrevio = board.CyrevioGameState;
+            cyrevio.StaticState.RuleId = rule;
+            cyrevio.StaticState.PlayerCount = 3;
+            cyrevio.StaticState.ScenarioTextKey = name;
+            board.RandomNumberState = new Cyrevio.GameLogic.Utilities.FastRandom(1).AsState();
+            board.GameStateInfo = GameStateInfo.CreateEmpty();
+            var logic = new Common.GameLogic.GameLogic(Cyrevio.GameLogic.Game.CyrevioGameLogicSetup.SetupNewGame(board), new Cyrevio.GameLogic.Game.CyrevioGameLogicExtension());
+            logic.CreateNewPlayer("tutorial", 0, PlayerType.Human, AIDifficulty.Easy);
+            for (int i = 0; i < ComputerPlayers.Length; i++)
+                logic.CreateNewPlayer(ComputerPlayers[i], i + 1, PlayerType.PermanentAI, AIDifficulty.Easy);
+            // no play time yet (the set-up's save stamps it)
+            logic.GameState.GameStateInfo = GameStateInfo.CreateEmpty();
+            return logic.GameState;
         }
     }
 }
