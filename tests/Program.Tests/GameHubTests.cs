@@ -130,7 +130,8 @@ namespace Program.Tests
         }
 
         // a click or drag as the EventSystem runs it: an exception in a listener is logged and the frame goes on (the
-        // screens whose art is not shipped, such as the player portraits, throw where they read it)
+        // screens whose prefab data is not shipped throw where they read it: the players panel has one drop slot, not
+        // one a seat)
         static void Ui(System.Action input)
         {
             try { input(); }
