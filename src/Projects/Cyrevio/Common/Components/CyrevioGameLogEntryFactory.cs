@@ -626,7 +626,7 @@ namespace Cyrevio.Unity.Components
 				logEntry = new GameLogStringBuilder((LString)"cyrevio_gamelog_Base_LongestRoad_Lose");
 				logEntry.AddParam(PlayerNameById(prevLongestRoadPlayerId));
 			}
-			logEntry.AlmanacEntryId = "almanac_37";
+			if (logEntry != null) logEntry.AlmanacEntryId = "almanac_37";
 
 			return CreateEntriesFromLogString(logEntry);
 		}
@@ -647,7 +647,7 @@ namespace Cyrevio.Unity.Components
 				logEntry.AddParam(PlayerNameById(curLargestArmyPlayerId));
 				logEntry.AddParam(PlayerNameById(prevLargestArmyPlayerId));
 			}
-			logEntry.AlmanacEntryId = "almanac_34";
+			if (logEntry != null) logEntry.AlmanacEntryId = "almanac_34";
 			return CreateEntriesFromLogString(logEntry);
 		}
 
@@ -667,7 +667,7 @@ namespace Cyrevio.Unity.Components
 				logEntry.AddParam(PlayerNameById(curPlayerId));
 				logEntry.AddParam(PlayerNameById(prevPlayerId));
 			}
-			logEntry.AlmanacEntryId = "almanac_52";
+			if (logEntry != null) logEntry.AlmanacEntryId = "almanac_52";
 			return CreateEntriesFromLogString(logEntry);
 		}
 
