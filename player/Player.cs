@@ -15,13 +15,15 @@ namespace Player
         static readonly Type[] FirstSceneScripts =
         {
             typeof(Common.Unity.Utilities.CommandLineController), typeof(CyrevioUniverseGameOptions), typeof(Common.Payment.PaymentController),
-            typeof(BackButtonHandler), typeof(Common.Unity.KeyboardInputHandler), typeof(Common.Screens.TickerOverlayGenerator), typeof(Common.Screens.OverlayGenerator),
+            typeof(BackButtonHandler), typeof(Common.Unity.KeyboardInputHandler), typeof(Common.Screens.TickerOverlayGenerator),
             typeof(Common.Unity.UI.ContextMenuController), typeof(Common.IngameMenu.ViewControllers.ReportScreenController),
             typeof(Common.IngameMenu.ViewControllers.BadgeGenerator), typeof(Common.IngameMenu.ViewControllers.MutePlayersController),
             typeof(Common.Screens.Chat.ChatController), typeof(Common.Shop.ShopController), typeof(Common.Shop.ShopContentController),
             typeof(Common.PlayerAccount.Almanac.AlmanacController), typeof(Common.Metatutorial.MetaTutorialController),
             typeof(Common.Unity.ResourceToIconMapping), typeof(Cyrevio.GamePieceManagement.CyrevioBoardPieceReferenceManager),
             typeof(ContinuousDataDownloader), typeof(Common.Promotion.PromotionManager), typeof(GameHub.Handlers.SpriteLoader),
+            typeof(Common.Screens.OverlayGenerator), typeof(Common.Tutorials.TutorialQueue), typeof(Common.Tutorials.TriggeredTutorials),
+            typeof(Common.Unity.PlayerPortrait.PlayerPortraitFactory),
             typeof(Common.Unity.ScenarioSetupComponent), typeof(ScenarioSetupCollection),
             typeof(GameRoot), typeof(Common.Net.CommonNetworking), typeof(Common.Net.PlayerCollection),
         };
