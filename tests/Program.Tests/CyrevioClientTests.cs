@@ -29,7 +29,8 @@ using Xunit;
 
 namespace Program.Tests
 {
-    /// <summary>Cyrevio's client (part cyrevio-client): the trade board on top of a game's state and actions.</summary>
+    /// <summary>Cyrevio's client (part cyrevio-client): a game from the menu through CyrevioGameComponent, the game log, the trade
+    /// board on top of a game's state and actions, the turn button.</summary>
     public class CyrevioClientTests
     {
         // Jobs 3, 4 and 5: a game against the computer set up from the menu. The player signs in, the menu leaves its choices
@@ -644,7 +645,7 @@ namespace Program.Tests
                 ui.PlayAction(roll);
                 return;
             }
-            var bank = actions.FirstOrDefault(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Trade_Bank);
+            var bank = actions.FirstOrDefault(a => Id(a).EndsWith("Trade_Bank"));
             var types = new[] { BaseResourceType.Brick, BaseResourceType.Lumber, BaseResourceType.Wool, BaseResourceType.Grain, BaseResourceType.Ore };
             if (bank != null && tradedInTurn != ev.CyrevioGameState.Match.TurnNumber && types.Any(t => mine.GetAmount(t) > bank.CyrevioGameActionState.AsTradeInit.Ratio.GetAmount(t)))
             {
