@@ -95,7 +95,8 @@ namespace Program.Tests
         }
 
         // Jobs 3-5, the game log: the factory reads the shipped data file of the actions the log leaves out and writes an
-        // entry for each action that is played.
+        // entry for each action that is played; a longest road check writes one only when the longest road changed hands,
+        // with its almanac link.
         [Fact]
         public void TheGameLogReadsItsDataFileAndWritesAnEntryForAPlayedAction()
         {
@@ -104,6 +105,13 @@ namespace Program.Tests
             factory.Initalize();
             var entries = factory.CreateGameLogEntries(board.GameState, board.Generate(CyrevioGameActionId.Base_EndTurn, 0));
             Assert.Equal("cyrevio_gamelog_Base_EndTurn", Assert.Single(entries).text);
+
+            var check = CommonGameActionState.CreateCyrevioAction(CyrevioGameActionId.Base_CheckLongestRoad);
+            check.PlayerId = 0;
+            check.CyrevioGameActionState.AsLongestRoad = new LongestRoad_GameActionState { PreviousLongestRoadPlayerId = -1, CurrentLongestRoadPlayerId = -1 };
+            Assert.Empty(factory.CreateGameLogEntries(board.GameState, check));
+            check.CyrevioGameActionState.AsLongestRoad.CurrentLongestRoadPlayerId = 1;
+            Assert.Equal("almanac_37", Assert.Single(factory.CreateGameLogEntries(board.GameState, check)).almanacEntryId);
             StandIn.Reset();
         }
 
