@@ -41,7 +41,7 @@ namespace Player
             typeof(Common.GameLogic.Unity.UnityPlayerController), typeof(Cyrevio.Unity.Components.CyrevioServerComponent),
             typeof(Common.IngameMenu.ViewControllers.IngameTutorialController), typeof(Cyrevio.Unity.Components.CyrevioGameComponent),
             typeof(Cyrevio.Unity.Components.TimedAIPlayer), typeof(Cyrevio.Unity.Components.TurnTimer),
-            typeof(Common.Unity.UI.IngameHudController), typeof(Cyrevio.Unity.UI.Buttons.CyrevioInTurnButtonGroup), typeof(Cyrevio.Unity.UI.Buttons.CyrevioConfirmButtonGroup), typeof(Common.Unity.UI.IngameOptions), typeof(Common.Unity.UI.SocialLog.SocialLog),
+            typeof(Common.Unity.UI.IngameHudController), typeof(Cyrevio.Unity.UI.Buttons.CyrevioInTurnButtonGroup), typeof(Cyrevio.Unity.UI.Buttons.CyrevioConfirmButtonGroup),
         };
         static readonly Type[] RivalsIngameScripts =
         {

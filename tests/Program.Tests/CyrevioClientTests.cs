@@ -36,7 +36,7 @@ namespace Program.Tests
         // Jobs 3, 4 and 5: a game against the computer set up from the menu. The player signs in, the menu leaves its choices
         // in the game information (MetaTutorialHelper.StartSingleplayerGame, as the options states leave them), GameRoot loads
         // the ingame scene and calls CyrevioGameComponent.StartLogic; the human seat plays through the player controller what
-        // its UI would, the computer seats play theirs, and the game reaches its winner and the result screen with the statistics.
+        // its UI would, the computer seats play theirs, and the game reaches its winner, the result state and the statistics.
         [Theory]
         [InlineData(ExpansionsEnum.CyrevioBaseGame, "firstisland", "cyrevioScenarios", GameHubMenuStates.CyrevioLoadIngame, 10)]
         [InlineData(ExpansionsEnum.CyrevioCitiesAndKnights, "cakfirstisland", "cakScenarios", GameHubMenuStates.CakLoadIngame, 13)]
@@ -54,8 +54,7 @@ namespace Program.Tests
             var transition = Object.FindObjectOfType<UnityGameBase.Core.SceneTransition>();
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main" && !transition.IsLoading, 600));
 
-            // the scene's and prefabs' data: the scenario catalog, the computer players, the badges, the select-player screen's
-            // buttons and the result screens' karma stars
+            // the scene's and prefabs' data: the scenario catalog, the computer players, the badges, the select-player screen's buttons
             var setup = new ScenarioSetup { ScenarioName = scenario };
             SceneData.Set(setup, "defaultVictoryPoints", victoryPoints);
             SceneData.Set(ScenarioSetupCollection.Instance, catalog, new[] { setup });
@@ -65,12 +64,6 @@ namespace Program.Tests
                 .Select(type => { var config = ScriptableObject.CreateInstance<BadgeConfiguration>(); config.type = type; return config; }).ToList());
             var select = ScreenManager.Instance.GetScreen<SelectPlayerScreen>("SelectPlayer").screenInstance.GetComponentInChildren<SelectPlayerReferences>();
             select.playerButtons = Enumerable.Range(0, 3).Select(i => Object.Instantiate(Resources.Load<SelectPlayerButton>("SelectPlayerButton"), select.transform)).ToArray();
-
-            foreach (var name in new[] { "WinGameVictory", "WinGameDefeat" })
-            {
-                var result = ScreenManager.Instance.GetScreen<Common.IngameMenu.Screens.ResultScreenBase>(name).screenInstance.GetComponentInChildren<Common.IngameMenu.Screens.ResultReferences>();
-                result.karmaStars = Enumerable.Range(0, 5).Select(i => new GameObject("star" + i).AddComponent<Image>()).ToArray();
-            }
 
             Common.Metatutorial.MetaTutorialHelper.StartSingleplayerGame(expansion, setup, load, ais);
             Assert.True(StandIn.RunUntil(() => CyrevioGameComponent.Instance != null, 2000));
@@ -84,7 +77,7 @@ namespace Program.Tests
             Assert.Single(WinRule.GetWinners(server.gameLogic.GameState));
             Assert.True(seat.Built > 3 && seat.Rolled > 3 && seat.Ended > 3);
 
-            // the result screen of the local player's victory or defeat, with the statistics of the game
+            // the result state of the local player's victory or defeat, with the statistics of the game
             bool won = WinRule.GetWinners(server.gameLogic.GameState).Contains(0);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == (won ? "WinGameVictory" : "WinGameDefeat"), 600), root.GetActiveMenuState());
             var statistics = Common.Net.PlayerStatistics.PlayerStatistics.CurrentPlayerStatistics;
