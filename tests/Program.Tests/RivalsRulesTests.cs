@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using Common.GameLogic.Model;
 using Rivals.GameLogic.Model;
+using Rivals.GameLogic.Rules;
 using Thrift.Utilities;
 using UnityEngine;
 using Xunit;
@@ -41,12 +42,45 @@ namespace Program.Tests
                 Assert.Equal(file.Value, File.ReadAllBytes(path));
             }
         }
+        // the Traveling Merchant event: up to 2 gold, each for one other resource (the computer player pays only what its
+        // building project lacks); gaining more than is paid, or paying more gold than the player has, is refused
+        [Fact]
+        public void TheTravelingMerchantTradesUpToTwoGoldEachForOneResource()
+        {
+            StandIn.Reset();
+            new GameObject("Rules").AddComponent<CardDefinitionsResourceComponent>();
+            StandIn.Frame();
+            var game = RivalsRulesData.Scenario("RivalsFirstCatanians", RivalsRulesData.CardDefinitions());
+            var principality = game.RivalsGameState.BoardState.Principalities[0];
+            RivalsPrincipalityManager.UpdatePrincipality(principality);
+            var regions = RivalsPrincipalityManager.regions.GetRegionCardsIncludingSpecial(principality);
+            RivalsGameCardState Region(A type) => regions.First(r => r.GetResourceType() == type).GetCardState(principality);
+            Region(A.Gold).IncreaseRotation(2, principality);
+
+            CommonGameActionState Trade(int pay, int gain)
+            {
+                var action = CommonGameActionState.CreateRivalsAction(RivalsGameActionId.Base_EventCardTravelingMerchant);
+                action.PlayerId = 0;
+                BaseEventCardTravelingMerchantRule.SetupTravelingMerchantAction(game.RivalsGameState, action.RivalsGameActionState, 0);
+                action.RivalsGameActionState.SpecialTradeState.SelectedFieldsPay[Region(A.Gold).CardData.GridPosition] = pay;
+                action.RivalsGameActionState.SpecialTradeState.SelectedFieldsGain[Region(A.Lumber).CardData.GridPosition] = gain;
+                return action;
+            }
+            Assert.False(BaseEventCardTravelingMerchantRule.IsValidTravelingMerchantPlay(Trade(1, 2), game, true));
+            Assert.False(BaseEventCardTravelingMerchantRule.IsValidTravelingMerchantPlay(Trade(3, 2), game, true));
+            var trade = Trade(1, 1);
+            Assert.True(BaseEventCardTravelingMerchantRule.IsValidTravelingMerchantPlay(trade, game, true));
+            BaseEventCardTravelingMerchantRule.ApplyTravelingMerchantPlay(game, trade.RivalsGameActionState, 0);
+            Assert.Equal(1, Region(A.Gold).GetTotalAttributeAmountFromRotation());
+            Assert.Equal(2, Region(A.Lumber).GetTotalAttributeAmountFromRotation());
+            Assert.True(BaseEventCardTravelingMerchantRule.IsValidTravelingMerchantPlay(Trade(1, 1), game, true));
+        }
     }
 
     /// <summary>
     /// The readable source of the Rivals data: the card definitions (rules/rivals/RivalsCardDefinitions), the base set and
     /// the theme sets (rules/rivals/RivalsThemeSetDefinitions), and the scenario game states RivalsScenarioSelectState offers
-    /// (scenarios/rivals): two principalities of settlement - road - settlement with their six regions.
+    /// (scenarios/rivals): two principalities of settlement - road - settlement with their six regions (the players' states are added by GameLogic.CreateNewPlayer).
     /// </summary>
     public static class RivalsRulesData
     {
@@ -112,7 +146,8 @@ namespace Program.Tests
 
         public static RivalsCardDefinitions CardDefinitions()
         {
-            const RivalsCardLocations Exp = RivalsCardLocations.ExpansionSettlement, ExpCity = RivalsCardLocations.ExpansionCity, None = RivalsCardLocations.EndOfGameItem;
+            // an action or event card is never placed: its placing type is the enum's default (Base_BuildHandCard still asks the candidates of each hand card)
+            const RivalsCardLocations Exp = RivalsCardLocations.ExpansionSettlement, ExpCity = RivalsCardLocations.ExpansionCity, None = default(RivalsCardLocations);
             var cards = new List<RivalsGameCardDefinition>
             {
                 // the empty card (RivalsCardData.CreateEmpty), which the AI's generic trade is made of
@@ -169,7 +204,7 @@ namespace Program.Tests
                 Card(RivalsCardIds.EOG_Mint, RivalsCardCategory.Building, Exp, new[] { C(A.Ore, 2), C(A.Brick, 1) }),
                 Card(RivalsCardIds.EOG_PirateShip, RivalsCardCategory.UnitShip, Exp, new[] { C(A.Lumber, 1), C(A.Ore, 1) }, new[] { C(A.StrengthPoint, 1) }, RivalsCardSkillID.OnBuild_DestroyEnemyShip),
                 Card(RivalsCardIds.EOG_Reiner, RivalsCardCategory.UnitHero, Exp, new[] { C(A.Grain, 1), C(A.Ore, 1) }, new[] { C(A.StrengthPoint, 1), C(A.SkillPoint, 1) }),
-                Card(RivalsCardIds.EOG_TradeMaster, RivalsCardCategory.Building, ExpCity, new[] { C(A.Gold, 2), C(A.Wool, 1) }, new[] { C(A.TradePoint, 2) }),
+                Card(RivalsCardIds.EOG_TradeMaster, RivalsCardCategory.ActionNeutral, None, new[] { C(A.Gold, 1) }),
                 // Era of Progress
                 Card(RivalsCardIds.EOP_BathHouse, RivalsCardCategory.Building, Exp, new[] { C(A.Brick, 1), C(A.Ore, 1) }, null, RivalsCardSkillID.BathHouse),
                 Card(RivalsCardIds.EOP_Benjamin, RivalsCardCategory.UnitSage, Exp, new[] { C(A.Grain, 1), C(A.Wool, 1) }, new[] { C(A.ProgressPoint, 1) }),
@@ -257,9 +292,9 @@ namespace Program.Tests
                 Themed(Basic, RivalsCardIds.Feud, RivalsCardIds.FraternalFeuds, RivalsCardIds.Invention, RivalsCardIds.TradeShipsRace,
                     RivalsCardIds.TravelingMerchant, RivalsCardIds.YearOfPlenty, RivalsCardIds.Yule, RivalsCardIds.YearOfPlenty, RivalsCardIds.Invention));
             sets.ThemeSets[RivalsThemeSetTypes.EraOfGold] = Set(Themed(RivalsThemeSetTypes.EraOfGold, RivalsCardIds.EOG_Brigands, RivalsCardIds.EOG_Gudrun,
-                    RivalsCardIds.EOG_Merchant, RivalsCardIds.EOG_PirateShip, RivalsCardIds.EOG_Reiner, RivalsCardIds.EOG_GoldCache, RivalsCardIds.EOG_GoldCache),
+                    RivalsCardIds.EOG_Merchant, RivalsCardIds.EOG_PirateShip, RivalsCardIds.EOG_Reiner, RivalsCardIds.EOG_GoldCache, RivalsCardIds.EOG_GoldCache, RivalsCardIds.EOG_TradeMaster),
                 Themed(RivalsThemeSetTypes.EraOfGold, RivalsCardIds.EOG_GiftForThePrince),
-                Themed(RivalsThemeSetTypes.EraOfGold, RivalsCardIds.EOG_Harbor, RivalsCardIds.EOG_Mint, RivalsCardIds.EOG_TradeMaster), 12);
+                Themed(RivalsThemeSetTypes.EraOfGold, RivalsCardIds.EOG_Harbor, RivalsCardIds.EOG_Mint), 12);
             sets.ThemeSets[RivalsThemeSetTypes.EraOfProgress] = Set(Themed(RivalsThemeSetTypes.EraOfProgress, RivalsCardIds.EOP_Benjamin, RivalsCardIds.EOP_Doctor,
                     RivalsCardIds.EOP_Guido, RivalsCardIds.EOP_Gustav, RivalsCardIds.EOP_MineralMining, RivalsCardIds.EOP_ThreeFieldSystem),
                 Themed(RivalsThemeSetTypes.EraOfProgress, RivalsCardIds.EOP_Plague),
@@ -304,11 +339,6 @@ namespace Program.Tests
             rivals.OpenBuildStacks = new Dictionary<RivalsCardIds, RivalsCardStack>();
             for (int player = 0; player < 2; player++)
             {
-                var state = RivalsPlayerState.CreateEmpty();
-                state.Id = player;
-                state.PlayerType = player == 0 ? PlayerType.Human : PlayerType.PermanentAI;
-                rivals.PlayerState.Add(state);
-
                 var principality = RivalsPrincipalityState.CreateEmpty();
                 principality.PlayerId = player;
                 var cards = new List<RivalsGameCardState>
