@@ -163,43 +163,48 @@ namespace Program.Tests
             StandIn.Reset();
         }
 
-        // job 6, the human's seat, in the introductory game and a theme set game: each action the game offers the local player
-        // reaches the in-game scene's UI handlers through the Unity player controller (the test hears of it after every handler
-        // has), and the human plays as the UI lets it: what a handler set on the action button (confirm the regions, roll the
-        // dice, end the turn, skip the swap) by clicking it, the draw stack tapped for the start cards and the cards picked
-        // from a stack search as the handler would pass them on. The computer draws its start cards and, once the human's
-        // turn is over, rolls in its own
+        // job 6 to its end, in the introductory game and a theme set game: each action the game offers the local player reaches
+        // the in-game scene's UI handlers through the Unity player controller (the test hears of it after every handler has),
+        // and the human plays as the UI lets it: what a handler set on the action button (confirm the regions, roll the dice,
+        // end the turn, skip the swap) by clicking it; the draw stack tapped for the start cards, the cards picked from a stack
+        // search, the resources chosen, a build menu card dropped on a candidate and its costs paid from the regions tapped, as
+        // the handlers pass them on. The computer plays its own turns, and the game ends with a winner
         [Fact]
-        public void TheHumanSeatPlaysItsFirstTurnThroughItsUiHandlersAndTheComputerTakesItsOwn()
+        public void AGameAgainstTheComputerIsPlayedThroughTheHumanSeatsUiHandlersToItsEnd()
         {
-            var turn = new[] { "0 FC_DrawStartCard", "1 FC_DrawStartCard", "0 Base_RollDice", "0 Base_TurnFinished", "0 Base_SkipSwapACard", "1 Base_RollDice" };
-            var intro = StartRivals("RivalsFirstCatanians", RivalsGameMode.FirstCataner);
-            var played = PlayUntilTheComputerRolls(intro);
-            Assert.Equal(turn, played.Where(turn.Contains));
-            Assert.Equal(3, intro.RivalsServer.gameLogic.GameState.RivalsGameState.PlayerState[0].HandCards.Count);
+            var opening = new[] { "0 FC_DrawStartCard", "1 FC_DrawStartCard", "0 Base_RollDice", "0 Base_TurnFinished", "0 Base_SkipSwapACard", "1 Base_RollDice" };
+            var rivals = StartRivals("RivalsFirstCatanians", RivalsGameMode.FirstCataner);
+            var played = PlayToTheEnd(rivals);
+            Assert.Equal(opening, played.Where(opening.Contains).Take(opening.Length));
 
-            turn = new[] { "0 Theme_DrawStartCard", "0 Theme_DrawStartCardStackSearch", "1 Theme_DrawStartCardStackSearch", "0 Theme_RearrangeRegions", "0 Base_RollDice", "0 Base_TurnFinished", "1 Base_RollDice" };
-            played = PlayUntilTheComputerRolls(StartRivals("RivalsEraOfGold", RivalsGameMode.ThemeSets, RivalsThemeSetTypes.EraOfGold));
-            Assert.Equal(turn, played.Where(turn.Contains));
+            opening = new[] { "0 Theme_DrawStartCard", "0 Theme_DrawStartCardStackSearch", "1 Theme_DrawStartCardStackSearch", "0 Theme_RearrangeRegions", "0 Base_RollDice", "0 Base_TurnFinished", "1 Base_RollDice" };
+            rivals = StartRivals("RivalsEraOfTurmoil", RivalsGameMode.ThemeSets, RivalsThemeSetTypes.EraOfTurmoil);
+            played = PlayToTheEnd(rivals);
+            Assert.Equal(opening, played.Where(opening.Contains).Take(opening.Length));
             StandIn.Reset();
         }
 
-        static List<string> PlayUntilTheComputerRolls(RivalsGameComponent rivals)
+        // runs the frames (at most 10000) with the human's seat played as the UI lets it, until the game ends
+        static List<string> PlayToTheEnd(RivalsGameComponent rivals)
         {
+            var logic = rivals.RivalsServer.gameLogic;
             var played = new List<string>();
             List<CommonGameActionState> offered = null;
             UnityPlayerController.Instance.WhenAnyActionAvailable(rivals, (actions, ev) => offered = actions);
             UnityPlayerController.Instance.WhenAnyActionPlayed(rivals, (action, ev) => played.Add(action.PlayerId + " " + action.CommonActionId.RivalsActionId));
-            for (int frame = 0; frame < 600 && !played.Contains("1 Base_RollDice"); frame++)
+            for (int frame = 0; frame < 10000 && !logic.GameFinished; frame++)
             {
                 StandIn.Frame();
                 if (offered != null)
                 {
                     var actions = offered;
                     offered = null;
-                    PlayAsTheHuman(actions, rivals.RivalsServer.gameLogic.GameState.RivalsGameState);
+                    PlayAsTheHuman(actions, logic.GameState.RivalsGameState);
                 }
             }
+            Assert.True(logic.GameFinished);
+            Assert.NotNull(logic.GameState.RivalsGameState.IntermediateState.VictoriousPlayer);
+            Assert.Contains(played, p => p.StartsWith("0 Base_Build"));
             return played;
         }
 
@@ -219,13 +224,43 @@ namespace Program.Tests
             }
         }
 
-        // what a handler plays with the player's choice: the draw stack tapped for the start cards, the first cards of a
+        // what a handler plays with the player's choice: a build menu card dropped on its first candidate, the settlement
+        // first, and its costs paid from the regions tapped; the draw stack tapped for the start cards, the first cards of a
         // stack search, the first regions offered for a resource
         static CommonGameActionState HumanChoice(List<CommonGameActionState> actions, RivalsGameState state)
         {
+            // a card dragged from the build menu onto the first of its candidates, the settlement first
+            foreach (var build in new[] { RivalsGameActionId.Base_BuildSettlement, RivalsGameActionId.Base_BuildCity, RivalsGameActionId.Base_BuildRoad })
+            {
+                var action = actions.Find(a => a.CommonActionId.RivalsActionId == build);
+                var candidates = action == null ? null : build == RivalsGameActionId.Base_BuildSettlement ? action.RivalsGameActionState.AsBuildCandidates.SettlementCandidates
+                    : build == RivalsGameActionId.Base_BuildCity ? action.RivalsGameActionState.AsBuildCandidates.CityCandidates : action.RivalsGameActionState.AsBuildCandidates.RoadCandidates;
+                if (candidates != null && candidates.Count > 0)
+                {
+                    action.RivalsGameActionState.BuildCard.PlayCard = true;
+                    Rivals.GameLogic.Rules.BaseBuildRule.SetSelectedCandidatePosition(candidates[0], action);
+                    return action;
+                }
+            }
             foreach (var action in actions)
             {
                 var id = action.CommonActionId.RivalsActionId;
+                if (id == RivalsGameActionId.Base_SelectResourcesForBuild && action.RivalsGameActionState.BuildCost.ActionCancelled != true)
+                {
+                    // the regions tapped to pay, as RivalsHandleResourcePayment takes them, until the costs are paid
+                    var principality = state.GetPrincipalityStateForPlayer(action.PlayerId.Value);
+                    var cost = action.RivalsGameActionState.BuildCost;
+                    foreach (var region in RivalsPrincipalityManager.regions.GetRegionCardsIncludingSpecial(principality))
+                    {
+                        var card = RivalsPrincipalityManager.cards.GetCardAtPosition(principality, region.GridPosition);
+                        while (Rivals.GameLogic.Rules.BaseBuildRule.NeedResourceTypeForBuild(action.RivalsGameActionState, card)
+                            && card.GetTotalAttributeAmountFromRotation() > (cost.SelectedFields.ContainsKey(region.GridPosition) ? cost.SelectedFields[region.GridPosition] : 0))
+                        {
+                            Rivals.GameLogic.Rules.BaseBuildRule.AddToSpendResources(action.RivalsGameActionState, card.CardData);
+                        }
+                    }
+                    return action;
+                }
                 if (id == RivalsGameActionId.FC_DrawStartCard || id == RivalsGameActionId.Theme_DrawStartCard)
                 {
                     var last = state.IntermediateState.StartDrawCardsLastSelectedStack;
