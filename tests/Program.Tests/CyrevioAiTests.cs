@@ -1,5 +1,10 @@
+using System.Collections.Generic;
 using Common.GameLogic.Model;
+using Common.GameLogic.Unity;
 using Common.Net;
+using Cyrevio.GameLogic.Actions;
+using Cyrevio.GameLogic.Controllers;
+using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Rules;
 using Cyrevio.GameLogic.Utilities;
 using UnityEngine;
@@ -28,6 +33,62 @@ namespace Program.Tests
             int winner = Assert.Single(WinRule.GetWinners(game.Logic.GameState));
             Assert.True(CyrevioGameUtils.GetVictoryPointsForCurrentExpansion(winner, state, true, -1) >= victoryPoints);
             Assert.True(state.Match.TurnNumber > 10);
+        }
+
+        // Cities & Knights: once the medicine card is played, the computer player must place its city (the only action there)
+        // on one of its settlements, whatever its building projects rank first
+        [Fact]
+        public void AComputerPlayerPlacesTheCityOfAPlayedMedicineCardOnOneOfItsSettlements()
+        {
+            var state = FirstTurnOfAGame(ExpansionsEnum.CyrevioCitiesAndKnights, "cakfirstisland");
+            state.ContextState.CurrentContextId = CommonContextId.AsCyrevioId(CyrevioGameActionContextId.Cak_PlayProgressCard_Medicine_BuildCity);
+
+            var match = state.CyrevioGameState.Match;
+            int players = state.CyrevioGameState.Player.Count;
+            for (int p = 0; p < players; p++)
+            {
+                match.StartPlayerId = ((p - match.TurnNumber) % players + players) % players;
+                var actions = new List<CommonGameActionState>();
+                CyrevioCak_Medicine_BuildCity_GameAction.GenerateAll(state, p, ref actions);
+                var ai = new CyrevioAIPlayerController();
+                ai.InitForHandleTurn(state, p);
+                ai.HandleActions(actions, state, p);
+                var candidates = actions[0].CyrevioGameActionState.AsCandidates;
+                Assert.NotEmpty(candidates.ValidPositions);
+                Assert.Contains(candidates.SelectedPosition, candidates.ValidPositions);
+            }
+        }
+
+        // a development card played while the computer player looks for an alternative project (Year of Plenty) leaves a
+        // choice with no end of turn: the player chooses its two resources instead of thinking again without end
+        [Fact]
+        public void AComputerPlayerLookingForAnAlternativeProjectChoosesTheResourcesOfItsCard()
+        {
+            var state = FirstTurnOfAGame(ExpansionsEnum.CyrevioBaseGame, "firstisland");
+            int p = state.CyrevioGameState.Match.GetActivePlayerId(state.CyrevioGameState);
+            var actions = new List<CommonGameActionState>();
+            CyrevioBase_DevCard_Inventor_SelectResources_GameAction.GenerateAll(state, p, ref actions);
+            var ai = new CyrevioAIPlayerController();
+            ai.InitForHandleTurn(state, p);
+            var memory = (AIMemoryState)typeof(CyrevioAIPlayerController)
+                .GetField("aiMemoryState", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ai);
+            Assert.True(memory.SetThinkPhase(Cyrevio.GameLogic.Controllers.AI.DecisionTable.ThinkPhase.AlternativeProject));
+
+            ai.HandleActions(actions, state, p);
+            Assert.Equal(2, actions[0].CyrevioGameActionState.AsResourcesToChoose.ChosenResources.ToResourceVector().Sum);
+        }
+
+        // a computer game frozen at its first turn after the start phase; the engine is set anew with a player controller
+        // that no player is connected to, so what a computer player chooses is only kept in its action
+        static CommonGameState FirstTurnOfAGame(ExpansionsEnum expansion, string scenario)
+        {
+            var game = SingleplayerGame.Create(expansion, scenario, AIDifficulty.Normal);
+            game.StartIngame();
+            Assert.True(StandIn.RunUntil(() => game.Logic.GameState.ContextState.CurrentContextId.CyrevioContextId == CyrevioGameActionContextId.Base_InTurn, 20000));
+            var state = Thrift.Utilities.Serializer.Clone(game.Logic.GameState);
+            StandIn.Reset();
+            new GameObject("Ingame").AddComponent<UnityPlayerController>();
+            return state;
         }
     }
 }
