@@ -143,6 +143,18 @@ namespace Program.Tests
             Ui(button.onClick.Invoke);
         }
 
+        // the scene data of the scene the program loads next, given to its objects as they come up
+        static void WhenSceneLoads<T>(System.Action<T> give) where T : Object
+        {
+            System.Action<string> load = StandIn.SceneLoader;
+            StandIn.SceneLoader = name =>
+            {
+                load(name);
+                StandIn.SceneLoader = load;
+                give(Object.FindObjectOfType<T>());
+            };
+        }
+
         // the program started on a fresh install, signed in with the device, in the main menu scene once its loading
         // is done; the almanac the service sent before is kept on this machine
         static GameRoot SignedIn()
@@ -234,12 +246,11 @@ namespace Program.Tests
             Click(ScreenManager.Instance.GetScreen<CommonModeSelectScreen>("CommonModeSelect").screenInstance.GetComponentInChildren<CommonModeSelectReferences>().singleplayerButton.button);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "RivalsScenarioSelect", 300));
             var select = ScreenManager.Instance.GetScreen<CommonScenarioSelectScreen>("CommonScenarioSelect");
-            Ui(() => select.GetAllEntries()[2].gameObject.GetComponentInChildren<Toggle>().isOn = true);
-            // the computer player's character (the ingame scene's RivalsAIManager: scene data, given as the scene loads)
-            Assert.True(StandIn.RunUntil(() => Object.FindObjectOfType<Rivals.Unity.AI.RivalsAIManager>() != null, 600));
+            // the computer player's character (the ingame scene's RivalsAIManager)
             var character = ScriptableObject.CreateInstance<Rivals.AI.RivalsAICharacter>();
             character.name = "Candamir";
-            Set(Object.FindObjectOfType<Rivals.Unity.AI.RivalsAIManager>(), "characters", new List<Rivals.AI.RivalsAICharacter> { character });
+            WhenSceneLoads<Rivals.Unity.AI.RivalsAIManager>(ai => Set(ai, "characters", new List<Rivals.AI.RivalsAICharacter> { character }));
+            Ui(() => select.GetAllEntries()[2].gameObject.GetComponentInChildren<Toggle>().isOn = true);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "RivalsIngame", 600));
 
             var info = ScenarioSetupComponent.Instance.GameInfo;
@@ -285,10 +296,9 @@ namespace Program.Tests
             Click(ScreenManager.Instance.GetScreen<CommonModeSelectScreen>("CommonModeSelect").screenInstance.GetComponentInChildren<CommonModeSelectReferences>().tutorialButton.button);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioTutorialSelect", 300));
             var entry = ScreenManager.Instance.GetScreen<CommonTutorialSelectScreen>("CommonTutorialSelect").screenInstance.GetComponentInChildren<CommonTutorialSelectReferences>().tutorialPanel.GetComponentInChildren<TutorialEntry>();
+            // the ingame scene's tutorial controller holds the tutorial
+            WhenSceneLoads<Common.IngameMenu.ViewControllers.IngameTutorialController>(controller => Set(controller, "baseTutorial", tutorial));
             Ui(() => Get<Toggle>(entry, "toggle").isOn = true);
-            // the ingame scene's tutorial controller holds the tutorial (scene data, given as the scene loads)
-            Assert.True(StandIn.RunUntil(() => Object.FindObjectOfType<Common.IngameMenu.ViewControllers.IngameTutorialController>() != null, 600));
-            Set(Object.FindObjectOfType<Common.IngameMenu.ViewControllers.IngameTutorialController>(), "baseTutorial", tutorial);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioIngame", 600));
 
             CommonGameState game = Cyrevio.Unity.Components.CyrevioGameComponent.Instance.CyrevioServer.gameLogic.GameState;

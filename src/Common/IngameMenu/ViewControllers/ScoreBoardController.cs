@@ -18,7 +18,7 @@ namespace Common.IngameMenu.ViewControllers
             SceneManager.sceneLoaded += SceneManager_sceneLoaded;
         }
 
-        private void Destroy()
+        private void OnDestroy()
         {
             SceneManager.sceneLoaded -= SceneManager_sceneLoaded;
         }
