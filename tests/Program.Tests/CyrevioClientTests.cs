@@ -29,13 +29,14 @@ using Xunit;
 
 namespace Program.Tests
 {
-    /// <summary>Cyrevio's client (part cyrevio-client): the trade board on top of a game's state and actions.</summary>
+    /// <summary>Cyrevio's client (part cyrevio-client): a game from the menu through CyrevioGameComponent, the game log, the trade
+    /// board on top of a game's state and actions, the turn button.</summary>
     public class CyrevioClientTests
     {
         // Jobs 3, 4 and 5: a game against the computer set up from the menu. The player signs in, the menu leaves its choices
         // in the game information (MetaTutorialHelper.StartSingleplayerGame, as the options states leave them), GameRoot loads
         // the ingame scene and calls CyrevioGameComponent.StartLogic; the human seat plays through the player controller what
-        // its UI would, the computer seats play theirs, and the game reaches its winner and the result screen with the statistics.
+        // its UI would, the computer seats play theirs, and the game reaches its winner, the result state and the statistics.
         [Theory]
         [InlineData(ExpansionsEnum.CyrevioBaseGame, "firstisland", "cyrevioScenarios", GameHubMenuStates.CyrevioLoadIngame, 10)]
         [InlineData(ExpansionsEnum.CyrevioCitiesAndKnights, "cakfirstisland", "cakScenarios", GameHubMenuStates.CakLoadIngame, 13)]
@@ -53,8 +54,7 @@ namespace Program.Tests
             var transition = Object.FindObjectOfType<UnityGameBase.Core.SceneTransition>();
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main" && !transition.IsLoading, 600));
 
-            // the scene's and prefabs' data: the scenario catalog, the computer players, the badges, the select-player screen's
-            // buttons and the result screens' karma stars
+            // the scene's and prefabs' data: the scenario catalog, the computer players, the badges, the select-player screen's buttons
             var setup = new ScenarioSetup { ScenarioName = scenario };
             SceneData.Set(setup, "defaultVictoryPoints", victoryPoints);
             SceneData.Set(ScenarioSetupCollection.Instance, catalog, new[] { setup });
@@ -64,12 +64,6 @@ namespace Program.Tests
                 .Select(type => { var config = ScriptableObject.CreateInstance<BadgeConfiguration>(); config.type = type; return config; }).ToList());
             var select = ScreenManager.Instance.GetScreen<SelectPlayerScreen>("SelectPlayer").screenInstance.GetComponentInChildren<SelectPlayerReferences>();
             select.playerButtons = Enumerable.Range(0, 3).Select(i => Object.Instantiate(Resources.Load<SelectPlayerButton>("SelectPlayerButton"), select.transform)).ToArray();
-
-            foreach (var name in new[] { "WinGameVictory", "WinGameDefeat" })
-            {
-                var result = ScreenManager.Instance.GetScreen<Common.IngameMenu.Screens.ResultScreenBase>(name).screenInstance.GetComponentInChildren<Common.IngameMenu.Screens.ResultReferences>();
-                result.karmaStars = Enumerable.Range(0, 5).Select(i => new GameObject("star" + i).AddComponent<Image>()).ToArray();
-            }
 
             Common.Metatutorial.MetaTutorialHelper.StartSingleplayerGame(expansion, setup, load, ais);
             Assert.True(StandIn.RunUntil(() => CyrevioGameComponent.Instance != null, 2000));
@@ -83,7 +77,7 @@ namespace Program.Tests
             Assert.Single(WinRule.GetWinners(server.gameLogic.GameState));
             Assert.True(seat.Built > 3 && seat.Rolled > 3 && seat.Ended > 3);
 
-            // the result screen of the local player's victory or defeat, with the statistics of the game
+            // the result state of the local player's victory or defeat, with the statistics of the game
             bool won = WinRule.GetWinners(server.gameLogic.GameState).Contains(0);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == (won ? "WinGameVictory" : "WinGameDefeat"), 600), root.GetActiveMenuState());
             var statistics = Common.Net.PlayerStatistics.PlayerStatistics.CurrentPlayerStatistics;
@@ -94,7 +88,8 @@ namespace Program.Tests
         }
 
         // Jobs 3-5, the game log: the factory reads the shipped data file of the actions the log leaves out and writes an
-        // entry for each action that is played.
+        // entry for each action that is played; a longest road check writes one only when the longest road changed hands,
+        // with its almanac link.
         [Fact]
         public void TheGameLogReadsItsDataFileAndWritesAnEntryForAPlayedAction()
         {
@@ -103,6 +98,13 @@ namespace Program.Tests
             factory.Initalize();
             var entries = factory.CreateGameLogEntries(board.GameState, board.Generate(CyrevioGameActionId.Base_EndTurn, 0));
             Assert.Equal("cyrevio_gamelog_Base_EndTurn", Assert.Single(entries).text);
+
+            var check = CommonGameActionState.CreateCyrevioAction(CyrevioGameActionId.Base_CheckLongestRoad);
+            check.PlayerId = 0;
+            check.CyrevioGameActionState.AsLongestRoad = new LongestRoad_GameActionState { PreviousLongestRoadPlayerId = -1, CurrentLongestRoadPlayerId = -1 };
+            Assert.Empty(factory.CreateGameLogEntries(board.GameState, check));
+            check.CyrevioGameActionState.AsLongestRoad.CurrentLongestRoadPlayerId = 1;
+            Assert.Equal("almanac_37", Assert.Single(factory.CreateGameLogEntries(board.GameState, check)).almanacEntryId);
             StandIn.Reset();
         }
 
@@ -644,7 +646,7 @@ namespace Program.Tests
                 ui.PlayAction(roll);
                 return;
             }
-            var bank = actions.FirstOrDefault(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Trade_Bank);
+            var bank = actions.FirstOrDefault(a => Id(a).EndsWith("Trade_Bank"));
             var types = new[] { BaseResourceType.Brick, BaseResourceType.Lumber, BaseResourceType.Wool, BaseResourceType.Grain, BaseResourceType.Ore };
             if (bank != null && tradedInTurn != ev.CyrevioGameState.Match.TurnNumber && types.Any(t => mine.GetAmount(t) > bank.CyrevioGameActionState.AsTradeInit.Ratio.GetAmount(t)))
             {
