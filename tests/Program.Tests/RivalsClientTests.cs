@@ -50,8 +50,9 @@ namespace Program.Tests
 
         // the program started (GameRoot's first scene, with the Rivals scenario and the computer player the scenes hold), then
         // what RivalsScenarioSelectState leaves on start (the local player against one computer player, the game mode and
-        // theme sets), then the Rivals in-game scene's game scripts and its table (no scene file is shipped: their serialized
-        // fields are set as the scene sets them) and RivalsGameComponent.StartLogic, as GameRoot calls it when the scene is loaded
+        // theme sets), then the Rivals in-game scene as player/Player.cs holds it (no scene file is shipped: each part a blank
+        // placeholder, with the data the scene gives it) and RivalsGameComponent.StartLogic, as GameRoot calls it when the scene
+        // is loaded
         static RivalsGameComponent StartRivals(string scenario, RivalsGameMode mode, params RivalsThemeSetTypes[] themeSets)
         {
             TestRun.FreshInstall();
