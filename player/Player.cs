@@ -77,11 +77,30 @@ namespace Player
             else if (name == GameRoot.UniverseGameState.RivalsIngame + GameRoot.GetSceneSuffix())
             {
                 foreach (var part in RivalsIngameParts) Load(name + "/" + part.Name, new[] { part });
-                Load(name, RivalsIngameScripts);
+                // the computer player's character and strategy table the scene's AI manager holds
+                var ai = Load(name, RivalsIngameScripts).GetComponent<Rivals.Unity.AI.RivalsAIManager>();
+                var fields = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                typeof(Rivals.Unity.AI.RivalsAIManager).GetField("characters", fields).SetValue(ai, new System.Collections.Generic.List<Rivals.AI.RivalsAICharacter> { Asset<Rivals.AI.RivalsAICharacter>("ai/rivals/Candamir") });
+                typeof(Rivals.Unity.AI.RivalsAIManager).GetField("strategyValueTable", fields).SetValue(ai, Asset<Rivals.AI.StrategyClassCardTypeTable>("ai/rivals/StrategyClassCardTypeTable"));
             }
             else
                 return;
             Console.WriteLine("player: scene " + name + " loaded");
+        }
+
+        // a settings asset of a scene, shipped as its serialized fields in the form Unity's JsonUtility writes (Resources/<path>.json)
+        public static T Asset<T>(string path) where T : ScriptableObject
+        {
+            var asset = ScriptableObject.CreateInstance<T>();
+            asset.name = System.IO.Path.GetFileName(path);
+            var json = System.Text.Encoding.UTF8.GetString(Resources.Load<TextAsset>(path).bytes);
+            var options = new System.Text.Json.JsonSerializerOptions { IncludeFields = true };
+            foreach (var field in System.Text.Json.JsonDocument.Parse(json).RootElement.EnumerateObject())
+            {
+                var info = typeof(T).GetField(field.Name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                info.SetValue(asset, System.Text.Json.JsonSerializer.Deserialize(field.Value.GetRawText(), info.FieldType, options));
+            }
+            return asset;
         }
 
         static GameObject Load(string name, Type[] scripts)

@@ -26,16 +26,7 @@ namespace Program.Tests
         // a ScriptableObject asset of the scene, from its fields as Unity's JsonUtility writes them (src/Assets/Resources/ai/rivals)
         static T Asset<T>(string name) where T : ScriptableObject
         {
-            var asset = ScriptableObject.CreateInstance<T>();
-            asset.name = name;
-            var json = System.Text.Encoding.UTF8.GetString(Resources.Load<TextAsset>("ai/rivals/" + name).bytes);
-            var options = new System.Text.Json.JsonSerializerOptions { IncludeFields = true };
-            foreach (var field in System.Text.Json.JsonDocument.Parse(json).RootElement.EnumerateObject())
-            {
-                var info = typeof(T).GetField(field.Name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-                info.SetValue(asset, System.Text.Json.JsonSerializer.Deserialize(field.Value.GetRawText(), info.FieldType, options));
-            }
-            return asset;
+            return Player.FirstScene.Asset<T>("ai/rivals/" + name);
         }
 
         // the scene's RivalsAIManager holds the character "Candamir" (the id RivalsGameComponent gives the computer player:
