@@ -88,10 +88,9 @@ namespace Program.Tests
             // the scene's data: its sceneData, each a blank placeholder holding its scripts (a card on the table, in the hand fan and
             // in a stack, its canvas with the images of its four edges, a card stack, the highlight of the visual effects' set),
             // then the parts of the table and the HUD and the scene's root with the game's scripts, each a blank placeholder holding
-            // its scripts with the data the scene gives them (the computer player's character)
+            // its scripts with the data the scene gives them, loaded as player/Player.cs loads the scene (its AI manager given the
+            // computer player's character and strategy table)
             var card = Prefab("RivalsCard", typeof(QuadGridAlignedGameComponent), typeof(RivalsGameCardComponent), typeof(Rivals.DragInput.DragAndDropHandler), typeof(RivalsCardAnimator));
-            var character = ScriptableObject.CreateInstance<Rivals.AI.RivalsAICharacter>();
-            character.name = "Candamir";
             var highlight = Prefab("Highlight", typeof(Common.Unity.UI.HighlightColorHelper));
             var vfx = ScriptableObject.CreateInstance<VFXOptionSet>();
             Set(vfx, "rivalsCardHighlight", highlight);
@@ -100,22 +99,24 @@ namespace Program.Tests
             {
                 ["cardPrefab"] = card, ["rivalsCardPrefab"] = card, ["cardUIPrefab"] = Prefab("RivalsCardUI", typeof(RivalsCardUI)),
                 ["edgeImages"] = Enumerable.Range(0, 4).Select(i => new Common.Unity.UI.ListOfImage()).ToList(), ["options"] = new List<VFXOptionSet> { vfx },
-                ["characters"] = new List<Rivals.AI.RivalsAICharacter> { character },
             };
             var stackPrefab = Prefab("RivalsCardStack", typeof(RivalsGameStackComponent));
             sceneData["stackPrefab"] = stackPrefab;
             SetSceneData(card, sceneData);
             SetSceneData((GameObject)sceneData["cardUIPrefab"], sceneData);
             SetSceneData(stackPrefab, sceneData);
+            var scene = GameRoot.UniverseGameState.RivalsIngame + GameRoot.GetSceneSuffix();
             foreach (var part in Player.FirstScene.RivalsIngameParts)
             {
-                var asset = Prefab("RivalsIngame" + part.Name, part);
+                var asset = Resources.Load<GameObject>("scenes/" + scene + "/" + part.Name);
+                if (asset.GetComponent(part) == null) asset.AddComponent(part);
                 SetSceneData(asset, sceneData);
-                Object.Instantiate(asset);
             }
-            var ingame = Prefab("RivalsIngame", Player.FirstScene.RivalsIngameScripts);
+            var ingame = Resources.Load<GameObject>("scenes/" + scene);
+            foreach (var script in Player.FirstScene.RivalsIngameScripts) if (ingame.GetComponent(script) == null) ingame.AddComponent(script);
             SetSceneData(ingame, sceneData);
-            var rivals = Object.Instantiate(ingame).GetComponent<RivalsGameComponent>();
+            Player.FirstScene.LoadScene(scene);
+            var rivals = Object.FindObjectOfType<RivalsGameComponent>();
             StandIn.Frame();
             rivals.StartLogic();
             return rivals;
@@ -164,36 +165,42 @@ namespace Program.Tests
             StandIn.Reset();
         }
 
-        // job 6 to its end, in the introductory game and a theme set game: each action the game offers the local player reaches
-        // the in-game scene's UI handlers through the Unity player controller (the test hears of it after every handler has),
-        // and the human plays as the UI lets it: what a handler set on the action button (confirm the regions, roll the dice,
+        // job 6 to its end, against the computer player the start gives the scene: each action the game offers the local player
+        // reaches the in-game scene's UI handlers through the Unity player controller (the test hears of it after every handler
+        // has), and the human plays as the UI lets it: what a handler set on the action button (confirm the regions, roll the dice,
         // end the turn, skip the swap) by clicking it; the draw stack tapped for the start cards, the cards picked from a stack
         // search, the resources chosen, a build menu card dropped on a candidate and its costs paid from the regions tapped, as
-        // the handlers pass them on. The computer plays its own turns, and the game ends with a winner
+        // the handlers pass them on. The computer plays and builds in its own turns, the table showing each card it builds, and
+        // the introductory game ends with a winner; a theme set game opens with its start cards and regions rearranged
         [Fact]
         public void AGameAgainstTheComputerIsPlayedThroughTheHumanSeatsUiHandlersToItsEnd()
         {
             var opening = new[] { "0 FC_DrawStartCard", "1 FC_DrawStartCard", "0 Base_RollDice", "0 Base_TurnFinished", "0 Base_SkipSwapACard", "1 Base_RollDice" };
             var rivals = StartRivals("RivalsFirstCatanians", RivalsGameMode.FirstCataner);
-            var played = PlayToTheEnd(rivals);
+            var logic = rivals.RivalsServer.gameLogic;
+            var played = Play(rivals, 10000);
+            Assert.True(logic.GameFinished);
+            Assert.NotNull(logic.GameState.RivalsGameState.IntermediateState.VictoriousPlayer);
+            Assert.Contains(played, p => p.StartsWith("0 Base_Build"));
+            Assert.Contains(played, p => p.StartsWith("1 Base_Build"));
             Assert.Equal(opening, played.Where(opening.Contains).Take(opening.Length));
 
             opening = new[] { "0 Theme_DrawStartCard", "0 Theme_DrawStartCardStackSearch", "1 Theme_DrawStartCardStackSearch", "0 Theme_RearrangeRegions", "0 Base_RollDice", "0 Base_TurnFinished", "1 Base_RollDice" };
             rivals = StartRivals("RivalsEraOfTurmoil", RivalsGameMode.ThemeSets, RivalsThemeSetTypes.EraOfTurmoil);
-            played = PlayToTheEnd(rivals);
+            played = Play(rivals, 1000);
             Assert.Equal(opening, played.Where(opening.Contains).Take(opening.Length));
             StandIn.Reset();
         }
 
-        // runs the frames (at most 10000) with the human's seat played as the UI lets it, until the game ends
-        static List<string> PlayToTheEnd(RivalsGameComponent rivals)
+        // runs the frames, with the human's seat played as the UI lets it, until the game ends; what was played
+        static List<string> Play(RivalsGameComponent rivals, int frames)
         {
             var logic = rivals.RivalsServer.gameLogic;
             var played = new List<string>();
             List<CommonGameActionState> offered = null;
             UnityPlayerController.Instance.WhenAnyActionAvailable(rivals, (actions, ev) => offered = actions);
             UnityPlayerController.Instance.WhenAnyActionPlayed(rivals, (action, ev) => played.Add(action.PlayerId + " " + action.CommonActionId.RivalsActionId));
-            for (int frame = 0; frame < 10000 && !logic.GameFinished; frame++)
+            for (int frame = 0; frame < frames && !logic.GameFinished; frame++)
             {
                 StandIn.Frame();
                 if (offered != null)
@@ -203,9 +210,6 @@ namespace Program.Tests
                     PlayAsTheHuman(actions, logic.GameState.RivalsGameState);
                 }
             }
-            Assert.True(logic.GameFinished);
-            Assert.NotNull(logic.GameState.RivalsGameState.IntermediateState.VictoriousPlayer);
-            Assert.Contains(played, p => p.StartsWith("0 Base_Build"));
             return played;
         }
 

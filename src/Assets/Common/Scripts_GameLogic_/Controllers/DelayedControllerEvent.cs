@@ -27,7 +27,7 @@ namespace Common.GameLogic.Controllers {
 
 		public DelayedControllerEvent(CallType type, CommonGameState gameState, int playerId) {
 			Type = type;
-			GameState = gameState;
+			GameState = gameState.Copy();
 			PlayerId = playerId;
 		}
 
