@@ -12,7 +12,7 @@ namespace Common.Metatutorial
 	{
 		public static void StartOrLoadTutorialGame(ExpansionsEnum expansion, GameHubMenuStates loadState, int playerCount = 3)
 		{
-			ScenarioSetup[] scenarios = ScenarioSetupCollection.Instance.GetScenariosForExpansion(expansion);
+			ScenarioSetup[] scenarios = ScenarioSetupCollection.Instance.GetScenariosForExpansion(expansion, true);
 			List<bool> triggeredTutorials = TriggeredTutorials.Instance.GetFinishedTutorialList(expansion);
 
 			for (int i = 0; i < scenarios.Length; i++)
