@@ -64,7 +64,9 @@ namespace Player
         public static GameRoot Build()
         {
             StandIn.SceneLoader = LoadScene;
-            return Load("GameRoot", FirstSceneScripts).GetComponent<GameRoot>();
+            var root = Load("GameRoot", FirstSceneScripts);
+            Fill(root.GetComponent<ScenarioSetupCollection>(), "scenarios/ScenarioSetupCollection");
+            return root.GetComponent<GameRoot>();
         }
 
         // the root objects of a scene GameRoot loads by name
@@ -93,14 +95,43 @@ namespace Player
         {
             var asset = ScriptableObject.CreateInstance<T>();
             asset.name = System.IO.Path.GetFileName(path);
-            var json = System.Text.Encoding.UTF8.GetString(Resources.Load<TextAsset>(path).bytes);
-            var options = new System.Text.Json.JsonSerializerOptions { IncludeFields = true };
-            foreach (var field in System.Text.Json.JsonDocument.Parse(json).RootElement.EnumerateObject())
-            {
-                var info = typeof(T).GetField(field.Name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-                info.SetValue(asset, System.Text.Json.JsonSerializer.Deserialize(field.Value.GetRawText(), info.FieldType, options));
-            }
+            Fill(asset, path);
             return asset;
+        }
+
+        // sets a scene object's serialized fields from Resources/<path>.json, as the scene file would
+        public static void Fill(object target, string path)
+        {
+            var json = System.Text.Encoding.UTF8.GetString(Resources.Load<TextAsset>(path).bytes);
+            Fill(target, System.Text.Json.JsonDocument.Parse(json).RootElement);
+        }
+
+        static void Fill(object target, System.Text.Json.JsonElement json)
+        {
+            foreach (var field in json.EnumerateObject())
+            {
+                System.Reflection.FieldInfo info = null;
+                for (var t = target.GetType(); info == null && t != null; t = t.BaseType)
+                    info = t.GetField(field.Name, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                info.SetValue(target, Read(field.Value, info.FieldType));
+            }
+        }
+
+        static object Read(System.Text.Json.JsonElement json, Type type)
+        {
+            if (type.IsEnum) return Enum.ToObject(type, json.GetInt32());
+            if (type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>))
+            {
+                var element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+                var items = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(json.EnumerateArray(), e => Read(e, element)));
+                var array = Array.CreateInstance(element, items.Length);
+                Array.Copy(items, array, items.Length);
+                return type.IsArray ? array : Activator.CreateInstance(type, array);
+            }
+            if (type.IsPrimitive || type == typeof(string)) return System.Text.Json.JsonSerializer.Deserialize(json.GetRawText(), type);
+            var value = Activator.CreateInstance(type, true);
+            Fill(value, json);
+            return value;
         }
 
         static GameObject Load(string name, Type[] scripts)

@@ -108,17 +108,7 @@ namespace Program.Tests
             Assert.Equal("ann@example.org", GameHub.States.CreateNewPasswordState.Email);
         }
 
-        // What the scenes and the service give the menu, which the stand-ins hold no copy of: the scenario catalog and
-        // the tutorials (ScenarioSetupCollection's scene data), the computer players and the almanac (from the service).
-        static ScenarioSetup Scenario(string name, int victoryPoints, bool tutorial = false)
-        {
-            var setup = new ScenarioSetup { ScenarioName = name };
-            Set(setup, "defaultVictoryPoints", victoryPoints);
-            Set(setup, "almanacID", "almanac_" + name);
-            Set(setup, "isTutorial", tutorial);
-            return setup;
-        }
-
+        // What the service gives the menu, which the stand-in holds no copy of: the computer players and the almanac.
         static void Set(object target, string field, object value)
         {
             target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
@@ -192,7 +182,6 @@ namespace Program.Tests
         public void TheSingleplayerGameChosenInTheMenuIsTheGameTheIngameSceneStarts()
         {
             GameRoot root = SignedIn();
-            Set(ScenarioSetupCollection.Instance, "cyrevioScenarios", new[] { Scenario("firstisland", 10) });
             ComputerPlayers();
 
             root.SetActiveMenuState("CyrevioModeSelect");
@@ -238,7 +227,6 @@ namespace Program.Tests
         public void TheRivalsGameChosenInTheMenuIsTheGameTheIngameSceneStarts()
         {
             GameRoot root = SignedIn();
-            Set(ScenarioSetupCollection.Instance, "rivalsScenarios", new[] { "RivalsFirstCatanians", "RivalsEraOfProgress", "RivalsEraOfGold", "RivalsEraOfTurmoil", "RivalsDuelOfThePrinces" }.Select(n => Scenario(n, 7)).ToArray());
             ComputerPlayers();
 
             root.SetActiveMenuState("RivalsModeSelect");
@@ -272,7 +260,6 @@ namespace Program.Tests
         public void ATutorialChosenInTheMenuPlaysItsGameFromTheTutorialFileWithItsSteps()
         {
             GameRoot root = SignedIn();
-            Set(ScenarioSetupCollection.Instance, "cyrevioTutorialScenarios", new[] { Scenario("TutorialBasis", 10, tutorial: true) });
             ComputerPlayers();
             // the tutorial's chapter for this game: its first step, a page with a hint (the IngameTutorial asset data)
             var page = ScriptableObject.CreateInstance<Common.Tutorials.TutorialPage>();
@@ -319,7 +306,6 @@ namespace Program.Tests
         public void ACustomMatchAsksTheOnlineLayerForALobbyAndGoesBackWhenTheServiceHasNone()
         {
             GameRoot root = SignedIn();
-            Set(ScenarioSetupCollection.Instance, "cyrevioScenarios", new[] { Scenario("firstisland", 10) });
             CommonNetworking.Instance.LocalPlayer.Details.ExpansionsFlags = (long)ExpansionsEnum.CyrevioBaseGame;
             var errors = new List<ErrorCode>();
             CommonNetworking.Instance.GameSparksSender.ErrorEvent += e => errors.Add(e.Code);
