@@ -234,10 +234,6 @@ namespace Program.Tests
             Click(ScreenManager.Instance.GetScreen<CommonModeSelectScreen>("CommonModeSelect").screenInstance.GetComponentInChildren<CommonModeSelectReferences>().singleplayerButton.button);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "RivalsScenarioSelect", 300));
             var select = ScreenManager.Instance.GetScreen<CommonScenarioSelectScreen>("CommonScenarioSelect");
-            // the computer player's character (the ingame scene's RivalsAIManager)
-            var character = ScriptableObject.CreateInstance<Rivals.AI.RivalsAICharacter>();
-            character.name = "Candamir";
-            WhenSceneLoads<Rivals.Unity.AI.RivalsAIManager>(ai => Set(ai, "characters", new List<Rivals.AI.RivalsAICharacter> { character }));
             Ui(() => select.GetAllEntries()[2].gameObject.GetComponentInChildren<Toggle>().isOn = true);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "RivalsIngame", 600));
 
