@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using Common.GameLogic.Model;
+using Rivals.GameLogic.Actions;
 using Rivals.GameLogic.Model;
 using Rivals.GameLogic.Rules;
 using Thrift.Utilities;
@@ -74,6 +75,69 @@ namespace Program.Tests
             Assert.Equal(1, Region(A.Gold).GetTotalAttributeAmountFromRotation());
             Assert.Equal(2, Region(A.Lumber).GetTotalAttributeAmountFromRotation());
             Assert.True(BaseEventCardTravelingMerchantRule.IsValidTravelingMerchantPlay(Trade(1, 1), game, true));
+        }
+
+        // the strength advantage goes to the player with more strength points, at least 3 (Harald's 2 are not enough), passes
+        // to the other player when he has more, and is lost by both on a tie; it is worth a victory point; a player with the required victory points wins
+        [Fact]
+        public void TheStrengthAdvantageAndTheVictoryFollowThePrincipalities()
+        {
+            StandIn.Reset();
+            new GameObject("Rules").AddComponent<CardDefinitionsResourceComponent>();
+            StandIn.Frame();
+            var game = RivalsRulesData.Scenario("RivalsFirstCatanians", RivalsRulesData.CardDefinitions());
+            var rivals = game.RivalsGameState;
+            void Place(int player, RivalsCardIds id, int x, int y)
+            {
+                var principality = rivals.BoardState.Principalities[player];
+                var card = RivalsGameCardState.CreateEmpty();
+                card.CardData.ThemeCardDefinition = new ThemeCardDefinition { ThemeSet = RivalsThemeSetTypes.BasicSet, Id = id };
+                card.CardData.ThemeCardDefinition.TargetStack = card.CardData.GetCardDefinition().GetStackType();
+                card.CardData.OwnerPlayerID = player;
+                card.CardData.GridPosition = new CardGridPosition(x, y);
+                RivalsPrincipalityManager.cards.AddCardToPosition(principality, card.CardData.GridPosition, card, false);
+                RivalsPrincipalityManager.UpdatePrincipality(principality);
+            }
+            var p0 = rivals.BoardState.Principalities[0];
+            var p1 = rivals.BoardState.Principalities[1];
+            bool Advantage()
+            {
+                var action = CommonGameActionState.CreateRivalsAction(RivalsGameActionId.Base_ProvideStrengthAdvantage);
+                if (!RivalsBase_ProvideStrengthAdvantage_GameAction.IsValid(game, action, true))
+                {
+                    return false;
+                }
+                RivalsBase_ProvideStrengthAdvantage_GameAction.Apply(game, action);
+                return true;
+            }
+            foreach (var p in rivals.BoardState.Principalities)
+            {
+                RivalsPrincipalityManager.UpdatePrincipality(p);
+            }
+            Place(0, RivalsCardIds.Harald, -1, 1);
+            Assert.False(Advantage());
+            Place(0, RivalsCardIds.Austin, 1, 1);
+            Assert.True(Advantage());
+            Assert.True(p0.HasStrengthAdvantage);
+            Assert.False(p1.HasStrengthAdvantage);
+            Assert.Equal(3, RivalsPrincipalityManager.regions.GetAttributeAmount(p0, A.VictoryPoint));
+            Assert.False(Advantage());
+            Place(1, RivalsCardIds.Candamir, -1, 1);
+            Assert.True(Advantage());
+            Assert.False(p0.HasStrengthAdvantage);
+            Assert.True(p1.HasStrengthAdvantage);
+            Assert.Equal(0, rivals.IntermediateState.LostStrengthAdvantagePlayer);
+            Place(0, RivalsCardIds.Osmund, -1, -1);
+            Place(1, RivalsCardIds.Austin, 1, 1);
+            Assert.True(Advantage());
+            Assert.False(p0.HasStrengthAdvantage || p1.HasStrengthAdvantage);
+
+            BaseVictoryRule.ApplyCheckVictoryConditions(rivals, null);
+            Assert.Null(rivals.IntermediateState.VictoriousPlayer);
+            rivals.MatchState.RequiredVictoryPoints = 3;
+            Place(1, RivalsCardIds.Settlement, 3, 0);
+            BaseVictoryRule.ApplyCheckVictoryConditions(rivals, null);
+            Assert.Equal(1, rivals.IntermediateState.VictoriousPlayer);
         }
     }
 
