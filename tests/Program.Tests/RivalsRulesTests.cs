@@ -139,6 +139,48 @@ namespace Program.Tests
             BaseVictoryRule.ApplyCheckVictoryConditions(rivals, null);
             Assert.Equal(1, rivals.IntermediateState.VictoriousPlayer);
         }
+
+        // where a card may be built: a road beside a settlement or city, a settlement at the open end of a road, a city on a
+        // settlement without one, an expansion above or below a settlement; and whether the regions hold its cost (the
+        // missing resources may be made up by the cost reduction only)
+        [Fact]
+        public void BuildingNeedsAFreePlaceOfItsKindAndTheCostInTheRegions()
+        {
+            StandIn.Reset();
+            new GameObject("Rules").AddComponent<CardDefinitionsResourceComponent>();
+            StandIn.Frame();
+            var game = RivalsRulesData.Scenario("RivalsFirstCatanians", RivalsRulesData.CardDefinitions());
+            var rivals = game.RivalsGameState;
+            var principality = rivals.BoardState.Principalities[0];
+            RivalsPrincipalityManager.UpdatePrincipality(principality);
+            RivalsGameCardDefinition Definition(RivalsCardIds id) => CardDefinitionsResourceComponent.Instance.GetCardDefinitionById(id);
+            string Candidates(RivalsCardIds id) => string.Join(" ", RivalsCandidateRule.GetCandidates(Definition(id), rivals, 0)
+                .Select(c => c.PositionX + "," + c.PositionY).OrderBy(c => c));
+            Assert.Equal("-2,0 2,0", Candidates(RivalsCardIds.Road));
+            Assert.Equal("", Candidates(RivalsCardIds.Settlement));
+            Assert.Equal("-1,0 1,0", Candidates(RivalsCardIds.City));
+            Assert.Equal("-1,-1 -1,1 1,-1 1,1", Candidates(RivalsCardIds.Abbey));
+
+            var road = RivalsGameCardState.CreateEmpty();
+            road.CardData.ThemeCardDefinition = new ThemeCardDefinition { ThemeSet = RivalsThemeSetTypes.BasicBuildSet, Id = RivalsCardIds.Road, TargetStack = Definition(RivalsCardIds.Road).GetStackType() };
+            road.CardData.OwnerPlayerID = 0;
+            road.CardData.GridPosition = new CardGridPosition(2, 0);
+            RivalsPrincipalityManager.cards.AddCardToPosition(principality, road.CardData.GridPosition, road, false);
+            RivalsPrincipalityManager.UpdatePrincipality(principality);
+            Assert.Equal("3,0", Candidates(RivalsCardIds.Settlement));
+            Assert.Equal("-2,0", Candidates(RivalsCardIds.Road));
+
+            // one of each resource but gold: a settlement is paid, a road lacks a brick, a city two ore and a grain
+            Assert.True(BaseBuildRule.HasEnoughResources(rivals, 0, Definition(RivalsCardIds.Settlement).Costs, 0));
+            Assert.False(BaseBuildRule.HasEnoughResources(rivals, 0, Definition(RivalsCardIds.Road).Costs, 0));
+            Assert.True(BaseBuildRule.HasEnoughResources(rivals, 0, Definition(RivalsCardIds.Road).Costs, 1));
+            Assert.False(BaseBuildRule.HasEnoughResources(rivals, 0, Definition(RivalsCardIds.City).Costs, 2));
+            var regions = RivalsPrincipalityManager.regions.GetRegionCardsIncludingSpecial(principality);
+            regions.First(r => r.GetResourceType() == A.Ore).GetCardState(principality).IncreaseRotation(2, principality);
+            regions.First(r => r.GetResourceType() == A.Grain).GetCardState(principality).IncreaseRotation(1, principality);
+            RivalsPrincipalityManager.UpdatePrincipality(principality);
+            Assert.True(BaseBuildRule.HasEnoughResources(rivals, 0, Definition(RivalsCardIds.City).Costs, 0));
+        }
     }
 
     /// <summary>
