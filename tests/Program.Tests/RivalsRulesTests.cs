@@ -181,6 +181,56 @@ namespace Program.Tests
             RivalsPrincipalityManager.UpdatePrincipality(principality);
             Assert.True(BaseBuildRule.HasEnoughResources(rivals, 0, Definition(RivalsCardIds.City).Costs, 0));
         }
+
+        // a production roll gives each region of both players with that number one resource (two beside the Grain Mill),
+        // the other regions nothing, and a region never more than 3
+        [Fact]
+        public void AProductionRollFillsTheRegionsWithItsNumberUpToThree()
+        {
+            StandIn.Reset();
+            new GameObject("Rules").AddComponent<CardDefinitionsResourceComponent>();
+            StandIn.Frame();
+            var game = RivalsRulesData.Scenario("RivalsFirstCatanians", RivalsRulesData.CardDefinitions());
+            var rivals = game.RivalsGameState;
+            var p0 = rivals.BoardState.Principalities[0];
+            var p1 = rivals.BoardState.Principalities[1];
+            var mill = RivalsGameCardState.CreateEmpty();
+            mill.CardData.ThemeCardDefinition = new ThemeCardDefinition { ThemeSet = RivalsThemeSetTypes.BasicSet, Id = RivalsCardIds.GrainMill };
+            mill.CardData.ThemeCardDefinition.TargetStack = mill.CardData.GetCardDefinition().GetStackType();
+            mill.CardData.OwnerPlayerID = 0;
+            mill.CardData.GridPosition = new CardGridPosition(1, 1);
+            RivalsPrincipalityManager.cards.AddCardToPosition(p0, mill.CardData.GridPosition, mill, false);
+            foreach (var p in rivals.BoardState.Principalities)
+            {
+                RivalsPrincipalityManager.UpdatePrincipality(p);
+            }
+            string Resources(RivalsPrincipalityState p) => string.Join(" ", new[] { A.Lumber, A.Brick, A.Wool, A.Grain, A.Ore, A.Gold }
+                .Select(r => RivalsPrincipalityManager.regions.GetAttributeAmount(p, r)));
+            void Roll(int dice)
+            {
+                rivals.MatchState.DieProduction = dice;
+                var actions = new List<CommonGameActionState>();
+                RivalsBase_ResourceDistribution_GameAction.GenerateAll(game, 0, ref actions);
+                RivalsBase_ResourceDistribution_GameAction.Apply(game, actions[0]);
+                foreach (var p in rivals.BoardState.Principalities)
+                {
+                    RivalsPrincipalityManager.UpdatePrincipality(p);
+                }
+            }
+            Assert.Equal("1 1 1 1 1 0", Resources(p0));
+            Assert.Equal("1 1 1 1 1 0", Resources(p1));
+            Roll(1);
+            Assert.Equal("2 1 1 1 1 0", Resources(p0));
+            Assert.Equal("1 1 1 1 2 0", Resources(p1));
+            Roll(3);
+            Assert.Equal("2 1 1 3 1 0", Resources(p0));
+            Assert.Equal("1 2 1 1 2 0", Resources(p1));
+            Roll(1);
+            Roll(1);
+            Roll(3);
+            Assert.Equal("3 1 1 3 1 0", Resources(p0));
+            Assert.Equal("1 3 1 1 3 0", Resources(p1));
+        }
     }
 
     /// <summary>
