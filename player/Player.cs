@@ -61,9 +61,25 @@ namespace Player
             typeof(Rivals.Unity.RivalsGameEndHandler), typeof(Rivals.Unity.RivalsPayIndicatorComponent),
         };
 
+        // the prefabs' parts with the serialized fields their prefab files give them, from Resources/prefabs/<path>/<part>.json
+        // (the part alone where there is no file): the path and type the code loads the prefab by, and the part
+        static readonly (string path, Type asked, Type part)[] PrefabData =
+        {
+        };
+        static bool prefabsFilled;
+
         public static GameRoot Build()
         {
             StandIn.SceneLoader = LoadScene;
+            if (!prefabsFilled)
+                foreach (var (path, asked, part) in PrefabData)
+                {
+                    var asset = (Component)Resources.Load(path, asked);
+                    var data = "prefabs/" + path + "/" + part.Name;
+                    var component = asset.gameObject.GetComponentInChildren(part, true);
+                    if (Resources.Load<TextAsset>(data) != null) Fill(component, data);
+                }
+            prefabsFilled = true;
             var root = Load("GameRoot", FirstSceneScripts);
             Fill(root.GetComponent<ScenarioSetupCollection>(), "scenarios/ScenarioSetupCollection");
             return root.GetComponent<GameRoot>();
@@ -106,39 +122,55 @@ namespace Player
             Fill(target, System.Text.Json.JsonDocument.Parse(json).RootElement);
         }
 
-        static void Fill(object target, System.Text.Json.JsonElement json)
+        static void Fill(object target, System.Text.Json.JsonElement json, GameObject owner = null)
         {
+            owner = (target as Component)?.gameObject ?? owner;
             foreach (var field in json.EnumerateObject())
             {
                 System.Reflection.FieldInfo info = null;
                 for (var t = target.GetType(); info == null && t != null; t = t.BaseType)
                     info = t.GetField(field.Name, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-                info.SetValue(target, Read(field.Value, info.FieldType));
+                info.SetValue(target, Read(field.Value, info.FieldType, owner));
             }
         }
 
-        static object Read(System.Text.Json.JsonElement json, Type type)
+        // a value in Unity's serialized form; a reference to an object is an asset's Resources path, or the object's own fields
+        // (a part or child of the owner's, blank but for those fields; a settings asset; blank art)
+        static object Read(System.Text.Json.JsonElement json, Type type, GameObject owner)
         {
+            if (typeof(UnityEngine.Object).IsAssignableFrom(type))
+            {
+                if (json.ValueKind == System.Text.Json.JsonValueKind.String) return Resources.Load(json.GetString(), type);
+                var made = type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) ? StandIn.BlankPart(owner, type)
+                    : typeof(ScriptableObject).IsAssignableFrom(type) ? ScriptableObject.CreateInstance(type) : (UnityEngine.Object)Activator.CreateInstance(type, true);
+                Fill(made, json, owner);
+                return made;
+            }
             if (type.IsEnum) return Enum.ToObject(type, json.GetInt32());
             if (type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>))
             {
                 var element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
-                var items = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(json.EnumerateArray(), e => Read(e, element)));
+                var items = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(json.EnumerateArray(), e => Read(e, element, owner)));
                 var array = Array.CreateInstance(element, items.Length);
                 Array.Copy(items, array, items.Length);
                 return type.IsArray ? array : Activator.CreateInstance(type, array);
             }
             if (type.IsPrimitive || type == typeof(string)) return System.Text.Json.JsonSerializer.Deserialize(json.GetRawText(), type);
             var value = Activator.CreateInstance(type, true);
-            Fill(value, json);
+            Fill(value, json, owner);
             return value;
         }
 
         static GameObject Load(string name, Type[] scripts)
         {
             var scene = Resources.Load<GameObject>("scenes/" + name);
+            // each script added with the serialized fields the scene file gives it, from Resources/scenes/<scene>/<script>.json
             foreach (var script in scripts)
-                if (scene.GetComponent(script) == null) scene.AddComponent(script);
+                if (scene.GetComponents(script).Length == 0 && Resources.Load<TextAsset>("scenes/" + name + "/" + script.Name) is var data)
+                {
+                    var component = scene.AddComponent(script);
+                    if (data != null) Fill(component, "scenes/" + name + "/" + script.Name);
+                }
             var root = UnityEngine.Object.Instantiate(scene);
             root.name = name;
             return root;

@@ -243,7 +243,7 @@ namespace UnityEngine
         }
 
         // a blank child object, inactive until its parts are in (active: at once)
-        GameObject BlankChild(string childName, bool active = false)
+        internal GameObject BlankChild(string childName, bool active = false)
         {
             var child = new GameObject(false) { name = childName, blank = true, active = active };
             child.AddInternal(new RectTransform());
@@ -252,7 +252,7 @@ namespace UnityEngine
         }
 
         // the blank part of type T that a blank placeholder holds for its code to find
-        Component BlankPart(Type type)
+        internal Component BlankPart(Type type)
         {
             if (!blank || type.IsAbstract || type.IsInterface || !typeof(Component).IsAssignableFrom(type) || typeof(Transform).IsAssignableFrom(type) || type.GetConstructor(Type.EmptyTypes) == null) return null;
             var child = BlankChild(type.Name);

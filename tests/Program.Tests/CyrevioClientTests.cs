@@ -54,14 +54,12 @@ namespace Program.Tests
             var transition = Object.FindObjectOfType<UnityGameBase.Core.SceneTransition>();
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main" && !transition.IsLoading, 600));
 
-            // the scene's and prefabs' data: the scenario catalog, the computer players, the badges, the select-player screen's buttons
+            // the scene's and prefabs' data: the scenario catalog, the computer players, the select-player screen's buttons
             var setup = new ScenarioSetup { ScenarioName = scenario };
             SceneData.Set(setup, "defaultVictoryPoints", victoryPoints);
             SceneData.Set(ScenarioSetupCollection.Instance, catalog, new[] { setup });
             var ais = new[] { "Vincent", "Lin" }.Select(name => new PlayerDetails { Id = name, Name = name, GuildName = "", IsAi = true, AiDifficulty = AIDifficulty.Normal, AvatarData = Common.AvatarSetup.PlayerAvatar.CreateEmpty() }).ToList();
             SceneData.Set(PlayerCollection.Instance, "aiPlayerCollection", new AiPlayerCollection { AiPlayerTemplates = ais });
-            SceneData.Set(Object.FindObjectOfType<BadgeGenerator>(), "configs", System.Enum.GetValues(typeof(BadgeConfiguration.ConfigType)).Cast<BadgeConfiguration.ConfigType>()
-                .Select(type => { var config = ScriptableObject.CreateInstance<BadgeConfiguration>(); config.type = type; return config; }).ToList());
             var select = ScreenManager.Instance.GetScreen<SelectPlayerScreen>("SelectPlayer").screenInstance.GetComponentInChildren<SelectPlayerReferences>();
             select.playerButtons = Enumerable.Range(0, 3).Select(i => Object.Instantiate(Resources.Load<SelectPlayerButton>("SelectPlayerButton"), select.transform)).ToArray();
 
