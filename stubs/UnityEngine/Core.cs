@@ -193,12 +193,14 @@ namespace UnityEngine
 
         // As Unity's serializer leaves a new script: no serialized string, array, list or serializable class is null.
         // A blank placeholder (a prefab that is not shipped, see Resources) also holds, blank, the objects, parts, art
-        // (meshes, materials, ...) and settings assets its fields name (not those hidden from the editor), a few levels deep (a part of the type on the same object serves).
-        [ThreadStatic] static int fillDepth;
+        // (meshes, materials, ...) and settings assets its fields name (not those hidden from the editor), however deep;
+        // a part or settings asset of a type being filled further up serves for a field of its type (a part of the type on
+        // the same object too), and a serializable class within itself stays null, so the fill ends.
+        [ThreadStatic] static List<object> filling;
         internal static void SerializedDefaults(object o, GameObject blankOwner)
         {
-            if (fillDepth > 4) return;
-            fillDepth++;
+            filling = filling ?? new List<object>();
+            filling.Add(o);
             try
             {
                 for (var t = o.GetType(); t != null && t.Assembly != typeof(GameObject).Assembly && t != typeof(object); t = t.BaseType)
@@ -210,26 +212,29 @@ namespace UnityEngine
                         else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(o, BlankArray(ft.GetElementType(), blankOwner));
                         else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(o, Activator.CreateInstance(ft));
                         else if (ft.IsClass && !ft.IsAbstract && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
-                        { var v = Activator.CreateInstance(ft); SerializedDefaults(v, blankOwner); f.SetValue(o, v); }
+                        { if (Filling(ft) != null) continue; var v = Activator.CreateInstance(ft); SerializedDefaults(v, blankOwner); f.SetValue(o, v); }
                         else if (blankOwner == null || f.IsDefined(typeof(HideInInspector), true)) continue;
                         else if (ft == typeof(GameObject)) f.SetValue(o, blankOwner.BlankChild(f.Name, true));
                         else if (typeof(Transform).IsAssignableFrom(ft)) f.SetValue(o, blankOwner.BlankChild(f.Name, true).transform);
                         else if (typeof(Object).IsAssignableFrom(ft) && ft.Assembly == typeof(GameObject).Assembly && ft != typeof(Object) && !typeof(Component).IsAssignableFrom(ft) && !typeof(ScriptableObject).IsAssignableFrom(ft) && !ft.IsAbstract && ft.GetConstructor(Type.EmptyTypes) != null)
                         { var art = (Object)Activator.CreateInstance(ft); art.name = f.Name; f.SetValue(o, art); }
-                        else if (fillDepth > 3) continue;
-                        else if (typeof(Component).IsAssignableFrom(ft)) f.SetValue(o, blankOwner.FindComponent(ft) ?? blankOwner.BlankPart(ft));
+                        else if (typeof(Component).IsAssignableFrom(ft)) f.SetValue(o, blankOwner.FindComponent(ft) ?? (Component)Filling(ft) ?? blankOwner.BlankPart(ft));
+                        else if (typeof(ScriptableObject).IsAssignableFrom(ft) && Filling(ft) is ScriptableObject above) f.SetValue(o, above);
                         else if (typeof(ScriptableObject).IsAssignableFrom(ft) && !ft.IsAbstract)
                         { var so = ScriptableObject.CreateInstance(ft); so.name = f.Name; SerializedDefaults(so, blankOwner); f.SetValue(o, so); }
                     }
             }
-            finally { fillDepth--; }
+            finally { filling.RemoveAt(filling.Count - 1); }
         }
+
+        // the nearest object of this type being filled further up
+        static object Filling(Type type) => filling.LastOrDefault(type.IsInstanceOfType);
 
         // an empty array; a blank placeholder's array of serializable settings holds one blank entry
         static Array BlankArray(Type element, GameObject blankOwner)
         {
             bool entry = blankOwner != null && element.IsClass && element.IsSerializable && element.Assembly != typeof(GameObject).Assembly
-                && !typeof(Object).IsAssignableFrom(element) && element != typeof(string) && element.GetConstructor(Type.EmptyTypes) != null;
+                && !typeof(Object).IsAssignableFrom(element) && element != typeof(string) && element.GetConstructor(Type.EmptyTypes) != null && Filling(element) == null;
             var array = Array.CreateInstance(element, entry ? 1 : 0);
             if (entry) { var v = Activator.CreateInstance(element); SerializedDefaults(v, blankOwner); array.SetValue(v, 0); }
             return array;
