@@ -66,10 +66,12 @@ namespace UnityEngine
             return condition();
         }
 
-        // destroys every object, restarts time and rereads PlayerPrefs from its file, so that tests start clean
+        // destroys every object (the loaded scene's, then those kept on load, each the latest first, so that GameRoot's,
+        // which the others call as they go, goes last), restarts time and rereads PlayerPrefs from its file, so that
+        // tests start clean
         public static void Reset()
         {
-            foreach (var go in GameObject.live.ToArray()) if (go.transform.parent == null) go.DestroyNow();
+            foreach (var go in GameObject.live.Where(g => g.transform.parent == null).Reverse().OrderBy(g => g.keptOnLoad).ToArray()) go.DestroyNow();
             behaviours.Clear();
             destroyQueue.Clear();
             animating.Clear();
