@@ -304,9 +304,13 @@ namespace UnityEngine
         public TouchPhase phase { get; set; }
     }
 
-    // no device: nothing is ever pressed or touched
+    // no device: nothing is ever pressed or touched; a mouse button is reported released in the frame after a
+    // Selectable's pointer up with it (the event system's input module, in Unity, runs in that frame)
     public static class Input
     {
+        static int releasedButton, releasedFrame = -1;
+        internal static void PointerUp(int button) { releasedButton = button; releasedFrame = Time.frameCount + 1; }
+        internal static void Restart() => releasedFrame = -1;
         public static bool anyKey => false;
         public static bool anyKeyDown => false;
         public static Vector3 mousePosition => Vector3.zero;
@@ -318,7 +322,7 @@ namespace UnityEngine
         public static bool GetKeyUp(KeyCode key) => false;
         public static bool GetMouseButton(int button) => false;
         public static bool GetMouseButtonDown(int button) => false;
-        public static bool GetMouseButtonUp(int button) => false;
+        public static bool GetMouseButtonUp(int button) => button == releasedButton && Time.frameCount == releasedFrame;
         public static bool GetButtonDown(string name) => false;
     }
 

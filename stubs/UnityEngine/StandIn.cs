@@ -78,6 +78,7 @@ namespace UnityEngine
             QuitRequested = false;
             PlayerPrefs.Forget();
             Time.Restart();
+            Input.Restart();
         }
     }
 }

@@ -130,7 +130,7 @@ namespace UnityEngine.UI
         public Selectable FindSelectableOnDown() => navigation.selectOnDown;
         protected virtual void DoStateTransition(SelectionState state, bool instant) => currentSelectionState = state;
         public virtual void OnPointerDown(PointerEventData eventData) => DoStateTransition(SelectionState.Pressed, false);
-        public virtual void OnPointerUp(PointerEventData eventData) => DoStateTransition(SelectionState.Normal, false);
+        public virtual void OnPointerUp(PointerEventData eventData) { DoStateTransition(SelectionState.Normal, false); Input.PointerUp((int)eventData.button); }
         public virtual void OnPointerEnter(PointerEventData eventData) => DoStateTransition(SelectionState.Highlighted, false);
         public virtual void OnPointerExit(PointerEventData eventData) => DoStateTransition(SelectionState.Normal, false);
         public virtual void OnSelect(BaseEventData eventData) => DoStateTransition(SelectionState.Selected, false);

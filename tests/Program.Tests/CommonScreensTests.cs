@@ -13,6 +13,7 @@ using Common.Unity;
 using Common.Unity.UI;
 using Common.Unity.UI.ToolTips;
 using Common.Unity.Utilities;
+using GameHub;
 using GameHub.Screens;
 using GameHub.States;
 using Player;
@@ -212,6 +213,50 @@ namespace Program.Tests
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main", 600));
             Assert.Equal("Hildegard", CommonNetworking.Instance.LocalPlayer.Details.Name);
             StandIn.Reset();
+        }
+
+        // Job 13: the options' sound and music sliders, dragged and let go, set the volumes, which are kept and come back
+        // when the program starts again; the restart logs no exception but the main menu chat screen's (its prefab data
+        // is not shipped, so it was never shown)
+        [Fact]
+        public void TheVolumesSetWithTheOptionsSlidersComeBackAfterARestart()
+        {
+            TestRun.FreshInstall();
+            StandIn.Reset();
+            var root = FirstScene.Build();
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
+            CommonNetworking.Instance.Authentication.LoginWithDevice();
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main", 600));
+            root.SetActiveMenuState(GameHubMenuStates.PlayerMain.ToString());
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "PlayerMain", 60));
+            ScreenManager.Instance.GetScreen<PlayerMainScreen>("PlayerMainScreen").screenInstance.GetComponentInChildren<PlayerMainReferences>().optionsButton.onClick.Invoke();
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Option", 60));
+            var refs = ScreenManager.Instance.GetScreen<OptionScreen>("Option").screenInstance.GetComponentInChildren<OptionReferences>();
+            Drag(refs.soundSlider, 0.3f);
+            Drag(refs.musicSlider, 0.6f);
+
+            var exceptions = new List<string>();
+            Application.LogCallback log = (message, stack, type) => { if (type == LogType.Exception) exceptions.Add(message + stack); };
+            Application.logMessageReceived += log;
+            StandIn.Reset();
+            Application.logMessageReceived -= log;
+            root = FirstScene.Build();
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
+            var options = (CyrevioUniverseGameOptions)UnityGameBase.Game.Instance.gameOptions;
+            Assert.Equal(0.3f, options.CurrentSoundVolume);
+            Assert.Equal(0.6f, options.CurrentMusicVolume);
+            Assert.Empty(exceptions.FindAll(e => !e.Contains("MainMenuChatScreenMobile")));
+            StandIn.Reset();
+        }
+
+        // a slider pressed, dragged to the value and let go, as the event system passes it on
+        static void Drag(UnityEngine.UI.Slider slider, float value)
+        {
+            var pointer = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current);
+            slider.OnPointerDown(pointer);
+            slider.value = value;
+            slider.OnPointerUp(pointer);
+            StandIn.Frame();
         }
 
         // Job 13: leaving the game from the in-game menu asks first on a blocking overlay; the answer (back to the game,
