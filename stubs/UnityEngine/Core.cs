@@ -183,13 +183,13 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-        public Component GetComponent(Type type) => FindComponent(type) ?? BlankOwnPart(type);
+        public Component GetComponent(Type type) => FindComponent(type) ?? BlankSubclassPart(type, false) ?? BlankOwnPart(type);
         internal Component FindComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
         public T[] GetComponents<T>() => GetComponents(typeof(T)).Cast<T>().ToArray();
         public Component[] GetComponents(Type type) => components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-        public Component GetComponentInChildren(Type type, bool includeInactive) => GetComponentsInChildren(type, includeInactive).FirstOrDefault() ?? BlankPart(type);
+        public Component GetComponentInChildren(Type type, bool includeInactive) => GetComponentsInChildren(type, includeInactive).FirstOrDefault() ?? BlankSubclassPart(type, true) ?? BlankPart(type);
 
         // As Unity's serializer leaves a new script: no serialized string, array, list or serializable class is null.
         // A blank placeholder (a prefab that is not shipped, see Resources) also holds, blank, the objects, parts, art
@@ -245,6 +245,29 @@ namespace UnityEngine
         {
             if (!blank || dying || destroyed || type.IsAbstract || type.IsInterface || !typeof(Component).IsAssignableFrom(type) || typeof(Transform).IsAssignableFrom(type) || type.GetConstructor(Type.EmptyTypes) == null) return null;
             return AddComponent(type);
+        }
+
+        // a blank placeholder asked for a script of a subclass of a script it holds (a screen's code asking for a base
+        // class, then for its subclass) holds one script of the subclass, which answers both: it takes the held one's
+        // place, fields and state, and the scripts that referred to that one refer to it
+        Component BlankSubclassPart(Type type, bool children)
+        {
+            if (!blank || type.IsAbstract || !typeof(MonoBehaviour).IsAssignableFrom(type)) return null;
+            var held = (children ? GetComponentsInChildren(typeof(MonoBehaviour), true) : GetComponents(typeof(MonoBehaviour)))
+                .FirstOrDefault(c => c.owner.blank && c.GetType() != type && c.GetType().IsAssignableFrom(type) && c.GetType().Assembly != typeof(GameObject).Assembly);
+            if (held == null) return null;
+            var part = (Component)Activator.CreateInstance(type, true);
+            for (var t = held.GetType(); t != typeof(Object); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    f.SetValue(part, f.GetValue(held));
+            var owner = held.owner;
+            owner.components[owner.components.IndexOf(held)] = part;
+            StandIn.Replace((MonoBehaviour)held, (MonoBehaviour)part);
+            SerializedDefaults(part, owner);
+            var map = new Dictionary<Object, Object> { [held] = part };
+            foreach (var go in live.Concat(owner.transform.root.gameObject.GetComponentsInChildren(typeof(Transform), true).Select(t => t.gameObject)).Distinct().ToArray())
+                foreach (var c in go.components) c.RemapReferences(map);
+            return part;
         }
 
         // a blank child object, inactive until its parts are in (active: at once)

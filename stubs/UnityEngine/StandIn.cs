@@ -31,6 +31,7 @@ namespace UnityEngine
 
         internal static void Register(MonoBehaviour b) { if (!behaviours.Contains(b)) behaviours.Add(b); }
         internal static void Unregister(MonoBehaviour b) => behaviours.Remove(b);
+        internal static void Replace(MonoBehaviour b, MonoBehaviour by) { int i = behaviours.IndexOf(b); if (i >= 0) behaviours[i] = by; }
         internal static void QueueDestroy(Object obj, float at) => destroyQueue.Add((obj, at));
         internal static void Animate(Animator animator) { if (!animating.Contains(animator)) animating.Add(animator); }
 
