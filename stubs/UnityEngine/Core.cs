@@ -8,7 +8,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
+    public enum HideFlags { DontSave = 52, HideAndDontSave = 61 }
 
     public class Object
     {
@@ -34,10 +34,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, null, null);
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Clone(original, parent, worldPositionStays, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, true, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, true, position, rotation);
         public static Object Instantiate(Object original) => Clone(original, null, false, null, null);
-        public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false, null, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, null, true, position, rotation);
 
         static Object Clone(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation)
         {
@@ -602,7 +599,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal CoroutineRunner runner;
-        internal string methodName;
         internal bool done => runner.finished;
     }
 
@@ -625,11 +621,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; } = true;
-        public float progress => isDone ? 1f : 0f;
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
-        public event Action<AsyncOperation> completed;
-        internal void Complete() { isDone = true; completed?.Invoke(this); }
     }
 
     // runs one coroutine: a stack of enumerators, waiting on what the top one yields
@@ -643,7 +634,6 @@ namespace UnityEngine
         object waiting;
         float waitUntil;
         int yieldedAt;
-        internal bool endOfFrame => waiting is WaitForEndOfFrame;
 
         public CoroutineRunner(MonoBehaviour owner, IEnumerator routine)
         {
@@ -702,10 +692,7 @@ namespace UnityEngine
             so.Call("OnEnable");
             return so;
         }
-        public static ScriptableObject CreateInstance(string className) =>
-            CreateInstance(AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => { try { return a.GetTypes(); } catch { return new Type[0]; } }).First(t => t.Name == className));
         void Call(string method) => MonoBehaviour.FindMethod(GetType(), method)?.Invoke(this, null);
-        public void SetDirty() { }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -713,7 +700,5 @@ namespace UnityEngine
     {
         public Type m_Type0, m_Type1, m_Type2;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
     }
 }

@@ -12,7 +12,7 @@ using System.Text.Json;
 
 namespace UnityEngine
 {
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Warning = 2, Log, Exception }
 
     public static class Debug
     {
@@ -29,9 +29,7 @@ namespace UnityEngine
         public static void Log(object message) => Write(LogType.Log, message);
         public static void Log(object message, Object context) => Write(LogType.Log, message);
         public static void LogWarning(object message) => Write(LogType.Warning, message);
-        public static void LogWarning(object message, Object context) => Write(LogType.Warning, message);
         public static void LogError(object message) => Write(LogType.Error, message);
-        public static void LogError(object message, Object context) => Write(LogType.Error, message);
         public static void LogException(Exception exception) => Write(LogType.Exception, exception);
         public static void LogException(Exception exception, Object context) => Write(LogType.Exception, exception);
         public static void LogFormat(string format, params object[] args) => Write(LogType.Log, string.Format(format, args));
@@ -43,12 +41,9 @@ namespace UnityEngine
     {
         bool logEnabled { get; set; }
         LogType filterLogType { get; set; }
-        void Log(object message);
         void Log(string tag, object message);
         void LogWarning(string tag, object message);
         void LogError(string tag, object message);
-        void LogException(Exception exception);
-        void LogFormat(LogType logType, string format, params object[] args);
     }
 
     // writes through Debug, with the tag before the message; types above filterLogType are dropped
@@ -57,22 +52,13 @@ namespace UnityEngine
         public bool logEnabled { get; set; } = true;
         public LogType filterLogType { get; set; } = LogType.Log;
         bool Allowed(LogType type) => logEnabled && (type == LogType.Exception || type <= filterLogType);
-        public void Log(object message) { if (Allowed(LogType.Log)) Debug.Log(message); }
         public void Log(string tag, object message) { if (Allowed(LogType.Log)) Debug.Log(tag + ": " + message); }
         public void LogWarning(string tag, object message) { if (Allowed(LogType.Warning)) Debug.LogWarning(tag + ": " + message); }
         public void LogError(string tag, object message) { if (Allowed(LogType.Error)) Debug.LogError(tag + ": " + message); }
-        public void LogException(Exception exception) { if (Allowed(LogType.Exception)) Debug.LogException(exception); }
-        public void LogFormat(LogType logType, string format, params object[] args)
-        {
-            if (!Allowed(logType)) return;
-            var text = string.Format(format, args);
-            if (logType == LogType.Log) Debug.Log(text); else if (logType == LogType.Warning) Debug.LogWarning(text); else Debug.LogError(text);
-        }
     }
 
     public static class Time
     {
-        static readonly Stopwatch clock = Stopwatch.StartNew();
         static float scale = 1;
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
@@ -80,12 +66,11 @@ namespace UnityEngine
         public static float deltaTime => StandIn.FrameTime * scale;
         public static float unscaledDeltaTime => StandIn.FrameTime;
         public static int frameCount { get; private set; }
-        public static float realtimeSinceStartup => (float)clock.Elapsed.TotalSeconds;
         internal static void Advance() { frameCount++; time += deltaTime; unscaledTime += unscaledDeltaTime; }
         internal static void Restart() { frameCount = 0; time = 0; unscaledTime = 0; levelLoadTime = 0; scale = 1; }
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17, WSAPlayerX86 = 18, WSAPlayerX64 = 19, WSAPlayerARM = 20, PS4 = 25, XboxOne = 27, tvOS = 31, Switch = 32 }
+    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, WebGLPlayer = 17, WSAPlayerX86 = 18, WSAPlayerX64 = 19, WSAPlayerARM = 20 }
 
     public static class Application
     {
@@ -93,7 +78,6 @@ namespace UnityEngine
         public static event LogCallback logMessageReceived;
         public static event LogCallback logMessageReceivedThreaded;
         public static event Action quitting;
-        public static event Action<bool> focusChanged;
         internal static void RaiseLog(string condition, string stackTrace, LogType type)
         {
             logMessageReceived?.Invoke(condition, stackTrace, type);
@@ -150,7 +134,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) => Set(key, "i" + value.ToString(CultureInfo.InvariantCulture));
         public static void SetFloat(string key, float value) => Set(key, "f" + value.ToString("R", CultureInfo.InvariantCulture));
         public static void SetString(string key, string value) => Set(key, "s" + value);
-        public static int GetInt(string key) => GetInt(key, 0);
         public static int GetInt(string key, int defaultValue) => Get(key, 'i') is string s ? int.Parse(s, CultureInfo.InvariantCulture) : defaultValue;
         public static float GetFloat(string key, float defaultValue) => Get(key, 'f') is string s ? float.Parse(s, CultureInfo.InvariantCulture) : defaultValue;
         public static string GetString(string key) => GetString(key, "");
@@ -250,16 +233,9 @@ namespace UnityEngine
         public static int height { get; private set; } = 1080;
         public static float dpi => 96;
         public static bool fullScreen { get; set; }
-        public static int sleepTimeout { get; set; }
-        public static bool autorotateToPortrait { get; set; }
-        public static bool autorotateToPortraitUpsideDown { get; set; }
-        public static bool autorotateToLandscapeLeft { get; set; }
-        public static bool autorotateToLandscapeRight { get; set; }
         public static Resolution currentResolution => new Resolution { width = width, height = height, refreshRate = 60 };
         public static Resolution[] resolutions => new[] { currentResolution };
-        public static Rect safeArea => new Rect(0, 0, width, height);
         public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
-        public static void SetResolution(int w, int h, bool full, int preferredRefreshRate) => SetResolution(w, h, full);
     }
 
     public static class QualitySettings
@@ -268,39 +244,25 @@ namespace UnityEngine
         static int level = 2;
         public static int GetQualityLevel() => level;
         public static void SetQualityLevel(int index) => level = index;
-        public static void SetQualityLevel(int index, bool applyExpensiveChanges) => level = index;
-        public static int vSyncCount { get; set; }
         public static int antiAliasing { get; set; }
     }
 
-    public enum DeviceType { Unknown, Handheld, Console, Desktop }
+    public enum DeviceType { Handheld = 1, Desktop = 3 }
 
     public static class SystemInfo
     {
-        public static string deviceUniqueIdentifier => (Environment.MachineName + "-" + Environment.UserName).GetHashCode().ToString("x8");
-        public static string deviceName => Environment.MachineName;
-        public static string deviceModel => "PC";
         public static DeviceType deviceType => DeviceType.Desktop;
-        public static string operatingSystem => Environment.OSVersion.ToString();
-        public static int systemMemorySize => 8192;
-        public static int graphicsMemorySize => 1024;
-        public static string graphicsDeviceName => "none";
-        public static int processorCount => Environment.ProcessorCount;
-        public static bool supportsVibration => false;
-        public static int maxTextureSize => 8192;
         public static Rendering.GraphicsDeviceType graphicsDeviceType => Rendering.GraphicsDeviceType.Null;
     }
 
-    public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9, A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, Delete = 127, KeypadEnter = 271, UpArrow = 273, DownArrow, RightArrow, LeftArrow, F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12, RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt, Mouse0 = 323, Mouse1, Mouse2 }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum KeyCode { Tab = 9, Escape = 27, Space = 32, RightShift = 303, LeftShift, Mouse0 = 323 }
+    public enum TouchPhase { Began }
 
     public struct Touch
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -330,7 +292,6 @@ namespace UnityEngine
     {
         public UnityException() { }
         public UnityException(string message) : base(message) { }
-        public UnityException(string message, Exception inner) : base(message, inner) { }
     }
 
     // the attributes exist and do nothing
@@ -363,18 +324,13 @@ namespace UnityEngine.Serialization
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
         internal Scene(string name, int index) { this.name = name; buildIndex = index; }
         public string name { get; }
         public int buildIndex { get; }
-        public bool isLoaded => name != null;
-        public bool IsValid() => name != null;
-        public string path => name;
-        public int rootCount => GetRootGameObjects().Length;
-        public GameObject[] GetRootGameObjects() => GameObject.live.Where(g => g.transform.parent == null).ToArray();
         public static bool operator ==(Scene a, Scene b) => a.name == b.name;
         public static bool operator !=(Scene a, Scene b) => a.name != b.name;
         public override bool Equals(object o) => o is Scene s && s == this;

@@ -10,27 +10,20 @@ namespace UnityEngine.EventSystems
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IInitializePotentialDragHandler : IEventSystemHandler { void OnInitializePotentialDrag(PointerEventData eventData); }
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
-    public interface IScrollHandler : IEventSystemHandler { void OnScroll(PointerEventData eventData); }
-    public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
-    public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
-    public interface ISubmitHandler : IEventSystemHandler { void OnSubmit(BaseEventData eventData); }
 
     public class BaseEventData
     {
         public BaseEventData(EventSystem eventSystem) { }
-        public GameObject selectedObject { get => EventSystem.current?.currentSelectedGameObject; set => EventSystem.current?.SetSelectedGameObject(value); }
     }
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left, Right, Middle }
+        public enum InputButton { Left, Right }
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
         public GameObject pointerDrag { get; set; }
-        public RaycastResult pointerPressRaycast { get; set; }
         public int pointerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 pressPosition { get; set; }
@@ -42,11 +35,6 @@ namespace UnityEngine.EventSystems
     public struct RaycastResult
     {
         public GameObject gameObject { get; set; }
-        public float distance, index;
-        public int depth, sortingLayer, sortingOrder;
-        public Vector3 worldPosition, worldNormal;
-        public Vector2 screenPosition;
-        public void Clear() => this = default;
     }
 
     public abstract class UIBehaviour : MonoBehaviour
@@ -68,12 +56,8 @@ namespace UnityEngine.EventSystems
         protected override void OnDisable() => systems.Remove(this);
 
         public GameObject currentSelectedGameObject { get; private set; }
-        public GameObject firstSelectedGameObject { get; set; }
-        public bool sendNavigationEvents { get; set; } = true;
-        public int pixelDragThreshold { get; set; } = 10;
         public bool alreadySelecting => false;
         public void SetSelectedGameObject(GameObject selected) => currentSelectedGameObject = selected;
-        public void SetSelectedGameObject(GameObject selected, BaseEventData pointer) => currentSelectedGameObject = selected;
         public bool IsPointerOverGameObject() => false;
         public bool IsPointerOverGameObject(int pointerId) => false;
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults) => raycastResults.Clear();

@@ -5,17 +5,16 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, Default = 7, RFloat = 14 }
-    [Flags] public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2, MotionVectors = 4 }
-    public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
-    public enum CursorMode { Auto, ForceSoftware }
-    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
+    public enum RenderTextureFormat { ARGB32 = 0, RFloat = 14 }
+    [Flags] public enum DepthTextureMode { None = 0, Depth = 1 }
+    public enum ScaleMode { StretchToFill }
+    public enum CursorMode { Auto }
+    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Nothing = 4 }
 
     public class Texture : Object
     {
         public virtual int width { get; set; } = 1;
         public virtual int height { get; set; } = 1;
-        public int anisoLevel { get; set; }
     }
 
     public sealed class Texture2D : Texture
@@ -33,15 +32,9 @@ namespace UnityEngine
         public int depth { get; set; }
         public RenderTextureFormat format { get; set; }
         public int antiAliasing { get; set; } = 1;
-        public static RenderTexture active { get; set; }
         public bool Create() => true;
         public void Release() { }
-        public void DiscardContents() { }
         public void DiscardContents(bool discardColor, bool discardDepth) { }
-        public bool IsCreated() => true;
-        public static RenderTexture GetTemporary(int width, int height) => new RenderTexture(width, height, 0);
-        public static RenderTexture GetTemporary(int width, int height, int depth) => new RenderTexture(width, height, depth);
-        public static void ReleaseTemporary(RenderTexture temp) { }
     }
 
     public sealed class Sprite : Object
@@ -51,8 +44,6 @@ namespace UnityEngine
         public Rect textureRect => rect;
         public Vector2 pivot { get; private set; }
         public float pixelsPerUnit { get; private set; } = 100;
-        public Vector4 border { get; private set; }
-        public Bounds bounds => new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0));
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => Create(texture, rect, pivot, 100);
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) =>
             new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit, name = texture?.name };
@@ -60,10 +51,7 @@ namespace UnityEngine
 
     public sealed class Shader : Object
     {
-        public static Shader Find(string name) => new Shader { name = name };
-        public static int PropertyToID(string name) => name.GetHashCode();
         public static int globalMaximumLOD { get; set; } = int.MaxValue;
-        public bool isSupported => true;
     }
 
     public class Material : Object
@@ -73,41 +61,21 @@ namespace UnityEngine
         public Material(Material source) { shader = source.shader; values = new Dictionary<string, object>(source.values); name = source.name; }
         public Shader shader { get; set; }
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-        public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
-        public Vector2 mainTextureOffset { get; set; }
-        public Vector2 mainTextureScale { get; set; } = Vector2.one;
-        public int renderQueue { get; set; } = 2000;
-        public string[] shaderKeywords { get; set; } = new string[0];
         T Get<T>(string n, T def) => values.TryGetValue(n, out var v) && v is T t ? t : def;
-        public bool HasProperty(string n) => values.ContainsKey(n);
         public void SetColor(string n, Color c) => values[n] = c;
         public Color GetColor(string n) => Get(n, Color.white);
         public void SetFloat(string n, float f) => values[n] = f;
-        public float GetFloat(string n) => Get(n, 0f);
-        public void SetInt(string n, int i) => values[n] = (float)i;
-        public int GetInt(string n) => (int)Get(n, 0f);
         public void SetVector(string n, Vector4 v) => values[n] = v;
-        public Vector4 GetVector(string n) => Get(n, Vector4.zero);
         public void SetTexture(string n, Texture t) => values[n] = t;
-        public Texture GetTexture(string n) => Get<Texture>(n, null);
-        public void SetTextureOffset(string n, Vector2 o) => values[n + "_ST_offset"] = o;
-        public void SetTextureScale(string n, Vector2 s) => values[n + "_ST_scale"] = s;
         public bool SetPass(int pass) => true;
-        public void EnableKeyword(string k) { }
-        public void DisableKeyword(string k) { }
-        public bool IsKeywordEnabled(string k) => false;
-        public void CopyPropertiesFromMaterial(Material m) { foreach (var p in m.values) values[p.Key] = p.Value; }
     }
 
     public sealed class MaterialPropertyBlock
     {
         readonly Dictionary<string, object> values = new Dictionary<string, object>();
-        public bool isEmpty => values.Count == 0;
         public void Clear() => values.Clear();
         public void SetColor(string n, Color c) => values[n] = c;
-        public Color GetColor(string n) => values.TryGetValue(n, out var v) ? (Color)v : Color.clear;
         public void SetFloat(string n, float f) => values[n] = f;
-        public float GetFloat(string n) => values.TryGetValue(n, out var v) ? (float)v : 0;
         public void SetTexture(string n, Texture t) => values[n] = t;
         public void SetVector(string n, Vector4 v) => values[n] = v;
     }
@@ -120,8 +88,6 @@ namespace UnityEngine
         public Color[] colors { get; set; } = new Color[0];
         public int[] triangles { get; set; } = new int[0];
         public Bounds bounds { get; set; }
-        public int vertexCount => vertices.Length;
-        public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; }
         public void RecalculateBounds()
         {
             if (vertices.Length == 0) { bounds = default; return; }
@@ -129,7 +95,6 @@ namespace UnityEngine
             foreach (var v in vertices) b.Encapsulate(v);
             bounds = b;
         }
-        public void RecalculateNormals() { }
     }
 
     public class MeshFilter : Component
@@ -141,17 +106,11 @@ namespace UnityEngine
     public class Renderer : Component
     {
         Material[] mats = { new Material((Shader)null) };
-        public bool enabled { get; set; } = true;
-        public bool isVisible => enabled && gameObject.activeInHierarchy;
         public Material material { get => mats.Length > 0 ? mats[0] : null; set => mats = new[] { value }; }
         public Material sharedMaterial { get => material; set => material = value; }
         public Material[] materials { get => mats; set => mats = value; }
         public Material[] sharedMaterials { get => mats; set => mats = value; }
         public Bounds bounds => new Bounds(transform.position, Vector3.zero);
-        public int sortingOrder { get; set; }
-        public int sortingLayerID { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
-        public bool receiveShadows { get; set; }
         public Rendering.ShadowCastingMode shadowCastingMode { get; set; } = Rendering.ShadowCastingMode.On;
         MaterialPropertyBlock block = new MaterialPropertyBlock();
         public void GetPropertyBlock(MaterialPropertyBlock dest) { dest.Clear(); }
@@ -170,11 +129,7 @@ namespace UnityEngine
     }
     public sealed class SpriteRenderer : Renderer
     {
-        public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
-        public Vector2 size { get; set; }
     }
 
     public sealed class Camera : Behaviour
@@ -217,16 +172,8 @@ namespace UnityEngine
     {
         public Camera worldCamera { get; set; }
         public float scaleFactor { get; set; } = 1;
-        public float referencePixelsPerUnit { get; set; } = 100;
-        public bool overrideSorting { get; set; }
-        public bool pixelPerfect { get; set; }
         public int sortingOrder { get; set; }
-        public int sortingLayerID { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
-        public float planeDistance { get; set; } = 100;
-        public bool isRootCanvas => transform.parent == null || transform.parent.GetComponentInParent<Canvas>() == null;
         public Canvas rootCanvas { get { var c = this; for (var t = transform.parent; t != null; t = t.parent) if (t.GetComponent<Canvas>() is Canvas p) c = p; return c; } }
-        public Rect pixelRect => new Rect(0, 0, Screen.width, Screen.height);
         public static void ForceUpdateCanvases() { }
     }
 
@@ -242,11 +189,7 @@ namespace UnityEngine
     {
         Color color = Color.white;
         public void SetColor(Color c) => color = c;
-        public Color GetColor() => color;
-        public float GetAlpha() => color.a;
         public void SetAlpha(float a) => color.a = a;
-        public bool cull { get; set; }
-        public void Clear() { }
     }
 
     public sealed class Light : Behaviour
@@ -261,8 +204,6 @@ namespace UnityEngine
     {
         public Font() { }
         public Font(string name) { this.name = name; }
-        public int fontSize { get; set; } = 14;
-        public bool dynamic => true;
         // no glyphs: every character is half the size wide
         public bool GetCharacterInfo(char ch, out CharacterInfo info, int size) { info = new CharacterInfo { index = ch, size = size, advance = size / 2 }; return true; }
     }
@@ -275,8 +216,6 @@ namespace UnityEngine
 
     public struct Keyframe
     {
-        public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = outTangent = 0; }
-        public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
         public float time { get; set; }
         public float value { get; set; }
         public float inTangent { get; set; }
@@ -289,16 +228,6 @@ namespace UnityEngine
     {
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
         public Keyframe[] keys { get; set; }
-        public int length => keys.Length;
-        public Keyframe this[int i] => keys[i];
-        public int AddKey(float time, float value) => AddKey(new Keyframe(time, value));
-        public int AddKey(Keyframe key)
-        {
-            var list = new List<Keyframe>(keys) { key };
-            list.Sort((a, b) => a.time.CompareTo(b.time));
-            keys = list.ToArray();
-            return list.IndexOf(key);
-        }
         public float Evaluate(float t)
         {
             if (keys.Length == 0) return 0;
@@ -310,15 +239,6 @@ namespace UnityEngine
             float dt = b.time - a.time, s = (t - a.time) / dt, s2 = s * s, s3 = s2 * s;
             return (2 * s3 - 3 * s2 + 1) * a.value + (s3 - 2 * s2 + s) * dt * a.outTangent + (-2 * s3 + 3 * s2) * b.value + (s3 - s2) * dt * b.inTangent;
         }
-        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            var slope = (valueEnd - valueStart) / (timeEnd - timeStart);
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0, slope), new Keyframe(timeEnd, valueEnd, slope, 0));
-        }
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd) =>
-            new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
-        public static AnimationCurve Constant(float timeStart, float timeEnd, float value) =>
-            new AnimationCurve(new Keyframe(timeStart, value), new Keyframe(timeEnd, value));
     }
 
     public struct RaycastHit
@@ -332,7 +252,7 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
     }
-    public class BoxCollider : Collider { public Vector3 center { get; set; } public Vector3 size { get; set; } = Vector3.one; }
+    public class BoxCollider : Collider { }
 
     // no colliders are simulated: every ray misses
     public static class Physics
@@ -343,7 +263,6 @@ namespace UnityEngine
 
     public static class Cursor
     {
-        public static bool visible { get; set; } = true;
         public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) { }
     }
 
@@ -361,26 +280,19 @@ namespace UnityEngine
     // immediate-mode drawing: nothing is drawn
     public static class GL
     {
-        public const int TRIANGLES = 4, TRIANGLE_STRIP = 5, QUADS = 7, LINES = 1, LINE_STRIP = 2;
+        public const int QUADS = 7;
         public static void Begin(int mode) { }
         public static void End() { }
         public static void Vertex3(float x, float y, float z) { }
-        public static void Vertex(Vector3 v) { }
         public static void TexCoord2(float x, float y) { }
-        public static void TexCoord(Vector3 v) { }
-        public static void Color(Color c) { }
         public static void PushMatrix() { }
         public static void PopMatrix() { }
         public static void LoadOrtho() { }
-        public static void LoadPixelMatrix() { }
-        public static void Clear(bool clearDepth, bool clearColor, Color backgroundColor) { }
     }
 
     public static class Graphics
     {
-        public static void Blit(Texture source, RenderTexture dest) { }
         public static void Blit(Texture source, RenderTexture dest, Material mat) { }
-        public static void Blit(Texture source, RenderTexture dest, Material mat, int pass) { }
     }
 
     public static class GUIUtility
@@ -425,8 +337,6 @@ namespace UnityEngine
         public static Color color { get; set; }
         public static void DrawLine(Vector3 from, Vector3 to) { }
         public static void DrawWireSphere(Vector3 center, float radius) { }
-        public static void DrawWireCube(Vector3 center, Vector3 size) { }
         public static void DrawSphere(Vector3 center, float radius) { }
-        public static void DrawCube(Vector3 center, Vector3 size) { }
     }
 }

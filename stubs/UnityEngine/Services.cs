@@ -7,11 +7,10 @@ using System.Threading.Tasks;
 
 namespace UnityEngine.Analytics
 {
-    public enum AnalyticsResult { Ok, NotInitialized, AnalyticsDisabled, TooManyItems, SizeLimitReached, TooManyRequests, InvalidData, UnsupportedPlatform }
+    public enum AnalyticsResult { Ok }
 
     public static class Analytics
     {
-        public static bool enabled { get; set; } = true;
         public static AnalyticsResult CustomEvent(string customEventName) => CustomEvent(customEventName, null);
         public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
         {
@@ -39,7 +38,6 @@ namespace UnityEngine.Networking
         public string url { get; set; }
         public string method { get; set; }
         public string error { get; private set; }
-        public bool isDone => task != null && task.IsCompleted;
         public bool isError => isNetworkError || isHttpError;
         public bool isNetworkError { get; private set; }
         public bool isHttpError => responseCode >= 400;
@@ -68,13 +66,12 @@ namespace UnityEngine.Networking
             return op;
         }
         public AsyncOperation Send() => SendWebRequest();
-        public void Abort() { }
         public void Dispose() { }
     }
 }
 
 namespace UnityEngine.Rendering
 {
-    public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
-    public enum GraphicsDeviceType { Direct3D11 = 2, Null = 4, OpenGLES2 = 8, OpenGLES3 = 11, Metal = 16, OpenGLCore = 17, Direct3D12 = 18, Vulkan = 21 }
+    public enum ShadowCastingMode { Off, On }
+    public enum GraphicsDeviceType { Null = 4, OpenGLES2 = 8 }
 }

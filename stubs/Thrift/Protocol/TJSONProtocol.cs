@@ -29,7 +29,6 @@ namespace Thrift.Protocol
         }
 
         readonly Stack<Frame> frames = new Stack<Frame>();
-        JsonNode root;
         bool rootRead;
 
         public TJSONProtocol(TTransport transport) : base(transport)

@@ -4,7 +4,6 @@ namespace Thrift.Protocol
     public enum TType : byte
     {
         Stop = 0,
-        Void = 1,
         Bool = 2,
         Byte = 3,
         Double = 4,
