@@ -32,7 +32,7 @@ namespace EZObjectPools
             return TryGetNextObject(position, rotation, out obj);
         }
 
-        public bool TryGetNextObject(Vector3 position, Quaternion rotation, out GameObject obj)
+        internal bool TryGetNextObject(Vector3 position, Quaternion rotation, out GameObject obj)
         {
             objects.RemoveAll(o => o == null);
             obj = objects.Find(o => !o.activeSelf);

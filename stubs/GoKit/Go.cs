@@ -19,7 +19,7 @@ public enum GoEaseType
     BounceOut,
 }
 
-public enum GoTweenState
+internal enum GoTweenState
 {
     Running,
     Paused,
@@ -95,8 +95,8 @@ public abstract class AbstractGoTween
     protected Action<AbstractGoTween> onUpdate;
     internal bool inCollection;
 
-    public GoTweenState state { get; protected set; }
-    public float duration { get; protected set; }
+    internal GoTweenState state { get; private protected set; }
+    internal float duration { get; private protected set; }
     public float totalElapsedTime { get; protected set; }
     public bool autoRemoveOnComplete = true;
 
@@ -140,7 +140,7 @@ public abstract class AbstractGoTween
     }
 
     /// <summary>Advances the tween by deltaTime; tells whether it completed in this step.</summary>
-    public bool update(float deltaTime)
+    internal bool update(float deltaTime)
     {
         totalElapsedTime = Mathf.Min(totalElapsedTime + deltaTime, duration);
         Apply(totalElapsedTime);
@@ -166,7 +166,7 @@ public class GoTween : AbstractGoTween
     readonly Func<float, float, float, float, float> ease;
     bool prepared;
 
-    public object target { get; private set; }
+    internal object target { get; private set; }
 
     public GoTween(object target, float duration, GoTweenConfig config, Action<AbstractGoTween> onComplete = null)
     {

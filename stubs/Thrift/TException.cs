@@ -5,7 +5,7 @@ namespace Thrift
 {
     public class TException : Exception
     {
-        public TException(string message) : base(message)
+        internal TException(string message) : base(message)
         {
         }
     }

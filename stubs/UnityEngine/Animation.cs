@@ -23,7 +23,7 @@ namespace UnityEngine
         int state;
         float stateTime;
 
-        public static int StringToHash(string name) => name == null ? 0 : name.Aggregate(17, (h, c) => unchecked(h * 31 + c));
+        internal static int StringToHash(string name) => name == null ? 0 : name.Aggregate(17, (h, c) => unchecked(h * 31 + c));
         public float speed { get; set; } = 1;
         public bool isInitialized => true;
 
@@ -31,7 +31,7 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => parameters[StringToHash(name)] = value;
         public bool GetBool(string name) => Get<bool>(StringToHash(name));
         public void SetTrigger(string name) => SetTrigger(StringToHash(name));
-        public void SetTrigger(int id) { parameters[id] = true; Replay(); }
+        internal void SetTrigger(int id) { parameters[id] = true; Replay(); }
 
         public void Play(string stateName) => Play(StringToHash(stateName), -1, 0);
         public void Play(string stateName, int layer, float normalizedTime) => Play(StringToHash(stateName), layer, normalizedTime);
@@ -89,7 +89,7 @@ namespace UnityEngine
 
     public sealed class AudioClip : Object
     {
-        public float length { get; set; }
+        internal float length { get; set; }
     }
 
     // keeps what is set; "playing" holds from Play until the clip's length has passed or Stop

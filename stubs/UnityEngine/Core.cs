@@ -76,7 +76,7 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
-        public static Object[] FindObjectsOfType(Type type)
+        internal static Object[] FindObjectsOfType(Type type)
         {
             var found = new List<Object>();
             foreach (var go in GameObject.live.ToArray())
@@ -129,7 +129,7 @@ namespace UnityEngine
 
         public Transform transform => (Transform)components[0];
         public GameObject gameObject => this;
-        public string tag { get; set; } = "Untagged";
+        internal string tag { get; set; } = "Untagged";
         public int layer { get; set; }
         public bool activeSelf => active;
         public bool activeInHierarchy => inScene && !destroyed && active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
@@ -182,7 +182,7 @@ namespace UnityEngine
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) => FindComponent(type) ?? BlankSubclassPart(type, false) ?? BlankOwnPart(type);
         internal Component FindComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
-        public T[] GetComponents<T>() => GetComponents(typeof(T)).Cast<T>().ToArray();
+        internal T[] GetComponents<T>() => GetComponents(typeof(T)).Cast<T>().ToArray();
         public Component[] GetComponents(Type type) => components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
@@ -292,7 +292,7 @@ namespace UnityEngine
         }
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) => GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
+        internal Component[] GetComponentsInChildren(Type type, bool includeInactive)
         {
             var found = new List<Component>();
             Collect(type, includeInactive, found);
@@ -305,7 +305,7 @@ namespace UnityEngine
             foreach (Transform child in transform) child.gameObject.Collect(type, includeInactive, found);
         }
         public T GetComponentInParent<T>() => (T)(object)GetComponentInParent(typeof(T));
-        public Component GetComponentInParent(Type type) => GetComponentsInParent(type, false).FirstOrDefault() ?? BlankRootPart(type);
+        internal Component GetComponentInParent(Type type) => GetComponentsInParent(type, false).FirstOrDefault() ?? BlankRootPart(type);
 
         // a blank placeholder's root holds, blank, what its parts look for above them (a screen's Canvas)
         Component BlankRootPart(Type type)
@@ -315,7 +315,7 @@ namespace UnityEngine
             if (top == null || type.IsAbstract || type.IsInterface || typeof(Transform).IsAssignableFrom(type) || type.GetConstructor(Type.EmptyTypes) == null) return null;
             return top.AddComponent(type);
         }
-        public Component[] GetComponentsInParent(Type type, bool includeInactive)
+        internal Component[] GetComponentsInParent(Type type, bool includeInactive)
         {
             var found = new List<Component>();
             for (var t = transform; t != null; t = t.parent)
@@ -365,10 +365,10 @@ namespace UnityEngine
         public GameObject gameObject => owner;
         public Transform transform => owner?.transform;
         public override string name { get => owner?.name; set { if (owner != null) owner.name = value; } }
-        public bool CompareTag(string t) => owner.tag == t;
+        internal bool CompareTag(string t) => owner.tag == t;
 
         public T GetComponent<T>() => owner.GetComponent<T>();
-        public T[] GetComponents<T>() => owner.GetComponents<T>();
+        internal T[] GetComponents<T>() => owner.GetComponents<T>();
         public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>() => owner.GetComponentsInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive) => owner.GetComponentsInChildren<T>(includeInactive);
@@ -581,7 +581,7 @@ namespace UnityEngine
         public void StopAllCoroutines() { foreach (var r in routines.ToArray()) r.Stop(); }
 
         public void Invoke(string methodName, float time) => invokes.Add(new InvokeEntry { method = methodName, at = Time.time + time, rate = -1 });
-        public void CancelInvoke() => invokes.Clear();
+        internal void CancelInvoke() => invokes.Clear();
 
         internal void RunInvokes()
         {
@@ -620,7 +620,7 @@ namespace UnityEngine
     }
     public class AsyncOperation : YieldInstruction
     {
-        public bool isDone { get; internal set; } = true;
+        internal bool isDone { get; set; } = true;
     }
 
     // runs one coroutine: a stack of enumerators, waiting on what the top one yields
@@ -698,7 +698,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        internal Type m_Type0, m_Type1, m_Type2;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
     }
 }

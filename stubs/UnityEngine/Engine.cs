@@ -16,7 +16,7 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static ILogger unityLogger { get; } = new Logger();
+        internal static ILogger unityLogger { get; } = new Logger();
         public static ILogger logger => unityLogger;
 
         static void Write(LogType type, object message)
@@ -31,7 +31,7 @@ namespace UnityEngine
         public static void LogWarning(object message) => Write(LogType.Warning, message);
         public static void LogError(object message) => Write(LogType.Error, message);
         public static void LogException(Exception exception) => Write(LogType.Exception, exception);
-        public static void LogException(Exception exception, Object context) => Write(LogType.Exception, exception);
+        internal static void LogException(Exception exception, Object context) => Write(LogType.Exception, exception);
         public static void LogFormat(string format, params object[] args) => Write(LogType.Log, string.Format(format, args));
         public static void LogErrorFormat(string format, params object[] args) => Write(LogType.Error, string.Format(format, args));
         public static void DrawLine(Vector3 start, Vector3 end) { }
@@ -47,7 +47,7 @@ namespace UnityEngine
     }
 
     // writes through Debug, with the tag before the message; types above filterLogType are dropped
-    public class Logger : ILogger
+    internal class Logger : ILogger
     {
         public bool logEnabled { get; set; } = true;
         public LogType filterLogType { get; set; } = LogType.Log;
@@ -61,10 +61,10 @@ namespace UnityEngine
     {
         static float scale = 1;
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
+        internal static float unscaledTime { get; private set; }
         internal static float levelLoadTime;
         public static float deltaTime => StandIn.FrameTime * scale;
-        public static float unscaledDeltaTime => StandIn.FrameTime;
+        internal static float unscaledDeltaTime => StandIn.FrameTime;
         public static int frameCount { get; private set; }
         internal static void Advance() { frameCount++; time += deltaTime; unscaledTime += unscaledDeltaTime; }
         internal static void Restart() { frameCount = 0; time = 0; unscaledTime = 0; levelLoadTime = 0; scale = 1; }
@@ -76,8 +76,8 @@ namespace UnityEngine
     {
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
         public static event LogCallback logMessageReceived;
-        public static event LogCallback logMessageReceivedThreaded;
-        public static event Action quitting;
+        internal static event LogCallback logMessageReceivedThreaded;
+        internal static event Action quitting;
         internal static void RaiseLog(string condition, string stackTrace, LogType type)
         {
             logMessageReceived?.Invoke(condition, stackTrace, type);
@@ -88,8 +88,8 @@ namespace UnityEngine
         public static bool isEditor => false;
         public static bool isMobilePlatform => false;
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-        public static string productName => "Cyrevio";
-        public static string companyName => "Cyrevio";
+        internal static string productName => "Cyrevio";
+        internal static string companyName => "Cyrevio";
         public static int targetFrameRate { get; set; } = 60;
         public static string dataPath => AppContext.BaseDirectory;
         // this machine's user folder, unless UNITY_PERSISTENT_DATA_PATH points elsewhere (tests isolate it so)
@@ -146,7 +146,7 @@ namespace UnityEngine
     {
         readonly byte[] data;
         public TextAsset() : this("") { }
-        public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text); }
+        internal TextAsset(string text) { data = Encoding.UTF8.GetBytes(text); }
         internal TextAsset(string name, byte[] bytes) { this.name = name; data = bytes; }
         public byte[] bytes => data;
         public string text
@@ -224,7 +224,7 @@ namespace UnityEngine
     {
         public int width { get; set; }
         public int height { get; set; }
-        public int refreshRate { get; set; }
+        internal int refreshRate { get; set; }
     }
 
     public static class Screen
@@ -298,9 +298,9 @@ namespace UnityEngine
     public sealed class SerializeField : Attribute { }
     public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)] public class PropertyAttribute : Attribute { }
-    public sealed class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
-    public sealed class TooltipAttribute : PropertyAttribute { public readonly string tooltip; public TooltipAttribute(string tooltip) { this.tooltip = tooltip; } }
-    public sealed class RangeAttribute : PropertyAttribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
+    public sealed class HeaderAttribute : PropertyAttribute { internal readonly string header; public HeaderAttribute(string header) { this.header = header; } }
+    public sealed class TooltipAttribute : PropertyAttribute { internal readonly string tooltip; public TooltipAttribute(string tooltip) { this.tooltip = tooltip; } }
+    public sealed class RangeAttribute : PropertyAttribute { internal readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
     [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public sealed class CreateAssetMenuAttribute : Attribute { public string menuName { get; set; } public string fileName { get; set; } public int order { get; set; } }
@@ -318,7 +318,7 @@ namespace UnityEngine.Serialization
     public sealed class FormerlySerializedAsAttribute : Attribute
     {
         public FormerlySerializedAsAttribute(string oldName) { this.oldName = oldName; }
-        public string oldName { get; }
+        internal string oldName { get; }
     }
 }
 
@@ -330,7 +330,7 @@ namespace UnityEngine.SceneManagement
     {
         internal Scene(string name, int index) { this.name = name; buildIndex = index; }
         public string name { get; }
-        public int buildIndex { get; }
+        internal int buildIndex { get; }
         public static bool operator ==(Scene a, Scene b) => a.name == b.name;
         public static bool operator !=(Scene a, Scene b) => a.name != b.name;
         public override bool Equals(object o) => o is Scene s && s == this;
@@ -344,12 +344,12 @@ namespace UnityEngine.SceneManagement
         static Scene active = new Scene("", 0);
         static readonly List<string> names = new List<string>();
         public static event UnityEngine.Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
-        public static event UnityEngine.Events.UnityAction<Scene> sceneUnloaded;
-        public static event UnityEngine.Events.UnityAction<Scene, Scene> activeSceneChanged;
+        internal static event UnityEngine.Events.UnityAction<Scene> sceneUnloaded;
+        internal static event UnityEngine.Events.UnityAction<Scene, Scene> activeSceneChanged;
 
         public static Scene GetActiveScene() => active;
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
-        public static void LoadScene(string sceneName, LoadSceneMode mode)
+        internal static void LoadScene(string sceneName, LoadSceneMode mode)
         {
             var old = active;
             if (mode == LoadSceneMode.Single)

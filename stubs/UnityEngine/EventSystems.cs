@@ -16,7 +16,7 @@ namespace UnityEngine.EventSystems
 
     public class BaseEventData
     {
-        public BaseEventData(EventSystem eventSystem) { }
+        internal BaseEventData(EventSystem eventSystem) { }
     }
 
     public class PointerEventData : BaseEventData

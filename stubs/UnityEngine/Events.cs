@@ -30,6 +30,6 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0> call) => Add(call);
         public void RemoveListener(UnityAction<T0> call) => Remove(call);
-        public void Invoke(T0 arg0) { foreach (UnityAction<T0> d in Snapshot()) d(arg0); }
+        internal void Invoke(T0 arg0) { foreach (UnityAction<T0> d in Snapshot()) d(arg0); }
     }
 }

@@ -27,10 +27,10 @@ namespace UnityEngine
 
     public class RenderTexture : Texture
     {
-        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
+        internal RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
         public RenderTexture(int width, int height, int depth, RenderTextureFormat format) : this(width, height, depth) { this.format = format; }
-        public int depth { get; set; }
-        public RenderTextureFormat format { get; set; }
+        internal int depth { get; set; }
+        internal RenderTextureFormat format { get; set; }
         public int antiAliasing { get; set; } = 1;
         public bool Create() => true;
         public void Release() { }
@@ -40,12 +40,12 @@ namespace UnityEngine
     public sealed class Sprite : Object
     {
         public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
+        internal Rect rect { get; private set; }
         public Rect textureRect => rect;
         public Vector2 pivot { get; private set; }
-        public float pixelsPerUnit { get; private set; } = 100;
+        internal float pixelsPerUnit { get; private set; } = 100;
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => Create(texture, rect, pivot, 100);
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) =>
+        internal static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) =>
             new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit, name = texture?.name };
     }
 
@@ -57,7 +57,7 @@ namespace UnityEngine
     public class Material : Object
     {
         readonly Dictionary<string, object> values = new Dictionary<string, object>();
-        public Material(Shader shader) { this.shader = shader; }
+        internal Material(Shader shader) { this.shader = shader; }
         public Material(Material source) { shader = source.shader; values = new Dictionary<string, object>(source.values); name = source.name; }
         public Shader shader { get; set; }
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
@@ -73,7 +73,7 @@ namespace UnityEngine
     public sealed class MaterialPropertyBlock
     {
         readonly Dictionary<string, object> values = new Dictionary<string, object>();
-        public void Clear() => values.Clear();
+        internal void Clear() => values.Clear();
         public void SetColor(string n, Color c) => values[n] = c;
         public void SetFloat(string n, float f) => values[n] = f;
         public void SetTexture(string n, Texture t) => values[n] = t;
@@ -87,7 +87,7 @@ namespace UnityEngine
         public Vector2[] uv { get; set; } = new Vector2[0];
         public Color[] colors { get; set; } = new Color[0];
         public int[] triangles { get; set; } = new int[0];
-        public Bounds bounds { get; set; }
+        internal Bounds bounds { get; set; }
         public void RecalculateBounds()
         {
             if (vertices.Length == 0) { bounds = default; return; }
@@ -99,7 +99,7 @@ namespace UnityEngine
 
     public class MeshFilter : Component
     {
-        public Mesh mesh { get; set; } = new Mesh();
+        internal Mesh mesh { get; set; } = new Mesh();
         public Mesh sharedMesh { get => mesh; set => mesh = value; }
     }
 
@@ -137,8 +137,8 @@ namespace UnityEngine
         public static Camera main => FindObjectsOfType<Camera>() is Camera[] all && all.Length > 0 ? Array.Find(all, c => c.CompareTag("MainCamera")) ?? all[0] : null;
         public float fieldOfView { get; set; } = 60;
         public float orthographicSize { get; set; } = 5;
-        public bool orthographic { get; set; }
-        public float nearClipPlane { get; set; } = 0.3f;
+        internal bool orthographic { get; set; }
+        internal float nearClipPlane { get; set; } = 0.3f;
         public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
         public DepthTextureMode depthTextureMode { get; set; }
         public RenderTexture targetTexture { get; set; }
@@ -182,7 +182,7 @@ namespace UnityEngine
         public float alpha { get; set; } = 1;
         public bool interactable { get; set; } = true;
         public bool blocksRaycasts { get; set; } = true;
-        public bool ignoreParentGroups { get; set; }
+        internal bool ignoreParentGroups { get; set; }
     }
 
     public sealed class CanvasRenderer : Component
@@ -203,23 +203,23 @@ namespace UnityEngine
     public sealed class Font : Object
     {
         public Font() { }
-        public Font(string name) { this.name = name; }
+        internal Font(string name) { this.name = name; }
         // no glyphs: every character is half the size wide
         public bool GetCharacterInfo(char ch, out CharacterInfo info, int size) { info = new CharacterInfo { index = ch, size = size, advance = size / 2 }; return true; }
     }
 
     public struct CharacterInfo
     {
-        public int index, size;
+        internal int index, size;
         public int advance { get; set; }
     }
 
     public struct Keyframe
     {
-        public float time { get; set; }
-        public float value { get; set; }
-        public float inTangent { get; set; }
-        public float outTangent { get; set; }
+        internal float time { get; set; }
+        internal float value { get; set; }
+        internal float inTangent { get; set; }
+        internal float outTangent { get; set; }
     }
 
     // evaluated as Hermite segments between its keys, as Unity does
@@ -227,7 +227,7 @@ namespace UnityEngine
     public class AnimationCurve
     {
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
-        public Keyframe[] keys { get; set; }
+        internal Keyframe[] keys { get; set; }
         public float Evaluate(float t)
         {
             if (keys.Length == 0) return 0;
@@ -328,7 +328,7 @@ namespace UnityEngine
             return true;
         }
         public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint) => RectangleContainsScreenPoint(rect, screenPoint, null);
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam) =>
+        internal static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam) =>
             rect != null && ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out var local) && rect.rect.Contains(local);
     }
 

@@ -26,7 +26,7 @@ namespace UnityEngine.Networking
     {
         public byte[] data { get; internal set; } = new byte[0];
         public string text => System.Text.Encoding.UTF8.GetString(data);
-        public bool isDone { get; internal set; }
+        internal bool isDone { get; set; }
         public void Dispose() { }
     }
 
@@ -34,14 +34,14 @@ namespace UnityEngine.Networking
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         Task task;
-        public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
-        public string url { get; set; }
-        public string method { get; set; }
+        internal UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
+        internal string url { get; set; }
+        internal string method { get; set; }
         public string error { get; private set; }
         public bool isError => isNetworkError || isHttpError;
-        public bool isNetworkError { get; private set; }
-        public bool isHttpError => responseCode >= 400;
-        public long responseCode { get; private set; }
+        internal bool isNetworkError { get; private set; }
+        internal bool isHttpError => responseCode >= 400;
+        internal long responseCode { get; private set; }
         public DownloadHandler downloadHandler { get; set; } = new DownloadHandler();
         public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, "GET");
 

@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     public static class StandIn
     {
-        public const float FrameTime = 1f / 60f;
+        internal const float FrameTime = 1f / 60f;
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static readonly List<(Object obj, float at)> destroyQueue = new List<(Object, float)>();
         static readonly List<Animator> animating = new List<Animator>();

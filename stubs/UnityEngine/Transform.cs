@@ -23,7 +23,7 @@ namespace UnityEngine
         public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRot = Quaternion.Euler(value); }
 
         public Transform parent { get => parentInternal; set => SetParent(value); }
-        public Transform root { get { var t = this; while (t.parentInternal != null) t = t.parentInternal; return t; } }
+        internal Transform root { get { var t = this; while (t.parentInternal != null) t = t.parentInternal; return t; } }
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => ChildrenCopy().GetEnumerator();
@@ -55,7 +55,7 @@ namespace UnityEngine
             var q = parentInternal == null ? p : parentInternal.InverseTransformPoint(p);
             return Vector3.Scale(Inv(localScl), Quaternion.Inverse(localRot) * (q - localPos));
         }
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
+        internal Vector3 TransformDirection(Vector3 d) => rotation * d;
         public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
         static Vector3 Inv(Vector3 s) => new Vector3(s.x == 0 ? 0 : 1 / s.x, s.y == 0 ? 0 : 1 / s.y, s.z == 0 ? 0 : 1 / s.z);
 
@@ -130,7 +130,7 @@ namespace UnityEngine
                 return new Rect(-size.x * pivot.x, -size.y * pivot.y, size.x, size.y);
             }
         }
-        public void GetLocalCorners(Vector3[] corners)
+        internal void GetLocalCorners(Vector3[] corners)
         {
             var r = rect;
             corners[0] = new Vector3(r.xMin, r.yMin); corners[1] = new Vector3(r.xMin, r.yMax);

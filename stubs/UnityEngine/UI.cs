@@ -50,9 +50,9 @@ namespace UnityEngine.UI
     {
         [Flags] public enum Mode { None = 0, Automatic = 3 }
         public Mode mode { get; set; }
-        public Selectable selectOnUp { get; set; }
-        public Selectable selectOnDown { get; set; }
-        public static Navigation defaultNavigation => new Navigation { mode = Mode.Automatic };
+        internal Selectable selectOnUp { get; set; }
+        internal Selectable selectOnDown { get; set; }
+        internal static Navigation defaultNavigation => new Navigation { mode = Mode.Automatic };
     }
 
     public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler
@@ -99,7 +99,7 @@ namespace UnityEngine.UI
         [Serializable] public class ToggleEvent : UnityEvent<bool> { }
         bool on;
         ToggleGroup toggleGroup;
-        public Graphic graphic { get; set; }
+        internal Graphic graphic { get; set; }
         public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
         public bool isOn { get => on; set => Set(value, true); }
         public void SetIsOnWithoutNotify(bool value) => Set(value, false);
@@ -121,10 +121,10 @@ namespace UnityEngine.UI
     public class ToggleGroup : UIBehaviour
     {
         readonly List<Toggle> toggles = new List<Toggle>();
-        public bool allowSwitchOff { get; set; }
-        public void RegisterToggle(Toggle toggle) { if (!toggles.Contains(toggle)) toggles.Add(toggle); }
-        public void UnregisterToggle(Toggle toggle) => toggles.Remove(toggle);
-        public void NotifyToggleOn(Toggle toggle, bool sendCallback)
+        internal bool allowSwitchOff { get; set; }
+        internal void RegisterToggle(Toggle toggle) { if (!toggles.Contains(toggle)) toggles.Add(toggle); }
+        internal void UnregisterToggle(Toggle toggle) => toggles.Remove(toggle);
+        internal void NotifyToggleOn(Toggle toggle, bool sendCallback)
         {
             foreach (var t in toggles.ToArray()) if (t != toggle) { if (sendCallback) t.isOn = false; else t.SetIsOnWithoutNotify(false); }
         }

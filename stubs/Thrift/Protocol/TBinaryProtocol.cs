@@ -5,11 +5,11 @@ using Thrift.Transport;
 
 namespace Thrift.Protocol
 {
-    public class TBinaryProtocol : TProtocol
+    internal class TBinaryProtocol : TProtocol
     {
         readonly byte[] buffer = new byte[8];
 
-        public TBinaryProtocol(TTransport transport) : base(transport)
+        internal TBinaryProtocol(TTransport transport) : base(transport)
         {
         }
 

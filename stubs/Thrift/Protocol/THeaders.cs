@@ -8,7 +8,7 @@ namespace Thrift.Protocol
             Name = name;
         }
 
-        public string Name { get; set; }
+        internal string Name { get; set; }
     }
 
     public struct TField
@@ -33,7 +33,7 @@ namespace Thrift.Protocol
             Count = count;
         }
 
-        public TType ElementType { get; set; }
+        internal TType ElementType { get; set; }
         public int Count { get; set; }
     }
 
@@ -45,7 +45,7 @@ namespace Thrift.Protocol
             Count = count;
         }
 
-        public TType ElementType { get; set; }
+        internal TType ElementType { get; set; }
         public int Count { get; set; }
     }
 
@@ -58,8 +58,8 @@ namespace Thrift.Protocol
             Count = count;
         }
 
-        public TType KeyType { get; set; }
-        public TType ValueType { get; set; }
+        internal TType KeyType { get; set; }
+        internal TType ValueType { get; set; }
         public int Count { get; set; }
     }
 }

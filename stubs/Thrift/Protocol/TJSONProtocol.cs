@@ -9,7 +9,7 @@ using Thrift.Transport;
 
 namespace Thrift.Protocol
 {
-    public class TJSONProtocol : TProtocol
+    internal class TJSONProtocol : TProtocol
     {
         static readonly Dictionary<TType, string> TypeNames = new Dictionary<TType, string>
         {
@@ -31,7 +31,7 @@ namespace Thrift.Protocol
         readonly Stack<Frame> frames = new Stack<Frame>();
         bool rootRead;
 
-        public TJSONProtocol(TTransport transport) : base(transport)
+        internal TJSONProtocol(TTransport transport) : base(transport)
         {
         }
 

@@ -5,12 +5,12 @@ namespace Thrift.Protocol
 {
     public abstract class TProtocol
     {
-        protected TProtocol(TTransport transport)
+        internal TProtocol(TTransport transport)
         {
             Transport = transport;
         }
 
-        public TTransport Transport { get; private set; }
+        internal TTransport Transport { get; private set; }
 
         public abstract void WriteStructBegin(TStruct struc);
         public abstract void WriteStructEnd();

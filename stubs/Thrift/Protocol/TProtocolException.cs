@@ -4,17 +4,17 @@ namespace Thrift.Protocol
     public class TProtocolException : TException
     {
         public const int INVALID_DATA = 1;
-        public const int NEGATIVE_SIZE = 2;
+        internal const int NEGATIVE_SIZE = 2;
 
         public TProtocolException(int type) : this(type, "Thrift protocol error " + type)
         {
         }
 
-        public TProtocolException(int type, string message) : base(message)
+        internal TProtocolException(int type, string message) : base(message)
         {
             Type = type;
         }
 
-        public int Type { get; private set; }
+        internal int Type { get; private set; }
     }
 }

@@ -3,7 +3,7 @@ using System.IO;
 
 namespace Thrift.Transport
 {
-    public class TMemoryBuffer : TTransport
+    internal class TMemoryBuffer : TTransport
     {
         readonly MemoryStream stream;
 
@@ -12,7 +12,7 @@ namespace Thrift.Transport
             stream = new MemoryStream();
         }
 
-        public TMemoryBuffer(byte[] buf)
+        internal TMemoryBuffer(byte[] buf)
         {
             stream = new MemoryStream(buf, false);
         }
@@ -27,7 +27,7 @@ namespace Thrift.Transport
             stream.Write(buf, off, len);
         }
 
-        public byte[] GetBuffer()
+        internal byte[] GetBuffer()
         {
             return stream.ToArray();
         }

@@ -1,13 +1,13 @@
 // Replacement for the Apache Thrift runtime (stubs/Thrift): the byte stream a protocol writes to and reads from.
 namespace Thrift.Transport
 {
-    public abstract class TTransport
+    internal abstract class TTransport
     {
         public abstract int Read(byte[] buf, int off, int len);
 
         public abstract void Write(byte[] buf, int off, int len);
 
-        public void ReadAll(byte[] buf, int off, int len)
+        internal void ReadAll(byte[] buf, int off, int len)
         {
             int got = 0;
             while (got < len)

@@ -18,9 +18,9 @@ namespace UnityGameBase.Core.Audio
             Name = name;
         }
 
-        public ushort Id { get; private set; }
-        public string Name { get; private set; }
-        public IList<string> Clips { get { return clips; } }
+        internal ushort Id { get; private set; }
+        internal string Name { get; private set; }
+        internal IList<string> Clips { get { return clips; } }
 
         public static SMusicState Add(ushort id, string name)
         {
@@ -52,7 +52,7 @@ namespace UnityGameBase.Core.Audio
         AudioSource source;
         int clipIndex;
 
-        public SMusicState CurrentState { get; private set; }
+        internal SMusicState CurrentState { get; private set; }
 
         public void PlayClip(SMusicState state)
         {
@@ -86,7 +86,7 @@ namespace UnityGameBase.Core.Audio
             source.Play();
         }
 
-        public void ApplyVolume()
+        internal void ApplyVolume()
         {
             if (source != null && UnityGameBase.Game.Instance != null)
                 source.volume = UnityGameBase.Game.Instance.gameOptions.CurrentMusicVolume;

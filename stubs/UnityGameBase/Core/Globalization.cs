@@ -20,7 +20,7 @@ namespace UnityGameBase.Core.Globalization
             Name = name;
         }
 
-        public ushort Id { get; private set; }
+        internal ushort Id { get; private set; }
         public string Name { get; private set; }
 
         public static Languages Add(ushort id, string name)
@@ -84,7 +84,7 @@ namespace UnityGameBase.Core.Globalization
             Key = key;
         }
 
-        public string Key { get; private set; }
+        internal string Key { get; private set; }
 
         /// <summary>The text with {0}, {1}, ... filled in.</summary>
         public string Params(params object[] args)
@@ -125,7 +125,7 @@ namespace UnityGameBase.Core.Localization
     {
         readonly GameOptions options;
 
-        public GameLocalization(GameOptions options)
+        internal GameLocalization(GameOptions options)
         {
             this.options = options;
         }
@@ -141,7 +141,7 @@ namespace UnityGameBase.Core.Localization
         }
 
         /// <summary>The text of the key in the current language; no tables ship, so the key shows.</summary>
-        public string GetText(string key)
+        internal string GetText(string key)
         {
             return key ?? string.Empty;
         }

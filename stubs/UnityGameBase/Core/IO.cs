@@ -16,7 +16,7 @@ namespace UnityGameBase.Core.IO
             Path = path;
         }
 
-        public string Path { get; private set; }
+        internal string Path { get; private set; }
         public bool IsDone { get; internal set; }
         public bool FileExists { get; internal set; }
 

@@ -16,7 +16,7 @@ namespace UnityGameBase.Core
             Name = name;
         }
 
-        public string Name { get; private set; }
+        internal string Name { get; private set; }
 
         public override string ToString()
         {
@@ -40,7 +40,7 @@ namespace UnityGameBase.Core
         public bool IsLoading { get; private set; }
 
         /// <summary>How far the screen is faded out (0: the scene shows, 1: only the fade texture).</summary>
-        public float FadeAmount { get; private set; }
+        internal float FadeAmount { get; private set; }
 
         public void LoadScene(string sceneName)
         {
@@ -117,8 +117,8 @@ namespace UnityGameBase.Core
             Name = name;
         }
 
-        public ushort Id { get; private set; }
-        public string Name { get; private set; }
+        internal ushort Id { get; private set; }
+        internal string Name { get; private set; }
 
         public static SGameState Add(ushort id, string name)
         {

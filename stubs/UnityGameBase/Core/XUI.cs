@@ -27,7 +27,7 @@ namespace UnityGameBase.Core.XUI
     {
         public static event Action<Toggle, int, bool> ToggleClicked;
 
-        public int eventID;
+        internal int eventID;
 
         public void SetToggleIsOn(bool value, bool sendNotification = false)
         {
