@@ -146,15 +146,10 @@ namespace Program.Tests
         }
 
         // the program started on a fresh install, signed in with the device, in the main menu scene once its loading
-        // is done; the almanac the service sent before is kept on this machine
+        // is done; the computer players and the almanac come from the service on signing in
         static GameRoot SignedIn()
         {
             TestRun.FreshInstall();
-            StandIn.Reset();
-            bool saved = false;
-            Common.GameLogic.Model.CommonCyrevioSerializer.SaveAlmanac(new Common.PlayerAccount.Almanac.Almanac(Common.PlayerAccount.Almanac.Category.CreateFromJson(GSObject.FromJson(
-                "{\"almanac\":[{\"category\":\"Scenarios\",\"entries\":[{\"id\":\"almanac_firstisland\",\"headline\":\"The first island\",\"content\":\"\"}]}]}")), 1), ok => saved = ok);
-            Assert.True(StandIn.RunUntil(() => saved, 60));
             StandIn.Reset();
             GameRoot root = Player.FirstScene.Build();
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
@@ -165,15 +160,6 @@ namespace Program.Tests
             return root;
         }
 
-        // the computer players as the service's GAME_GET_AI_PLAYERDETAILS answer lists them, one per difficulty
-        static void ComputerPlayers()
-        {
-            PlayerCollection.Instance.OnAiPlayerDetailsDownloaded(PlayerDetails.CreateListOfPlayerDetailsFromScriptData(GSObject.FromJson("{\"playerDetails\":[" +
-                "{\"userId\":\"Vincent_easy\",\"displayName\":\"Vincent\",\"isAi\":true,\"difficulty\":0}," +
-                "{\"userId\":\"Lin_hard\",\"displayName\":\"Lin\",\"isAi\":true,\"difficulty\":2}," +
-                "{\"userId\":\"Jean_easy\",\"displayName\":\"Jean\",\"isAi\":true,\"difficulty\":0}]}")));
-        }
-
         // Jobs 3 to 5, the set-up: single player chosen in the mode select (an account that owns the base game), a
         // scenario started in the scenario select, the seats filled with the computer players and the victory points
         // raised in the options; their start loads the ingame scene, where GameRoot hands on to CyrevioGameComponent.
@@ -182,7 +168,6 @@ namespace Program.Tests
         public void TheSingleplayerGameChosenInTheMenuIsTheGameTheIngameSceneStarts()
         {
             GameRoot root = SignedIn();
-            ComputerPlayers();
 
             root.SetActiveMenuState("CyrevioModeSelect");
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioModeSelect", 300));
@@ -203,20 +188,21 @@ namespace Program.Tests
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioSingleplayerOptions", 300));
 
             var options = ScreenManager.Instance.GetScreen<CommonSingleplayerOptionsScreen>("CommonSingleplayerOptions").screenInstance;
+            Assert.Equal(Common.Unity.Utilities.MonoBehaviourSingleton<Common.PlayerAccount.Almanac.AlmanacController>.Instance.GetEntryByID("almanac_firstisland").Text, options.GetComponentInChildren<CommonSingleplayerOptionsReferences>().specialRulesText.text);
             Ui(() => options.GetComponentInChildren<BaseCustomizableMatchReferences>().victoryPointsSlider.value = 2);
             Click(options.GetComponentInChildren<BaseMatchReferences>().startButton);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioIngame", 600));
 
             var seats = ScenarioSetupComponent.Instance.GameInfo.SortedPlayerIds;
             Assert.Equal(CommonNetworking.Instance.LocalPlayer.Details.Id, seats[0]);
-            Assert.Equal(new[] { "Jean_easy", "Lin_hard", "Vincent_easy" }, seats.Skip(1).OrderBy(id => id));
+            var ais = seats.Skip(1).Select(PlayerCollection.Instance.GetAiDetailsById).ToList();
+            Assert.Equal(3, ais.Select(ai => ai.Name).Distinct().Count());
             CommonGameState game = Cyrevio.Unity.Components.CyrevioGameComponent.Instance.CyrevioServer.gameLogic.GameState;
             Assert.Equal("firstisland", game.Id);
             Assert.Equal(12, game.CyrevioGameState.StaticState.VictoryPoints);
             Assert.Equal(seats, game.CommonPlayerStates.OrderBy(p => p.SlotIdx).Select(p => p.CommunicationId));
-            var difficulty = new Dictionary<string, AIDifficulty> { { "Vincent_easy", AIDifficulty.Easy }, { "Lin_hard", AIDifficulty.Hard }, { "Jean_easy", AIDifficulty.Easy } };
             for (int seat = 1; seat < 4; seat++)
-                Assert.Equal(difficulty[seats[seat]], game.CyrevioGameState.Player[seat].AiDifficulty);
+                Assert.Equal(ais[seat - 1].AiDifficulty, game.CyrevioGameState.Player[seat].AiDifficulty);
             StandIn.Reset();
         }
 
@@ -227,7 +213,6 @@ namespace Program.Tests
         public void TheRivalsGameChosenInTheMenuIsTheGameTheIngameSceneStarts()
         {
             GameRoot root = SignedIn();
-            ComputerPlayers();
 
             root.SetActiveMenuState("RivalsModeSelect");
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "RivalsModeSelect", 300));
@@ -256,7 +241,6 @@ namespace Program.Tests
         public void ATutorialChosenInTheMenuPlaysItsGameFromTheTutorialFileWithItsSteps()
         {
             GameRoot root = SignedIn();
-            ComputerPlayers();
             // the tutorial's chapter for this game: its first step, a page with a hint (the IngameTutorial asset data)
             var page = ScriptableObject.CreateInstance<Common.Tutorials.TutorialPage>();
             page.headerLoca = "tutorial_settlement_header";

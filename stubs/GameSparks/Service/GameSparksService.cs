@@ -3,10 +3,14 @@
 // whose id and display name are made from the request (user name or device id); account details answer with that
 // player (no currency, empty script data), or say that nobody is signed in; the sign-in service's own events
 // (terms of service, password and e-mail checks) have nothing to object and answer with no errors and no
-// scriptData; the game's other events (LogEvent, LogChallengeEvent) find no cloud code here and answer with an
-// error on their eventKey; every other request gets an answer with no errors and no scriptData. It sends no messages of its own, finds no matches, and keeps nothing but the
+// scriptData; the server's data events answer with the server's data as their scriptData, read from the data files
+// in Data/ (embedded): GAME_GET_AI_PLAYERDETAILS the computer players (AiPlayerDetails.json), ALMANAC_GET_DATA the
+// almanac (Almanac.json, one language) and ALMANAC_GET_VERSION its version; the game's other events (LogEvent,
+// LogChallengeEvent) find no cloud code here and answer with an error on their eventKey; every other request gets an
+// answer with no errors and no scriptData. It sends no messages of its own, finds no matches, and keeps nothing but the
 // signed-in player.
 using System.Collections.Generic;
+using System.IO;
 
 namespace GameSparks.Core
 {
@@ -16,6 +20,12 @@ namespace GameSparks.Core
         {
             "TERMS_GET_TOS", "TERMS_GET_AGB", "TERMS_ACCEPT_TOS", "TERMS_ACCEPT_AGB", "ACCOUNT_CHANGE_PASSWORD_REQUEST",
             "ACCOUNT_CHANGE_PASSWORD", "ACCOUNT_RESEND_ACTIVATION_CODE", "ACCOUNT_EMAIL_VERIFY",
+        };
+
+        // the server's data events and the data file each answers with
+        static readonly Dictionary<string, string> DataEvents = new Dictionary<string, string>
+        {
+            { "GAME_GET_AI_PLAYERDETAILS", "AiPlayerDetails.json" }, { "ALMANAC_GET_DATA", "Almanac.json" },
         };
 
         string userId;
@@ -47,8 +57,13 @@ namespace GameSparks.Core
                     break;
                 case ".LogEventRequest":
                 case ".LogChallengeEventRequest":
-                    // the service holds none of this game's cloud code but the sign-in's
-                    if (!SignInEvents.Contains(request.GetString("eventKey")))
+                    // the service holds none of this game's cloud code but the sign-in's and the server's data
+                    string eventKey = request.GetString("eventKey") ?? string.Empty;
+                    if (DataEvents.ContainsKey(eventKey))
+                        response.BaseData["scriptData"] = Data(DataEvents[eventKey]);
+                    else if (eventKey == "ALMANAC_GET_VERSION")
+                        response.BaseData["scriptData"] = new Dictionary<string, object> { { "almanacVersion", Data("Almanac.json")["almanacVersion"] } };
+                    else if (!SignInEvents.Contains(eventKey))
                         response.BaseData["error"] = new Dictionary<string, object> { { "eventKey", "INVALID" } };
                     break;
                 case ".AccountDetailsRequest":
@@ -66,6 +81,16 @@ namespace GameSparks.Core
                     break;
             }
             return response;
+        }
+
+        // a data file of Data/ as the values GSData holds
+        static IDictionary<string, object> Data(string name)
+        {
+            using (Stream stream = typeof(GameSparksService).Assembly.GetManifestResourceStream("GameSparks.Data." + name))
+            using (var reader = new StreamReader(stream))
+            {
+                return (IDictionary<string, object>)GSJson.From(reader.ReadToEnd());
+            }
         }
 
         void SignIn(string name, string newDisplayName, GSObject response)
