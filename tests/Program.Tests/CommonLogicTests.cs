@@ -145,16 +145,12 @@ namespace Program.Tests
             }
             bool rivals = expansion == ExpansionsEnum.RivalsBaseGame;
             Set(catalog, rivals ? "rivalsScenarios" : expansion == ExpansionsEnum.CyrevioCitiesAndKnights ? "cakScenarios" : expansion == ExpansionsEnum.CyrevioSeafarer ? "seafarerScenarios" : "cyrevioScenarios", new[] { setup });
-            var ais = new List<PlayerDetails>();
-            foreach (var name in rivals ? new[] { "Candamir" } : new[] { "Vincent", "Lin" })
-            {
-                var ai = PlayerDetails.CreateEmpty();
-                ai.Id = name; ai.Name = name; ai.IsAi = true; ai.AiDifficulty = difficulty;
-                ais.Add(ai);
-            }
-            Set(game.Players, "aiPlayerCollection", new AiPlayerCollection { AiPlayerTemplates = ais });
             root.SetActive(true);
             StandIn.Frame();
+            // the computer players of the difficulty, as the service sends them (PlayerCollection asks on signing in)
+            networking.GameSparksSender.SendGetPlayerDetailsForAI(game.Players.OnAiPlayerDetailsDownloaded);
+            Assert.True(StandIn.RunUntil(() => game.Players.AIplayerTemplates.Count > 0, 60));
+            var ais = (rivals ? new[] { "Vincent" } : new[] { "Vincent", "Lin" }).Select(name => game.Players.GetAiDetailsById(name + (difficulty == AIDifficulty.Easy ? "_easy" : difficulty == AIDifficulty.Hard ? "_hard" : ""))).ToList();
             localPlayer.Details.Id = "me";
             localPlayer.Details.Name = "tester";
 

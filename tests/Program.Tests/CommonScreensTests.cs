@@ -268,19 +268,17 @@ namespace Program.Tests
             ScenarioSetupComponent.Instance.SetupSingleplayerGame(ExpansionsEnum.CyrevioBaseGame, new ScenarioSetup { ScenarioName = "firstisland" });
             ScenarioSetupComponent.Instance.GameInfo.SortedPlayerIds = new List<string> { local.Id, "Vincent", "Lin" };
             PlayerCollection players = PlayerCollection.Instance;
+            Assert.True(StandIn.RunUntil(() => players.AIplayerTemplates.Count > 0, 60)); // the computer players the service sends on signing in
             players.PlayersInCurrentGame.Clear();
             players.AddPlayer(local);
             var ais = new List<PlayerDetails>();
             foreach (var name in new[] { "Vincent", "Lin" })
             {
-                var ai = PlayerDetails.CreateEmpty();
-                ai.Id = ai.Name = name;
-                ai.IsAi = true;
+                var ai = players.GetAiDetailsById(name);
                 ai.Index = ais.Count + 1;
                 ais.Add(ai);
                 players.AddPlayer(ai);
             }
-            typeof(PlayerCollection).GetField("aiPlayerCollection", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(players, new AiPlayerCollection { AiPlayerTemplates = ais });
 
             root.SetActiveMenuState(GameHubMenuStates.CyrevioLoadIngame.ToString());
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioIngame", 600));

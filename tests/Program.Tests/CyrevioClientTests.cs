@@ -54,12 +54,11 @@ namespace Program.Tests
             var transition = Object.FindObjectOfType<UnityGameBase.Core.SceneTransition>();
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main" && !transition.IsLoading, 600));
 
-            // the scene's and prefabs' data: the scenario catalog, the computer players, the select-player screen's buttons
+            // the scene's and prefabs' data: the scenario catalog, the select-player screen's buttons; the computer players the service sent
             var setup = new ScenarioSetup { ScenarioName = scenario };
             SceneData.Set(setup, "defaultVictoryPoints", victoryPoints);
             SceneData.Set(ScenarioSetupCollection.Instance, catalog, new[] { setup });
-            var ais = new[] { "Vincent", "Lin" }.Select(name => new PlayerDetails { Id = name, Name = name, GuildName = "", IsAi = true, AiDifficulty = AIDifficulty.Normal, AvatarData = Common.AvatarSetup.PlayerAvatar.CreateEmpty() }).ToList();
-            SceneData.Set(PlayerCollection.Instance, "aiPlayerCollection", new AiPlayerCollection { AiPlayerTemplates = ais });
+            var ais = new[] { "Vincent", "Lin" }.Select(PlayerCollection.Instance.GetAiDetailsById).ToList();
             var select = ScreenManager.Instance.GetScreen<SelectPlayerScreen>("SelectPlayer").screenInstance.GetComponentInChildren<SelectPlayerReferences>();
             select.playerButtons = Enumerable.Range(0, 3).Select(i => Object.Instantiate(Resources.Load<SelectPlayerButton>("SelectPlayerButton"), select.transform)).ToArray();
 

@@ -108,7 +108,7 @@ namespace Program.Tests
             Assert.Equal("ann@example.org", GameHub.States.CreateNewPasswordState.Email);
         }
 
-        // What the service gives the menu, which the stand-in holds no copy of: the computer players and the almanac.
+        // what the scenes give the program's objects (the tutorial controller's chapter)
         static void Set(object target, string field, object value)
         {
             target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);

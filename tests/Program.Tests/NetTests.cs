@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Common.GameLogic.Model;
 using Common.Net;
@@ -183,8 +184,9 @@ namespace Program.Tests
         }
 
         // Job 11: a ranking comes back from the leaderboard, the tournaments from theirs (none: the service holds no
-        // tournament script); an achievement counted on the server is kept with the player's details; the almanac, as
-        // the server sends it, is kept on this machine and the AlmanacController of the next start serves its entries.
+        // tournament script); an achievement counted on the server is kept with the player's details; the almanac and the
+        // computer players, as the server sends them on signing in, are kept on this machine: the AlmanacController and
+        // the PlayerCollection of the next start serve them before signing in, an almanac entry for each scenario of the catalog.
         [Fact]
         public void RankingsTournamentsAchievementsAndTheAlmanacKeptOnThisMachine()
         {
@@ -203,21 +205,20 @@ namespace Program.Tests
             Assert.Empty(tournaments);
             Assert.Equal(1, Assert.Single(CommonNetworking.Instance.LocalPlayer.Details.EarnedAchievements).Progress);
 
-            GSData answer = GSObject.FromJson("{\"almanac\":[" +
-                "{\"category\":\"Robber\",\"entries\":[{\"id\":\"almanac_44\",\"headline\":\"Robber\",\"content\":\"Moves on a 7.\"}]}," +
-                "{\"category\":\"Feuds\",\"gameTypes\":[\"Rivals\"],\"entries\":[{\"id\":\"rivals_1\",\"headline\":\"Feud\",\"content\":\"\"}]}]}");
-            bool saved = false;
-            CommonCyrevioSerializer.SaveAlmanac(new Almanac(Category.CreateFromJson(answer), 3), ok => saved = ok);
-            Assert.True(StandIn.RunUntil(() => saved, 60));
+            Assert.True(StandIn.RunUntil(() => MonoBehaviourSingleton<AlmanacController>.Instance.Almanac != null && PlayerCollection.Instance.AIplayerTemplates.Count > 0, 60));
 
             Start(freshInstall: false);
-            new GameObject("Almanac").AddComponent<AlmanacController>();
-            Assert.True(StandIn.RunUntil(() => MonoBehaviourSingleton<AlmanacController>.Instance.Almanac != null, 60));
+            Assert.True(StandIn.RunUntil(() => MonoBehaviourSingleton<AlmanacController>.Instance.Almanac != null && PlayerCollection.Instance.AIplayerTemplates.Count > 0, 60));
+            Assert.False(GS.Authenticated);
             AlmanacController almanac = MonoBehaviourSingleton<AlmanacController>.Instance;
-            Assert.Equal("Moves on a 7.", almanac.GetEntryByID("almanac_44").Text);
+            var catalog = ScenarioSetupCollection.Instance;
+            foreach (var scenario in new[] { catalog.CyrevioScenarios, catalog.CakScenarios, catalog.SeafarerScenarios, catalog.CakSfScenarios, catalog.RivalsScenarios,
+                catalog.CyrevioTutorialScenarios, catalog.SfTutorialScenarios, catalog.CakTutorialScenarios }.SelectMany(list => list))
+                Assert.NotEmpty(almanac.GetEntryByID(scenario.AlmanacID).Text);
             Assert.Null(almanac.GetEntryByID("almanac_45"));
-            Assert.Equal("Feuds", Assert.Single(almanac.Almanac.GetCategories(GameType.Rivals)).Name);
-            Assert.Equal("Robber", Assert.Single(almanac.Almanac.GetCategories(GameType.Cyrevio)).Name);
+            Assert.NotEmpty(almanac.Almanac.GetCategories(GameType.Rivals));
+            Assert.NotEmpty(almanac.Almanac.GetCategories(GameType.Cyrevio));
+            Assert.All(System.Enum.GetNames(typeof(AIPlayerNames)), id => Assert.True(PlayerCollection.Instance.GetAiDetailsById(id).IsAiPlayer()));
             Assert.True(CommonCyrevioSerializer.DeleteAlmanac());
         }
 

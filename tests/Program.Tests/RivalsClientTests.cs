@@ -59,13 +59,13 @@ namespace Program.Tests
             StandIn.Reset();
             UnityEngine.Random.InitState(1);
             var root = Player.FirstScene.Build();
+            // a computer player as the service sends them (PlayerCollection asks on signing in), played by the scene's character Candamir
+            Assert.True(StandIn.RunUntil(() => GameSparks.Core.GS.Available && PlayerCollection.Instance != null, 600));
+            CommonNetworking.Instance.GameSparksSender.SendGetPlayerDetailsForAI(PlayerCollection.Instance.OnAiPlayerDetailsDownloaded);
             Assert.True(StandIn.RunUntil(() => root.ScreenStateMachine != null && root.GetActiveMenuState() == "Login", 600));
             var setup = new ScenarioSetup { ScenarioName = scenario };
             Set(root.GetComponent<ScenarioSetupCollection>(), "rivalsScenarios", new[] { setup });
-            var candamir = PlayerDetails.CreateEmpty();
-            candamir.Id = candamir.Name = "Candamir";
-            candamir.IsAi = true;
-            Set(PlayerCollection.Instance, "aiPlayerCollection", new AiPlayerCollection { AiPlayerTemplates = new List<PlayerDetails> { candamir } });
+            var candamir = PlayerCollection.Instance.AIplayerTemplates[0];
             var me = CommonNetworking.Instance.LocalPlayer.Details;
             me.Id = "me";
             me.Name = "tester";
