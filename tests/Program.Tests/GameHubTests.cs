@@ -133,18 +133,6 @@ namespace Program.Tests
             Ui(button.onClick.Invoke);
         }
 
-        // the scene data of the scene the program loads next, given to its objects as they come up
-        static void WhenSceneLoads<T>(System.Action<T> give) where T : Object
-        {
-            System.Action<string> load = StandIn.SceneLoader;
-            StandIn.SceneLoader = name =>
-            {
-                load(name);
-                StandIn.SceneLoader = load;
-                give(Object.FindObjectOfType<T>());
-            };
-        }
-
         // the program started on a fresh install, signed in with the device, in the main menu scene once its loading
         // is done; the almanac the service sent before is kept on this machine
         static GameRoot SignedIn()
@@ -248,49 +236,80 @@ namespace Program.Tests
             StandIn.Reset();
         }
 
-        // Job 7: the tutorial (free: no purchase check) chosen in the mode select and started in the tutorial select
-        // loads its game from scenarios/tutorials into the ingame scene, the local player in the tutorial's seat 0;
-        // the tutorial's chapter for that game (the ingame scene's IngameTutorial) shows its first step, with its
-        // hints, when the step's action comes up.
-        [Fact]
-        public void ATutorialChosenInTheMenuPlaysItsGameFromTheTutorialFileWithItsSteps()
+        // Job 7: each tutorial (free: no purchase check) chosen in its game's mode select and started in the tutorial
+        // select loads its game from scenarios/tutorials into the ingame scene, the local player in the tutorial's seat 0,
+        // and plays the chapter that the scene's IngameTutorialController holds for it: its first page with its hint, its
+        // next page, and the game going on as the pages ask (the player's first settlement and road, then the dice, which
+        // are the tutorial's) to the step that ends the chapter, which the tutorial select then shows as done; no
+        // exception on the way.
+        [Theory]
+        [InlineData("CyrevioModeSelect", ExpansionsEnum.CyrevioBaseGame, Cyrevio.GameLogic.Model.CyrevioGameRuleId.TutorialBasis)]
+        [InlineData("SeafarerModeSelect", ExpansionsEnum.CyrevioSeafarer, Cyrevio.GameLogic.Model.CyrevioGameRuleId.TutorialSf)]
+        [InlineData("CakModeSelect", ExpansionsEnum.CyrevioCitiesAndKnights, Cyrevio.GameLogic.Model.CyrevioGameRuleId.TutorialCak)]
+        public void ATutorialChosenInTheMenuPlaysItsChapterFromItsFirstPageToItsEnd(string modeSelect, ExpansionsEnum expansion, Cyrevio.GameLogic.Model.CyrevioGameRuleId rule)
         {
             GameRoot root = SignedIn();
             ComputerPlayers();
-            // the tutorial's chapter for this game: its first step, a page with a hint (the IngameTutorial asset data)
-            var page = ScriptableObject.CreateInstance<Common.Tutorials.TutorialPage>();
-            page.headerLoca = "tutorial_settlement_header";
-            page.textLoca = "tutorial_settlement_text";
-            page.tutorialHints = ScriptableObject.CreateInstance<Common.Tutorials.TutorialHint>();
-            page.tutorialHints.texts.Add("tutorial_settlement_hint");
-            var step = ScriptableObject.CreateInstance<Common.Tutorials.IngameActionTutorialSetup>();
-            step.stage = Cyrevio.GameLogic.Model.CyrevioGameActionId.Base_StartPhase_BuildSettlement;
-            step.turnNumber = 0;
-            step.trigger = Common.Tutorials.ActionTriggerState.Available;
-            step.pages = new[] { page };
-            var chapter = ScriptableObject.CreateInstance<Common.Tutorials.IngameTutorialChapter>();
-            chapter.savegame = "TutorialBasis";
-            chapter.Tutorials.Add(step);
-            var tutorial = ScriptableObject.CreateInstance<Common.Tutorials.IngameTutorial>();
-            tutorial.ChapterList.Add(chapter);
 
-            root.SetActiveMenuState("CyrevioModeSelect");
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioModeSelect", 300));
+            root.SetActiveMenuState(modeSelect);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == modeSelect, 300));
             Click(ScreenManager.Instance.GetScreen<CommonModeSelectScreen>("CommonModeSelect").screenInstance.GetComponentInChildren<CommonModeSelectReferences>().tutorialButton.button);
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioTutorialSelect", 300));
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState().EndsWith("TutorialSelect"), 300));
             var entry = ScreenManager.Instance.GetScreen<CommonTutorialSelectScreen>("CommonTutorialSelect").screenInstance.GetComponentInChildren<CommonTutorialSelectReferences>().tutorialPanel.GetComponentInChildren<TutorialEntry>();
-            // the ingame scene's tutorial controller holds the tutorial
-            WhenSceneLoads<Common.IngameMenu.ViewControllers.IngameTutorialController>(controller => Set(controller, "baseTutorial", tutorial));
             Ui(() => Get<Toggle>(entry, "toggle").isOn = true);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioIngame", 600));
+            var exceptions = new List<string>();
+            Application.LogCallback logged = (message, trace, type) => { if (type == LogType.Exception) exceptions.Add(message + trace); };
+            Application.logMessageReceived += logged;
 
             CommonGameState game = Cyrevio.Unity.Components.CyrevioGameComponent.Instance.CyrevioServer.gameLogic.GameState;
-            Assert.Equal(Cyrevio.GameLogic.Model.CyrevioGameRuleId.TutorialBasis, game.CyrevioGameState.StaticState.RuleId);
+            Assert.Equal(rule, game.CyrevioGameState.StaticState.RuleId);
             Assert.Equal(new[] { CommonNetworking.Instance.LocalPlayer.LoggedInUserId }.Concat(CyrevioTutorials.ComputerPlayers), game.CommonPlayerStates.Select(p => p.CommunicationId));
+            // the player's moves as the board's candidates and the turn button play them, once the tutorial's page is closed
+            var ui = Common.GameLogic.Unity.UnityPlayerController.Instance;
+            List<CommonGameActionState> offered = null;
+            CommonGameActionState rolled = null;
+            ui.WhenAnyActionAvailable(this, (actions, delayed) => offered = actions);
+            ui.WhenAnyActionPlayed(this, (action, delayed) => rolled = action.CommonActionId.CyrevioActionId.ToString().EndsWith("RollDice") ? action : rolled);
             var screen = ScreenManager.Instance.GetScreen<Common.IngameMenu.Screens.IngameTutorialScreen>("IngameTutorialScreen");
-            Assert.True(StandIn.RunUntil(() => screen.IsVisible && screen.IngameRefs.header.text == new UnityGameBase.Core.Globalization.LString("tutorial_settlement_header").ToString(), 600));
+            Assert.True(StandIn.RunUntil(() => screen.IsVisible, 600));
+            var tutorial = Get<Common.Tutorials.IngameActionTutorials>(Common.IngameMenu.ViewControllers.IngameTutorialController.Instance, "ingameActionTutorials").UsedTutorial;
+            var pages = tutorial.ChapterList.Single(c => c.savegame == rule.ToString()).Tutorials.SelectMany(step => step.pages).Where(page => !string.IsNullOrEmpty(page.headerLoca)).ToList();
+            Assert.Equal(new UnityGameBase.Core.Globalization.LString(pages[0].headerLoca).ToString(), screen.IngameRefs.header.text);
             screen.IngameRefs.hintButton.onClick.Invoke();
-            Assert.Equal(new UnityGameBase.Core.Globalization.LString("tutorial_settlement_hint").ToString(), screen.IngameRefs.text.text);
+            Assert.Equal(new UnityGameBase.Core.Globalization.LString(pages[0].tutorialHints.texts[0]).ToString(), screen.IngameRefs.text.text);
+
+            var shown = new List<string>();
+            bool done = StandIn.RunUntil(() =>
+            {
+                if (screen.IsVisible)
+                {
+                    if (shown.LastOrDefault() != screen.IngameRefs.header.text)
+                        shown.Add(screen.IngameRefs.header.text);
+                    screen.IngameRefs.okButton.onClick.Invoke();
+                }
+                else if (offered != null)
+                {
+                    var move = offered.FirstOrDefault(a => a.CyrevioGameActionState.AsCandidates != null && a.CyrevioGameActionState.AsCandidates.ValidPositions.Count > 0)
+                        ?? offered.Single(a => a.CommonActionId.CyrevioActionId.ToString().EndsWith("RollDice"));
+                    var candidates = move.CyrevioGameActionState.AsCandidates;
+                    if (candidates != null)
+                    {
+                        candidates.SelectedPosition = candidates.ValidPositions[0];
+                        candidates.ValidPositions.Clear();
+                    }
+                    offered = null;
+                    ui.PlayAction(move);
+                }
+                return rolled != null;
+            }, 1200);
+
+            Assert.True(done);
+            Assert.Equal(pages.Select(page => new UnityGameBase.Core.Globalization.LString(page.headerLoca).ToString()), shown);
+            Assert.Equal(tutorial.GetDiceValues(0), rolled.CyrevioGameActionState.AsBaseRollDice.DiceValues);
+            Assert.True(Common.Tutorials.TriggeredTutorials.Instance.GetFinishedTutorialList(expansion)[0]);
+            Application.logMessageReceived -= logged;
+            Assert.Empty(exceptions);
             StandIn.Reset();
         }
 
