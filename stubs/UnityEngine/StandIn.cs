@@ -31,6 +31,7 @@ namespace UnityEngine
 
         internal static void Register(MonoBehaviour b) { if (!behaviours.Contains(b)) behaviours.Add(b); }
         internal static void Unregister(MonoBehaviour b) => behaviours.Remove(b);
+        internal static void Replace(MonoBehaviour b, MonoBehaviour by) { int i = behaviours.IndexOf(b); if (i >= 0) behaviours[i] = by; }
         internal static void QueueDestroy(Object obj, float at) => destroyQueue.Add((obj, at));
         internal static void Animate(Animator animator) { if (!animating.Contains(animator)) animating.Add(animator); }
 
@@ -66,16 +67,19 @@ namespace UnityEngine
             return condition();
         }
 
-        // destroys every object, restarts time and rereads PlayerPrefs from its file, so that tests start clean
+        // destroys every object (the loaded scene's, then those kept on load, each the latest first, so that GameRoot's,
+        // which the others call as they go, goes last), restarts time and rereads PlayerPrefs from its file, so that
+        // tests start clean
         public static void Reset()
         {
-            foreach (var go in GameObject.live.ToArray()) if (go.transform.parent == null) go.DestroyNow();
+            foreach (var go in GameObject.live.Where(g => g.transform.parent == null).Reverse().OrderBy(g => g.keptOnLoad).ToArray()) go.DestroyNow();
             behaviours.Clear();
             destroyQueue.Clear();
             animating.Clear();
             QuitRequested = false;
             PlayerPrefs.Forget();
             Time.Restart();
+            Input.Restart();
         }
     }
 }
