@@ -57,7 +57,7 @@ using UnityGameBase.Core.XUI;
 				screen.Show(() =>
 					{
 						CommonNetworking.Instance.Authentication.AuthenticationChanged += HandleAuthenticated;
-						if (CommonNetworking.Instance.Authentication.AuthType != AuthenticationType.NONE)
+						if (CommonNetworking.Instance.Authentication.AuthType == AuthenticationType.Credentials)
 						{
 							HandleAuthenticated();
 						}
