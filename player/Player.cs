@@ -65,6 +65,10 @@ namespace Player
         // (the part alone where there is no file): the path and type the code loads the prefab by, and the part
         static readonly (string path, Type asked, Type part)[] PrefabData =
         {
+            // the main menu's screens and the prefabs they load
+            ("LoadingScreen", typeof(Common.Screens.LoadingScreen), typeof(Common.Screens.LoadingScreen)),
+            ("VersusScreen", typeof(GameHub.Screens.VersusScreen), typeof(GameHub.Screens.VersusReferences)),
+            ("VersusFrame", typeof(GameObject), typeof(GameHub.Misc.KarmaPanel)),
         };
         static bool prefabsFilled;
 
@@ -74,9 +78,9 @@ namespace Player
             if (!prefabsFilled)
                 foreach (var (path, asked, part) in PrefabData)
                 {
-                    var asset = (Component)Resources.Load(path, asked);
+                    var asset = Resources.Load(path, asked);
                     var data = "prefabs/" + path + "/" + part.Name;
-                    var component = asset.gameObject.GetComponentInChildren(part, true);
+                    var component = (asset as GameObject ?? ((Component)asset).gameObject).GetComponentInChildren(part, true);
                     if (Resources.Load<TextAsset>(data) != null) Fill(component, data);
                 }
             prefabsFilled = true;
