@@ -69,6 +69,7 @@ namespace Player
             ("LoadingScreen", typeof(Common.Screens.LoadingScreen), typeof(Common.Screens.LoadingScreen)),
             ("VersusScreen", typeof(GameHub.Screens.VersusScreen), typeof(GameHub.Screens.VersusReferences)),
             ("VersusFrame", typeof(GameObject), typeof(GameHub.Misc.KarmaPanel)),
+            ("Mappings", typeof(Mappings), typeof(Mappings)),
         };
         static bool prefabsFilled;
 
