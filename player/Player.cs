@@ -70,6 +70,7 @@ namespace Player
             ("VersusScreen", typeof(GameHub.Screens.VersusScreen), typeof(GameHub.Screens.VersusReferences)),
             ("VersusFrame", typeof(GameObject), typeof(GameHub.Misc.KarmaPanel)),
             ("Mappings", typeof(Mappings), typeof(Mappings)),
+            ("GameStartPanel", typeof(GameHub.Screens.GameStartPanel), typeof(GameHub.Screens.GameStartReferences)),
         };
         static bool prefabsFilled;
 
