@@ -33,6 +33,7 @@ namespace Player
         {
             typeof(GameHub.MainMenu), typeof(GameHub.Controllers.ChatMenuController), typeof(GameHub.Controllers.AltkundenbonusController),
             typeof(GameHub.Controllers.WaitForMultiplayerGameController), typeof(GameHub.Screens.AchievementValuesMapping),
+            typeof(GameHub.States.GuildRequestReceivedHandler), typeof(GameHub.States.FriendRequestAcceptHandler), typeof(GameHub.Handlers.MatchInvitedHandler),
         };
 
         // the scripts of the ingame scenes
@@ -71,6 +72,7 @@ namespace Player
             ("VersusFrame", typeof(GameObject), typeof(GameHub.Misc.KarmaPanel)),
             ("Mappings", typeof(Mappings), typeof(Mappings)),
             ("GameStartPanel", typeof(GameHub.Screens.GameStartPanel), typeof(GameHub.Screens.GameStartReferences)),
+            ("ChatScreen", typeof(Common.Screens.Chat.MainMenuChatScreenMobile), typeof(Common.Screens.Chat.MainMenuChatScreenMobileReferences)),
         };
         static bool prefabsFilled;
 
