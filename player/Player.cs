@@ -23,7 +23,7 @@ namespace Player
             typeof(Common.Unity.ResourceToIconMapping), typeof(Cyrevio.GamePieceManagement.CyrevioBoardPieceReferenceManager),
             typeof(ContinuousDataDownloader), typeof(Common.Promotion.PromotionManager), typeof(GameHub.Handlers.SpriteLoader),
             typeof(Common.Screens.OverlayGenerator), typeof(Common.Tutorials.TutorialQueue), typeof(Common.Tutorials.TriggeredTutorials),
-            typeof(Common.Unity.PlayerPortrait.PlayerPortraitFactory),
+            typeof(Common.Unity.PlayerPortrait.PlayerPortraitFactory), typeof(Camera), typeof(VFXOptionManager),
             typeof(Common.Unity.ScenarioSetupComponent), typeof(ScenarioSetupCollection),
             typeof(GameRoot), typeof(Common.Net.CommonNetworking), typeof(Common.Net.PlayerCollection),
         };
