@@ -73,6 +73,8 @@ namespace Player
             ("Mappings", typeof(Mappings), typeof(Mappings)),
             ("GameStartPanel", typeof(GameHub.Screens.GameStartPanel), typeof(GameHub.Screens.GameStartReferences)),
             ("ChatScreen", typeof(Common.Screens.Chat.MainMenuChatScreenMobile), typeof(Common.Screens.Chat.MainMenuChatScreenMobileReferences)),
+            ("Option", typeof(GameHub.Screens.OptionScreen), typeof(GameHub.Screens.OptionReferences)),
+            ("Option", typeof(GameHub.Screens.OptionScreen), typeof(Common.Screens.OptionAntiAliasingPanel)),
         };
         static bool prefabsFilled;
 
