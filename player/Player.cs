@@ -75,6 +75,9 @@ namespace Player
             ("ChatScreen", typeof(Common.Screens.Chat.MainMenuChatScreenMobile), typeof(Common.Screens.Chat.MainMenuChatScreenMobileReferences)),
             ("Option", typeof(GameHub.Screens.OptionScreen), typeof(GameHub.Screens.OptionReferences)),
             ("Option", typeof(GameHub.Screens.OptionScreen), typeof(Common.Screens.OptionAntiAliasingPanel)),
+            ("CommonAutoMatch", typeof(GameHub.Screens.CommonAutoMatchScreen), typeof(GameHub.Screens.CommonAutoMatchReferences)),
+            ("CommonSingleplayerOptions", typeof(GameHub.Screens.CommonSingleplayerOptionsScreen), typeof(GameHub.Screens.CommonSingleplayerOptionsReferences)),
+            ("CommonSingleplayerOptions", typeof(GameHub.Screens.CommonSingleplayerOptionsScreen), typeof(GameHub.Screens.MatchPlayersPanel)),
         };
         static bool prefabsFilled;
 
