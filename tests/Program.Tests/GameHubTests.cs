@@ -63,17 +63,21 @@ namespace Program.Tests
             Assert.StartsWith("Name", lines[3].name);
             Assert.Equal("Thank you for playing", lines[8].GetComponent<LocalizedTextComponent>().text);
         }
-            // Job 2: the Login state takes the e-mail and password typed on its screen, signs in through the online layer
-        // and the service stand-in, and goes on to the main menu.
+        // Job 2: a player signed in with the device opens the player menu with the avatar button and taps Mail: WannaLogin
+        // asks, and its Yes opens the Login state, which stays; it takes the e-mail and password typed on its screen,
+        // signs in through the online layer and the service stand-in, and goes on to the main menu.
         [Fact]
         public void TheLoginStateSignsInAndGoesOnToTheMainMenu()
         {
-            TestRun.FreshInstall();
-            StandIn.Reset();
-            GameRoot root = Player.FirstScene.Build();
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
+            GameRoot root = SignedIn();
+            PlayerMenu(root);
+            Click(Refs<GameHub.PlayerMainScreen, GameHub.PlayerMainReferences>("PlayerMainScreen").mailButton);
+            Assert.True(StandIn.RunUntil(() => Overlay() != null, 60));
+            Click(Overlay().confirmButton);
+            StandIn.RunUntil(() => false, 30);
+            Assert.Equal("Login", root.GetActiveMenuState());
 
-            var refs = ScreenManager.Instance.GetScreen<LoginScreen>("Login").screenInstance.GetComponentInChildren<LoginReferences>();
+            var refs = Refs<LoginScreen, LoginReferences>("Login");
             refs.emailInput.text = "ann@example.org";
             refs.passwordInput.text = "secret1";
             refs.loginButton.onClick.Invoke();
@@ -81,7 +85,73 @@ namespace Program.Tests
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main", 300));
             Assert.Equal(AuthenticationType.Credentials, CommonNetworking.Instance.Authentication.AuthType);
             Assert.Equal("ann@example.org", GameHub.States.LoginState.LastLoginEmail);
+            Assert.Empty(exceptions);
         }
+
+        // Job 10, a new account: registered from the Login screen (Register, then the code on RegisterStep2), the player
+        // menu's Friends opens the friends, whose add-friend search asks the online layer for the name typed, and its
+        // Guilds opens the guilds, which ask for the guild list; the service stand-in holds no such script, so each
+        // answer is the code's own error.
+        [Fact]
+        public void FriendsAndGuildsOfANewAccountAskTheOnlineLayer()
+        {
+            GameRoot root = Started();
+            Click(Refs<LoginScreen, LoginReferences>("Login").registerButton);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Register", 60));
+            var register = Refs<RegisterScreen, RegisterReferences>("Register");
+            register.inputEmail.text = "ann@example.org";
+            register.inputPassword.text = register.inputPasswordRepeat.text = "secret12";
+            register.inputUsername.text = "Ann";
+            Click(register.registerButton);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "RegisterStep2", 60));
+            var activate = Refs<RegisterStep2Screen, RegisterStep2References>("RegisterStep2");
+            activate.inputCode.text = "1234";
+            Click(activate.activateButton);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main", 60));
+            Assert.Equal(AuthenticationType.Credentials, CommonNetworking.Instance.Authentication.AuthType);
+            int answered = 0;
+            CommonNetworking.Instance.GameSparksSender.ErrorEvent += e => answered++;
+
+            PlayerMenu(root);
+            Click(Refs<GameHub.PlayerMainScreen, GameHub.PlayerMainReferences>("PlayerMainScreen").friendsButton);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Friends", 60));
+            var friends = Refs<FriendsScreen, FriendsReferences>("Friends");
+            Click(friends.addFriendsButton);
+            StandIn.RunUntil(() => false, 10);
+            int before = answered;
+            Ui(() => Get<InputField>(friends.addFriendsPanel, "searchInputField").text = "Bob");
+            Assert.True(StandIn.RunUntil(() => answered == before + 1, 60));
+            Assert.Empty(exceptions);
+
+            PlayerMenu(root);
+            before = answered;
+            Click(Refs<GameHub.PlayerMainScreen, GameHub.PlayerMainReferences>("PlayerMainScreen").guildButton);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Guilds" && answered > before, 60));
+            StandIn.Reset();
+        }
+
+        // Job 13: the options opened from the player menu switch simple graphics: the option is set and the graphics
+        // set up again from GameRoot's option set.
+        [Fact]
+        public void TheOptionsFromThePlayerMenuSwitchSimpleGraphics()
+        {
+            GameRoot root = SignedIn();
+            PlayerMenu(root);
+            Click(Refs<GameHub.PlayerMainScreen, GameHub.PlayerMainReferences>("PlayerMainScreen").optionsButton);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Option", 60));
+            var options = (CyrevioUniverseGameOptions)UnityGameBase.Game.Instance.gameOptions;
+            bool simple = options.ActiveVFXOption;
+            int updated = 0;
+            System.Action count = () => updated++;
+            VFXOptionManager.OnUpdateVFX += count;
+
+            Ui(() => Refs<OptionScreen, OptionReferences>("Option").simpleGraphics.isOn = !simple);
+            VFXOptionManager.OnUpdateVFX -= count;
+            Assert.Equal(!simple, options.ActiveVFXOption);
+            Assert.Equal(1, updated);
+            Assert.Empty(exceptions);
+        }
+
             // Job 2, lost password: an empty e-mail gets the code's own hint and the state stays; a valid one sends the
         // reset code through the online layer and goes on to CreateNewPassword.
         [Fact]
@@ -119,9 +189,7 @@ namespace Program.Tests
             return (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
         }
 
-        // a click or drag as the EventSystem runs it: an exception in a listener is logged and the frame goes on (the
-        // screens whose prefab data is not shipped throw where they read it: the players panel has one drop slot, not
-        // one a seat)
+        // a click or drag as the EventSystem runs it: an exception in a listener is logged and the frame goes on
         static void Ui(System.Action input)
         {
             try { input(); }
@@ -145,9 +213,42 @@ namespace Program.Tests
             };
         }
 
-        // the program started on a fresh install, signed in with the device, in the main menu scene once its loading
-        // is done; the almanac the service sent before is kept on this machine
-        static GameRoot SignedIn()
+        // the exceptions logged (the frame loop and the EventSystem log what a script throws)
+        static readonly List<string> exceptions = new List<string>();
+        static GameHubTests()
+        {
+            Application.logMessageReceived += (text, trace, type) => { if (type == LogType.Exception) exceptions.Add(text); };
+        }
+
+        static R Refs<S, R>(string screen) where S : BaseScreen where R : Component
+        {
+            return ScreenManager.Instance.GetScreen<S>(screen).screenInstance.GetComponentInChildren<R>();
+        }
+
+        // the buttons of the menu's overlay on show
+        static BaseOverlayReferences Overlay()
+        {
+            return Object.FindObjectsOfType<CommonConfirmOverlayScreen>().Where(s => s.IsVisible).Select(s => s.screenInstance.GetComponentInChildren<BaseOverlayReferences>(true)).FirstOrDefault();
+        }
+
+        // a game button of the main menu: 0 the base game, 1 Cities & Knights, 2 Seafarers, 3 Rivals
+        static void GameButton(int game)
+        {
+            Click(Refs<GameStartPanel, GameStartReferences>("GameStartPanel").gameButtons[game].GetComponent<Button>());
+        }
+
+        // the player menu, opened with the avatar button the main menu shows
+        static void PlayerMenu(GameRoot root)
+        {
+            Button avatar = Refs<GameHub.MainMenuScreen, GameHub.MainMenuReferences>("MainMenu").avatarButton;
+            Assert.True(avatar.gameObject.activeInHierarchy);
+            Click(avatar);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "PlayerMain", 60));
+        }
+
+        // the program started on a fresh install, in the Login state; the almanac the service sent before is kept on
+        // this machine
+        static GameRoot Started()
         {
             TestRun.FreshInstall();
             StandIn.Reset();
@@ -156,12 +257,18 @@ namespace Program.Tests
                 "{\"almanac\":[{\"category\":\"Scenarios\",\"entries\":[{\"id\":\"almanac_firstisland\",\"headline\":\"The first island\",\"content\":\"\"}]}]}")), 1), ok => saved = ok);
             Assert.True(StandIn.RunUntil(() => saved, 60));
             StandIn.Reset();
+            exceptions.Clear();
             GameRoot root = Player.FirstScene.Build();
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
-            CommonNetworking.Instance.Authentication.LoginWithDevice();
-            Assert.True(StandIn.RunUntil(() => CommonNetworking.Instance.Authentication.AuthType == AuthenticationType.Device, 600));
-            StandIn.RunUntil(() => false, 30);
-            Assert.True(StandIn.RunUntil(() => !UnityGameBase.Game.Instance.sceneTransition.IsLoading, 600));
+            return root;
+        }
+
+        // signed in with the Login screen's device button, in the main menu once its loading is done
+        static GameRoot SignedIn()
+        {
+            GameRoot root = Started();
+            Click(Refs<LoginScreen, LoginReferences>("Login").deviceLoginButton);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main" && !UnityGameBase.Game.Instance.sceneTransition.IsLoading, 600));
             return root;
         }
 
@@ -174,19 +281,21 @@ namespace Program.Tests
                 "{\"userId\":\"Jean_easy\",\"displayName\":\"Jean\",\"isAi\":true,\"difficulty\":0}]}")));
         }
 
-        // Jobs 3 to 5, the set-up: single player chosen in the mode select (an account that owns the base game), a
-        // scenario started in the scenario select, the seats filled with the computer players and the victory points
-        // raised in the options; their start loads the ingame scene, where GameRoot hands on to CyrevioGameComponent.
-        // StartLogic: the game runs on the chosen scenario with those seats, difficulties and victory points.
+        // Jobs 3 to 5, the set-up: the base game's button of the main menu, single player chosen in the mode select (an
+        // account that owns the base game), a scenario started in the scenario select, the seats filled with the
+        // computer players, each with its remove button, the turn timer switched on and the victory points raised in
+        // the options; their start loads the ingame scene behind the versus screen, where GameRoot hands on to
+        // CyrevioGameComponent.StartLogic: the game runs on the chosen scenario with those seats, difficulties, turn
+        // timer and victory points, and the loading is over.
         [Fact]
         public void TheSingleplayerGameChosenInTheMenuIsTheGameTheIngameSceneStarts()
         {
             GameRoot root = SignedIn();
             ComputerPlayers();
 
-            root.SetActiveMenuState("CyrevioModeSelect");
+            GameButton(0);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioModeSelect", 300));
-            var mode = ScreenManager.Instance.GetScreen<CommonModeSelectScreen>("CommonModeSelect").screenInstance.GetComponentInChildren<CommonModeSelectReferences>();
+            var mode = Refs<CommonModeSelectScreen, CommonModeSelectReferences>("CommonModeSelect");
             // without the base game the purchase check stays in force: the state offers the shop and stays
             Click(mode.singleplayerButton.button);
             StandIn.Frame();
@@ -202,14 +311,18 @@ namespace Program.Tests
             Click(Get<Button>(select.screenInstance.GetComponentInChildren<CommonScenarioSelectReferences>().scenarioRightPanel, "startButton"));
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioSingleplayerOptions", 300));
 
-            var options = ScreenManager.Instance.GetScreen<CommonSingleplayerOptionsScreen>("CommonSingleplayerOptions").screenInstance;
-            Ui(() => options.GetComponentInChildren<BaseCustomizableMatchReferences>().victoryPointsSlider.value = 2);
-            Click(options.GetComponentInChildren<BaseMatchReferences>().startButton);
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioIngame", 600));
+            var options = Refs<CommonSingleplayerOptionsScreen, CommonSingleplayerOptionsReferences>("CommonSingleplayerOptions");
+            Assert.Equal(3, options.playersPanel.GetComponentsInChildren<MatchPlayerEntry>().Count(seat => Get<UnityEngine.UI.Button>(seat, "removeButton").gameObject.activeSelf));
+            Ui(() => options.turnTimerToggle.isOn = true);
+            Ui(() => options.victoryPointsSlider.value = 2);
+            Click(options.startButton);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioIngame" && !UnityGameBase.Game.Instance.sceneTransition.IsLoading, 600));
 
-            var seats = ScenarioSetupComponent.Instance.GameInfo.SortedPlayerIds;
+            var info = ScenarioSetupComponent.Instance.GameInfo;
+            var seats = info.SortedPlayerIds;
             Assert.Equal(CommonNetworking.Instance.LocalPlayer.Details.Id, seats[0]);
             Assert.Equal(new[] { "Jean_easy", "Lin_hard", "Vincent_easy" }, seats.Skip(1).OrderBy(id => id));
+            Assert.True(info.UseTurnTimer);
             CommonGameState game = Cyrevio.Unity.Components.CyrevioGameComponent.Instance.CyrevioServer.gameLogic.GameState;
             Assert.Equal("firstisland", game.Id);
             Assert.Equal(12, game.CyrevioGameState.StaticState.VictoryPoints);
@@ -217,6 +330,7 @@ namespace Program.Tests
             var difficulty = new Dictionary<string, AIDifficulty> { { "Vincent_easy", AIDifficulty.Easy }, { "Lin_hard", AIDifficulty.Hard }, { "Jean_easy", AIDifficulty.Easy } };
             for (int seat = 1; seat < 4; seat++)
                 Assert.Equal(difficulty[seats[seat]], game.CyrevioGameState.Player[seat].AiDifficulty);
+            Assert.Empty(exceptions);
             StandIn.Reset();
         }
 
@@ -229,7 +343,7 @@ namespace Program.Tests
             GameRoot root = SignedIn();
             ComputerPlayers();
 
-            root.SetActiveMenuState("RivalsModeSelect");
+            GameButton(3);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "RivalsModeSelect", 300));
             Click(ScreenManager.Instance.GetScreen<CommonModeSelectScreen>("CommonModeSelect").screenInstance.GetComponentInChildren<CommonModeSelectReferences>().singleplayerButton.button);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "RivalsScenarioSelect", 300));
@@ -274,7 +388,7 @@ namespace Program.Tests
             var tutorial = ScriptableObject.CreateInstance<Common.Tutorials.IngameTutorial>();
             tutorial.ChapterList.Add(chapter);
 
-            root.SetActiveMenuState("CyrevioModeSelect");
+            GameButton(0);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioModeSelect", 300));
             Click(ScreenManager.Instance.GetScreen<CommonModeSelectScreen>("CommonModeSelect").screenInstance.GetComponentInChildren<CommonModeSelectReferences>().tutorialButton.button);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioTutorialSelect", 300));
@@ -294,21 +408,23 @@ namespace Program.Tests
             StandIn.Reset();
         }
 
-        // Job 8, a custom match: the custom match button of the mode select (a named, connected player who owns the
-        // base game) opens the custom match, which asks the online layer for a lobby of its game, a custom match of the
-        // base game on its scenario hosted by the local player; the service stand-in holds no lobby code, so the
-        // answer is the code's own error, and the state leaves the lobby it never entered for the mode select.
+        // Job 8: the custom match button of the mode select (a named, connected player who owns the base game) opens the
+        // custom match, which asks the online layer for a lobby of its game, a custom match of the base game on its
+        // scenario hosted by the local player; the service stand-in holds no lobby code, so the answer is the code's own
+        // error, and the state leaves the lobby it never entered for the mode select. There the auto match button opens
+        // the auto match, whose start, with four players chosen, sends the matchmaking request for that game.
         [Fact]
-        public void ACustomMatchAsksTheOnlineLayerForALobbyAndGoesBackWhenTheServiceHasNone()
+        public void ACustomMatchAndAnAutoMatchAskTheOnlineLayerForTheirGame()
         {
             GameRoot root = SignedIn();
             CommonNetworking.Instance.LocalPlayer.Details.ExpansionsFlags = (long)ExpansionsEnum.CyrevioBaseGame;
             var errors = new List<ErrorCode>();
             CommonNetworking.Instance.GameSparksSender.ErrorEvent += e => errors.Add(e.Code);
 
-            root.SetActiveMenuState("CyrevioModeSelect");
+            GameButton(0);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioModeSelect", 300));
-            Click(ScreenManager.Instance.GetScreen<CommonModeSelectScreen>("CommonModeSelect").screenInstance.GetComponentInChildren<CommonModeSelectReferences>().custommatchButton.button);
+            var mode = Refs<CommonModeSelectScreen, CommonModeSelectReferences>("CommonModeSelect");
+            Click(mode.custommatchButton.button);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioCustomMatch", 300));
             MultiplayerGameInformation match = CommonNetworking.Instance.MatchConnecting.GameInfo;
             Assert.Equal(MatchType.CUSTOM_MATCH, match.Match);
@@ -319,6 +435,18 @@ namespace Program.Tests
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioModeSelect", 300));
             Assert.Equal(new[] { ErrorCode.Unknown }, errors);
             Assert.False(CommonNetworking.Instance.Lobby.IsInLobby);
+
+            Click(mode.automatchButton.button);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioAutoMatch", 300));
+            var auto = Refs<CommonAutoMatchScreen, CommonAutoMatchReferences>("CommonAutoMatch");
+            Click(auto.playersCountButtons[2]);
+            Click(auto.startButton);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main", 300));
+            match = CommonNetworking.Instance.MatchConnecting.GameInfo;
+            Assert.Equal(MatchType.AUTO_MATCH, match.Match);
+            Assert.Equal(MultiplayerGameInformation.PlayersCountEnum.match_4_players, match.PlayersCount);
+            Assert.True(GameHub.Controllers.WaitForMultiplayerGameController.Instance.IsMakingMatch);
+            Assert.Empty(exceptions);
             StandIn.Reset();
         }
 
