@@ -178,12 +178,6 @@ namespace Program.Tests
             Assert.Equal("ann@example.org", GameHub.States.CreateNewPasswordState.Email);
         }
 
-        // What the service gives the menu, which the stand-in holds no copy of: the computer players and the almanac.
-        static void Set(object target, string field, object value)
-        {
-            target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
-        }
-
         static T Get<T>(object target, string field)
         {
             return (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
@@ -199,18 +193,6 @@ namespace Program.Tests
         static void Click(UnityEngine.UI.Button button)
         {
             Ui(button.onClick.Invoke);
-        }
-
-        // the scene data of the scene the program loads next, given to its objects as they come up
-        static void WhenSceneLoads<T>(System.Action<T> give) where T : Object
-        {
-            System.Action<string> load = StandIn.SceneLoader;
-            StandIn.SceneLoader = name =>
-            {
-                load(name);
-                StandIn.SceneLoader = load;
-                give(Object.FindObjectOfType<T>());
-            };
         }
 
         // the exceptions logged (the frame loop and the EventSystem log what a script throws)
@@ -246,16 +228,10 @@ namespace Program.Tests
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "PlayerMain", 60));
         }
 
-        // the program started on a fresh install, in the Login state; the almanac the service sent before is kept on
-        // this machine
+        // the program started on a fresh install, in the Login state
         static GameRoot Started()
         {
             TestRun.FreshInstall();
-            StandIn.Reset();
-            bool saved = false;
-            Common.GameLogic.Model.CommonCyrevioSerializer.SaveAlmanac(new Common.PlayerAccount.Almanac.Almanac(Common.PlayerAccount.Almanac.Category.CreateFromJson(GSObject.FromJson(
-                "{\"almanac\":[{\"category\":\"Scenarios\",\"entries\":[{\"id\":\"almanac_firstisland\",\"headline\":\"The first island\",\"content\":\"\"}]}]}")), 1), ok => saved = ok);
-            Assert.True(StandIn.RunUntil(() => saved, 60));
             StandIn.Reset();
             exceptions.Clear();
             GameRoot root = Player.FirstScene.Build();
@@ -272,15 +248,6 @@ namespace Program.Tests
             return root;
         }
 
-        // the computer players as the service's GAME_GET_AI_PLAYERDETAILS answer lists them, one per difficulty
-        static void ComputerPlayers()
-        {
-            PlayerCollection.Instance.OnAiPlayerDetailsDownloaded(PlayerDetails.CreateListOfPlayerDetailsFromScriptData(GSObject.FromJson("{\"playerDetails\":[" +
-                "{\"userId\":\"Vincent_easy\",\"displayName\":\"Vincent\",\"isAi\":true,\"difficulty\":0}," +
-                "{\"userId\":\"Lin_hard\",\"displayName\":\"Lin\",\"isAi\":true,\"difficulty\":2}," +
-                "{\"userId\":\"Jean_easy\",\"displayName\":\"Jean\",\"isAi\":true,\"difficulty\":0}]}")));
-        }
-
         // Jobs 3 to 5, the set-up: the base game's button of the main menu, single player chosen in the mode select (an
         // account that owns the base game), a scenario started in the scenario select, the seats filled with the
         // computer players, each with its remove button, the turn timer switched on and the victory points raised in
@@ -291,7 +258,6 @@ namespace Program.Tests
         public void TheSingleplayerGameChosenInTheMenuIsTheGameTheIngameSceneStarts()
         {
             GameRoot root = SignedIn();
-            ComputerPlayers();
 
             GameButton(0);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioModeSelect", 300));
@@ -312,6 +278,7 @@ namespace Program.Tests
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioSingleplayerOptions", 300));
 
             var options = Refs<CommonSingleplayerOptionsScreen, CommonSingleplayerOptionsReferences>("CommonSingleplayerOptions");
+            Assert.Equal(Common.Unity.Utilities.MonoBehaviourSingleton<Common.PlayerAccount.Almanac.AlmanacController>.Instance.GetEntryByID("almanac_firstisland").Text, options.specialRulesText.text);
             Assert.Equal(3, options.playersPanel.GetComponentsInChildren<MatchPlayerEntry>().Count(seat => Get<UnityEngine.UI.Button>(seat, "removeButton").gameObject.activeSelf));
             Ui(() => options.turnTimerToggle.isOn = true);
             Ui(() => options.victoryPointsSlider.value = 2);
@@ -321,15 +288,15 @@ namespace Program.Tests
             var info = ScenarioSetupComponent.Instance.GameInfo;
             var seats = info.SortedPlayerIds;
             Assert.Equal(CommonNetworking.Instance.LocalPlayer.Details.Id, seats[0]);
-            Assert.Equal(new[] { "Jean_easy", "Lin_hard", "Vincent_easy" }, seats.Skip(1).OrderBy(id => id));
+            var ais = seats.Skip(1).Select(PlayerCollection.Instance.GetAiDetailsById).ToList();
+            Assert.Equal(3, ais.Select(ai => ai.Name).Distinct().Count());
             Assert.True(info.UseTurnTimer);
             CommonGameState game = Cyrevio.Unity.Components.CyrevioGameComponent.Instance.CyrevioServer.gameLogic.GameState;
             Assert.Equal("firstisland", game.Id);
             Assert.Equal(12, game.CyrevioGameState.StaticState.VictoryPoints);
             Assert.Equal(seats, game.CommonPlayerStates.OrderBy(p => p.SlotIdx).Select(p => p.CommunicationId));
-            var difficulty = new Dictionary<string, AIDifficulty> { { "Vincent_easy", AIDifficulty.Easy }, { "Lin_hard", AIDifficulty.Hard }, { "Jean_easy", AIDifficulty.Easy } };
             for (int seat = 1; seat < 4; seat++)
-                Assert.Equal(difficulty[seats[seat]], game.CyrevioGameState.Player[seat].AiDifficulty);
+                Assert.Equal(ais[seat - 1].AiDifficulty, game.CyrevioGameState.Player[seat].AiDifficulty);
             Assert.Empty(exceptions);
             StandIn.Reset();
         }
@@ -341,7 +308,6 @@ namespace Program.Tests
         public void TheRivalsGameChosenInTheMenuIsTheGameTheIngameSceneStarts()
         {
             GameRoot root = SignedIn();
-            ComputerPlayers();
 
             GameButton(3);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "RivalsModeSelect", 300));
@@ -362,49 +328,75 @@ namespace Program.Tests
             StandIn.Reset();
         }
 
-        // Job 7: the tutorial (free: no purchase check) chosen in the mode select and started in the tutorial select
-        // loads its game from scenarios/tutorials into the ingame scene, the local player in the tutorial's seat 0;
-        // the tutorial's chapter for that game (the ingame scene's IngameTutorial) shows its first step, with its
-        // hints, when the step's action comes up.
-        [Fact]
-        public void ATutorialChosenInTheMenuPlaysItsGameFromTheTutorialFileWithItsSteps()
+        // Job 7: each tutorial (free: no purchase check) chosen with its game's button of the main menu, in the mode
+        // select and in the tutorial select loads its game from scenarios/tutorials into the ingame scene, the local
+        // player in the tutorial's seat 0, and plays the chapter that the scene's IngameTutorialController holds for it:
+        // its first page with its hint, its next page, and the game going on as the pages ask (the player's first
+        // settlement and road, then the dice, which are the tutorial's) to the step that ends the chapter, which the
+        // tutorial select then shows as done; no exception on the way.
+        [Theory]
+        [InlineData(0, ExpansionsEnum.CyrevioBaseGame, Cyrevio.GameLogic.Model.CyrevioGameRuleId.TutorialBasis)]
+        [InlineData(2, ExpansionsEnum.CyrevioSeafarer, Cyrevio.GameLogic.Model.CyrevioGameRuleId.TutorialSf)]
+        [InlineData(1, ExpansionsEnum.CyrevioCitiesAndKnights, Cyrevio.GameLogic.Model.CyrevioGameRuleId.TutorialCak)]
+        public void ATutorialChosenInTheMenuPlaysItsChapterFromItsFirstPageToItsEnd(int gameButton, ExpansionsEnum expansion, Cyrevio.GameLogic.Model.CyrevioGameRuleId rule)
         {
             GameRoot root = SignedIn();
-            ComputerPlayers();
-            // the tutorial's chapter for this game: its first step, a page with a hint (the IngameTutorial asset data)
-            var page = ScriptableObject.CreateInstance<Common.Tutorials.TutorialPage>();
-            page.headerLoca = "tutorial_settlement_header";
-            page.textLoca = "tutorial_settlement_text";
-            page.tutorialHints = ScriptableObject.CreateInstance<Common.Tutorials.TutorialHint>();
-            page.tutorialHints.texts.Add("tutorial_settlement_hint");
-            var step = ScriptableObject.CreateInstance<Common.Tutorials.IngameActionTutorialSetup>();
-            step.stage = Cyrevio.GameLogic.Model.CyrevioGameActionId.Base_StartPhase_BuildSettlement;
-            step.turnNumber = 0;
-            step.trigger = Common.Tutorials.ActionTriggerState.Available;
-            step.pages = new[] { page };
-            var chapter = ScriptableObject.CreateInstance<Common.Tutorials.IngameTutorialChapter>();
-            chapter.savegame = "TutorialBasis";
-            chapter.Tutorials.Add(step);
-            var tutorial = ScriptableObject.CreateInstance<Common.Tutorials.IngameTutorial>();
-            tutorial.ChapterList.Add(chapter);
 
-            GameButton(0);
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioModeSelect", 300));
+            GameButton(gameButton);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState().EndsWith("ModeSelect"), 300));
             Click(ScreenManager.Instance.GetScreen<CommonModeSelectScreen>("CommonModeSelect").screenInstance.GetComponentInChildren<CommonModeSelectReferences>().tutorialButton.button);
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioTutorialSelect", 300));
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState().EndsWith("TutorialSelect"), 300));
             var entry = ScreenManager.Instance.GetScreen<CommonTutorialSelectScreen>("CommonTutorialSelect").screenInstance.GetComponentInChildren<CommonTutorialSelectReferences>().tutorialPanel.GetComponentInChildren<TutorialEntry>();
-            // the ingame scene's tutorial controller holds the tutorial
-            WhenSceneLoads<Common.IngameMenu.ViewControllers.IngameTutorialController>(controller => Set(controller, "baseTutorial", tutorial));
             Ui(() => Get<Toggle>(entry, "toggle").isOn = true);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioIngame", 600));
 
             CommonGameState game = Cyrevio.Unity.Components.CyrevioGameComponent.Instance.CyrevioServer.gameLogic.GameState;
-            Assert.Equal(Cyrevio.GameLogic.Model.CyrevioGameRuleId.TutorialBasis, game.CyrevioGameState.StaticState.RuleId);
+            Assert.Equal(rule, game.CyrevioGameState.StaticState.RuleId);
             Assert.Equal(new[] { CommonNetworking.Instance.LocalPlayer.LoggedInUserId }.Concat(CyrevioTutorials.ComputerPlayers), game.CommonPlayerStates.Select(p => p.CommunicationId));
+            // the player's moves as the board's candidates and the turn button play them, once the tutorial's page is closed
+            var ui = Common.GameLogic.Unity.UnityPlayerController.Instance;
+            List<CommonGameActionState> offered = null;
+            CommonGameActionState rolled = null;
+            ui.WhenAnyActionAvailable(this, (actions, delayed) => offered = actions);
+            ui.WhenAnyActionPlayed(this, (action, delayed) => rolled = action.CommonActionId.CyrevioActionId.ToString().EndsWith("RollDice") ? action : rolled);
             var screen = ScreenManager.Instance.GetScreen<Common.IngameMenu.Screens.IngameTutorialScreen>("IngameTutorialScreen");
-            Assert.True(StandIn.RunUntil(() => screen.IsVisible && screen.IngameRefs.header.text == new UnityGameBase.Core.Globalization.LString("tutorial_settlement_header").ToString(), 600));
+            Assert.True(StandIn.RunUntil(() => screen.IsVisible, 600));
+            var tutorial = Get<Common.Tutorials.IngameActionTutorials>(Common.IngameMenu.ViewControllers.IngameTutorialController.Instance, "ingameActionTutorials").UsedTutorial;
+            var pages = tutorial.ChapterList.Single(c => c.savegame == rule.ToString()).Tutorials.SelectMany(step => step.pages).Where(page => !string.IsNullOrEmpty(page.headerLoca)).ToList();
+            Assert.Equal(new UnityGameBase.Core.Globalization.LString(pages[0].headerLoca).ToString(), screen.IngameRefs.header.text);
             screen.IngameRefs.hintButton.onClick.Invoke();
-            Assert.Equal(new UnityGameBase.Core.Globalization.LString("tutorial_settlement_hint").ToString(), screen.IngameRefs.text.text);
+            Assert.Equal(new UnityGameBase.Core.Globalization.LString(pages[0].tutorialHints.texts[0]).ToString(), screen.IngameRefs.text.text);
+
+            var shown = new List<string>();
+            bool done = StandIn.RunUntil(() =>
+            {
+                if (screen.IsVisible)
+                {
+                    if (shown.LastOrDefault() != screen.IngameRefs.header.text)
+                        shown.Add(screen.IngameRefs.header.text);
+                    screen.IngameRefs.okButton.onClick.Invoke();
+                }
+                else if (offered != null)
+                {
+                    var move = offered.FirstOrDefault(a => a.CyrevioGameActionState.AsCandidates != null && a.CyrevioGameActionState.AsCandidates.ValidPositions.Count > 0)
+                        ?? offered.Single(a => a.CommonActionId.CyrevioActionId.ToString().EndsWith("RollDice"));
+                    var candidates = move.CyrevioGameActionState.AsCandidates;
+                    if (candidates != null)
+                    {
+                        candidates.SelectedPosition = candidates.ValidPositions[0];
+                        candidates.ValidPositions.Clear();
+                    }
+                    offered = null;
+                    ui.PlayAction(move);
+                }
+                return rolled != null;
+            }, 1200);
+
+            Assert.True(done);
+            Assert.Equal(pages.Select(page => new UnityGameBase.Core.Globalization.LString(page.headerLoca).ToString()), shown);
+            Assert.Equal(tutorial.GetDiceValues(0), rolled.CyrevioGameActionState.AsBaseRollDice.DiceValues);
+            Assert.True(Common.Tutorials.TriggeredTutorials.Instance.GetFinishedTutorialList(expansion)[0]);
+            Assert.Empty(exceptions);
             StandIn.Reset();
         }
 
