@@ -384,6 +384,10 @@ namespace UnityEngine
             var c = (Component)Copy();
             c.owner = copy;
             c.ResetCopy();
+            // an event's listeners added at run time stay with the original (the engine's controls: onClick, onValueChanged, ...)
+            for (var t = GetType(); t != null && t != typeof(object); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (f.GetValue(this) is Events.UnityEventBase e) f.SetValue(c, CopySerialized(e, 0));
             if (this is MonoBehaviour)
             {
                 var fresh = Activator.CreateInstance(GetType(), true);
@@ -418,6 +422,7 @@ namespace UnityEngine
         static object CopySerialized(object v, int depth)
         {
             if (v == null || v is string || v is Object || v.GetType().IsValueType || depth > 10) return v;
+            if (v is Events.UnityEventBase) return Activator.CreateInstance(v.GetType(), true);
             if (v is Array a)
             {
                 var copy = Array.CreateInstance(a.GetType().GetElementType(), a.Length);

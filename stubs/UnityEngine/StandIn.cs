@@ -19,8 +19,9 @@ namespace UnityEngine
         // builds the root objects of the scene of this name; called by SceneManager.LoadScene
         public static Action<string> SceneLoader { get; set; }
 
-        // a blank part of this type (for GameObject, a blank child) of a blank placeholder: the start gives it a scene's data
-        public static Object BlankPart(GameObject owner, Type type) => type == typeof(GameObject) ? owner.BlankChild(type.Name, true) : owner.BlankPart(type);
+        // a blank part of this type (for GameObject or Transform, a blank child) of a blank placeholder: the start gives it a scene's data
+        public static Object BlankPart(GameObject owner, Type type) => type == typeof(GameObject) ? owner.BlankChild(type.Name, true)
+            : typeof(Transform).IsAssignableFrom(type) ? owner.BlankChild(type.Name, true).transform : (Object)owner.BlankPart(type);
 
         internal static void Quit()
         {
