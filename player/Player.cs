@@ -23,7 +23,7 @@ namespace Player
             typeof(Common.Unity.ResourceToIconMapping), typeof(Cyrevio.GamePieceManagement.CyrevioBoardPieceReferenceManager),
             typeof(ContinuousDataDownloader), typeof(Common.Promotion.PromotionManager), typeof(GameHub.Handlers.SpriteLoader),
             typeof(Common.Screens.OverlayGenerator), typeof(Common.Tutorials.TutorialQueue), typeof(Common.Tutorials.TriggeredTutorials),
-            typeof(Common.Unity.PlayerPortrait.PlayerPortraitFactory),
+            typeof(Common.Unity.PlayerPortrait.PlayerPortraitFactory), typeof(Camera), typeof(VFXOptionManager),
             typeof(Common.Unity.ScenarioSetupComponent), typeof(ScenarioSetupCollection),
             typeof(GameRoot), typeof(Common.Net.CommonNetworking), typeof(Common.Net.PlayerCollection),
         };
@@ -33,6 +33,7 @@ namespace Player
         {
             typeof(GameHub.MainMenu), typeof(GameHub.Controllers.ChatMenuController), typeof(GameHub.Controllers.AltkundenbonusController),
             typeof(GameHub.Controllers.WaitForMultiplayerGameController), typeof(GameHub.Screens.AchievementValuesMapping),
+            typeof(GameHub.States.GuildRequestReceivedHandler), typeof(GameHub.States.FriendRequestAcceptHandler), typeof(GameHub.Handlers.MatchInvitedHandler),
         };
 
         // the scripts of the ingame scenes
@@ -65,6 +66,18 @@ namespace Player
         // (the part alone where there is no file): the path and type the code loads the prefab by, and the part
         static readonly (string path, Type asked, Type part)[] PrefabData =
         {
+            // the main menu's screens and the prefabs they load
+            ("LoadingScreen", typeof(Common.Screens.LoadingScreen), typeof(Common.Screens.LoadingScreen)),
+            ("VersusScreen", typeof(GameHub.Screens.VersusScreen), typeof(GameHub.Screens.VersusReferences)),
+            ("VersusFrame", typeof(GameObject), typeof(GameHub.Misc.KarmaPanel)),
+            ("Mappings", typeof(Mappings), typeof(Mappings)),
+            ("GameStartPanel", typeof(GameHub.Screens.GameStartPanel), typeof(GameHub.Screens.GameStartReferences)),
+            ("ChatScreen", typeof(Common.Screens.Chat.MainMenuChatScreenMobile), typeof(Common.Screens.Chat.MainMenuChatScreenMobileReferences)),
+            ("Option", typeof(GameHub.Screens.OptionScreen), typeof(GameHub.Screens.OptionReferences)),
+            ("Option", typeof(GameHub.Screens.OptionScreen), typeof(Common.Screens.OptionAntiAliasingPanel)),
+            ("CommonAutoMatch", typeof(GameHub.Screens.CommonAutoMatchScreen), typeof(GameHub.Screens.CommonAutoMatchReferences)),
+            ("CommonSingleplayerOptions", typeof(GameHub.Screens.CommonSingleplayerOptionsScreen), typeof(GameHub.Screens.CommonSingleplayerOptionsReferences)),
+            ("CommonSingleplayerOptions", typeof(GameHub.Screens.CommonSingleplayerOptionsScreen), typeof(GameHub.Screens.MatchPlayersPanel)),
         };
         static bool prefabsFilled;
 
@@ -74,9 +87,9 @@ namespace Player
             if (!prefabsFilled)
                 foreach (var (path, asked, part) in PrefabData)
                 {
-                    var asset = (Component)Resources.Load(path, asked);
+                    var asset = Resources.Load(path, asked);
                     var data = "prefabs/" + path + "/" + part.Name;
-                    var component = asset.gameObject.GetComponentInChildren(part, true);
+                    var component = (asset as GameObject ?? ((Component)asset).gameObject).GetComponentInChildren(part, true);
                     if (Resources.Load<TextAsset>(data) != null) Fill(component, data);
                 }
             prefabsFilled = true;

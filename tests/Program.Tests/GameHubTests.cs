@@ -63,17 +63,21 @@ namespace Program.Tests
             Assert.StartsWith("Name", lines[3].name);
             Assert.Equal("Thank you for playing", lines[8].GetComponent<LocalizedTextComponent>().text);
         }
-            // Job 2: the Login state takes the e-mail and password typed on its screen, signs in through the online layer
-        // and the service stand-in, and goes on to the main menu.
+        // Job 2: a player signed in with the device opens the player menu with the avatar button and taps Mail: WannaLogin
+        // asks, and its Yes opens the Login state, which stays; it takes the e-mail and password typed on its screen,
+        // signs in through the online layer and the service stand-in, and goes on to the main menu.
         [Fact]
         public void TheLoginStateSignsInAndGoesOnToTheMainMenu()
         {
-            TestRun.FreshInstall();
-            StandIn.Reset();
-            GameRoot root = Player.FirstScene.Build();
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
+            GameRoot root = SignedIn();
+            PlayerMenu(root);
+            Click(Refs<GameHub.PlayerMainScreen, GameHub.PlayerMainReferences>("PlayerMainScreen").mailButton);
+            Assert.True(StandIn.RunUntil(() => Overlay() != null, 60));
+            Click(Overlay().confirmButton);
+            StandIn.RunUntil(() => false, 30);
+            Assert.Equal("Login", root.GetActiveMenuState());
 
-            var refs = ScreenManager.Instance.GetScreen<LoginScreen>("Login").screenInstance.GetComponentInChildren<LoginReferences>();
+            var refs = Refs<LoginScreen, LoginReferences>("Login");
             refs.emailInput.text = "ann@example.org";
             refs.passwordInput.text = "secret1";
             refs.loginButton.onClick.Invoke();
@@ -81,7 +85,73 @@ namespace Program.Tests
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main", 300));
             Assert.Equal(AuthenticationType.Credentials, CommonNetworking.Instance.Authentication.AuthType);
             Assert.Equal("ann@example.org", GameHub.States.LoginState.LastLoginEmail);
+            Assert.Empty(exceptions);
         }
+
+        // Job 10, a new account: registered from the Login screen (Register, then the code on RegisterStep2), the player
+        // menu's Friends opens the friends, whose add-friend search asks the online layer for the name typed, and its
+        // Guilds opens the guilds, which ask for the guild list; the service stand-in holds no such script, so each
+        // answer is the code's own error.
+        [Fact]
+        public void FriendsAndGuildsOfANewAccountAskTheOnlineLayer()
+        {
+            GameRoot root = Started();
+            Click(Refs<LoginScreen, LoginReferences>("Login").registerButton);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Register", 60));
+            var register = Refs<RegisterScreen, RegisterReferences>("Register");
+            register.inputEmail.text = "ann@example.org";
+            register.inputPassword.text = register.inputPasswordRepeat.text = "secret12";
+            register.inputUsername.text = "Ann";
+            Click(register.registerButton);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "RegisterStep2", 60));
+            var activate = Refs<RegisterStep2Screen, RegisterStep2References>("RegisterStep2");
+            activate.inputCode.text = "1234";
+            Click(activate.activateButton);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main", 60));
+            Assert.Equal(AuthenticationType.Credentials, CommonNetworking.Instance.Authentication.AuthType);
+            int answered = 0;
+            CommonNetworking.Instance.GameSparksSender.ErrorEvent += e => answered++;
+
+            PlayerMenu(root);
+            Click(Refs<GameHub.PlayerMainScreen, GameHub.PlayerMainReferences>("PlayerMainScreen").friendsButton);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Friends", 60));
+            var friends = Refs<FriendsScreen, FriendsReferences>("Friends");
+            Click(friends.addFriendsButton);
+            StandIn.RunUntil(() => false, 10);
+            int before = answered;
+            Ui(() => Get<InputField>(friends.addFriendsPanel, "searchInputField").text = "Bob");
+            Assert.True(StandIn.RunUntil(() => answered == before + 1, 60));
+            Assert.Empty(exceptions);
+
+            PlayerMenu(root);
+            before = answered;
+            Click(Refs<GameHub.PlayerMainScreen, GameHub.PlayerMainReferences>("PlayerMainScreen").guildButton);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Guilds" && answered > before, 60));
+            StandIn.Reset();
+        }
+
+        // Job 13: the options opened from the player menu switch simple graphics: the option is set and the graphics
+        // set up again from GameRoot's option set.
+        [Fact]
+        public void TheOptionsFromThePlayerMenuSwitchSimpleGraphics()
+        {
+            GameRoot root = SignedIn();
+            PlayerMenu(root);
+            Click(Refs<GameHub.PlayerMainScreen, GameHub.PlayerMainReferences>("PlayerMainScreen").optionsButton);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Option", 60));
+            var options = (CyrevioUniverseGameOptions)UnityGameBase.Game.Instance.gameOptions;
+            bool simple = options.ActiveVFXOption;
+            int updated = 0;
+            System.Action count = () => updated++;
+            VFXOptionManager.OnUpdateVFX += count;
+
+            Ui(() => Refs<OptionScreen, OptionReferences>("Option").simpleGraphics.isOn = !simple);
+            VFXOptionManager.OnUpdateVFX -= count;
+            Assert.Equal(!simple, options.ActiveVFXOption);
+            Assert.Equal(1, updated);
+            Assert.Empty(exceptions);
+        }
+
             // Job 2, lost password: an empty e-mail gets the code's own hint and the state stays; a valid one sends the
         // reset code through the online layer and goes on to CreateNewPassword.
         [Fact]
@@ -108,20 +178,12 @@ namespace Program.Tests
             Assert.Equal("ann@example.org", GameHub.States.CreateNewPasswordState.Email);
         }
 
-        // What the service gives the menu, which the stand-in holds no copy of: the computer players and the almanac.
-        static void Set(object target, string field, object value)
-        {
-            target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
-        }
-
         static T Get<T>(object target, string field)
         {
             return (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
         }
 
-        // a click or drag as the EventSystem runs it: an exception in a listener is logged and the frame goes on (the
-        // screens whose prefab data is not shipped throw where they read it: the players panel has one drop slot, not
-        // one a seat)
+        // a click or drag as the EventSystem runs it: an exception in a listener is logged and the frame goes on
         static void Ui(System.Action input)
         {
             try { input(); }
@@ -133,60 +195,73 @@ namespace Program.Tests
             Ui(button.onClick.Invoke);
         }
 
-        // the scene data of the scene the program loads next, given to its objects as they come up
-        static void WhenSceneLoads<T>(System.Action<T> give) where T : Object
+        // the exceptions logged (the frame loop and the EventSystem log what a script throws)
+        static readonly List<string> exceptions = new List<string>();
+        static GameHubTests()
         {
-            System.Action<string> load = StandIn.SceneLoader;
-            StandIn.SceneLoader = name =>
-            {
-                load(name);
-                StandIn.SceneLoader = load;
-                give(Object.FindObjectOfType<T>());
-            };
+            Application.logMessageReceived += (text, trace, type) => { if (type == LogType.Exception) exceptions.Add(text); };
         }
 
-        // the program started on a fresh install, signed in with the device, in the main menu scene once its loading
-        // is done; the almanac the service sent before is kept on this machine
-        static GameRoot SignedIn()
+        static R Refs<S, R>(string screen) where S : BaseScreen where R : Component
+        {
+            return ScreenManager.Instance.GetScreen<S>(screen).screenInstance.GetComponentInChildren<R>();
+        }
+
+        // the buttons of the menu's overlay on show
+        static BaseOverlayReferences Overlay()
+        {
+            return Object.FindObjectsOfType<CommonConfirmOverlayScreen>().Where(s => s.IsVisible).Select(s => s.screenInstance.GetComponentInChildren<BaseOverlayReferences>(true)).FirstOrDefault();
+        }
+
+        // a game button of the main menu: 0 the base game, 1 Cities & Knights, 2 Seafarers, 3 Rivals
+        static void GameButton(int game)
+        {
+            Click(Refs<GameStartPanel, GameStartReferences>("GameStartPanel").gameButtons[game].GetComponent<Button>());
+        }
+
+        // the player menu, opened with the avatar button the main menu shows
+        static void PlayerMenu(GameRoot root)
+        {
+            Button avatar = Refs<GameHub.MainMenuScreen, GameHub.MainMenuReferences>("MainMenu").avatarButton;
+            Assert.True(avatar.gameObject.activeInHierarchy);
+            Click(avatar);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "PlayerMain", 60));
+        }
+
+        // the program started on a fresh install, in the Login state
+        static GameRoot Started()
         {
             TestRun.FreshInstall();
             StandIn.Reset();
-            bool saved = false;
-            Common.GameLogic.Model.CommonCyrevioSerializer.SaveAlmanac(new Common.PlayerAccount.Almanac.Almanac(Common.PlayerAccount.Almanac.Category.CreateFromJson(GSObject.FromJson(
-                "{\"almanac\":[{\"category\":\"Scenarios\",\"entries\":[{\"id\":\"almanac_firstisland\",\"headline\":\"The first island\",\"content\":\"\"}]}]}")), 1), ok => saved = ok);
-            Assert.True(StandIn.RunUntil(() => saved, 60));
-            StandIn.Reset();
+            exceptions.Clear();
             GameRoot root = Player.FirstScene.Build();
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
-            CommonNetworking.Instance.Authentication.LoginWithDevice();
-            Assert.True(StandIn.RunUntil(() => CommonNetworking.Instance.Authentication.AuthType == AuthenticationType.Device, 600));
-            StandIn.RunUntil(() => false, 30);
-            Assert.True(StandIn.RunUntil(() => !UnityGameBase.Game.Instance.sceneTransition.IsLoading, 600));
             return root;
         }
 
-        // the computer players as the service's GAME_GET_AI_PLAYERDETAILS answer lists them, one per difficulty
-        static void ComputerPlayers()
+        // signed in with the Login screen's device button, in the main menu once its loading is done
+        static GameRoot SignedIn()
         {
-            PlayerCollection.Instance.OnAiPlayerDetailsDownloaded(PlayerDetails.CreateListOfPlayerDetailsFromScriptData(GSObject.FromJson("{\"playerDetails\":[" +
-                "{\"userId\":\"Vincent_easy\",\"displayName\":\"Vincent\",\"isAi\":true,\"difficulty\":0}," +
-                "{\"userId\":\"Lin_hard\",\"displayName\":\"Lin\",\"isAi\":true,\"difficulty\":2}," +
-                "{\"userId\":\"Jean_easy\",\"displayName\":\"Jean\",\"isAi\":true,\"difficulty\":0}]}")));
+            GameRoot root = Started();
+            Click(Refs<LoginScreen, LoginReferences>("Login").deviceLoginButton);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main" && !UnityGameBase.Game.Instance.sceneTransition.IsLoading, 600));
+            return root;
         }
 
-        // Jobs 3 to 5, the set-up: single player chosen in the mode select (an account that owns the base game), a
-        // scenario started in the scenario select, the seats filled with the computer players and the victory points
-        // raised in the options; their start loads the ingame scene, where GameRoot hands on to CyrevioGameComponent.
-        // StartLogic: the game runs on the chosen scenario with those seats, difficulties and victory points.
+        // Jobs 3 to 5, the set-up: the base game's button of the main menu, single player chosen in the mode select (an
+        // account that owns the base game), a scenario started in the scenario select, the seats filled with the
+        // computer players, each with its remove button, the turn timer switched on and the victory points raised in
+        // the options; their start loads the ingame scene behind the versus screen, where GameRoot hands on to
+        // CyrevioGameComponent.StartLogic: the game runs on the chosen scenario with those seats, difficulties, turn
+        // timer and victory points, and the loading is over.
         [Fact]
         public void TheSingleplayerGameChosenInTheMenuIsTheGameTheIngameSceneStarts()
         {
             GameRoot root = SignedIn();
-            ComputerPlayers();
 
-            root.SetActiveMenuState("CyrevioModeSelect");
+            GameButton(0);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioModeSelect", 300));
-            var mode = ScreenManager.Instance.GetScreen<CommonModeSelectScreen>("CommonModeSelect").screenInstance.GetComponentInChildren<CommonModeSelectReferences>();
+            var mode = Refs<CommonModeSelectScreen, CommonModeSelectReferences>("CommonModeSelect");
             // without the base game the purchase check stays in force: the state offers the shop and stays
             Click(mode.singleplayerButton.button);
             StandIn.Frame();
@@ -202,21 +277,27 @@ namespace Program.Tests
             Click(Get<Button>(select.screenInstance.GetComponentInChildren<CommonScenarioSelectReferences>().scenarioRightPanel, "startButton"));
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioSingleplayerOptions", 300));
 
-            var options = ScreenManager.Instance.GetScreen<CommonSingleplayerOptionsScreen>("CommonSingleplayerOptions").screenInstance;
-            Ui(() => options.GetComponentInChildren<BaseCustomizableMatchReferences>().victoryPointsSlider.value = 2);
-            Click(options.GetComponentInChildren<BaseMatchReferences>().startButton);
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioIngame", 600));
+            var options = Refs<CommonSingleplayerOptionsScreen, CommonSingleplayerOptionsReferences>("CommonSingleplayerOptions");
+            Assert.Equal(Common.Unity.Utilities.MonoBehaviourSingleton<Common.PlayerAccount.Almanac.AlmanacController>.Instance.GetEntryByID("almanac_firstisland").Text, options.specialRulesText.text);
+            Assert.Equal(3, options.playersPanel.GetComponentsInChildren<MatchPlayerEntry>().Count(seat => Get<UnityEngine.UI.Button>(seat, "removeButton").gameObject.activeSelf));
+            Ui(() => options.turnTimerToggle.isOn = true);
+            Ui(() => options.victoryPointsSlider.value = 2);
+            Click(options.startButton);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioIngame" && !UnityGameBase.Game.Instance.sceneTransition.IsLoading, 600));
 
-            var seats = ScenarioSetupComponent.Instance.GameInfo.SortedPlayerIds;
+            var info = ScenarioSetupComponent.Instance.GameInfo;
+            var seats = info.SortedPlayerIds;
             Assert.Equal(CommonNetworking.Instance.LocalPlayer.Details.Id, seats[0]);
-            Assert.Equal(new[] { "Jean_easy", "Lin_hard", "Vincent_easy" }, seats.Skip(1).OrderBy(id => id));
+            var ais = seats.Skip(1).Select(PlayerCollection.Instance.GetAiDetailsById).ToList();
+            Assert.Equal(3, ais.Select(ai => ai.Name).Distinct().Count());
+            Assert.True(info.UseTurnTimer);
             CommonGameState game = Cyrevio.Unity.Components.CyrevioGameComponent.Instance.CyrevioServer.gameLogic.GameState;
             Assert.Equal("firstisland", game.Id);
             Assert.Equal(12, game.CyrevioGameState.StaticState.VictoryPoints);
             Assert.Equal(seats, game.CommonPlayerStates.OrderBy(p => p.SlotIdx).Select(p => p.CommunicationId));
-            var difficulty = new Dictionary<string, AIDifficulty> { { "Vincent_easy", AIDifficulty.Easy }, { "Lin_hard", AIDifficulty.Hard }, { "Jean_easy", AIDifficulty.Easy } };
             for (int seat = 1; seat < 4; seat++)
-                Assert.Equal(difficulty[seats[seat]], game.CyrevioGameState.Player[seat].AiDifficulty);
+                Assert.Equal(ais[seat - 1].AiDifficulty, game.CyrevioGameState.Player[seat].AiDifficulty);
+            Assert.Empty(exceptions);
             StandIn.Reset();
         }
 
@@ -227,9 +308,8 @@ namespace Program.Tests
         public void TheRivalsGameChosenInTheMenuIsTheGameTheIngameSceneStarts()
         {
             GameRoot root = SignedIn();
-            ComputerPlayers();
 
-            root.SetActiveMenuState("RivalsModeSelect");
+            GameButton(3);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "RivalsModeSelect", 300));
             Click(ScreenManager.Instance.GetScreen<CommonModeSelectScreen>("CommonModeSelect").screenInstance.GetComponentInChildren<CommonModeSelectReferences>().singleplayerButton.button);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "RivalsScenarioSelect", 300));
@@ -248,67 +328,95 @@ namespace Program.Tests
             StandIn.Reset();
         }
 
-        // Job 7: the tutorial (free: no purchase check) chosen in the mode select and started in the tutorial select
-        // loads its game from scenarios/tutorials into the ingame scene, the local player in the tutorial's seat 0;
-        // the tutorial's chapter for that game (the ingame scene's IngameTutorial) shows its first step, with its
-        // hints, when the step's action comes up.
-        [Fact]
-        public void ATutorialChosenInTheMenuPlaysItsGameFromTheTutorialFileWithItsSteps()
+        // Job 7: each tutorial (free: no purchase check) chosen with its game's button of the main menu, in the mode
+        // select and in the tutorial select loads its game from scenarios/tutorials into the ingame scene, the local
+        // player in the tutorial's seat 0, and plays the chapter that the scene's IngameTutorialController holds for it:
+        // its first page with its hint, its next page, and the game going on as the pages ask (the player's first
+        // settlement and road, then the dice, which are the tutorial's) to the step that ends the chapter, which the
+        // tutorial select then shows as done; no exception on the way.
+        [Theory]
+        [InlineData(0, ExpansionsEnum.CyrevioBaseGame, Cyrevio.GameLogic.Model.CyrevioGameRuleId.TutorialBasis)]
+        [InlineData(2, ExpansionsEnum.CyrevioSeafarer, Cyrevio.GameLogic.Model.CyrevioGameRuleId.TutorialSf)]
+        [InlineData(1, ExpansionsEnum.CyrevioCitiesAndKnights, Cyrevio.GameLogic.Model.CyrevioGameRuleId.TutorialCak)]
+        public void ATutorialChosenInTheMenuPlaysItsChapterFromItsFirstPageToItsEnd(int gameButton, ExpansionsEnum expansion, Cyrevio.GameLogic.Model.CyrevioGameRuleId rule)
         {
             GameRoot root = SignedIn();
-            ComputerPlayers();
-            // the tutorial's chapter for this game: its first step, a page with a hint (the IngameTutorial asset data)
-            var page = ScriptableObject.CreateInstance<Common.Tutorials.TutorialPage>();
-            page.headerLoca = "tutorial_settlement_header";
-            page.textLoca = "tutorial_settlement_text";
-            page.tutorialHints = ScriptableObject.CreateInstance<Common.Tutorials.TutorialHint>();
-            page.tutorialHints.texts.Add("tutorial_settlement_hint");
-            var step = ScriptableObject.CreateInstance<Common.Tutorials.IngameActionTutorialSetup>();
-            step.stage = Cyrevio.GameLogic.Model.CyrevioGameActionId.Base_StartPhase_BuildSettlement;
-            step.turnNumber = 0;
-            step.trigger = Common.Tutorials.ActionTriggerState.Available;
-            step.pages = new[] { page };
-            var chapter = ScriptableObject.CreateInstance<Common.Tutorials.IngameTutorialChapter>();
-            chapter.savegame = "TutorialBasis";
-            chapter.Tutorials.Add(step);
-            var tutorial = ScriptableObject.CreateInstance<Common.Tutorials.IngameTutorial>();
-            tutorial.ChapterList.Add(chapter);
 
-            root.SetActiveMenuState("CyrevioModeSelect");
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioModeSelect", 300));
+            GameButton(gameButton);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState().EndsWith("ModeSelect"), 300));
             Click(ScreenManager.Instance.GetScreen<CommonModeSelectScreen>("CommonModeSelect").screenInstance.GetComponentInChildren<CommonModeSelectReferences>().tutorialButton.button);
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioTutorialSelect", 300));
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState().EndsWith("TutorialSelect"), 300));
             var entry = ScreenManager.Instance.GetScreen<CommonTutorialSelectScreen>("CommonTutorialSelect").screenInstance.GetComponentInChildren<CommonTutorialSelectReferences>().tutorialPanel.GetComponentInChildren<TutorialEntry>();
-            // the ingame scene's tutorial controller holds the tutorial
-            WhenSceneLoads<Common.IngameMenu.ViewControllers.IngameTutorialController>(controller => Set(controller, "baseTutorial", tutorial));
             Ui(() => Get<Toggle>(entry, "toggle").isOn = true);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioIngame", 600));
 
             CommonGameState game = Cyrevio.Unity.Components.CyrevioGameComponent.Instance.CyrevioServer.gameLogic.GameState;
-            Assert.Equal(Cyrevio.GameLogic.Model.CyrevioGameRuleId.TutorialBasis, game.CyrevioGameState.StaticState.RuleId);
+            Assert.Equal(rule, game.CyrevioGameState.StaticState.RuleId);
             Assert.Equal(new[] { CommonNetworking.Instance.LocalPlayer.LoggedInUserId }.Concat(CyrevioTutorials.ComputerPlayers), game.CommonPlayerStates.Select(p => p.CommunicationId));
+            // the player's moves as the board's candidates and the turn button play them, once the tutorial's page is closed
+            var ui = Common.GameLogic.Unity.UnityPlayerController.Instance;
+            List<CommonGameActionState> offered = null;
+            CommonGameActionState rolled = null;
+            ui.WhenAnyActionAvailable(this, (actions, delayed) => offered = actions);
+            ui.WhenAnyActionPlayed(this, (action, delayed) => rolled = action.CommonActionId.CyrevioActionId.ToString().EndsWith("RollDice") ? action : rolled);
             var screen = ScreenManager.Instance.GetScreen<Common.IngameMenu.Screens.IngameTutorialScreen>("IngameTutorialScreen");
-            Assert.True(StandIn.RunUntil(() => screen.IsVisible && screen.IngameRefs.header.text == new UnityGameBase.Core.Globalization.LString("tutorial_settlement_header").ToString(), 600));
+            Assert.True(StandIn.RunUntil(() => screen.IsVisible, 600));
+            var tutorial = Get<Common.Tutorials.IngameActionTutorials>(Common.IngameMenu.ViewControllers.IngameTutorialController.Instance, "ingameActionTutorials").UsedTutorial;
+            var pages = tutorial.ChapterList.Single(c => c.savegame == rule.ToString()).Tutorials.SelectMany(step => step.pages).Where(page => !string.IsNullOrEmpty(page.headerLoca)).ToList();
+            Assert.Equal(new UnityGameBase.Core.Globalization.LString(pages[0].headerLoca).ToString(), screen.IngameRefs.header.text);
             screen.IngameRefs.hintButton.onClick.Invoke();
-            Assert.Equal(new UnityGameBase.Core.Globalization.LString("tutorial_settlement_hint").ToString(), screen.IngameRefs.text.text);
+            Assert.Equal(new UnityGameBase.Core.Globalization.LString(pages[0].tutorialHints.texts[0]).ToString(), screen.IngameRefs.text.text);
+
+            var shown = new List<string>();
+            bool done = StandIn.RunUntil(() =>
+            {
+                if (screen.IsVisible)
+                {
+                    if (shown.LastOrDefault() != screen.IngameRefs.header.text)
+                        shown.Add(screen.IngameRefs.header.text);
+                    screen.IngameRefs.okButton.onClick.Invoke();
+                }
+                else if (offered != null)
+                {
+                    var move = offered.FirstOrDefault(a => a.CyrevioGameActionState.AsCandidates != null && a.CyrevioGameActionState.AsCandidates.ValidPositions.Count > 0)
+                        ?? offered.Single(a => a.CommonActionId.CyrevioActionId.ToString().EndsWith("RollDice"));
+                    var candidates = move.CyrevioGameActionState.AsCandidates;
+                    if (candidates != null)
+                    {
+                        candidates.SelectedPosition = candidates.ValidPositions[0];
+                        candidates.ValidPositions.Clear();
+                    }
+                    offered = null;
+                    ui.PlayAction(move);
+                }
+                return rolled != null;
+            }, 1200);
+
+            Assert.True(done);
+            Assert.Equal(pages.Select(page => new UnityGameBase.Core.Globalization.LString(page.headerLoca).ToString()), shown);
+            Assert.Equal(tutorial.GetDiceValues(0), rolled.CyrevioGameActionState.AsBaseRollDice.DiceValues);
+            Assert.True(Common.Tutorials.TriggeredTutorials.Instance.GetFinishedTutorialList(expansion)[0]);
+            Assert.Empty(exceptions);
             StandIn.Reset();
         }
 
-        // Job 8, a custom match: the custom match button of the mode select (a named, connected player who owns the
-        // base game) opens the custom match, which asks the online layer for a lobby of its game, a custom match of the
-        // base game on its scenario hosted by the local player; the service stand-in holds no lobby code, so the
-        // answer is the code's own error, and the state leaves the lobby it never entered for the mode select.
+        // Job 8: the custom match button of the mode select (a named, connected player who owns the base game) opens the
+        // custom match, which asks the online layer for a lobby of its game, a custom match of the base game on its
+        // scenario hosted by the local player; the service stand-in holds no lobby code, so the answer is the code's own
+        // error, and the state leaves the lobby it never entered for the mode select. There the auto match button opens
+        // the auto match, whose start, with four players chosen, sends the matchmaking request for that game.
         [Fact]
-        public void ACustomMatchAsksTheOnlineLayerForALobbyAndGoesBackWhenTheServiceHasNone()
+        public void ACustomMatchAndAnAutoMatchAskTheOnlineLayerForTheirGame()
         {
             GameRoot root = SignedIn();
             CommonNetworking.Instance.LocalPlayer.Details.ExpansionsFlags = (long)ExpansionsEnum.CyrevioBaseGame;
             var errors = new List<ErrorCode>();
             CommonNetworking.Instance.GameSparksSender.ErrorEvent += e => errors.Add(e.Code);
 
-            root.SetActiveMenuState("CyrevioModeSelect");
+            GameButton(0);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioModeSelect", 300));
-            Click(ScreenManager.Instance.GetScreen<CommonModeSelectScreen>("CommonModeSelect").screenInstance.GetComponentInChildren<CommonModeSelectReferences>().custommatchButton.button);
+            var mode = Refs<CommonModeSelectScreen, CommonModeSelectReferences>("CommonModeSelect");
+            Click(mode.custommatchButton.button);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioCustomMatch", 300));
             MultiplayerGameInformation match = CommonNetworking.Instance.MatchConnecting.GameInfo;
             Assert.Equal(MatchType.CUSTOM_MATCH, match.Match);
@@ -319,6 +427,18 @@ namespace Program.Tests
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioModeSelect", 300));
             Assert.Equal(new[] { ErrorCode.Unknown }, errors);
             Assert.False(CommonNetworking.Instance.Lobby.IsInLobby);
+
+            Click(mode.automatchButton.button);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioAutoMatch", 300));
+            var auto = Refs<CommonAutoMatchScreen, CommonAutoMatchReferences>("CommonAutoMatch");
+            Click(auto.playersCountButtons[2]);
+            Click(auto.startButton);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main", 300));
+            match = CommonNetworking.Instance.MatchConnecting.GameInfo;
+            Assert.Equal(MatchType.AUTO_MATCH, match.Match);
+            Assert.Equal(MultiplayerGameInformation.PlayersCountEnum.match_4_players, match.PlayersCount);
+            Assert.True(GameHub.Controllers.WaitForMultiplayerGameController.Instance.IsMakingMatch);
+            Assert.Empty(exceptions);
             StandIn.Reset();
         }
 
