@@ -216,13 +216,15 @@ namespace Program.Tests
         }
 
         // Job 13: the options' sound and music sliders, dragged and let go, set the volumes, which are kept and come back
-        // when the program starts again; the restart logs no exception but the main menu chat screen's (its prefab data
-        // is not shipped, so it was never shown)
+        // when the program starts again; no exception is logged on the way, the restart included
         [Fact]
         public void TheVolumesSetWithTheOptionsSlidersComeBackAfterARestart()
         {
             TestRun.FreshInstall();
             StandIn.Reset();
+            var exceptions = new List<string>();
+            Application.LogCallback log = (message, stack, type) => { if (type == LogType.Exception) exceptions.Add(message + stack); };
+            Application.logMessageReceived += log;
             var root = FirstScene.Build();
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
             CommonNetworking.Instance.Authentication.LoginWithDevice();
@@ -235,17 +237,14 @@ namespace Program.Tests
             Drag(refs.soundSlider, 0.3f);
             Drag(refs.musicSlider, 0.6f);
 
-            var exceptions = new List<string>();
-            Application.LogCallback log = (message, stack, type) => { if (type == LogType.Exception) exceptions.Add(message + stack); };
-            Application.logMessageReceived += log;
             StandIn.Reset();
-            Application.logMessageReceived -= log;
             root = FirstScene.Build();
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
+            Application.logMessageReceived -= log;
             var options = (CyrevioUniverseGameOptions)UnityGameBase.Game.Instance.gameOptions;
             Assert.Equal(0.3f, options.CurrentSoundVolume);
             Assert.Equal(0.6f, options.CurrentMusicVolume);
-            Assert.Empty(exceptions.FindAll(e => !e.Contains("MainMenuChatScreenMobile")));
+            Assert.Empty(exceptions);
             StandIn.Reset();
         }
 
