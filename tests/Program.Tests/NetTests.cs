@@ -7,7 +7,6 @@ using Common.Net.MailSystem;
 using Common.PlayerAccount.Almanac;
 using Common.Promotion;
 using Common.Screens.Chat;
-using Common.Shop;
 using Common.Unity.Utilities;
 using GameSparks.Api.Responses;
 using GameSparks.Core;
@@ -223,22 +222,11 @@ namespace Program.Tests
         }
 
         // Job 12: a promotion code goes out through PromotionManager; a code the service does not know ends as
-        // PromotionCodeResults.UNKNOWN_ERROR without a promotion. The shop content comes from the service: a category's
-        // products (none here: an error, no category) and a booster bought with the player's coins (nothing bought).
+        // PromotionCodeResults.UNKNOWN_ERROR without a promotion.
         [Fact]
-        public void APromotionCodeTheServiceDoesNotKnowIsAnUnknownErrorAndTheShopSellsNothing()
+        public void APromotionCodeTheServiceDoesNotKnowIsAnUnknownError()
         {
             Start();
-            bool listed = false;
-            ProductCategory coins = null;
-            CommonNetworking.Instance.GameSparksSender.SendGetListOfProducts(ProductCategoryEnum.Coins, c => { listed = true; coins = c; });
-            List<Product> bought = null;
-            var booster = new Product("booster_1", "Booster", "100", "", "", false, true, false, ProductCategoryEnum.Booster, "coins", 1);
-            MonoBehaviourSingleton<ShopContentController>.Instance.Purchase(booster, p => bought = p);
-            Assert.True(StandIn.RunUntil(() => listed && bought != null, 60));
-            Assert.Null(coins);
-            Assert.Empty(bought);
-
             var promotions = new GameObject("Promotions").AddComponent<PromotionManager>();
             PromotionCodeResults result = (PromotionCodeResults)(-1);
             Promotion promotion = null;

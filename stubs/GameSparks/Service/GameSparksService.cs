@@ -5,12 +5,15 @@
 // (terms of service, password and e-mail checks) have nothing to object and answer with no errors and no
 // scriptData; the server's data events answer with the server's data as their scriptData, read from the data files
 // in Data/ (embedded): GAME_GET_AI_PLAYERDETAILS the computer players (AiPlayerDetails.json), ALMANAC_GET_DATA the
-// almanac (Almanac.json, one language) and ALMANAC_GET_VERSION its version; the game's other events (LogEvent,
+// almanac (Almanac.json, one language) and ALMANAC_GET_VERSION its version, the shop's events its content (Shop.json):
+// SHOP_GET_CATEGORIES the categories, SHOP_PRODUCTS_FOR_CATEGORY a category's products, and SHOP_BUY_OFFER, an offer
+// bought with coins, is refused as one the player cannot pay (he has none); the game's other events (LogEvent,
 // LogChallengeEvent) find no cloud code here and answer with an error on their eventKey; every other request gets an
 // answer with no errors and no scriptData. It sends no messages of its own, finds no matches, and keeps nothing but the
 // signed-in player.
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 namespace GameSparks.Core
 {
@@ -63,7 +66,7 @@ namespace GameSparks.Core
                         response.BaseData["scriptData"] = Data(DataEvents[eventKey]);
                     else if (eventKey == "ALMANAC_GET_VERSION")
                         response.BaseData["scriptData"] = new Dictionary<string, object> { { "almanacVersion", Data("Almanac.json")["almanacVersion"] } };
-                    else if (!SignInEvents.Contains(eventKey))
+                    else if (!SignInEvents.Contains(eventKey) && !Shop(eventKey, request, response))
                         response.BaseData["error"] = new Dictionary<string, object> { { "eventKey", "INVALID" } };
                     break;
                 case ".AccountDetailsRequest":
@@ -81,6 +84,36 @@ namespace GameSparks.Core
                     break;
             }
             return response;
+        }
+
+        // the shop's events, answered from its content (Shop.json: the categories, each category's products as the
+        // server lists them); the player has no coins (currency1 0), so an offer (a product priced in coins) is one he
+        // cannot pay for
+        static bool Shop(string eventKey, GSRequestData request, GSObject response)
+        {
+            IDictionary<string, object> shop = Data("Shop.json");
+            var products = (IDictionary<string, object>)shop["products"];
+            switch (eventKey)
+            {
+                case "SHOP_GET_CATEGORIES":
+                    response.BaseData["scriptData"] = new Dictionary<string, object> { { "categories", shop["categories"] } };
+                    return true;
+                case "SHOP_PRODUCTS_FOR_CATEGORY":
+                    string category = request.GetString("CATEGORY") ?? string.Empty;
+                    if (products.ContainsKey(category))
+                        response.BaseData["scriptData"] = new Dictionary<string, object> { { "products", products[category] } };
+                    else
+                        response.BaseData["error"] = new Dictionary<string, object> { { "CATEGORY", "INVALID" } };
+                    return true;
+                case "SHOP_BUY_OFFER":
+                    string offer = request.GetString("OFFERCODE");
+                    bool offered = products.Values.SelectMany(list => (List<object>)list).Cast<IDictionary<string, object>>()
+                        .Any(product => (string)product["ID"] == offer && product.ContainsKey("Price"));
+                    response.BaseData["error"] = offered ? new Dictionary<string, object> { { "currency1", "INSUFFICIENT_FUNDS" } }
+                        : new Dictionary<string, object> { { "OFFERCODE", "INVALID" } };
+                    return true;
+            }
+            return false;
         }
 
         // a data file of Data/ as the values GSData holds
