@@ -78,6 +78,8 @@ namespace Player
             ("CommonAutoMatch", typeof(GameHub.Screens.CommonAutoMatchScreen), typeof(GameHub.Screens.CommonAutoMatchReferences)),
             ("CommonSingleplayerOptions", typeof(GameHub.Screens.CommonSingleplayerOptionsScreen), typeof(GameHub.Screens.CommonSingleplayerOptionsReferences)),
             ("CommonSingleplayerOptions", typeof(GameHub.Screens.CommonSingleplayerOptionsScreen), typeof(GameHub.Screens.MatchPlayersPanel)),
+            ("ShopScreen", typeof(Common.Shop.ShopScreen), typeof(Common.Shop.ShopProductsPanelMobile)),
+            ("ShopScreen", typeof(Common.Shop.ShopScreen), typeof(Common.Shop.ShopInfoBoxController)),
         };
         static bool prefabsFilled;
 

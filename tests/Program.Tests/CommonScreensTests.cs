@@ -4,7 +4,6 @@ using Common.IngameMenu;
 using Common.IngameMenu.Screens;
 using Common.IngameMenu.ViewControllers;
 using Common.Net;
-using Common.Payment;
 using Common.Screens;
 using Common.Screens.Overlay;
 using Common.Shop;
@@ -134,23 +133,75 @@ namespace Program.Tests
             Assert.False(screen.IsVisible);
             StandIn.Reset();
         }
-        // Job 12: buying coins goes from the shop's purchase to the billing stand-in, which answers unpaid: the shop
-        // hands back no product.
+        // Job 12: a new user signed in with the device opens the shop with the main menu's shop button: its categories
+        // and the coins come from the service; a product chosen shows its info, and buying it asks him to log in
+        // (WannaLogin). Signed in with his account, coins bought come back unpaid from the billing stand-in, and a
+        // booster bought with coins is refused by the service (he has none): nothing is bought, no exception logged.
         [Fact]
-        public void ACoinPurchaseThroughTheShopAnswersUnpaid()
+        public void TheShopOfTheMainMenuShowsItsProductsAndSellsNothingUnpaid()
         {
+            TestRun.FreshInstall();
             StandIn.Reset();
-            var root = new GameObject("GameRoot");
-            root.AddComponent<PaymentController>();
-            root.AddComponent<ShopContentController>();
-            var coins = new Product("coins_500", "500", "4.99", "", "", false, true, false, ProductCategoryEnum.Coins, "EUR", 500);
+            var exceptions = new List<string>();
+            Application.LogCallback log = (message, stack, type) => { if (type == LogType.Exception) exceptions.Add(message + stack); };
+            Application.logMessageReceived += log;
+            var root = FirstScene.Build();
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
+            var login = ScreenManager.Instance.GetScreen<LoginScreen>("Login").screenInstance.GetComponentInChildren<LoginReferences>();
+            login.deviceLoginButton.onClick.Invoke();
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main" && !UnityGameBase.Game.Instance.sceneTransition.IsLoading, 600));
+            var shop = ScreenManager.Instance.GetScreen<ShopScreen>("ShopScreen");
+            var refs = shop.screenInstance.GetComponentInChildren<ShopReferences>(true);
+            System.Func<ProductUIEntry[]> products = () => refs.productsPanel.GetComponentsInChildren<ProductUIEntry>();
+            System.Action<Component> choose = entry => ((Toggle)entry.GetType().GetField("toggle", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(entry)).isOn = true;
+            System.Action open = () =>
+            {
+                ScreenManager.Instance.GetScreen<MainMenuScreen>("MainMenu").screenInstance.GetComponentInChildren<MainMenuReferences>().shopButton.onClick.Invoke();
+                Assert.True(StandIn.RunUntil(() => shop.IsVisible && products().Length > 0, 120));
+            };
 
-            bool answered = false;
-            List<Product> bought = new List<Product>();
-            MonoBehaviourSingleton<ShopContentController>.Instance.Purchase(coins, products => { answered = true; bought = products; });
+            open();
+            Assert.Equal(new[] { ProductCategoryEnum.Coins, ProductCategoryEnum.Booster, ProductCategoryEnum.Bundle, ProductCategoryEnum.Expansion },
+                System.Array.ConvertAll(refs.categoriesPanel.GetComponentsInChildren<ProductCategoryUIEntry>(), c => c.Category));
+            Assert.Equal(new[] { "500 Coins", "1200 Coins" }, System.Array.ConvertAll(products(), e => e.Product.Name));
+            choose(products()[0]);
+            Assert.Equal("500 Coins", refs.shopInfobox.headlineText.text);
+            Assert.Equal("500 coins to spend in the shop.", refs.shopInfobox.contentText.text);
+            refs.buyProductButton.onClick.Invoke();
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "WannaLogin", 60));
 
-            Assert.True(answered);
-            Assert.Null(bought);
+            System.Func<BaseOverlayReferences> overlay = () => System.Array.Find(Object.FindObjectsOfType<CommonConfirmOverlayScreen>(), o => o.IsVisible)?.screenInstance.GetComponentInChildren<BaseOverlayReferences>(true);
+            Assert.True(StandIn.RunUntil(() => overlay() != null, 60));
+            overlay().confirmButton.onClick.Invoke();
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 60));
+            login.emailInput.text = "ann@example.org";
+            login.passwordInput.text = "secret1";
+            login.loginButton.onClick.Invoke();
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main", 300));
+            open();
+            choose(products()[0]);
+            refs.buyProductButton.onClick.Invoke();
+            var purchase = ScreenManager.Instance.GetScreen<ShopPurchaseOverlayScreen>("ShopPurchaseOverlayScreen").screenInstance.GetComponentInChildren<ShopPurchaseOverlayReferences>();
+            purchase.acceptToggle.isOn = true;
+            purchase.acceptButton.onClick.Invoke();
+            StandIn.RunUntil(() => false, 30);
+            Assert.False(MonoBehaviourSingleton<TickerOverlayGenerator>.Instance.IsShowingTicker);
+
+            int refused = 0;
+            CommonNetworking.Instance.GameSparksSender.ErrorEvent += error => refused++;
+            choose(System.Array.Find(refs.categoriesPanel.GetComponentsInChildren<ProductCategoryUIEntry>(), c => c.Category == ProductCategoryEnum.Booster));
+            Assert.True(StandIn.RunUntil(() => products().Length > 0 && products()[0].Product.Category == ProductCategoryEnum.Booster, 60));
+            choose(products()[0]);
+            refs.buyProductButton.onClick.Invoke();
+            Assert.True(StandIn.RunUntil(() => overlay() != null, 60));
+            overlay().confirmButton.onClick.Invoke();
+            Assert.True(StandIn.RunUntil(() => refused == 1, 60));
+            StandIn.RunUntil(() => false, 30);
+            Assert.False(MonoBehaviourSingleton<TickerOverlayGenerator>.Instance.IsShowingTicker);
+            Assert.Equal(0, CommonNetworking.Instance.LocalPlayer.Details.GoldAmount);
+            Assert.All(products(), e => Assert.False(e.Product.AlreadyBought));
+            Application.logMessageReceived -= log;
+            Assert.Empty(exceptions);
             StandIn.Reset();
         }
 
