@@ -174,6 +174,11 @@ namespace UnityEngine
             if (typeof(Transform).IsAssignableFrom(type)) return FindComponent(type) ?? transform;
             var c = (Component)Activator.CreateInstance(type, true);
             if (c is MonoBehaviour) SerializedDefaults(c, blank ? this : null);
+            if (blank && c is UI.ScrollRect scroll)
+            {
+                scroll.viewport = (RectTransform)BlankChild("Viewport", true).transform;
+                scroll.content = (RectTransform)scroll.viewport.gameObject.BlankChild("Content", true).transform;
+            }
             AddInternal(c);
             if (c is Behaviour b && activeInHierarchy) b.ObjectActivated();
             return c;
@@ -282,11 +287,6 @@ namespace UnityEngine
             if (!blank || type.IsAbstract || type.IsInterface || !typeof(Component).IsAssignableFrom(type) || typeof(Transform).IsAssignableFrom(type) || type.GetConstructor(Type.EmptyTypes) == null) return null;
             var child = BlankChild(type.Name);
             var c = child.AddComponent(type);
-            if (c is UI.ScrollRect scroll)
-            {
-                scroll.viewport = (RectTransform)child.BlankChild("Viewport", true).transform;
-                scroll.content = (RectTransform)scroll.viewport.gameObject.BlankChild("Content", true).transform;
-            }
             child.SetActive(true);
             return c;
         }

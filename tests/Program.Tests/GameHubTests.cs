@@ -131,7 +131,7 @@ namespace Program.Tests
         }
 
         // Job 13: the options opened from the player menu switch simple graphics: the option is set and the graphics
-        // set up again from GameRoot's option set.
+        // set up again from GameRoot's option set; the anti-aliasing panel's own toggle sets 4x.
         [Fact]
         public void TheOptionsFromThePlayerMenuSwitchSimpleGraphics()
         {
@@ -149,6 +149,9 @@ namespace Program.Tests
             VFXOptionManager.OnUpdateVFX -= count;
             Assert.Equal(!simple, options.ActiveVFXOption);
             Assert.Equal(1, updated);
+            StandIn.Frame();
+            Ui(() => Get<List<Toggle>>(Refs<OptionScreen, OptionReferences>("Option").antiAliasingPanel, "antiAliasingEntries")[2].isOn = true);
+            Assert.Equal(4, QualitySettings.antiAliasing);
             Assert.Empty(exceptions);
         }
 
