@@ -8,7 +8,7 @@ namespace GameSparks.Api.Messages
 {
     public class ScriptMessage : GSMessage
     {
-        public static Action<ScriptMessage> Listener;
+        internal static Action<ScriptMessage> Listener;
 
         static ScriptMessage()
         {
@@ -18,8 +18,6 @@ namespace GameSparks.Api.Messages
         public ScriptMessage(GSData data) : base(data) { }
 
         public GSData Data { get { return response.GetGSData("data"); } }
-
-        public string ExtCode { get { return response.GetString("extCode"); } }
 
         public override void NotifyListeners()
         {
@@ -36,7 +34,7 @@ namespace GameSparks.Api.Messages
             handlers.Add(".MatchFoundMessage", data => new MatchFoundMessage(data));
         }
 
-        public MatchFoundMessage(GSData data) : base(data) { }
+        internal MatchFoundMessage(GSData data) : base(data) { }
 
         public string AccessToken { get { return response.GetString("accessToken"); } }
 
@@ -53,7 +51,7 @@ namespace GameSparks.Api.Messages
 
         public class _Participant : GSTypedResponse
         {
-            public _Participant(GSData data) : base(data) { }
+            internal _Participant(GSData data) : base(data) { }
 
             public string Id { get { return response.GetString("id"); } }
 
@@ -77,7 +75,7 @@ namespace GameSparks.Api.Messages
             handlers.Add(".MatchUpdatedMessage", data => new MatchUpdatedMessage(data));
         }
 
-        public MatchUpdatedMessage(GSData data) : base(data) { }
+        internal MatchUpdatedMessage(GSData data) : base(data) { }
 
         public GSEnumerable<_Participant> Participants
         {
@@ -86,7 +84,7 @@ namespace GameSparks.Api.Messages
 
         public class _Participant : MatchFoundMessage._Participant
         {
-            public _Participant(GSData data) : base(data) { }
+            internal _Participant(GSData data) : base(data) { }
         }
 
         public override void NotifyListeners()
@@ -104,7 +102,7 @@ namespace GameSparks.Api.Messages
             handlers.Add(".MatchNotFoundMessage", data => new MatchNotFoundMessage(data));
         }
 
-        public MatchNotFoundMessage(GSData data) : base(data) { }
+        internal MatchNotFoundMessage(GSData data) : base(data) { }
 
         public override void NotifyListeners()
         {
@@ -121,7 +119,7 @@ namespace GameSparks.Api.Messages
             handlers.Add(".ChallengeIssuedMessage", data => new ChallengeIssuedMessage(data));
         }
 
-        public ChallengeIssuedMessage(GSData data) : base(data) { }
+        internal ChallengeIssuedMessage(GSData data) : base(data) { }
 
         public ListChallengeResponse._Challenge Challenge { get { return new ListChallengeResponse._Challenge(response.GetGSData("challenge")); } }
 
@@ -140,7 +138,7 @@ namespace GameSparks.Api.Messages
             handlers.Add(".ChallengeStartedMessage", data => new ChallengeStartedMessage(data));
         }
 
-        public ChallengeStartedMessage(GSData data) : base(data) { }
+        internal ChallengeStartedMessage(GSData data) : base(data) { }
 
         public ListChallengeResponse._Challenge Challenge { get { return new ListChallengeResponse._Challenge(response.GetGSData("challenge")); } }
 
@@ -159,7 +157,7 @@ namespace GameSparks.Api.Messages
             handlers.Add(".ChallengeJoinedMessage", data => new ChallengeJoinedMessage(data));
         }
 
-        public ChallengeJoinedMessage(GSData data) : base(data) { }
+        internal ChallengeJoinedMessage(GSData data) : base(data) { }
 
         public string Who { get { return response.GetString("who"); } }
 
@@ -178,7 +176,7 @@ namespace GameSparks.Api.Messages
             handlers.Add(".ChallengeDeclinedMessage", data => new ChallengeDeclinedMessage(data));
         }
 
-        public ChallengeDeclinedMessage(GSData data) : base(data) { }
+        internal ChallengeDeclinedMessage(GSData data) : base(data) { }
 
         public string Who { get { return response.GetString("who"); } }
 
@@ -197,7 +195,7 @@ namespace GameSparks.Api.Messages
             handlers.Add(".ChallengeLostMessage", data => new ChallengeLostMessage(data));
         }
 
-        public ChallengeLostMessage(GSData data) : base(data) { }
+        internal ChallengeLostMessage(GSData data) : base(data) { }
 
         public override void NotifyListeners()
         {
@@ -214,7 +212,7 @@ namespace GameSparks.Api.Messages
             handlers.Add(".ChallengeDrawnMessage", data => new ChallengeDrawnMessage(data));
         }
 
-        public ChallengeDrawnMessage(GSData data) : base(data) { }
+        internal ChallengeDrawnMessage(GSData data) : base(data) { }
 
         public override void NotifyListeners()
         {
@@ -231,7 +229,7 @@ namespace GameSparks.Api.Messages
             handlers.Add(".ChallengeChatMessage", data => new ChallengeChatMessage(data));
         }
 
-        public ChallengeChatMessage(GSData data) : base(data) { }
+        internal ChallengeChatMessage(GSData data) : base(data) { }
 
         public string Who { get { return response.GetString("who"); } }
 
@@ -252,7 +250,7 @@ namespace GameSparks.Api.Messages
             handlers.Add(".TeamChatMessage", data => new TeamChatMessage(data));
         }
 
-        public TeamChatMessage(GSData data) : base(data) { }
+        internal TeamChatMessage(GSData data) : base(data) { }
 
         public string TeamType { get { return response.GetString("teamType"); } }
 
@@ -277,7 +275,7 @@ namespace GameSparks.Api.Messages
             handlers.Add(".FriendMessage", data => new FriendMessage(data));
         }
 
-        public FriendMessage(GSData data) : base(data) { }
+        internal FriendMessage(GSData data) : base(data) { }
 
         public override void NotifyListeners()
         {
@@ -294,7 +292,7 @@ namespace GameSparks.Api.Messages
             handlers.Add(".AchievementEarnedMessage", data => new AchievementEarnedMessage(data));
         }
 
-        public AchievementEarnedMessage(GSData data) : base(data) { }
+        internal AchievementEarnedMessage(GSData data) : base(data) { }
 
         public override void NotifyListeners()
         {
@@ -311,7 +309,7 @@ namespace GameSparks.Api.Messages
             handlers.Add(".SessionTerminatedMessage", data => new SessionTerminatedMessage(data));
         }
 
-        public SessionTerminatedMessage(GSData data) : base(data) { }
+        internal SessionTerminatedMessage(GSData data) : base(data) { }
 
         public override void NotifyListeners()
         {

@@ -16,22 +16,22 @@ namespace GameSparks.Api.Responses
 
     public class AuthenticationResponse : GSTypedResponse
     {
-        public AuthenticationResponse(GSData data) : base(data) { }
+        internal AuthenticationResponse(GSData data) : base(data) { }
     }
 
     public class RegistrationResponse : GSTypedResponse
     {
-        public RegistrationResponse(GSData data) : base(data) { }
+        internal RegistrationResponse(GSData data) : base(data) { }
     }
 
     public class ChangeUserDetailsResponse : GSTypedResponse
     {
-        public ChangeUserDetailsResponse(GSData data) : base(data) { }
+        internal ChangeUserDetailsResponse(GSData data) : base(data) { }
     }
 
     public class AccountDetailsResponse : GSTypedResponse
     {
-        public AccountDetailsResponse(GSData data) : base(data) { }
+        internal AccountDetailsResponse(GSData data) : base(data) { }
 
         public string UserId { get { return response.GetString("userId"); } }
 
@@ -44,32 +44,32 @@ namespace GameSparks.Api.Responses
 
     public class ListGameFriendsResponse : GSTypedResponse
     {
-        public ListGameFriendsResponse(GSData data) : base(data) { }
+        internal ListGameFriendsResponse(GSData data) : base(data) { }
     }
 
     public class SendFriendMessageResponse : GSTypedResponse
     {
-        public SendFriendMessageResponse(GSData data) : base(data) { }
+        internal SendFriendMessageResponse(GSData data) : base(data) { }
     }
 
     public class AcceptChallengeResponse : GSTypedResponse
     {
-        public AcceptChallengeResponse(GSData data) : base(data) { }
+        internal AcceptChallengeResponse(GSData data) : base(data) { }
     }
 
     public class ChatOnChallengeResponse : GSTypedResponse
     {
-        public ChatOnChallengeResponse(GSData data) : base(data) { }
+        internal ChatOnChallengeResponse(GSData data) : base(data) { }
     }
 
     public class SendTeamChatMessageResponse : GSTypedResponse
     {
-        public SendTeamChatMessageResponse(GSData data) : base(data) { }
+        internal SendTeamChatMessageResponse(GSData data) : base(data) { }
     }
 
     public class ListChallengeResponse : GSTypedResponse
     {
-        public ListChallengeResponse(GSData data) : base(data) { }
+        internal ListChallengeResponse(GSData data) : base(data) { }
 
         public GSEnumerable<_Challenge> ChallengeInstances
         {
@@ -79,7 +79,7 @@ namespace GameSparks.Api.Responses
         // a challenge as the service describes it (also carried by the challenge messages)
         public class _Challenge : GSTypedResponse
         {
-            public _Challenge(GSData data) : base(data) { }
+            internal _Challenge(GSData data) : base(data) { }
 
             public string ChallengeId { get { return response.GetString("challengeId"); } }
         }
@@ -87,7 +87,7 @@ namespace GameSparks.Api.Responses
 
     public class MatchDetailsResponse : GSTypedResponse
     {
-        public MatchDetailsResponse(GSData data) : base(data) { }
+        internal MatchDetailsResponse(GSData data) : base(data) { }
 
         public string AccessToken { get { return response.GetString("accessToken"); } }
 
@@ -125,9 +125,10 @@ namespace GameSparks.Api.Responses
     {
         public AroundMeLeaderboardResponse(GSData data) : base(data) { }
 
+        // the game reads a list of them, which nothing here makes
         public class _LeaderboardData : GSTypedResponse
         {
-            public _LeaderboardData(GSData data) : base(data) { }
+            _LeaderboardData(GSData data) : base(data) { }
 
             public string UserId { get { return response.GetString("userId"); } }
 

@@ -9,7 +9,7 @@ namespace GameSparks.Core
 {
     public class GSData
     {
-        protected IDictionary<string, object> _data;
+        internal IDictionary<string, object> _data;
 
         public GSData() : this(new Dictionary<string, object>()) { }
 
@@ -139,12 +139,12 @@ namespace GameSparks.Core
     // a message or response as it comes from the service; "@class" names its kind
     public class GSObject : GSData
     {
-        public GSObject(string type)
+        internal GSObject(string type)
         {
             _data["@class"] = type;
         }
 
-        public GSObject(IDictionary<string, object> data) : base(data) { }
+        internal GSObject(IDictionary<string, object> data) : base(data) { }
 
         public static GSObject FromJson(string json)
         {

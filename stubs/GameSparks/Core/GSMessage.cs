@@ -9,7 +9,7 @@ namespace GameSparks.Core
     {
         public static readonly Dictionary<string, Func<GSData, GSMessage>> handlers = new Dictionary<string, Func<GSData, GSMessage>>();
 
-        protected GSMessage(GSData data) : base(data) { }
+        internal GSMessage(GSData data) : base(data) { }
 
         public abstract void NotifyListeners();
     }

@@ -46,7 +46,7 @@ namespace GameSparks.Core
     {
         protected GSData response;
 
-        public GSTypedResponse(GSData response)
+        internal GSTypedResponse(GSData response)
         {
             this.response = response ?? new GSData();
         }

@@ -8,8 +8,7 @@ namespace GameSparks.RT
     {
         public enum DeliveryIntent
         {
-            RELIABLE,
-            UNRELIABLE
+            UNRELIABLE = 1
         }
     }
 
@@ -19,7 +18,7 @@ namespace GameSparks.RT
     {
         public static RTData Get() { return new RTData(); }
 
-        public void Dispose() { }
+        void IDisposable.Dispose() { }
     }
 
     public class RTPacket
