@@ -91,8 +91,8 @@ public class Go : MonoBehaviour
 /// <summary>A tween or a collection of tweens: its time, its state and its handlers.</summary>
 public abstract class AbstractGoTween
 {
-    protected Action<AbstractGoTween> onComplete;
-    protected Action<AbstractGoTween> onUpdate;
+    private protected Action<AbstractGoTween> onComplete;
+    private protected Action<AbstractGoTween> onUpdate;
     internal bool inCollection;
 
     internal GoTweenState state { get; private protected set; }
@@ -154,7 +154,7 @@ public abstract class AbstractGoTween
         return true;
     }
 
-    protected abstract void Apply(float time);
+    private protected abstract void Apply(float time);
     internal abstract bool HasTarget(object target);
     internal abstract bool HasLiveTarget();
 }
@@ -179,7 +179,7 @@ public class GoTween : AbstractGoTween
         this.onComplete = onComplete;
     }
 
-    protected override void Apply(float time)
+    private protected override void Apply(float time)
     {
         if (!prepared)
         {
@@ -226,7 +226,7 @@ public class GoTweenFlow : AbstractGoTween
         return this;
     }
 
-    protected override void Apply(float time)
+    private protected override void Apply(float time)
     {
         foreach (var item in items)
         {
@@ -263,7 +263,7 @@ public class GoTweenChain : AbstractGoTween
         return this;
     }
 
-    protected override void Apply(float time)
+    private protected override void Apply(float time)
     {
         flow.update(time - flow.totalElapsedTime);
     }
@@ -349,9 +349,9 @@ public class GoTweenConfig
 /// <summary>One value a tween moves from its start to its end.</summary>
 public abstract class AbstractTweenProperty
 {
-    protected readonly bool isRelative;
+    private protected readonly bool isRelative;
 
-    protected AbstractTweenProperty(bool isRelative)
+    private protected AbstractTweenProperty(bool isRelative)
     {
         this.isRelative = isRelative;
     }
@@ -362,7 +362,7 @@ public abstract class AbstractTweenProperty
     /// <summary>Sets the value at factor (0: start, 1: end; eases may go beyond).</summary>
     internal abstract void Set(float factor);
 
-    protected static Transform TransformOf(object target)
+    private protected static Transform TransformOf(object target)
     {
         var transform = target as Transform;
         if (transform != null)
@@ -487,13 +487,13 @@ public class RotationQuaternionTweenProperty : AbstractTweenProperty
 public abstract class NamedTweenProperty<T> : AbstractTweenProperty
 {
     readonly string propertyName;
-    protected readonly T endValue;
+    private protected readonly T endValue;
     object target;
     System.Reflection.PropertyInfo property;
     System.Reflection.FieldInfo field;
-    protected T start, end;
+    private protected T start, end;
 
-    protected NamedTweenProperty(string propertyName, T endValue, bool isRelative) : base(isRelative)
+    private protected NamedTweenProperty(string propertyName, T endValue, bool isRelative) : base(isRelative)
     {
         this.propertyName = propertyName;
         this.endValue = endValue;
@@ -521,29 +521,29 @@ public abstract class NamedTweenProperty<T> : AbstractTweenProperty
             field.SetValue(target, value);
     }
 
-    protected abstract T Add(T a, T b);
-    protected abstract T Lerp(float factor);
+    private protected abstract T Add(T a, T b);
+    private protected abstract T Lerp(float factor);
 }
 
 public class FloatTweenProperty : NamedTweenProperty<float>
 {
     public FloatTweenProperty(string propertyName, float endValue, bool isRelative = false) : base(propertyName, endValue, isRelative) { }
-    protected override float Add(float a, float b) { return a + b; }
-    protected override float Lerp(float factor) { return Mathf.LerpUnclamped(start, end, factor); }
+    private protected override float Add(float a, float b) { return a + b; }
+    private protected override float Lerp(float factor) { return Mathf.LerpUnclamped(start, end, factor); }
 }
 
 public class Vector3TweenProperty : NamedTweenProperty<Vector3>
 {
     public Vector3TweenProperty(string propertyName, Vector3 endValue, bool isRelative = false) : base(propertyName, endValue, isRelative) { }
-    protected override Vector3 Add(Vector3 a, Vector3 b) { return a + b; }
-    protected override Vector3 Lerp(float factor) { return Vector3.LerpUnclamped(start, end, factor); }
+    private protected override Vector3 Add(Vector3 a, Vector3 b) { return a + b; }
+    private protected override Vector3 Lerp(float factor) { return Vector3.LerpUnclamped(start, end, factor); }
 }
 
 public class ColorTweenProperty : NamedTweenProperty<Color>
 {
     public ColorTweenProperty(string propertyName, Color endValue, bool isRelative = false) : base(propertyName, endValue, isRelative) { }
-    protected override Color Add(Color a, Color b) { return a + b; }
-    protected override Color Lerp(float factor) { return Color.LerpUnclamped(start, end, factor); }
+    private protected override Color Add(Color a, Color b) { return a + b; }
+    private protected override Color Lerp(float factor) { return Color.LerpUnclamped(start, end, factor); }
 }
 
 /// <summary>The ease functions: f(time, start, change, duration).</summary>

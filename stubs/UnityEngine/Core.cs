@@ -612,16 +612,16 @@ namespace UnityEngine
     public sealed class WaitForEndOfFrame : YieldInstruction { }
     public abstract class CustomYieldInstruction : IEnumerator
     {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
+        internal abstract bool keepWaiting { get; }
+        object IEnumerator.Current => null;
+        bool IEnumerator.MoveNext() => keepWaiting;
+        void IEnumerator.Reset() { }
     }
     public sealed class WaitUntil : CustomYieldInstruction
     {
         readonly Func<bool> predicate;
         public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => !predicate();
+        internal override bool keepWaiting => !predicate();
     }
     public class AsyncOperation : YieldInstruction
     {

@@ -40,7 +40,6 @@ namespace UnityEngine
     public interface ILogger
     {
         bool logEnabled { get; set; }
-        LogType filterLogType { get; set; }
         void Log(string tag, object message);
         void LogWarning(string tag, object message);
         void LogError(string tag, object message);
@@ -290,7 +289,6 @@ namespace UnityEngine
 
     public class UnityException : Exception
     {
-        public UnityException() { }
         public UnityException(string message) : base(message) { }
     }
 

@@ -41,7 +41,7 @@ namespace UnityEngine.EventSystems
     {
         protected virtual void OnEnable() { }
         protected virtual void OnDisable() { }
-        public virtual bool IsActive() => isActiveAndEnabled;
+        internal virtual bool IsActive() => isActiveAndEnabled;
     }
 
     public class EventSystem : UIBehaviour

@@ -307,7 +307,8 @@ namespace UnityEngine
 
     public struct Color32 : IEquatable<Color32>
     {
-        public byte r, g, b, a;
+        public byte r, g, b;
+        internal byte a;
         public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
         public static implicit operator Color(Color32 c) => new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
         public static implicit operator Color32(Color c) => new Color32(B(c.r), B(c.g), B(c.b), B(c.a));

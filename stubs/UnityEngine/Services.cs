@@ -27,7 +27,7 @@ namespace UnityEngine.Networking
         public byte[] data { get; internal set; } = new byte[0];
         public string text => System.Text.Encoding.UTF8.GetString(data);
         internal bool isDone { get; set; }
-        public void Dispose() { }
+        void IDisposable.Dispose() { }
     }
 
     public class UnityWebRequest : IDisposable
@@ -66,7 +66,7 @@ namespace UnityEngine.Networking
             return op;
         }
         public AsyncOperation Send() => SendWebRequest();
-        public void Dispose() { }
+        void IDisposable.Dispose() { }
     }
 }
 

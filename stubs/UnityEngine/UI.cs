@@ -57,7 +57,6 @@ namespace UnityEngine.UI
 
     public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler
     {
-        protected enum SelectionState { Normal, Highlighted, Pressed }
         static readonly List<Selectable> selectables = new List<Selectable>();
         public static List<Selectable> allSelectables => selectables;
 
@@ -65,7 +64,6 @@ namespace UnityEngine.UI
         public bool interactable { get => isInteractable; set { isInteractable = value; OnInteractableChanged(); } }
         internal virtual void OnInteractableChanged() { }
         public Navigation navigation { get; set; } = Navigation.defaultNavigation;
-        protected SelectionState currentSelectionState { get; private set; }
 
         protected override void OnEnable() { selectables.Add(this); }
         protected override void OnDisable() { selectables.Remove(this); }
@@ -79,11 +77,10 @@ namespace UnityEngine.UI
         public virtual void Select() => EventSystem.current?.SetSelectedGameObject(gameObject);
         public Selectable FindSelectableOnUp() => navigation.selectOnUp;
         public Selectable FindSelectableOnDown() => navigation.selectOnDown;
-        protected virtual void DoStateTransition(SelectionState state, bool instant) => currentSelectionState = state;
-        public virtual void OnPointerDown(PointerEventData eventData) => DoStateTransition(SelectionState.Pressed, false);
-        public virtual void OnPointerUp(PointerEventData eventData) { DoStateTransition(SelectionState.Normal, false); Input.PointerUp((int)eventData.button); }
-        public virtual void OnPointerEnter(PointerEventData eventData) => DoStateTransition(SelectionState.Highlighted, false);
-        public virtual void OnPointerExit(PointerEventData eventData) => DoStateTransition(SelectionState.Normal, false);
+        public virtual void OnPointerDown(PointerEventData eventData) { }
+        public virtual void OnPointerUp(PointerEventData eventData) => Input.PointerUp((int)eventData.button);
+        public virtual void OnPointerEnter(PointerEventData eventData) { }
+        public virtual void OnPointerExit(PointerEventData eventData) { }
     }
 
     public class Button : Selectable, IPointerClickHandler

@@ -150,13 +150,13 @@ namespace Thrift.Protocol
             return ReadByte() == 1;
         }
 
-        public override sbyte ReadByte()
+        internal override sbyte ReadByte()
         {
             Transport.ReadAll(buffer, 0, 1);
             return (sbyte)buffer[0];
         }
 
-        public override short ReadI16()
+        internal override short ReadI16()
         {
             return (short)ReadBigEndian(2);
         }

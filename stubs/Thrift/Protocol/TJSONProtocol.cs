@@ -236,8 +236,8 @@ namespace Thrift.Protocol
         }
 
         public override bool ReadBool() { return Next().GetValue<bool>(); }
-        public override sbyte ReadByte() { return Next().GetValue<sbyte>(); }
-        public override short ReadI16() { return Next().GetValue<short>(); }
+        internal override sbyte ReadByte() { return Next().GetValue<sbyte>(); }
+        internal override short ReadI16() { return Next().GetValue<short>(); }
         public override int ReadI32() { return Next().GetValue<int>(); }
         public override long ReadI64() { return Next().GetValue<long>(); }
         public override double ReadDouble() { return Next().GetValue<double>(); }

@@ -40,8 +40,8 @@ namespace Thrift.Protocol
         public abstract TSet ReadSetBegin();
         public abstract void ReadSetEnd();
         public abstract bool ReadBool();
-        public abstract sbyte ReadByte();
-        public abstract short ReadI16();
+        internal abstract sbyte ReadByte();
+        internal abstract short ReadI16();
         public abstract int ReadI32();
         public abstract long ReadI64();
         public abstract double ReadDouble();
