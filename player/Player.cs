@@ -42,6 +42,9 @@ namespace Player
             typeof(Common.IngameMenu.ViewControllers.IngameTutorialController), typeof(Cyrevio.Unity.Components.CyrevioGameComponent),
             typeof(Cyrevio.Unity.Components.TimedAIPlayer), typeof(Cyrevio.Unity.Components.TurnTimer),
             typeof(Common.Unity.UI.IngameHudController), typeof(Cyrevio.Unity.UI.Buttons.CyrevioInTurnButtonGroup), typeof(Cyrevio.Unity.UI.Buttons.CyrevioConfirmButtonGroup),
+            typeof(Common.Unity.CameraController), typeof(Common.Unity.UI.IngameOptions), typeof(Common.IngameMenu.IngameOptions.IngameOptionsButton),
+            typeof(Common.Unity.UI.SocialLog.SocialLog), typeof(ChatCheatingComponent), typeof(Common.IngameMenu.Handlers.UserQuitsGameHandler),
+            typeof(Cyrevio.Unity.Components.TradePreferencesController),
         };
         public static readonly Type[] RivalsIngameScripts =
         {
@@ -65,6 +68,19 @@ namespace Player
         // (the part alone where there is no file): the path and type the code loads the prefab by, and the part
         static readonly (string path, Type asked, Type part)[] PrefabData =
         {
+            // the Cyrevio ingame screens: the select-player buttons; the in-game options (its parts first, then the scoreboard's
+            // entry prefab and the almanac text panel's values); the result screens' karma stars; the scoreboard entry
+            ("SelectPlayer", typeof(Cyrevio.IngameMenu.Screens.SelectPlayerScreen), typeof(Cyrevio.IngameMenu.Screens.SelectPlayerReferences)),
+            ("IngameOptions", typeof(Common.IngameMenu.IngameOptions.IngameOptionsScreen), typeof(Common.IngameMenu.IngameOptions.IngameOptionsReferences)),
+            ("IngameOptions", typeof(Common.IngameMenu.IngameOptions.IngameOptionsScreen), typeof(Common.IngameMenu.IngameOptions.ScoreBoardPanel)),
+            ("IngameOptions", typeof(Common.IngameMenu.IngameOptions.IngameOptionsScreen), typeof(GameHub.Screens.AlmanacTextPanel)),
+            ("WinGameVictory", typeof(Common.IngameMenu.Screens.ResultScreenBase), typeof(Common.IngameMenu.Screens.ResultReferences)),
+            ("WinGameDefeat", typeof(Common.IngameMenu.Screens.ResultScreenBase), typeof(Common.IngameMenu.Screens.ResultReferences)),
+            ("ScoreBoardEntry", typeof(GameObject), typeof(Common.IngameMenu.Screens.ScoreBoardEntryReferences)),
+            // the loading screens into a game: the hints, the versus screen's layouts and its player frame
+            ("LoadingScreen", typeof(Common.Screens.LoadingScreen), typeof(Common.Screens.LoadingScreen)),
+            ("VersusScreen", typeof(GameHub.Screens.VersusScreen), typeof(GameHub.Screens.VersusReferences)),
+            ("VersusFrame", typeof(GameObject), typeof(GameHub.Screens.VsPlayerPanel)), ("VersusFrame", typeof(GameObject), typeof(GameHub.Misc.KarmaPanel)),
         };
         static bool prefabsFilled;
 
@@ -74,9 +90,11 @@ namespace Player
             if (!prefabsFilled)
                 foreach (var (path, asked, part) in PrefabData)
                 {
-                    var asset = (Component)Resources.Load(path, asked);
+                    var asset = Resources.Load(path, asked);
                     var data = "prefabs/" + path + "/" + part.Name;
-                    var component = asset.gameObject.GetComponentInChildren(part, true);
+                    // a prefab the code takes as a GameObject: the first part listed is its root's own script, the others are below it
+                    var component = asset is GameObject prefab && prefab.GetComponents<Component>().Length == 1 ? prefab.GetComponent(part)
+                        : (asset as GameObject ?? ((Component)asset).gameObject).GetComponentInChildren(part, true);
                     if (Resources.Load<TextAsset>(data) != null) Fill(component, data);
                 }
             prefabsFilled = true;

@@ -33,55 +33,39 @@ namespace Program.Tests
     /// board on top of a game's state and actions, the turn button.</summary>
     public class CyrevioClientTests
     {
-        // Jobs 3, 4 and 5: a game against the computer set up from the menu. The player signs in, the menu leaves its choices
-        // in the game information (MetaTutorialHelper.StartSingleplayerGame, as the options states leave them), GameRoot loads
-        // the ingame scene and calls CyrevioGameComponent.StartLogic; the human seat plays through the player controller what
-        // its UI would, the computer seats play theirs, and the game reaches its winner, the result state and the statistics.
+        // Jobs 3, 4 and 5: a game against the computer chosen in the menu. The player signs in (an account that owns the
+        // expansion), picks single player in the mode select, the scenario in the scenario select and starts it from the
+        // options; GameRoot loads the ingame scene and calls CyrevioGameComponent.StartLogic; the human seat plays through
+        // the player controller what its UI would, the computer seats play theirs, and the game reaches its winner, the
+        // result screen and, through its button, the statistics state with the statistics of the game.
         [Theory]
-        [InlineData(ExpansionsEnum.CyrevioBaseGame, "firstisland", "cyrevioScenarios", GameHubMenuStates.CyrevioLoadIngame, 10)]
-        [InlineData(ExpansionsEnum.CyrevioCitiesAndKnights, "cakfirstisland", "cakScenarios", GameHubMenuStates.CakLoadIngame, 13)]
-        [InlineData(ExpansionsEnum.CyrevioSeafarer, "SfHeadingForNewShores3Players", "seafarerScenarios", GameHubMenuStates.SeafarerLoadIngame, 12)]
-        public void AGameAgainstTheComputerStartedFromTheMenuRunsToItsResult(ExpansionsEnum expansion, string scenario, string catalog, GameHubMenuStates load, int victoryPoints)
+        [InlineData(ExpansionsEnum.CyrevioBaseGame, "Cyrevio")]
+        [InlineData(ExpansionsEnum.CyrevioCitiesAndKnights, "Cak")]
+        [InlineData(ExpansionsEnum.CyrevioSeafarer, "Seafarer")]
+        public void AGameAgainstTheComputerStartedFromTheMenuRunsToItsResult(ExpansionsEnum expansion, string mode)
         {
-            TestRun.FreshInstall();
-            StandIn.Reset();
-            GameRoot root = Player.FirstScene.Build();
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
-            var login = ScreenManager.Instance.GetScreen<LoginScreen>("Login").screenInstance.GetComponentInChildren<LoginReferences>();
-            login.emailInput.text = "ann@example.org";
-            login.passwordInput.text = "secret1";
-            login.loginButton.onClick.Invoke();
-            var transition = Object.FindObjectOfType<UnityGameBase.Core.SceneTransition>();
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main" && !transition.IsLoading, 600));
-
-            // the scene's and prefabs' data: the scenario catalog, the computer players, the select-player screen's buttons
-            var setup = new ScenarioSetup { ScenarioName = scenario };
-            SceneData.Set(setup, "defaultVictoryPoints", victoryPoints);
-            SceneData.Set(ScenarioSetupCollection.Instance, catalog, new[] { setup });
-            var ais = new[] { "Vincent", "Lin" }.Select(name => new PlayerDetails { Id = name, Name = name, GuildName = "", IsAi = true, AiDifficulty = AIDifficulty.Normal, AvatarData = Common.AvatarSetup.PlayerAvatar.CreateEmpty() }).ToList();
-            SceneData.Set(PlayerCollection.Instance, "aiPlayerCollection", new AiPlayerCollection { AiPlayerTemplates = ais });
-            var select = ScreenManager.Instance.GetScreen<SelectPlayerScreen>("SelectPlayer").screenInstance.GetComponentInChildren<SelectPlayerReferences>();
-            select.playerButtons = Enumerable.Range(0, 3).Select(i => Object.Instantiate(Resources.Load<SelectPlayerButton>("SelectPlayerButton"), select.transform)).ToArray();
-
-            Common.Metatutorial.MetaTutorialHelper.StartSingleplayerGame(expansion, setup, load, ais);
-            Assert.True(StandIn.RunUntil(() => CyrevioGameComponent.Instance != null, 2000));
-            var seat = new HumanSeat(UnityPlayerController.Instance, root, select);
+            GameRoot root = Menu.SignedIn(expansion);
+            var setup = Menu.StartSingleplayer(root, mode);
+            var seat = new HumanSeat(UnityPlayerController.Instance, root);
             var server = CyrevioGameComponent.Instance.CyrevioServer;
             bool finished = StandIn.RunUntil(() => server.gameLogic != null && server.gameLogic.GameFinished, 60000);
             UnityPlayerController.Instance.RemoveSubscriptions(seat);
 
             Assert.True(finished);
-            Assert.Equal(victoryPoints, server.gameLogic.GameState.CyrevioGameState.StaticState.VictoryPoints);
+            Assert.Equal(setup.DefaultVictoryPoints, server.gameLogic.GameState.CyrevioGameState.StaticState.VictoryPoints);
             Assert.Single(WinRule.GetWinners(server.gameLogic.GameState));
             Assert.True(seat.Built > 3 && seat.Rolled > 3 && seat.Ended > 3);
 
-            // the result state of the local player's victory or defeat, with the statistics of the game
+            // the result screen of the local player's victory or defeat, and its button opens the statistics of the game
             bool won = WinRule.GetWinners(server.gameLogic.GameState).Contains(0);
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == (won ? "WinGameVictory" : "WinGameDefeat"), 600), root.GetActiveMenuState());
+            var result = ScreenManager.Instance.GetScreen<Common.IngameMenu.Screens.ResultScreenBase>(won ? "WinGameVictory" : "WinGameDefeat");
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == result.name && result.IsVisible, 600), root.GetActiveMenuState());
+            Menu.Click(result.Refs.statisticButton);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "ResultStatistics", 600), root.GetActiveMenuState());
             var statistics = Common.Net.PlayerStatistics.PlayerStatistics.CurrentPlayerStatistics;
-            Assert.Equal(3, statistics.Count);
+            Assert.Equal(server.gameLogic.GameState.CommonPlayerStates.Count, statistics.Count);
             Assert.Equal(WinRule.GetWinners(server.gameLogic.GameState).Single(), statistics[0].index);
-            Assert.True(statistics[0].rank == 1 && statistics[0].victoryPoints >= victoryPoints && statistics[2].rank > 1);
+            Assert.True(statistics[0].rank == 1 && statistics[0].victoryPoints >= setup.DefaultVictoryPoints && statistics[2].rank > 1);
             StandIn.Reset();
         }
 
@@ -583,6 +567,64 @@ namespace Program.Tests
             }
         }
     }
+    /// <summary>The program from its start as a new user goes through its menu.</summary>
+    static class Menu
+    {
+        // the program started on a fresh install, signed in on the login screen, in the main menu: an account that owns the expansion
+        public static GameRoot SignedIn(ExpansionsEnum expansion)
+        {
+            TestRun.FreshInstall();
+            StandIn.Reset();
+            // the almanac the service sent before, kept on this machine
+            bool saved = false;
+            Common.GameLogic.Model.CommonCyrevioSerializer.SaveAlmanac(new Common.PlayerAccount.Almanac.Almanac(Common.PlayerAccount.Almanac.Category.CreateFromJson(GameSparks.Core.GSObject.FromJson(
+                "{\"almanac\":[{\"category\":\"Scenarios\",\"entries\":[" + string.Join(",", new[] { "firstisland", "cakfirstisland", "SfHeadingForNewShores3Players" }.Select(name =>
+                "{\"id\":\"almanac_" + name + "\",\"headline\":\"" + name + "\",\"content\":\"\"}")) + "]}]}")), 1), ok => saved = ok);
+            Assert.True(StandIn.RunUntil(() => saved, 60));
+            StandIn.Reset();
+            GameRoot root = Player.FirstScene.Build();
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
+            var login = ScreenManager.Instance.GetScreen<LoginScreen>("Login").screenInstance.GetComponentInChildren<LoginReferences>();
+            login.emailInput.text = "ann@example.org";
+            login.passwordInput.text = "secret1";
+            login.loginButton.onClick.Invoke();
+            var transition = Object.FindObjectOfType<UnityGameBase.Core.SceneTransition>();
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main" && !transition.IsLoading, 600));
+            CommonNetworking.Instance.LocalPlayer.Details.ExpansionsFlags = (long)expansion;
+
+            // the computer players, which come from the online service
+            PlayerCollection.Instance.OnAiPlayerDetailsDownloaded(PlayerDetails.CreateListOfPlayerDetailsFromScriptData(GameSparks.Core.GSObject.FromJson("{\"playerDetails\":[" +
+                string.Join(",", new[] { "Vincent", "Lin", "Jean" }.Select(name => "{\"userId\":\"" + name + "\",\"displayName\":\"" + name + "\",\"isAi\":true,\"difficulty\":1}")) + "]}")));
+            return root;
+        }
+
+        // a click as the EventSystem runs it: an exception in a listener is logged and the frame goes on (the menu's screens
+        // whose prefab data is not shipped throw where they read it: the players panel has one slot, not one a seat)
+        public static void Click(Button button)
+        {
+            try { button.onClick.Invoke(); }
+            catch (System.Exception e) { Debug.LogException(e); }
+        }
+
+        // single player in the mode select of the game (Cyrevio, Cak, Seafarer), the catalog's first scenario in its scenario
+        // select, started with the options it offers; the ingame scene's game has started
+        public static ScenarioSetup StartSingleplayer(GameRoot root, string mode)
+        {
+            root.SetActiveMenuState(mode + "ModeSelect");
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == mode + "ModeSelect", 300));
+            Click(ScreenManager.Instance.GetScreen<CommonModeSelectScreen>("CommonModeSelect").screenInstance.GetComponentInChildren<CommonModeSelectReferences>().singleplayerButton.button);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == mode + "ScenarioSelect", 300));
+            var select = ScreenManager.Instance.GetScreen<CommonScenarioSelectScreen>("CommonScenarioSelect");
+            select.GetAllEntries()[0].gameObject.GetComponentInChildren<Toggle>().isOn = true;
+            var start = select.screenInstance.GetComponentInChildren<CommonScenarioSelectReferences>().scenarioRightPanel;
+            Click((Button)start.GetType().GetField("startButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(start));
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == mode + "SingleplayerOptions", 300));
+            Click(ScreenManager.Instance.GetScreen<CommonSingleplayerOptionsScreen>("CommonSingleplayerOptions").screenInstance.GetComponentInChildren<BaseMatchReferences>().startButton);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioIngame" && CyrevioGameComponent.Instance != null, 2000), root.GetActiveMenuState());
+            return ScenarioSetupComponent.Instance.Scenario;
+        }
+    }
+
     /// <summary>The serialized fields a scene or a prefab would fill in.</summary>
     static class SceneData
     {
@@ -602,16 +644,14 @@ namespace Program.Tests
     {
         readonly UnityPlayerController ui;
         readonly GameRoot root;
-        readonly SelectPlayerReferences select;
         CyrevioAIPlayerController turnTimer;
         int tradedInTurn = -1;
         public int Built, Traded, Rolled, Ended;
 
-        public HumanSeat(UnityPlayerController ui, GameRoot root, SelectPlayerReferences select)
+        public HumanSeat(UnityPlayerController ui, GameRoot root)
         {
             this.ui = ui;
             this.root = root;
-            this.select = select;
             ui.WhenAnyActionAvailable(this, OnActions);
         }
 
@@ -623,6 +663,7 @@ namespace Program.Tests
             if ((root.GetActiveMenuState() == "SelectRobPlayer" || root.GetActiveMenuState() == "SelectPlayer") 
                 && ScreenManager.Instance.GetScreen<SelectPlayerScreen>("SelectPlayer").IsVisible && actions.Any(a => a.CyrevioGameActionState.AsSelectAblePlayers != null))
             {
+                var select = ScreenManager.Instance.GetScreen<SelectPlayerScreen>("SelectPlayer").screenInstance.GetComponentInChildren<SelectPlayerReferences>();
                 select.playerButtons.First(b => b.gameObject.activeSelf && b.Button.interactable).Button.onClick.Invoke();
                 return;
             }
