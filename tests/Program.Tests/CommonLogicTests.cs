@@ -15,6 +15,7 @@ using Cyrevio.GameLogic.Model;
 using Cyrevio.Unity.Components;
 using Thrift.Utilities;
 using UnityEngine;
+using UnityGameBase.Core.XUI;
 using Xunit;
 
 namespace Program.Tests
@@ -23,45 +24,68 @@ namespace Program.Tests
     [Collection("StandIn")]
     public class CommonLogicTests
     {
-        // job 9: a running game saved on this machine (as ActionContext saves it after a context switch) loads back the same,
-        // the index lists it, and the single player game resumes from it through CommonGameComponent.LoadSavedGame to a winner
+        // job 9: a single player game chosen in the menu is quit from the in-game options after a few turns: it is saved on this
+        // machine and listed in the save index, the program goes back to the menu, and the scenario select's continue brings the
+        // game back in the state it was saved in; it plays on to a winner and leaves the index
         [Fact]
-        public void AGameSavedOnThisMachineResumesInTheSameStateAndPlaysOn()
+        public void AGameQuitFromTheOptionsIsContinuedInTheMenuInItsSavedStateAndPlaysOn()
         {
-            var game = SingleplayerGame.Create(ExpansionsEnum.CyrevioBaseGame, "firstisland", AIDifficulty.Normal);
-            game.StartIngame();
-            Assert.True(StandIn.RunUntil(() => game.Logic.GameState.CyrevioGameState.Match.TurnNumber >= 3, 20000));
-            game.Server.enabled = false;
-            StandIn.Frame();
-            StandIn.Frame();
-            var running = game.Logic.GameState;
+            GameRoot root = Menu.SignedIn(ExpansionsEnum.CyrevioBaseGame);
+            Menu.StartSingleplayer(root, "Cyrevio");
+            var seat = new HumanSeat(UnityPlayerController.Instance, root);
+            Assert.True(StandIn.RunUntil(() => CyrevioGameComponent.Instance.CyrevioServer.gameLogic.GameState.CyrevioGameState.Match.TurnNumber >= 3, 20000));
+            UnityPlayerController.Instance.RemoveSubscriptions(seat);
 
-            bool written = false;
+            // the in-game options' button, the quit panel's toggle, its quit button
+            var button = UnityEngine.Object.FindObjectOfType<Common.IngameMenu.IngameOptions.IngameOptionsButton>();
+            Menu.Click(Get<UnityGameBase.Core.XUI.Button>(button, "button"));
+            var options = ScreenManager.Instance.GetScreen<Common.IngameMenu.IngameOptions.IngameOptionsScreen>("IngameOptions");
+            var quit = options.screenInstance.GetComponentInChildren<Common.IngameMenu.IngameOptions.IngameOptionsReferences>().quitGamePanel;
+            quit.Toggle.isOn = true;
+            Assert.Equal(Common.IngameMenu.IngameOptions.OptionsState.QUITGAME, options.CurrentState);
+            Menu.Click(Get<UnityGameBase.Core.XUI.Button>(quit, "quitButton"));
+            var transition = UnityGameBase.Game.Instance.sceneTransition;
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main" && !transition.IsLoading, 2000), root.GetActiveMenuState());
+
             CommonGameState saved = null;
             SaveGames index = null;
-            CommonGameStateSerializer.SaveLocalGame(GameType.Cyrevio, running, ok => written = ok);
-            Assert.True(StandIn.RunUntil(() => written, 100));
-            StandIn.Frame();
-            CommonGameStateSerializer.LoadLocalGame(GameType.Cyrevio, running.Id, s => saved = s);
+            CommonGameStateSerializer.LoadLocalGame(GameType.Cyrevio, "firstisland", s => saved = s);
             CommonGameStateSerializer.LoadSaveGameIndex(i => index = i);
             Assert.True(StandIn.RunUntil(() => saved != null && index != null, 100));
-            Assert.Equal(Serializer.SaveAsText(running), Serializer.SaveAsText(saved));
-            // the game state copies and comes back from its text whole, as the game's own copies and saves take it
-            Assert.Equal(Serializer.SaveAsText(running), Serializer.SaveAsText(Serializer.Clone(running)));
-            Assert.Equal(Serializer.SaveAsText(running), Serializer.SaveAsText(Serializer.LoadAsText<CommonGameState>(Serializer.SaveAsText(running))));
-            Assert.Contains(index.SaveGameEntries, e => e.Id == running.Id);
+            Assert.Contains(index.SaveGameEntries, e => e.Id == "firstisland");
+            Assert.True(saved.CyrevioGameState.Match.TurnNumber >= 3);
 
-            game.Scenario.GameInfo.SaveGameToLoad = running.Id;
-            game.StartIngame();
-            Assert.Equal(saved.CyrevioGameState.Match.TurnNumber, game.Logic.GameState.CyrevioGameState.Match.TurnNumber);
-            Assert.True(StandIn.RunUntil(() => game.Logic.GameFinished, 60000));
+            // the scenario select's continue (the menu has read the account's details again: the account owns the base game)
+            CommonNetworking.Instance.LocalPlayer.Details.ExpansionsFlags = (long)ExpansionsEnum.CyrevioBaseGame;
+            root.SetActiveMenuState("CyrevioModeSelect");
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioModeSelect", 300));
+            Menu.Click(ScreenManager.Instance.GetScreen<GameHub.Screens.CommonModeSelectScreen>("CommonModeSelect").screenInstance.GetComponentInChildren<GameHub.Screens.CommonModeSelectReferences>().singleplayerButton.button);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioScenarioSelect", 300), root.GetActiveMenuState());
+            var select = ScreenManager.Instance.GetScreen<GameHub.Screens.CommonScenarioSelectScreen>("CommonScenarioSelect");
+            select.GetAllEntries()[0].gameObject.GetComponentInChildren<UnityGameBase.Core.XUI.Toggle>().isOn = true;
+            Menu.Click(Get<UnityGameBase.Core.XUI.Button>(select.screenInstance.GetComponentInChildren<GameHub.Screens.CommonScenarioSelectReferences>().scenarioRightPanel, "continueButton"));
+            Assert.True(StandIn.RunUntil(() => CyrevioGameComponent.Instance != null && CyrevioGameComponent.Instance.CyrevioServer.gameLogic != null, 2000), root.GetActiveMenuState());
+            var resumed = CyrevioGameComponent.Instance.CyrevioServer.gameLogic;
+            // the board, the players' hands and the turn as saved, in the same context (the game's own bookkeeping, the
+            // available actions' ids and hints and the play time, goes on from there)
+            Assert.Equal(Serializer.SaveAsText(saved.CyrevioGameState), Serializer.SaveAsText(resumed.GameState.CyrevioGameState));
+            Assert.Equal(saved.ContextState.CurrentContextId, resumed.GameState.ContextState.CurrentContextId);
 
-            bool removed = false;
-            CommonGameStateSerializer.RemoveLocalGame(GameType.Cyrevio, running.Id, ok => removed = ok);
+            // once won, the game leaves the save index
+            seat = new HumanSeat(UnityPlayerController.Instance, root);
+            Assert.True(StandIn.RunUntil(() => resumed.GameFinished, 60000));
+            UnityPlayerController.Instance.RemoveSubscriptions(seat);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState().StartsWith("WinGame"), 600));
+            index = null;
             CommonGameStateSerializer.LoadSaveGameIndex(i => index = i);
-            Assert.True(StandIn.RunUntil(() => removed, 100));
-            StandIn.Frame();
-            Assert.DoesNotContain(index.SaveGameEntries, e => e.Id == running.Id);
+            Assert.True(StandIn.RunUntil(() => index != null, 100));
+            Assert.DoesNotContain(index.SaveGameEntries, e => e.Id == "firstisland");
+            StandIn.Reset();
+        }
+
+        static T Get<T>(object target, string field)
+        {
+            return (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
         }
 
         [Fact]
