@@ -69,7 +69,8 @@ namespace Player
         static readonly (string path, Type asked, Type part)[] PrefabData =
         {
             // the Cyrevio ingame screens: the select-player buttons; the in-game options (its parts first, then the scoreboard's
-            // entry prefab and the almanac text panel's values); the result screens' karma stars; the scoreboard entry
+            // entry prefab and the almanac text panel's values); the result screens' karma stars; the scoreboard entry; the
+            // statistics screen's rows of the players and dice
             ("SelectPlayer", typeof(Cyrevio.IngameMenu.Screens.SelectPlayerScreen), typeof(Cyrevio.IngameMenu.Screens.SelectPlayerReferences)),
             ("IngameOptions", typeof(Common.IngameMenu.IngameOptions.IngameOptionsScreen), typeof(Common.IngameMenu.IngameOptions.IngameOptionsReferences)),
             ("IngameOptions", typeof(Common.IngameMenu.IngameOptions.IngameOptionsScreen), typeof(Common.IngameMenu.IngameOptions.ScoreBoardPanel)),
@@ -77,6 +78,7 @@ namespace Player
             ("WinGameVictory", typeof(Common.IngameMenu.Screens.ResultScreenBase), typeof(Common.IngameMenu.Screens.ResultReferences)),
             ("WinGameDefeat", typeof(Common.IngameMenu.Screens.ResultScreenBase), typeof(Common.IngameMenu.Screens.ResultReferences)),
             ("ScoreBoardEntry", typeof(GameObject), typeof(Common.IngameMenu.Screens.ScoreBoardEntryReferences)),
+            ("ResultStatistics", typeof(Common.IngameMenu.IngameOptions.ResultStatisticsScreen), typeof(Common.IngameMenu.IngameOptions.ResultStatisticsReferences)),
             // the loading screens into a game: the hints, the versus screen's layouts and its player frame
             ("LoadingScreen", typeof(Common.Screens.LoadingScreen), typeof(Common.Screens.LoadingScreen)),
             ("VersusScreen", typeof(GameHub.Screens.VersusScreen), typeof(GameHub.Screens.VersusReferences)),

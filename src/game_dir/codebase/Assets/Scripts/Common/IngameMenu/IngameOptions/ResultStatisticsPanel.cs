@@ -1,31 +1,31 @@
-using System;
 using System.Collections.Generic;
 using Common.GameLogic.Controllers;
 using Common.Net.PlayerStatistics;
+using UnityEngine;
+using UnityGameBase.Core.XUI;
 
 namespace Common.IngameMenu.IngameOptions
 {
-	/// <summary>The result statistics on the mobile in-game options: the statistics screen's content, shown once its statistics are set.
-	/// The options hide it each time they show, before a game has any statistics too: it has nothing shown to take down then.</summary>
-	public class ResultStatisticsPanel : ResultStatisticsScreen
+	/// <summary>The result statistics on the mobile in-game options: the statistics screen, shown once its statistics are set and
+	/// hidden with the options (which hide it each time they show, before a game has any statistics too).</summary>
+	public class ResultStatisticsPanel : MonoBehaviour
 	{
-		public new void SetupStatistics(ServerStatistics server, DelayedControllerEvent delayed, List<PlayerStatistics> stats)
+		static ResultStatisticsScreen StatisticsScreen
 		{
-			base.SetupStatistics(server, delayed, stats);
-			if (!IsVisible)
-				Show();
+			get { return ScreenManager.Instance.GetScreen<ResultStatisticsScreen>("ResultStatistics"); }
 		}
 
-		public override void Hide(Action onDone = null)
+		public void SetupStatistics(ServerStatistics server, DelayedControllerEvent delayed, List<PlayerStatistics> stats)
 		{
-			if (IsVisible)
-				base.Hide(onDone);
-			else
-			{
-				screenInstance.SetActive(false);
-				if (onDone != null)
-					onDone();
-			}
+			StatisticsScreen.SetupStatistics(server, delayed, stats);
+			if (!StatisticsScreen.IsVisible)
+				StatisticsScreen.Show();
+		}
+
+		public void Hide()
+		{
+			if (StatisticsScreen.IsVisible)
+				StatisticsScreen.Hide();
 		}
 	}
 }
