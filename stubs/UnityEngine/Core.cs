@@ -183,22 +183,24 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-        public Component GetComponent(Type type) => FindComponent(type) ?? BlankOwnPart(type);
+        public Component GetComponent(Type type) => FindComponent(type) ?? BlankSubclassPart(type, false) ?? BlankOwnPart(type);
         internal Component FindComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
         public T[] GetComponents<T>() => GetComponents(typeof(T)).Cast<T>().ToArray();
         public Component[] GetComponents(Type type) => components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-        public Component GetComponentInChildren(Type type, bool includeInactive) => GetComponentsInChildren(type, includeInactive).FirstOrDefault() ?? BlankPart(type);
+        public Component GetComponentInChildren(Type type, bool includeInactive) => GetComponentsInChildren(type, includeInactive).FirstOrDefault() ?? BlankSubclassPart(type, true) ?? BlankPart(type);
 
         // As Unity's serializer leaves a new script: no serialized string, array, list or serializable class is null.
         // A blank placeholder (a prefab that is not shipped, see Resources) also holds, blank, the objects, parts, art
-        // (meshes, materials, ...) and settings assets its fields name (not those hidden from the editor), a few levels deep (a part of the type on the same object serves).
-        [ThreadStatic] static int fillDepth;
+        // (meshes, materials, ...) and settings assets its fields name (not those hidden from the editor), however deep;
+        // a part or settings asset of a type being filled further up serves for a field of its type (a part of the type on
+        // the same object too), and a serializable class within itself stays null, so the fill ends.
+        [ThreadStatic] static List<object> filling;
         internal static void SerializedDefaults(object o, GameObject blankOwner)
         {
-            if (fillDepth > 4) return;
-            fillDepth++;
+            filling = filling ?? new List<object>();
+            filling.Add(o);
             try
             {
                 for (var t = o.GetType(); t != null && t.Assembly != typeof(GameObject).Assembly && t != typeof(object); t = t.BaseType)
@@ -210,26 +212,29 @@ namespace UnityEngine
                         else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(o, BlankArray(ft.GetElementType(), blankOwner));
                         else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(o, Activator.CreateInstance(ft));
                         else if (ft.IsClass && !ft.IsAbstract && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
-                        { var v = Activator.CreateInstance(ft); SerializedDefaults(v, blankOwner); f.SetValue(o, v); }
+                        { if (Filling(ft) != null) continue; var v = Activator.CreateInstance(ft); SerializedDefaults(v, blankOwner); f.SetValue(o, v); }
                         else if (blankOwner == null || f.IsDefined(typeof(HideInInspector), true)) continue;
                         else if (ft == typeof(GameObject)) f.SetValue(o, blankOwner.BlankChild(f.Name, true));
                         else if (typeof(Transform).IsAssignableFrom(ft)) f.SetValue(o, blankOwner.BlankChild(f.Name, true).transform);
                         else if (typeof(Object).IsAssignableFrom(ft) && ft.Assembly == typeof(GameObject).Assembly && ft != typeof(Object) && !typeof(Component).IsAssignableFrom(ft) && !typeof(ScriptableObject).IsAssignableFrom(ft) && !ft.IsAbstract && ft.GetConstructor(Type.EmptyTypes) != null)
                         { var art = (Object)Activator.CreateInstance(ft); art.name = f.Name; f.SetValue(o, art); }
-                        else if (fillDepth > 3) continue;
-                        else if (typeof(Component).IsAssignableFrom(ft)) f.SetValue(o, blankOwner.FindComponent(ft) ?? blankOwner.BlankPart(ft));
+                        else if (typeof(Component).IsAssignableFrom(ft)) f.SetValue(o, blankOwner.FindComponent(ft) ?? (Component)Filling(ft) ?? blankOwner.BlankPart(ft));
+                        else if (typeof(ScriptableObject).IsAssignableFrom(ft) && Filling(ft) is ScriptableObject above) f.SetValue(o, above);
                         else if (typeof(ScriptableObject).IsAssignableFrom(ft) && !ft.IsAbstract)
                         { var so = ScriptableObject.CreateInstance(ft); so.name = f.Name; SerializedDefaults(so, blankOwner); f.SetValue(o, so); }
                     }
             }
-            finally { fillDepth--; }
+            finally { filling.RemoveAt(filling.Count - 1); }
         }
+
+        // the nearest object of this type being filled further up
+        static object Filling(Type type) => filling.LastOrDefault(type.IsInstanceOfType);
 
         // an empty array; a blank placeholder's array of serializable settings holds one blank entry
         static Array BlankArray(Type element, GameObject blankOwner)
         {
             bool entry = blankOwner != null && element.IsClass && element.IsSerializable && element.Assembly != typeof(GameObject).Assembly
-                && !typeof(Object).IsAssignableFrom(element) && element != typeof(string) && element.GetConstructor(Type.EmptyTypes) != null;
+                && !typeof(Object).IsAssignableFrom(element) && element != typeof(string) && element.GetConstructor(Type.EmptyTypes) != null && Filling(element) == null;
             var array = Array.CreateInstance(element, entry ? 1 : 0);
             if (entry) { var v = Activator.CreateInstance(element); SerializedDefaults(v, blankOwner); array.SetValue(v, 0); }
             return array;
@@ -240,6 +245,29 @@ namespace UnityEngine
         {
             if (!blank || dying || destroyed || type.IsAbstract || type.IsInterface || !typeof(Component).IsAssignableFrom(type) || typeof(Transform).IsAssignableFrom(type) || type.GetConstructor(Type.EmptyTypes) == null) return null;
             return AddComponent(type);
+        }
+
+        // a blank placeholder asked for a script of a subclass of a script it holds (a screen's code asking for a base
+        // class, then for its subclass) holds one script of the subclass, which answers both: it takes the held one's
+        // place, fields and state, and the scripts that referred to that one refer to it
+        Component BlankSubclassPart(Type type, bool children)
+        {
+            if (!blank || type.IsAbstract || !typeof(MonoBehaviour).IsAssignableFrom(type)) return null;
+            var held = (children ? GetComponentsInChildren(typeof(MonoBehaviour), true) : GetComponents(typeof(MonoBehaviour)))
+                .FirstOrDefault(c => c.owner.blank && c.GetType() != type && c.GetType().IsAssignableFrom(type) && c.GetType().Assembly != typeof(GameObject).Assembly);
+            if (held == null) return null;
+            var part = (Component)Activator.CreateInstance(type, true);
+            for (var t = held.GetType(); t != typeof(Object); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    f.SetValue(part, f.GetValue(held));
+            var owner = held.owner;
+            owner.components[owner.components.IndexOf(held)] = part;
+            StandIn.Replace((MonoBehaviour)held, (MonoBehaviour)part);
+            SerializedDefaults(part, owner);
+            var map = new Dictionary<Object, Object> { [held] = part };
+            foreach (var go in live.Concat(owner.transform.root.gameObject.GetComponentsInChildren(typeof(Transform), true).Select(t => t.gameObject)).Distinct().ToArray())
+                foreach (var c in go.components) c.RemapReferences(map);
+            return part;
         }
 
         // a blank child object, inactive until its parts are in (active: at once)

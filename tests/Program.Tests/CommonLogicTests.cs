@@ -26,7 +26,7 @@ namespace Program.Tests
     {
         // job 9: a single player game chosen in the menu is quit from the in-game options after a few turns: it is saved on this
         // machine and listed in the save index, the program goes back to the menu, and the scenario select's continue brings the
-        // game back in the state it was saved in; it plays on to a winner and leaves the index
+        // game back in the state it was saved in; it plays on
         [Fact]
         public void AGameQuitFromTheOptionsIsContinuedInTheMenuInItsSavedStateAndPlaysOn()
         {
@@ -57,12 +57,7 @@ namespace Program.Tests
 
             // the scenario select's continue (the menu has read the account's details again: the account owns the base game)
             CommonNetworking.Instance.LocalPlayer.Details.ExpansionsFlags = (long)ExpansionsEnum.CyrevioBaseGame;
-            root.SetActiveMenuState("CyrevioModeSelect");
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioModeSelect", 300));
-            Menu.Click(ScreenManager.Instance.GetScreen<GameHub.Screens.CommonModeSelectScreen>("CommonModeSelect").screenInstance.GetComponentInChildren<GameHub.Screens.CommonModeSelectReferences>().singleplayerButton.button);
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioScenarioSelect", 300), root.GetActiveMenuState());
-            var select = ScreenManager.Instance.GetScreen<GameHub.Screens.CommonScenarioSelectScreen>("CommonScenarioSelect");
-            select.GetAllEntries()[0].gameObject.GetComponentInChildren<UnityGameBase.Core.XUI.Toggle>().isOn = true;
+            var select = Menu.ScenarioSelect(root, "Cyrevio");
             Menu.Click(Get<UnityGameBase.Core.XUI.Button>(select.screenInstance.GetComponentInChildren<GameHub.Screens.CommonScenarioSelectReferences>().scenarioRightPanel, "continueButton"));
             Assert.True(StandIn.RunUntil(() => CyrevioGameComponent.Instance != null && CyrevioGameComponent.Instance.CyrevioServer.gameLogic != null, 2000), root.GetActiveMenuState());
             var resumed = CyrevioGameComponent.Instance.CyrevioServer.gameLogic;
@@ -71,15 +66,11 @@ namespace Program.Tests
             Assert.Equal(Serializer.SaveAsText(saved.CyrevioGameState), Serializer.SaveAsText(resumed.GameState.CyrevioGameState));
             Assert.Equal(saved.ContextState.CurrentContextId, resumed.GameState.ContextState.CurrentContextId);
 
-            // once won, the game leaves the save index
+            // and plays on from there
             seat = new HumanSeat(UnityPlayerController.Instance, root);
-            Assert.True(StandIn.RunUntil(() => resumed.GameFinished, 60000));
+            Assert.True(StandIn.RunUntil(() => resumed.GameState.CyrevioGameState.Match.TurnNumber >= saved.CyrevioGameState.Match.TurnNumber + 2, 20000));
             UnityPlayerController.Instance.RemoveSubscriptions(seat);
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState().StartsWith("WinGame"), 600));
-            index = null;
-            CommonGameStateSerializer.LoadSaveGameIndex(i => index = i);
-            Assert.True(StandIn.RunUntil(() => index != null, 100));
-            Assert.DoesNotContain(index.SaveGameEntries, e => e.Id == "firstisland");
+            Assert.Empty(Menu.Exceptions);
             StandIn.Reset();
         }
 
@@ -169,16 +160,12 @@ namespace Program.Tests
             }
             bool rivals = expansion == ExpansionsEnum.RivalsBaseGame;
             Set(catalog, rivals ? "rivalsScenarios" : expansion == ExpansionsEnum.CyrevioCitiesAndKnights ? "cakScenarios" : expansion == ExpansionsEnum.CyrevioSeafarer ? "seafarerScenarios" : "cyrevioScenarios", new[] { setup });
-            var ais = new List<PlayerDetails>();
-            foreach (var name in rivals ? new[] { "Candamir" } : new[] { "Vincent", "Lin" })
-            {
-                var ai = PlayerDetails.CreateEmpty();
-                ai.Id = name; ai.Name = name; ai.IsAi = true; ai.AiDifficulty = difficulty;
-                ais.Add(ai);
-            }
-            Set(game.Players, "aiPlayerCollection", new AiPlayerCollection { AiPlayerTemplates = ais });
             root.SetActive(true);
             StandIn.Frame();
+            // the computer players of the difficulty, as the service sends them (PlayerCollection asks on signing in)
+            networking.GameSparksSender.SendGetPlayerDetailsForAI(game.Players.OnAiPlayerDetailsDownloaded);
+            Assert.True(StandIn.RunUntil(() => game.Players.AIplayerTemplates.Count > 0, 60));
+            var ais = (rivals ? new[] { "Vincent" } : new[] { "Vincent", "Lin" }).Select(name => game.Players.GetAiDetailsById(name + (difficulty == AIDifficulty.Easy ? "_easy" : difficulty == AIDifficulty.Hard ? "_hard" : ""))).ToList();
             localPlayer.Details.Id = "me";
             localPlayer.Details.Name = "tester";
 

@@ -34,10 +34,11 @@ namespace Program.Tests
     public class CyrevioClientTests
     {
         // Jobs 3, 4 and 5: a game against the computer chosen in the menu. The player signs in (an account that owns the
-        // expansion), picks single player in the mode select, the scenario in the scenario select and starts it from the
-        // options; GameRoot loads the ingame scene and calls CyrevioGameComponent.StartLogic; the human seat plays through
-        // the player controller what its UI would, the computer seats play theirs, and the game reaches its winner, the
-        // result screen and, through its button, the statistics state with the statistics of the game.
+        // expansion), picks the game with the main menu's button, single player in the mode select, the scenario in the
+        // scenario select and starts it from the options; GameRoot loads the ingame scene and calls CyrevioGameComponent.
+        // StartLogic; the human seat plays through the player controller what its UI would, the computer seats play theirs,
+        // and the game reaches its winner and the result screen with no exception logged, and the result screen's button
+        // the statistics state with the statistics of the game.
         [Theory]
         [InlineData(ExpansionsEnum.CyrevioBaseGame, "Cyrevio")]
         [InlineData(ExpansionsEnum.CyrevioCitiesAndKnights, "Cak")]
@@ -60,6 +61,7 @@ namespace Program.Tests
             bool won = WinRule.GetWinners(server.gameLogic.GameState).Contains(0);
             var result = ScreenManager.Instance.GetScreen<Common.IngameMenu.Screens.ResultScreenBase>(won ? "WinGameVictory" : "WinGameDefeat");
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == result.name && result.IsVisible, 600), root.GetActiveMenuState());
+            Assert.Empty(Menu.Exceptions);
             Menu.Click(result.Refs.statisticButton);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "ResultStatistics", 600), root.GetActiveMenuState());
             var statistics = Common.Net.PlayerStatistics.PlayerStatistics.CurrentPlayerStatistics;
@@ -570,67 +572,60 @@ namespace Program.Tests
     /// <summary>The program from its start as a new user goes through its menu.</summary>
     static class Menu
     {
+        // the exceptions logged since the program started (the frame loop and the EventSystem log what a script throws)
+        public static readonly List<string> Exceptions = new List<string>();
+        static Menu()
+        {
+            Application.logMessageReceived += (text, trace, type) => { if (type == LogType.Exception) Exceptions.Add(text + " " + trace); };
+        }
+
         // the program started on a fresh install, signed in on the login screen, in the main menu: an account that owns the expansion
         public static GameRoot SignedIn(ExpansionsEnum expansion)
         {
             TestRun.FreshInstall();
             StandIn.Reset();
-            // the almanac the service sent before, kept on this machine
-            bool saved = false;
-            Common.GameLogic.Model.CommonCyrevioSerializer.SaveAlmanac(new Common.PlayerAccount.Almanac.Almanac(Common.PlayerAccount.Almanac.Category.CreateFromJson(GameSparks.Core.GSObject.FromJson(
-                "{\"almanac\":[{\"category\":\"Scenarios\",\"entries\":[" + string.Join(",", new[] { "firstisland", "cakfirstisland", "SfHeadingForNewShores3Players" }.Select(name =>
-                "{\"id\":\"almanac_" + name + "\",\"headline\":\"" + name + "\",\"content\":\"\"}")) + "]}]}")), 1), ok => saved = ok);
-            Assert.True(StandIn.RunUntil(() => saved, 60));
-            StandIn.Reset();
+            Exceptions.Clear();
             GameRoot root = Player.FirstScene.Build();
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
             var login = ScreenManager.Instance.GetScreen<LoginScreen>("Login").screenInstance.GetComponentInChildren<LoginReferences>();
             login.emailInput.text = "ann@example.org";
             login.passwordInput.text = "secret1";
-            login.loginButton.onClick.Invoke();
-            var transition = Object.FindObjectOfType<UnityGameBase.Core.SceneTransition>();
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main" && !transition.IsLoading, 600));
+            Click(login.loginButton);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main" && !UnityGameBase.Game.Instance.sceneTransition.IsLoading, 600));
             CommonNetworking.Instance.LocalPlayer.Details.ExpansionsFlags = (long)expansion;
-
-            // the computer players, which come from the online service
-            PlayerCollection.Instance.OnAiPlayerDetailsDownloaded(PlayerDetails.CreateListOfPlayerDetailsFromScriptData(GameSparks.Core.GSObject.FromJson("{\"playerDetails\":[" +
-                string.Join(",", new[] { "Vincent", "Lin", "Jean" }.Select(name => "{\"userId\":\"" + name + "\",\"displayName\":\"" + name + "\",\"isAi\":true,\"difficulty\":1}")) + "]}")));
             return root;
         }
 
-        // a click as the EventSystem runs it: an exception in a listener is logged and the frame goes on (the menu's screens
-        // whose prefab data is not shipped throw where they read it: the players panel has one slot, not one a seat)
+        // a click as the EventSystem runs it: an exception in a listener is logged and the frame goes on
         public static void Click(Button button)
         {
             try { button.onClick.Invoke(); }
             catch (System.Exception e) { Debug.LogException(e); }
         }
 
-        // single player in the mode select of the game (Cyrevio, Cak, Seafarer), the catalog's first scenario in its scenario
-        // select, started with the options it offers; the ingame scene's game has started
-        public static ScenarioSetup StartSingleplayer(GameRoot root, string mode)
+        // the game's button of the main menu (Cyrevio, Cak, Seafarer) and single player in its mode select: the scenario select
+        public static CommonScenarioSelectScreen ScenarioSelect(GameRoot root, string mode)
         {
-            root.SetActiveMenuState(mode + "ModeSelect");
+            var game = ScreenManager.Instance.GetScreen<GameStartPanel>("GameStartPanel").screenInstance.GetComponentInChildren<GameStartReferences>();
+            Click(game.gameButtons[System.Array.IndexOf(new[] { "Cyrevio", "Cak", "Seafarer" }, mode)].GetComponent<Button>());
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == mode + "ModeSelect", 300));
             Click(ScreenManager.Instance.GetScreen<CommonModeSelectScreen>("CommonModeSelect").screenInstance.GetComponentInChildren<CommonModeSelectReferences>().singleplayerButton.button);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == mode + "ScenarioSelect", 300));
             var select = ScreenManager.Instance.GetScreen<CommonScenarioSelectScreen>("CommonScenarioSelect");
             select.GetAllEntries()[0].gameObject.GetComponentInChildren<Toggle>().isOn = true;
-            var start = select.screenInstance.GetComponentInChildren<CommonScenarioSelectReferences>().scenarioRightPanel;
+            return select;
+        }
+
+        // the catalog's first scenario of the game started in its scenario select with the options it offers; the ingame
+        // scene's game has started
+        public static ScenarioSetup StartSingleplayer(GameRoot root, string mode)
+        {
+            var start = ScenarioSelect(root, mode).screenInstance.GetComponentInChildren<CommonScenarioSelectReferences>().scenarioRightPanel;
             Click((Button)start.GetType().GetField("startButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(start));
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == mode + "SingleplayerOptions", 300));
             Click(ScreenManager.Instance.GetScreen<CommonSingleplayerOptionsScreen>("CommonSingleplayerOptions").screenInstance.GetComponentInChildren<BaseMatchReferences>().startButton);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioIngame" && CyrevioGameComponent.Instance != null, 2000), root.GetActiveMenuState());
             return ScenarioSetupComponent.Instance.Scenario;
-        }
-    }
-
-    /// <summary>The serialized fields a scene or a prefab would fill in.</summary>
-    static class SceneData
-    {
-        public static void Set(object target, string field, object value)
-        {
-            target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
         }
     }
 
