@@ -106,7 +106,7 @@ namespace Player
                     var asset = Resources.Load(path, asked);
                     var data = "prefabs/" + path + "/" + part.Name;
                     // a prefab the code takes as a GameObject: the first part listed is its root's own script, the others are below it
-                    var component = asset is GameObject prefab && prefab.GetComponents<Component>().Length == 1 ? prefab.GetComponent(part)
+                    var component = asset is GameObject prefab && prefab.GetComponents(typeof(Component)).Length == 1 ? prefab.GetComponent(part)
                         : (asset as GameObject ?? ((Component)asset).gameObject).GetComponentInChildren(part, true);
                     if (Resources.Load<TextAsset>(data) != null) Fill(component, data);
                 }

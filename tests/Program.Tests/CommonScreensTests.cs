@@ -151,7 +151,7 @@ namespace Program.Tests
             login.deviceLoginButton.onClick.Invoke();
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main" && !UnityGameBase.Game.Instance.sceneTransition.IsLoading, 600));
             var shop = ScreenManager.Instance.GetScreen<ShopScreen>("ShopScreen");
-            var refs = shop.screenInstance.GetComponentInChildren<ShopReferences>(true);
+            var refs = shop.gameObject.GetComponentInChildren<ShopReferences>(true);
             System.Func<ProductUIEntry[]> products = () => refs.productsPanel.GetComponentsInChildren<ProductUIEntry>();
             System.Action<Component> choose = entry => ((Toggle)entry.GetType().GetField("toggle", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(entry)).isOn = true;
             System.Action open = () =>
@@ -218,7 +218,7 @@ namespace Program.Tests
             StandIn.Frame();
             var control = new GameObject("BuildButton").AddComponent<ToolTipComponent>();
             var screen = ScreenManager.Instance.GetScreen<ToolTipScreen>("ToolTipWithHeadlineAndArrow");
-            var refs = screen.screenInstance.GetComponentInChildren<ToolTipReferences>(true);
+            var refs = screen.gameObject.GetComponentInChildren<ToolTipReferences>(true);
 
             options.ShowTooltips = true;
             ToolTipController.Instance.ShowToolTip("Build a road", control);

@@ -133,11 +133,12 @@ namespace UnityGameBase.Core.XUI
     /// </summary>
     public abstract class BaseScreen : MonoBehaviour
     {
-        /// <summary>The screen's UI: the screen's own object and its children.</summary>
+        /// <summary>The screen's UI: the screen's own object and its children, there once the screen is first shown.</summary>
         public GameObject screenInstance
         {
-            get { return gameObject; }
+            get { return shown ? gameObject : null; }
         }
+        bool shown;
 
         public bool IsVisible { get; private set; }
 
@@ -148,6 +149,7 @@ namespace UnityGameBase.Core.XUI
         public virtual void Show(Action onDone = null)
         {
             IsVisible = true;
+            shown = true;
             screenInstance.SetActive(true);
             var transition = screenInstance.GetComponent<TransitionController>();
             if (transition != null)
@@ -159,6 +161,12 @@ namespace UnityGameBase.Core.XUI
         public virtual void Hide(Action onDone = null)
         {
             IsVisible = false;
+            if (!shown)
+            {
+                if (onDone != null)
+                    onDone();
+                return;
+            }
             var transition = screenInstance.GetComponent<TransitionController>();
             Action hidden = () =>
             {

@@ -187,7 +187,7 @@ namespace Common.IngameMenu.IngameOptions
             playerStats = stats;
             
             selectedPlayerIdx = playerStats.FindIndex(s => s.index == CommonNetworking.Instance.LocalPlayer.Details.Index);
-            if (refs != null)
+            if (screenInstance != null)
             {
                 Setup();
             }
