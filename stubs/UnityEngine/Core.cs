@@ -349,6 +349,8 @@ namespace UnityEngine
             if (activeInHierarchy) Deactivate();
             dying = true;
             foreach (Transform child in transform.ChildrenCopy()) child.gameObject.DestroyNow();
+            // each script's OnDestroy runs while the object still holds all its parts, as in Unity
+            foreach (var c in components.ToArray()) if (c is Behaviour b && !b.destroyed) b.BeforeDestroy();
             foreach (var c in components.ToArray()) if (!(c is Transform)) c.DestroyNow();
             var t = transform;
             t.parentInternal?.children.Remove(t);
@@ -469,7 +471,7 @@ namespace UnityEngine
         {
             if (destroyed) return;
             if (this is Transform) { if (!owner.dying) Object.DestroyImmediate(owner); return; }
-            if (this is Behaviour b) b.BeforeDestroy();
+            if (this is Behaviour b && !owner.dying) b.BeforeDestroy();
             owner.components.Remove(this);
             base.DestroyNow();
         }

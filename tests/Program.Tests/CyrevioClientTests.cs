@@ -38,7 +38,8 @@ namespace Program.Tests
         // scenario select and starts it from the options; GameRoot loads the ingame scene and calls CyrevioGameComponent.
         // StartLogic; the human seat plays through the player controller what its UI would, the computer seats play theirs,
         // and the game reaches its winner and the result screen with no exception logged, and the result screen's button
-        // the statistics state with the statistics of the game.
+        // the statistics state and screen with the statistics of the game, its players ranked in its rows; nothing logs an
+        // exception up to the restart either.
         [Theory]
         [InlineData(ExpansionsEnum.CyrevioBaseGame, "Cyrevio")]
         [InlineData(ExpansionsEnum.CyrevioCitiesAndKnights, "Cak")]
@@ -68,7 +69,16 @@ namespace Program.Tests
             Assert.Equal(server.gameLogic.GameState.CommonPlayerStates.Count, statistics.Count);
             Assert.Equal(WinRule.GetWinners(server.gameLogic.GameState).Single(), statistics[0].index);
             Assert.True(statistics[0].rank == 1 && statistics[0].victoryPoints >= setup.DefaultVictoryPoints && statistics[2].rank > 1);
+            // the statistics screen shows the ranked players in its rows
+            var statisticsScreen = ScreenManager.Instance.GetScreen<Common.IngameMenu.IngameOptions.ResultStatisticsScreen>("ResultStatistics");
+            Assert.True(StandIn.RunUntil(() => statisticsScreen.IsVisible, 300));
+            var ranks = statisticsScreen.refs.ranks;
+            Assert.Equal(statistics.Select(s => s.details.Name + " " + s.rank + " " + s.victoryPoints),
+                ranks.Take(statistics.Count).Select(r => r.rankListPlayerName.text + " " + r.rankNumber.text + " " + r.victoryPoints.text));
+            Assert.True(ranks.Take(statistics.Count).All(r => r.rankListPanel.activeSelf) && ranks.Skip(statistics.Count).All(r => !r.rankListPanel.activeSelf));
+            StandIn.RunUntil(() => false, 60);
             StandIn.Reset();
+            Assert.Empty(Menu.Exceptions);
         }
 
         // Jobs 3-5, the game log: the factory reads the shipped data file of the actions the log leaves out and writes an
