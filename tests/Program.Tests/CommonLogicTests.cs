@@ -24,9 +24,10 @@ namespace Program.Tests
     [Collection("StandIn")]
     public class CommonLogicTests
     {
-        // job 9: a single player game chosen in the menu is quit from the in-game options after a few turns: it is saved on this
-        // machine and listed in the save index, the program goes back to the menu, and the scenario select's continue brings the
-        // game back in the state it was saved in; it plays on
+        // job 9: a single player game chosen in the menu is quit from the in-game options after a few turns (where the options'
+        // almanac opens its text too): it is saved on this machine and listed in the save index, the program goes back to the
+        // menu, and the scenario select's continue brings the game back in the state it was saved in; it plays on to a winner
+        // and leaves the index
         [Fact]
         public void AGameQuitFromTheOptionsIsContinuedInTheMenuInItsSavedStateAndPlaysOn()
         {
@@ -36,11 +37,20 @@ namespace Program.Tests
             Assert.True(StandIn.RunUntil(() => CyrevioGameComponent.Instance.CyrevioServer.gameLogic.GameState.CyrevioGameState.Match.TurnNumber >= 3, 20000));
             UnityPlayerController.Instance.RemoveSubscriptions(seat);
 
-            // the in-game options' button, the quit panel's toggle, its quit button
+            // the in-game options' button; the almanac's toggle and a category of its contents: its entries' text
             var button = UnityEngine.Object.FindObjectOfType<Common.IngameMenu.IngameOptions.IngameOptionsButton>();
             Menu.Click(Get<UnityGameBase.Core.XUI.Button>(button, "button"));
             var options = ScreenManager.Instance.GetScreen<Common.IngameMenu.IngameOptions.IngameOptionsScreen>("IngameOptions");
-            var quit = options.screenInstance.GetComponentInChildren<Common.IngameMenu.IngameOptions.IngameOptionsReferences>().quitGamePanel;
+            var refs = options.screenInstance.GetComponentInChildren<Common.IngameMenu.IngameOptions.IngameOptionsReferences>();
+            refs.almanacPanel.Toggle.isOn = true;
+            Assert.Equal(Common.IngameMenu.IngameOptions.OptionsState.ALMANAC, options.CurrentState);
+            var category = refs.almanacPanel.GetComponentsInChildren<GameHub.Screens.AlmanacTableOfContentsEntry>().First();
+            StandIn.Frame();
+            Get<UnityGameBase.Core.XUI.Toggle>(category, "toggle").isOn = true;
+            var text = Assert.Single(refs.almanacPanel.GetComponentsInChildren<GameHub.Screens.AlmanacTextPanel>());
+            Assert.True(StandIn.RunUntil(() => text.IsShowing && category.Category.Entries.All(e => text.GetComponentsInChildren<GameHub.Screens.AlmanacTextEntry>().Any(t => t.Entry == e)), 300));
+            // the quit panel's toggle, its quit button
+            var quit = refs.quitGamePanel;
             quit.Toggle.isOn = true;
             Assert.Equal(Common.IngameMenu.IngameOptions.OptionsState.QUITGAME, options.CurrentState);
             Menu.Click(Get<UnityGameBase.Core.XUI.Button>(quit, "quitButton"));
@@ -66,10 +76,15 @@ namespace Program.Tests
             Assert.Equal(Serializer.SaveAsText(saved.CyrevioGameState), Serializer.SaveAsText(resumed.GameState.CyrevioGameState));
             Assert.Equal(saved.ContextState.CurrentContextId, resumed.GameState.ContextState.CurrentContextId);
 
-            // and plays on from there
+            // and plays on from there to a winner; once won, the game leaves the save index
             seat = new HumanSeat(UnityPlayerController.Instance, root);
-            Assert.True(StandIn.RunUntil(() => resumed.GameState.CyrevioGameState.Match.TurnNumber >= saved.CyrevioGameState.Match.TurnNumber + 2, 20000));
+            Assert.True(StandIn.RunUntil(() => resumed.GameFinished, 60000));
             UnityPlayerController.Instance.RemoveSubscriptions(seat);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState().StartsWith("WinGame"), 600), root.GetActiveMenuState());
+            index = null;
+            CommonGameStateSerializer.LoadSaveGameIndex(i => index = i);
+            Assert.True(StandIn.RunUntil(() => index != null, 100));
+            Assert.DoesNotContain(index.SaveGameEntries, e => e.Id == "firstisland");
             Assert.Empty(Menu.Exceptions);
             StandIn.Reset();
         }
