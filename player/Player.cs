@@ -46,6 +46,8 @@ namespace Player
             typeof(Common.Unity.CameraController), typeof(Common.Unity.UI.IngameOptions), typeof(Common.IngameMenu.IngameOptions.IngameOptionsButton),
             typeof(Common.Unity.UI.SocialLog.SocialLog), typeof(ChatCheatingComponent), typeof(Common.IngameMenu.Handlers.UserQuitsGameHandler),
             typeof(Cyrevio.Unity.Components.TradePreferencesController),
+            // the tutorial's arrow, which a quest page shows at the button the quest asks for
+            typeof(Common.IngameMenu.ViewControllers.TutorialArrow),
         };
         public static readonly Type[] RivalsIngameScripts =
         {
@@ -94,6 +96,8 @@ namespace Player
             ("WinGameDefeat", typeof(Common.IngameMenu.Screens.ResultScreenBase), typeof(Common.IngameMenu.Screens.ResultReferences)),
             ("ScoreBoardEntry", typeof(GameObject), typeof(Common.IngameMenu.Screens.ScoreBoardEntryReferences)),
             ("ResultStatistics", typeof(Common.IngameMenu.IngameOptions.ResultStatisticsScreen), typeof(Common.IngameMenu.IngameOptions.ResultStatisticsReferences)),
+            // the in-game tutorial screen: the quest panel's description text
+            ("IngameTutorialScreen", typeof(Common.IngameMenu.Screens.IngameTutorialScreen), typeof(Common.IngameMenu.Screens.IngameTutorialReferences)),
         };
         static bool prefabsFilled;
 

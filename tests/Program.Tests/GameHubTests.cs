@@ -335,8 +335,9 @@ namespace Program.Tests
         // select and in the tutorial select loads its game from scenarios/tutorials into the ingame scene, the local
         // player in the tutorial's seat 0, and plays the chapter that the scene's IngameTutorialController holds for it:
         // its first page with its hint, its next page, and the game going on as the pages ask (the player's first
-        // settlement and road, then the dice, which are the tutorial's) to the step that ends the chapter, which the
-        // tutorial select then shows as done; no exception on the way.
+        // settlement and road) to the quest that ends the chapter: the dice, which are the tutorial's, rolled with the
+        // turn button (its panel and hint, the arrow at the button); the tutorial select then shows the chapter as done;
+        // no exception on the way.
         [Theory]
         [InlineData(0, ExpansionsEnum.CyrevioBaseGame, Cyrevio.GameLogic.Model.CyrevioGameRuleId.TutorialBasis)]
         [InlineData(2, ExpansionsEnum.CyrevioSeafarer, Cyrevio.GameLogic.Model.CyrevioGameRuleId.TutorialSf)]
@@ -370,33 +371,48 @@ namespace Program.Tests
             screen.IngameRefs.hintButton.onClick.Invoke();
             Assert.Equal(new UnityGameBase.Core.Globalization.LString(pages[0].tutorialHints.texts[0]).ToString(), screen.IngameRefs.text.text);
 
+            // the quest that ends the chapter asks for the turn button, which the quest finds in the HUD's tutorial references
+            var quest = tutorial.ChapterList.Single(c => c.savegame == rule.ToString()).Tutorials.Last().pages.Last();
+            Assert.Equal(Common.Tutorials.TutorialAction.QUEST, quest.action);
+            var turnButton = Get<Common.Unity.UI.TutorialUiReferences>(Common.Unity.UI.IngameHudController.Instance, "refs").GetUiElement(quest.uiElement).GetComponentInChildren<UnityEngine.UI.Button>();
             var shown = new List<string>();
+            var quests = new List<string>();
             bool done = StandIn.RunUntil(() =>
             {
-                if (screen.IsVisible)
+                if (screen.IsVisible && screen.IngameRefs.okButton.interactable)
                 {
                     if (shown.LastOrDefault() != screen.IngameRefs.header.text)
                         shown.Add(screen.IngameRefs.header.text);
                     screen.IngameRefs.okButton.onClick.Invoke();
                 }
-                else if (offered != null)
+                else if (screen.IsVisible && offered != null)
                 {
-                    var move = offered.FirstOrDefault(a => a.CyrevioGameActionState.AsCandidates != null && a.CyrevioGameActionState.AsCandidates.ValidPositions.Count > 0)
-                        ?? offered.Single(a => a.CommonActionId.CyrevioActionId.ToString().EndsWith("RollDice"));
-                    var candidates = move.CyrevioGameActionState.AsCandidates;
-                    if (candidates != null)
-                    {
-                        candidates.SelectedPosition = candidates.ValidPositions[0];
-                        candidates.ValidPositions.Clear();
-                    }
+                    // the quest's panel with its hint, the arrow at the turn button, and the turn button clicked: its own
+                    // action (the start's HUD has no PlayerTurnButton) played as it plays it, then the quest's listener
+                    Assert.True(screen.IngameRefs.questPanel.activeSelf && Common.IngameMenu.ViewControllers.TutorialArrow.Instance.IsEnabled);
+                    quests.Add(screen.IngameRefs.questHeader.Key);
+                    screen.IngameRefs.hintButton.onClick.Invoke();
+                    quests.Add(screen.IngameRefs.text.text);
+                    screen.IngameRefs.hintButton.onClick.Invoke();
+                    ui.PlayAction(offered.Single(a => a.CommonActionId.CyrevioActionId.ToString().EndsWith("RollDice")));
                     offered = null;
-                    ui.PlayAction(move);
+                    Click(turnButton);
                 }
-                return rolled != null;
+                else if (!screen.IsVisible && offered != null && offered.Any(a => a.CyrevioGameActionState.AsCandidates != null && a.CyrevioGameActionState.AsCandidates.ValidPositions.Count > 0))
+                {
+                    var candidates = offered.First(a => a.CyrevioGameActionState.AsCandidates != null && a.CyrevioGameActionState.AsCandidates.ValidPositions.Count > 0);
+                    candidates.CyrevioGameActionState.AsCandidates.SelectedPosition = candidates.CyrevioGameActionState.AsCandidates.ValidPositions[0];
+                    candidates.CyrevioGameActionState.AsCandidates.ValidPositions.Clear();
+                    offered = null;
+                    ui.PlayAction(candidates);
+                }
+                return rolled != null && !screen.IsVisible;
             }, 1200);
 
             Assert.True(done);
             Assert.Equal(pages.Select(page => new UnityGameBase.Core.Globalization.LString(page.headerLoca).ToString()), shown);
+            Assert.Equal(new[] { quest.questHeader, new UnityGameBase.Core.Globalization.LString(quest.tutorialHints.texts[0]).ToString() }, quests);
+            Assert.False(Common.IngameMenu.ViewControllers.TutorialArrow.Instance.IsEnabled);
             Assert.Equal(tutorial.GetDiceValues(0), rolled.CyrevioGameActionState.AsBaseRollDice.DiceValues);
             Assert.True(Common.Tutorials.TriggeredTutorials.Instance.GetFinishedTutorialList(expansion)[0]);
             Assert.Empty(exceptions);
