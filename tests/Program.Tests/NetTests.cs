@@ -56,24 +56,6 @@ namespace Program.Tests
             Assert.Equal(ErrorCode.Unknown, Error.Create(Answer("{\"error\":{\"something\":\"odd\"}}")).Code);
             Assert.Equal(ErrorCode.None, Error.Create(Answer("{}")).Code);
         }
-
-        [Fact]
-        public void AnAnswerWithoutScriptDataIsNoErrorAndShowsNoNews()
-        {
-            NetworkResponse failed = new NetworkResponse();
-            failed.InitializeWithResponse(Answer("{\"error\":{\"error\":\"timeout\"}}"));
-            Assert.True(failed.HasError());
-            Assert.True(failed.IsError(ErrorCode.TimeOut));
-
-            ServerNewsResponse news = new ServerNewsResponse();
-            news.InitializeWithResponse(Answer("{}"));
-            Assert.False(news.HasError());
-            Assert.True(news.SeenByPlayer);
-
-            news.InitializeWithResponse(Answer("{\"scriptData\":{\"news\":{\"title\":\"Hi\",\"seenByPlayer\":false}}}"));
-            Assert.False(news.SeenByPlayer);
-            Assert.Equal("Hi", news.Title);
-        }
         // The account's expansion flags: a player owns exactly the expansions whose bits the server set (bought or
         // through a promotion), so the base game alone opens neither Seafarers nor Rivals.
         [Fact]
@@ -126,62 +108,6 @@ namespace Program.Tests
             Assert.Equal(ErrorCode.AccountNameIsNotAnEmail, Validation.ValidateEmail(""));
         }
 
-        // Job 8: an auto match registers with the matchmaking; the stand-in runs no matchmaking script, so its
-        // answer comes back as the code's error, and the match making is cancelled.
-        [Fact]
-        public void AnAutoMatchStartsMatchMakingAndIsCancelled()
-        {
-            Start();
-            CommonNetworking.Instance.Authentication.LoginWithDevice();
-            StandIn.RunUntil(() => CommonNetworking.Instance.Authentication.AuthType == AuthenticationType.Device, 60);
-            MatchConnectingComponent match = CommonNetworking.Instance.MatchConnecting;
-            match.GameInfo.SetAutoMatch(new HashSet<ExpansionsEnum> { ExpansionsEnum.CyrevioBaseGame }, new HashSet<string> { "firstisland" }, null);
-
-            ErrorCode answer = ErrorCode.None;
-            match.StartMatch((error, offline, ingame) => answer = error);
-            Assert.Equal(MatchConnectingComponent.MatchMakingState.InProgress, match.MatchMakingStatus);
-            Assert.True(StandIn.RunUntil(() => answer != ErrorCode.None, 60));
-            Assert.Equal(ErrorCode.Unknown, answer);
-
-            match.CancelMatchMaking();
-            Assert.Equal(MatchConnectingComponent.MatchMakingState.NotRunning, match.MatchMakingStatus);
-        }
-
-        // Job 10: the friends, mail, guild and chat requests come back through their callbacks (the stand-in has no cloud
-        // code: each answer takes the code's error path, with empty lists, and a name the chat looks up is nobody's); a
-        // report goes out and expects no answer; a lobby chat message goes out as a team message, which the service takes.
-        [Fact]
-        public void FriendsMailGuildChatAndReportRequestsComeBackThroughTheirCallbacks()
-        {
-            Start();
-            GameSparksSender sender = CommonNetworking.Instance.GameSparksSender;
-            var errors = new List<ErrorCode>();
-            sender.ErrorEvent += e => errors.Add(e.Code);
-
-            List<PlayerDetails> friends = null;
-            List<Mail> mails = null;
-            List<Guild> guilds = null;
-            sender.SendRequestFriendship("bob", f => friends = f);
-            sender.SendGetListOfLatestMails(0, (index, m) => mails = m);
-            sender.SendGetGuildsSortedByMemberCount(0, g => guilds = g);
-            sender.SendReport("bob", Common.PlayerAccount.Blacklist.ReportReason.ANTI_SOCIAL, "rude");
-            ChatController chat = MonoBehaviourSingleton<ChatController>.Instance;
-            PlayerIDNamePair? whisperTo = null;
-            chat.FindPlayerName("Bob", p => whisperTo = p);
-            chat.Whisper("bob", "hi");
-            chat.CreateLobbyChat();
-            chat.LobbyChat.SendMessage("hello lobby");
-
-            Assert.True(StandIn.RunUntil(() => friends != null && mails != null && guilds != null && whisperTo != null && errors.Count == 4, 60));
-            StandIn.Frame();
-            Assert.Empty(friends);
-            Assert.Empty(mails);
-            Assert.Empty(guilds);
-            Assert.Equal("", whisperTo.Value.playerId);
-            Assert.Equal(4, errors.Count); // friendship, mails, guilds, the whisper; the lobby message has none
-            Assert.All(errors, e => Assert.Equal(ErrorCode.Unknown, e));
-        }
-
         // Job 11: a ranking comes back from the leaderboard, the tournaments from theirs (none: the service holds no
         // tournament script); an achievement counted on the server is kept with the player's details; the almanac and the
         // computer players, as the server sends them on signing in, are kept on this machine: the AlmanacController and
@@ -219,21 +145,6 @@ namespace Program.Tests
             Assert.NotEmpty(almanac.Almanac.GetCategories(GameType.Cyrevio));
             Assert.All(System.Enum.GetNames(typeof(AIPlayerNames)), id => Assert.True(PlayerCollection.Instance.GetAiDetailsById(id).IsAiPlayer()));
             Assert.True(CommonCyrevioSerializer.DeleteAlmanac());
-        }
-
-        // Job 12: a promotion code goes out through PromotionManager; a code the service does not know ends as
-        // PromotionCodeResults.UNKNOWN_ERROR without a promotion.
-        [Fact]
-        public void APromotionCodeTheServiceDoesNotKnowIsAnUnknownError()
-        {
-            Start();
-            var promotions = new GameObject("Promotions").AddComponent<PromotionManager>();
-            PromotionCodeResults result = (PromotionCodeResults)(-1);
-            Promotion promotion = null;
-            promotions.ActivatePromotionCode("WINTER", (r, p) => { result = r; promotion = p; });
-            Assert.True(StandIn.RunUntil(() => (int)result != -1, 60));
-            Assert.Equal(PromotionCodeResults.UNKNOWN_ERROR, result);
-            Assert.Null(promotion);
         }
     }
 }

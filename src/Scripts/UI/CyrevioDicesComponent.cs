@@ -64,7 +64,7 @@ namespace Cyrevio.Unity.UI
         private void OnGameStart(DelayedControllerEvent delayedEvent)
         {
             UpdateDiceValues(delayedEvent.CyrevioGameState);
-            if (CyrevioGameUtils.IsCakOrCakSfExpansion(delayedEvent.CyrevioGameState.StaticState.RuleId))
+            if (delayedEvent.CyrevioGameState.StaticState.RuleId.IsCakOrCakSfExpansion())
             {
 				TintCakDice();
 				UnityPlayerController.Instance.WhenActionPlayed(CyrevioGameActionId.Base_Cheat.AsCyrevioId(), gameObject, OnRollDiceCaK);

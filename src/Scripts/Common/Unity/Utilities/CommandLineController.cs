@@ -73,7 +73,7 @@ namespace Common.Unity.Utilities
             ApplyArguments(System.Environment.GetCommandLineArgs());
         }
 
-        public void ApplyArguments(string[] args)
+        private void ApplyArguments(string[] args)
         {
             for (int i = 0; i + 1 < args.Length; i++)
             {

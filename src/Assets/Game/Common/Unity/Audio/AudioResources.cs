@@ -71,7 +71,7 @@ namespace Common.Unity.Audio
         static AudioSource effects;
         static AudioSource ambient;
 
-        public static FX? CurrentAmbient { get; private set; }
+        static FX? CurrentAmbient { get; set; }
 
         static float Volume
         {

@@ -152,7 +152,7 @@ namespace Cyrevio.Unity.Components
         {
             if (delayedEvent.CyrevioGameState != null)
             {
-                if (CyrevioGameUtils.IsCakOrCakSfExpansion(delayedEvent.CyrevioGameState.StaticState.RuleId))
+                if (delayedEvent.CyrevioGameState.StaticState.RuleId.IsCakOrCakSfExpansion())
                 {
                     ResourceCardFanInstance = cakResourceFanInstance;
                     EventCardFanInstance    = progressCardFanInstance;

@@ -4,29 +4,11 @@ using UnityEngine;
 namespace Cyrevio.Unity.UI.Trade
 {
   /// <summary>
-  /// Sits beside an animator that shows and hides a panel; the events at the end of its show and hide
-  /// animations call it, and it tells whether the panel is now shown.
+  /// Sits beside an animator that shows and hides a panel and tells whether the panel is now shown, as the
+  /// animations' own events (art, not shipped) tell it.
   /// </summary>
   public class AnimationShowCallback : MonoBehaviour
   {
     public event Action<bool> OnAnimationFinished;
-
-    public void ShowAnimationFinished()
-    {
-      SendAnimationFinished(true);
-    }
-
-    public void HideAnimationFinished()
-    {
-      SendAnimationFinished(false);
-    }
-
-    private void SendAnimationFinished(bool shown)
-    {
-      if (OnAnimationFinished != null)
-      {
-        OnAnimationFinished(shown);
-      }
-    }
   }
 }

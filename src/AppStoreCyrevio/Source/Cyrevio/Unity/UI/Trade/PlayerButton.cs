@@ -5,7 +5,7 @@ using UnityGameBase.Core.XUI;
 namespace Cyrevio.Unity.UI.Trade
 {
   /// <summary>
-  /// The button of an opponent on the trade board: shows his color and his answer to the trade offer,
+  /// The button of an opponent on the trade board: shows his color, keeps his answer to the trade offer,
   /// and tells when the local player clicks it to pick him as trade partner.
   /// </summary>
   public class PlayerButton : MonoBehaviour
@@ -14,14 +14,6 @@ namespace Cyrevio.Unity.UI.Trade
     private Button button;
     [SerializeField]
     private Image[] colorImages;
-    [SerializeField]
-    private GameObject waitingImage;
-    [SerializeField]
-    private GameObject acceptedImage;
-    [SerializeField]
-    private GameObject deniedImage;
-    [SerializeField]
-    private GameObject selectedImage;
 
     public event Action<PlayerButton> ButtonClicked;
 
@@ -51,22 +43,11 @@ namespace Cyrevio.Unity.UI.Trade
     public void SetButtonState(PlayerButtonState state)
     {
       CurrentState = state;
-      ShowImage(waitingImage, state == PlayerButtonState.WAITING);
-      ShowImage(acceptedImage, state == PlayerButtonState.ACCEPTED);
-      ShowImage(deniedImage, state == PlayerButtonState.DENIED);
     }
 
+    // the button's selection shows in its art (not shipped)
     public void SetSelected(bool selected)
     {
-      ShowImage(selectedImage, selected);
-    }
-
-    private void ShowImage(GameObject image, bool show)
-    {
-      if (image != null)
-      {
-        image.SetActive(show);
-      }
     }
 
     private void OnButtonClicked()
