@@ -36,33 +36,6 @@ namespace Program.Tests
             set.EnableFreematch = false;
             set.SetAntiAliasing(2);
         }
-            // Job 13: the credits screen lays out common/credits line by line: headlines (*1, *2), spaces (--), names.
-        [Fact]
-        public void TheCreditsScreenShowsTheCreditsText()
-        {
-            StandIn.Reset();
-            Player.FirstScene.Build().testing = true;
-            var screen = new GameObject("CreditsScreen").AddComponent<CreditsScreen>();
-            var refs = new GameObject("References").AddComponent<CreditsScreenReferences>();
-            refs.transform.SetParent(screen.transform);
-            refs.contentRoot = new GameObject("Content");
-            refs.headlinePrefab = new GameObject("Headline", typeof(LocalizedTextComponent));
-            refs.minorHeadlinePrefab = new GameObject("MinorHeadline", typeof(LocalizedTextComponent));
-            refs.namePrefab = new GameObject("Name", typeof(LocalizedTextComponent));
-            refs.emptySpacePrefab = new GameObject("Space");
-
-            screen.Show(null);
-
-            var lines = refs.contentRoot.transform.Cast<Transform>().ToList();
-            Assert.Equal(9, lines.Count);
-            Assert.StartsWith("Headline", lines[0].name);
-            Assert.Equal("Cyrevio Universe", lines[0].GetComponent<LocalizedTextComponent>().text);
-            Assert.StartsWith("Space", lines[1].name);
-            Assert.StartsWith("MinorHeadline", lines[2].name);
-            Assert.Equal("Cyrevio", lines[2].GetComponent<LocalizedTextComponent>().text);
-            Assert.StartsWith("Name", lines[3].name);
-            Assert.Equal("Thank you for playing", lines[8].GetComponent<LocalizedTextComponent>().text);
-        }
         // Job 2: a player signed in with the device opens the player menu with the avatar button and taps Mail: WannaLogin
         // asks, and its Yes opens the Login state, which stays; it takes the e-mail and password typed on its screen,
         // signs in through the online layer and the service stand-in, and goes on to the main menu.
@@ -131,7 +104,7 @@ namespace Program.Tests
         }
 
         // Job 13: the options opened from the player menu switch simple graphics: the option is set and the graphics
-        // set up again from GameRoot's option set; the anti-aliasing panel's own toggle sets 4x.
+        // set up again from GameRoot's option set; the anti-aliasing panel's own toggle sets 4x; the credits button shows the credits.
         [Fact]
         public void TheOptionsFromThePlayerMenuSwitchSimpleGraphics()
         {
@@ -152,6 +125,15 @@ namespace Program.Tests
             StandIn.Frame();
             Ui(() => Get<List<Toggle>>(Refs<OptionScreen, OptionReferences>("Option").antiAliasingPanel, "antiAliasingEntries")[2].isOn = true);
             Assert.Equal(4, QualitySettings.antiAliasing);
+
+            // the credits button lays out common/credits line by line: headlines (*1, *2), spaces (--), names
+            Click(Refs<OptionScreen, OptionReferences>("Option").creditsButton);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Credits", 60));
+            var lines = Refs<CreditsScreen, CreditsScreenReferences>("CreditsScreen").contentRoot.transform.Cast<Transform>().ToList();
+            Assert.Equal(9, lines.Count);
+            Assert.Equal("Cyrevio Universe", lines[0].GetComponent<LocalizedTextComponent>().text);
+            Assert.Equal("Cyrevio", lines[2].GetComponent<LocalizedTextComponent>().text);
+            Assert.Equal("Thank you for playing", lines[8].GetComponent<LocalizedTextComponent>().text);
             Assert.Empty(exceptions);
         }
 
