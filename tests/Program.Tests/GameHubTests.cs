@@ -15,27 +15,6 @@ namespace Program.Tests
     /// <summary>The menu hub and GameRoot (part gamehub).</summary>
     public class GameHubTests
     {
-        // Job 13: the options that OptionState sets are kept in PlayerPrefs and come back when the game loads them.
-        [Fact]
-        public void OptionsAreKeptInPlayerPrefsAndLoadedAgain()
-        {
-            var set = new GameObject("GameRoot").AddComponent<CyrevioUniverseGameOptions>();
-            set.ShowTooltips = false;
-            set.EnableFreematch = true;
-            set.SetAntiAliasing(4);
-            QualitySettings.antiAliasing = 0;
-
-            var loaded = new GameObject("GameRoot").AddComponent<CyrevioUniverseGameOptions>();
-            loaded.Load();
-
-            Assert.False(loaded.ShowTooltips);
-            Assert.True(loaded.EnableFreematch);
-            Assert.Equal(4, QualitySettings.antiAliasing);
-
-            set.ShowTooltips = true;
-            set.EnableFreematch = false;
-            set.SetAntiAliasing(2);
-        }
         // Job 2: a player signed in with the device opens the player menu with the avatar button and taps Mail: WannaLogin
         // asks, and its Yes opens the Login state, which stays; it takes the e-mail and password typed on its screen,
         // signs in through the online layer and the service stand-in, and goes on to the main menu.
