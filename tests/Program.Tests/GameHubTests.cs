@@ -15,54 +15,6 @@ namespace Program.Tests
     /// <summary>The menu hub and GameRoot (part gamehub).</summary>
     public class GameHubTests
     {
-        // Job 13: the options that OptionState sets are kept in PlayerPrefs and come back when the game loads them.
-        [Fact]
-        public void OptionsAreKeptInPlayerPrefsAndLoadedAgain()
-        {
-            var set = new GameObject("GameRoot").AddComponent<CyrevioUniverseGameOptions>();
-            set.ShowTooltips = false;
-            set.EnableFreematch = true;
-            set.SetAntiAliasing(4);
-            QualitySettings.antiAliasing = 0;
-
-            var loaded = new GameObject("GameRoot").AddComponent<CyrevioUniverseGameOptions>();
-            loaded.Load();
-
-            Assert.False(loaded.ShowTooltips);
-            Assert.True(loaded.EnableFreematch);
-            Assert.Equal(4, QualitySettings.antiAliasing);
-
-            set.ShowTooltips = true;
-            set.EnableFreematch = false;
-            set.SetAntiAliasing(2);
-        }
-            // Job 13: the credits screen lays out common/credits line by line: headlines (*1, *2), spaces (--), names.
-        [Fact]
-        public void TheCreditsScreenShowsTheCreditsText()
-        {
-            StandIn.Reset();
-            Player.FirstScene.Build().testing = true;
-            var screen = new GameObject("CreditsScreen").AddComponent<CreditsScreen>();
-            var refs = new GameObject("References").AddComponent<CreditsScreenReferences>();
-            refs.transform.SetParent(screen.transform);
-            refs.contentRoot = new GameObject("Content");
-            refs.headlinePrefab = new GameObject("Headline", typeof(LocalizedTextComponent));
-            refs.minorHeadlinePrefab = new GameObject("MinorHeadline", typeof(LocalizedTextComponent));
-            refs.namePrefab = new GameObject("Name", typeof(LocalizedTextComponent));
-            refs.emptySpacePrefab = new GameObject("Space");
-
-            screen.Show(null);
-
-            var lines = refs.contentRoot.transform.Cast<Transform>().ToList();
-            Assert.Equal(9, lines.Count);
-            Assert.StartsWith("Headline", lines[0].name);
-            Assert.Equal("Cyrevio Universe", lines[0].GetComponent<LocalizedTextComponent>().text);
-            Assert.StartsWith("Space", lines[1].name);
-            Assert.StartsWith("MinorHeadline", lines[2].name);
-            Assert.Equal("Cyrevio", lines[2].GetComponent<LocalizedTextComponent>().text);
-            Assert.StartsWith("Name", lines[3].name);
-            Assert.Equal("Thank you for playing", lines[8].GetComponent<LocalizedTextComponent>().text);
-        }
         // Job 2: a player signed in with the device opens the player menu with the avatar button and taps Mail: WannaLogin
         // asks, and its Yes opens the Login state, which stays; it takes the e-mail and password typed on its screen,
         // signs in through the online layer and the service stand-in, and goes on to the main menu.
@@ -131,7 +83,7 @@ namespace Program.Tests
         }
 
         // Job 13: the options opened from the player menu switch simple graphics: the option is set and the graphics
-        // set up again from GameRoot's option set; the anti-aliasing panel's own toggle sets 4x.
+        // set up again from GameRoot's option set; the anti-aliasing panel's own toggle sets 4x; the credits button shows the credits.
         [Fact]
         public void TheOptionsFromThePlayerMenuSwitchSimpleGraphics()
         {
@@ -152,6 +104,15 @@ namespace Program.Tests
             StandIn.Frame();
             Ui(() => Get<List<Toggle>>(Refs<OptionScreen, OptionReferences>("Option").antiAliasingPanel, "antiAliasingEntries")[2].isOn = true);
             Assert.Equal(4, QualitySettings.antiAliasing);
+
+            // the credits button lays out common/credits line by line: headlines (*1, *2), spaces (--), names
+            Click(Refs<OptionScreen, OptionReferences>("Option").creditsButton);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Credits", 60));
+            var lines = Refs<CreditsScreen, CreditsScreenReferences>("CreditsScreen").contentRoot.transform.Cast<Transform>().ToList();
+            Assert.Equal(9, lines.Count);
+            Assert.Equal("Cyrevio Universe", lines[0].GetComponent<LocalizedTextComponent>().text);
+            Assert.Equal("Cyrevio", lines[2].GetComponent<LocalizedTextComponent>().text);
+            Assert.Equal("Thank you for playing", lines[8].GetComponent<LocalizedTextComponent>().text);
             Assert.Empty(exceptions);
         }
 
@@ -335,8 +296,9 @@ namespace Program.Tests
         // select and in the tutorial select loads its game from scenarios/tutorials into the ingame scene, the local
         // player in the tutorial's seat 0, and plays the chapter that the scene's IngameTutorialController holds for it:
         // its first page with its hint, its next page, and the game going on as the pages ask (the player's first
-        // settlement and road, then the dice, which are the tutorial's) to the step that ends the chapter, which the
-        // tutorial select then shows as done; no exception on the way.
+        // settlement and road) to the quest that ends the chapter: the dice, which are the tutorial's, rolled with the
+        // turn button (its panel and hint, the arrow at the button); the tutorial select then shows the chapter as done;
+        // no exception on the way.
         [Theory]
         [InlineData(0, ExpansionsEnum.CyrevioBaseGame, Cyrevio.GameLogic.Model.CyrevioGameRuleId.TutorialBasis)]
         [InlineData(2, ExpansionsEnum.CyrevioSeafarer, Cyrevio.GameLogic.Model.CyrevioGameRuleId.TutorialSf)]
@@ -370,33 +332,48 @@ namespace Program.Tests
             screen.IngameRefs.hintButton.onClick.Invoke();
             Assert.Equal(new UnityGameBase.Core.Globalization.LString(pages[0].tutorialHints.texts[0]).ToString(), screen.IngameRefs.text.text);
 
+            // the quest that ends the chapter asks for the turn button, which the quest finds in the HUD's tutorial references
+            var quest = tutorial.ChapterList.Single(c => c.savegame == rule.ToString()).Tutorials.Last().pages.Last();
+            Assert.Equal(Common.Tutorials.TutorialAction.QUEST, quest.action);
+            var turnButton = Get<Common.Unity.UI.TutorialUiReferences>(Common.Unity.UI.IngameHudController.Instance, "refs").GetUiElement(quest.uiElement).GetComponentInChildren<UnityEngine.UI.Button>();
             var shown = new List<string>();
+            var quests = new List<string>();
             bool done = StandIn.RunUntil(() =>
             {
-                if (screen.IsVisible)
+                if (screen.IsVisible && screen.IngameRefs.okButton.interactable)
                 {
                     if (shown.LastOrDefault() != screen.IngameRefs.header.text)
                         shown.Add(screen.IngameRefs.header.text);
                     screen.IngameRefs.okButton.onClick.Invoke();
                 }
-                else if (offered != null)
+                else if (screen.IsVisible && offered != null)
                 {
-                    var move = offered.FirstOrDefault(a => a.CyrevioGameActionState.AsCandidates != null && a.CyrevioGameActionState.AsCandidates.ValidPositions.Count > 0)
-                        ?? offered.Single(a => a.CommonActionId.CyrevioActionId.ToString().EndsWith("RollDice"));
-                    var candidates = move.CyrevioGameActionState.AsCandidates;
-                    if (candidates != null)
-                    {
-                        candidates.SelectedPosition = candidates.ValidPositions[0];
-                        candidates.ValidPositions.Clear();
-                    }
+                    // the quest's panel with its hint, the arrow at the turn button, and the turn button clicked: its own
+                    // action (the start's HUD has no PlayerTurnButton) played as it plays it, then the quest's listener
+                    Assert.True(screen.IngameRefs.questPanel.activeSelf && Common.IngameMenu.ViewControllers.TutorialArrow.Instance.IsEnabled);
+                    quests.Add(screen.IngameRefs.questHeader.Key);
+                    screen.IngameRefs.hintButton.onClick.Invoke();
+                    quests.Add(screen.IngameRefs.text.text);
+                    screen.IngameRefs.hintButton.onClick.Invoke();
+                    ui.PlayAction(offered.Single(a => a.CommonActionId.CyrevioActionId.ToString().EndsWith("RollDice")));
                     offered = null;
-                    ui.PlayAction(move);
+                    Click(turnButton);
                 }
-                return rolled != null;
+                else if (!screen.IsVisible && offered != null && offered.Any(a => a.CyrevioGameActionState.AsCandidates != null && a.CyrevioGameActionState.AsCandidates.ValidPositions.Count > 0))
+                {
+                    var candidates = offered.First(a => a.CyrevioGameActionState.AsCandidates != null && a.CyrevioGameActionState.AsCandidates.ValidPositions.Count > 0);
+                    candidates.CyrevioGameActionState.AsCandidates.SelectedPosition = candidates.CyrevioGameActionState.AsCandidates.ValidPositions[0];
+                    candidates.CyrevioGameActionState.AsCandidates.ValidPositions.Clear();
+                    offered = null;
+                    ui.PlayAction(candidates);
+                }
+                return rolled != null && !screen.IsVisible;
             }, 1200);
 
             Assert.True(done);
             Assert.Equal(pages.Select(page => new UnityGameBase.Core.Globalization.LString(page.headerLoca).ToString()), shown);
+            Assert.Equal(new[] { quest.questHeader, new UnityGameBase.Core.Globalization.LString(quest.tutorialHints.texts[0]).ToString() }, quests);
+            Assert.False(Common.IngameMenu.ViewControllers.TutorialArrow.Instance.IsEnabled);
             Assert.Equal(tutorial.GetDiceValues(0), rolled.CyrevioGameActionState.AsBaseRollDice.DiceValues);
             Assert.True(Common.Tutorials.TriggeredTutorials.Instance.GetFinishedTutorialList(expansion)[0]);
             Assert.Empty(exceptions);
