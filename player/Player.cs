@@ -42,12 +42,27 @@ namespace Player
             typeof(Common.GameLogic.Unity.UnityPlayerController), typeof(Cyrevio.Unity.Components.CyrevioServerComponent),
             typeof(Common.IngameMenu.ViewControllers.IngameTutorialController), typeof(Cyrevio.Unity.Components.CyrevioGameComponent),
             typeof(Cyrevio.Unity.Components.TimedAIPlayer), typeof(Cyrevio.Unity.Components.TurnTimer),
-            typeof(Common.Unity.UI.IngameHudController), typeof(Cyrevio.Unity.UI.Buttons.CyrevioInTurnButtonGroup), typeof(Cyrevio.Unity.UI.Buttons.CyrevioConfirmButtonGroup),
+            typeof(Common.Unity.UI.IngameHudController),
             typeof(Common.Unity.CameraController), typeof(Common.Unity.UI.IngameOptions), typeof(Common.IngameMenu.IngameOptions.IngameOptionsButton),
             typeof(Common.Unity.UI.SocialLog.SocialLog), typeof(ChatCheatingComponent), typeof(Common.IngameMenu.Handlers.UserQuitsGameHandler),
             typeof(Cyrevio.Unity.Components.TradePreferencesController),
             // the tutorial's arrow, which a quest page shows at the button the quest asks for
             typeof(Common.IngameMenu.ViewControllers.TutorialArrow),
+        };
+        // the Cyrevio HUD's parts, each on its own object (each button takes the first Button under its object), named after
+        // its last script (those before it are the parts its fields find on its object), loaded before the scene's other
+        // scripts: the turn button, the trade board, the trade, block-trade and build buttons, and IngameUiStarter, which sets
+        // up the first two
+        static readonly Type[][] CyrevioIngameParts =
+        {
+            new[] { typeof(Cyrevio.Unity.UI.Hud.PlayerTurnButtonUiController), typeof(Cyrevio.Unity.UI.Hud.PlayerTurnButton) },
+            new[] { typeof(Cyrevio.Unity.UI.Trade.TradeBoardUiReferences), typeof(Cyrevio.Unity.UI.Trade.TradeBoard),
+                typeof(Cyrevio.Unity.UI.Trade.TradeBoardTouchHandler), typeof(Cyrevio.Unity.UI.Trade.TradeBoardController) },
+            new[] { typeof(Cyrevio.Unity.UI.Hud.CyrevioTradeButton) }, new[] { typeof(Cyrevio.Unity.UI.Hud.CyrevioBlockTradeButton) },
+            new[] { typeof(Cyrevio.Unity.UI.Buttons.CyrevioCancelBuildButton) },
+            new[] { typeof(Cyrevio.Unity.UI.Buttons.CyrevioConfirmBuildButton) }, new[] { typeof(Cyrevio.Unity.UI.IngameUiStarter) },
+            // the button groups the result hides and shows again with their objects
+            new[] { typeof(Cyrevio.Unity.UI.Buttons.CyrevioInTurnButtonGroup) }, new[] { typeof(Cyrevio.Unity.UI.Buttons.CyrevioConfirmButtonGroup) },
         };
         public static readonly Type[] RivalsIngameScripts =
         {
@@ -123,10 +138,14 @@ namespace Player
         // the root objects of a scene GameRoot loads by name
         public static void LoadScene(string name)
         {
+            SceneObjects.Clear();
             if (name == GameRoot.GetMainMenuScene())
                 Load(name, MainMenuScripts);
             else if (name == GameRoot.UniverseGameState.CyrevioIngame + GameRoot.GetSceneSuffix())
+            {
+                foreach (var part in CyrevioIngameParts) Load(name + "/" + part[part.Length - 1].Name, part);
                 Load(name, CyrevioIngameScripts);
+            }
             else if (name == GameRoot.UniverseGameState.RivalsIngame + GameRoot.GetSceneSuffix())
             {
                 foreach (var part in RivalsIngameParts) Load(name + "/" + part.Name, new[] { part });
@@ -162,21 +181,53 @@ namespace Player
             owner = (target as Component)?.gameObject ?? owner;
             foreach (var field in json.EnumerateObject())
             {
-                System.Reflection.FieldInfo info = null;
-                for (var t = target.GetType(); info == null && t != null; t = t.BaseType)
-                    info = t.GetField(field.Name, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-                info.SetValue(target, Read(field.Value, info.FieldType, owner));
+                var info = Field(target, field.Name);
+                if (field.Name != "m_Father") info.SetValue(target, Read(field.Value, info.FieldType, owner));
+            }
+        }
+
+        static System.Reflection.FieldInfo Field(object target, string name)
+        {
+            System.Reflection.FieldInfo info = null;
+            for (var t = target.GetType(); info == null && t != null; t = t.BaseType)
+                info = t.GetField(name, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            return info;
+        }
+
+        // a reference to another object of the scene being loaded: its scene path (scenes/<scene>/<part>)
+        static bool InScene(System.Text.Json.JsonElement json) => json.ValueKind == System.Text.Json.JsonValueKind.String && SceneObjects.ContainsKey(json.GetString());
+
+        // on each load of the scene, as Unity resolves a scene's references: the fields of a loaded object that refer to
+        // another object of the scene point at this load's instance of it (the fields copied from the scene's asset, filled
+        // on its first load, at that load's)
+        static void Link(object target, System.Text.Json.JsonElement json)
+        {
+            foreach (var field in json.EnumerateObject())
+            {
+                if (field.Name == "m_Father") continue;
+                var info = Field(target, field.Name);
+                var value = info.GetValue(target);
+                if (InScene(field.Value)) info.SetValue(target, Read(field.Value, info.FieldType, null));
+                else if (field.Value.ValueKind == System.Text.Json.JsonValueKind.Object && value != null) Link(value, field.Value);
+                else if (field.Value.ValueKind == System.Text.Json.JsonValueKind.Array && value is System.Collections.IList list)
+                    for (int i = 0; i < list.Count; i++)
+                        if (InScene(field.Value[i])) list[i] = Read(field.Value[i], info.FieldType.IsArray ? info.FieldType.GetElementType() : info.FieldType.GetGenericArguments()[0], null);
+                        else if (field.Value[i].ValueKind == System.Text.Json.JsonValueKind.Object && list[i] != null) Link(list[i], field.Value[i]);
             }
         }
 
         // a value in Unity's serialized form; a reference to an object is an asset's Resources path, or the object's own fields
-        // (a part or child of the owner's, blank but for those fields; a settings asset; blank art)
+        // (a part or child of the owner's, blank but for those fields, or under a blank object of its own when it names its
+        // parent as Unity's Transform does, "m_Father": {}; a settings asset; blank art)
         static object Read(System.Text.Json.JsonElement json, Type type, GameObject owner)
         {
             if (typeof(UnityEngine.Object).IsAssignableFrom(type))
             {
+                // another object of the scene, loaded before this one: this load's instance (see Link)
+                if (InScene(json)) return type == typeof(GameObject) ? SceneObjects[json.GetString()] : SceneObjects[json.GetString()].GetComponent(type);
                 if (json.ValueKind == System.Text.Json.JsonValueKind.String) return Resources.Load(json.GetString(), type);
-                var made = type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) ? StandIn.BlankPart(owner, type)
+                var at = json.TryGetProperty("m_Father", out var father) ? (GameObject)Read(father, typeof(GameObject), owner) : owner;
+                var made = type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) ? StandIn.BlankPart(at, type)
                     : typeof(ScriptableObject).IsAssignableFrom(type) ? ScriptableObject.CreateInstance(type) : (UnityEngine.Object)Activator.CreateInstance(type, true);
                 Fill(made, json, owner);
                 return made;
@@ -208,8 +259,14 @@ namespace Player
                 }
             var root = UnityEngine.Object.Instantiate(scene);
             root.name = name;
+            foreach (var script in scripts)
+                if (Resources.Load<TextAsset>("scenes/" + name + "/" + script.Name) is TextAsset data)
+                    Link(root.GetComponent(script), System.Text.Json.JsonDocument.Parse(System.Text.Encoding.UTF8.GetString(data.bytes)).RootElement);
+            SceneObjects["scenes/" + name] = root;
             return root;
         }
+        // the root objects of the scene being loaded, by their scene path, for the references of the objects loaded after them
+        static readonly System.Collections.Generic.Dictionary<string, GameObject> SceneObjects = new System.Collections.Generic.Dictionary<string, GameObject>();
     }
 
     public static class PlayerProgram

@@ -336,6 +336,7 @@ namespace Program.Tests
             var quest = tutorial.ChapterList.Single(c => c.savegame == rule.ToString()).Tutorials.Last().pages.Last();
             Assert.Equal(Common.Tutorials.TutorialAction.QUEST, quest.action);
             var turnButton = Get<Common.Unity.UI.TutorialUiReferences>(Common.Unity.UI.IngameHudController.Instance, "refs").GetUiElement(quest.uiElement).GetComponentInChildren<UnityEngine.UI.Button>();
+            Assert.Same(Cyrevio.Unity.UI.Hud.PlayerTurnButton.Instance.GetComponentInChildren<UnityEngine.UI.Button>(), turnButton);
             var shown = new List<string>();
             var quests = new List<string>();
             bool done = StandIn.RunUntil(() =>
@@ -348,14 +349,13 @@ namespace Program.Tests
                 }
                 else if (screen.IsVisible && offered != null)
                 {
-                    // the quest's panel with its hint, the arrow at the turn button, and the turn button clicked: its own
-                    // action (the start's HUD has no PlayerTurnButton) played as it plays it, then the quest's listener
+                    // the quest's panel with its hint, the arrow at the turn button, and the turn button clicked: it rolls
+                    // the dice, and the quest's listener ends the quest
                     Assert.True(screen.IngameRefs.questPanel.activeSelf && Common.IngameMenu.ViewControllers.TutorialArrow.Instance.IsEnabled);
                     quests.Add(screen.IngameRefs.questHeader.Key);
                     screen.IngameRefs.hintButton.onClick.Invoke();
                     quests.Add(screen.IngameRefs.text.text);
                     screen.IngameRefs.hintButton.onClick.Invoke();
-                    ui.PlayAction(offered.Single(a => a.CommonActionId.CyrevioActionId.ToString().EndsWith("RollDice")));
                     offered = null;
                     Click(turnButton);
                 }
