@@ -34,7 +34,7 @@ namespace Program.Tests
             GameRoot root = Menu.SignedIn(ExpansionsEnum.CyrevioBaseGame);
             Menu.StartSingleplayer(root, "Cyrevio");
             var seat = new HumanSeat(UnityPlayerController.Instance, root);
-            Assert.True(StandIn.RunUntil(() => CyrevioGameComponent.Instance.CyrevioServer.gameLogic.GameState.CyrevioGameState.Match.TurnNumber >= 3, 20000));
+            Assert.True(StandIn.RunUntil(() => seat.ClickTurnButton() && CyrevioGameComponent.Instance.CyrevioServer.gameLogic.GameState.CyrevioGameState.Match.TurnNumber >= 3, 20000));
             UnityPlayerController.Instance.RemoveSubscriptions(seat);
 
             // the in-game options' button; the almanac's toggle and a category of its contents: its entries' text
@@ -78,7 +78,7 @@ namespace Program.Tests
 
             // and plays on from there to a winner; once won, the game leaves the save index
             seat = new HumanSeat(UnityPlayerController.Instance, root);
-            Assert.True(StandIn.RunUntil(() => resumed.GameFinished, 60000));
+            Assert.True(StandIn.RunUntil(() => seat.ClickTurnButton() && resumed.GameFinished, 60000));
             UnityPlayerController.Instance.RemoveSubscriptions(seat);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState().StartsWith("WinGame"), 600), root.GetActiveMenuState());
             index = null;

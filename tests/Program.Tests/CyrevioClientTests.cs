@@ -36,7 +36,8 @@ namespace Program.Tests
         // Jobs 3, 4 and 5: a game against the computer chosen in the menu. The player signs in (an account that owns the
         // expansion), picks the game with the main menu's button, single player in the mode select, the scenario in the
         // scenario select and starts it from the options; GameRoot loads the ingame scene and calls CyrevioGameComponent.
-        // StartLogic; the human seat plays through the player controller what its UI would, the computer seats play theirs,
+        // StartLogic; the human seat rolls the dice and ends his turns with the HUD's turn button and plays through the
+        // player controller what else its UI would, the computer seats play theirs,
         // and the game reaches its winner and the result screen with no exception logged, and the result screen's button
         // the statistics state and screen with the statistics of the game, its players ranked in its rows; nothing logs an
         // exception up to the restart either.
@@ -50,7 +51,7 @@ namespace Program.Tests
             var setup = Menu.StartSingleplayer(root, mode);
             var seat = new HumanSeat(UnityPlayerController.Instance, root);
             var server = CyrevioGameComponent.Instance.CyrevioServer;
-            bool finished = StandIn.RunUntil(() => server.gameLogic != null && server.gameLogic.GameFinished, 60000);
+            bool finished = StandIn.RunUntil(() => seat.ClickTurnButton() && server.gameLogic != null && server.gameLogic.GameFinished, 60000);
             UnityPlayerController.Instance.RemoveSubscriptions(seat);
 
             Assert.True(finished);
@@ -641,7 +642,8 @@ namespace Program.Tests
 
     /// <summary>
     /// The human seat of a game from the menu, played as its UI plays it: a place offered as a candidate for a piece the
-    /// build menu offers and he can pay for, the turn button (roll the dice, end the turn), a bank trade on the trade board
+    /// build menu offers and he can pay for (the board is clicked by a raycast into the 3D scene, which the engine stand-in
+    /// cannot give), the HUD's turn button clicked (roll the dice, end the turn), a bank trade as the trade board plays it
     /// once a turn when he holds more of a resource than the ratio, a player's button on the select-player screen. What
     /// else the game asks of him is played as TurnTimer plays it when the time runs out (without offers of his own).
     /// </summary>
@@ -651,6 +653,8 @@ namespace Program.Tests
         readonly GameRoot root;
         CyrevioAIPlayerController turnTimer;
         int tradedInTurn = -1;
+        bool turnButton;
+        // the dice rolled and turns ended by the local player (with the turn button)
         public int Built, Traded, Rolled, Ended;
 
         public HumanSeat(UnityPlayerController ui, GameRoot root)
@@ -658,12 +662,29 @@ namespace Program.Tests
             this.ui = ui;
             this.root = root;
             ui.WhenAnyActionAvailable(this, OnActions);
+            ui.WhenAnyActionForLocalPlayerPlayed(this, (action, ev) =>
+            {
+                Rolled += Id(action).EndsWith("RollDice") ? 1 : 0;
+                Ended += action.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_EndTurn ? 1 : 0;
+            });
         }
 
         static string Id(CommonGameActionState a) => a.CommonActionId.CyrevioActionId.ToString();
 
+        /// <summary>Each frame: the turn button clicked once it offers what the player wants (the dice, the end of his turn).</summary>
+        public bool ClickTurnButton()
+        {
+            if (turnButton && PlayerTurnButton.Instance.IsButtonEnabled)
+            {
+                turnButton = false;
+                Menu.Click(PlayerTurnButton.Instance.GetComponentInChildren<Button>());
+            }
+            return true;
+        }
+
         void OnActions(List<CommonGameActionState> actions, DelayedControllerEvent ev)
         {
+            turnButton = false;
             var mine = ev.CyrevioGameState.Player[ev.PlayerId].Inventory.Resources;
             if ((root.GetActiveMenuState() == "SelectRobPlayer" || root.GetActiveMenuState() == "SelectPlayer") 
                 && ScreenManager.Instance.GetScreen<SelectPlayerScreen>("SelectPlayer").IsVisible && actions.Any(a => a.CyrevioGameActionState.AsSelectAblePlayers != null))
@@ -683,11 +704,9 @@ namespace Program.Tests
                 ui.PlayAction(build);
                 return;
             }
-            var roll = actions.FirstOrDefault(a => Id(a).EndsWith("RollDice"));
-            if (roll != null)
+            if (actions.Any(a => Id(a).EndsWith("RollDice")))
             {
-                Rolled++;
-                ui.PlayAction(roll);
+                turnButton = true;
                 return;
             }
             var bank = actions.FirstOrDefault(a => Id(a).EndsWith("Trade_Bank"));
@@ -703,11 +722,9 @@ namespace Program.Tests
                 ui.PlayAction(bank);
                 return;
             }
-            var end = actions.FirstOrDefault(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_EndTurn);
-            if (end != null)
+            if (actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_EndTurn))
             {
-                Ended++;
-                ui.PlayAction(end);
+                turnButton = true;
                 return;
             }
             if (turnTimer == null)
