@@ -131,8 +131,8 @@ namespace Program.Tests
     }
 
     /// <summary>
-    /// A game against the computer joined as the program joins it: GameRoot's object with its parts (their serialized fields set
-    /// as the scene sets them), what the single player options state sets on start, then the in-game scene and
+    /// A game against the computer joined as the program joins it: GameRoot's object as the start builds it, what the single
+    /// player options state sets on start, then the in-game scene and
     /// CommonGameComponent.StartLogic. The human's seat is played as TurnTimer plays it when the time runs out
     /// (a CyrevioAIPlayerController made for the turn); it offers no trades of its own to the others.
     /// </summary>
@@ -146,39 +146,23 @@ namespace Program.Tests
         public Common.GameLogic.GameLogic Logic { get { return Server.gameLogic; } }
         GameObject ingame;
 
-        static void Set(object target, string field, object value)
-        {
-            target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
-        }
-
         public static SingleplayerGame Create(ExpansionsEnum expansion, string scenario, AIDifficulty difficulty)
         {
+            TestRun.FreshInstall();
             StandIn.Reset();
             UnityEngine.Random.InitState(1);
             var game = new SingleplayerGame();
-            // the parts are added to the inactive object and their serialized fields set before it becomes active, as a scene loads
-            var root = new GameObject("GameRoot");
-            root.SetActive(false);
-            root.AddComponent<Common.Unity.Utilities.CommandLineController>();
-            var localPlayer = root.AddComponent<LocalPlayer>();
-            var authentication = root.AddComponent<Authentication>();
-            Set(authentication, "localPlayer", localPlayer);
-            var networking = root.AddComponent<CommonNetworking>();
-            Set(networking, "authentication", authentication);
-            game.Players = root.AddComponent<PlayerCollection>();
-            game.Scenario = root.AddComponent<ScenarioSetupComponent>();
-            var catalog = root.AddComponent<ScenarioSetupCollection>();
-            var setup = new ScenarioSetup { ScenarioName = scenario };
-            foreach (var f in new[] { "cyrevioScenarios", "cakScenarios", "seafarerScenarios", "cakSfScenarios", "rivalsScenarios", "cyrevioTutorialScenarios", "sfTutorialScenarios", "cakTutorialScenarios" })
-            {
-                Set(catalog, f, new ScenarioSetup[0]);
-            }
+            // GameRoot's object as the start builds it, with the online layer, the players and the scenario catalog
+            var root = Player.FirstScene.Build();
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
+            var localPlayer = CommonNetworking.Instance.LocalPlayer;
+            game.Players = PlayerCollection.Instance;
+            game.Scenario = ScenarioSetupComponent.Instance;
+            var catalog = ScenarioSetupCollection.Instance;
             bool rivals = expansion == ExpansionsEnum.RivalsBaseGame;
-            Set(catalog, rivals ? "rivalsScenarios" : expansion == ExpansionsEnum.CyrevioCitiesAndKnights ? "cakScenarios" : expansion == ExpansionsEnum.CyrevioSeafarer ? "seafarerScenarios" : "cyrevioScenarios", new[] { setup });
-            root.SetActive(true);
-            StandIn.Frame();
+            var setup = new[] { catalog.CyrevioScenarios, catalog.CakScenarios, catalog.SeafarerScenarios, catalog.RivalsScenarios }.SelectMany(list => list).First(s => s.ScenarioName == scenario);
             // the computer players of the difficulty, as the service sends them (PlayerCollection asks on signing in)
-            networking.GameSparksSender.SendGetPlayerDetailsForAI(game.Players.OnAiPlayerDetailsDownloaded);
+            CommonNetworking.Instance.GameSparksSender.SendGetPlayerDetailsForAI(game.Players.OnAiPlayerDetailsDownloaded);
             Assert.True(StandIn.RunUntil(() => game.Players.AIplayerTemplates.Count > 0, 60));
             var ais = (rivals ? new[] { "Vincent" } : new[] { "Vincent", "Lin" }).Select(name => game.Players.GetAiDetailsById(name + (difficulty == AIDifficulty.Easy ? "_easy" : difficulty == AIDifficulty.Hard ? "_hard" : ""))).ToList();
             localPlayer.Details.Id = "me";
