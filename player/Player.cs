@@ -80,6 +80,7 @@ namespace Player
             typeof(Rivals.Unity.DiceSelectionUI), typeof(Rivals.Unity.RivalsCardTextures), typeof(Rivals.Unity.AnimationManager),
             typeof(Rivals.Unity.RivalsDicesComponent), typeof(VFXOptionManager), typeof(RivalsColorHelper), typeof(Rivals.Unity.RivalsHandleAudio),
             typeof(Rivals.Unity.RivalsGameEndHandler), typeof(Rivals.Unity.RivalsPayIndicatorComponent),
+            typeof(Rivals.Unity.RivalsCameraController), typeof(Rivals.Unity.RivalsActiveSkillButton), typeof(Rivals.Unity.RivalsRemoveCardFromBoardButton),
         };
 
         // the prefabs' parts with the serialized fields their prefab files give them, from Resources/prefabs/<path>/<part>.json
@@ -113,6 +114,9 @@ namespace Player
             ("ResultStatistics", typeof(Common.IngameMenu.IngameOptions.ResultStatisticsScreen), typeof(Common.IngameMenu.IngameOptions.ResultStatisticsReferences)),
             // the in-game tutorial screen: the quest panel's description text
             ("IngameTutorialScreen", typeof(Common.IngameMenu.Screens.IngameTutorialScreen), typeof(Common.IngameMenu.Screens.IngameTutorialReferences)),
+            // the Rivals card and stack prefabs the scene's parts make their cards and stacks of
+            ("rivals/RivalsCard", typeof(GameObject), typeof(Rivals.Unity.RivalsGameCardComponent)), ("rivals/RivalsCardUI", typeof(GameObject), typeof(Rivals.Unity.RivalsCardUI)),
+            ("rivals/RivalsCardStack", typeof(GameObject), typeof(Rivals.Unity.Components.RivalsGameStackComponent)),
         };
         static bool prefabsFilled;
 

@@ -240,6 +240,7 @@ public class GameRoot : UnityGameBase.Game
 		ScreenStateMachine.AddState(new GameHub.States.RivalsLoadIngameState(GameHub.States.GameHubMenuStates.RivalsLoadIngame.ToString()));
 		ScreenStateMachine.AddState(new GameHub.States.RivalsScenarioSelectState(GameHub.States.GameHubMenuStates.RivalsScenarioSelect.ToString()));
 		ScreenStateMachine.AddState(new GameHub.States.RivalsAutoMatchState(GameHub.States.GameHubMenuStates.RivalsAutoMatch.ToString()));
+		ScreenStateMachine.AddState(new GameHub.States.RivalsCustomMatchState(GameHub.States.GameHubMenuStates.RivalsCustomMatch.ToString()));
 		// login
 		ScreenStateMachine.AddState(new GameHub.States.GuildState(GameHub.States.GameHubMenuStates.Guilds.ToString()));
 		ScreenStateMachine.AddState(new GameHub.States.LoginState(GameHub.States.GameHubMenuStates.Login.ToString()));

@@ -23,102 +23,59 @@ namespace Program.Tests
             target.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).SetValue(target, value);
         }
 
-        static GameObject Prefab(string name, params System.Type[] scripts)
+        // what the program logged as an exception or error
+        static readonly List<string> Faults = new List<string>();
+        static void OnLog(string message, string trace, LogType type)
         {
-            var asset = Resources.Load<GameObject>("sceneData/rivals/" + name);
-            foreach (var script in scripts)
-            {
-                if (asset.GetComponent(script) == null) asset.AddComponent(script);
-            }
-            return asset;
+            if (type == LogType.Exception || type == LogType.Error) Faults.Add(type + ": " + message + "\n" + trace);
         }
 
-        // sets each field named in data of each part the asset holds
-        static void SetSceneData(GameObject asset, Dictionary<string, object> data)
-        {
-            foreach (var part in asset.GetComponentsInChildren<MonoBehaviour>(true))
-            {
-                for (var t = part.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
-                {
-                    foreach (var f in t.GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly))
-                    {
-                        if (data.ContainsKey(f.Name) && f.FieldType.IsInstanceOfType(data[f.Name])) f.SetValue(part, data[f.Name]);
-                    }
-                }
-            }
-        }
-
-        // the program started (GameRoot's first scene, with the Rivals scenario and the computer player the scenes hold), then
-        // what RivalsScenarioSelectState leaves on start (the local player against one computer player, the game mode and
-        // theme sets), then the Rivals in-game scene as player/Player.cs holds it (no scene file is shipped: each part a blank
-        // placeholder, with the data the scene gives it) and RivalsGameComponent.StartLogic, as GameRoot calls it when the scene
-        // is loaded
-        static RivalsGameComponent StartRivals(string scenario, RivalsGameMode mode, params RivalsThemeSetTypes[] themeSets)
+        // the program started on a fresh install (GameRoot's first scene, its scenario catalog), signed in with the device, an
+        // account that owns the Rivals base game, in the main menu
+        static GameRoot SignedIn()
         {
             TestRun.FreshInstall();
             StandIn.Reset();
             UnityEngine.Random.InitState(1);
             var root = Player.FirstScene.Build();
-            // a computer player as the service sends them (PlayerCollection asks on signing in), played by the scene's character Candamir
-            Assert.True(StandIn.RunUntil(() => GameSparks.Core.GS.Available && PlayerCollection.Instance != null, 600));
-            CommonNetworking.Instance.GameSparksSender.SendGetPlayerDetailsForAI(PlayerCollection.Instance.OnAiPlayerDetailsDownloaded);
             Assert.True(StandIn.RunUntil(() => root.ScreenStateMachine != null && root.GetActiveMenuState() == "Login", 600));
-            var setup = new ScenarioSetup { ScenarioName = scenario };
-            Set(root.GetComponent<ScenarioSetupCollection>(), "rivalsScenarios", new[] { setup });
-            var candamir = PlayerCollection.Instance.AIplayerTemplates[0];
-            var me = CommonNetworking.Instance.LocalPlayer.Details;
-            me.Id = "me";
-            me.Name = "tester";
+            CommonNetworking.Instance.Authentication.LoginWithDevice();
+            Assert.True(StandIn.RunUntil(() => CommonNetworking.Instance.Authentication.AuthType == AuthenticationType.Device, 600));
+            StandIn.RunUntil(() => false, 30);
+            Assert.True(StandIn.RunUntil(() => !UnityGameBase.Game.Instance.sceneTransition.IsLoading, 600));
+            CommonNetworking.Instance.LocalPlayer.Details.ExpansionsFlags = (long)ExpansionsEnum.RivalsBaseGame;
+            return root;
+        }
 
-            ScenarioSetupComponent.Instance.SetupSingleplayerGame(ExpansionsEnum.RivalsBaseGame, setup);
-            var info = ScenarioSetupComponent.Instance.GameInfo;
-            info.SelectedGameMode = mode;
-            info.SelectedThemeSet1 = themeSets.Length > 0 ? themeSets[0] : RivalsThemeSetTypes.None;
-            info.SelectedThemeSet2 = themeSets.Length > 1 ? themeSets[1] : RivalsThemeSetTypes.None;
-            info.SelectedThemeSet3 = themeSets.Length > 2 ? themeSets[2] : RivalsThemeSetTypes.None;
-            PlayerCollection.Instance.PlayersInCurrentGame.Clear();
-            me.Index = 0;
-            PlayerCollection.Instance.AddPlayer(me);
-            candamir.Index = 1;
-            PlayerCollection.Instance.AddPlayer(candamir);
-            info.SortedPlayerIds = new List<string> { me.Id };
-            info.AddInvitedPlayer(candamir);
-            info.VictoryPoints = ScenarioSetupComponent.Instance.Scenario.DefaultVictoryPoints;
+        // signed in, the Rivals mode select's single player button, then the scenario select's entry of the game (0 the
+        // introductory game, 1 to 3 the theme sets Progress, Gold, Turmoil, 4 the duel): the menu's own states seat the local
+        // player against a computer player and load the Rivals ingame scene as player/Player.cs builds it, where GameRoot hands
+        // on to RivalsGameComponent.StartLogic. What the program logs from the scene on is kept (Faults)
+        static RivalsGameComponent StartRivals(int entry)
+        {
+            var root = SignedIn();
+            Faults.Clear();
+            Application.logMessageReceived -= OnLog;
+            Application.logMessageReceived += OnLog;
 
-            // the scene's data: its sceneData, each a blank placeholder holding its scripts (a card on the table, in the hand fan and
-            // in a stack, its canvas with the images of its four edges, a card stack, the highlight of the visual effects' set),
-            // then the parts of the table and the HUD and the scene's root with the game's scripts, each a blank placeholder holding
-            // its scripts with the data the scene gives them, loaded as player/Player.cs loads the scene (its AI manager given the
-            // computer player's character and strategy table)
-            var card = Prefab("RivalsCard", typeof(QuadGridAlignedGameComponent), typeof(RivalsGameCardComponent), typeof(Rivals.DragInput.DragAndDropHandler), typeof(RivalsCardAnimator));
-            var highlight = Prefab("Highlight", typeof(Common.Unity.UI.HighlightColorHelper));
-            var vfx = ScriptableObject.CreateInstance<VFXOptionSet>();
-            Set(vfx, "rivalsCardHighlight", highlight);
-            Set(vfx, "rivalsStackHighlight", highlight);
-            var sceneData = new Dictionary<string, object>
+            root.SetActiveMenuState("RivalsModeSelect");
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "RivalsModeSelect", 300));
+            UnityGameBase.Core.XUI.ScreenManager.Instance.GetScreen<GameHub.Screens.CommonModeSelectScreen>("CommonModeSelect").screenInstance
+                .GetComponentInChildren<GameHub.Screens.CommonModeSelectReferences>().singleplayerButton.button.onClick.Invoke();
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "RivalsScenarioSelect", 300));
+            var select = UnityGameBase.Core.XUI.ScreenManager.Instance.GetScreen<GameHub.Screens.CommonScenarioSelectScreen>("CommonScenarioSelect");
+            RivalsGameComponent rivals = null;
+            System.Action<string> load = StandIn.SceneLoader;
+            StandIn.SceneLoader = name =>
             {
-                ["cardPrefab"] = card, ["rivalsCardPrefab"] = card, ["cardUIPrefab"] = Prefab("RivalsCardUI", typeof(RivalsCardUI)),
-                ["edgeImages"] = Enumerable.Range(0, 4).Select(i => new Common.Unity.UI.ListOfImage()).ToList(), ["options"] = new List<VFXOptionSet> { vfx },
+                Faults.Clear();
+                load(name);
+                StandIn.SceneLoader = load;
+                rivals = Object.FindObjectOfType<RivalsGameComponent>();
+                Watch();
             };
-            var stackPrefab = Prefab("RivalsCardStack", typeof(RivalsGameStackComponent));
-            sceneData["stackPrefab"] = stackPrefab;
-            SetSceneData(card, sceneData);
-            SetSceneData((GameObject)sceneData["cardUIPrefab"], sceneData);
-            SetSceneData(stackPrefab, sceneData);
-            var scene = GameRoot.UniverseGameState.RivalsIngame + GameRoot.GetSceneSuffix();
-            foreach (var part in Player.FirstScene.RivalsIngameParts)
-            {
-                var asset = Resources.Load<GameObject>("scenes/" + scene + "/" + part.Name);
-                if (asset.GetComponent(part) == null) asset.AddComponent(part);
-                SetSceneData(asset, sceneData);
-            }
-            var ingame = Resources.Load<GameObject>("scenes/" + scene);
-            foreach (var script in Player.FirstScene.RivalsIngameScripts) if (ingame.GetComponent(script) == null) ingame.AddComponent(script);
-            SetSceneData(ingame, sceneData);
-            Player.FirstScene.LoadScene(scene);
-            var rivals = Object.FindObjectOfType<RivalsGameComponent>();
-            StandIn.Frame();
-            rivals.StartLogic();
+            select.GetAllEntries()[entry].gameObject.GetComponentInChildren<UnityGameBase.Core.XUI.Toggle>().isOn = true;
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "RivalsIngame" && rivals.RivalsServer.gameLogic != null, 600));
             return rivals;
         }
 
@@ -129,7 +86,7 @@ namespace Program.Tests
         [Fact]
         public void StartLogicSetsUpTheIntroductoryGameEachThemeSetGameAndADuelFromTheMenusChoices()
         {
-            var intro = StartRivals("RivalsFirstCatanians", RivalsGameMode.FirstCataner);
+            var intro = StartRivals(0);
             var state = intro.RivalsServer.gameLogic.GameState.RivalsGameState;
             Assert.Equal(new[] { StackType.RoadStack, StackType.SettlementStack, StackType.RegionStack, StackType.CityStack }, state.BuildStacks.Keys);
             Assert.All(state.BuildStacks, s => Assert.All(s.Value.Cards, c => Assert.Equal(s.Key, c.CardData.ThemeCardDefinition.TargetStack)));
@@ -147,7 +104,7 @@ namespace Program.Tests
             // the set-up state copies whole, as the game's rules and AI copy it
             Assert.Equal(Thrift.Utilities.Serializer.SaveAsText(state), Thrift.Utilities.Serializer.SaveAsText(Thrift.Utilities.Serializer.Clone(state)));
 
-            var gold = StartRivals("RivalsEraOfGold", RivalsGameMode.ThemeSets, RivalsThemeSetTypes.EraOfGold);
+            var gold = StartRivals(2);
             state = gold.RivalsServer.gameLogic.GameState.RivalsGameState;
             Assert.Equal(new[] { RivalsThemeSetTypes.EraOfGold }, state.MatchState.ThemeSetList);
             Assert.Contains(state.DrawStacks, s => s.ThemeSet == RivalsThemeSetTypes.EraOfGold);
@@ -156,7 +113,7 @@ namespace Program.Tests
             Assert.Contains(state.ScenarioEventCards.Cards, c => c.CardData.ThemeCardDefinition.ThemeSet == RivalsThemeSetTypes.EraOfGold);
             Assert.True(StandIn.RunUntil(() => RivalsBuildMenu.Instance.GetBuildStackForCardID(state.OpenBuildStacks.Keys.First()) != null, 100));
 
-            var duel = StartRivals("RivalsDuelOfThePrinces", RivalsGameMode.Duel, RivalsThemeSetTypes.EraOfProgress, RivalsThemeSetTypes.EraOfGold, RivalsThemeSetTypes.EraOfTurmoil);
+            var duel = StartRivals(4);
             state = duel.RivalsServer.gameLogic.GameState.RivalsGameState;
             var themes = new[] { RivalsThemeSetTypes.EraOfProgress, RivalsThemeSetTypes.EraOfGold, RivalsThemeSetTypes.EraOfTurmoil };
             Assert.Equal(themes, state.MatchState.ThemeSetList);
@@ -165,61 +122,127 @@ namespace Program.Tests
             StandIn.Reset();
         }
 
-        // job 6 to its end, against the computer player the start gives the scene: each action the game offers the local player
-        // reaches the in-game scene's UI handlers through the Unity player controller (the test hears of it after every handler
-        // has), and the human plays as the UI lets it: what a handler set on the action button (confirm the regions, roll the dice,
-        // end the turn, skip the swap) by clicking it; the draw stack tapped for the start cards, the cards picked from a stack
-        // search, the resources chosen, a build menu card dropped on a candidate and its costs paid from the regions tapped, as
-        // the handlers pass them on. The computer plays and builds in its own turns, the table showing each card it builds, and
-        // the introductory game ends with a winner; a theme set game opens with its start cards and regions rearranged
+        // the Rivals custom match (the state an accepted invitation to a Rivals match or a lobby re-entered after one leads to;
+        // the mode select shows no custom match button for Rivals) opens and asks the online layer for a lobby of a custom match of
+        // Rivals hosted by the local player; the service stand-in holds no lobby code, so the answer is the code's own error and
+        // the state goes back to the Rivals mode select
+        [Fact]
+        public void TheRivalsCustomMatchAsksTheOnlineLayerForALobby()
+        {
+            var root = SignedIn();
+            var errors = new List<ErrorCode>();
+            CommonNetworking.Instance.GameSparksSender.ErrorEvent += e => errors.Add(e.Code);
+            root.SetActiveMenuState("RivalsModeSelect");
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "RivalsModeSelect", 300));
+
+            Application.logMessageReceived -= OnLog;
+            Application.logMessageReceived += OnLog;
+            Faults.Clear();
+            root.SetActiveMenuState("RivalsCustomMatch");
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "RivalsCustomMatch", 300));
+            MultiplayerGameInformation match = CommonNetworking.Instance.MatchConnecting.GameInfo;
+            Assert.Equal(MatchType.CUSTOM_MATCH, match.Match);
+            Assert.Equal(new[] { ExpansionsEnum.RivalsBaseGame }, match.SelectedExpansions);
+            Assert.Equal(new[] { CommonNetworking.Instance.LocalPlayer.Details.Id }, match.SortedPlayerIds);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "RivalsModeSelect", 300));
+            Assert.Equal(new[] { ErrorCode.Unknown }, errors);
+            Assert.DoesNotContain(Faults, f => f.StartsWith("Exception"));
+            StandIn.Reset();
+        }
+
+        // job 6 to its end, from the start's own Rivals scene against the computer player: each action the game offers the local
+        // player reaches the in-game scene's UI handlers through the Unity player controller (the test hears of it after every
+        // handler has), and the human plays as the UI lets it: what a handler set on the action button (confirm the regions, roll
+        // the dice, end the turn, skip the swap) by clicking it; a card drawn by dragging it off a draw stack into the hand; the
+        // draw stack tapped for the start cards, the cards picked from a stack search, the resources chosen, the choices an event
+        // asks for, a build menu or hand card dropped on a candidate and its costs paid from the regions tapped, as the handlers
+        // pass them on. The computer plays and builds in its own turns, the table showing each card it builds; the introductory
+        // game and a theme set game (Era of Turmoil) each end with a winner who has the victory points the game requires, and
+        // nothing on the way logs an exception
         [Fact]
         public void AGameAgainstTheComputerIsPlayedThroughTheHumanSeatsUiHandlersToItsEnd()
         {
             var opening = new[] { "0 FC_DrawStartCard", "1 FC_DrawStartCard", "0 Base_RollDice", "0 Base_TurnFinished", "0 Base_SkipSwapACard", "1 Base_RollDice" };
-            var rivals = StartRivals("RivalsFirstCatanians", RivalsGameMode.FirstCataner);
-            var logic = rivals.RivalsServer.gameLogic;
-            var played = Play(rivals, 10000);
-            Assert.True(logic.GameFinished);
-            Assert.NotNull(logic.GameState.RivalsGameState.IntermediateState.VictoriousPlayer);
+            var played = PlayToTheEnd(0, 10000);
             Assert.Contains(played, p => p.StartsWith("0 Base_Build"));
             Assert.Contains(played, p => p.StartsWith("1 Base_Build"));
             Assert.Equal(opening, played.Where(opening.Contains).Take(opening.Length));
 
             opening = new[] { "0 Theme_DrawStartCard", "0 Theme_DrawStartCardStackSearch", "1 Theme_DrawStartCardStackSearch", "0 Theme_RearrangeRegions", "0 Base_RollDice", "0 Base_TurnFinished", "1 Base_RollDice" };
-            rivals = StartRivals("RivalsEraOfTurmoil", RivalsGameMode.ThemeSets, RivalsThemeSetTypes.EraOfTurmoil);
-            played = Play(rivals, 1000);
+            played = PlayToTheEnd(3, 20000);
             Assert.Equal(opening, played.Where(opening.Contains).Take(opening.Length));
+            Assert.Contains("0 Base_DrawACard", played);
             StandIn.Reset();
+        }
+
+        // the game of the scenario select's entry played to its end; what was played
+        static List<string> PlayToTheEnd(int entry, int frames)
+        {
+            var logic = StartRivals(entry).RivalsServer.gameLogic;
+            var played = Play(RivalsGameComponent.Instance, frames);
+            Assert.True(logic.GameFinished);
+            var state = logic.GameState.RivalsGameState;
+            var winner = state.IntermediateState.VictoriousPlayer.Value;
+            Assert.True(RivalsPrincipalityManager.regions.GetAttributeAmount(state.GetPrincipalityStateForPlayer(winner), RivalsCardAttribute.VictoryPoint) >= state.MatchState.RequiredVictoryPoints);
+            Assert.DoesNotContain(Faults, f => f.StartsWith("Exception"));
+            return played;
+        }
+
+        static List<string> played;
+        static List<CommonGameActionState> offered;
+
+        // what the game offers the local player and what is played, as the in-game scene's UI handlers hear of it (the test
+        // hears after every handler has)
+        static void Watch()
+        {
+            played = new List<string>();
+            offered = null;
+            var test = new object();
+            UnityPlayerController.Instance.WhenAnyActionAvailable(test, (actions, ev) => offered = actions);
+            UnityPlayerController.Instance.WhenAnyActionPlayed(test, (action, ev) => played.Add(action.PlayerId + " " + action.CommonActionId.RivalsActionId));
         }
 
         // runs the frames, with the human's seat played as the UI lets it, until the game ends; what was played
         static List<string> Play(RivalsGameComponent rivals, int frames)
         {
             var logic = rivals.RivalsServer.gameLogic;
-            var played = new List<string>();
-            List<CommonGameActionState> offered = null;
-            UnityPlayerController.Instance.WhenAnyActionAvailable(rivals, (actions, ev) => offered = actions);
-            UnityPlayerController.Instance.WhenAnyActionPlayed(rivals, (action, ev) => played.Add(action.PlayerId + " " + action.CommonActionId.RivalsActionId));
             for (int frame = 0; frame < frames && !logic.GameFinished; frame++)
             {
                 StandIn.Frame();
+                // the card drawn is dropped into the hand once the table has taken the draw in
+                if (dragged != null && played.Count > drawnAt)
+                {
+                    dragged.OnEndDrag(new UnityEngine.EventSystems.PointerEventData(null));
+                    dragged = null;
+                }
                 if (offered != null)
                 {
                     var actions = offered;
                     offered = null;
-                    PlayAsTheHuman(actions, logic.GameState.RivalsGameState);
+                    PlayAsTheHuman(actions, logic.GameState);
                 }
             }
             return played;
         }
 
+        static Rivals.DragInput.DragAndDropHandler dragged;
+        static int drawnAt;
+
         // what the human plays when actions are offered: the choice a handler passes on once the player has tapped and
-        // picked, else the action button, if a handler set it
-        static void PlayAsTheHuman(List<CommonGameActionState> offered, RivalsGameState state)
+        // picked; a card drawn by dragging it off the first draw stack with cards, when the hand is refilled; else the action
+        // button, if a handler set it
+        static void PlayAsTheHuman(List<CommonGameActionState> offered, CommonGameState game)
         {
-            var choice = HumanChoice(offered, state);
+            var state = game.RivalsGameState;
+            var choice = HumanChoice(offered, game);
             var button = RivalsActionButton.Instance.GetComponentInChildren<UnityGameBase.Core.XUI.Button>();
-            if (choice != null)
+            if (choice == null && offered.Any(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_DrawACard))
+            {
+                dragged = RivalsDrawStackMenuComponent.Instance.GetDrawStackByIndex(state.DrawStacks.FindIndex(s => s.Cards.Count > 0)).GetCardDragAndDropHandler();
+                drawnAt = played.Count;
+                dragged.OnBeginDrag(new UnityEngine.EventSystems.PointerEventData(null));
+            }
+            else if (choice != null)
             {
                 UnityPlayerController.Instance.PlayAction(choice);
             }
@@ -232,8 +255,9 @@ namespace Program.Tests
         // what a handler plays with the player's choice: a build menu card dropped on its first candidate, the settlement
         // first, and its costs paid from the regions tapped; the draw stack tapped for the start cards, the first cards of a
         // stack search, the first regions offered for a resource
-        static CommonGameActionState HumanChoice(List<CommonGameActionState> actions, RivalsGameState state)
+        static CommonGameActionState HumanChoice(List<CommonGameActionState> actions, CommonGameState game)
         {
+            var state = game.RivalsGameState;
             // a card dragged from the build menu onto the first of its candidates, the settlement first
             foreach (var build in new[] { RivalsGameActionId.Base_BuildSettlement, RivalsGameActionId.Base_BuildCity, RivalsGameActionId.Base_BuildRoad })
             {
@@ -245,6 +269,19 @@ namespace Program.Tests
                     action.RivalsGameActionState.BuildCard.PlayCard = true;
                     Rivals.GameLogic.Rules.BaseBuildRule.SetSelectedCandidatePosition(candidates[0], action);
                     return action;
+                }
+                // a building from the hand dragged onto the first of its candidates, as RivalsHandlePlayingHandCards passes it: the
+                // first hand card the card fan lets be played that is no action card
+                var hand = build == RivalsGameActionId.Base_BuildSettlement ? actions.Find(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_BuildHandCard) : null;
+                var playable = hand == null ? new List<int>() : Rivals.GameLogic.Rules.BaseBuildHandCardRule.GetPlayableHandCardsIndices(game, hand.PlayerId.Value);
+                foreach (var index in playable.Where(i => !state.PlayerState[hand.PlayerId.Value].HandCards[i].CardData.GetCardDefinition().IsActionCard()))
+                {
+                    var card = state.PlayerState[hand.PlayerId.Value].HandCards[index].CardData;
+                    hand.RivalsGameActionState.BuildCard.CardDefinition = card.ThemeCardDefinition;
+                    hand.RivalsGameActionState.HandCardIndex = index;
+                    hand.RivalsGameActionState.BuildCard.PlayCard = true;
+                    Rivals.GameLogic.Rules.BaseBuildRule.SetSelectedCandidatePosition(hand.RivalsGameActionState.AsBuildCandidates.CardCandidatesMap[card][0], hand);
+                    return hand;
                 }
             }
             foreach (var action in actions)
@@ -278,18 +315,74 @@ namespace Program.Tests
                     search.SelectedCardIndices = Enumerable.Range(0, search.TargetAmount).ToList();
                     return action;
                 }
+                if (id == RivalsGameActionId.Base_DiscardACard)
+                {
+                    // a hand over its limit: its last card dragged onto a draw stack of its set, as RivalsHandleDrawDropSwapCards passes it
+                    var hand = state.PlayerState[action.PlayerId.Value].HandCards;
+                    var index = hand.Count - 1;
+                    action.RivalsGameActionState.DrawStackInteraction.HandCardIndex = index;
+                    action.RivalsGameActionState.DrawStackInteraction.StackIndex = state.DrawStacks.FindIndex(s => s.ThemeSet == hand[index].CardData.ThemeCardDefinition.ThemeSet);
+                    return action;
+                }
+                if (id == RivalsGameActionId.Base_EventCardInventionGainResources)
+                {
+                    // the candidate fields tapped, as RivalsHandleEventCardInvention takes them, until the choice is complete
+                    var principality = state.GetPrincipalityStateForPlayer(action.PlayerId.Value);
+                    foreach (var position in action.RivalsGameActionState.InventionCard.Candidates.ToList())
+                        if (!Rivals.GameLogic.Rules.BaseEventCardInventionRule.IsSelectionSetupValid(action))
+                            Rivals.GameLogic.Rules.BaseEventCardInventionRule.AddResourceToSelected(action, RivalsPrincipalityManager.cards.GetCardAtPosition(principality, position));
+                    return action;
+                }
+                if (id == RivalsGameActionId.Base_EventCardFeudSelectBuilding)
+                {
+                    // the first building the opponent picked dragged onto the draw stack it goes back to
+                    var feud = action.RivalsGameActionState.AsFeud;
+                    feud.SelectedCard = state.IntermediateState.SelectedCardsData[0];
+                    feud.StackIndex = state.GetPossibleDrawStackIndexForCard(feud.SelectedCard);
+                    return action;
+                }
+                if (id == RivalsGameActionId.EOT_EventCardRiots)
+                {
+                    // the gold regions tapped, as RivalsHandleRiotsSelection takes them, until the gold is paid; else the first unit
+                    // dragged onto the draw stack it goes back to
+                    var riots = action.RivalsGameActionState.EotRiotsPayRegions;
+                    var principality = state.GetPrincipalityStateForPlayer(action.PlayerId.Value);
+                    foreach (var region in riots.PossibleGoldPayRegions)
+                        for (int gold = region.GetCardState(principality).GetTotalAttributeAmountFromRotation(); gold > 0 && !Rivals.GameLogic.Rules.EOTEventCardRiotsRule.CheckEnoughGoldPaid(action); gold--)
+                            riots.ChosenGoldPayRegions.Add(region);
+                    if (!Rivals.GameLogic.Rules.EOTEventCardRiotsRule.CheckEnoughGoldPaid(action))
+                    {
+                        riots.ChosenGoldPayRegions.Clear();
+                        riots.ChosenUnit = riots.DiscardableUnits[0];
+                        riots.DropStackIndex = state.GetPossibleDrawStackIndexForCard(riots.ChosenUnit);
+                    }
+                    return action;
+                }
+                if (id == RivalsGameActionId.EOG_EventCardGiftForThePrinceGain)
+                {
+                    // the gold regions tapped, as RivalsHandleGiftForThePrinceSelection takes them, until the gold is gained
+                    var gift = action.RivalsGameActionState.EogGiftForThePrinceGoldGainRegions;
+                    var principality = state.GetPrincipalityStateForPlayer(action.PlayerId.Value);
+                    foreach (var region in gift.PossibleGoldRegions)
+                        for (int gold = region.GetCardState(principality).GetTotalAttributeAmountFromRotation(); gold < 3 && gift.ChosenGoldRegions.Count < gift.GainAmount; gold++)
+                            gift.ChosenGoldRegions.Add(region);
+                    return action;
+                }
                 if (id == RivalsGameActionId.Base_CelebrationResourceChoice)
                 {
                     var choice = action.RivalsGameActionState.CelebrationResourceChoice;
                     choice.ChosenRegions = choice.PossibleRegions.Take(choice.TargetAmount).ToList();
                     return action;
                 }
-                if (id == RivalsGameActionId.Base_ChooseAResource)
+                if (id == RivalsGameActionId.Base_ChooseAResource || id == RivalsGameActionId.Base_MarketplaceBonusResource)
                 {
                     // the first of the player's regions that can take one more resource, as RivalsHandleResourceChoice highlights them
+                    // (for the marketplace, one of the resources of the fields it names)
                     var principality = state.GetPrincipalityStateForPlayer(action.PlayerId.Value);
+                    var named = action.RivalsGameActionState.TargetFields?.SelectedFields.Select(f => f.CardData.GetResourceType()).ToList();
                     action.RivalsGameActionState.ChosenBoardCard = RivalsPrincipalityManager.regions.GetRegionCardsIncludingSpecial(principality)
-                        .Select(r => RivalsPrincipalityManager.cards.GetCardAtPosition(principality, r.GridPosition)).First(c => c.GetTotalAttributeAmountFromRotation() < 3);
+                        .Select(r => RivalsPrincipalityManager.cards.GetCardAtPosition(principality, r.GridPosition))
+                        .First(c => c.GetTotalAttributeAmountFromRotation() < 3 && (id == RivalsGameActionId.Base_ChooseAResource || named.Contains(c.CardData.GetResourceType())));
                     return action;
                 }
             }

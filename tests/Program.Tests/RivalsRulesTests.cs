@@ -306,8 +306,9 @@ namespace Program.Tests
             const RivalsCardLocations Exp = RivalsCardLocations.ExpansionSettlement, ExpCity = RivalsCardLocations.ExpansionCity, None = default(RivalsCardLocations);
             var cards = new List<RivalsGameCardDefinition>
             {
-                // the empty card (RivalsCardData.CreateEmpty), which the AI's generic trade is made of
-                Card(RivalsCardIds.None, RivalsCardCategory.ActionNeutral, None, new (A, int)[0]),
+                // the empty card (RivalsCardData.CreateEmpty), which the AI's generic trade is made of and an action's AI data names
+                // when no action card was played: no action card (the category an empty definition has)
+                Card(RivalsCardIds.None, default(RivalsCardCategory), None, new (A, int)[0]),
                 Card(RivalsCardIds.Road, RivalsCardCategory.Road, RivalsCardLocations.CenterRoad, new[] { C(A.Brick, 2), C(A.Lumber, 1) }),
                 Card(RivalsCardIds.Settlement, RivalsCardCategory.Settlement, RivalsCardLocations.CenterSettlement, new[] { C(A.Brick, 1), C(A.Grain, 1), C(A.Wool, 1), C(A.Lumber, 1) }, new[] { C(A.VictoryPoint, 1) }),
                 Card(RivalsCardIds.City, RivalsCardCategory.City, RivalsCardLocations.CenterCity, new[] { C(A.Ore, 3), C(A.Grain, 2) }, new[] { C(A.VictoryPoint, 2) }),

@@ -575,6 +575,7 @@ namespace Rivals.AI
                 if(card == null)
                 {
                     Debug.LogError("#### HandleFraternalFeud: No card was found");
+                    continue;
                 }
 
                 card.SetLocation(RivalsAICardLocation.HandcardsOpponent);
@@ -811,7 +812,7 @@ namespace Rivals.AI
             CommonGameActionState choice = actionSorted.Find(a => a.CommonActionId.RivalsActionId.Value == RivalsGameActionId.Base_ActiveSkillLargeTradeShip);
             for (int i = 0; i < buildingProjects.Count; i++)
             {
-                if (buildingProjects[i].tradeData != null)
+                if (buildingProjects[i].tradeData != null && buildingProjects[i].usedCardForProject is LargeTradeShipAICard)
                 {
                     choice.RivalsGameActionState.LargeTradeShipData.SelectedCardPay = buildingProjects[i].tradeData.GetFirstPayResource();
                     choice.RivalsGameActionState.LargeTradeShipData.SelectedCardGain = buildingProjects[i].tradeData.GetFirstGainResource();

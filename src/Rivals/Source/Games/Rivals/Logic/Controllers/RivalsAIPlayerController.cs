@@ -120,6 +120,7 @@ namespace Rivals.GameLogic.Controllers
                             || rgai == RivalsGameActionId.EOG_ActionCardMerchantEnter
                             || rgai == RivalsGameActionId.EOG_ActionCardTradeMasterEnter
                             || rgai == RivalsGameActionId.EOG_ActiveSkillMintTradeGoldEnter
+                            || rgai == RivalsGameActionId.Base_ActiveSkillLargeTradeShipEnter
                             || rgai == RivalsGameActionId.EOP_ActionCardDoctorEnter
                             || rgai == RivalsGameActionId.EOP_ActionCardGuidoEnter
                             || rgai == RivalsGameActionId.EOP_ActionCardGustavEnter
