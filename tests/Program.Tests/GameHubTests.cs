@@ -265,33 +265,6 @@ namespace Program.Tests
             StandIn.Reset();
         }
 
-        // Job 6, the set-up: single player in the Rivals mode select and a theme set game chosen in its scenario select
-        // load the Rivals ingame scene, where GameRoot hands on to RivalsGameComponent.StartLogic: the game runs the
-        // chosen theme set against one computer player.
-        [Fact]
-        public void TheRivalsGameChosenInTheMenuIsTheGameTheIngameSceneStarts()
-        {
-            GameRoot root = SignedIn();
-
-            GameButton(3);
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "RivalsModeSelect", 300));
-            Click(ScreenManager.Instance.GetScreen<CommonModeSelectScreen>("CommonModeSelect").screenInstance.GetComponentInChildren<CommonModeSelectReferences>().singleplayerButton.button);
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "RivalsScenarioSelect", 300));
-            var select = ScreenManager.Instance.GetScreen<CommonScenarioSelectScreen>("CommonScenarioSelect");
-            Ui(() => select.GetAllEntries()[2].gameObject.GetComponentInChildren<Toggle>().isOn = true);
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "RivalsIngame", 600));
-
-            var info = ScenarioSetupComponent.Instance.GameInfo;
-            Assert.Equal(Rivals.GameLogic.Model.RivalsGameMode.ThemeSets, info.SelectedGameMode);
-            Assert.Equal(Rivals.GameLogic.Model.RivalsThemeSetTypes.EraOfGold, info.SelectedThemeSet1);
-            var game = Rivals.Unity.Components.RivalsGameComponent.Instance.RivalsServer.gameLogic.GameState;
-            Assert.Equal("RivalsEraOfGold", game.Id);
-            Assert.Contains(game.RivalsGameState.DrawStacks, stack => stack.ThemeSet == Rivals.GameLogic.Model.RivalsThemeSetTypes.EraOfGold);
-            Assert.Equal(2, game.CommonPlayerStates.Count);
-            Assert.Contains(game.CommonPlayerStates, p => p.CommunicationId == CommonNetworking.Instance.LocalPlayer.Details.Id);
-            StandIn.Reset();
-        }
-
         // Job 7: each tutorial (free: no purchase check) chosen with its game's button of the main menu, in the mode
         // select and in the tutorial select loads its game from scenarios/tutorials into the ingame scene, the local
         // player in the tutorial's seat 0, and plays the chapter that the scene's IngameTutorialController holds for it:

@@ -18,11 +18,6 @@ namespace Program.Tests
     [Collection("StandIn")]
     public class RivalsClientTests
     {
-        static void Set(object target, string field, object value)
-        {
-            target.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).SetValue(target, value);
-        }
-
         // what the program logged as an exception or error
         static readonly List<string> Faults = new List<string>();
         static void OnLog(string message, string trace, LogType type)
@@ -47,7 +42,7 @@ namespace Program.Tests
             return root;
         }
 
-        // signed in, the Rivals mode select's single player button, then the scenario select's entry of the game (0 the
+        // signed in, the main menu's Rivals button, the Rivals mode select's single player button, then the scenario select's entry of the game (0 the
         // introductory game, 1 to 3 the theme sets Progress, Gold, Turmoil, 4 the duel): the menu's own states seat the local
         // player against a computer player and load the Rivals ingame scene as player/Player.cs builds it, where GameRoot hands
         // on to RivalsGameComponent.StartLogic. What the program logs from the scene on is kept (Faults)
@@ -58,7 +53,9 @@ namespace Program.Tests
             Application.logMessageReceived -= OnLog;
             Application.logMessageReceived += OnLog;
 
-            root.SetActiveMenuState("RivalsModeSelect");
+            // the main menu's Rivals button
+            UnityGameBase.Core.XUI.ScreenManager.Instance.GetScreen<GameHub.Screens.GameStartPanel>("GameStartPanel").screenInstance
+                .GetComponentInChildren<GameHub.Screens.GameStartReferences>().gameButtons[3].GetComponent<UnityGameBase.Core.XUI.Button>().onClick.Invoke();
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "RivalsModeSelect", 300));
             UnityGameBase.Core.XUI.ScreenManager.Instance.GetScreen<GameHub.Screens.CommonModeSelectScreen>("CommonModeSelect").screenInstance
                 .GetComponentInChildren<GameHub.Screens.CommonModeSelectReferences>().singleplayerButton.button.onClick.Invoke();
