@@ -154,7 +154,7 @@ namespace Program.Tests
         // draw stack tapped for the start cards, the cards picked from a stack search, the resources chosen, the choices an event
         // asks for, a build menu or hand card dropped on a candidate and its costs paid from the regions tapped, as the handlers
         // pass them on. The computer plays and builds in its own turns, the table showing each card it builds; the introductory
-        // game and a theme set game (Era of Turmoil) each end with a winner who has the victory points the game requires, and
+        // game and the Duel of the Princes (all three theme sets) each end with a winner who has the victory points the game requires, and
         // nothing on the way logs an exception
         [Fact]
         public void AGameAgainstTheComputerIsPlayedThroughTheHumanSeatsUiHandlersToItsEnd()
@@ -166,7 +166,7 @@ namespace Program.Tests
             Assert.Equal(opening, played.Where(opening.Contains).Take(opening.Length));
 
             opening = new[] { "0 Theme_DrawStartCard", "0 Theme_DrawStartCardStackSearch", "1 Theme_DrawStartCardStackSearch", "0 Theme_RearrangeRegions", "0 Base_RollDice", "0 Base_TurnFinished", "1 Base_RollDice" };
-            played = PlayToTheEnd(3, 20000);
+            played = PlayToTheEnd(4, 20000);
             Assert.Equal(opening, played.Where(opening.Contains).Take(opening.Length));
             Assert.Contains("0 Base_DrawACard", played);
             StandIn.Reset();
@@ -182,6 +182,8 @@ namespace Program.Tests
             var winner = state.IntermediateState.VictoriousPlayer.Value;
             Assert.True(RivalsPrincipalityManager.regions.GetAttributeAmount(state.GetPrincipalityStateForPlayer(winner), RivalsCardAttribute.VictoryPoint) >= state.MatchState.RequiredVictoryPoints);
             Assert.DoesNotContain(Faults, f => f.StartsWith("Exception"));
+            // the computer player's memory kept track of every card that was moved
+            Assert.DoesNotContain(Faults, f => f.Contains("Could not find built card in AI cards"));
             return played;
         }
 
@@ -233,9 +235,11 @@ namespace Program.Tests
             var state = game.RivalsGameState;
             var choice = HumanChoice(offered, game);
             var button = RivalsActionButton.Instance.GetComponentInChildren<UnityGameBase.Core.XUI.Button>();
-            if (choice == null && offered.Any(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_DrawACard))
+            if (choice == null && offered.Any(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_DrawACard || a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_SwapHandCardDrawFromStack))
             {
-                dragged = RivalsDrawStackMenuComponent.Instance.GetDrawStackByIndex(state.DrawStacks.FindIndex(s => s.Cards.Count > 0)).GetCardDragAndDropHandler();
+                // a card swapped at the turn's end is drawn from the last stack with cards (a theme set's in a theme set game)
+                var swap = offered.Any(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_SwapHandCardDrawFromStack);
+                dragged = RivalsDrawStackMenuComponent.Instance.GetDrawStackByIndex(swap ? state.DrawStacks.FindLastIndex(s => s.Cards.Count > 0) : state.DrawStacks.FindIndex(s => s.Cards.Count > 0)).GetCardDragAndDropHandler();
                 drawnAt = played.Count;
                 dragged.OnBeginDrag(new UnityEngine.EventSystems.PointerEventData(null));
             }
@@ -312,10 +316,12 @@ namespace Program.Tests
                     search.SelectedCardIndices = Enumerable.Range(0, search.TargetAmount).ToList();
                     return action;
                 }
-                if (id == RivalsGameActionId.Base_DiscardACard)
+                var cards = state.PlayerState[action.PlayerId.Value].HandCards;
+                if (id == RivalsGameActionId.Base_DiscardACard || (id == RivalsGameActionId.Base_SwapHandCardDropToStack && cards.All(c => c.CardData.GetCardDefinition().IsActionCard())))
                 {
-                    // a hand over its limit: its last card dragged onto a draw stack of its set, as RivalsHandleDrawDropSwapCards passes it
-                    var hand = state.PlayerState[action.PlayerId.Value].HandCards;
+                    // a hand over its limit, or one of action cards only swapped at the turn's end: its last card dragged onto a
+                    // draw stack of its set, as RivalsHandleDrawDropSwapCards passes it
+                    var hand = cards;
                     var index = hand.Count - 1;
                     action.RivalsGameActionState.DrawStackInteraction.HandCardIndex = index;
                     action.RivalsGameActionState.DrawStackInteraction.StackIndex = state.DrawStacks.FindIndex(s => s.ThemeSet == hand[index].CardData.ThemeCardDefinition.ThemeSet);
@@ -328,6 +334,13 @@ namespace Program.Tests
                     foreach (var position in action.RivalsGameActionState.InventionCard.Candidates.ToList())
                         if (!Rivals.GameLogic.Rules.BaseEventCardInventionRule.IsSelectionSetupValid(action))
                             Rivals.GameLogic.Rules.BaseEventCardInventionRule.AddResourceToSelected(action, RivalsPrincipalityManager.cards.GetCardAtPosition(principality, position));
+                    return action;
+                }
+                if (id == RivalsGameActionId.Base_EventCardFeudSelectPossibleBuildings)
+                {
+                    // the opponent's buildings tapped, as RivalsHandleEventCardFeud takes them, until the rule has its three
+                    foreach (var candidate in action.RivalsGameActionState.AsFeud.Candidates.ToList())
+                        Rivals.GameLogic.Rules.BaseDiceEventCardFeudRule.AddSelectedToPossibleBuilding(game, action, candidate);
                     return action;
                 }
                 if (id == RivalsGameActionId.Base_EventCardFeudSelectBuilding)

@@ -68,6 +68,9 @@ namespace Rivals.GameLogic.Rules
 
             //drop to discard stack if no stackIndex is given
             BaseSharedCardRule.DiscardCardToDropStack(gameState, action, playerId, card, stackIndex, true);
+            action.AiData = AIData.CreateEmpty();
+            action.AiData.AffectedCardsForAI.Add(card);
+            action.AiData.AffectedStackForAI.Add(stackIndex.GetValueOrDefault());
         }
 
         public static bool IsValidSelectCandidatesForPlayer(CommonGameState gameState, int playerId)

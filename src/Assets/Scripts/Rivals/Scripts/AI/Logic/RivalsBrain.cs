@@ -177,7 +177,7 @@ namespace Rivals.AI
             for(int i =0; i < affectedCards.Count; i++)
             {
                 RivalsAICardLocation[] prevLocation = new RivalsAICardLocation[] { RivalsAICardLocation.DrawStack0 + sourceStacks[i]
-                    , RivalsAICardLocation.Unknown};
+                    , RivalsAICardLocation.Unknown, RivalsAICardLocation.HandcardsOpponent};
                 RivalsAiUtils.SetLocationForCard(affectedCards[i].GetCardDefinition().Id, affectedCards[i].ThemeCardDefinition.ThemeSet, prevLocation, destinationLocation);
             }
 
