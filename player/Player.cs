@@ -99,6 +99,7 @@ namespace Player
             ("CommonAutoMatch", typeof(GameHub.Screens.CommonAutoMatchScreen), typeof(GameHub.Screens.CommonAutoMatchReferences)),
             ("CommonSingleplayerOptions", typeof(GameHub.Screens.CommonSingleplayerOptionsScreen), typeof(GameHub.Screens.CommonSingleplayerOptionsReferences)),
             ("CommonSingleplayerOptions", typeof(GameHub.Screens.CommonSingleplayerOptionsScreen), typeof(GameHub.Screens.MatchPlayersPanel)),
+            ("CommonSingleplayerOptions", typeof(GameHub.Screens.CommonSingleplayerOptionsScreen), typeof(GameHub.Screens.MatchSelectPlayerSlot)),
             ("ShopScreen", typeof(Common.Shop.ShopScreen), typeof(Common.Shop.ShopProductsPanelMobile)),
             ("ShopScreen", typeof(Common.Shop.ShopScreen), typeof(Common.Shop.ShopInfoBoxController)),
             // the Cyrevio ingame screens: the select-player buttons; the in-game options (its parts first, then the scoreboard's

@@ -213,10 +213,11 @@ namespace Program.Tests
         }
 
         // Jobs 3 to 5, the set-up: the base game's button of the main menu, single player chosen in the mode select (an
-        // account that owns the base game), a scenario started in the scenario select, the seats filled with the
-        // computer players, each with its remove button, the turn timer switched on and the victory points raised in
-        // the options; their start loads the ingame scene behind the versus screen, where GameRoot hands on to
-        // CyrevioGameComponent.StartLogic: the game runs on the chosen scenario with those seats, difficulties, turn
+        // account that owns the base game), a scenario started in the scenario select, the options' back button back to
+        // it and the scenario started again, the seats filled with the computer players, each with its remove button,
+        // one removed and added back from the list its empty seat's add button opens, the turn timer switched on and the
+        // victory points raised in the options; their start loads the ingame scene behind the versus screen, where
+        // GameRoot hands on to CyrevioGameComponent.StartLogic: the game runs on the chosen scenario with those seats, difficulties, turn
         // timer and victory points, and the loading is over.
         [Fact]
         public void TheSingleplayerGameChosenInTheMenuIsTheGameTheIngameSceneStarts()
@@ -242,8 +243,24 @@ namespace Program.Tests
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioSingleplayerOptions", 300));
 
             var options = Refs<CommonSingleplayerOptionsScreen, CommonSingleplayerOptionsReferences>("CommonSingleplayerOptions");
+            Click(options.backButtons.Single());
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioScenarioSelect" && select.IsVisible, 300));
+            // the scenario shows as chosen: tapped off and on again
+            var scenario = select.GetAllEntries().Single().gameObject.GetComponentInChildren<Toggle>();
+            Assert.True(scenario.isOn);
+            scenario.isOn = false;
+            scenario.isOn = true;
+            Click(Get<Button>(select.screenInstance.GetComponentInChildren<CommonScenarioSelectReferences>().scenarioRightPanel, "startButton"));
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioSingleplayerOptions", 300));
             Assert.Equal(Common.Unity.Utilities.MonoBehaviourSingleton<Common.PlayerAccount.Almanac.AlmanacController>.Instance.GetEntryByID("almanac_firstisland").Text, options.specialRulesText.text);
             Assert.Equal(3, options.playersPanel.GetComponentsInChildren<MatchPlayerEntry>().Count(seat => Get<UnityEngine.UI.Button>(seat, "removeButton").gameObject.activeSelf));
+            // a computer seat removed, and added back with the list's own entry
+            Click(Get<UnityEngine.UI.Button>(options.playersPanel.GetComponentsInChildren<MatchPlayerEntry>().First(seat => Get<UnityEngine.UI.Button>(seat, "removeButton").gameObject.activeSelf), "removeButton"));
+            Click(Get<UnityEngine.UI.Button>(options.playersPanel.GetComponentsInChildren<MatchPlayerEntry>().Single(seat => Get<UnityEngine.UI.Button>(seat, "addButton").gameObject.activeSelf), "addButton"));
+            MatchSelectPlayerSlot entry = null;
+            Assert.True(StandIn.RunUntil(() => (entry = options.selectPlayersPanel.GetComponentsInChildren<MatchSelectPlayerSlot>().FirstOrDefault(e => e.DataObject != null)) != null, 300));
+            Click(Get<UnityEngine.UI.Button>(entry, "button"));
+            Assert.True(StandIn.RunUntil(() => options.playersPanel.GetComponentsInChildren<MatchPlayerEntry>().Count(seat => Get<UnityEngine.UI.Button>(seat, "removeButton").gameObject.activeSelf) == 3, 300));
             Ui(() => options.turnTimerToggle.isOn = true);
             Ui(() => options.victoryPointsSlider.value = 2);
             Click(options.startButton);
@@ -254,6 +271,7 @@ namespace Program.Tests
             Assert.Equal(CommonNetworking.Instance.LocalPlayer.Details.Id, seats[0]);
             var ais = seats.Skip(1).Select(PlayerCollection.Instance.GetAiDetailsById).ToList();
             Assert.Equal(3, ais.Select(ai => ai.Name).Distinct().Count());
+            Assert.Contains(entry.DataObject, ais);
             Assert.True(info.UseTurnTimer);
             CommonGameState game = Cyrevio.Unity.Components.CyrevioGameComponent.Instance.CyrevioServer.gameLogic.GameState;
             Assert.Equal("firstisland", game.Id);
