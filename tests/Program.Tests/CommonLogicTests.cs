@@ -24,15 +24,15 @@ namespace Program.Tests
     [Collection("StandIn")]
     public class CommonLogicTests
     {
-        // job 9: a single player game chosen in the menu is quit from the in-game options after a few turns (where the options'
-        // almanac opens its text too): it is saved on this machine and listed in the save index, the program goes back to the
-        // menu, and the scenario select's continue brings the game back in the state it was saved in; it plays on to a winner
-        // and leaves the index
+        // job 9: a single player Seafarers game chosen in the menu is quit from the in-game options after a few turns (where the
+        // options' almanac opens its text too): it is saved on this machine under its scenario's name and listed in the save
+        // index, the program goes back to the menu, and the scenario select offers to continue it: its continue brings the game
+        // back in the state it was saved in; it plays on to a winner and leaves the index empty
         [Fact]
         public void AGameQuitFromTheOptionsIsContinuedInTheMenuInItsSavedStateAndPlaysOn()
         {
-            GameRoot root = Menu.SignedIn(ExpansionsEnum.CyrevioBaseGame);
-            Menu.StartSingleplayer(root, "Cyrevio");
+            GameRoot root = Menu.SignedIn(ExpansionsEnum.CyrevioSeafarer);
+            string scenario = Menu.StartSingleplayer(root, "Seafarer").ScenarioName;
             var seat = new HumanSeat(UnityPlayerController.Instance, root);
             Assert.True(StandIn.RunUntil(() => seat.ClickTurnButton() && CyrevioGameComponent.Instance.CyrevioServer.gameLogic.GameState.CyrevioGameState.Match.TurnNumber >= 3, 20000));
             UnityPlayerController.Instance.RemoveSubscriptions(seat);
@@ -59,16 +59,18 @@ namespace Program.Tests
 
             CommonGameState saved = null;
             SaveGames index = null;
-            CommonGameStateSerializer.LoadLocalGame(GameType.Cyrevio, "firstisland", s => saved = s);
+            CommonGameStateSerializer.LoadLocalGame(GameType.Cyrevio, scenario, s => saved = s);
             CommonGameStateSerializer.LoadSaveGameIndex(i => index = i);
             Assert.True(StandIn.RunUntil(() => saved != null && index != null, 100));
-            Assert.Contains(index.SaveGameEntries, e => e.Id == "firstisland");
+            Assert.Equal(scenario, Assert.Single(index.SaveGameEntries).Id);
             Assert.True(saved.CyrevioGameState.Match.TurnNumber >= 3);
 
-            // the scenario select's continue (the menu has read the account's details again: the account owns the base game)
-            CommonNetworking.Instance.LocalPlayer.Details.ExpansionsFlags = (long)ExpansionsEnum.CyrevioBaseGame;
-            var select = Menu.ScenarioSelect(root, "Cyrevio");
-            Menu.Click(Get<UnityGameBase.Core.XUI.Button>(select.screenInstance.GetComponentInChildren<GameHub.Screens.CommonScenarioSelectReferences>().scenarioRightPanel, "continueButton"));
+            // the scenario select's continue, offered (the menu has read the account's details again: the account owns Seafarers)
+            CommonNetworking.Instance.LocalPlayer.Details.ExpansionsFlags = (long)ExpansionsEnum.CyrevioSeafarer;
+            var select = Menu.ScenarioSelect(root, "Seafarer");
+            var resume = Get<UnityGameBase.Core.XUI.Button>(select.screenInstance.GetComponentInChildren<GameHub.Screens.CommonScenarioSelectReferences>().scenarioRightPanel, "continueButton");
+            Assert.True(resume.gameObject.activeSelf);
+            Menu.Click(resume);
             Assert.True(StandIn.RunUntil(() => CyrevioGameComponent.Instance != null && CyrevioGameComponent.Instance.CyrevioServer.gameLogic != null, 2000), root.GetActiveMenuState());
             var resumed = CyrevioGameComponent.Instance.CyrevioServer.gameLogic;
             // the board, the players' hands and the turn as saved, in the same context (the game's own bookkeeping, the
@@ -84,7 +86,7 @@ namespace Program.Tests
             index = null;
             CommonGameStateSerializer.LoadSaveGameIndex(i => index = i);
             Assert.True(StandIn.RunUntil(() => index != null, 100));
-            Assert.DoesNotContain(index.SaveGameEntries, e => e.Id == "firstisland");
+            Assert.Empty(index.SaveGameEntries);
             Assert.Empty(Menu.Exceptions);
             StandIn.Reset();
         }
