@@ -265,24 +265,28 @@ namespace UnityEngine
         public TouchPhase phase { get; set; }
     }
 
-    // no device: nothing is ever pressed or touched; a mouse button is reported released in the frame after a
-    // Selectable's pointer up with it (the event system's input module, in Unity, runs in that frame)
+    // no device: nothing is pressed or touched but the pointer's taps that the start or a test asks for (StandIn.Tap: the
+    // left button down in the next frame and up in the frame after, at the point the pointer is put on); a mouse button
+    // is also reported released in the frame after a Selectable's pointer up with it (the event system's input module,
+    // in Unity, runs in that frame)
     public static class Input
     {
-        static int releasedButton, releasedFrame = -1;
+        static int releasedButton, releasedFrame = -1, pressedFrame = -1;
+        static Vector3 pointer;
         internal static void PointerUp(int button) { releasedButton = button; releasedFrame = Time.frameCount + 1; }
-        internal static void Restart() => releasedFrame = -1;
+        internal static void Tap(Vector2 at) { pointer = at; pressedFrame = Time.frameCount + 1; releasedButton = 0; releasedFrame = Time.frameCount + 2; }
+        internal static void Restart() { releasedFrame = pressedFrame = -1; pointer = Vector3.zero; }
         public static bool anyKey => false;
         public static bool anyKeyDown => false;
-        public static Vector3 mousePosition => Vector3.zero;
+        public static Vector3 mousePosition => pointer;
         public static Vector2 mouseScrollDelta => Vector2.zero;
         public static int touchCount => 0;
         public static Touch GetTouch(int index) => throw new ArgumentException("Index out of bounds.");
         public static bool GetKey(KeyCode key) => false;
         public static bool GetKeyDown(KeyCode key) => false;
         public static bool GetKeyUp(KeyCode key) => false;
-        public static bool GetMouseButton(int button) => false;
-        public static bool GetMouseButtonDown(int button) => false;
+        public static bool GetMouseButton(int button) => button == 0 && Time.frameCount == pressedFrame;
+        public static bool GetMouseButtonDown(int button) => button == 0 && Time.frameCount == pressedFrame;
         public static bool GetMouseButtonUp(int button) => button == releasedButton && Time.frameCount == releasedFrame;
         public static bool GetButtonDown(string name) => false;
     }

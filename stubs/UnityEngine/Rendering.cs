@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (stubs/UnityEngine): art, renderers, cameras, canvases, animators, particles,
-// lights, audio and physics as plain holders of what the code sets and reads; nothing is drawn or played.
+// lights and audio as plain holders of what the code sets and reads; nothing is drawn or played. Rays are cast against
+// colliders' bounds.
 using System;
 using System.Collections.Generic;
 
@@ -251,14 +252,47 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
+        // the world bounds of the collider's box: Unity's default, a unit cube around the object, with its transform
+        internal Bounds bounds
+        {
+            get
+            {
+                var b = new Bounds(transform.TransformPoint(new Vector3(-0.5f, -0.5f, -0.5f)), Vector3.zero);
+                for (int i = 1; i < 8; i++) b.Encapsulate(transform.TransformPoint(new Vector3((i & 1) - 0.5f, ((i >> 1) & 1) - 0.5f, ((i >> 2) & 1) - 0.5f)));
+                return b;
+            }
+        }
     }
     public class BoxCollider : Collider { }
 
-    // no colliders are simulated: every ray misses
+    // rays are cast against the bounds of the enabled colliders of active objects
     public static class Physics
     {
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = default; return false; }
-        public static RaycastHit[] RaycastAll(Ray ray) => new RaycastHit[0];
+        // every collider the ray passes through, nearest first
+        public static RaycastHit[] RaycastAll(Ray ray)
+        {
+            var hits = new List<RaycastHit>();
+            foreach (Collider c in Object.FindObjectsOfType(typeof(Collider)))
+            {
+                if (!c.enabled) continue;
+                Bounds b = c.bounds;
+                float[] origin = { ray.origin.x, ray.origin.y, ray.origin.z }, dir = { ray.direction.x, ray.direction.y, ray.direction.z },
+                    mins = { b.min.x, b.min.y, b.min.z }, maxs = { b.max.x, b.max.y, b.max.z };
+                float near = 0, far = float.MaxValue;
+                for (int axis = 0; axis < 3 && near <= far; axis++)
+                {
+                    float o = origin[axis], d = dir[axis], min = mins[axis], max = maxs[axis];
+                    if (Math.Abs(d) < 1e-7f) { if (o < min || o > max) near = float.MaxValue; continue; }
+                    float t1 = (min - o) / d, t2 = (max - o) / d;
+                    near = Math.Max(near, Math.Min(t1, t2));
+                    far = Math.Min(far, Math.Max(t1, t2));
+                }
+                if (near <= far) hits.Add(new RaycastHit { point = ray.GetPoint(near), distance = near, collider = c });
+            }
+            hits.Sort((a, b) => a.distance.CompareTo(b.distance));
+            return hits.ToArray();
+        }
     }
 
     public static class Cursor

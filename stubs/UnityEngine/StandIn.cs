@@ -23,6 +23,9 @@ namespace UnityEngine
         public static Object BlankPart(GameObject owner, Type type) => type == typeof(GameObject) ? owner.BlankChild(type.Name, true)
             : typeof(Transform).IsAssignableFrom(type) ? owner.BlankChild(type.Name, true).transform : (Object)owner.BlankPart(type);
 
+        // puts the pointer on this screen point and taps there: the left button is down in the next frame and up in the one after
+        public static void Tap(Vector2 screenPoint) => Input.Tap(screenPoint);
+
         internal static void Quit()
         {
             if (QuitRequested) return;
