@@ -39,7 +39,7 @@ namespace UnityEngine
 
     public sealed class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
+        public Texture2D texture { get; private set; } = new Texture2D(1, 1);
         internal Rect rect { get; private set; }
         public Rect textureRect => rect;
         public Vector2 pivot { get; private set; }
@@ -57,6 +57,7 @@ namespace UnityEngine
     public class Material : Object
     {
         readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        Material() { }
         internal Material(Shader shader) { this.shader = shader; }
         public Material(Material source) { shader = source.shader; values = new Dictionary<string, object>(source.values); name = source.name; }
         public Shader shader { get; set; }
