@@ -81,6 +81,8 @@ namespace Player
             typeof(Rivals.Unity.RivalsDicesComponent), typeof(VFXOptionManager), typeof(RivalsColorHelper), typeof(Rivals.Unity.RivalsHandleAudio),
             typeof(Rivals.Unity.RivalsGameEndHandler), typeof(Rivals.Unity.RivalsPayIndicatorComponent),
             typeof(Rivals.Unity.RivalsCameraController), typeof(Rivals.Unity.RivalsActiveSkillButton), typeof(Rivals.Unity.RivalsRemoveCardFromBoardButton),
+            typeof(Rivals.Unity.RivalsCandidateControllerComponent), typeof(Rivals.Unity.UI.BubbleSystem.BubbleController),
+            typeof(Rivals.Unity.UI.PlayerView.RivalsPlayerFrameControlComponent), typeof(Rivals.Unity.RollDiceForProtectionUI),
         };
 
         // the prefabs' parts with the serialized fields their prefab files give them, from Resources/prefabs/<path>/<part>.json
@@ -117,6 +119,8 @@ namespace Player
             // the Rivals card and stack prefabs the scene's parts make their cards and stacks of
             ("rivals/RivalsCard", typeof(GameObject), typeof(Rivals.Unity.RivalsGameCardComponent)), ("rivals/RivalsCardUI", typeof(GameObject), typeof(Rivals.Unity.RivalsCardUI)),
             ("rivals/RivalsCardStack", typeof(GameObject), typeof(Rivals.Unity.Components.RivalsGameStackComponent)),
+            ("rivals/RivalsCandidate", typeof(GameObject), typeof(Rivals.Unity.Components.RivalsCandidateComponent)),
+            ("rivals/RivalsCandidateOnTop", typeof(GameObject), typeof(Rivals.Unity.Components.RivalsCandidateComponent)),
         };
         static bool prefabsFilled;
 
@@ -186,7 +190,9 @@ namespace Player
             foreach (var field in json.EnumerateObject())
             {
                 var info = Field(target, field.Name);
-                if (field.Name != "m_Father") info.SetValue(target, Read(field.Value, info.FieldType, owner));
+                // none (null): the blank object the stand-in made for the field goes
+                if (field.Value.ValueKind == System.Text.Json.JsonValueKind.Null && info.GetValue(target) is Component blank) { UnityEngine.Object.DestroyImmediate(blank.gameObject); info.SetValue(target, null); }
+                else if (field.Name != "m_Father") info.SetValue(target, Read(field.Value, info.FieldType, owner));
             }
         }
 

@@ -311,7 +311,7 @@ namespace Program.Tests
                 Card(RivalsCardIds.None, default(RivalsCardCategory), None, new (A, int)[0]),
                 Card(RivalsCardIds.Road, RivalsCardCategory.Road, RivalsCardLocations.CenterRoad, new[] { C(A.Brick, 2), C(A.Lumber, 1) }),
                 Card(RivalsCardIds.Settlement, RivalsCardCategory.Settlement, RivalsCardLocations.CenterSettlement, new[] { C(A.Brick, 1), C(A.Grain, 1), C(A.Wool, 1), C(A.Lumber, 1) }, new[] { C(A.VictoryPoint, 1) }),
-                Card(RivalsCardIds.City, RivalsCardCategory.City, RivalsCardLocations.CenterCity, new[] { C(A.Ore, 3), C(A.Grain, 2) }, new[] { C(A.VictoryPoint, 2) }),
+                Card(RivalsCardIds.City, RivalsCardCategory.City, RivalsCardLocations.CenterCity, new[] { C(A.Ore, 3), C(A.Grain, 2) }, new[] { C(A.VictoryPoint, 3) }),
 
                 // the basic set: buildings, units, action cards
                 Card(RivalsCardIds.BrickFactory, RivalsCardCategory.Building, Exp, new[] { C(A.Brick, 1), C(A.Ore, 1) }, null, RivalsCardSkillID.BonusDiceAmountForTargetResource, RivalsCardSkillTargetResource.Brick, 1, true),
@@ -363,7 +363,7 @@ namespace Program.Tests
                 Card(RivalsCardIds.EOG_Reiner, RivalsCardCategory.UnitHero, Exp, new[] { C(A.Grain, 1), C(A.Ore, 1) }, new[] { C(A.StrengthPoint, 1), C(A.SkillPoint, 1) }),
                 Card(RivalsCardIds.EOG_TradeMaster, RivalsCardCategory.ActionNeutral, None, new[] { C(A.Gold, 1) }),
                 // Era of Progress
-                Card(RivalsCardIds.EOP_BathHouse, RivalsCardCategory.Building, Exp, new[] { C(A.Brick, 1), C(A.Ore, 1) }, null, RivalsCardSkillID.BathHouse),
+                Card(RivalsCardIds.EOP_BathHouse, RivalsCardCategory.Building, ExpCity, new[] { C(A.Brick, 1), C(A.Ore, 1) }, null, RivalsCardSkillID.BathHouse),
                 Card(RivalsCardIds.EOP_Benjamin, RivalsCardCategory.UnitSage, Exp, new[] { C(A.Grain, 1), C(A.Wool, 1) }, new[] { C(A.ProgressPoint, 1) }),
                 Card(RivalsCardIds.EOP_Doctor, RivalsCardCategory.ActionNeutral, None, new[] { C(A.Grain, 1) }),
                 Card(RivalsCardIds.EOP_Guido, RivalsCardCategory.ActionNeutral, None, new[] { C(A.Wool, 1) }),

@@ -408,8 +408,9 @@ namespace Rivals.GameLogic.Model
 				CyrevioGameCardAnimator		cardAnimator = cardCompo.GetComponent<CyrevioGameCardAnimator>();
 				Transform					targetTransform = targetStack.transform;
 				Vector3 					targetScale = targetTransform.lossyScale * 0.95f;
+				principalityView.GetPlacedCardComponents().Remove(cardData.GridPosition);
 				cardAnimator.AnimateTo(targetTransform.position, targetScale, 0.7f, false, delegate(AbstractGoTween tween) {
-					principalityView.RemoveCardComponentAtPosition(cardCompo.currentState.CardData.GridPosition);
+					Destroy(cardCompo.gameObject);
 					CheckPrincipalityUpdateAfterDiscard(delayedEvent, cardData);
 				});
 			}

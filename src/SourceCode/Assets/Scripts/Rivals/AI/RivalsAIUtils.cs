@@ -103,7 +103,7 @@ namespace Rivals.AI
 
 		internal static bool IsCardToStackFromPrincipality(RivalsGameActionId actionId)
 		{
-			return actionId == RivalsGameActionId.Base_EventCardFeudSelectBuilding || actionId == RivalsGameActionId.EOT_EventCardRiots;
+			return actionId == RivalsGameActionId.Base_EventCardFeudSelectBuilding;
 		}
 
 		internal static bool IsStackSearched(RivalsGameActionId actionId)
@@ -386,6 +386,7 @@ namespace Rivals.AI
 			List<RivalsAICardBase> allCards = new List<RivalsAICardBase>();
 			allCards.AddRange(RivalsAIManager.Instance.GetList(RivalsAICardLocation.Unknown));
 			allCards.AddRange(RivalsAIManager.Instance.GetList(RivalsAICardLocation.Known));
+			allCards.AddRange(RivalsAIManager.Instance.GetList(RivalsAICardLocation.DrawStack0 + gameState.RivalsGameState.DrawStacks.IndexOf(stack)));
 			for (int i = 0; i < stack.Cards.Count; i++)
 			{
 				RivalsCardIds id = stack.Cards[i].CardData.GetCardDefinition().Id;
