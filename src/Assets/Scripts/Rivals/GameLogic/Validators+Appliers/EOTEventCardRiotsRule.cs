@@ -104,6 +104,9 @@ namespace Rivals.GameLogic.Rules {
             var unitToDiscard = action.RivalsGameActionState.EotRiotsPayRegions.ChosenUnit;
             int? dropStackIndex = action.RivalsGameActionState.EotRiotsPayRegions.DropStackIndex;
             BaseSharedCardRule.DiscardCardToDropStack(commonGameState, action.RivalsGameActionState, playerID, unitToDiscard, dropStackIndex, true);
+            action.RivalsGameActionState.AiData = AIData.CreateEmpty();
+            action.RivalsGameActionState.AiData.AffectedCardsForAI.Add(unitToDiscard);
+            action.RivalsGameActionState.AiData.AffectedStackForAI.Add(dropStackIndex.GetValueOrDefault());
         }
     }
 }

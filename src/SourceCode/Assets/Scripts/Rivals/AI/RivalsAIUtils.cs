@@ -103,7 +103,7 @@ namespace Rivals.AI
 
 		internal static bool IsCardToStackFromPrincipality(RivalsGameActionId actionId)
 		{
-			return actionId == RivalsGameActionId.Base_EventCardFeudSelectBuilding;
+			return actionId == RivalsGameActionId.Base_EventCardFeudSelectBuilding || actionId == RivalsGameActionId.EOT_EventCardRiots;
 		}
 
 		internal static bool IsStackSearched(RivalsGameActionId actionId)
