@@ -386,6 +386,7 @@ namespace Rivals.AI
 			List<RivalsAICardBase> allCards = new List<RivalsAICardBase>();
 			allCards.AddRange(RivalsAIManager.Instance.GetList(RivalsAICardLocation.Unknown));
 			allCards.AddRange(RivalsAIManager.Instance.GetList(RivalsAICardLocation.Known));
+			allCards.AddRange(RivalsAIManager.Instance.GetList(RivalsAICardLocation.DrawStack0 + gameState.RivalsGameState.DrawStacks.IndexOf(stack)));
 			for (int i = 0; i < stack.Cards.Count; i++)
 			{
 				RivalsCardIds id = stack.Cards[i].CardData.GetCardDefinition().Id;
