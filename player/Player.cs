@@ -46,6 +46,8 @@ namespace Player
             typeof(Common.Unity.CameraController), typeof(Common.Unity.UI.IngameOptions), typeof(Common.IngameMenu.IngameOptions.IngameOptionsButton),
             typeof(Common.Unity.UI.SocialLog.SocialLog), typeof(ChatCheatingComponent), typeof(Common.IngameMenu.Handlers.UserQuitsGameHandler),
             typeof(Cyrevio.Unity.Components.TradePreferencesController),
+            // the drag-to-build panel, started after the in-game options whose panel it watches
+            typeof(Cyrevio.Unity.UI.DragAndDropBuild.DragAndDropMenu),
             // the tutorial's arrow, which a quest page shows at the button the quest asks for
             typeof(Common.IngameMenu.ViewControllers.TutorialArrow),
         };
@@ -63,6 +65,10 @@ namespace Player
             new[] { typeof(Cyrevio.Unity.UI.Buttons.CyrevioConfirmBuildButton) }, new[] { typeof(Cyrevio.Unity.UI.IngameUiStarter) },
             // the button groups the result hides and shows again with their objects
             new[] { typeof(Cyrevio.Unity.UI.Buttons.CyrevioInTurnButtonGroup) }, new[] { typeof(Cyrevio.Unity.UI.Buttons.CyrevioConfirmButtonGroup) },
+            // the buy-card button, the card panel, the dice, the card sprites and the player frames
+            new[] { typeof(Cyrevio.Unity.UI.Hud.CyrevioBuyCardButton) },
+            new[] { typeof(Cyrevio.Unity.UI.Cards.CardPanelController) }, new[] { typeof(Cyrevio.Unity.UI.CyrevioDicesComponent) },
+            new[] { typeof(Common.Unity.ResourceToCardSpriteMapping) }, new[] { typeof(Cyrevio.Unity.UI.PlayerView.CyrevioPlayerFrameControlComponent) },
         };
         public static readonly Type[] RivalsIngameScripts =
         {
@@ -188,12 +194,24 @@ namespace Player
         static void Fill(object target, System.Text.Json.JsonElement json, GameObject owner = null)
         {
             owner = (target as Component)?.gameObject ?? owner;
+            var at = (target as Component)?.gameObject ?? target as GameObject;
             foreach (var field in json.EnumerateObject())
             {
+                // an object's name, its other parts (each its script's full name and its fields) and its child objects, as Unity's scene file holds them
+                if (field.Name == "m_Name") at.name = field.Value.GetString();
+                if (field.Name == "m_Component")
+                    foreach (var part in field.Value.EnumerateArray())
+                        Fill(at.AddComponent(typeof(GameRoot).Assembly.GetType(part.GetProperty("m_Script").GetString()) ?? typeof(GameObject).Assembly.GetType(part.GetProperty("m_Script").GetString())), part, owner);
+                if (field.Name == "m_Children")
+                    foreach (var child in field.Value.EnumerateArray()) Fill(StandIn.BlankPart(at, typeof(GameObject)), child, owner);
+                if (field.Name.StartsWith("m_")) continue;
                 var info = Field(target, field.Name);
-                // none (null): the blank object the stand-in made for the field goes
-                if (field.Value.ValueKind == System.Text.Json.JsonValueKind.Null && info.GetValue(target) is Component blank) { UnityEngine.Object.DestroyImmediate(blank.gameObject); info.SetValue(target, null); }
-                else if (field.Name != "m_Father") info.SetValue(target, Read(field.Value, info.FieldType, owner));
+                var blank = info.GetValue(target) is Component c ? c.gameObject : info.GetValue(target) as GameObject;
+                var value = Read(field.Value, info.FieldType, owner);
+                // the blank part the stand-in gave the field, on a child of its own, is in no scene file: it goes (also for none, null)
+                if (blank != null && blank.transform.parent == owner?.transform && blank != ((value as Component)?.gameObject ?? value as GameObject))
+                    UnityEngine.Object.DestroyImmediate(blank);
+                info.SetValue(target, value);
             }
         }
 
@@ -215,7 +233,7 @@ namespace Player
         {
             foreach (var field in json.EnumerateObject())
             {
-                if (field.Name == "m_Father") continue;
+                if (field.Name.StartsWith("m_")) continue;
                 var info = Field(target, field.Name);
                 var value = info.GetValue(target);
                 if (InScene(field.Value)) info.SetValue(target, Read(field.Value, info.FieldType, null));
@@ -234,8 +252,12 @@ namespace Player
         {
             if (typeof(UnityEngine.Object).IsAssignableFrom(type))
             {
+                if (json.ValueKind == System.Text.Json.JsonValueKind.Null) return null;
                 // another object of the scene, loaded before this one: this load's instance (see Link)
                 if (InScene(json)) return type == typeof(GameObject) ? SceneObjects[json.GetString()] : SceneObjects[json.GetString()].GetComponent(type);
+                // an object made before from the data of the object being filled, by its path below that object ("./<path>")
+                if (json.ValueKind == System.Text.Json.JsonValueKind.String && json.GetString().StartsWith("./") && owner.transform.Find(json.GetString().Substring(2)) is Transform below)
+                    return type == typeof(GameObject) ? below.gameObject : below.gameObject.GetComponent(type);
                 if (json.ValueKind == System.Text.Json.JsonValueKind.String) return Resources.Load(json.GetString(), type);
                 var at = json.TryGetProperty("m_Father", out var father) ? (GameObject)Read(father, typeof(GameObject), owner) : owner;
                 var made = type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) ? StandIn.BlankPart(at, type)

@@ -58,6 +58,7 @@ namespace Program.Tests
             Assert.Equal(setup.DefaultVictoryPoints, server.gameLogic.GameState.CyrevioGameState.StaticState.VictoryPoints);
             Assert.Single(WinRule.GetWinners(server.gameLogic.GameState));
             Assert.True(seat.Built > 3 && seat.Rolled > 3 && seat.Ended > 3);
+            Assert.True(expansion != ExpansionsEnum.CyrevioBaseGame || seat.Bought > 0 && seat.Knights > 0);
 
             // the result screen of the local player's victory or defeat, and its button opens the statistics of the game
             bool won = WinRule.GetWinners(server.gameLogic.GameState).Contains(0);
@@ -652,10 +653,12 @@ namespace Program.Tests
         readonly UnityPlayerController ui;
         readonly GameRoot root;
         CyrevioAIPlayerController turnTimer;
-        int tradedInTurn = -1;
-        bool turnButton;
-        // the dice rolled and turns ended by the local player (with the turn button)
-        public int Built, Traded, Rolled, Ended;
+        int tradedInTurn = -1, playedInTurn = -1;
+        bool turnButton, buyCard;
+        GameCard playCard;
+        // the dice rolled and turns ended by the local player (with the turn button), the development cards bought (with
+        // the buy-card button) and the knight and progress cards played (from the card panel)
+        public int Built, Traded, Rolled, Ended, Bought, Knights, Progress;
 
         public HumanSeat(UnityPlayerController ui, GameRoot root)
         {
@@ -666,18 +669,43 @@ namespace Program.Tests
             {
                 Rolled += Id(action).EndsWith("RollDice") ? 1 : 0;
                 Ended += action.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_EndTurn ? 1 : 0;
+                Bought += action.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_BuyDevelopmentCard ? 1 : 0;
+                Knights += action.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_PlayDevelopmentCard
+                    && action.CyrevioGameActionState.AsPlayCard.Card.AsDevelopmentCard.CardType == DevelopmentCardType.Knight ? 1 : 0;
+                Progress += action.CommonActionId.CyrevioActionId == CyrevioGameActionId.Cak_PlayProgressCard ? 1 : 0;
             });
         }
 
         static string Id(CommonGameActionState a) => a.CommonActionId.CyrevioActionId.ToString();
 
-        /// <summary>Each frame: the turn button clicked once it offers what the player wants (the dice, the end of his turn).</summary>
+        /// <summary>Each frame: the turn button clicked once it offers what the player wants (the dice, the end of his turn),
+        /// the buy-card button and its overlay's confirm button, a card of the card panel tapped twice.</summary>
         public bool ClickTurnButton()
         {
             if (turnButton && PlayerTurnButton.Instance.IsButtonEnabled)
             {
                 turnButton = false;
                 Menu.Click(PlayerTurnButton.Instance.GetComponentInChildren<Button>());
+            }
+            if (buyCard && CyrevioBuyCardButton.Instance.IsButtonEnabled)
+            {
+                buyCard = false;
+                Menu.Click(CyrevioBuyCardButton.Instance.GetComponentInChildren<Button>());
+            }
+            var overlay = ScreenManager.Instance.GetScreen<BlockingVerticalOverlayScreen>("BlockingVerticalOverlayScreen");
+            if (overlay != null && overlay.IsVisible)
+            {
+                Menu.Click(overlay.screenInstance.GetComponentInChildren<BaseOverlayReferences>(true).confirmButton);
+            }
+            var card = playCard == null ? null : Cyrevio.Unity.UI.Cards.CardPanelController.Instance.GetComponentsInChildren<Cyrevio.Unity.UI.Cards.CardSlot>()
+                .FirstOrDefault(c => c.Card.GameCard != null && c.Card.GameCard.Equals(playCard));
+            if (card != null)
+            {
+                playCard = null;
+                var tap = card.Card.GetComponent<Cyrevio.Unity.UI.Cards.TapCard>();
+                var pointer = new UnityEngine.EventSystems.PointerEventData(null) { clickCount = 1 };
+                tap.OnPointerClick(pointer);
+                tap.OnPointerClick(pointer);
             }
             return true;
         }
@@ -707,6 +735,20 @@ namespace Program.Tests
             if (actions.Any(a => Id(a).EndsWith("RollDice")))
             {
                 turnButton = true;
+                return;
+            }
+            // a development card bought with the buy-card button, up to three a game; a knight or progress card played once a turn
+            if (actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_BuyDevelopmentCard) && Bought < 3)
+            {
+                buyCard = true;
+                return;
+            }
+            var play = actions.FirstOrDefault(a => (a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_PlayDevelopmentCard
+                && a.CyrevioGameActionState.AsPlayCard.Card.AsDevelopmentCard.CardType == DevelopmentCardType.Knight) || a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Cak_PlayProgressCard);
+            if (play != null && playedInTurn != ev.CyrevioGameState.Match.TurnNumber)
+            {
+                playedInTurn = ev.CyrevioGameState.Match.TurnNumber;
+                playCard = ev.CyrevioGameState.Player[ev.PlayerId].Inventory.Cards.First(c => play.CyrevioGameActionState.AsPlayCard.Card.Id == (c.Type == GameCardType.DevelopmentCard ? c.AsDevelopmentCard.Id : c.AsProgressCard.Id));
                 return;
             }
             var bank = actions.FirstOrDefault(a => Id(a).EndsWith("Trade_Bank"));
