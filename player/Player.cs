@@ -43,11 +43,15 @@ namespace Player
             typeof(Common.IngameMenu.ViewControllers.IngameTutorialController), typeof(Cyrevio.Unity.Components.CyrevioGameComponent),
             typeof(Cyrevio.Unity.Components.TimedAIPlayer), typeof(Cyrevio.Unity.Components.TurnTimer),
             typeof(Common.Unity.UI.IngameHudController),
-            typeof(Common.Unity.CameraController), typeof(Common.Unity.UI.IngameOptions), typeof(Common.IngameMenu.IngameOptions.IngameOptionsButton),
+            typeof(Common.Unity.UI.IngameOptions), typeof(Common.IngameMenu.IngameOptions.IngameOptionsButton),
             typeof(Common.Unity.UI.SocialLog.SocialLog), typeof(ChatCheatingComponent), typeof(Common.IngameMenu.Handlers.UserQuitsGameHandler),
             typeof(Cyrevio.Unity.Components.TradePreferencesController),
             // the tutorial's arrow, which a quest page shows at the button the quest asks for
             typeof(Common.IngameMenu.ViewControllers.TutorialArrow),
+            // the board: its hex grid and light, the candidates the human taps, the quick build
+            typeof(Cyrevio.Unity.Components.LightReference), typeof(Cyrevio.Unity.Components.HexGridGameComponent),
+            typeof(Cyrevio.Unity.Components.CyrevioCandidateControllerComponent), typeof(Cyrevio.GamePieceManagement.CandidateFactory),
+            typeof(QuickBuildContainer), typeof(CandidateTypeToIconMapping), typeof(Cyrevio.GamePieceManagement.QuickBuildMenu),
         };
         // the Cyrevio HUD's parts, each on its own object (each button takes the first Button under its object), named after
         // its last script (those before it are the parts its fields find on its object), loaded before the scene's other
@@ -63,6 +67,9 @@ namespace Player
             new[] { typeof(Cyrevio.Unity.UI.Buttons.CyrevioConfirmBuildButton) }, new[] { typeof(Cyrevio.Unity.UI.IngameUiStarter) },
             // the button groups the result hides and shows again with their objects
             new[] { typeof(Cyrevio.Unity.UI.Buttons.CyrevioInTurnButtonGroup) }, new[] { typeof(Cyrevio.Unity.UI.Buttons.CyrevioConfirmButtonGroup) },
+            // the camera, whose controller moves its object over the board; the board's pieces, made and held under their object
+            new[] { typeof(Camera), typeof(Common.Unity.CameraController) },
+            new[] { typeof(Cyrevio.GamePieceManagement.GamePiecePrefabFactory), typeof(Cyrevio.GamePieceManagement.GamePieceManager) },
         };
         public static readonly Type[] RivalsIngameScripts =
         {
@@ -117,6 +124,29 @@ namespace Player
             // the Rivals card and stack prefabs the scene's parts make their cards and stacks of
             ("rivals/RivalsCard", typeof(GameObject), typeof(Rivals.Unity.RivalsGameCardComponent)), ("rivals/RivalsCardUI", typeof(GameObject), typeof(Rivals.Unity.RivalsCardUI)),
             ("rivals/RivalsCardStack", typeof(GameObject), typeof(Rivals.Unity.Components.RivalsGameStackComponent)),
+            // the Cyrevio board's pieces (blank art), each with its script; the candidate the human taps and the quick build's
+            // corner and edge triggers with the collider a tap's ray hits
+            ("board/Tile", typeof(GameObject), typeof(Cyrevio.Unity.Components.CyrevioTileGameComponent)),
+            ("board/ValueChip", typeof(GameObject), typeof(Cyrevio.Unity.Components.CyrevioValueChipGameComponent)),
+            ("board/BarbarianIndicator", typeof(GameObject), typeof(Cyrevio.Unity.Components.BarbarIndicatorComponent)),
+            ("board/Settlement", typeof(GameObject), typeof(Cyrevio.Unity.BoardPieces.CyrevioSettlementBoardPiece)),
+            ("board/Road", typeof(GameObject), typeof(Cyrevio.Unity.BoardPieces.CyrevioRoadBoardPiece)),
+            ("board/City", typeof(GameObject), typeof(Cyrevio.Unity.BoardPieces.CyrevioCityBoardPiece)),
+            ("board/CityWall", typeof(GameObject), typeof(Cyrevio.Unity.BoardPieces.CyrevioWallBoardPiece)),
+            ("board/Robber", typeof(GameObject), typeof(Cyrevio.Unity.BoardPieces.CyrevioRobberBoardPiece)),
+            ("board/Harbor", typeof(GameObject), typeof(Cyrevio.Unity.Components.CyrevioHarborComponent)),
+            ("board/Metropol", typeof(GameObject), typeof(Cyrevio.Unity.BoardPieces.CyrevioMetropolisBoardPiece)),
+            ("board/KnightWeak", typeof(GameObject), typeof(Cyrevio.Unity.BoardPieces.CyrevioKnightWeakBoardPiece)),
+            ("board/KnightStrong", typeof(GameObject), typeof(Cyrevio.Unity.BoardPieces.CyrevioKnightStrongBoardPiece)),
+            ("board/KnightMighty", typeof(GameObject), typeof(Cyrevio.Unity.BoardPieces.CyrevioKnightMightyBoardPiece)),
+            ("board/CityDestroyed", typeof(GameObject), typeof(Cyrevio.Unity.BoardPieces.CyrevioCityDestroyedBoardPiece)),
+            ("board/Merchant", typeof(GameObject), typeof(Cyrevio.Unity.BoardPieces.CyrevioMerchantBoardPiece)),
+            ("board/Ship", typeof(GameObject), typeof(Cyrevio.Unity.BoardPieces.CyrevioShipBoardPiece)),
+            ("board/Pirate", typeof(GameObject), typeof(Cyrevio.Unity.BoardPieces.CyrevioPiratBoardPiece)),
+            ("board/Treasure", typeof(GameObject), typeof(Cyrevio.Unity.BoardPieces.CyrevioTreasureBoardPieceGameComponent)),
+            ("board/Candidate", typeof(GameObject), typeof(Cyrevio.Unity.Components.CyrevioCandidateComponent)), ("board/Candidate", typeof(GameObject), typeof(BoxCollider)),
+            ("board/CornerTrigger", typeof(GameObject), typeof(Cyrevio.GamePieceManagement.QuickBuildTrigger)), ("board/CornerTrigger", typeof(GameObject), typeof(BoxCollider)),
+            ("board/EdgeTrigger", typeof(GameObject), typeof(Cyrevio.GamePieceManagement.QuickBuildTrigger)), ("board/EdgeTrigger", typeof(GameObject), typeof(BoxCollider)),
         };
         static bool prefabsFilled;
 
@@ -129,7 +159,8 @@ namespace Player
                     var asset = Resources.Load(path, asked);
                     var data = "prefabs/" + path + "/" + part.Name;
                     // a prefab the code takes as a GameObject: the first part listed is its root's own script, the others are below it
-                    var component = asset is GameObject prefab && prefab.GetComponents(typeof(Component)).Length == 1 ? prefab.GetComponent(part)
+                    // but a collider, which is on the root (the object a ray hits)
+                    var component = asset is GameObject prefab && (prefab.GetComponents(typeof(Component)).Length == 1 || typeof(Collider).IsAssignableFrom(part)) ? prefab.GetComponent(part)
                         : (asset as GameObject ?? ((Component)asset).gameObject).GetComponentInChildren(part, true);
                     if (Resources.Load<TextAsset>(data) != null) Fill(component, data);
                 }

@@ -14,8 +14,10 @@ using Cyrevio.GameLogic.Controllers;
 using Cyrevio.GameLogic.Game;
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Model.Advanced;
+using Cyrevio.GameLogic.Queries;
 using Cyrevio.GameLogic.Rules;
 using Cyrevio.GameLogic.Utilities;
+using Cyrevio.GamePieceManagement;
 using Cyrevio.IngameMenu.Screens;
 using Cyrevio.Unity.Components;
 using Cyrevio.Unity.UI.Buttons;
@@ -58,6 +60,10 @@ namespace Program.Tests
             Assert.Equal(setup.DefaultVictoryPoints, server.gameLogic.GameState.CyrevioGameState.StaticState.VictoryPoints);
             Assert.Single(WinRule.GetWinners(server.gameLogic.GameState));
             Assert.True(seat.Built > 3 && seat.Rolled > 3 && seat.Ended > 3);
+            // the board shows each building, road and ship, the robber and the pirate where the game state has them
+            var board = server.gameLogic.GameState.CyrevioGameState;
+            var pieces = BoardQuery.GetAllBuildings(board).Concat(board.Board.GamePiecesPath.Values).Append(board.Board.GamePiecesRobber).Append(board.Board.GamePiecesPirat).Where(p => p != null).ToList();
+            Assert.Empty(pieces.Where(p => GamePieceManager.Instance.GetGamePiece(p.Position, p.Piece.Type) == null).Select(p => p.Piece.Type + " " + p.Position + " " + string.Join(",", GamePieceManager.Instance.GetGamePieces(p.Position).Select(g => g.BoardPieceType))));
 
             // the result screen of the local player's victory or defeat, and its button opens the statistics of the game
             bool won = WinRule.GetWinners(server.gameLogic.GameState).Contains(0);
@@ -641,9 +647,10 @@ namespace Program.Tests
     }
 
     /// <summary>
-    /// The human seat of a game from the menu, played as its UI plays it: a place offered as a candidate for a piece the
-    /// build menu offers and he can pay for (the board is clicked by a raycast into the 3D scene, which the engine stand-in
-    /// cannot give), the HUD's turn button clicked (roll the dice, end the turn), a bank trade as the trade board plays it
+    /// The human seat of a game from the menu, played as its UI plays it: his start pieces, free roads, the robber and the
+    /// pirate by tapping a candidate the candidate controller shows on the board (through the engine's ray and the touch
+    /// input) and clicking the confirm-build button; a piece he can pay for at the first place the build offers, with the
+    /// quick build menu's entry for it (the menu opens on a tap on the board once the build menu is in the scene), the HUD's turn button clicked (roll the dice, end the turn), a bank trade as the trade board plays it
     /// once a turn when he holds more of a resource than the ratio, a player's button on the select-player screen. What
     /// else the game asks of him is played as TurnTimer plays it when the time runs out (without offers of his own).
     /// </summary>
@@ -653,7 +660,9 @@ namespace Program.Tests
         readonly GameRoot root;
         CyrevioAIPlayerController turnTimer;
         int tradedInTurn = -1;
-        bool turnButton;
+        bool turnButton, tapping;
+        CommonGameActionState quickBuild;
+        int tappedAt;
         // the dice rolled and turns ended by the local player (with the turn button)
         public int Built, Traded, Rolled, Ended;
 
@@ -671,9 +680,36 @@ namespace Program.Tests
 
         static string Id(CommonGameActionState a) => a.CommonActionId.CyrevioActionId.ToString();
 
-        /// <summary>Each frame: the turn button clicked once it offers what the player wants (the dice, the end of his turn).</summary>
+        /// <summary>Each frame: a candidate the candidate controller shows tapped where the camera shows it and the confirm-build
+        /// button clicked once the tap selected it; the turn button clicked once it offers what the player wants (the dice,
+        /// the end of his turn).</summary>
         public bool ClickTurnButton()
         {
+            var shown = tapping ? CyrevioCandidateControllerComponent.Instance.GetCandidates().Where(c => c.GetComponent<BoxCollider>().enabled).ToList() : null;
+            if (tapping && CyrevioConfirmBuildButton.Instance.IsButtonEnabled)
+            {
+                tapping = false;
+                Built++;
+                Menu.Click(CyrevioConfirmBuildButton.Instance.GetComponentInChildren<Button>());
+            }
+            else if (tapping && shown.Count > 0 && Time.frameCount > tappedAt + 2)
+            {
+                tappedAt = Time.frameCount;
+                StandIn.Tap(CameraController.Instance.controllerCamera.WorldToScreenPoint(shown[0].transform.position));
+            }
+            if (quickBuild != null)
+            {
+                // the quick build menu's entry for the first place the build offers, clicked
+                var entry = CandidateFactory.Instance.GetCandidatesForPosition(quickBuild.CyrevioGameActionState.AsCandidates.ValidPositions[0])
+                    .FirstOrDefault(c => c.canBuild && c.action.CommonActionId.Equals(quickBuild.CommonActionId));
+                quickBuild = null;
+                turnButton = entry == null;
+                if (entry != null)
+                {
+                    Built++;
+                    QuickBuildMenu.Instance.OnClickOnCandidate(entry);
+                }
+            }
             if (turnButton && PlayerTurnButton.Instance.IsButtonEnabled)
             {
                 turnButton = false;
@@ -693,15 +729,17 @@ namespace Program.Tests
                 select.playerButtons.First(b => b.gameObject.activeSelf && b.Button.interactable).Button.onClick.Invoke();
                 return;
             }
+            // the pieces the candidate controller shows candidates for: tapped on the board
+            if (actions.Any(a => a.CyrevioGameActionState.AsCandidates != null && new[] { "StartPhase_Build", "BuildFreeRoad", "Robber_Move", "RobberPirat_Move", "BarbariansLoseCity", "Metropol", "ReplaceKnight", "Medicine_BuildCity", "Deserter_BuildKnight" }.Any(Id(a).Contains)))
+            {
+                tapping = true;
+                return;
+            }
             var build = actions.FirstOrDefault(a => Id(a).Contains("Build") && a.CyrevioGameActionState.AsCandidates != null && a.CyrevioGameActionState.AsCandidates.ValidPositions.Count > 0
                 && (Id(a).Contains("StartPhase") || a.CyrevioGameActionState.AsResourceCosts == null || mine.Contains(a.CyrevioGameActionState.AsResourceCosts)));
             if (build != null)
             {
-                var candidates = build.CyrevioGameActionState.AsCandidates;
-                candidates.SelectedPosition = candidates.ValidPositions[0];
-                candidates.ValidPositions.Clear();
-                Built++;
-                ui.PlayAction(build);
+                quickBuild = build;
                 return;
             }
             if (actions.Any(a => Id(a).EndsWith("RollDice")))

@@ -291,7 +291,7 @@ namespace Program.Tests
             CommonGameState game = Cyrevio.Unity.Components.CyrevioGameComponent.Instance.CyrevioServer.gameLogic.GameState;
             Assert.Equal(rule, game.CyrevioGameState.StaticState.RuleId);
             Assert.Equal(new[] { CommonNetworking.Instance.LocalPlayer.LoggedInUserId }.Concat(CyrevioTutorials.ComputerPlayers), game.CommonPlayerStates.Select(p => p.CommunicationId));
-            // the player's moves as the board's candidates and the turn button play them, once the tutorial's page is closed
+            // the player's moves with a tap on the board's candidates and the confirm-build button, and the turn button, once the tutorial's page is closed
             var ui = Common.GameLogic.Unity.UnityPlayerController.Instance;
             List<CommonGameActionState> offered = null;
             CommonGameActionState rolled = null;
@@ -332,13 +332,13 @@ namespace Program.Tests
                     offered = null;
                     Click(turnButton);
                 }
-                else if (!screen.IsVisible && offered != null && offered.Any(a => a.CyrevioGameActionState.AsCandidates != null && a.CyrevioGameActionState.AsCandidates.ValidPositions.Count > 0))
+                else if (!screen.IsVisible && Cyrevio.Unity.UI.Buttons.CyrevioConfirmBuildButton.Instance.IsButtonEnabled)
+                    Click(Cyrevio.Unity.UI.Buttons.CyrevioConfirmBuildButton.Instance.GetComponentInChildren<UnityEngine.UI.Button>());
+                else if (!screen.IsVisible && Cyrevio.Unity.Components.CyrevioCandidateControllerComponent.Instance.GetCandidates().Count > 0 && Time.frameCount % 3 == 0)
                 {
-                    var candidates = offered.First(a => a.CyrevioGameActionState.AsCandidates != null && a.CyrevioGameActionState.AsCandidates.ValidPositions.Count > 0);
-                    candidates.CyrevioGameActionState.AsCandidates.SelectedPosition = candidates.CyrevioGameActionState.AsCandidates.ValidPositions[0];
-                    candidates.CyrevioGameActionState.AsCandidates.ValidPositions.Clear();
-                    offered = null;
-                    ui.PlayAction(candidates);
+                    // a candidate the board shows, tapped where the camera shows it
+                    var candidate = Cyrevio.Unity.Components.CyrevioCandidateControllerComponent.Instance.GetCandidates()[0];
+                    StandIn.Tap(Common.Unity.CameraController.Instance.controllerCamera.WorldToScreenPoint(candidate.transform.position));
                 }
                 return rolled != null && !screen.IsVisible;
             }, 1200);

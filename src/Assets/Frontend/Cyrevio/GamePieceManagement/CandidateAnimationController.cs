@@ -22,10 +22,11 @@ namespace Cyrevio.GamePieceManagement
             ScaleTo(originalScale, null);
         }
 
+        // the placing animation ends with the candidate's PlayAction event, which places its piece on the board
         public void AnimateToPlace()
         {
             TriggerHide();
-            ScaleTo(originalScale, null);
+            ScaleTo(originalScale, () => SendMessage("PlayAction"));
         }
 
         public void AnimateDisappear()
