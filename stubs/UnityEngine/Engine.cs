@@ -266,7 +266,8 @@ namespace UnityEngine
     }
 
     // no device: nothing is pressed or touched but the pointer's taps that the start or a test asks for (StandIn.Tap: the
-    // left button down in the next frame and up in the frame after, at the point the pointer is put on); a mouse button
+    // left button down in the next frame and up in the frame after, at the point the pointer is put on; StandIn.Point moves
+    // it, as a drag does, with no tap); a mouse button
     // is also reported released in the frame after a Selectable's pointer up with it (the event system's input module,
     // in Unity, runs in that frame)
     public static class Input
@@ -275,6 +276,7 @@ namespace UnityEngine
         static Vector3 pointer;
         internal static void PointerUp(int button) { releasedButton = button; releasedFrame = Time.frameCount + 1; }
         internal static void Tap(Vector2 at) { pointer = at; pressedFrame = Time.frameCount + 1; releasedButton = 0; releasedFrame = Time.frameCount + 2; }
+        internal static void Point(Vector2 at) => pointer = at;
         internal static void Restart() { releasedFrame = pressedFrame = -1; pointer = Vector3.zero; }
         public static bool anyKey => false;
         public static bool anyKeyDown => false;

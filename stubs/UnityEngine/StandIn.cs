@@ -25,6 +25,8 @@ namespace UnityEngine
 
         // puts the pointer on this screen point and taps there: the left button is down in the next frame and up in the one after
         public static void Tap(Vector2 screenPoint) => Input.Tap(screenPoint);
+        // moves the pointer to this screen point (where a drag the event system reports to its handler is), tapping nothing
+        public static void Point(Vector2 screenPoint) => Input.Point(screenPoint);
 
         internal static void Quit()
         {
