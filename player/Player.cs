@@ -119,8 +119,8 @@ namespace Player
             // the Rivals card and stack prefabs the scene's parts make their cards and stacks of
             ("rivals/RivalsCard", typeof(GameObject), typeof(Rivals.Unity.RivalsGameCardComponent)), ("rivals/RivalsCardUI", typeof(GameObject), typeof(Rivals.Unity.RivalsCardUI)),
             ("rivals/RivalsCardStack", typeof(GameObject), typeof(Rivals.Unity.Components.RivalsGameStackComponent)),
-            ("rivals/RivalsCandidate", typeof(GameObject), typeof(Rivals.Unity.Components.RivalsCandidateComponent)),
-            ("rivals/RivalsCandidateOnTop", typeof(GameObject), typeof(Rivals.Unity.Components.RivalsCandidateComponent)),
+            // the candidates the candidate controller shows on the table, each with the collider a tap or drop finds it by
+            ("rivals/RivalsCandidate", typeof(GameObject), typeof(BoxCollider)), ("rivals/RivalsCandidateOnTop", typeof(GameObject), typeof(BoxCollider)),
         };
         static bool prefabsFilled;
 

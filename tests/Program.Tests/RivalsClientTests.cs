@@ -152,8 +152,8 @@ namespace Program.Tests
         // handler has), and the human plays as the UI lets it: what a handler set on the action button (confirm the regions, roll
         // the dice, end the turn, skip the swap) by clicking it; a card drawn by dragging it off a draw stack into the hand; the
         // draw stack tapped for the start cards, the cards picked from a stack search, the resources chosen, the choices an event
-        // asks for, a build menu or hand card dropped on a candidate and its costs paid from the regions tapped, as the handlers
-        // pass them on. The computer plays and builds in its own turns, the table showing each card it builds; the introductory
+        // asks for and a build's costs paid from the regions tapped, as the handlers pass them on; a build menu or hand card
+        // dragged onto a candidate the candidate controller shows (the pointer over it), through the handlers' own drag code. The computer plays and builds in its own turns, the table showing each card it builds; the introductory
         // game and the Duel of the Princes (all three theme sets) each end with a winner who has the victory points the game requires, and
         // nothing on the way logs an exception
         [Fact]
@@ -233,6 +233,7 @@ namespace Program.Tests
         static void PlayAsTheHuman(List<CommonGameActionState> offered, CommonGameState game)
         {
             var state = game.RivalsGameState;
+            if (BuildByDragging(offered, game)) return;
             var choice = HumanChoice(offered, game);
             var button = RivalsActionButton.Instance.GetComponentInChildren<UnityGameBase.Core.XUI.Button>();
             if (choice == null && offered.Any(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_DrawACard || a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_SwapHandCardDrawFromStack))
@@ -253,13 +254,12 @@ namespace Program.Tests
             }
         }
 
-        // what a handler plays with the player's choice: a build menu card dropped on its first candidate, the settlement
-        // first, and its costs paid from the regions tapped; the draw stack tapped for the start cards, the first cards of a
-        // stack search, the first regions offered for a resource
-        static CommonGameActionState HumanChoice(List<CommonGameActionState> actions, CommonGameState game)
+        // the human builds when he can, by dragging a card onto a candidate, as he would: the build menu's handlers and the hand
+        // card handler show the candidates, find the one under the pointer with the engine's ray and play the build
+        static bool BuildByDragging(List<CommonGameActionState> actions, CommonGameState game)
         {
             var state = game.RivalsGameState;
-            // a card dragged from the build menu onto the first of its candidates, the settlement first
+            // a card dragged from the build menu onto the first of the candidates the candidate controller shows, the settlement first
             foreach (var build in new[] { RivalsGameActionId.Base_BuildSettlement, RivalsGameActionId.Base_BuildCity, RivalsGameActionId.Base_BuildRoad })
             {
                 var action = actions.Find(a => a.CommonActionId.RivalsActionId == build);
@@ -267,24 +267,45 @@ namespace Program.Tests
                     : build == RivalsGameActionId.Base_BuildCity ? action.RivalsGameActionState.AsBuildCandidates.CityCandidates : action.RivalsGameActionState.AsBuildCandidates.RoadCandidates;
                 if (candidates != null && candidates.Count > 0)
                 {
-                    action.RivalsGameActionState.BuildCard.PlayCard = true;
-                    Rivals.GameLogic.Rules.BaseBuildRule.SetSelectedCandidatePosition(candidates[0], action);
-                    return action;
+                    var id = build == RivalsGameActionId.Base_BuildSettlement ? RivalsCardIds.Settlement : build == RivalsGameActionId.Base_BuildCity ? RivalsCardIds.City : RivalsCardIds.Road;
+                    return Drag(RivalsBuildMenu.Instance.GetBuildStackForCardID(id).GetCardDragAndDropHandler(), candidates[0], false);
                 }
-                // a building from the hand dragged onto the first of its candidates, as RivalsHandlePlayingHandCards passes it: the
-                // first hand card the card fan lets be played that is no action card
+                // a building from the hand dragged out of the card fan onto the first of its candidates: the first hand card the
+                // card fan lets be played that is no action card
                 var hand = build == RivalsGameActionId.Base_BuildSettlement ? actions.Find(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_BuildHandCard) : null;
                 var playable = hand == null ? new List<int>() : Rivals.GameLogic.Rules.BaseBuildHandCardRule.GetPlayableHandCardsIndices(game, hand.PlayerId.Value);
                 foreach (var index in playable.Where(i => !state.PlayerState[hand.PlayerId.Value].HandCards[i].CardData.GetCardDefinition().IsActionCard()))
                 {
                     var card = state.PlayerState[hand.PlayerId.Value].HandCards[index].CardData;
-                    hand.RivalsGameActionState.BuildCard.CardDefinition = card.ThemeCardDefinition;
-                    hand.RivalsGameActionState.HandCardIndex = index;
-                    hand.RivalsGameActionState.BuildCard.PlayCard = true;
-                    Rivals.GameLogic.Rules.BaseBuildRule.SetSelectedCandidatePosition(hand.RivalsGameActionState.AsBuildCandidates.CardCandidatesMap[card][0], hand);
-                    return hand;
+                    var fan = RivalsCardFanComponent.Instance.displayAndZoom.GetCardViewOjectAtIndex(index);
+                    return Drag(fan.GetComponent<Rivals.DragInput.DragAndDropHandler>(), hand.RivalsGameActionState.AsBuildCandidates.CardCandidatesMap[card][0], true);
                 }
             }
+            return false;
+        }
+
+        // a card picked up (from the card fan at the screen's bottom: lifted out of it), dragged over the candidate the candidate
+        // controller shows at this position and let go there, the pointer over it
+        static bool Drag(Rivals.DragInput.DragAndDropHandler card, CardGridPosition onto, bool fromFan)
+        {
+            var camera = Common.Unity.CameraController.Instance.controllerCamera;
+            card.OnBeginDrag(new UnityEngine.EventSystems.PointerEventData(null) { position = new Vector2(Screen.width / 2f, fromFan ? 0 : Screen.height / 2f) });
+            if (fromFan)
+                foreach (var y in new[] { 0, Screen.height / 2f })
+                    card.OnDrag(new UnityEngine.EventSystems.PointerEventData(null) { position = new Vector2(Screen.width / 2f, y) });
+            var candidate = Object.FindObjectsOfType<Rivals.Unity.Components.RivalsCandidateComponent>().Single(c => c.gameObject.activeInHierarchy && c.PositionOnGrid.Equals(onto));
+            Vector2 at = camera.WorldToScreenPoint(candidate.transform.position);
+            card.OnDrag(new UnityEngine.EventSystems.PointerEventData(null) { position = at });
+            StandIn.Point(at);
+            card.OnEndDrag(new UnityEngine.EventSystems.PointerEventData(null) { position = at });
+            return true;
+        }
+
+        // what a handler plays with the player's choice: a build's costs paid from the regions tapped; the draw stack tapped for
+        // the start cards, the first cards of a stack search, the first regions offered for a resource
+        static CommonGameActionState HumanChoice(List<CommonGameActionState> actions, CommonGameState game)
+        {
+            var state = game.RivalsGameState;
             foreach (var action in actions)
             {
                 var id = action.CommonActionId.RivalsActionId;
