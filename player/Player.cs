@@ -10,8 +10,8 @@ namespace Player
     public static class FirstScene
     {
         // the scripts of the first scene, on GameRoot's object (which outlives the scene changes): the command line,
-        // the options, the shop's billing stand-in, the program-wide controllers, the game set-up the menu fills in,
-        // GameRoot and the online layer with the players
+        // the options, the shop's billing stand-in, the program-wide controllers, the game set-up the menu fills in, the
+        // chat's commands and cheats, the tooltips, the item icons, the match reconnect, GameRoot and the online layer with the players
         static readonly Type[] FirstSceneScripts =
         {
             typeof(Common.Unity.Utilities.CommandLineController), typeof(CyrevioUniverseGameOptions), typeof(Common.Payment.PaymentController),
@@ -25,6 +25,8 @@ namespace Player
             typeof(Common.Screens.OverlayGenerator), typeof(Common.Tutorials.TutorialQueue), typeof(Common.Tutorials.TriggeredTutorials),
             typeof(Common.Unity.PlayerPortrait.PlayerPortraitFactory), typeof(Camera), typeof(VFXOptionManager),
             typeof(Common.Unity.ScenarioSetupComponent), typeof(ScenarioSetupCollection),
+            typeof(Common.Screens.Chat.ChatCommandController), typeof(ChatCheatingComponent), typeof(Common.Unity.UI.ToolTipController),
+            typeof(Common.AvatarSetup.ItemSpriteLoader), typeof(GameHub.Handlers.MatchReconnectHandler),
             typeof(GameRoot), typeof(Common.Net.CommonNetworking), typeof(Common.Net.PlayerCollection),
         };
 
@@ -94,6 +96,9 @@ namespace Player
             ("Mappings", typeof(Mappings), typeof(Mappings)),
             ("GameStartPanel", typeof(GameHub.Screens.GameStartPanel), typeof(GameHub.Screens.GameStartReferences)),
             ("ChatScreen", typeof(Common.Screens.Chat.MainMenuChatScreenMobile), typeof(Common.Screens.Chat.MainMenuChatScreenMobileReferences)),
+            ("PlayerStatisticsScreen", typeof(GameHub.Screens.PlayerStatisticsScreen), typeof(GameHub.Screens.PlayerStatisticsReferences)),
+            ("PlayerStatisticsScreen", typeof(GameHub.Screens.PlayerStatisticsScreen), typeof(GameHub.Screens.PlayerStatisticsPanel)),
+            ("PlayerStatisticsScreen", typeof(GameHub.Screens.PlayerStatisticsScreen), typeof(GameHub.Screens.PlayerStatisticsScreen).Assembly.GetType("GameHub.Screens.PlayerStatisticsItemsPanelMobile")),
             ("Option", typeof(GameHub.Screens.OptionScreen), typeof(GameHub.Screens.OptionReferences)),
             ("Option", typeof(GameHub.Screens.OptionScreen), typeof(Common.Screens.OptionAntiAliasingPanel)),
             ("CommonAutoMatch", typeof(GameHub.Screens.CommonAutoMatchScreen), typeof(GameHub.Screens.CommonAutoMatchReferences)),
@@ -176,6 +181,7 @@ namespace Player
         // sets a scene object's serialized fields from Resources/<path>.json, as the scene file would
         public static void Fill(object target, string path)
         {
+            Made.Clear();
             var json = System.Text.Encoding.UTF8.GetString(Resources.Load<TextAsset>(path).bytes);
             Fill(target, System.Text.Json.JsonDocument.Parse(json).RootElement);
         }
@@ -186,7 +192,7 @@ namespace Player
             foreach (var field in json.EnumerateObject())
             {
                 var info = Field(target, field.Name);
-                if (field.Name != "m_Father") info.SetValue(target, Read(field.Value, info.FieldType, owner));
+                if (field.Name != "m_Father" && field.Name != "instanceID") info.SetValue(target, Read(field.Value, info.FieldType, owner));
             }
         }
 
@@ -230,10 +236,14 @@ namespace Player
                 // another object of the scene, loaded before this one: this load's instance (see Link)
                 if (InScene(json)) return type == typeof(GameObject) ? SceneObjects[json.GetString()] : SceneObjects[json.GetString()].GetComponent(type);
                 if (json.ValueKind == System.Text.Json.JsonValueKind.String) return Resources.Load(json.GetString(), type);
+                // an object the file made before, referred to again by its instanceID (JsonUtility's reference form)
+                var id = json.TryGetProperty("instanceID", out var instance) ? instance.GetInt32() : 0;
+                if (Made.TryGetValue(id, out var known)) return known;
                 var at = json.TryGetProperty("m_Father", out var father) ? (GameObject)Read(father, typeof(GameObject), owner) : owner;
                 var made = type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) ? StandIn.BlankPart(at, type)
                     : typeof(ScriptableObject).IsAssignableFrom(type) ? ScriptableObject.CreateInstance(type) : (UnityEngine.Object)Activator.CreateInstance(type, true);
                 Fill(made, json, owner);
+                if (id != 0) Made[id] = made;
                 return made;
             }
             if (type.IsEnum) return Enum.ToObject(type, json.GetInt32());
@@ -269,6 +279,8 @@ namespace Player
             SceneObjects["scenes/" + name] = root;
             return root;
         }
+        // the objects the file being read made with an instanceID of their own
+        static readonly System.Collections.Generic.Dictionary<int, UnityEngine.Object> Made = new System.Collections.Generic.Dictionary<int, UnityEngine.Object>();
         // the root objects of the scene being loaded, by their scene path, for the references of the objects loaded after them
         static readonly System.Collections.Generic.Dictionary<string, GameObject> SceneObjects = new System.Collections.Generic.Dictionary<string, GameObject>();
     }

@@ -134,7 +134,7 @@ namespace Program.Tests
             StandIn.Reset();
         }
         // Job 12: a new user signed in with the device opens the shop with the main menu's shop button: its categories
-        // and the coins come from the service; a product chosen shows its info, and buying it asks him to log in
+        // and the coins come from the service (a product's tooltip, see below); a product chosen shows its info, and buying it asks him to log in
         // (WannaLogin). Signed in with his account, coins bought come back unpaid from the billing stand-in, and a
         // booster bought with coins is refused by the service (he has none): nothing is bought, no exception logged.
         [Fact]
@@ -164,6 +164,25 @@ namespace Program.Tests
             Assert.Equal(new[] { ProductCategoryEnum.Coins, ProductCategoryEnum.Booster, ProductCategoryEnum.Bundle, ProductCategoryEnum.Expansion },
                 System.Array.ConvertAll(refs.categoriesPanel.GetComponentsInChildren<ProductCategoryUIEntry>(), c => c.Category));
             Assert.Equal(new[] { "500 Coins", "1200 Coins" }, System.Array.ConvertAll(products(), e => e.Product.Name));
+            // job 13, the tooltip option: with tooltips on, a product's tooltip shows its description while the pointer is on
+            // it (on a phone at once); with them off, none shows
+            var tooltip = ScreenManager.Instance.GetScreen<ToolTipScreen>("ToolTipWithHeadlineAndArrow");
+            var hover = (ToolTipComponentUI)typeof(ProductUIEntry).GetField("tooltip", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(products()[0]);
+            var pointer = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current);
+            hover.OnPointerEnter(pointer);
+            Assert.True(StandIn.RunUntil(() => tooltip.IsVisible, 10));
+            Assert.Equal("500 coins to spend in the shop.", tooltip.gameObject.GetComponentInChildren<ToolTipReferences>(true).text.text);
+            hover.OnPointerExit(pointer);
+            Assert.False(tooltip.IsVisible);
+            var gameOptions = (CyrevioUniverseGameOptions)UnityGameBase.Game.Instance.gameOptions;
+            gameOptions.ShowTooltips = false;
+            hover.OnPointerEnter(pointer);
+            StandIn.Frame();
+            StandIn.Frame();
+            Assert.False(tooltip.IsVisible);
+            hover.OnPointerExit(pointer);
+            gameOptions.ShowTooltips = true;
+
             choose(products()[0]);
             Assert.Equal("500 Coins", refs.shopInfobox.headlineText.text);
             Assert.Equal("500 coins to spend in the shop.", refs.shopInfobox.contentText.text);
@@ -205,43 +224,13 @@ namespace Program.Tests
             StandIn.Reset();
         }
 
-        // Job 13: the tooltip option: with tooltips on, a control's tooltip shows its text where the pointer is (on a
-        // phone at once) until the control lets it go; with them off, none shows.
-        [Fact]
-        public void ATooltipShowsOnlyWhileTheOptionIsOn()
-        {
-            StandIn.Reset();
-            var root = new GameObject("GameRoot");
-            var options = root.AddComponent<CyrevioUniverseGameOptions>();
-            root.AddComponent<GameRoot>();
-            root.AddComponent<ToolTipController>();
-            StandIn.Frame();
-            var control = new GameObject("BuildButton").AddComponent<ToolTipComponent>();
-            var screen = ScreenManager.Instance.GetScreen<ToolTipScreen>("ToolTipWithHeadlineAndArrow");
-            var refs = screen.gameObject.GetComponentInChildren<ToolTipReferences>(true);
-
-            options.ShowTooltips = true;
-            ToolTipController.Instance.ShowToolTip("Build a road", control);
-            Assert.True(StandIn.RunUntil(() => screen.IsVisible, 10));
-            Assert.Equal("Build a road", refs.text.text);
-            ToolTipController.Instance.HideToolTip(control);
-            Assert.False(screen.IsVisible);
-
-            options.ShowTooltips = false;
-            ToolTipController.Instance.ShowToolTip("Build a road", control);
-            StandIn.Frame();
-            StandIn.Frame();
-            Assert.False(screen.IsVisible);
-            options.ShowTooltips = true;
-            StandIn.Reset();
-        }
-
         // Job 7: naming the player through the meta tutorial: a signed-in player types a name on the meta tutorial's
         // name screen (a name too short gives no OK but the code's error); the name goes to the online service, comes
         // back with the account, and the main menu shows.
         [Fact]
         public void TheMetaTutorialNamesThePlayerThroughTheOnlineService()
         {
+            TestRun.FreshInstall();
             StandIn.Reset();
             var root = FirstScene.Build();
             Assert.True(StandIn.RunUntil(() => root.ScreenStateMachine != null && root.GetActiveMenuState() == "Login", 600));
@@ -341,42 +330,17 @@ namespace Program.Tests
             StandIn.Reset();
         }
 
-        // The in-game menu: a single player Cyrevio game loaded from the menu (CyrevioLoadIngame) registers the in-game
-        // menu states as GameRoot's AddCyrevioStates sets them and starts in CyrevioIngame; tapping the development card
-        // stack opens the buy overlay's state, and cancelling it goes back to the game.
+        // The in-game menu: a single player Cyrevio game chosen with the menu's buttons registers the in-game menu states as
+        // GameRoot's AddCyrevioStates sets them and starts in CyrevioIngame; tapping the development card stack opens the buy
+        // overlay's state, and cancelling it goes back to the game. Job 13: the in-game options' button, then their expand
+        // button shows the options' tab, whose toggle opens the options, where the sound slider sets the sound volume. Job
+        // 10: in their chat, a whisper to an opponent ("/w" and his name) and a message send the message to him. No
+        // exception is logged.
         [Fact]
         public void TheIngameMenuStatesOpenFromTheGameAndCloseBackToIt()
         {
-            TestRun.FreshInstall();
-            StandIn.Reset();
-            var root = FirstScene.Build();
-            if (root.GetComponent<OverlayGenerator>() == null)
-                root.gameObject.AddComponent<OverlayGenerator>();
-            Assert.True(StandIn.RunUntil(() => root.ScreenStateMachine != null && root.GetActiveMenuState() == "Login"
-                && !UnityGameBase.Game.Instance.sceneTransition.IsLoading, 600));
-
-            CommonNetworking.Instance.Authentication.LoginWithDevice();
-            Assert.True(StandIn.RunUntil(() => CommonNetworking.Instance.Authentication.AuthType == AuthenticationType.Device, 60));
-
-            // what the single player options state sets: the scenario, the local player and two computer players
-            var local = CommonNetworking.Instance.LocalPlayer.Details;
-            ScenarioSetupComponent.Instance.SetupSingleplayerGame(ExpansionsEnum.CyrevioBaseGame, new ScenarioSetup { ScenarioName = "firstisland" });
-            ScenarioSetupComponent.Instance.GameInfo.SortedPlayerIds = new List<string> { local.Id, "Vincent", "Lin" };
-            PlayerCollection players = PlayerCollection.Instance;
-            Assert.True(StandIn.RunUntil(() => players.AIplayerTemplates.Count > 0, 60)); // the computer players the service sends on signing in
-            players.PlayersInCurrentGame.Clear();
-            players.AddPlayer(local);
-            var ais = new List<PlayerDetails>();
-            foreach (var name in new[] { "Vincent", "Lin" })
-            {
-                var ai = players.GetAiDetailsById(name);
-                ai.Index = ais.Count + 1;
-                ais.Add(ai);
-                players.AddPlayer(ai);
-            }
-
-            root.SetActiveMenuState(GameHubMenuStates.CyrevioLoadIngame.ToString());
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioIngame", 600));
+            var root = Menu.SignedIn(ExpansionsEnum.CyrevioBaseGame);
+            Menu.StartSingleplayer(root, "Cyrevio");
             Assert.All(System.Enum.GetNames(typeof(CyrevioMenuStates)), state => Assert.NotNull(root.ScreenStateMachine.GetState(state)));
 
             root.SetActiveMenuState(CyrevioMenuStates.BuyDevcard.ToString());
@@ -386,6 +350,31 @@ namespace Program.Tests
             overlay.screenInstance.GetComponentInChildren<BaseOverlayReferences>(true).cancelButton.onClick.Invoke();
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioIngame", 60));
             Assert.False(OverlayGenerator.Instance.IsShowingOverlay(OverlayLayer.WINDOW));
+
+            System.Func<object, string, object> get = (target, field) => target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+            Menu.Click((Button)get(Object.FindObjectOfType<Common.IngameMenu.IngameOptions.IngameOptionsButton>(), "button"));
+            var options = ScreenManager.Instance.GetScreen<Common.IngameMenu.IngameOptions.IngameOptionsScreen>("IngameOptions");
+            var refs = options.screenInstance.GetComponentInChildren<Common.IngameMenu.IngameOptions.IngameOptionsReferences>();
+            Assert.False(refs.optionsPanel.Toggle.gameObject.activeInHierarchy);
+            Menu.Click(refs.mobileExpandOptions.ExpandButton);
+            Assert.True(refs.optionsPanel.Toggle.gameObject.activeInHierarchy);
+            refs.optionsPanel.Toggle.isOn = true;
+            Assert.Equal(Common.IngameMenu.IngameOptions.OptionsState.OPTIONS, options.CurrentState);
+            Drag((UnityEngine.UI.Slider)get(refs.optionsPanel, "soundSlider"), 0.3f);
+            Assert.Equal(0.3f, ((CyrevioUniverseGameOptions)UnityGameBase.Game.Instance.gameOptions).CurrentSoundVolume);
+
+            var sent = new List<string>();
+            Application.LogCallback log = (text, trace, type) => { if (text.StartsWith("GS: SEND")) sent.Add(text); };
+            Application.logMessageReceived += log;
+            foreach (string message in new[] { "/w " + PlayerCollection.Instance.GetOpponentPlayerDetails()[0].Name, "good game!" })
+            {
+                ((InputField)get(refs.chatPanel, "input")).text = message;
+                Menu.Click((Button)get(refs.chatPanel, "sendButton"));
+                StandIn.Frame();
+            }
+            Application.logMessageReceived -= log;
+            Assert.Contains(sent, r => r.Contains("CHAT_SEND_TO_PLAYER_ID") && r.Contains(PlayerCollection.Instance.GetOpponentPlayerDetails()[0].Id) && r.Contains("good game!"));
+            Assert.Empty(Menu.Exceptions);
             StandIn.Reset();
         }
     }

@@ -40,8 +40,8 @@ namespace Program.Tests
             Assert.Empty(exceptions);
         }
 
-        // Job 10, a new account: registered from the Login screen (Register, then the code on RegisterStep2), the player
-        // menu's Friends opens the friends, whose add-friend search asks the online layer for the name typed, and its
+        // Job 10, a new account: registered from the Login screen (Register, then the code on RegisterStep2), the menu's
+        // chat sends a whisper's request for the player named; the player menu's Friends opens the friends, whose add-friend search asks the online layer for the name typed, and its
         // Guilds opens the guilds, which ask for the guild list; the service stand-in holds no such script, so each
         // answer is the code's own error.
         [Fact]
@@ -63,6 +63,17 @@ namespace Program.Tests
             Assert.Equal(AuthenticationType.Credentials, CommonNetworking.Instance.Authentication.AuthType);
             int answered = 0;
             CommonNetworking.Instance.GameSparksSender.ErrorEvent += e => answered++;
+
+            // the menu's chat: the whisper command typed and sent with its send button asks for the player of that name
+            var sent = new List<string>();
+            Application.LogCallback log = (text, trace, type) => { if (text.StartsWith("GS: SEND")) sent.Add(text); };
+            Application.logMessageReceived += log;
+            Assert.True(StandIn.RunUntil(() => !UnityGameBase.Game.Instance.sceneTransition.IsLoading, 600));
+            var chat = Refs<Common.Screens.Chat.MainMenuChatScreenMobile, Common.Screens.Chat.ChatReferences>("ChatScreen").chatPanel;
+            Get<InputField>(chat, "input").text = "/w Kato";
+            Click(Get<Button>(chat, "sendButton"));
+            Assert.True(StandIn.RunUntil(() => sent.Any(r => r.Contains("CHAT_GET_PLAYER_ID") && r.Contains("\"Kato\"")), 30));
+            Application.logMessageReceived -= log;
 
             PlayerMenu(root);
             Click(Refs<GameHub.PlayerMainScreen, GameHub.PlayerMainReferences>("PlayerMainScreen").friendsButton);

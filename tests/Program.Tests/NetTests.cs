@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using Common.AvatarSetup;
 using Common.GameLogic.Model;
 using Common.Net;
 using Common.Net.MailSystem;
@@ -18,11 +19,11 @@ namespace Program.Tests
     /// <summary>The online layer (part net): the answers of the GameSparks service as the game reads them.</summary>
     public class NetTests
     {
-        // the first scene as the start builds it (player/), on a fresh install unless told otherwise, without going
-        // on to the main menu, once GameSparks is available
-        static void Start(bool freshInstall = true)
+        // the first scene as the start builds it (player/), on a fresh install, without going on to the main menu, once
+        // GameSparks is available
+        static void Start()
         {
-            if (freshInstall) TestRun.FreshInstall();
+            TestRun.FreshInstall();
             StandIn.Reset();
             Player.FirstScene.Build().testing = true;
             Assert.True(StandIn.RunUntil(() => GS.Available, 60));
@@ -108,16 +109,50 @@ namespace Program.Tests
             Assert.Equal(ErrorCode.AccountNameIsNotAnEmail, Validation.ValidateEmail(""));
         }
 
-        // Job 11: a ranking comes back from the leaderboard, the tournaments from theirs (none: the service holds no
-        // tournament script); an achievement counted on the server is kept with the player's details; the almanac and the
-        // computer players, as the server sends them on signing in, are kept on this machine: the AlmanacController and
-        // the PlayerCollection of the next start serve them before signing in, an almanac entry for each scenario of the catalog.
+        // Job 11: a new player signed in with the Login screen's device button opens his profile with the avatar button and
+        // the player menu's profile button: it shows his name (the service answers his own details) and its statistics tab;
+        // the male toggle (the account's avatar is a woman) equips the first cloth and hair for men of the item catalogue
+        // the service sends, and sends the sex and each item; the hair tab lists the hair for men with their icons (their bundles downloaded). A ranking
+        // comes back from the leaderboard, the tournaments from theirs (none: the service holds no tournament script); an
+        // achievement counted on the server is kept with the player's details. After a restart on the same install he is
+        // signed in again without a tap (the catalogue is kept on this machine), and the almanac and the computer players,
+        // as the server sent them, come from this machine, not asked for again: an almanac entry for each scenario of the catalog.
         [Fact]
-        public void RankingsTournamentsAchievementsAndTheAlmanacKeptOnThisMachine()
+        public void TheProfileRankingsAchievementsAndWhatIsKeptOnThisMachine()
         {
-            Start();
-            CommonNetworking.Instance.Authentication.LoginWithDevice();
-            Assert.True(StandIn.RunUntil(() => CommonNetworking.Instance.Authentication.AuthType == AuthenticationType.Device, 60));
+            TestRun.FreshInstall();
+            StandIn.Reset();
+            var sent = new List<string>();
+            Application.LogCallback log = (text, trace, type) => { if (text.StartsWith("GS: SEND") || type == LogType.Exception) sent.Add(text); };
+            Application.logMessageReceived += log;
+            GameRoot root = Player.FirstScene.Build();
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
+            Refs<GameHub.Screens.LoginScreen, GameHub.Screens.LoginReferences>("Login").deviceLoginButton.onClick.Invoke();
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main" && !UnityGameBase.Game.Instance.sceneTransition.IsLoading, 600));
+            Refs<GameHub.MainMenuScreen, GameHub.MainMenuReferences>("MainMenu").avatarButton.onClick.Invoke();
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "PlayerMain", 60));
+            Refs<GameHub.PlayerMainScreen, GameHub.PlayerMainReferences>("PlayerMainScreen").playerProfileButton.onClick.Invoke();
+            Assert.True(StandIn.RunUntil(() => sent.Any(r => r.Contains("ACCOUNT_GET_DETAILS_BY_ID")), 60));
+            StandIn.RunUntil(() => false, 5);
+            var profile = Refs<GameHub.Screens.PlayerStatisticsScreen, GameHub.Screens.PlayerStatisticsReferences>("PlayerStatisticsScreen");
+            string name = CommonNetworking.Instance.LocalPlayer.Details.Name;
+            Assert.Equal(name, profile.playerName.text);
+            profile.statisticToggle.isOn = true;
+            Assert.True(profile.playerStatisticsPanel.IsShowing);
+
+            profile.sexMaleToggle.isOn = true;
+            var equipped = CommonNetworking.Instance.LocalPlayer.Details.AvatarData.EquippedItems;
+            Assert.Equal(new[] { Categories.Cloth, Categories.Hair }, equipped.Select(i => i.Category));
+            Assert.All(equipped, i => Assert.Equal(ItemsSex.Male, i.ForSex));
+            StandIn.Frame();
+            Assert.Contains(sent, r => r.Contains("ACCOUNT_SET_SEX") && r.Contains("Male"));
+            Assert.All(equipped, i => Assert.Contains(sent, r => r.Contains("ITEM_EQUIP_ITEM") && r.Contains(i.Id)));
+            profile.headItemsToggle.isOn = true;
+            System.Func<GameHub.Screens.AvatarItemUIEntry[]> hair = () => profile.playerStatisticsItemsPanel.GetComponentsInChildren<GameHub.Screens.AvatarItemUIEntry>();
+            Assert.True(StandIn.RunUntil(() => hair().Length > 0 && hair().All(e => e.Item.Sprite != null), 300));
+            Assert.All(hair(), e => Assert.True(e.Item.Category == Categories.Hair && e.Item.ForSex != ItemsSex.Female));
+            Assert.Contains(hair(), e => e.Item.Id == equipped[1].Id);
+
             List<Common.LeaderboardEntry> ranking = null;
             ErrorCode rankingError = ErrorCode.Unknown;
             CommonNetworking.Instance.GameSparksSender.SendGetPlayerLeaderboardForExpansion(ExpansionsEnum.CyrevioBaseGame, 10, 0, false,
@@ -129,12 +164,17 @@ namespace Program.Tests
             Assert.Equal(ErrorCode.None, rankingError);
             Assert.Empty(tournaments);
             Assert.Equal(1, Assert.Single(CommonNetworking.Instance.LocalPlayer.Details.EarnedAchievements).Progress);
-
             Assert.True(StandIn.RunUntil(() => MonoBehaviourSingleton<AlmanacController>.Instance.Almanac != null && PlayerCollection.Instance.AIplayerTemplates.Count > 0, 60));
 
-            Start(freshInstall: false);
-            Assert.True(StandIn.RunUntil(() => MonoBehaviourSingleton<AlmanacController>.Instance.Almanac != null && PlayerCollection.Instance.AIplayerTemplates.Count > 0, 60));
-            Assert.False(GS.Authenticated);
+            Assert.All(sent, r => Assert.StartsWith("GS: SEND", r));
+            StandIn.Reset();
+            sent.Clear();
+            root = Player.FirstScene.Build();
+            Assert.True(StandIn.RunUntil(() => CommonNetworking.Instance.Authentication.AuthType == AuthenticationType.Device && CommonNetworking.Instance.Authentication.IsOnline
+                && MonoBehaviourSingleton<AlmanacController>.Instance.Almanac != null && PlayerCollection.Instance.AIplayerTemplates.Count > 0, 600));
+            Assert.Equal(name, CommonNetworking.Instance.LocalPlayer.Details.Name);
+            Application.logMessageReceived -= log;
+            Assert.DoesNotContain(sent, r => r.Contains("ALMANAC_GET_DATA") || r.Contains("GAME_GET_AI_PLAYERDETAILS") || !r.StartsWith("GS: SEND"));
             AlmanacController almanac = MonoBehaviourSingleton<AlmanacController>.Instance;
             var catalog = ScenarioSetupCollection.Instance;
             foreach (var scenario in new[] { catalog.CyrevioScenarios, catalog.CakScenarios, catalog.SeafarerScenarios, catalog.CakSfScenarios, catalog.RivalsScenarios,
@@ -145,6 +185,12 @@ namespace Program.Tests
             Assert.NotEmpty(almanac.Almanac.GetCategories(GameType.Cyrevio));
             Assert.All(System.Enum.GetNames(typeof(AIPlayerNames)), id => Assert.True(PlayerCollection.Instance.GetAiDetailsById(id).IsAiPlayer()));
             Assert.True(CommonCyrevioSerializer.DeleteAlmanac());
+            StandIn.Reset();
+        }
+
+        static R Refs<S, R>(string screen) where S : UnityGameBase.Core.XUI.BaseScreen where R : Component
+        {
+            return UnityGameBase.Core.XUI.ScreenManager.Instance.GetScreen<S>(screen).screenInstance.GetComponentInChildren<R>();
         }
     }
 }

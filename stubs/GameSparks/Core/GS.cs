@@ -1,9 +1,12 @@
 // Replacement for the GameSparks SDK (stubs/GameSparks): GS, the SDK's entry point, and GSInstance, its connection.
 // GameSparksUnity initialises GS when the game starts it and pumps it every frame (GSInstance.Update): the connection
 // becomes available on the first frame, and the requests sent so far are handed to the service stand-in
-// (GameSparksService) and answered through their callbacks.
+// (GameSparksService) and answered through their callbacks. The auth token of a sign-in is kept in PlayerPrefs: on the
+// next start the player's session goes on (GameSparksAuthenticated) until he signs out (GS.Reset). With
+// GameSparksSettings.DebugBuild (a development build) each request is logged as it is sent.
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace GameSparks.Core
 {
@@ -58,6 +61,8 @@ namespace GameSparks.Core
 
         readonly List<Pending> pending = new List<Pending>();
         readonly GameSparksService service = new GameSparksService();
+        // the signed-in player's session, kept on this install (PlayerPrefs) until he signs out
+        const string AuthToken = "gamesparks.authtoken";
 
         internal bool Initialised { get; set; }
 
@@ -78,16 +83,22 @@ namespace GameSparks.Core
             {
                 Available = true;
                 GS.NotifyAvailable(true);
+                // the session of the player who signed in last on this install goes on
+                UserId = service.Resume(PlayerPrefs.GetString(AuthToken));
+                if (UserId != null) GS.NotifyAuthenticated(UserId);
             }
             Pending[] due = pending.ToArray();
             pending.Clear();
             foreach (Pending p in due)
             {
+                // a development build logs each request it sends
+                if (GameSparksSettings.DebugBuild) Debug.Log("GS: SEND " + p.Request.JSON);
                 GSObject response = service.Answer(p.Request);
                 string userId = response.GetString("userId");
                 if (userId != null && response.GetString("authToken") != null)
                 {
                     UserId = userId;
+                    PlayerPrefs.SetString(AuthToken, response.GetString("authToken"));
                     GS.NotifyAuthenticated(userId);
                 }
                 if (p.Callback != null) p.Callback(response);
@@ -97,6 +108,7 @@ namespace GameSparks.Core
         internal void Reset()
         {
             UserId = null;
+            PlayerPrefs.SetString(AuthToken, "");
             service.SignOut();
             pending.RemoveAll(p => !p.Durable);
             Reconnect();

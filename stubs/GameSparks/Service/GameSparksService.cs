@@ -14,6 +14,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using UnityEngine;
 
 namespace GameSparks.Core
 {
@@ -56,7 +57,11 @@ namespace GameSparks.Core
                     SignIn(request.GetString("deviceId"), null, response);
                     break;
                 case ".ChangeUserDetailsRequest":
-                    if (userId != null && request.ContainsKey("displayName")) displayName = request.GetString("displayName");
+                    if (userId != null && request.ContainsKey("displayName"))
+                    {
+                        displayName = request.GetString("displayName");
+                        Keep();
+                    }
                     break;
                 case ".LogEventRequest":
                 case ".LogChallengeEventRequest":
@@ -66,6 +71,10 @@ namespace GameSparks.Core
                         response.BaseData["scriptData"] = Data(DataEvents[eventKey]);
                     else if (eventKey == "ALMANAC_GET_VERSION")
                         response.BaseData["scriptData"] = new Dictionary<string, object> { { "almanacVersion", Data("Almanac.json")["almanacVersion"] } };
+                    else if (eventKey == "ITEM_GET_PRODUCT_ITEMS")
+                        response.BaseData["scriptData"] = Items();
+                    else if (eventKey == "ACCOUNT_GET_DETAILS_BY_ID" && userId != null && request.GetString("PLAYER_ID") == userId)
+                        response.BaseData["scriptData"] = new Dictionary<string, object> { { "userId", userId }, { "displayName", displayName } };
                     else if (!SignInEvents.Contains(eventKey) && !Shop(eventKey, request, response))
                         response.BaseData["error"] = new Dictionary<string, object> { { "eventKey", "INVALID" } };
                     break;
@@ -116,8 +125,22 @@ namespace GameSparks.Core
             return false;
         }
 
+        // the avatar items' catalogue (Items.json: the colours, the items, board pieces and tables), each item's bundle
+        // (itemDef.url3d) on the server's content server
+        static IDictionary<string, object> Items()
+        {
+            IDictionary<string, object> items = Data("Items.json");
+            foreach (string key in new[] { "items", "boardPieces", "tables" })
+                foreach (IDictionary<string, object> item in (List<object>)items[key])
+                {
+                    var definition = (IDictionary<string, object>)item["itemDef"];
+                    definition["url3d"] = ContentServer.Url + definition["url3d"];
+                }
+            return items;
+        }
+
         // a data file of Data/ as the values GSData holds
-        static IDictionary<string, object> Data(string name)
+        internal static IDictionary<string, object> Data(string name)
         {
             using (Stream stream = typeof(GameSparksService).Assembly.GetManifestResourceStream("GameSparks.Data." + name))
             using (var reader = new StreamReader(stream))
@@ -126,10 +149,29 @@ namespace GameSparks.Core
             }
         }
 
+        // the session of the auth token the player signed in with last on this install (the service keeps him, his id and
+        // display name, in PlayerPrefs), or null
+        internal string Resume(string authToken)
+        {
+            string kept = PlayerPrefs.GetString(KeptPlayer + "userId");
+            if (kept.Length == 0 || authToken != "token-" + kept) return null;
+            displayName = PlayerPrefs.GetString(KeptPlayer + "displayName");
+            return userId = kept;
+        }
+
+        const string KeptPlayer = "gamesparks.service.player.";
+
+        void Keep()
+        {
+            PlayerPrefs.SetString(KeptPlayer + "userId", userId);
+            PlayerPrefs.SetString(KeptPlayer + "displayName", displayName);
+        }
+
         void SignIn(string name, string newDisplayName, GSObject response)
         {
             userId = name;
             displayName = newDisplayName ?? name;
+            Keep();
             response.BaseData["userId"] = userId;
             response.BaseData["displayName"] = displayName;
             response.BaseData["authToken"] = "token-" + userId;
