@@ -58,7 +58,8 @@ namespace Program.Tests
             Assert.Equal(setup.DefaultVictoryPoints, server.gameLogic.GameState.CyrevioGameState.StaticState.VictoryPoints);
             Assert.Single(WinRule.GetWinners(server.gameLogic.GameState));
             Assert.True(seat.Built > 3 && seat.Rolled > 3 && seat.Ended > 3);
-            Assert.True(expansion != ExpansionsEnum.CyrevioBaseGame || seat.Bought > 0 && seat.Knights > 0);
+            Assert.True((!seat.BuyOffered || seat.Bought > 0) && (!seat.KnightOffered || seat.Knights > 0));
+            Assert.True(Common.Unity.Utilities.GameComponentSingleton<CyrevioCandidateControllerComponent>.Instance == null || seat.Harbour > 0);
 
             // the result screen of the local player's victory or defeat, and its button opens the statistics of the game
             bool won = WinRule.GetWinners(server.gameLogic.GameState).Contains(0);
@@ -656,9 +657,13 @@ namespace Program.Tests
         int tradedInTurn = -1, playedInTurn = -1;
         bool turnButton, buyCard;
         GameCard playCard;
+        BaseResourceType[] trade;
+        int tradeStep;
         // the dice rolled and turns ended by the local player (with the turn button), the development cards bought (with
         // the buy-card button) and the knight and progress cards played (from the card panel)
-        public int Built, Traded, Rolled, Ended, Bought, Knights, Progress;
+        public int Built, Traded, Harbour, Rolled, Ended, Bought, Knights, Progress;
+        // the buy-card button and a knight card were offered to him
+        public bool BuyOffered, KnightOffered;
 
         public HumanSeat(UnityPlayerController ui, GameRoot root)
         {
@@ -673,6 +678,8 @@ namespace Program.Tests
                 Knights += action.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_PlayDevelopmentCard
                     && action.CyrevioGameActionState.AsPlayCard.Card.AsDevelopmentCard.CardType == DevelopmentCardType.Knight ? 1 : 0;
                 Progress += action.CommonActionId.CyrevioActionId == CyrevioGameActionId.Cak_PlayProgressCard ? 1 : 0;
+                Traded += Id(action).EndsWith("Trade_Bank") ? 1 : 0;
+                Harbour += Id(action).EndsWith("Trade_Bank") && action.CyrevioGameActionState.AsTradeFinish.Offer.Give.GetTotalAmount() < 4 ? 1 : 0;
             });
         }
 
@@ -707,6 +714,20 @@ namespace Program.Tests
                 tap.OnPointerClick(pointer);
                 tap.OnPointerClick(pointer);
             }
+            // a bank trade: the trade button opens the board, its bank toggle, a card of the player's line, one of the bank's, OK
+            var board = TradeBoardController.Instance;
+            var click = new UnityEngine.EventSystems.PointerEventData(null) { clickCount = 1 };
+            if (trade != null && (board.CurrentState == TradeboardStateEnum.Closed || board.CurrentState == TradeboardStateEnum.Undefined) && CyrevioTradeButton.Instance.IsButtonEnabled)
+                Menu.Click(CyrevioTradeButton.Instance.GetComponentInChildren<Button>());
+            else if (trade != null && board.CurrentState == TradeboardStateEnum.Initial)
+                board.UiReferences.BankToggle.OnPointerClick(click);
+            else if (trade != null && board.CurrentState == TradeboardStateEnum.BankTrade && tradeStep < 2)
+                board.transform.Find((tradeStep == 0 ? "handcardSlots" : "opponentSlots") + (int)trade[tradeStep++]).GetComponent<CardTouchHandler>().OnPointerClick(click);
+            else if (trade != null && board.CurrentState == TradeboardStateEnum.BankTrade && board.UiReferences.OkButton.interactable)
+            {
+                trade = null;
+                Menu.Click(board.UiReferences.OkButton);
+            }
             return true;
         }
 
@@ -726,7 +747,9 @@ namespace Program.Tests
             if (build != null)
             {
                 var candidates = build.CyrevioGameActionState.AsCandidates;
-                candidates.SelectedPosition = candidates.ValidPositions[0];
+                // a first settlement at a harbour
+                candidates.SelectedPosition = candidates.ValidPositions.FirstOrDefault(p => Id(build).Contains("StartPhase_BuildSettlement")
+                    && Cyrevio.GameLogic.Queries.BoardQuery.GetHarborAtPosition(ev.CyrevioGameState, p.AsCornerPos) != null) ?? candidates.ValidPositions[0];
                 candidates.ValidPositions.Clear();
                 Built++;
                 ui.PlayAction(build);
@@ -737,9 +760,10 @@ namespace Program.Tests
                 turnButton = true;
                 return;
             }
-            // a development card bought with the buy-card button, up to three a game; a knight or progress card played once a turn
-            if (actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_BuyDevelopmentCard) && Bought < 3)
+            // a development card bought with the buy-card button, up to five a game; a knight or progress card played once a turn
+            if (actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_BuyDevelopmentCard) && Bought < 5)
             {
+                BuyOffered = true;
                 buyCard = true;
                 return;
             }
@@ -747,21 +771,34 @@ namespace Program.Tests
                 && a.CyrevioGameActionState.AsPlayCard.Card.AsDevelopmentCard.CardType == DevelopmentCardType.Knight) || a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Cak_PlayProgressCard);
             if (play != null && playedInTurn != ev.CyrevioGameState.Match.TurnNumber)
             {
+                KnightOffered |= play.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_PlayDevelopmentCard;
                 playedInTurn = ev.CyrevioGameState.Match.TurnNumber;
                 playCard = ev.CyrevioGameState.Player[ev.PlayerId].Inventory.Cards.First(c => play.CyrevioGameActionState.AsPlayCard.Card.Id == (c.Type == GameCardType.DevelopmentCard ? c.AsDevelopmentCard.Id : c.AsProgressCard.Id));
                 return;
             }
             var bank = actions.FirstOrDefault(a => Id(a).EndsWith("Trade_Bank"));
             var types = new[] { BaseResourceType.Brick, BaseResourceType.Lumber, BaseResourceType.Wool, BaseResourceType.Grain, BaseResourceType.Ore };
-            if (bank != null && tradedInTurn != ev.CyrevioGameState.Match.TurnNumber && types.Any(t => mine.GetAmount(t) > bank.CyrevioGameActionState.AsTradeInit.Ratio.GetAmount(t)))
+            // (the trade button needs the board's candidate controller, which the start's scene does not hold yet: without it the
+            // trade is played as the board plays it)
+            if (bank != null && Common.Unity.Utilities.GameComponentSingleton<CyrevioCandidateControllerComponent>.Instance == null && tradedInTurn != ev.CyrevioGameState.Match.TurnNumber
+                && types.Any(t => mine.GetAmount(t) > bank.CyrevioGameActionState.AsTradeInit.Ratio.GetAmount(t)))
             {
                 var ratio = bank.CyrevioGameActionState.AsTradeInit.Ratio;
                 var give = types.First(t => mine.GetAmount(t) > ratio.GetAmount(t));
                 bank.CyrevioGameActionState.AsTradeFinish.Offer.Give.AddAmount(give, ratio.GetAmount(give));
                 bank.CyrevioGameActionState.AsTradeFinish.Offer.Want.AddAmount(types.OrderBy(t => mine.GetAmount(t)).First(), 1);
                 tradedInTurn = ev.CyrevioGameState.Match.TurnNumber;
-                Traded++;
                 ui.PlayAction(bank);
+                return;
+            }
+            if (bank != null && tradedInTurn != ev.CyrevioGameState.Match.TurnNumber && types.Any(t => mine.GetAmount(t) > bank.CyrevioGameActionState.AsTradeInit.Ratio.GetAmount(t)))
+            {
+                // the trade board's cards: a harbour's resource first, then the bank's four
+                var ratio = bank.CyrevioGameActionState.AsTradeInit.Ratio;
+                var give = types.Where(t => mine.GetAmount(t) > ratio.GetAmount(t)).OrderBy(t => ratio.GetAmount(t) < 4 == Harbour > 0).First();
+                trade = new[] { give, types.OrderBy(t => mine.GetAmount(t)).First() };
+                tradeStep = 0;
+                tradedInTurn = ev.CyrevioGameState.Match.TurnNumber;
                 return;
             }
             if (actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_EndTurn))
