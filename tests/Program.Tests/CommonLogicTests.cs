@@ -99,15 +99,14 @@ namespace Program.Tests
         [Fact]
         public void TheEngineStartsOnlyWhenEveryPlayerIsConnected()
         {
-            var game = SingleplayerGame.Create(ExpansionsEnum.CyrevioBaseGame, "firstisland", AIDifficulty.Normal);
-            game.CreateIngame();
+            SingleplayerGame.Create(ExpansionsEnum.CyrevioBaseGame, "firstisland", AIDifficulty.Normal).StartIngame();
             CommonGameState loaded = null;
             CommonGameStateSerializer.LoadScenario(GameType.Cyrevio, "firstisland", s => loaded = s);
             loaded.GameStateInfo = GameStateInfo.CreateEmpty();
-            var logic = game.Server.CreateNewServer(loaded, false);
+            var logic = CyrevioGameComponent.Instance.CyrevioServer.CreateNewServer(loaded, false);
             logic.CreateNewPlayer("me", 0, PlayerType.Human, AIDifficulty.Normal);
             logic.CreateNewPlayer("Vincent", 1, PlayerType.PermanentAI, AIDifficulty.Normal);
-            PlayerConnection.CreateAndAttach("me", new LocalPlayerConnectionTransport(), game.Ui.CreateAndSetDelayedPlayerController(), logic);
+            PlayerConnection.CreateAndAttach("me", new LocalPlayerConnectionTransport(), UnityPlayerController.Instance.CreateAndSetDelayedPlayerController(), logic);
 
             var e = Assert.Throws<Exception>(() => logic.Start());
             Assert.Contains("Not all players", e.Message);
@@ -118,9 +117,8 @@ namespace Program.Tests
         {
             var game = SingleplayerGame.Create(ExpansionsEnum.CyrevioBaseGame, "firstisland", AIDifficulty.Normal);
             var settlements = new List<CommonGameActionState>();
-            game.CreateIngame();
-            game.Ui.WhenActionPlayed(CommonActionId.AsCyrevioId(CyrevioGameActionId.Base_StartPhase_BuildSettlement), this, (a, ev) => settlements.Add(a));
-            game.Game.StartLogic();
+            game.StartIngame();
+            UnityPlayerController.Instance.WhenActionPlayed(CommonActionId.AsCyrevioId(CyrevioGameActionId.Base_StartPhase_BuildSettlement), this, (a, ev) => settlements.Add(a));
             Assert.True(StandIn.RunUntil(() => game.Logic.GameState.ContextState.CurrentContextId.CyrevioContextId == CyrevioGameActionContextId.Base_InTurn, 20000));
             StandIn.Frame();
             var state = game.Logic.GameState;
@@ -133,85 +131,49 @@ namespace Program.Tests
     }
 
     /// <summary>
-    /// A game against the computer joined as the program joins it: GameRoot's object as the start builds it, what the single
-    /// player options state sets on start, then the in-game scene and
-    /// CommonGameComponent.StartLogic. The human's seat is played as TurnTimer plays it when the time runs out
-    /// (a CyrevioAIPlayerController made for the turn); it offers no trades of its own to the others.
+    /// A game against the computer joined as the program joins it: signed in with the login screen's buttons (Menu), then
+    /// (StartIngame) the main menu's game button, single player, the scenario select's scenario with the catalog's victory
+    /// points, each computer seat the options offer set to the difficulty (its remove button, the list's entry of its character
+    /// at that difficulty) and the options' start: the start's ingame scene and CyrevioGameComponent.StartLogic. The human's seat
+    /// is played as TurnTimer plays it when the time runs out (a CyrevioAIPlayerController made for the turn), a player to rob
+    /// chosen with the select-player screen's button; it offers no trades of its own to the others and plays no progress
+    /// card (the Merchant Fleet's overlay lacks its scene data).
     /// </summary>
     public class SingleplayerGame
     {
-        public ScenarioSetupComponent Scenario;
-        public PlayerCollection Players;
-        public UnityPlayerController Ui;
-        public CyrevioServerComponent Server;
-        public CyrevioGameComponent Game;
-        public Common.GameLogic.GameLogic Logic { get { return Server.gameLogic; } }
-        GameObject ingame;
+        public GameRoot Root;
+        public ScenarioSetupComponent Scenario { get { return ScenarioSetupComponent.Instance; } }
+        public PlayerCollection Players { get { return PlayerCollection.Instance; } }
+        public Common.GameLogic.GameLogic Logic { get { return CyrevioGameComponent.Instance.CyrevioServer.gameLogic; } }
+        string scenario;
+        ExpansionsEnum expansion;
+        AIDifficulty difficulty;
 
         public static SingleplayerGame Create(ExpansionsEnum expansion, string scenario, AIDifficulty difficulty)
         {
-            TestRun.FreshInstall();
-            StandIn.Reset();
-            UnityEngine.Random.InitState(1);
-            var game = new SingleplayerGame();
-            // GameRoot's object as the start builds it, with the online layer, the players and the scenario catalog
-            var root = Player.FirstScene.Build();
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
-            var localPlayer = CommonNetworking.Instance.LocalPlayer;
-            game.Players = PlayerCollection.Instance;
-            game.Scenario = ScenarioSetupComponent.Instance;
-            var catalog = ScenarioSetupCollection.Instance;
-            bool rivals = expansion == ExpansionsEnum.RivalsBaseGame;
-            var setup = new[] { catalog.CyrevioScenarios, catalog.CakScenarios, catalog.SeafarerScenarios, catalog.RivalsScenarios }.SelectMany(list => list).First(s => s.ScenarioName == scenario);
-            // the computer players of the difficulty, as the service sends them (PlayerCollection asks on signing in)
-            CommonNetworking.Instance.GameSparksSender.SendGetPlayerDetailsForAI(game.Players.OnAiPlayerDetailsDownloaded);
+            var game = new SingleplayerGame { Root = Menu.SignedIn(expansion), scenario = scenario, expansion = expansion, difficulty = difficulty };
             Assert.True(StandIn.RunUntil(() => game.Players.AIplayerTemplates.Count > 0, 60));
-            var ais = (rivals ? new[] { "Vincent" } : new[] { "Vincent", "Lin" }).Select(name => game.Players.GetAiDetailsById(name + (difficulty == AIDifficulty.Easy ? "_easy" : difficulty == AIDifficulty.Hard ? "_hard" : ""))).ToList();
-            localPlayer.Details.Id = "me";
-            localPlayer.Details.Name = "tester";
-
-            // the single player options state on start
-            game.Scenario.SetupSingleplayerGame(expansion, setup);
-            game.Scenario.GameInfo.SortedPlayerIds = new List<string> { "me" };
-            game.Scenario.GameInfo.SortedPlayerIds.AddRange(ais.Select(a => a.Id));
-            game.Scenario.GameInfo.VictoryPoints = 10;
-            game.Players.PlayersInCurrentGame.Clear();
-            localPlayer.Details.Index = 0;
-            game.Players.AddPlayer(localPlayer.Details);
-            for (int i = 0; i < ais.Count; i++)
-            {
-                ais[i].Index = i + 1;
-                game.Players.AddPlayer(ais[i]);
-            }
+            UnityEngine.Random.InitState(1);
+            // RivalsAiTests builds its Rivals scene itself (issue 39 item 1): the scenario as the Rivals scenario select sets it
+            if (expansion == ExpansionsEnum.RivalsBaseGame)
+                game.Scenario.SetupSingleplayerGame(expansion, ScenarioSetupCollection.Instance.RivalsScenarios.First(s => s.ScenarioName == scenario));
             return game;
         }
 
         public void StartIngame()
         {
-            CreateIngame();
-            Game.StartLogic();
-        }
-
-        public void CreateIngame()
-        {
-            if (ingame != null)
-            {
-                UnityEngine.Object.Destroy(ingame);
-                StandIn.Frame();
-            }
-            ingame = new GameObject("Ingame");
-            Ui = ingame.AddComponent<UnityPlayerController>();
-            ingame.AddComponent<Common.IngameMenu.ViewControllers.IngameTutorialController>();
-            ingame.AddComponent<TimedAIPlayer>();
-            Server = ingame.AddComponent<CyrevioServerComponent>();
-            Game = ingame.AddComponent<CyrevioGameComponent>();
-            Game.CyrevioServer = Server;
-            Game.uiPlayerController = Ui;
-            StandIn.Frame();
-
+            string mode = expansion == ExpansionsEnum.CyrevioCitiesAndKnights ? "Cak" : expansion == ExpansionsEnum.CyrevioSeafarer ? "Seafarer" : "Cyrevio";
+            Assert.Equal(scenario, Menu.StartSingleplayer(Root, mode, SeatsOfTheDifficulty).ScenarioName);
             CyrevioAIPlayerController turnTimer = null;
-            Ui.WhenAnyActionAvailable(this, (actions, ev) =>
+            UnityPlayerController.Instance.WhenAnyActionAvailable(this, (actions, ev) =>
             {
+                // a player to rob is chosen on the select-player screen, which waits for its button
+                var select = ScreenManager.Instance.GetScreen<Cyrevio.IngameMenu.Screens.SelectPlayerScreen>("SelectPlayer");
+                if (select.IsVisible && actions.Any(a => a.CyrevioGameActionState.AsSelectAblePlayers != null))
+                {
+                    select.screenInstance.GetComponentInChildren<Cyrevio.IngameMenu.Screens.SelectPlayerReferences>().playerButtons.First(b => b.gameObject.activeSelf && b.Button.interactable).Button.onClick.Invoke();
+                    return;
+                }
                 if (turnTimer == null)
                 {
                     turnTimer = new CyrevioAIPlayerController();
@@ -219,8 +181,26 @@ namespace Program.Tests
                     turnTimer.IsHumanOrTurnTimer = true;
                 }
                 turnTimer.HandleActions(actions.Where(a => a.CommonActionId.CyrevioActionId != CyrevioGameActionId.Trade_Init
-                    && a.CommonActionId.CyrevioActionId != CyrevioGameActionId.Cak_Trade_Init).ToList(), ev.GameState, ev.PlayerId);
+                    && a.CommonActionId.CyrevioActionId != CyrevioGameActionId.Cak_Trade_Init && a.CommonActionId.CyrevioActionId != CyrevioGameActionId.Cak_PlayProgressCard).ToList(), ev.GameState, ev.PlayerId);
             });
+        }
+
+        void SeatsOfTheDifficulty()
+        {
+            var options = ScreenManager.Instance.GetScreen<GameHub.Screens.CommonSingleplayerOptionsScreen>("CommonSingleplayerOptions").screenInstance.GetComponentInChildren<GameHub.Screens.CommonSingleplayerOptionsReferences>();
+            Func<string, GameHub.Screens.MatchPlayerEntry, UnityEngine.UI.Button> button = (name, seat) => (UnityEngine.UI.Button)seat.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(seat);
+            GameHub.Screens.MatchPlayerEntry other;
+            while ((other = options.playersPanel.GetComponentsInChildren<GameHub.Screens.MatchPlayerEntry>().FirstOrDefault(s => s.DataObject != null && s.DataObject.IsAiPlayer() && s.DataObject.AiDifficulty != difficulty)) != null)
+            {
+                string name = other.DataObject.Name;
+                button("removeButton", other).onClick.Invoke();
+                button("addButton", options.playersPanel.GetComponentsInChildren<GameHub.Screens.MatchPlayerEntry>().Single(s => button("addButton", s).gameObject.activeSelf)).onClick.Invoke();
+                GameHub.Screens.MatchSelectPlayerSlot entry = null;
+                Assert.True(StandIn.RunUntil(() => (entry = options.selectPlayersPanel.GetComponentsInChildren<GameHub.Screens.MatchSelectPlayerSlot>()
+                    .FirstOrDefault(e => e.DataObject != null && e.DataObject.Name == name && e.DataObject.AiDifficulty == difficulty)) != null, 300));
+                ((UnityEngine.UI.Button)entry.GetType().GetField("button", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(entry)).onClick.Invoke();
+                StandIn.Frame();
+            }
         }
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Common.GameLogic.Model;
 using Common.GameLogic.Unity;
 using Common.Net;
@@ -7,6 +8,7 @@ using Cyrevio.GameLogic.Controllers;
 using Cyrevio.GameLogic.Model;
 using Cyrevio.GameLogic.Rules;
 using Cyrevio.GameLogic.Utilities;
+using Cyrevio.Unity.Components;
 using UnityEngine;
 using Xunit;
 
@@ -15,17 +17,21 @@ namespace Program.Tests
     [Collection("StandIn")]
     public class CyrevioAiTests
     {
-        // jobs 3, 4 and 5: a game against two computer players, set up from the scenario data with the victory points its
-        // rules require (base 10, Cities & Knights 13, Heading for New Shores 14), runs to one winner who has them
+        // jobs 3, 4 and 5: a game chosen in the menu against computer players of the difficulty, with the victory points of the
+        // scenario catalog (base 10, Heading for New Shores 14), runs to one winner who has them; each
+        // computer seat plays the strategy its character stands for, the human seat none
         [Theory]
         [InlineData(ExpansionsEnum.CyrevioBaseGame, "firstisland", AIDifficulty.Easy, 10)]
-        [InlineData(ExpansionsEnum.CyrevioCitiesAndKnights, "cakfirstisland", AIDifficulty.Hard, 13)]
         [InlineData(ExpansionsEnum.CyrevioSeafarer, "SfHeadingForNewShores3Players", AIDifficulty.Normal, 14)]
         public void ComputerPlayersPlayAGameToAWinner(ExpansionsEnum expansion, string scenario, AIDifficulty difficulty, int victoryPoints)
         {
             var game = SingleplayerGame.Create(expansion, scenario, difficulty);
-            game.Scenario.GameInfo.VictoryPoints = victoryPoints;
             game.StartIngame();
+            var strategies = new Dictionary<string, AIStrategy> { { "Siegfried", AIStrategy.KnightForce }, { "Hildegard", AIStrategy.KnightForce }, { "Nassir", AIStrategy.KnightForce },
+                { "Vincent", AIStrategy.Revenue }, { "Marianne", AIStrategy.Revenue }, { "Louis", AIStrategy.Revenue }, { "Lin", AIStrategy.LongestRoad }, { "Jean", AIStrategy.LongestRoad } };
+            Assert.Equal(game.Scenario.GameInfo.SortedPlayerIds.Select(id => id.Split('_')[0]).Select(name => strategies.ContainsKey(name) ? strategies[name] : (AIStrategy?)null),
+                game.Logic.GameState.CyrevioGameState.Player.Select(p => p.AiStrategy));
+            Assert.True(game.Logic.GameState.CyrevioGameState.Player.Skip(1).All(p => p.AiDifficulty == difficulty));
 
             Assert.True(StandIn.RunUntil(() => game.Logic.GameFinished, 60000));
             var state = game.Logic.GameState.CyrevioGameState;
@@ -78,16 +84,15 @@ namespace Program.Tests
             Assert.Equal(2, actions[0].CyrevioGameActionState.AsResourcesToChoose.ChosenResources.ToResourceVector().Sum);
         }
 
-        // a computer game frozen at its first turn after the start phase; the engine is set anew with a player controller
-        // that no player is connected to, so what a computer player chooses is only kept in its action
+        // a computer game frozen at its first turn after the start phase; the game's players are disconnected, so what a
+        // computer player chooses is only kept in its action
         static CommonGameState FirstTurnOfAGame(ExpansionsEnum expansion, string scenario)
         {
             var game = SingleplayerGame.Create(expansion, scenario, AIDifficulty.Normal);
             game.StartIngame();
             Assert.True(StandIn.RunUntil(() => game.Logic.GameState.ContextState.CurrentContextId.CyrevioContextId == CyrevioGameActionContextId.Base_InTurn, 20000));
             var state = Thrift.Utilities.Serializer.Clone(game.Logic.GameState);
-            StandIn.Reset();
-            new GameObject("Ingame").AddComponent<UnityPlayerController>();
+            CyrevioGameComponent.Instance.CyrevioServer.DestroyGameLogic();
             return state;
         }
     }

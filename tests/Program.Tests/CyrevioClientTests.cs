@@ -238,20 +238,6 @@ namespace Program.Tests
             StandIn.Reset();
         }
 
-        // Job 3: CyrevioGameComponent seats the computer players with the strategy their character stands for
-        // (Vincent plays for revenue, Lin for the longest road); the human seat gets none.
-        [Fact]
-        public void TheComputerSeatsPlayTheStrategyOfTheirCharacter()
-        {
-            var game = SingleplayerGame.Create(ExpansionsEnum.CyrevioBaseGame, "firstisland", AIDifficulty.Normal);
-            game.StartIngame();
-            var players = game.Logic.GameState.CyrevioGameState.Player;
-            Assert.Null(players[0].AiStrategy);
-            Assert.Equal(AIStrategy.Revenue, players[1].AiStrategy);
-            Assert.Equal(AIStrategy.LongestRoad, players[2].AiStrategy);
-            StandIn.Reset();
-        }
-
         // Jobs 3-5, the HUD's turn button: it offers rolling the dice, then ending the turn, when the game offers them to
         // the player, shows nothing while another build button is up, plays the offered action, and shows the other
         // players' turns as theirs.
@@ -628,13 +614,14 @@ namespace Program.Tests
             return select;
         }
 
-        // the catalog's first scenario of the game started in its scenario select with the options it offers; the ingame
-        // scene's game has started
-        public static ScenarioSetup StartSingleplayer(GameRoot root, string mode)
+        // the catalog's first scenario of the game started in its scenario select with the options it offers (or as choose
+        // sets them); the ingame scene's game has started
+        public static ScenarioSetup StartSingleplayer(GameRoot root, string mode, System.Action choose = null)
         {
             var start = ScenarioSelect(root, mode).screenInstance.GetComponentInChildren<CommonScenarioSelectReferences>().scenarioRightPanel;
             Click((Button)start.GetType().GetField("startButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(start));
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == mode + "SingleplayerOptions", 300));
+            choose?.Invoke();
             Click(ScreenManager.Instance.GetScreen<CommonSingleplayerOptionsScreen>("CommonSingleplayerOptions").screenInstance.GetComponentInChildren<BaseMatchReferences>().startButton);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioIngame" && CyrevioGameComponent.Instance != null, 2000), root.GetActiveMenuState());
             return ScenarioSetupComponent.Instance.Scenario;

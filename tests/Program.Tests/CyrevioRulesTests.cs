@@ -407,11 +407,14 @@ namespace Program.Tests
         [Fact]
         public void APlayerWinsWithTheScenariosVictoryPoints()
         {
+            // the scenario's victory points (the base game's 10): four cities and a settlement are not enough, a second one is
             var game = CyrevioGame.Start("firstisland", 3);
-            game.State.StaticState.VictoryPoints = 2;
-            CommonOperations.PlaceOnBoardFromInventory(GamePieceType.Settlement, ForestCorner, 0, game.State);
-            Assert.False(WinRule.IsWon(game.Common));
-            CommonOperations.PlaceOnBoardFromInventory(GamePieceType.Settlement, HexGridUtil.GetCornerFromFace(new FacePosition(-1, 1), HexGridCornerDirections.Bottom), 0, game.State);
+            Assert.Equal(10, game.State.StaticState.VictoryPoints);
+            for (int q = 0; q < 6; q++)
+            {
+                Assert.False(WinRule.IsWon(game.Common));
+                CommonOperations.PlaceOnBoardFromInventory(q < 4 ? GamePieceType.City : GamePieceType.Settlement, HexGridUtil.GetCornerFromFace(new FacePosition(q - 2, 0), HexGridCornerDirections.Top), 0, game.State);
+            }
             Assert.True(WinRule.IsWon(game.Common));
             Assert.Equal(new List<int> { 0 }, WinRule.GetWinners(game.Common));
         }
@@ -440,15 +443,17 @@ namespace Program.Tests
 
         public static CyrevioGame Start(string scenario, int players)
         {
-            var program = SingleplayerGame.Create(global::Common.Net.ExpansionsEnum.CyrevioBaseGame, scenario, AIDifficulty.Normal);
-            program.CreateIngame();
+            // the start's ingame scene, its game's players disconnected
+            SingleplayerGame.Create(global::Common.Net.ExpansionsEnum.CyrevioBaseGame, "firstisland", AIDifficulty.Normal).StartIngame();
+            var server = Cyrevio.Unity.Components.CyrevioGameComponent.Instance.CyrevioServer;
+            server.DestroyGameLogic();
             CommonGameState loaded = null;
             CommonGameStateSerializer.LoadScenario(GameType.Cyrevio, scenario, s => loaded = s);
             loaded.RandomNumberState = new FastRandom(42).AsState();
             loaded.CyrevioGameState.StaticState.PlayerCount = players;
             loaded.GameStateInfo = GameStateInfo.CreateEmpty();
             // the game's server, advanced by each played action rather than by its Update
-            var game = new CyrevioGame { Logic = program.Server.CreateNewServer(loaded, false) };
+            var game = new CyrevioGame { Logic = server.CreateNewServer(loaded, false) };
             game.Logic.AdvanceLogicExternal = false;
             CyrevioBoardCache.Init(game.State);
             for (int i = 0; i < players; i++)
