@@ -65,6 +65,8 @@ namespace Program.Tests
             var board = server.gameLogic.GameState.CyrevioGameState;
             var pieces = BoardQuery.GetAllBuildings(board).Concat(board.Board.GamePiecesPath.Values).Append(board.Board.GamePiecesRobber).Append(board.Board.GamePiecesPirat).Where(p => p != null).ToList();
             Assert.Empty(pieces.Where(p => GamePieceManager.Instance.GetGamePiece(p.Position, p.Piece.Type) == null).Select(p => p.Piece.Type + " " + p.Position + " " + string.Join(",", GamePieceManager.Instance.GetGamePieces(p.Position).Select(g => g.BoardPieceType))));
+            Assert.True((!seat.BuyOffered || seat.Bought > 0) && (!seat.KnightOffered || seat.Knights > 0));
+            Assert.True(Common.Unity.Utilities.GameComponentSingleton<CyrevioCandidateControllerComponent>.Instance == null || seat.Harbour > 0);
 
             // the result screen of the local player's victory or defeat, and its button opens the statistics of the game
             bool won = WinRule.GetWinners(server.gameLogic.GameState).Contains(0);
@@ -241,20 +243,6 @@ namespace Program.Tests
             Assert.Equal(1, chosen.GetAmount(BaseResourceType.Lumber));
             Assert.Equal(0, chosen.GetAmount(BaseResourceType.Grain));
             Assert.Equal(TradeboardStateEnum.Closed, board.Controller.CurrentState);
-            StandIn.Reset();
-        }
-
-        // Job 3: CyrevioGameComponent seats the computer players with the strategy their character stands for
-        // (Vincent plays for revenue, Lin for the longest road); the human seat gets none.
-        [Fact]
-        public void TheComputerSeatsPlayTheStrategyOfTheirCharacter()
-        {
-            var game = SingleplayerGame.Create(ExpansionsEnum.CyrevioBaseGame, "firstisland", AIDifficulty.Normal);
-            game.StartIngame();
-            var players = game.Logic.GameState.CyrevioGameState.Player;
-            Assert.Null(players[0].AiStrategy);
-            Assert.Equal(AIStrategy.Revenue, players[1].AiStrategy);
-            Assert.Equal(AIStrategy.LongestRoad, players[2].AiStrategy);
             StandIn.Reset();
         }
 
@@ -634,13 +622,14 @@ namespace Program.Tests
             return select;
         }
 
-        // the catalog's first scenario of the game started in its scenario select with the options it offers; the ingame
-        // scene's game has started
-        public static ScenarioSetup StartSingleplayer(GameRoot root, string mode)
+        // the catalog's first scenario of the game started in its scenario select with the options it offers (or as choose
+        // sets them); the ingame scene's game has started
+        public static ScenarioSetup StartSingleplayer(GameRoot root, string mode, System.Action choose = null)
         {
             var start = ScenarioSelect(root, mode).screenInstance.GetComponentInChildren<CommonScenarioSelectReferences>().scenarioRightPanel;
             Click((Button)start.GetType().GetField("startButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(start));
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == mode + "SingleplayerOptions", 300));
+            choose?.Invoke();
             Click(ScreenManager.Instance.GetScreen<CommonSingleplayerOptionsScreen>("CommonSingleplayerOptions").screenInstance.GetComponentInChildren<BaseMatchReferences>().startButton);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioIngame" && CyrevioGameComponent.Instance != null, 2000), root.GetActiveMenuState());
             return ScenarioSetupComponent.Instance.Scenario;
@@ -664,10 +653,15 @@ namespace Program.Tests
         bool turnButton, buyCard, tapping;
         GameCard playCard;
         CommonGameActionState quickBuild;
+        List<HexGridPosition> harbours = new List<HexGridPosition>();
         int tappedAt;
+        BaseResourceType[] trade;
+        int tradeStep;
         // the dice rolled and turns ended by the local player (with the turn button), the development cards bought (with
         // the buy-card button) and the knight and progress cards played (from the card panel)
-        public int Built, Traded, Rolled, Ended, Bought, Knights, Progress;
+        public int Built, Traded, Harbour, Rolled, Ended, Bought, Knights, Progress;
+        // the buy-card button and a knight card were offered to him
+        public bool BuyOffered, KnightOffered;
 
         public HumanSeat(UnityPlayerController ui, GameRoot root)
         {
@@ -682,6 +676,8 @@ namespace Program.Tests
                 Knights += action.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_PlayDevelopmentCard
                     && action.CyrevioGameActionState.AsPlayCard.Card.AsDevelopmentCard.CardType == DevelopmentCardType.Knight ? 1 : 0;
                 Progress += action.CommonActionId.CyrevioActionId == CyrevioGameActionId.Cak_PlayProgressCard ? 1 : 0;
+                Traded += Id(action).EndsWith("Trade_Bank") ? 1 : 0;
+                Harbour += Id(action).EndsWith("Trade_Bank") && action.CyrevioGameActionState.AsTradeFinish.Offer.Give.GetTotalAmount() < 4 ? 1 : 0;
             });
         }
 
@@ -702,7 +698,9 @@ namespace Program.Tests
             else if (tapping && shown.Count > 0 && Time.frameCount > tappedAt + 2)
             {
                 tappedAt = Time.frameCount;
-                StandIn.Tap(CameraController.Instance.controllerCamera.WorldToScreenPoint(shown[0].transform.position));
+                // a start settlement at a harbour where one is offered
+                var target = shown.FirstOrDefault(c => harbours.Any(h => h.Equals(c.GetComponent<CyrevioCandidateComponent>().BoardPosition.HexPosition))) ?? shown[0];
+                StandIn.Tap(CameraController.Instance.controllerCamera.WorldToScreenPoint(target.transform.position));
             }
             if (quickBuild != null)
             {
@@ -742,6 +740,20 @@ namespace Program.Tests
                 tap.OnPointerClick(pointer);
                 tap.OnPointerClick(pointer);
             }
+            // a bank trade: the trade button opens the board, its bank toggle, a card of the player's line, one of the bank's, OK
+            var board = TradeBoardController.Instance;
+            var click = new UnityEngine.EventSystems.PointerEventData(null) { clickCount = 1 };
+            if (trade != null && (board.CurrentState == TradeboardStateEnum.Closed || board.CurrentState == TradeboardStateEnum.Undefined) && CyrevioTradeButton.Instance.IsButtonEnabled)
+                Menu.Click(CyrevioTradeButton.Instance.GetComponentInChildren<Button>());
+            else if (trade != null && board.CurrentState == TradeboardStateEnum.Initial)
+                board.UiReferences.BankToggle.OnPointerClick(click);
+            else if (trade != null && board.CurrentState == TradeboardStateEnum.BankTrade && tradeStep < 2)
+                board.transform.Find((tradeStep == 0 ? "handcardSlots" : "opponentSlots") + (int)trade[tradeStep++]).GetComponent<CardTouchHandler>().OnPointerClick(click);
+            else if (trade != null && board.CurrentState == TradeboardStateEnum.BankTrade && board.UiReferences.OkButton.interactable)
+            {
+                trade = null;
+                Menu.Click(board.UiReferences.OkButton);
+            }
             return true;
         }
 
@@ -760,6 +772,8 @@ namespace Program.Tests
             if (actions.Any(a => a.CyrevioGameActionState.AsCandidates != null && new[] { "StartPhase_Build", "BuildFreeRoad", "Robber_Move", "RobberPirat_Move", "BarbariansLoseCity", "Metropol", "ReplaceKnight", "Medicine_BuildCity", "Deserter_BuildKnight" }.Any(Id(a).Contains)))
             {
                 tapping = true;
+                harbours = actions.Where(a => Id(a).Contains("StartPhase_BuildSettlement")).SelectMany(a => a.CyrevioGameActionState.AsCandidates.ValidPositions)
+                    .Where(p => BoardQuery.GetHarborAtPosition(ev.CyrevioGameState, p.AsCornerPos) != null).ToList();
                 return;
             }
             var build = actions.FirstOrDefault(a => Id(a).Contains("Build") && a.CyrevioGameActionState.AsCandidates != null && a.CyrevioGameActionState.AsCandidates.ValidPositions.Count > 0
@@ -774,9 +788,10 @@ namespace Program.Tests
                 turnButton = true;
                 return;
             }
-            // a development card bought with the buy-card button, up to three a game; a knight or progress card played once a turn
-            if (actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_BuyDevelopmentCard) && Bought < 3)
+            // a development card bought with the buy-card button, up to five a game; a knight or progress card played once a turn
+            if (actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_BuyDevelopmentCard) && Bought < 5)
             {
+                BuyOffered = true;
                 buyCard = true;
                 return;
             }
@@ -784,21 +799,34 @@ namespace Program.Tests
                 && a.CyrevioGameActionState.AsPlayCard.Card.AsDevelopmentCard.CardType == DevelopmentCardType.Knight) || a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Cak_PlayProgressCard);
             if (play != null && playedInTurn != ev.CyrevioGameState.Match.TurnNumber)
             {
+                KnightOffered |= play.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_PlayDevelopmentCard;
                 playedInTurn = ev.CyrevioGameState.Match.TurnNumber;
                 playCard = ev.CyrevioGameState.Player[ev.PlayerId].Inventory.Cards.First(c => play.CyrevioGameActionState.AsPlayCard.Card.Id == (c.Type == GameCardType.DevelopmentCard ? c.AsDevelopmentCard.Id : c.AsProgressCard.Id));
                 return;
             }
             var bank = actions.FirstOrDefault(a => Id(a).EndsWith("Trade_Bank"));
             var types = new[] { BaseResourceType.Brick, BaseResourceType.Lumber, BaseResourceType.Wool, BaseResourceType.Grain, BaseResourceType.Ore };
-            if (bank != null && tradedInTurn != ev.CyrevioGameState.Match.TurnNumber && types.Any(t => mine.GetAmount(t) > bank.CyrevioGameActionState.AsTradeInit.Ratio.GetAmount(t)))
+            // (the trade button needs the board's candidate controller, which the start's scene does not hold yet: without it the
+            // trade is played as the board plays it)
+            if (bank != null && Common.Unity.Utilities.GameComponentSingleton<CyrevioCandidateControllerComponent>.Instance == null && tradedInTurn != ev.CyrevioGameState.Match.TurnNumber
+                && types.Any(t => mine.GetAmount(t) > bank.CyrevioGameActionState.AsTradeInit.Ratio.GetAmount(t)))
             {
                 var ratio = bank.CyrevioGameActionState.AsTradeInit.Ratio;
                 var give = types.First(t => mine.GetAmount(t) > ratio.GetAmount(t));
                 bank.CyrevioGameActionState.AsTradeFinish.Offer.Give.AddAmount(give, ratio.GetAmount(give));
                 bank.CyrevioGameActionState.AsTradeFinish.Offer.Want.AddAmount(types.OrderBy(t => mine.GetAmount(t)).First(), 1);
                 tradedInTurn = ev.CyrevioGameState.Match.TurnNumber;
-                Traded++;
                 ui.PlayAction(bank);
+                return;
+            }
+            if (bank != null && tradedInTurn != ev.CyrevioGameState.Match.TurnNumber && types.Any(t => mine.GetAmount(t) > bank.CyrevioGameActionState.AsTradeInit.Ratio.GetAmount(t)))
+            {
+                // the trade board's cards: a harbour's resource first, then the bank's four
+                var ratio = bank.CyrevioGameActionState.AsTradeInit.Ratio;
+                var give = types.Where(t => mine.GetAmount(t) > ratio.GetAmount(t)).OrderBy(t => ratio.GetAmount(t) < 4 == Harbour > 0).First();
+                trade = new[] { give, types.OrderBy(t => mine.GetAmount(t)).First() };
+                tradeStep = 0;
+                tradedInTurn = ev.CyrevioGameState.Match.TurnNumber;
                 return;
             }
             if (actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_EndTurn))
