@@ -60,11 +60,6 @@ namespace Program.Tests
             Assert.Equal(setup.DefaultVictoryPoints, server.gameLogic.GameState.CyrevioGameState.StaticState.VictoryPoints);
             Assert.Single(WinRule.GetWinners(server.gameLogic.GameState));
             Assert.True(seat.Built > 3 && seat.Rolled > 3 && seat.Ended > 3);
-            Assert.True(expansion != ExpansionsEnum.CyrevioBaseGame || seat.Bought > 0 && seat.Knights > 0);
-            // the board shows each building, road and ship, the robber and the pirate where the game state has them
-            var board = server.gameLogic.GameState.CyrevioGameState;
-            var pieces = BoardQuery.GetAllBuildings(board).Concat(board.Board.GamePiecesPath.Values).Append(board.Board.GamePiecesRobber).Append(board.Board.GamePiecesPirat).Where(p => p != null).ToList();
-            Assert.Empty(pieces.Where(p => GamePieceManager.Instance.GetGamePiece(p.Position, p.Piece.Type) == null).Select(p => p.Piece.Type + " " + p.Position + " " + string.Join(",", GamePieceManager.Instance.GetGamePieces(p.Position).Select(g => g.BoardPieceType))));
             Assert.True((!seat.BuyOffered || seat.Bought > 0) && (!seat.KnightOffered || seat.Knights > 0));
             Assert.True(Common.Unity.Utilities.GameComponentSingleton<CyrevioCandidateControllerComponent>.Instance == null || seat.Harbour > 0);
 

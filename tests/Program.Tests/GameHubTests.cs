@@ -349,6 +349,16 @@ namespace Program.Tests
                         shown.Add(screen.IngameRefs.header.text);
                     screen.IngameRefs.okButton.onClick.Invoke();
                 }
+                else if (screen.IsVisible && Common.IngameMenu.ViewControllers.IngameTutorialController.Instance.IsQuestEnabled(Common.IngameMenu.ViewControllers.TutorialQuestType.Candidate))
+                {
+                    // the quest's candidate (the only one left to tap), tapped where the camera shows it, and the confirm-build button
+                    var candidate = Cyrevio.Unity.Components.CyrevioCandidateControllerComponent.Instance.GetCandidates().FirstOrDefault(c => c.GetComponent<BoxCollider>().enabled);
+                    if (Cyrevio.Unity.UI.Buttons.CyrevioConfirmBuildButton.Instance.IsButtonEnabled)
+                        Click(Cyrevio.Unity.UI.Buttons.CyrevioConfirmBuildButton.Instance.GetComponentInChildren<UnityEngine.UI.Button>());
+                    else if (candidate != null && Time.frameCount % 3 == 0)
+                        StandIn.Tap(Common.Unity.CameraController.Instance.controllerCamera.WorldToScreenPoint(candidate.transform.position));
+                    offered = null;
+                }
                 else if (screen.IsVisible && offered != null)
                 {
                     // the quest's panel with its hint, the arrow at the turn button, and the turn button clicked: it rolls
@@ -361,17 +371,8 @@ namespace Program.Tests
                     offered = null;
                     Click(turnButton);
                 }
-                else if (!screen.IsVisible && Cyrevio.Unity.UI.Buttons.CyrevioConfirmBuildButton.Instance.IsButtonEnabled)
-                    Click(Cyrevio.Unity.UI.Buttons.CyrevioConfirmBuildButton.Instance.GetComponentInChildren<UnityEngine.UI.Button>());
-                else if (!screen.IsVisible && Cyrevio.Unity.Components.CyrevioCandidateControllerComponent.Instance.GetCandidates().Count > 0 && Time.frameCount % 3 == 0)
-                {
-                    // a candidate the board shows, tapped where the camera shows it
-                    var candidate = Cyrevio.Unity.Components.CyrevioCandidateControllerComponent.Instance.GetCandidates()[0];
-                    StandIn.Tap(Common.Unity.CameraController.Instance.controllerCamera.WorldToScreenPoint(candidate.transform.position));
-                }
                 return rolled != null && !screen.IsVisible;
             }, 1200);
-
             Assert.True(done);
             Assert.Equal(pages.Select(page => new UnityGameBase.Core.Globalization.LString(page.headerLoca).ToString()), shown);
             Assert.Equal(new[] { quest.questHeader, new UnityGameBase.Core.Globalization.LString(quest.tutorialHints.texts[0]).ToString() }, quests);
