@@ -127,16 +127,13 @@ namespace Program.Tests
             Assert.Empty(exceptions);
         }
 
-            // Job 2, lost password: an empty e-mail gets the code's own hint and the state stays; a valid one sends the
-        // reset code through the online layer and goes on to CreateNewPassword.
+        // Job 2, lost password: the Login screen's lost-password button opens it; an empty e-mail gets the code's own hint
+        // and the state stays; a valid one sends the reset code through the online layer and goes on to CreateNewPassword.
         [Fact]
         public void LostPasswordChecksTheEmailThenSendsTheResetCode()
         {
-            TestRun.FreshInstall();
-            StandIn.Reset();
-            GameRoot root = Player.FirstScene.Build();
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
-            root.SetActiveMenuState("LostPassword");
+            GameRoot root = Started();
+            Click(Refs<LoginScreen, LoginReferences>("Login").lostPasswordButton);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "LostPassword", 300));
 
             var refs = ScreenManager.Instance.GetScreen<LostPasswordScreen>("LostPassword").screenInstance.GetComponentInChildren<LostPasswordReferences>();
@@ -151,6 +148,8 @@ namespace Program.Tests
             refs.sendButton.onClick.Invoke();
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CreateNewPassword", 300));
             Assert.Equal("ann@example.org", GameHub.States.CreateNewPasswordState.Email);
+            Assert.Empty(exceptions);
+            StandIn.Reset();
         }
 
         static T Get<T>(object target, string field)
@@ -195,7 +194,7 @@ namespace Program.Tests
         }
 
         // the player menu, opened with the avatar button the main menu shows
-        static void PlayerMenu(GameRoot root)
+        internal static void PlayerMenu(GameRoot root)
         {
             Button avatar = Refs<GameHub.MainMenuScreen, GameHub.MainMenuReferences>("MainMenu").avatarButton;
             Assert.True(avatar.gameObject.activeInHierarchy);
@@ -215,7 +214,7 @@ namespace Program.Tests
         }
 
         // signed in with the Login screen's device button, in the main menu once its loading is done
-        static GameRoot SignedIn()
+        internal static GameRoot SignedIn()
         {
             GameRoot root = Started();
             Click(Refs<LoginScreen, LoginReferences>("Login").deviceLoginButton);
