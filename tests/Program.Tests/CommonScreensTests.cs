@@ -255,22 +255,17 @@ namespace Program.Tests
             StandIn.Reset();
         }
 
-        // Job 13: the options' sound and music sliders, dragged and let go, set the volumes, which are kept and come back
+        // Job 13: the options (the Login screen's device button, the main menu's avatar button, the player menu's options
+        // button): their sound and music sliders, dragged and let go, set the volumes, which are kept and come back
         // when the program starts again; no exception is logged on the way, the restart included
         [Fact]
         public void TheVolumesSetWithTheOptionsSlidersComeBackAfterARestart()
         {
-            TestRun.FreshInstall();
-            StandIn.Reset();
             var exceptions = new List<string>();
             Application.LogCallback log = (message, stack, type) => { if (type == LogType.Exception) exceptions.Add(message + stack); };
             Application.logMessageReceived += log;
-            var root = FirstScene.Build();
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
-            CommonNetworking.Instance.Authentication.LoginWithDevice();
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main", 600));
-            root.SetActiveMenuState(GameHubMenuStates.PlayerMain.ToString());
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "PlayerMain", 60));
+            var root = GameHubTests.SignedIn();
+            GameHubTests.PlayerMenu(root);
             ScreenManager.Instance.GetScreen<PlayerMainScreen>("PlayerMainScreen").screenInstance.GetComponentInChildren<PlayerMainReferences>().optionsButton.onClick.Invoke();
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Option", 60));
             var refs = ScreenManager.Instance.GetScreen<OptionScreen>("Option").screenInstance.GetComponentInChildren<OptionReferences>();
@@ -331,25 +326,16 @@ namespace Program.Tests
         }
 
         // The in-game menu: a single player Cyrevio game chosen with the menu's buttons registers the in-game menu states as
-        // GameRoot's AddCyrevioStates sets them and starts in CyrevioIngame; tapping the development card stack opens the buy
-        // overlay's state, and cancelling it goes back to the game. Job 13: the in-game options' button, then their expand
+        // GameRoot's AddCyrevioStates sets them (the buy-card button and its overlay: the job tests). Job 13: the in-game options' button, then their expand
         // button shows the options' tab, whose toggle opens the options, where the sound slider sets the sound volume. Job
         // 10: in their chat, a whisper to an opponent ("/w" and his name) and a message send the message to him. No
         // exception is logged.
         [Fact]
-        public void TheIngameMenuStatesOpenFromTheGameAndCloseBackToIt()
+        public void TheIngameOptionsAndChatOpenWithTheGamesButtons()
         {
             var root = Menu.SignedIn(ExpansionsEnum.CyrevioBaseGame);
             Menu.StartSingleplayer(root, "Cyrevio");
             Assert.All(System.Enum.GetNames(typeof(CyrevioMenuStates)), state => Assert.NotNull(root.ScreenStateMachine.GetState(state)));
-
-            root.SetActiveMenuState(CyrevioMenuStates.BuyDevcard.ToString());
-            Assert.True(StandIn.RunUntil(() => OverlayGenerator.Instance.IsShowingOverlay(OverlayLayer.WINDOW), 60));
-            Assert.Equal("BuyDevcard", root.GetActiveMenuState());
-            var overlay = ScreenManager.Instance.GetScreen<BlockingVerticalOverlayScreen>("BlockingVerticalOverlayScreen");
-            overlay.screenInstance.GetComponentInChildren<BaseOverlayReferences>(true).cancelButton.onClick.Invoke();
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioIngame", 60));
-            Assert.False(OverlayGenerator.Instance.IsShowingOverlay(OverlayLayer.WINDOW));
 
             System.Func<object, string, object> get = (target, field) => target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
             Menu.Click((Button)get(Object.FindObjectOfType<Common.IngameMenu.IngameOptions.IngameOptionsButton>(), "button"));
