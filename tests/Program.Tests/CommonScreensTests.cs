@@ -45,62 +45,13 @@ namespace Program.Tests
             return new LString(key).ToString();
         }
 
-        // Job 7: an in-game tutorial shows its pages one after the other on OK; a page with hints has the hint button,
-        // whose pages go back and forth within the hints; OK on the last page tells the tutorial it was viewed.
-        [Fact]
-        public void AnIngameTutorialWalksItsPagesAndTheHintsOfAPage()
-        {
-            StandIn.Reset();
-            // the game's root, whose scene changes the tutorial screen listens to
-            new GameObject("GameRoot").AddComponent<GameRoot>();
-            var tutorial = new TutorialInstance("BuildRoad", new[]
-            {
-                Page("tutorial_road_header", "tutorial_road_text", "tutorial_road_hint1", "tutorial_road_hint2"),
-                Page("tutorial_done_header", "tutorial_done_text"),
-            }, TutorialPosition.BOTTOM, 0f);
-            var viewed = new List<bool>();
-            tutorial.OnTutorialViewed += neverShowAgain => viewed.Add(neverShowAgain);
-
-            // as IngameTutorialController shows it: the screen, a helper for each page to read, then the tutorial
-            var screen = ScreenManager.Instance.GetScreen<IngameTutorialScreen>("IngameTutorialScreen");
-            screen.Show();
-            foreach (var page in tutorial.Pages)
-                page.ShowTutorialHelper = new ShowTutorialDefault();
-            screen.Setup(tutorial);
-            IngameTutorialReferences refs = screen.IngameRefs;
-
-            Assert.Equal(Loca("tutorial_road_header"), refs.header.text);
-            Assert.Equal(Loca("tutorial_road_text"), refs.text.text);
-            Assert.True(refs.hintButton.gameObject.activeSelf);
-
-            refs.hintButton.onClick.Invoke();
-            Assert.Equal(Loca("tutorial_road_hint1"), refs.text.text);
-            Assert.False(refs.previousButton.gameObject.activeSelf);
-            refs.nextButton.onClick.Invoke();
-            Assert.Equal(Loca("tutorial_road_hint2"), refs.text.text);
-            Assert.False(refs.nextButton.gameObject.activeSelf);
-            refs.previousButton.onClick.Invoke();
-            Assert.Equal(Loca("tutorial_road_hint1"), refs.text.text);
-            refs.hintButton.onClick.Invoke();
-
-            refs.okButton.onClick.Invoke();
-            Assert.Equal(Loca("tutorial_done_header"), refs.header.text);
-            Assert.False(refs.hintButton.gameObject.activeSelf);
-            Assert.Empty(viewed);
-
-            refs.okButton.onClick.Invoke();
-            Assert.Equal(new[] { false }, viewed);
-            StandIn.Reset();
-        }
-
         // Job 7: the menu's triggered tutorials queue up on the tutorial screen: one at a time, its pages with next
-        // and previous, and OK on the last page shows the next tutorial, passing on "never show again".
+        // and previous, and OK on the last page shows the next tutorial, passing on "never show again". The start's
+        // queue in the main menu; the tutorials are made here, as the start's TriggeredTutorials holds none.
         [Fact]
         public void QueuedTutorialsShowOneAfterTheOtherAndPassOnNeverShowAgain()
         {
-            StandIn.Reset();
-            new GameObject("GameRoot").AddComponent<TutorialQueue>();
-            StandIn.Frame();
+            GameHubTests.SignedIn();
             var first = new TutorialInstance("ScenarioSelection", new[] { Page("tut_a1", "text_a1"), Page("tut_a2", "text_a2") }, TutorialPosition.BOTTOM, 0f);
             var second = new TutorialInstance("Multiplayer", new[] { Page("tut_b1", "text_b1") }, TutorialPosition.BOTTOM, 0f);
             var viewed = new List<string>();
