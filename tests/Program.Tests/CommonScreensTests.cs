@@ -245,16 +245,12 @@ namespace Program.Tests
         }
 
         // Job 13: leaving the game from the in-game menu asks first on a blocking overlay; the answer (back to the game,
-        // or leave) runs once the overlay is gone, and only the chosen one.
+        // or leave) runs once the overlay is gone, and only the chosen one. The start's overlays, signed in (its button,
+        // the result statistics' exit, comes only at a game's end).
         [Fact]
         public void TheExitDialogueRunsTheChosenAnswerOnceItsOverlayIsGone()
         {
-            StandIn.Reset();
-            var root = new GameObject("GameRoot");
-            root.AddComponent<GameRoot>();
-            root.AddComponent<BackButtonHandler>();
-            root.AddComponent<OverlayGenerator>();
-            StandIn.Frame();
+            GameHubTests.SignedIn();
             var answers = new List<string>();
             var menu = new object();
 
