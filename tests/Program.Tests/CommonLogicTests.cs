@@ -154,9 +154,6 @@ namespace Program.Tests
             var game = new SingleplayerGame { Root = Menu.SignedIn(expansion), scenario = scenario, expansion = expansion, difficulty = difficulty };
             Assert.True(StandIn.RunUntil(() => game.Players.AIplayerTemplates.Count > 0, 60));
             UnityEngine.Random.InitState(1);
-            // RivalsAiTests builds its Rivals scene itself (issue 39 item 1): the scenario as the Rivals scenario select sets it
-            if (expansion == ExpansionsEnum.RivalsBaseGame)
-                game.Scenario.SetupSingleplayerGame(expansion, ScenarioSetupCollection.Instance.RivalsScenarios.First(s => s.ScenarioName == scenario));
             return game;
         }
 

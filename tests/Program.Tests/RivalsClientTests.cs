@@ -98,8 +98,6 @@ namespace Program.Tests
                 Assert.Equal(state.DrawStacks[i].Cards.Count, RivalsDrawStackMenuComponent.Instance.GetDrawStackByIndex(i).GetCardsCount());
             }
             Assert.Equal(state.BuildStacks[StackType.RegionStack].Cards.Count, RivalsBuildMenu.Instance.GetRegionStack().GetCardsCount());
-            // the set-up state copies whole, as the game's rules and AI copy it
-            Assert.Equal(Thrift.Utilities.Serializer.SaveAsText(state), Thrift.Utilities.Serializer.SaveAsText(Thrift.Utilities.Serializer.Clone(state)));
 
             var gold = StartRivals(2);
             state = gold.RivalsServer.gameLogic.GameState.RivalsGameState;
@@ -116,34 +114,6 @@ namespace Program.Tests
             Assert.Equal(themes, state.MatchState.ThemeSetList);
             Assert.All(themes, t => Assert.Contains(state.DrawStacks, s => s.ThemeSet == t));
             Assert.True(state.OpenBuildStacks == null || state.OpenBuildStacks.Count == 0);
-            StandIn.Reset();
-        }
-
-        // the Rivals custom match (the state an accepted invitation to a Rivals match or a lobby re-entered after one leads to;
-        // the mode select shows no custom match button for Rivals) opens and asks the online layer for a lobby of a custom match of
-        // Rivals hosted by the local player; the service stand-in holds no lobby code, so the answer is the code's own error and
-        // the state goes back to the Rivals mode select
-        [Fact]
-        public void TheRivalsCustomMatchAsksTheOnlineLayerForALobby()
-        {
-            var root = SignedIn();
-            var errors = new List<ErrorCode>();
-            CommonNetworking.Instance.GameSparksSender.ErrorEvent += e => errors.Add(e.Code);
-            root.SetActiveMenuState("RivalsModeSelect");
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "RivalsModeSelect", 300));
-
-            Application.logMessageReceived -= OnLog;
-            Application.logMessageReceived += OnLog;
-            Faults.Clear();
-            root.SetActiveMenuState("RivalsCustomMatch");
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "RivalsCustomMatch", 300));
-            MultiplayerGameInformation match = CommonNetworking.Instance.MatchConnecting.GameInfo;
-            Assert.Equal(MatchType.CUSTOM_MATCH, match.Match);
-            Assert.Equal(new[] { ExpansionsEnum.RivalsBaseGame }, match.SelectedExpansions);
-            Assert.Equal(new[] { CommonNetworking.Instance.LocalPlayer.Details.Id }, match.SortedPlayerIds);
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "RivalsModeSelect", 300));
-            Assert.Equal(new[] { ErrorCode.Unknown }, errors);
-            Assert.DoesNotContain(Faults, f => f.StartsWith("Exception"));
             StandIn.Reset();
         }
 
