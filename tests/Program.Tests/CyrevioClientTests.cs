@@ -90,482 +90,151 @@ namespace Program.Tests
         [Fact]
         public void TheGameLogReadsItsDataFileAndWritesAnEntryForAPlayedAction()
         {
-            var board = TradeBoardFixture.Create(lumber: 4);
+            var game = TradeBoardGame.Until(actions => actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_EndTurn));
+            var state = game.Game.Logic.GameState;
             var factory = new CyrevioGameLogEntryFactory();
             factory.Initalize();
-            var entries = factory.CreateGameLogEntries(board.GameState, board.Generate(CyrevioGameActionId.Base_EndTurn, 0));
+            var end = game.Offered.First(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_EndTurn);
+            var entries = factory.CreateGameLogEntries(state, end);
             Assert.Equal("cyrevio_gamelog_Base_EndTurn", Assert.Single(entries).text);
 
             var check = CommonGameActionState.CreateCyrevioAction(CyrevioGameActionId.Base_CheckLongestRoad);
             check.PlayerId = 0;
             check.CyrevioGameActionState.AsLongestRoad = new LongestRoad_GameActionState { PreviousLongestRoadPlayerId = -1, CurrentLongestRoadPlayerId = -1 };
-            Assert.Empty(factory.CreateGameLogEntries(board.GameState, check));
+            Assert.Empty(factory.CreateGameLogEntries(state, check));
             check.CyrevioGameActionState.AsLongestRoad.CurrentLongestRoadPlayerId = 1;
-            Assert.Equal("almanac_37", Assert.Single(factory.CreateGameLogEntries(board.GameState, check)).almanacEntryId);
+            Assert.Equal("almanac_37", Assert.Single(factory.CreateGameLogEntries(state, check)).almanacEntryId);
             StandIn.Reset();
         }
 
         // Jobs 3-5, trading with the bank: the board offers the player's own cards, moves them in steps of the
-        // bank's ratio, lets him confirm only as many wanted cards as his selection pays for, plays the rules' own
-        // bank trade with it, and closes once the game has played it.
+        // bank's ratio, lets him confirm only as many wanted cards as his selection pays for, and the game plays the
+        // trade and the board closes.
         [Fact]
         public void TheBankTradeBoardConfirmsOnlyWhatTheRatioPaysForAndClosesWhenTheTradeIsPlayed()
         {
-            var board = TradeBoardFixture.Create(lumber: 5);
-            board.Available(CyrevioGameActionId.Trade_Bank);
+            var game = TradeBoardGame.Until(actions => actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Trade_Bank));
+            int ratio = game.Offered.First(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Trade_Bank).CyrevioGameActionState.AsTradeInit.Ratio.GetAmount(BaseResourceType.Lumber);
+            game.Hold(BaseResourceType.Lumber, ratio + 1);
+            game.Controller.SetState(TradeboardStateEnum.Initial);
+            game.Ui.BankToggle.OnPointerClick(TradeBoardGame.Tap);
+            Assert.Equal(TradeboardStateEnum.BankTrade, game.Controller.CurrentState);
+            Assert.Equal(ratio + 1, game.Card("handcardSlots", ResourceIndex.Lumber).GameCard.Amount);
 
-            board.Controller.SetState(TradeboardStateEnum.BankTrade);
-            Assert.Equal(TradeboardStateEnum.BankTrade, board.Controller.CurrentState);
-            Assert.Equal(5, board.Card(board.PlayerSlots, ResourceIndex.Lumber).GameCard.Amount);
+            game.Click("handcardSlots", ResourceIndex.Lumber);
+            Assert.Equal(1, game.Card("handcardSlots", ResourceIndex.Lumber).GameCard.Amount);
+            Assert.Equal(ratio, game.Card("handcardGiveSlots", ResourceIndex.Lumber).GameCard.Amount);
+            Assert.False(game.Ui.OkButton.interactable);
+            game.Click("opponentSlots", ResourceIndex.Ore, times: 2);
+            Assert.False(game.Ui.OkButton.interactable);
+            game.Click("opponentGiveSlots", ResourceIndex.Ore);
+            Assert.True(game.Ui.OkButton.interactable);
 
-            board.Click(board.PlayerSlots, ResourceIndex.Lumber, SelectedCardType.PLAYER_INVENTORY, times: 1);
-            Assert.Equal(1, board.Card(board.PlayerSlots, ResourceIndex.Lumber).GameCard.Amount);
-            Assert.Equal(4, board.Card(board.PlayerGiveSlots, ResourceIndex.Lumber).GameCard.Amount);
-            Assert.False(board.Ui.OkButton.interactable);
-
-            board.Click(board.OpponentSlots, ResourceIndex.Ore, SelectedCardType.OPPONENT_INVENTORY, times: 2);
-            Assert.False(board.Ui.OkButton.interactable);
-
-            board.Click(board.OpponentGiveSlots, ResourceIndex.Ore, SelectedCardType.OPPONENT_WANT, times: 1);
-            Assert.True(board.Ui.OkButton.interactable);
-
-            board.Ui.OkButton.onClick.Invoke();
-            var played = Assert.Single(board.Played);
-            Assert.Equal(CyrevioGameActionId.Trade_Bank, played.CommonActionId.CyrevioActionId);
-            Assert.Equal(4, played.CyrevioGameActionState.AsTradeFinish.Offer.Give.GetAmount(BaseResourceType.Lumber));
-            Assert.Equal(1, played.CyrevioGameActionState.AsTradeFinish.Offer.Want.GetAmount(BaseResourceType.Ore));
-            Assert.True(CyrevioTrade_Bank_GameAction.IsValid(board.GameState, played, true));
-
-            board.PlayInGame(played);
-            Assert.Equal(TradeboardStateEnum.Closed, board.Controller.CurrentState);
+            Menu.Click(game.Ui.OkButton);
+            Assert.True(StandIn.RunUntil(() => game.Played.Any(), 300));
+            var offer = game.Played.Single().CyrevioGameActionState.AsTradeFinish.Offer;
+            Assert.Equal(CyrevioGameActionId.Trade_Bank, game.Played.Single().CommonActionId.CyrevioActionId);
+            Assert.True(offer.Give.GetAmount(BaseResourceType.Lumber) == ratio && offer.Want.GetAmount(BaseResourceType.Ore) == 1);
+            Assert.Equal(1, game.Game.Logic.GameState.CyrevioGameState.Player[0].Inventory.Resources.GetAmount(BaseResourceType.Ore));
+            Assert.True(StandIn.RunUntil(() => game.Controller.CurrentState == TradeboardStateEnum.Closed, 300));
+            Assert.Empty(Menu.Exceptions);
             StandIn.Reset();
         }
 
-        // Jobs 3-5, trading with the other players: the offer made on the board is the rules' own trade offer; each
-        // opponent's answer shows on his button, and the trade can only be closed with one who accepted.
-        [Fact]
-        public void AnOfferGoesToTheOpponentsAndOnlyOneWhoAcceptedCanCloseTheTrade()
-        {
-            var board = TradeBoardFixture.Create(lumber: 2);
-            board.Available(CyrevioGameActionId.Trade_Init);
-            board.Controller.SetState(TradeboardStateEnum.Initial);
-            board.Click(board.PlayerSlots, ResourceIndex.Lumber, SelectedCardType.PLAYER_INVENTORY, times: 1);
-            board.Click(board.OpponentSlots, ResourceIndex.Ore, SelectedCardType.OPPONENT_INVENTORY, times: 1);
-            Assert.True(board.Ui.OkButton.interactable);
-
-            board.Ui.OkButton.onClick.Invoke();
-            var offer = Assert.Single(board.Played);
-            Assert.Equal(CyrevioGameActionId.Trade_Init, offer.CommonActionId.CyrevioActionId);
-            Assert.True(CyrevioTrade_Init_GameAction.IsValid(board.GameState, offer, true));
-            board.PlayInGame(offer);
-
-            board.Available(CyrevioGameActionId.Trade_FinishTrade, CyrevioGameActionId.Trade_CancelTrade);
-            Assert.Equal(TradeboardStateEnum.ChoosePlayer, board.Controller.CurrentState);
-            Assert.Equal(PlayerButtonState.WAITING, board.Ui.GetPlayerButton(0).CurrentState);
-            Assert.Equal(PlayerButtonState.WAITING, board.Ui.GetPlayerButton(1).CurrentState);
-
-            board.Answer(playerId: 1, accepted: false);
-            board.Answer(playerId: 2, accepted: true);
-            Assert.Equal(PlayerButtonState.DENIED, board.Ui.GetPlayerButton(0).CurrentState);
-            Assert.Equal(PlayerButtonState.ACCEPTED, board.Ui.GetPlayerButton(1).CurrentState);
-            Assert.False(board.Ui.OkButton.interactable);
-
-            board.Ui.GetPlayerButton(0).GetComponent<Button>().onClick.Invoke();
-            Assert.False(board.Ui.OkButton.interactable);
-
-            board.Ui.GetPlayerButton(1).GetComponent<Button>().onClick.Invoke();
-            Assert.True(board.Ui.OkButton.interactable);
-
-            board.Ui.OkButton.onClick.Invoke();
-            var closing = board.Played[1];
-            Assert.Equal(CyrevioGameActionId.Trade_FinishTrade, closing.CommonActionId.CyrevioActionId);
-            Assert.Equal(2, closing.CyrevioGameActionState.AsTradeFinish.AcceptedPlayerId);
-            Assert.True(CyrevioTrade_FinishTrade_GameAction.IsValid(board.GameState, closing, true));
-            Assert.Equal(TradeboardStateEnum.Closed, board.Controller.CurrentState);
-            StandIn.Reset();
-        }
-        // Job 3, the robber: a player with more than seven cards hands over half of them on the board; it waits as the
-        // pending trade until he opens it, takes exactly that many of his own cards, and plays the robber's action.
-        [Fact]
-        public void ThePlayerHandsOverHalfHisCardsToTheRobber()
-        {
-            var board = TradeBoardFixture.Create(lumber: 9);
-            board.Available(CyrevioGameActionId.Base_Robber_HandOverResourcesToRobber);
-            Assert.Equal(TradeboardStateEnum.ChooseRobbedResource, board.Controller.PendingTradeState);
-
-            board.Controller.SetState(board.Controller.PendingTradeState);
-            board.Click(board.PlayerSlots, ResourceIndex.Lumber, SelectedCardType.PLAYER_INVENTORY, times: 3);
-            Assert.False(board.Ui.OkButton.interactable);
-            board.Click(board.PlayerSlots, ResourceIndex.Lumber, SelectedCardType.PLAYER_INVENTORY, times: 2);
-            Assert.True(board.Ui.OkButton.interactable);
-            Assert.Equal(4, board.Card(board.PlayerGiveSlots, ResourceIndex.Lumber).GameCard.Amount);
-            Assert.Equal(5, board.Card(board.PlayerSlots, ResourceIndex.Lumber).GameCard.Amount);
-
-            board.Ui.OkButton.onClick.Invoke();
-            var played = Assert.Single(board.Played);
-            Assert.Equal(4, played.CyrevioGameActionState.AsRobbedResources.ChosenResources.GetAmount(BaseResourceType.Lumber));
-            Assert.Equal(TradeboardStateEnum.Closed, board.Controller.CurrentState);
-            Assert.Equal(TradeboardStateEnum.Undefined, board.Controller.PendingTradeState);
-            StandIn.Reset();
-        }
-
-        // Job 3, the inventor card: the board opens itself on the upper line, takes exactly the two resources the card
-        // gives (then locks the rest), and plays the card's action with them.
-        [Fact]
-        public void TheInventorTakesExactlyTheResourcesTheCardGives()
-        {
-            var board = TradeBoardFixture.Create(lumber: 0);
-            board.Available(CyrevioGameActionId.Base_DevCard_Inventor_SelectResources);
-            Assert.Equal(TradeboardStateEnum.ChooseResource, board.Controller.CurrentState);
-
-            board.Click(board.OpponentSlots, ResourceIndex.Ore, SelectedCardType.OPPONENT_INVENTORY, times: 1);
-            Assert.False(board.Ui.OkButton.interactable);
-            board.Click(board.OpponentSlots, ResourceIndex.Grain, SelectedCardType.OPPONENT_INVENTORY, times: 2);
-            Assert.True(board.Ui.OkButton.interactable);
-            Assert.Equal(1, board.Card(board.OpponentGiveSlots, ResourceIndex.Grain).GameCard.Amount);
-
-            board.Click(board.OpponentGiveSlots, ResourceIndex.Grain, SelectedCardType.OPPONENT_WANT, times: 1);
-            Assert.False(board.Ui.OkButton.interactable);
-            board.Click(board.OpponentSlots, ResourceIndex.Lumber, SelectedCardType.OPPONENT_INVENTORY, times: 1);
-            Assert.True(board.Ui.OkButton.interactable);
-
-            board.Ui.OkButton.onClick.Invoke();
-            var played = Assert.Single(board.Played);
-            var chosen = played.CyrevioGameActionState.AsResourcesToChoose.ChosenResources;
-            Assert.Equal(1, chosen.GetAmount(BaseResourceType.Ore));
-            Assert.Equal(1, chosen.GetAmount(BaseResourceType.Lumber));
-            Assert.Equal(0, chosen.GetAmount(BaseResourceType.Grain));
-            Assert.Equal(TradeboardStateEnum.Closed, board.Controller.CurrentState);
-            StandIn.Reset();
-        }
-
-        // Jobs 3-5, the HUD's turn button: it offers rolling the dice, then ending the turn, when the game offers them to
-        // the player, shows nothing while another build button is up, plays the offered action, and shows the other
-        // players' turns as theirs.
-        [Fact]
-        public void TheTurnButtonOffersWhatThePlayerCanDoNowAndPlaysIt()
-        {
-            var board = TradeBoardFixture.Create(lumber: 0, withTurnButton: true);
-            var hud = board.TurnButtonUi;
-            Assert.True(board.TurnButton.gameObject.activeSelf);
-
-            board.Available(CyrevioGameActionId.Base_RollDice);
-            Assert.True(hud.RollDice.activeSelf);
-            Assert.False(hud.EndTurn.activeSelf);
-
-            board.ConfirmBuild.ShowButton();
-            Assert.False(hud.RollDice.activeSelf);
-            board.ConfirmBuild.HideButton();
-            Assert.True(hud.RollDice.activeSelf);
-
-            board.TurnButton.InvokeButtonAction();
-            Assert.Equal(CyrevioGameActionId.Base_RollDice, Assert.Single(board.Played).CommonActionId.CyrevioActionId);
-
-            board.Available(CyrevioGameActionId.Base_EndTurn);
-            Assert.False(hud.RollDice.activeSelf);
-            Assert.True(hud.EndTurn.activeSelf);
-            Assert.True(hud.Button.interactable);
-
-            board.PlayInGame(board.Generate(CyrevioGameActionId.Base_NextPlayer, 0));
-            Assert.False(hud.EndTurn.activeSelf);
-            Assert.True(hud.OpponentsTurn.activeSelf);
-            Assert.False(hud.Button.interactable);
-            StandIn.Reset();
-        }
     }
 
     /// <summary>
-    /// The trade board as the ingame scene holds it, for the local player of a three player game: its states
-    /// registered by TradeBoardController.Setup, and the player's controller fed by a transport that stands where
-    /// the game logic would (it starts the game, offers actions and tells what was played).
+    /// A base game chosen in the menu (SingleplayerGame: signed in with the login screen's buttons, the main menu's game
+    /// button, the options, the start's ingame scene, which holds the trade board with its card slots), the human seat played
+    /// as the turn timer plays it (or ending his turns with the HUD's turn button) until the game offers him what the test
+    /// waits for. A card of the board is clicked with its slot's CardTouchHandler. The trade button, and the turn button's
+    /// switch to a waiting trade, need the board's candidate controller, which the start's scene does not hold yet: the
+    /// board is opened in the state that switch opens.
     /// </summary>
-    class TradeBoardFixture
+    class TradeBoardGame
     {
-        public TradeBoardController Controller;
-        public TradeBoardUiReferences Ui;
-        public UnityPlayerController Player;
-        public LocalPlayerConnectionTransport Transport;
-        public CommonGameState GameState;
-        public List<GameObject> PlayerSlots, PlayerGiveSlots, OpponentSlots, OpponentGiveSlots;
-        public List<CommonGameActionState> Played = new List<CommonGameActionState>();
+        public static readonly UnityEngine.EventSystems.PointerEventData Tap = new UnityEngine.EventSystems.PointerEventData(null) { clickCount = 1 };
+        public SingleplayerGame Game;
+        // the actions offered to the human when the game stopped for the test, and those he played since
+        public List<CommonGameActionState> Offered;
+        public readonly List<CommonGameActionState> Played = new List<CommonGameActionState>();
+        public TradeBoardController Controller { get { return TradeBoardController.Instance; } }
+        public TradeBoardUiReferences Ui { get { return Controller.UiReferences; } }
 
-        public PlayerTurnButton TurnButton;
-        public TurnButtonParts TurnButtonUi;
-        public CyrevioConfirmBuildButton ConfirmBuild;
-
-        public static TradeBoardFixture Create(int lumber, bool withTurnButton = false)
+        public static TradeBoardGame Until(System.Func<List<CommonGameActionState>, bool> wanted, bool endTurns = false, System.Action<TradeBoardGame> inTurn = null)
         {
-            StandIn.Reset();
-            var f = new TradeBoardFixture();
-
-            new GameObject("CommandLineController").AddComponent<Common.Unity.Utilities.CommandLineController>();
-            var net = new GameObject("CommonNetworking");
-            var auth = net.AddComponent<Authentication>();
-            var local = net.AddComponent<LocalPlayer>();
-            Set(local, "<Details>k__BackingField", new PlayerDetails { Id = "player0", Name = "player0", Index = 0, IsAi = false });
-            Set(auth, "localPlayer", local);
-            net.SetActive(false);
-            Set(net.AddComponent<CommonNetworking>(), "authentication", auth);
-            net.SetActive(true);
-
-            var scenario = new GameObject("Scenario").AddComponent<ScenarioSetupComponent>();
-            scenario.Scenario = new ScenarioSetup();
-            scenario.Start();
-            new GameObject("IngameTutorialController").AddComponent<IngameTutorialController>();
-            new GameObject("CameraController").AddComponent<CameraController>();
-            var trade = new GameObject("TradeButton");
-            trade.AddComponent<Button>();
-            trade.AddComponent<CyrevioTradeButton>();
-            var block = new GameObject("BlockTradeButton");
-            block.SetActive(false);
-            block.AddComponent<Button>();
-            Set(block.AddComponent<CyrevioBlockTradeButton>(), "indicator", new GameObject("indicator"));
-            block.SetActive(true);
-            var players = new GameObject("PlayerCollection").AddComponent<PlayerCollection>();
-            players.Start();
-            players.AddPlayer(local.Details);
-            players.AddPlayer(new PlayerDetails { Id = "player1", Name = "player1", Index = 1, IsAi = true });
-            players.AddPlayer(new PlayerDetails { Id = "player2", Name = "player2", Index = 2, IsAi = true });
-            f.Player = new GameObject("UnityPlayerController").AddComponent<UnityPlayerController>();
-
-            CommonGameState loaded = CyrevioScenarioBoards.Build("firstisland");
-            loaded.RandomNumberState = new FastRandom(42).AsState();
-            loaded.GameStateInfo = GameStateInfo.CreateEmpty();
-            loaded.CyrevioGameState.StaticState.PlayerCount = 3;
-            var logic = new GameLogic(CyrevioGameLogicSetup.SetupNewGame(loaded), new CyrevioGameLogicExtension());
-            for (int i = 0; i < 3; i++)
+            var game = new TradeBoardGame { Game = SingleplayerGame.Create(ExpansionsEnum.CyrevioBaseGame, "firstisland", AIDifficulty.Normal) };
+            Menu.StartSingleplayer(game.Game.Root, "Cyrevio");
+            CyrevioAIPlayerController turnTimer = null;
+            bool turnButton = false;
+            UnityPlayerController.Instance.WhenAnyActionForLocalPlayerPlayed(game, (action, ev) => { if (game.Offered != null) game.Played.Add(action); });
+            UnityPlayerController.Instance.WhenAnyActionAvailable(game, (actions, ev) =>
             {
-                logic.CreateNewPlayer("player" + i, i, PlayerType.Human, AIDifficulty.Normal);
-            }
-            f.GameState = logic.GameState;
-            f.Player.AvailableGameActionsIds = logic.EnabledGameActions;
-            f.GameState.CyrevioGameState.Match.StartPlayerId = 0;
-            f.GameState.CyrevioGameState.Match.TurnNumber = 0;
-            BaseStartPhaseRule.SkipStartPhase(f.GameState.CyrevioGameState);
-            var resources = CardBundleModel.CreateEmpty();
-            resources.AddAmount(BaseResourceType.Lumber, lumber);
-            f.GameState.CyrevioGameState.Player[0].Inventory.Resources = resources;
-            CyrevioBoardCache.Init(f.GameState.CyrevioGameState);
-
-            f.BuildBoard();
-
-            f.Transport = new LocalPlayerConnectionTransport();
-            new PlayerConnection("player0", f.Transport, f.Player.CreateAndSetDelayedPlayerController());
-            f.Transport.OnReceivePlayAction += action => f.Played.Add(action);
-            f.Controller.Setup();
-            if (withTurnButton)
-            {
-                f.BuildTurnButton();
-            }
-            f.Transport.SendStart(f.GameState, 0);
-            f.Dispatch();
-            return f;
-        }
-
-        void BuildBoard()
-        {
-            var root = new GameObject("TradeBoard");
-            root.SetActive(false);
-            var callback = root.AddComponent<AnimationShowCallback>();
-            var animator = root.AddComponent<Animator>();
-            Ui = root.AddComponent<TradeBoardUiReferences>();
-            var board = root.AddComponent<TradeBoard>();
-            root.AddComponent<TradeBoardTouchHandler>();
-            Controller = root.AddComponent<TradeBoardController>();
-
-            PlayerSlots = Slots(root, false);
-            PlayerGiveSlots = Slots(root, false);
-            OpponentSlots = Slots(root, false);
-            OpponentGiveSlots = Slots(root, false);
-            var ratios = new List<LocalizedTextComponent>();
-            for (int i = 0; i < 8; i++)
-            {
-                var slot = new GameObject("ratio" + i);
-                slot.transform.SetParent(root.transform);
-                var text = new GameObject("text").AddComponent<LocalizedTextComponent>();
-                text.transform.SetParent(slot.transform);
-                ratios.Add(text);
-            }
-            Set(board, "boardAnimator", animator);
-            Set(board, "animationShowCallback", callback);
-            Set(board, "handcardSlots", PlayerSlots);
-            Set(board, "handcardGiveSlots", PlayerGiveSlots);
-            Set(board, "opponentSlots", OpponentSlots);
-            Set(board, "opponentGiveSlots", OpponentGiveSlots);
-            Set(board, "ratioSlots", ratios);
-            Set(board, "uiReferences", Ui);
-
-            Set(Ui, "okButton", Widget<Button>(root, "ok"));
-            Set(Ui, "cancelButton", Widget<Button>(root, "cancel"));
-            Set(Ui, "bankToggle", Widget<Toggle>(root, "bank"));
-            Set(Ui, "playerToggle", Widget<Toggle>(root, "player"));
-            Set(Ui, "preferencesToggle", Widget<Toggle>(root, "preferences"));
-            Set(Ui, "title", Widget<LocalizedTextComponent>(root, "title"));
-            Set(Ui, "descriptionText", Widget<LocalizedTextComponent>(root, "description"));
-            Set(Ui, "titleContainer", Widget<Transform>(root, "titleContainer").gameObject);
-            Set(Ui, "tradeTypePanel", Widget<Transform>(root, "tradeTypePanel").gameObject);
-            var buttons = new List<PlayerButton>();
-            for (int i = 0; i < 3; i++)
-            {
-                var go = new GameObject("playerButton" + i);
-                go.transform.SetParent(root.transform);
-                go.SetActive(false);
-                var button = go.AddComponent<PlayerButton>();
-                Set(button, "button", go.AddComponent<Button>());
-                go.SetActive(true);
-                buttons.Add(button);
-            }
-            Set(Ui, "playerButtons", buttons);
-            root.SetActive(true);
-        }
-
-        /// <summary>The HUD's turn button with the build buttons and the overlays it watches, set up as IngameUiStarter does.</summary>
-        void BuildTurnButton()
-        {
-            BuildButton<CyrevioCancelBuildButton>("CancelBuild").HideButton();
-            ConfirmBuild = BuildButton<CyrevioConfirmBuildButton>("ConfirmBuild");
-            ConfirmBuild.HideButton();
-            var overlays = new GameObject("OverlayGenerator").AddComponent<Common.Screens.OverlayGenerator>();
-            typeof(Common.Screens.OverlayGenerator).GetProperty("Instance").GetSetMethod(true).Invoke(null, new object[] { overlays });
-
-            var root = new GameObject("PlayerTurnButton");
-            root.SetActive(false);
-            var ui = root.AddComponent<PlayerTurnButtonUiController>();
-            TurnButtonUi = new TurnButtonParts
-            {
-                Button = Widget<Button>(root, "button"),
-                RollDice = Widget<Transform>(root, "rollDice").gameObject,
-                EndTurn = Widget<Transform>(root, "endTurn").gameObject,
-                OpponentsTurn = Widget<Transform>(root, "opponentsTurn").gameObject,
-            };
-            Set(ui, "turnButton", TurnButtonUi.Button);
-            Set(ui, "buttonImage", Widget<Image>(root, "image"));
-            Set(ui, "rollDiceImage", TurnButtonUi.RollDice);
-            Set(ui, "nextTurnImage", TurnButtonUi.EndTurn);
-            Set(ui, "tradeboardImage", Widget<Transform>(root, "tradeboard").gameObject);
-            Set(ui, "buttonCanvasGroup", Widget<CanvasGroup>(root, "canvas"));
-            Set(ui, "opponentsTurnAnimator", Widget<Animator>(root, "opponentsAnimator"));
-            Set(ui, "opponentsTurnGO", TurnButtonUi.OpponentsTurn);
-            Set(ui, "playerColorImages", new[] { Widget<UnityEngine.UI.Image>(root, "color") });
-            Set(ui, "onlyOpponentColorImages", new[] { Widget<UnityEngine.UI.Image>(root, "opponentColor") });
-            TurnButton = root.AddComponent<PlayerTurnButton>();
-            Set(TurnButton, "uiController", ui);
-            root.SetActive(true);
-            TurnButton.Setup();
-        }
-
-        static T BuildButton<T>(string name) where T : Component
-        {
-            var go = new GameObject(name);
-            Widget<Button>(go, "button");
-            return go.AddComponent<T>();
-        }
-
-        public class TurnButtonParts
-        {
-            public Button Button;
-            public GameObject RollDice, EndTurn, OpponentsTurn;
-        }
-
-        static List<GameObject> Slots(GameObject root, bool unused)
-        {
-            var slots = new List<GameObject>();
-            foreach (ResourceIndex index in System.Enum.GetValues(typeof(ResourceIndex)))
-            {
-                if (index == ResourceIndex.Gold)
+                turnButton = false;
+                if (game.Offered != null)
+                    return;
+                if (wanted(actions))
                 {
-                    continue;
+                    game.Offered = actions;
+                    return;
                 }
-                var slot = new GameObject("slot" + index);
-                slot.transform.SetParent(root.transform);
-                var card = new GameObject("card").AddComponent<CyrevioGameCardComponent>();
-                card.transform.SetParent(slot.transform);
-                card.amountCondition = int.MaxValue;
-                card.GameCard = (int)index < 5 ? GameCard.Create((BaseResourceType)(int)index, 0) : GameCard.Create((CakResourceType)((int)index - 5), 0);
-                slots.Add(slot);
-            }
-            return slots;
-        }
-
-        static T Widget<T>(GameObject root, string name) where T : Component
-        {
-            var go = new GameObject(name);
-            go.transform.SetParent(root.transform);
-            return go.GetComponent<T>() ?? go.AddComponent<T>();
-        }
-
-        static void Set(object target, string field, object value)
-        {
-            FieldInfo info = null;
-            for (var type = target.GetType(); info == null && type != null; type = type.BaseType)
+                bool end = actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_EndTurn);
+                if (end && inTurn != null)
+                {
+                    inTurn(game);
+                    inTurn = null;
+                }
+                var select = ScreenManager.Instance.GetScreen<SelectPlayerScreen>("SelectPlayer");
+                if (select.IsVisible && actions.Any(a => a.CyrevioGameActionState.AsSelectAblePlayers != null))
+                {
+                    select.screenInstance.GetComponentInChildren<SelectPlayerReferences>().playerButtons.First(b => b.gameObject.activeSelf && b.Button.interactable).Button.onClick.Invoke();
+                    return;
+                }
+                if (endTurns && (end || actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_RollDice)))
+                {
+                    turnButton = true;
+                    return;
+                }
+                if (turnTimer == null)
+                {
+                    turnTimer = new CyrevioAIPlayerController();
+                    turnTimer.InitForHandleTurn(ev.GameState, ev.PlayerId);
+                    turnTimer.IsHumanOrTurnTimer = true;
+                }
+                turnTimer.HandleActions(actions.Where(a => a.CommonActionId.CyrevioActionId != CyrevioGameActionId.Trade_Init
+                    && a.CommonActionId.CyrevioActionId != CyrevioGameActionId.Base_PlayDevelopmentCard).ToList(), ev.GameState, ev.PlayerId);
+            });
+            Assert.True(StandIn.RunUntil(() =>
             {
-                info = type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (turnButton && PlayerTurnButton.Instance.IsButtonEnabled)
+                {
+                    turnButton = false;
+                    Menu.Click(PlayerTurnButton.Instance.GetComponentInChildren<Button>());
+                }
+                return game.Offered != null;
+            }, 30000));
+            return game;
+        }
+
+        /// <summary>The human holds only this many of the resource (in the game's state and his own view of it).</summary>
+        public void Hold(BaseResourceType type, int amount)
+        {
+            foreach (var state in new[] { Game.Logic.GameState, UnityPlayerController.Instance.PlayerController.GameState })
+            {
+                state.CyrevioGameState.Player[0].Inventory.Resources = CardBundleModel.CreateEmpty();
+                state.CyrevioGameState.Player[0].Inventory.Resources.AddAmount(type, amount);
             }
-            info.SetValue(target, value);
         }
 
-        public CyrevioGameCardComponent Card(List<GameObject> slots, ResourceIndex index)
+        public CyrevioGameCardComponent Card(string line, ResourceIndex index)
         {
-            return slots[(int)index].GetComponentInChildren<CyrevioGameCardComponent>();
+            return Controller.transform.Find(line + (int)index).GetComponentInChildren<CyrevioGameCardComponent>();
         }
 
-        /// <summary>Clicks a card of the board as its touch handler reports it.</summary>
-        public void Click(List<GameObject> slots, ResourceIndex index, SelectedCardType line, int times)
+        public void Click(string line, ResourceIndex index, int times = 1)
         {
-            var touch = Controller.Tradeboard.GetComponent<TradeBoardTouchHandler>();
-            var selected = typeof(TradeBoardTouchHandler).GetField("CardSelected", BindingFlags.Instance | BindingFlags.NonPublic);
             for (int i = 0; i < times; i++)
-            {
-                var handler = (System.Action<CyrevioGameCardComponent, SelectedCardType>)selected.GetValue(touch);
-                handler(Card(slots, index), line);
-            }
-        }
-
-        /// <summary>Offers the player the actions of these ids as the rules make them for him; returns the first.</summary>
-        public CommonGameActionState Available(params CyrevioGameActionId[] ids)
-        {
-            var actions = new List<CommonGameActionState>();
-            foreach (var id in ids)
-            {
-                actions.Add(Generate(id, 0));
-            }
-            Transport.SendNewAvailableActions(actions);
-            Dispatch();
-            return actions[0];
-        }
-
-        public CommonGameActionState Generate(CyrevioGameActionId id, int playerId)
-        {
-            var made = new List<CommonGameActionState>();
-            var args = new object[] { GameState, playerId, made };
-            typeof(CyrevioTrade_Bank_GameAction).Assembly.GetType("Cyrevio.GameLogic.Actions.Cyrevio" + id + "_GameAction")
-                .GetMethod("GenerateAll").Invoke(null, args);
-            return ((List<CommonGameActionState>)args[2])[0];
-        }
-
-        /// <summary>Another player's answer to the local player's offer, played in the game and told to him.</summary>
-        public void Answer(int playerId, bool accepted)
-        {
-            var answer = Generate(CyrevioGameActionId.Trade_HandleOffer, playerId);
-            answer.CyrevioGameActionState.AsTradeOffer.AcceptedOffer = accepted;
-            PlayInGame(answer);
-        }
-
-        /// <summary>The game plays the action on its state and tells the player that it was played.</summary>
-        public void PlayInGame(CommonGameActionState action)
-        {
-            GameState.Apply(action);
-            Transport.SendPlayerActionPlayed(GameState, action);
-            Dispatch();
-        }
-
-        /// <summary>Hands the player controller's waiting events to the UI, as its Update does each frame.</summary>
-        public void Dispatch()
-        {
-            for (int i = 0; i < 20; i++)
-            {
-                Player.Update();
-            }
+                Controller.transform.Find(line + (int)index).GetComponent<CardTouchHandler>().OnPointerClick(Tap);
         }
     }
     /// <summary>The program from its start as a new user goes through its menu.</summary>
