@@ -141,6 +141,69 @@ namespace Program.Tests
             StandIn.Reset();
         }
 
+
+        // Job 3, the robber: a player with more than seven cards when a seven is rolled hands over half of them on the
+        // board; it waits as the pending trade until he opens it, takes exactly that many of his own cards, and the game
+        // plays the robber's action.
+        [Fact]
+        public void ThePlayerHandsOverHalfHisCardsToTheRobber()
+        {
+            var game = TradeBoardGame.Until(actions => actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_Robber_HandOverResourcesToRobber),
+                endTurns: true, inTurn: g => g.Hold(BaseResourceType.Lumber, 11));
+            int held = UnityPlayerController.Instance.PlayerController.GameState.CyrevioGameState.Player[0].Inventory.Resources.GetTotalAmount();
+            Assert.True(StandIn.RunUntil(() => game.Controller.PendingTradeState == TradeboardStateEnum.ChooseRobbedResource, 300));
+
+            game.Controller.SetState(game.Controller.PendingTradeState);
+            game.Click("handcardSlots", ResourceIndex.Lumber, times: held / 2 - 1);
+            Assert.False(game.Ui.OkButton.interactable);
+            game.Click("handcardSlots", ResourceIndex.Lumber, times: 2);
+            Assert.True(game.Ui.OkButton.interactable);
+            Assert.Equal(held / 2, game.Card("handcardGiveSlots", ResourceIndex.Lumber).GameCard.Amount);
+
+            Menu.Click(game.Ui.OkButton);
+            Assert.True(StandIn.RunUntil(() => game.Played.Any(), 300));
+            Assert.Equal(held / 2, game.Played[0].CyrevioGameActionState.AsRobbedResources.ChosenResources.GetAmount(BaseResourceType.Lumber));
+            Assert.True(StandIn.RunUntil(() => game.Controller.CurrentState == TradeboardStateEnum.Closed, 300));
+            Assert.Equal(TradeboardStateEnum.Undefined, game.Controller.PendingTradeState);
+            Assert.Empty(Menu.Exceptions);
+            StandIn.Reset();
+        }
+
+        // Job 3, the inventor card: tapped twice in the card panel, the board opens itself on the upper line, takes exactly
+        // the two resources the card gives (then locks the rest), and the game plays the card's action with them.
+        [Fact]
+        public void TheInventorTakesExactlyTheResourcesTheCardGives()
+        {
+            var card = GameCard.Create(new Cyrevio.GameLogic.Model.DevelopmentCard(1000, DevelopmentCardType.YearOfPlenty) { BoughtInTurn = -1 });
+            var game = TradeBoardGame.Until(actions => actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_PlayDevelopmentCard), inTurn: g =>
+            {
+                foreach (var state in new[] { g.Game.Logic.GameState, UnityPlayerController.Instance.PlayerController.GameState })
+                    state.CyrevioGameState.Player[0].Inventory.Cards.Add(card);
+            });
+            Assert.True(StandIn.RunUntil(() => Cyrevio.Unity.UI.Cards.CardPanelController.Instance.GetComponentsInChildren<Cyrevio.Unity.UI.Cards.CardSlot>().Any(c => card.Equals(c.Card.GameCard)), 300));
+            var tap = Cyrevio.Unity.UI.Cards.CardPanelController.Instance.GetComponentsInChildren<Cyrevio.Unity.UI.Cards.CardSlot>().First(c => card.Equals(c.Card.GameCard)).Card.GetComponent<Cyrevio.Unity.UI.Cards.TapCard>();
+            tap.OnPointerClick(TradeBoardGame.Tap);
+            tap.OnPointerClick(TradeBoardGame.Tap);
+            Assert.True(StandIn.RunUntil(() => game.Controller.CurrentState == TradeboardStateEnum.ChooseResource, 300));
+
+            game.Click("opponentSlots", ResourceIndex.Ore);
+            Assert.False(game.Ui.OkButton.interactable);
+            game.Click("opponentSlots", ResourceIndex.Grain, times: 2);
+            Assert.True(game.Ui.OkButton.interactable);
+            Assert.Equal(1, game.Card("opponentGiveSlots", ResourceIndex.Grain).GameCard.Amount);
+            game.Click("opponentGiveSlots", ResourceIndex.Grain);
+            Assert.False(game.Ui.OkButton.interactable);
+            game.Click("opponentSlots", ResourceIndex.Lumber);
+            Assert.True(game.Ui.OkButton.interactable);
+
+            Menu.Click(game.Ui.OkButton);
+            Assert.True(StandIn.RunUntil(() => game.Played.Count == 2, 300));
+            var chosen = game.Played[1].CyrevioGameActionState.AsResourcesToChoose.ChosenResources;
+            Assert.True(chosen.GetAmount(BaseResourceType.Ore) == 1 && chosen.GetAmount(BaseResourceType.Lumber) == 1 && chosen.GetAmount(BaseResourceType.Grain) == 0);
+            Assert.True(StandIn.RunUntil(() => game.Controller.CurrentState == TradeboardStateEnum.Closed, 300));
+            Assert.Empty(Menu.Exceptions);
+            StandIn.Reset();
+        }
     }
 
     /// <summary>
