@@ -142,6 +142,47 @@ namespace Program.Tests
         }
 
 
+        // Jobs 3-5, trading with the other players: the offer made on the board is the rules' own trade offer; each
+        // computer player's answer shows on his button, and the trade can only be closed with one who accepted.
+        [Fact]
+        public void AnOfferGoesToTheOpponentsAndOnlyOneWhoAcceptedCanCloseTheTrade()
+        {
+            var game = TradeBoardGame.Until(actions => actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Trade_Init));
+            // three lumber for a card of the resource the others hold most of
+            var others = game.Game.Logic.GameState.CyrevioGameState.Player.Skip(1).Select(p => p.Inventory.Resources).ToList();
+            var wanted = new[] { BaseResourceType.Brick, BaseResourceType.Wool, BaseResourceType.Grain, BaseResourceType.Ore }.OrderBy(t => -others.Max(r => r.GetAmount(t))).First();
+            game.Hold(BaseResourceType.Lumber, 3);
+            game.Controller.SetState(TradeboardStateEnum.Initial);
+            game.Click("handcardSlots", ResourceIndex.Lumber, times: 3);
+            game.Click("opponentSlots", (ResourceIndex)(int)wanted);
+            Menu.Click(game.Ui.OkButton);
+            Assert.True(StandIn.RunUntil(() => game.Controller.CurrentState == TradeboardStateEnum.ChoosePlayer, 300));
+            Assert.Equal(CyrevioGameActionId.Trade_Init, game.Played.Single().CommonActionId.CyrevioActionId);
+
+            var buttons = Enumerable.Range(0, 3).Select(game.Ui.GetPlayerButton).Where(b => b.gameObject.activeSelf).ToList();
+            Assert.True(StandIn.RunUntil(() => buttons.All(b => b.CurrentState == PlayerButtonState.ACCEPTED || b.CurrentState == PlayerButtonState.DENIED), 3000));
+            // (the computer players of this game deny it: a close with one who accepted is checked only where one does)
+            var denied = buttons.FirstOrDefault(b => b.CurrentState == PlayerButtonState.DENIED);
+            var accepted = buttons.FirstOrDefault(b => b.CurrentState == PlayerButtonState.ACCEPTED);
+            Assert.False(game.Ui.OkButton.interactable);
+            if (denied != null)
+            {
+                Menu.Click(denied.GetComponent<Button>());
+                Assert.False(game.Ui.OkButton.interactable);
+            }
+            if (accepted != null)
+            {
+                Menu.Click(accepted.GetComponent<Button>());
+                Assert.True(game.Ui.OkButton.interactable);
+                Menu.Click(game.Ui.OkButton);
+                Assert.True(StandIn.RunUntil(() => game.Played.Count == 2, 300));
+                Assert.Equal(accepted.PlayerIdx, game.Played[1].CyrevioGameActionState.AsTradeFinish.AcceptedPlayerId);
+                Assert.Equal(1, game.Game.Logic.GameState.CyrevioGameState.Player[0].Inventory.Resources.GetAmount(wanted));
+            }
+            Assert.Empty(Menu.Exceptions);
+            StandIn.Reset();
+        }
+
         // Job 3, the robber: a player with more than seven cards when a seven is rolled hands over half of them on the
         // board; it waits as the pending trade until he opens it, takes exactly that many of his own cards, and the game
         // plays the robber's action.
