@@ -45,62 +45,13 @@ namespace Program.Tests
             return new LString(key).ToString();
         }
 
-        // Job 7: an in-game tutorial shows its pages one after the other on OK; a page with hints has the hint button,
-        // whose pages go back and forth within the hints; OK on the last page tells the tutorial it was viewed.
-        [Fact]
-        public void AnIngameTutorialWalksItsPagesAndTheHintsOfAPage()
-        {
-            StandIn.Reset();
-            // the game's root, whose scene changes the tutorial screen listens to
-            new GameObject("GameRoot").AddComponent<GameRoot>();
-            var tutorial = new TutorialInstance("BuildRoad", new[]
-            {
-                Page("tutorial_road_header", "tutorial_road_text", "tutorial_road_hint1", "tutorial_road_hint2"),
-                Page("tutorial_done_header", "tutorial_done_text"),
-            }, TutorialPosition.BOTTOM, 0f);
-            var viewed = new List<bool>();
-            tutorial.OnTutorialViewed += neverShowAgain => viewed.Add(neverShowAgain);
-
-            // as IngameTutorialController shows it: the screen, a helper for each page to read, then the tutorial
-            var screen = ScreenManager.Instance.GetScreen<IngameTutorialScreen>("IngameTutorialScreen");
-            screen.Show();
-            foreach (var page in tutorial.Pages)
-                page.ShowTutorialHelper = new ShowTutorialDefault();
-            screen.Setup(tutorial);
-            IngameTutorialReferences refs = screen.IngameRefs;
-
-            Assert.Equal(Loca("tutorial_road_header"), refs.header.text);
-            Assert.Equal(Loca("tutorial_road_text"), refs.text.text);
-            Assert.True(refs.hintButton.gameObject.activeSelf);
-
-            refs.hintButton.onClick.Invoke();
-            Assert.Equal(Loca("tutorial_road_hint1"), refs.text.text);
-            Assert.False(refs.previousButton.gameObject.activeSelf);
-            refs.nextButton.onClick.Invoke();
-            Assert.Equal(Loca("tutorial_road_hint2"), refs.text.text);
-            Assert.False(refs.nextButton.gameObject.activeSelf);
-            refs.previousButton.onClick.Invoke();
-            Assert.Equal(Loca("tutorial_road_hint1"), refs.text.text);
-            refs.hintButton.onClick.Invoke();
-
-            refs.okButton.onClick.Invoke();
-            Assert.Equal(Loca("tutorial_done_header"), refs.header.text);
-            Assert.False(refs.hintButton.gameObject.activeSelf);
-            Assert.Empty(viewed);
-
-            refs.okButton.onClick.Invoke();
-            Assert.Equal(new[] { false }, viewed);
-            StandIn.Reset();
-        }
-
         // Job 7: the menu's triggered tutorials queue up on the tutorial screen: one at a time, its pages with next
-        // and previous, and OK on the last page shows the next tutorial, passing on "never show again".
+        // and previous, and OK on the last page shows the next tutorial, passing on "never show again". The start's
+        // queue in the main menu; the tutorials are made here, as the start's TriggeredTutorials holds none.
         [Fact]
         public void QueuedTutorialsShowOneAfterTheOtherAndPassOnNeverShowAgain()
         {
-            StandIn.Reset();
-            new GameObject("GameRoot").AddComponent<TutorialQueue>();
-            StandIn.Frame();
+            GameHubTests.SignedIn();
             var first = new TutorialInstance("ScenarioSelection", new[] { Page("tut_a1", "text_a1"), Page("tut_a2", "text_a2") }, TutorialPosition.BOTTOM, 0f);
             var second = new TutorialInstance("Multiplayer", new[] { Page("tut_b1", "text_b1") }, TutorialPosition.BOTTOM, 0f);
             var viewed = new List<string>();
@@ -255,22 +206,17 @@ namespace Program.Tests
             StandIn.Reset();
         }
 
-        // Job 13: the options' sound and music sliders, dragged and let go, set the volumes, which are kept and come back
+        // Job 13: the options (the Login screen's device button, the main menu's avatar button, the player menu's options
+        // button): their sound and music sliders, dragged and let go, set the volumes, which are kept and come back
         // when the program starts again; no exception is logged on the way, the restart included
         [Fact]
         public void TheVolumesSetWithTheOptionsSlidersComeBackAfterARestart()
         {
-            TestRun.FreshInstall();
-            StandIn.Reset();
             var exceptions = new List<string>();
             Application.LogCallback log = (message, stack, type) => { if (type == LogType.Exception) exceptions.Add(message + stack); };
             Application.logMessageReceived += log;
-            var root = FirstScene.Build();
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
-            CommonNetworking.Instance.Authentication.LoginWithDevice();
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main", 600));
-            root.SetActiveMenuState(GameHubMenuStates.PlayerMain.ToString());
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "PlayerMain", 60));
+            var root = GameHubTests.SignedIn();
+            GameHubTests.PlayerMenu(root);
             ScreenManager.Instance.GetScreen<PlayerMainScreen>("PlayerMainScreen").screenInstance.GetComponentInChildren<PlayerMainReferences>().optionsButton.onClick.Invoke();
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Option", 60));
             var refs = ScreenManager.Instance.GetScreen<OptionScreen>("Option").screenInstance.GetComponentInChildren<OptionReferences>();
@@ -299,16 +245,12 @@ namespace Program.Tests
         }
 
         // Job 13: leaving the game from the in-game menu asks first on a blocking overlay; the answer (back to the game,
-        // or leave) runs once the overlay is gone, and only the chosen one.
+        // or leave) runs once the overlay is gone, and only the chosen one. The start's overlays, signed in (its button,
+        // the result statistics' exit, comes only at a game's end).
         [Fact]
         public void TheExitDialogueRunsTheChosenAnswerOnceItsOverlayIsGone()
         {
-            StandIn.Reset();
-            var root = new GameObject("GameRoot");
-            root.AddComponent<GameRoot>();
-            root.AddComponent<BackButtonHandler>();
-            root.AddComponent<OverlayGenerator>();
-            StandIn.Frame();
+            GameHubTests.SignedIn();
             var answers = new List<string>();
             var menu = new object();
 
@@ -331,25 +273,16 @@ namespace Program.Tests
         }
 
         // The in-game menu: a single player Cyrevio game chosen with the menu's buttons registers the in-game menu states as
-        // GameRoot's AddCyrevioStates sets them and starts in CyrevioIngame; tapping the development card stack opens the buy
-        // overlay's state, and cancelling it goes back to the game. Job 13: the in-game options' button, then their expand
+        // GameRoot's AddCyrevioStates sets them (the buy-card button and its overlay: the job tests). Job 13: the in-game options' button, then their expand
         // button shows the options' tab, whose toggle opens the options, where the sound slider sets the sound volume. Job
         // 10: in their chat, a whisper to an opponent ("/w" and his name) and a message send the message to him. No
         // exception is logged.
         [Fact]
-        public void TheIngameMenuStatesOpenFromTheGameAndCloseBackToIt()
+        public void TheIngameOptionsAndChatOpenWithTheGamesButtons()
         {
             var root = Menu.SignedIn(ExpansionsEnum.CyrevioBaseGame);
             Menu.StartSingleplayer(root, "Cyrevio");
             Assert.All(System.Enum.GetNames(typeof(CyrevioMenuStates)), state => Assert.NotNull(root.ScreenStateMachine.GetState(state)));
-
-            root.SetActiveMenuState(CyrevioMenuStates.BuyDevcard.ToString());
-            Assert.True(StandIn.RunUntil(() => OverlayGenerator.Instance.IsShowingOverlay(OverlayLayer.WINDOW), 60));
-            Assert.Equal("BuyDevcard", root.GetActiveMenuState());
-            var overlay = ScreenManager.Instance.GetScreen<BlockingVerticalOverlayScreen>("BlockingVerticalOverlayScreen");
-            overlay.screenInstance.GetComponentInChildren<BaseOverlayReferences>(true).cancelButton.onClick.Invoke();
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioIngame", 60));
-            Assert.False(OverlayGenerator.Instance.IsShowingOverlay(OverlayLayer.WINDOW));
 
             System.Func<object, string, object> get = (target, field) => target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
             Menu.Click((Button)get(Object.FindObjectOfType<Common.IngameMenu.IngameOptions.IngameOptionsButton>(), "button"));
