@@ -157,6 +157,18 @@ namespace Program.Tests
             return game;
         }
 
+        // the human's seat played as TurnTimer plays it when the time runs out (a CyrevioAIPlayerController made for the turn), but for the actions left out
+        public static void PlayAsTurnTimer(ref CyrevioAIPlayerController turnTimer, List<CommonGameActionState> actions, Common.GameLogic.Controllers.DelayedControllerEvent ev, params CyrevioGameActionId[] left)
+        {
+            if (turnTimer == null)
+            {
+                turnTimer = new CyrevioAIPlayerController();
+                turnTimer.InitForHandleTurn(ev.GameState, ev.PlayerId);
+                turnTimer.IsHumanOrTurnTimer = true;
+            }
+            turnTimer.HandleActions(actions.Where(a => !left.Any(id => a.CommonActionId.CyrevioActionId == id)).ToList(), ev.GameState, ev.PlayerId);
+        }
+
         public void StartIngame()
         {
             string mode = expansion == ExpansionsEnum.CyrevioCitiesAndKnights ? "Cak" : expansion == ExpansionsEnum.CyrevioSeafarer ? "Seafarer" : "Cyrevio";
@@ -171,14 +183,7 @@ namespace Program.Tests
                     select.screenInstance.GetComponentInChildren<Cyrevio.IngameMenu.Screens.SelectPlayerReferences>().playerButtons.First(b => b.gameObject.activeSelf && b.Button.interactable).Button.onClick.Invoke();
                     return;
                 }
-                if (turnTimer == null)
-                {
-                    turnTimer = new CyrevioAIPlayerController();
-                    turnTimer.InitForHandleTurn(ev.GameState, ev.PlayerId);
-                    turnTimer.IsHumanOrTurnTimer = true;
-                }
-                turnTimer.HandleActions(actions.Where(a => a.CommonActionId.CyrevioActionId != CyrevioGameActionId.Trade_Init
-                    && a.CommonActionId.CyrevioActionId != CyrevioGameActionId.Cak_Trade_Init && a.CommonActionId.CyrevioActionId != CyrevioGameActionId.Cak_PlayProgressCard).ToList(), ev.GameState, ev.PlayerId);
+                PlayAsTurnTimer(ref turnTimer, actions, ev, CyrevioGameActionId.Trade_Init, CyrevioGameActionId.Cak_Trade_Init, CyrevioGameActionId.Cak_PlayProgressCard);
             });
         }
 

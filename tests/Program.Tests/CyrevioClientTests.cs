@@ -299,14 +299,7 @@ namespace Program.Tests
                     turnButton = true;
                     return;
                 }
-                if (turnTimer == null)
-                {
-                    turnTimer = new CyrevioAIPlayerController();
-                    turnTimer.InitForHandleTurn(ev.GameState, ev.PlayerId);
-                    turnTimer.IsHumanOrTurnTimer = true;
-                }
-                turnTimer.HandleActions(actions.Where(a => a.CommonActionId.CyrevioActionId != CyrevioGameActionId.Trade_Init
-                    && a.CommonActionId.CyrevioActionId != CyrevioGameActionId.Base_PlayDevelopmentCard).ToList(), ev.GameState, ev.PlayerId);
+                SingleplayerGame.PlayAsTurnTimer(ref turnTimer, actions, ev, CyrevioGameActionId.Trade_Init, CyrevioGameActionId.Base_PlayDevelopmentCard);
             });
             Assert.True(StandIn.RunUntil(() =>
             {
@@ -566,14 +559,7 @@ namespace Program.Tests
                 turnButton = true;
                 return;
             }
-            if (turnTimer == null)
-            {
-                turnTimer = new CyrevioAIPlayerController();
-                turnTimer.InitForHandleTurn(ev.GameState, ev.PlayerId);
-                turnTimer.IsHumanOrTurnTimer = true;
-            }
-            turnTimer.HandleActions(actions.Where(a => a.CommonActionId.CyrevioActionId != CyrevioGameActionId.Trade_Init
-                && a.CommonActionId.CyrevioActionId != CyrevioGameActionId.Cak_Trade_Init).ToList(), ev.GameState, ev.PlayerId);
+            SingleplayerGame.PlayAsTurnTimer(ref turnTimer, actions, ev, CyrevioGameActionId.Trade_Init, CyrevioGameActionId.Cak_Trade_Init);
         }
     }
 }
