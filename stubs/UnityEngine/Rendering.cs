@@ -40,8 +40,9 @@ namespace UnityEngine
 
     public sealed class Sprite : Object
     {
+        // blank art: a sprite not made from a texture is one pixel of a blank one
         public Texture2D texture { get; private set; } = new Texture2D(1, 1);
-        internal Rect rect { get; private set; }
+        internal Rect rect { get; private set; } = new Rect(0, 0, 1, 1);
         public Rect textureRect => rect;
         public Vector2 pivot { get; private set; }
         internal float pixelsPerUnit { get; private set; } = 100;
@@ -253,18 +254,26 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        // the world bounds of the collider's box: Unity's default, a unit cube around the object, with its transform
+        // the collider's box in its object's space: Unity's default, a unit cube around the object
+        internal virtual Bounds box => new Bounds(Vector3.zero, Vector3.one);
+        // the world bounds of the collider's box, with its object's transform
         internal Bounds bounds
         {
             get
             {
-                var b = new Bounds(transform.TransformPoint(new Vector3(-0.5f, -0.5f, -0.5f)), Vector3.zero);
-                for (int i = 1; i < 8; i++) b.Encapsulate(transform.TransformPoint(new Vector3((i & 1) - 0.5f, ((i >> 1) & 1) - 0.5f, ((i >> 2) & 1) - 0.5f)));
+                Bounds local = box, b = new Bounds(transform.TransformPoint(local.min), Vector3.zero);
+                for (int i = 1; i < 8; i++)
+                    b.Encapsulate(transform.TransformPoint(local.min + Vector3.Scale(local.size, new Vector3(i & 1, (i >> 1) & 1, (i >> 2) & 1))));
                 return b;
             }
         }
     }
-    public class BoxCollider : Collider { }
+    // its box as the prefab or scene gives it (Unity's serialized m_Center and m_Size)
+    public class BoxCollider : Collider
+    {
+        [SerializeField] Vector3 m_Center = Vector3.zero, m_Size = Vector3.one;
+        internal override Bounds box => new Bounds(m_Center, m_Size);
+    }
 
     // rays are cast against the bounds of the enabled colliders of active objects
     public static class Physics
