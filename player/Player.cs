@@ -56,6 +56,8 @@ namespace Player
             typeof(Cyrevio.Unity.Components.LightReference), typeof(Cyrevio.Unity.Components.HexGridGameComponent),
             typeof(Cyrevio.Unity.Components.CyrevioCandidateControllerComponent), typeof(Cyrevio.GamePieceManagement.CandidateFactory),
             typeof(QuickBuildContainer), typeof(CandidateTypeToIconMapping), typeof(Cyrevio.GamePieceManagement.QuickBuildMenu),
+            // the build menus before the board, each player's pieces and (Cities & Knights) his city improvements
+            typeof(Cyrevio.Unity.UI.BuildMenuGenerator),
         };
         // the Cyrevio HUD's parts, each on its own object (each button takes the first Button under its object), named after
         // its last script (those before it are the parts its fields find on its object), loaded before the scene's other
@@ -165,6 +167,12 @@ namespace Player
             ("board/EdgeTrigger", typeof(GameObject), typeof(Cyrevio.GamePieceManagement.QuickBuildTrigger)), ("board/EdgeTrigger", typeof(GameObject), typeof(BoxCollider)),
             // the candidates the candidate controller shows on the table, each with the collider a tap or drop finds it by
             ("rivals/RivalsCandidate", typeof(GameObject), typeof(BoxCollider)), ("rivals/RivalsCandidateOnTop", typeof(GameObject), typeof(BoxCollider)),
+            // a player's build menu before the board: its piece groups and the city improvements, whose three categories a tap's ray hits
+            ("board/BuildMenu", typeof(Cyrevio.Unity.UI.BuildMenu), typeof(Cyrevio.Unity.UI.BuildMenu)),
+            ("board/BuildMenuGroup", typeof(GameObject), typeof(BuildMenuGroup)), ("board/GamePieceGroup", typeof(GameObject), typeof(GamePieceGroup)),
+            ("board/CityImprovement", typeof(GameObject), typeof(Cyrevio.Unity.UI.BuildCityImprovementComponent)),
+            // the Cities & Knights overlays: the Merchant Fleet's eight resource toggles
+            ("MerchantFleetOverlayScreen", typeof(Cyrevio.IngameMenu.Screens.MerchantFleetOverlayScreen), typeof(Cyrevio.IngameMenu.Screens.MerchantFleetOverlayReferences)),
         };
         static bool prefabsFilled;
 
@@ -238,13 +246,16 @@ namespace Player
             {
                 // an object's name, its other parts (each its script's full name and its fields) and its child objects, as Unity's scene file holds them
                 if (field.Name == "m_Name") at.name = field.Value.GetString();
+                if (field.Name == "m_Layer") at.layer = field.Value.GetInt32();
+                if (field.Name == "m_LocalPosition") at.transform.localPosition = (Vector3)Read(field.Value, typeof(Vector3), owner);
                 if (field.Name == "m_Component")
                     foreach (var part in field.Value.EnumerateArray())
                         Fill(at.AddComponent(typeof(GameRoot).Assembly.GetType(part.GetProperty("m_Script").GetString()) ?? typeof(GameObject).Assembly.GetType(part.GetProperty("m_Script").GetString())), part, owner);
                 if (field.Name == "m_Children")
                     foreach (var child in field.Value.EnumerateArray()) Fill(StandIn.BlankPart(at, typeof(GameObject)), child, owner);
-                if (field.Name.StartsWith("m_") || field.Name == "instanceID") continue;
                 var info = Field(target, field.Name);
+                // (an engine part's own serialized m_ fields, such as a collider's box, are filled too)
+                if (field.Name.StartsWith("m_") && info == null || field.Name == "instanceID") continue;
                 var blank = info.GetValue(target) is Component c ? c.gameObject : info.GetValue(target) as GameObject;
                 var value = Read(field.Value, info.FieldType, owner);
                 // the blank part the stand-in gave the field, on a child of its own, is in no scene file: it goes (also for none, null)

@@ -61,7 +61,9 @@ namespace Program.Tests
             Assert.Single(WinRule.GetWinners(server.gameLogic.GameState));
             Assert.True(seat.Built > 3 && seat.Rolled > 3 && seat.Ended > 3);
             Assert.True((!seat.BuyOffered || seat.Bought > 0) && (!seat.KnightOffered || seat.Knights > 0));
-            Assert.True(Common.Unity.Utilities.GameComponentSingleton<CyrevioCandidateControllerComponent>.Instance == null || seat.Harbour > 0);
+            // Cities & Knights: a city improvement bought from his build menu, a knight activated, a progress card played, the defender's progress card chosen
+            Assert.True((!seat.ImproveOffered || seat.Improved > 0) && (!seat.ActivateOffered || seat.Activated > 0) && (!seat.ProgressOffered || seat.Progress > 0) && (!seat.ChooseOffered || seat.Chosen > 0));
+            Assert.True(seat.Harbour > 0);
 
             // the result screen of the local player's victory or defeat, and its button opens the statistics of the game
             bool won = WinRule.GetWinners(server.gameLogic.GameState).Contains(0);
@@ -399,10 +401,11 @@ namespace Program.Tests
 
     /// <summary>
     /// The human seat of a game from the menu, played as its UI plays it: his start pieces, free roads, the robber and the
-    /// pirate by tapping a candidate the candidate controller shows on the board (through the engine's ray and the touch
-    /// input) and clicking the confirm-build button; a piece he can pay for at the first place the build offers, with the
-    /// quick build menu's entry for it (the menu opens on a tap on the board once the build menu is in the scene), the HUD's turn button clicked (roll the dice, end the turn), a bank trade as the trade board plays it
-    /// once a turn when he holds more of a resource than the ratio, a player's button on the select-player screen. What
+    /// pirate (and the progress cards' places) by tapping a candidate the candidate controller shows on the board (through the engine's ray and the touch
+    /// input) and clicking the confirm-build button; a piece he can pay for at the first place the build offers, or a knight to activate, with the
+    /// quick build menu's entry for it, the HUD's turn button clicked (roll the dice, end the turn), a bank trade on the trade board
+    /// once a turn when he holds more of a resource than the ratio, a city improvement tapped in his build menu (the engine's ray) and
+    /// confirmed on its overlay, the progress card type chosen on its screen, a player's button on the select-player screen. What
     /// else the game asks of him is played as TurnTimer plays it when the time runs out (without offers of his own).
     /// </summary>
     class HumanSeat
@@ -410,8 +413,11 @@ namespace Program.Tests
         readonly UnityPlayerController ui;
         readonly GameRoot root;
         CyrevioAIPlayerController turnTimer;
-        int tradedInTurn = -1, playedInTurn = -1;
-        bool turnButton, buyCard, tapping;
+        int tradedInTurn = -1, playedInTurn = -1, improvedInTurn = -1;
+        // a city improvement to tap in his build menu, the progress card choice the select-progress-card screen asks for
+        CityImprovementType? improve;
+        CommonGameActionState choose;
+        bool turnButton, buyCard, tapping, fleetChosen;
         GameCard playCard;
         CommonGameActionState quickBuild;
         List<HexGridPosition> harbours = new List<HexGridPosition>();
@@ -420,9 +426,9 @@ namespace Program.Tests
         int tradeStep;
         // the dice rolled and turns ended by the local player (with the turn button), the development cards bought (with
         // the buy-card button) and the knight and progress cards played (from the card panel)
-        public int Built, Traded, Harbour, Rolled, Ended, Bought, Knights, Progress;
+        public int Built, Traded, Harbour, Rolled, Ended, Bought, Knights, Progress, Improved, Activated, Chosen;
         // the buy-card button and a knight card were offered to him
-        public bool BuyOffered, KnightOffered;
+        public bool BuyOffered, KnightOffered, ProgressOffered, ImproveOffered, ActivateOffered, ChooseOffered;
 
         public HumanSeat(UnityPlayerController ui, GameRoot root)
         {
@@ -437,12 +443,17 @@ namespace Program.Tests
                 Knights += action.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_PlayDevelopmentCard
                     && action.CyrevioGameActionState.AsPlayCard.Card.AsDevelopmentCard.CardType == DevelopmentCardType.Knight ? 1 : 0;
                 Progress += action.CommonActionId.CyrevioActionId == CyrevioGameActionId.Cak_PlayProgressCard ? 1 : 0;
+                Improved += action.CommonActionId.CyrevioActionId == CyrevioGameActionId.Cak_BuyCityImprovement ? 1 : 0;
+                Activated += action.CommonActionId.CyrevioActionId == CyrevioGameActionId.Cak_ActivateKnight ? 1 : 0;
+                Chosen += action.CommonActionId.CyrevioActionId == CyrevioGameActionId.Cak_BarbariansChooseProgressCard ? 1 : 0;
                 Traded += Id(action).EndsWith("Trade_Bank") ? 1 : 0;
                 Harbour += Id(action).EndsWith("Trade_Bank") && action.CyrevioGameActionState.AsTradeFinish.Offer.Give.GetTotalAmount() < 4 ? 1 : 0;
             });
         }
 
         static string Id(CommonGameActionState a) => a.CommonActionId.CyrevioActionId.ToString();
+        // the places a build offers, or the knights an activation does
+        static List<HexGridPosition> Places(CommonGameActionState a) => Id(a) == "Cak_ActivateKnight" ? a.CyrevioGameActionState.AsUsingKnight.PossibleKnights : a.CyrevioGameActionState.AsCandidates?.ValidPositions;
 
         /// <summary>Each frame: a candidate the candidate controller shows tapped where the camera shows it and the confirm-build
         /// button clicked once the tap selected it; the turn button clicked once it offers what the player wants (the dice,
@@ -463,10 +474,37 @@ namespace Program.Tests
                 var target = shown.FirstOrDefault(c => harbours.Any(h => h.Equals(c.GetComponent<CyrevioCandidateComponent>().BoardPosition.HexPosition))) ?? shown[0];
                 StandIn.Tap(CameraController.Instance.controllerCamera.WorldToScreenPoint(target.transform.position));
             }
+            if (improve != null && !tapping && Time.frameCount > tappedAt + 2)
+            {
+                // the city improvement's category in his build menu tapped where the camera shows it
+                var category = Cyrevio.Unity.UI.BuildMenuGenerator.Instance.GetLocalPlayerMenu().GetComponentInChildren<Cyrevio.Unity.UI.BuildCityImprovementComponent>().GetComponentForCategory(improve.Value);
+                improve = null;
+                tappedAt = Time.frameCount;
+                StandIn.Tap(CameraController.Instance.controllerCamera.WorldToScreenPoint(category.transform.position));
+            }
+            // the progress card's type chosen with the select-progress-card screen's button; a Merchant Fleet's resource with its toggle and confirm
+            var progress = ScreenManager.Instance.GetScreen<SelectProgressCardScreen>("SelectProgressCard");
+            if (choose != null && progress.IsVisible)
+            {
+                var refs = progress.screenInstance.GetComponentInChildren<SelectProgressCardReferences>();
+                var cards = choose.CyrevioGameActionState.AsChooseProgressCard.ProgressCards;
+                choose = null;
+                Menu.Click(cards.TryGetValue(CityImprovementType.Trade, out var t) && t != null ? refs.tradeProgressButton
+                    : cards.TryGetValue(CityImprovementType.Politics, out var p) && p != null ? refs.politicsProgressButton : refs.scienceProgressButton);
+            }
+            var fleet = ScreenManager.Instance.GetScreen<MerchantFleetOverlayScreen>("MerchantFleetOverlayScreen");
+            if (fleet.IsVisible && !fleetChosen)
+            {
+                fleetChosen = true;
+                var refs = fleet.screenInstance.GetComponentInChildren<MerchantFleetOverlayReferences>();
+                refs.resourceButtons[0].isOn = true;
+                Menu.Click(refs.confirmButton);
+            }
+            fleetChosen &= fleet.IsVisible;
             if (quickBuild != null)
             {
                 // the quick build menu's entry for the first place the build offers, clicked
-                var entry = CandidateFactory.Instance.GetCandidatesForPosition(quickBuild.CyrevioGameActionState.AsCandidates.ValidPositions[0])
+                var entry = CandidateFactory.Instance.GetCandidatesForPosition(Places(quickBuild)[0])
                     .FirstOrDefault(c => c.canBuild && c.action.CommonActionId.Equals(quickBuild.CommonActionId));
                 quickBuild = null;
                 turnButton = entry == null;
@@ -530,17 +568,25 @@ namespace Program.Tests
                 return;
             }
             // the pieces the candidate controller shows candidates for: tapped on the board
-            if (actions.Any(a => a.CyrevioGameActionState.AsCandidates != null && new[] { "StartPhase_Build", "BuildFreeRoad", "Robber_Move", "RobberPirat_Move", "BarbariansLoseCity", "Metropol", "ReplaceKnight", "Medicine_BuildCity", "Deserter_BuildKnight" }.Any(Id(a).Contains)))
+            if (actions.Any(a => a.CyrevioGameActionState.AsCandidates != null && new[] { "StartPhase_Build", "BuildFreeRoad", "Robber_Move", "RobberPirat_Move", "BarbariansLoseCity", "Metropol", "ReplaceKnight", "Medicine_BuildCity", "Deserter_BuildKnight" }.Any(Id(a).Contains)
+                || new[] { "Merchant", "Engineer", "Bishop", "Intrigue", "Diplomat", "Diplomat_PlaceRoad" }.Any(card => Id(a) == "Cak_PlayProgressCard_" + card) || Id(a) == "Cak_Deserter_SelectKnight"))
             {
                 tapping = true;
                 harbours = actions.Where(a => Id(a).Contains("StartPhase_BuildSettlement")).SelectMany(a => a.CyrevioGameActionState.AsCandidates.ValidPositions)
                     .Where(p => BoardQuery.GetHarborAtPosition(ev.CyrevioGameState, p.AsCornerPos) != null).ToList();
                 return;
             }
-            var build = actions.FirstOrDefault(a => Id(a).Contains("Build") && a.CyrevioGameActionState.AsCandidates != null && a.CyrevioGameActionState.AsCandidates.ValidPositions.Count > 0
+            // (the progress card's type chosen on its screen, the Merchant Fleet's resource on its overlay)
+            choose = actions.FirstOrDefault(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Cak_BarbariansChooseProgressCard) ?? choose;
+            ChooseOffered |= choose != null;
+            if (choose != null || actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Cak_PlayProgressCard_MerchantFleet))
+                return;
+            // a piece built or a knight activated with the quick build menu
+            var build = actions.FirstOrDefault(a => (Id(a).Contains("Build") || Id(a) == "Cak_ActivateKnight") && Places(a)?.Count > 0
                 && (Id(a).Contains("StartPhase") || a.CyrevioGameActionState.AsResourceCosts == null || mine.Contains(a.CyrevioGameActionState.AsResourceCosts)));
             if (build != null)
             {
+                ActivateOffered |= Id(build) == "Cak_ActivateKnight";
                 quickBuild = build;
                 return;
             }
@@ -561,25 +607,22 @@ namespace Program.Tests
             if (play != null && playedInTurn != ev.CyrevioGameState.Match.TurnNumber)
             {
                 KnightOffered |= play.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_PlayDevelopmentCard;
+                ProgressOffered |= play.CommonActionId.CyrevioActionId == CyrevioGameActionId.Cak_PlayProgressCard;
                 playedInTurn = ev.CyrevioGameState.Match.TurnNumber;
                 playCard = ev.CyrevioGameState.Player[ev.PlayerId].Inventory.Cards.First(c => play.CyrevioGameActionState.AsPlayCard.Card.Id == (c.Type == GameCardType.DevelopmentCard ? c.AsDevelopmentCard.Id : c.AsProgressCard.Id));
                 return;
             }
-            var bank = actions.FirstOrDefault(a => Id(a).EndsWith("Trade_Bank"));
-            var types = new[] { BaseResourceType.Brick, BaseResourceType.Lumber, BaseResourceType.Wool, BaseResourceType.Grain, BaseResourceType.Ore };
-            // (the trade button needs the board's candidate controller, which the start's scene does not hold yet: without it the
-            // trade is played as the board plays it)
-            if (bank != null && Common.Unity.Utilities.GameComponentSingleton<CyrevioCandidateControllerComponent>.Instance == null && tradedInTurn != ev.CyrevioGameState.Match.TurnNumber
-                && types.Any(t => mine.GetAmount(t) > bank.CyrevioGameActionState.AsTradeInit.Ratio.GetAmount(t)))
+            // a city improvement bought once a turn from his build menu
+            var improvement = actions.FirstOrDefault(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Cak_BuyCityImprovement);
+            if (improvement != null && improvedInTurn != ev.CyrevioGameState.Match.TurnNumber)
             {
-                var ratio = bank.CyrevioGameActionState.AsTradeInit.Ratio;
-                var give = types.First(t => mine.GetAmount(t) > ratio.GetAmount(t));
-                bank.CyrevioGameActionState.AsTradeFinish.Offer.Give.AddAmount(give, ratio.GetAmount(give));
-                bank.CyrevioGameActionState.AsTradeFinish.Offer.Want.AddAmount(types.OrderBy(t => mine.GetAmount(t)).First(), 1);
-                tradedInTurn = ev.CyrevioGameState.Match.TurnNumber;
-                ui.PlayAction(bank);
+                ImproveOffered = true;
+                improvedInTurn = ev.CyrevioGameState.Match.TurnNumber;
+                improve = improvement.CyrevioGameActionState.AsImprovementCost.Type;
                 return;
             }
+            var bank = actions.FirstOrDefault(a => Id(a).EndsWith("Trade_Bank"));
+            var types = new[] { BaseResourceType.Brick, BaseResourceType.Lumber, BaseResourceType.Wool, BaseResourceType.Grain, BaseResourceType.Ore };
             if (bank != null && tradedInTurn != ev.CyrevioGameState.Match.TurnNumber && types.Any(t => mine.GetAmount(t) > bank.CyrevioGameActionState.AsTradeInit.Ratio.GetAmount(t)))
             {
                 // the trade board's cards: a harbour's resource first, then the bank's four
