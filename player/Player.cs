@@ -243,7 +243,7 @@ namespace Player
                         Fill(at.AddComponent(typeof(GameRoot).Assembly.GetType(part.GetProperty("m_Script").GetString()) ?? typeof(GameObject).Assembly.GetType(part.GetProperty("m_Script").GetString())), part, owner);
                 if (field.Name == "m_Children")
                     foreach (var child in field.Value.EnumerateArray()) Fill(StandIn.BlankPart(at, typeof(GameObject)), child, owner);
-                if (field.Name.StartsWith("m_") || field.Name == "instanceID") continue;
+                if (field.Name.StartsWith("m_") && Field(target, field.Name) == null || field.Name == "instanceID") continue;
                 var info = Field(target, field.Name);
                 var blank = info.GetValue(target) is Component c ? c.gameObject : info.GetValue(target) as GameObject;
                 var value = Read(field.Value, info.FieldType, owner);

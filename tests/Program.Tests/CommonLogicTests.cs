@@ -166,7 +166,12 @@ namespace Program.Tests
                 turnTimer.InitForHandleTurn(ev.GameState, ev.PlayerId);
                 turnTimer.IsHumanOrTurnTimer = true;
             }
+            // as TurnTimer.CheckPlayCurrentAction: the candidate controller shows the pieces the timer plays, its wait for a tap ends
+            var candidates = CyrevioCandidateControllerComponent.Instance;
+            candidates.ChooseCandidatesFromAutoBot();
+            UnityPlayerController.Instance.PlayerController.PopCurrentDelayedEvent();
             turnTimer.HandleActions(actions.Where(a => !left.Any(id => a.CommonActionId.CyrevioActionId == id)).ToList(), ev.GameState, ev.PlayerId);
+            candidates.BuildCanceled();
         }
 
         public void StartIngame()

@@ -61,7 +61,7 @@ namespace Program.Tests
             Assert.Single(WinRule.GetWinners(server.gameLogic.GameState));
             Assert.True(seat.Built > 3 && seat.Rolled > 3 && seat.Ended > 3);
             Assert.True((!seat.BuyOffered || seat.Bought > 0) && (!seat.KnightOffered || seat.Knights > 0));
-            Assert.True(Common.Unity.Utilities.GameComponentSingleton<CyrevioCandidateControllerComponent>.Instance == null || seat.Harbour > 0);
+            Assert.True(seat.Harbour > 0);
 
             // the result screen of the local player's victory or defeat, and its button opens the statistics of the game
             bool won = WinRule.GetWinners(server.gameLogic.GameState).Contains(0);
@@ -567,24 +567,11 @@ namespace Program.Tests
             }
             var bank = actions.FirstOrDefault(a => Id(a).EndsWith("Trade_Bank"));
             var types = new[] { BaseResourceType.Brick, BaseResourceType.Lumber, BaseResourceType.Wool, BaseResourceType.Grain, BaseResourceType.Ore };
-            // (the trade button needs the board's candidate controller, which the start's scene does not hold yet: without it the
-            // trade is played as the board plays it)
-            if (bank != null && Common.Unity.Utilities.GameComponentSingleton<CyrevioCandidateControllerComponent>.Instance == null && tradedInTurn != ev.CyrevioGameState.Match.TurnNumber
-                && types.Any(t => mine.GetAmount(t) > bank.CyrevioGameActionState.AsTradeInit.Ratio.GetAmount(t)))
-            {
-                var ratio = bank.CyrevioGameActionState.AsTradeInit.Ratio;
-                var give = types.First(t => mine.GetAmount(t) > ratio.GetAmount(t));
-                bank.CyrevioGameActionState.AsTradeFinish.Offer.Give.AddAmount(give, ratio.GetAmount(give));
-                bank.CyrevioGameActionState.AsTradeFinish.Offer.Want.AddAmount(types.OrderBy(t => mine.GetAmount(t)).First(), 1);
-                tradedInTurn = ev.CyrevioGameState.Match.TurnNumber;
-                ui.PlayAction(bank);
-                return;
-            }
-            if (bank != null && tradedInTurn != ev.CyrevioGameState.Match.TurnNumber && types.Any(t => mine.GetAmount(t) > bank.CyrevioGameActionState.AsTradeInit.Ratio.GetAmount(t)))
+            if (bank != null && tradedInTurn != ev.CyrevioGameState.Match.TurnNumber && types.Any(t => mine.GetAmount(t) >= bank.CyrevioGameActionState.AsTradeInit.Ratio.GetAmount(t)))
             {
                 // the trade board's cards: a harbour's resource first, then the bank's four
                 var ratio = bank.CyrevioGameActionState.AsTradeInit.Ratio;
-                var give = types.Where(t => mine.GetAmount(t) > ratio.GetAmount(t)).OrderBy(t => ratio.GetAmount(t) < 4 == Harbour > 0).First();
+                var give = types.Where(t => mine.GetAmount(t) >= ratio.GetAmount(t)).OrderBy(t => ratio.GetAmount(t) < 4 == Harbour > 0).First();
                 trade = new[] { give, types.OrderBy(t => mine.GetAmount(t)).First() };
                 tradeStep = 0;
                 tradedInTurn = ev.CyrevioGameState.Match.TurnNumber;
