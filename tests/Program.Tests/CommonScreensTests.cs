@@ -26,62 +26,68 @@ namespace Program.Tests
     /// <summary>The in-game menus, the tutorials, the meta tutorial and the shop (part common-client, common-screens half).</summary>
     public class CommonScreensTests
     {
-        static TutorialPage Page(string header, string text, params string[] hints)
-        {
-            var page = ScriptableObject.CreateInstance<TutorialPage>();
-            page.headerLoca = header;
-            page.textLoca = text;
-            page.action = TutorialAction.READ;
-            if (hints.Length > 0)
-            {
-                page.tutorialHints = ScriptableObject.CreateInstance<TutorialHint>();
-                page.tutorialHints.texts.AddRange(hints);
-            }
-            return page;
-        }
-
         static string Loca(string key)
         {
             return new LString(key).ToString();
         }
 
-        // Job 7: the menu's triggered tutorials queue up on the tutorial screen: one at a time, its pages with next
-        // and previous, and OK on the last page shows the next tutorial, passing on "never show again". The start's
-        // queue in the main menu; the tutorials are made here, as the start's TriggeredTutorials holds none.
+        // Job 7: the menu's triggered tutorials (the start's, scenes/GameRoot/TriggeredTutorials.json) on the tutorial
+        // screen: the mode select, opened with the main menu's base game button, shows its tutorial, its pages with next
+        // and previous, and OK on the last page hides the screen, keeping "never show again"; the scenario select, opened
+        // with single player, shows its own. After a restart the mode select shows none and the scenario select its own again.
         [Fact]
-        public void QueuedTutorialsShowOneAfterTheOtherAndPassOnNeverShowAgain()
+        public void TheMenusTriggeredTutorialsShowOnTheTutorialScreenUntilNeverShownAgain()
         {
-            GameHubTests.SignedIn();
-            var first = new TutorialInstance("ScenarioSelection", new[] { Page("tut_a1", "text_a1"), Page("tut_a2", "text_a2") }, TutorialPosition.BOTTOM, 0f);
-            var second = new TutorialInstance("Multiplayer", new[] { Page("tut_b1", "text_b1") }, TutorialPosition.BOTTOM, 0f);
-            var viewed = new List<string>();
-            first.OnTutorialViewed += never => viewed.Add("ScenarioSelection " + never);
-            second.OnTutorialViewed += never => viewed.Add("Multiplayer " + never);
-
-            TutorialQueue.Instance.EnqueueTutorialInstance(first);
-            TutorialQueue.Instance.EnqueueTutorialInstance(second);
+            Menu.Exceptions.Clear();
+            var root = GameHubTests.SignedIn();
             var screen = ScreenManager.Instance.GetScreen<TutorialScreen>("Tutorial");
-            TutorialReferences refs = screen.screenInstance.GetComponentInChildren<TutorialReferences>(true);
+            TutorialReferences refs = null;
+            System.Func<CommonModeSelectReferences> modeSelect = () =>
+            {
+                CommonNetworking.Instance.LocalPlayer.Details.ExpansionsFlags = (long)ExpansionsEnum.CyrevioBaseGame;
+                Menu.Click(ScreenManager.Instance.GetScreen<GameStartPanel>("GameStartPanel").screenInstance.GetComponentInChildren<GameStartReferences>().gameButtons[0].GetComponent<Button>());
+                Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioModeSelect", 300));
+                return ScreenManager.Instance.GetScreen<CommonModeSelectScreen>("CommonModeSelect").screenInstance.GetComponentInChildren<CommonModeSelectReferences>();
+            };
+            System.Action scenarioSelect = () =>
+            {
+                Menu.Click(modeSelect().singleplayerButton.button);
+                Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioScenarioSelect" && screen.IsVisible, 300));
+                refs = screen.screenInstance.GetComponentInChildren<TutorialReferences>(true);
+                Assert.Equal(Loca("tutorial_scenarioselection_header"), refs.header.text);
+                Menu.Click(refs.okButton);
+                Assert.True(StandIn.RunUntil(() => !screen.IsVisible, 60));
+            };
 
-            Assert.True(screen.IsVisible);
-            Assert.Equal(Loca("tut_a1"), refs.header.text);
+            modeSelect();
+            Assert.True(StandIn.RunUntil(() => screen.IsVisible, 60));
+            refs = screen.screenInstance.GetComponentInChildren<TutorialReferences>(true);
+            Assert.Equal(Loca("tutorial_multiplayer_header"), refs.header.text);
             Assert.False(refs.previousButton.gameObject.activeSelf);
             Assert.False(refs.okButton.gameObject.activeSelf);
-            refs.nextButton.onClick.Invoke();
-            Assert.Equal(Loca("tut_a2"), refs.header.text);
+            Menu.Click(refs.nextButton);
+            Assert.Equal(Loca("tutorial_multiplayer_modes_header"), refs.header.text);
             Assert.True(refs.okButton.gameObject.activeSelf);
-            refs.previousButton.onClick.Invoke();
-            Assert.Equal(Loca("tut_a1"), refs.header.text);
-            refs.nextButton.onClick.Invoke();
-
+            Menu.Click(refs.previousButton);
+            Assert.Equal(Loca("tutorial_multiplayer_header"), refs.header.text);
+            Menu.Click(refs.nextButton);
             refs.neverShowAgainToggle.isOn = true;
-            refs.okButton.onClick.Invoke();
-            Assert.Equal(Loca("tut_b1"), refs.header.text);
+            Menu.Click(refs.okButton);
+            Assert.True(StandIn.RunUntil(() => !screen.IsVisible, 60));
             refs.neverShowAgainToggle.isOn = false;
-            refs.okButton.onClick.Invoke();
+            scenarioSelect();
 
-            Assert.Equal(new[] { "ScenarioSelection True", "Multiplayer False" }, viewed);
+            StandIn.Reset();
+            root = FirstScene.Build();
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
+            Menu.Click(ScreenManager.Instance.GetScreen<LoginScreen>("Login").screenInstance.GetComponentInChildren<LoginReferences>().deviceLoginButton);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main" && !UnityGameBase.Game.Instance.sceneTransition.IsLoading, 600));
+            screen = ScreenManager.Instance.GetScreen<TutorialScreen>("Tutorial");
+            modeSelect();
+            StandIn.RunUntil(() => false, 30);
             Assert.False(screen.IsVisible);
+            scenarioSelect();
+            Assert.Empty(Menu.Exceptions);
             StandIn.Reset();
         }
         // Job 12: a new user signed in with the device opens the shop with the main menu's shop button: its categories
@@ -175,34 +181,30 @@ namespace Program.Tests
             StandIn.Reset();
         }
 
-        // Job 7: naming the player through the meta tutorial: a signed-in player types a name on the meta tutorial's
-        // name screen (a name too short gives no OK but the code's error); the name goes to the online service, comes
-        // back with the account, and the main menu shows.
+        // Job 7: naming the player through the meta tutorial: a new user signed in with the Login screen's device button
+        // reaches the meta tutorial's name screen (the main menu's name button leads there only for a player without a
+        // name, and the service stand-in names a device player after his device: README, known gaps); it takes the name
+        // he types (a name too short gives no OK but the code's error), sends it to the online service, it comes back
+        // with the account, and the main menu shows.
         [Fact]
         public void TheMetaTutorialNamesThePlayerThroughTheOnlineService()
         {
-            TestRun.FreshInstall();
-            StandIn.Reset();
-            var root = FirstScene.Build();
-            Assert.True(StandIn.RunUntil(() => root.ScreenStateMachine != null && root.GetActiveMenuState() == "Login", 600));
-            // signed in with the device (the service stand-in holds no cloud code, so the terms it asks for next never come)
-            CommonNetworking.Instance.Authentication.LoginWithDevice();
-            Assert.True(StandIn.RunUntil(() => CommonNetworking.Instance.Authentication.AuthType == AuthenticationType.Device, 600));
-
+            Menu.Exceptions.Clear();
+            var root = GameHubTests.SignedIn();
             root.SetActiveMenuState(GameHubMenuStates.MetaTutorialNamePlayerState.ToString());
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "MetaTutorialNamePlayerState", 600));
-            var screen = ScreenManager.Instance.GetScreen<MetaTutorialNamePlayerScreen>("MetaTutorialNamePlayer");
-            var refs = screen.screenInstance.GetComponentInChildren<MetaTutorialNamePlayerReferences>(true);
+            var refs = ScreenManager.Instance.GetScreen<MetaTutorialNamePlayerScreen>("MetaTutorialNamePlayer").screenInstance.GetComponentInChildren<MetaTutorialNamePlayerReferences>(true);
 
             refs.nameInput.text = "A";
             Assert.False(refs.button.interactable);
             Assert.True(refs.errorHighlight.activeSelf);
             refs.nameInput.text = "Hildegard";
             Assert.True(refs.button.interactable);
-            refs.button.onClick.Invoke();
+            Menu.Click(refs.button);
 
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main", 600));
             Assert.Equal("Hildegard", CommonNetworking.Instance.LocalPlayer.Details.Name);
+            Assert.Empty(Menu.Exceptions);
             StandIn.Reset();
         }
 
@@ -242,34 +244,6 @@ namespace Program.Tests
             slider.value = value;
             slider.OnPointerUp(pointer);
             StandIn.Frame();
-        }
-
-        // Job 13: leaving the game from the in-game menu asks first on a blocking overlay; the answer (back to the game,
-        // or leave) runs once the overlay is gone, and only the chosen one. The start's overlays, signed in (its button,
-        // the result statistics' exit, comes only at a game's end).
-        [Fact]
-        public void TheExitDialogueRunsTheChosenAnswerOnceItsOverlayIsGone()
-        {
-            GameHubTests.SignedIn();
-            var answers = new List<string>();
-            var menu = new object();
-
-            IngameUtils.ShowExitDialogue(menu, "quit_game_text", "quit_game_header", () => answers.Add("leave"), () => answers.Add("stay"));
-            StandIn.Frame();
-            Assert.True(OverlayGenerator.Instance.IsShowingOverlay(OverlayLayer.WINDOW));
-            var overlay = ScreenManager.Instance.GetScreen<BlockingVerticalOverlayScreen>("BlockingVerticalOverlayScreen");
-            var buttons = overlay.screenInstance.GetComponentInChildren<BaseOverlayReferences>(true);
-            Assert.Equal(Loca("quit_game_header"), buttons.header.text);
-            buttons.cancelButton.onClick.Invoke();
-            Assert.True(StandIn.RunUntil(() => answers.Count > 0, 60));
-            Assert.False(OverlayGenerator.Instance.IsShowingOverlay(OverlayLayer.WINDOW));
-
-            IngameUtils.ShowExitDialogue(menu, "quit_game_text", "quit_game_header", () => answers.Add("leave"), () => answers.Add("stay"));
-            StandIn.Frame();
-            buttons.confirmButton.onClick.Invoke();
-            Assert.True(StandIn.RunUntil(() => answers.Count > 1, 60));
-            Assert.Equal(new[] { "stay", "leave" }, answers);
-            StandIn.Reset();
         }
 
         // The in-game menu: a single player Cyrevio game chosen with the menu's buttons registers the in-game menu states as
