@@ -72,14 +72,14 @@ namespace Player
             new[] { typeof(Cyrevio.Unity.UI.Cards.CardPanelController) }, new[] { typeof(Cyrevio.Unity.UI.CyrevioDicesComponent) },
             new[] { typeof(Common.Unity.ResourceToCardSpriteMapping) }, new[] { typeof(Cyrevio.Unity.UI.PlayerView.CyrevioPlayerFrameControlComponent) },
         };
-        public static readonly Type[] RivalsIngameScripts =
+        static readonly Type[] RivalsIngameScripts =
         {
             typeof(Common.GameLogic.Unity.UnityPlayerController), typeof(Rivals.Unity.Components.RivalsServerComponent),
             typeof(CardDefinitionsResourceComponent), typeof(Rivals.GameLogic.Model.RivalsHandleActionManager), typeof(Rivals.Unity.AI.RivalsAIManager),
             typeof(Common.IngameMenu.ViewControllers.IngameTutorialController), typeof(Rivals.Unity.Components.RivalsGameComponent),
         };
         // the Rivals table's and HUD's parts, each on its own object (the stack menus destroy the children of theirs when the game starts)
-        public static readonly Type[] RivalsIngameParts =
+        static readonly Type[] RivalsIngameParts =
         {
             typeof(Rivals.DragInput.RivalsDragInputManager), typeof(Rivals.Unity.Components.RivalsDrawStackMenuComponent), typeof(Rivals.Unity.RivalsBuildMenu),
             typeof(Rivals.Unity.Components.RivalsProceduralCardStacks), typeof(Rivals.GameLogic.Model.RivalsPrincipalitysComponent),

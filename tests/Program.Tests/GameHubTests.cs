@@ -16,8 +16,8 @@ namespace Program.Tests
     public class GameHubTests
     {
         // Job 2: a player signed in with the device opens the player menu with the avatar button and taps Mail: WannaLogin
-        // asks, and its Yes opens the Login state, which stays; it takes the e-mail and password typed on its screen,
-        // signs in through the online layer and the service stand-in, and goes on to the main menu.
+        // asks, and its Yes opens the Login state, which stays; an e-mail without its password is refused with the code's
+        // own error; it takes the e-mail and password typed on its screen, signs in through the online layer and the service stand-in, and goes on to the main menu.
         [Fact]
         public void TheLoginStateSignsInAndGoesOnToTheMainMenu()
         {
@@ -31,6 +31,13 @@ namespace Program.Tests
 
             var refs = Refs<LoginScreen, LoginReferences>("Login");
             refs.emailInput.text = "ann@example.org";
+            // without the password the service refuses: the screen shows the code's own error and the state stays
+            refs.passwordInput.text = "";
+            refs.loginButton.onClick.Invoke();
+            Assert.True(StandIn.RunUntil(() => refs.hintText.text.Length > 0, 60));
+            Assert.Equal(new Error(ErrorCode.AccountDoesntExistOrWrongPassword).Description, refs.hintText.text);
+            Assert.True(refs.hintPasswordHighlight.activeSelf);
+            Assert.Equal("Login", root.GetActiveMenuState());
             refs.passwordInput.text = "secret1";
             refs.loginButton.onClick.Invoke();
 

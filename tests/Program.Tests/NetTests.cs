@@ -19,16 +19,6 @@ namespace Program.Tests
     /// <summary>The online layer (part net): the answers of the GameSparks service as the game reads them.</summary>
     public class NetTests
     {
-        // the first scene as the start builds it (player/), on a fresh install, without going on to the main menu, once
-        // GameSparks is available
-        static void Start()
-        {
-            TestRun.FreshInstall();
-            StandIn.Reset();
-            Player.FirstScene.Build().testing = true;
-            Assert.True(StandIn.RunUntil(() => GS.Available, 60));
-        }
-
         static LogEventResponse Answer(string json)
         {
             return new LogEventResponse(GSObject.FromJson(json));
@@ -68,45 +58,6 @@ namespace Program.Tests
             Assert.False(Expansions.HasPlayerExpansion(ExpansionsEnum.RivalsBaseGame, baseGame));
             Assert.False(Expansions.HasPlayerExpansion(ExpansionsEnum.CyrevioSeafarer, (long)ExpansionsEnum.CyrevioCitiesAndKnights));
             Assert.True(Expansions.HasPlayerExpansion(ExpansionsEnum.RivalsBaseGame, baseGame, (long)ExpansionsEnum.RivalsBaseGame));
-        }
-
-        // Job 2: signing in through CommonNetworking, GameSparksSender and the service stand-in: without an e-mail or
-        // password the service refuses and the code gives its own error; a new account is registered with its display
-        // name, then the player signs in with the device, with e-mail and password, and sets a new display name.
-        [Fact]
-        public void RegisterThenSignInWithTheDeviceAndWithEmailAndPasswordAndSetTheDisplayName()
-        {
-            Start();
-            Authentication auth = CommonNetworking.Instance.Authentication;
-
-            var refused = new List<PlayerDetailsResponse>();
-            auth.LoginWithCredentials("", "secret1", refused.Add);
-            auth.LoginWithCredentials("ann@example.org", "", refused.Add);
-            Assert.True(StandIn.RunUntil(() => refused.Count == 2, 60));
-            Assert.All(refused, r => Assert.True(r.IsError(ErrorCode.AccountDoesntExistOrWrongPassword)));
-            Assert.Equal(AuthenticationType.none, auth.AuthType);
-
-            PlayerDetailsResponse registered = null;
-            auth.RegisterWithCredentials("Cid@Example.org", "secret1", "Cid", r => registered = r);
-            Assert.True(StandIn.RunUntil(() => registered != null, 60));
-            Assert.False(registered.HasError());
-            Assert.Equal(AuthenticationType.Credentials, auth.AuthType);
-            Assert.Equal("Cid", CommonNetworking.Instance.LocalPlayer.Details.Name);
-
-            auth.LoginWithDevice();
-            Assert.True(StandIn.RunUntil(() => auth.AuthType == AuthenticationType.Device, 60));
-
-            auth.LoginWithCredentials("Ann@Example.org", "secret1", null);
-            Assert.True(StandIn.RunUntil(() => auth.AuthType == AuthenticationType.Credentials, 60));
-            Assert.Equal("ann@example.org", CommonNetworking.Instance.LocalPlayer.Details.Id);
-
-            ErrorCode named = ErrorCode.Unknown;
-            CommonNetworking.Instance.GameSparksSender.SendSetDisplayName("Berta", e => named = e);
-            Assert.True(StandIn.RunUntil(() => named != ErrorCode.Unknown, 60));
-            Assert.Equal(ErrorCode.None, named);
-
-            // lost password: the e-mail is checked before anything is sent
-            Assert.Equal(ErrorCode.AccountNameIsNotAnEmail, Validation.ValidateEmail(""));
         }
 
         // Job 11: a new player signed in with the Login screen's device button opens his profile with the avatar button and

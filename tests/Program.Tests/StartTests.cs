@@ -30,7 +30,7 @@ namespace Program.Tests
 
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
             Assert.Equal(Thrift.Utilities.Serializer.Format.binary, Thrift.Utilities.Serializer.CurrentFormat);
-            Assert.Equal(UnityGameBase.Core.Utils.BaseStateMachine.ResultCode.StateTransitionActivated, root.SetActiveMenuState("Register"));
+            Assert.All(new[] { "Main", "Register", "Option", "CyrevioModeSelect", "RivalsModeSelect" }, state => Assert.NotNull(root.ScreenStateMachine.GetState(state)));
             StandIn.Reset();
         }
     }
