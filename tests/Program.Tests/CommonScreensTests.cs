@@ -49,17 +49,18 @@ namespace Program.Tests
                 Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioModeSelect", 300));
                 return ScreenManager.Instance.GetScreen<CommonModeSelectScreen>("CommonModeSelect").screenInstance.GetComponentInChildren<CommonModeSelectReferences>();
             };
-            System.Action scenarioSelect = () =>
+            System.Action<CommonModeSelectReferences> scenarioSelect = mode =>
             {
-                Menu.Click(modeSelect().singleplayerButton.button);
+                Menu.Click(mode.singleplayerButton.button);
                 Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioScenarioSelect" && screen.IsVisible, 300));
                 refs = screen.screenInstance.GetComponentInChildren<TutorialReferences>(true);
                 Assert.Equal(Loca("tutorial_scenarioselection_header"), refs.header.text);
+                refs.neverShowAgainToggle.isOn = false;
                 Menu.Click(refs.okButton);
                 Assert.True(StandIn.RunUntil(() => !screen.IsVisible, 60));
             };
 
-            modeSelect();
+            var modes = modeSelect();
             Assert.True(StandIn.RunUntil(() => screen.IsVisible, 60));
             refs = screen.screenInstance.GetComponentInChildren<TutorialReferences>(true);
             Assert.Equal(Loca("tutorial_multiplayer_header"), refs.header.text);
@@ -74,8 +75,7 @@ namespace Program.Tests
             refs.neverShowAgainToggle.isOn = true;
             Menu.Click(refs.okButton);
             Assert.True(StandIn.RunUntil(() => !screen.IsVisible, 60));
-            refs.neverShowAgainToggle.isOn = false;
-            scenarioSelect();
+            scenarioSelect(modes);
 
             StandIn.Reset();
             root = FirstScene.Build();
@@ -83,13 +83,14 @@ namespace Program.Tests
             Menu.Click(ScreenManager.Instance.GetScreen<LoginScreen>("Login").screenInstance.GetComponentInChildren<LoginReferences>().deviceLoginButton);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main" && !UnityGameBase.Game.Instance.sceneTransition.IsLoading, 600));
             screen = ScreenManager.Instance.GetScreen<TutorialScreen>("Tutorial");
-            modeSelect();
+            modes = modeSelect();
             StandIn.RunUntil(() => false, 30);
             Assert.False(screen.IsVisible);
-            scenarioSelect();
+            scenarioSelect(modes);
             Assert.Empty(Menu.Exceptions);
             StandIn.Reset();
         }
+
         // Job 12: a new user signed in with the device opens the shop with the main menu's shop button: its categories
         // and the coins come from the service (a product's tooltip, see below); a product chosen shows its info, and buying it asks him to log in
         // (WannaLogin). Signed in with his account, coins bought come back unpaid from the billing stand-in, and a
