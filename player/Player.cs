@@ -79,14 +79,14 @@ namespace Player
             new[] { typeof(Camera), typeof(Common.Unity.CameraController) },
             new[] { typeof(Cyrevio.GamePieceManagement.GamePiecePrefabFactory), typeof(Cyrevio.GamePieceManagement.GamePieceManager) },
         };
-        public static readonly Type[] RivalsIngameScripts =
+        static readonly Type[] RivalsIngameScripts =
         {
             typeof(Common.GameLogic.Unity.UnityPlayerController), typeof(Rivals.Unity.Components.RivalsServerComponent),
             typeof(CardDefinitionsResourceComponent), typeof(Rivals.GameLogic.Model.RivalsHandleActionManager), typeof(Rivals.Unity.AI.RivalsAIManager),
             typeof(Common.IngameMenu.ViewControllers.IngameTutorialController), typeof(Rivals.Unity.Components.RivalsGameComponent),
         };
         // the Rivals table's and HUD's parts, each on its own object (the stack menus destroy the children of theirs when the game starts)
-        public static readonly Type[] RivalsIngameParts =
+        static readonly Type[] RivalsIngameParts =
         {
             typeof(Rivals.DragInput.RivalsDragInputManager), typeof(Rivals.Unity.Components.RivalsDrawStackMenuComponent), typeof(Rivals.Unity.RivalsBuildMenu),
             typeof(Rivals.Unity.Components.RivalsProceduralCardStacks), typeof(Rivals.GameLogic.Model.RivalsPrincipalitysComponent),
