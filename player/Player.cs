@@ -81,14 +81,14 @@ namespace Player
             new[] { typeof(Camera), typeof(Common.Unity.CameraController) },
             new[] { typeof(Cyrevio.GamePieceManagement.GamePiecePrefabFactory), typeof(Cyrevio.GamePieceManagement.GamePieceManager) },
         };
-        public static readonly Type[] RivalsIngameScripts =
+        static readonly Type[] RivalsIngameScripts =
         {
             typeof(Common.GameLogic.Unity.UnityPlayerController), typeof(Rivals.Unity.Components.RivalsServerComponent),
             typeof(CardDefinitionsResourceComponent), typeof(Rivals.GameLogic.Model.RivalsHandleActionManager), typeof(Rivals.Unity.AI.RivalsAIManager),
             typeof(Common.IngameMenu.ViewControllers.IngameTutorialController), typeof(Rivals.Unity.Components.RivalsGameComponent),
         };
         // the Rivals table's and HUD's parts, each on its own object (the stack menus destroy the children of theirs when the game starts)
-        public static readonly Type[] RivalsIngameParts =
+        static readonly Type[] RivalsIngameParts =
         {
             typeof(Rivals.DragInput.RivalsDragInputManager), typeof(Rivals.Unity.Components.RivalsDrawStackMenuComponent), typeof(Rivals.Unity.RivalsBuildMenu),
             typeof(Rivals.Unity.Components.RivalsProceduralCardStacks), typeof(Rivals.GameLogic.Model.RivalsPrincipalitysComponent),
@@ -253,9 +253,8 @@ namespace Player
                         Fill(at.AddComponent(typeof(GameRoot).Assembly.GetType(part.GetProperty("m_Script").GetString()) ?? typeof(GameObject).Assembly.GetType(part.GetProperty("m_Script").GetString())), part, owner);
                 if (field.Name == "m_Children")
                     foreach (var child in field.Value.EnumerateArray()) Fill(StandIn.BlankPart(at, typeof(GameObject)), child, owner);
+                if (field.Name.StartsWith("m_") && Field(target, field.Name) == null || field.Name == "instanceID") continue;
                 var info = Field(target, field.Name);
-                // (an engine part's own serialized m_ fields, such as a collider's box, are filled too)
-                if (field.Name.StartsWith("m_") && info == null || field.Name == "instanceID") continue;
                 var blank = info.GetValue(target) is Component c ? c.gameObject : info.GetValue(target) as GameObject;
                 var value = Read(field.Value, info.FieldType, owner);
                 // the blank part the stand-in gave the field, on a child of its own, is in no scene file: it goes (also for none, null)

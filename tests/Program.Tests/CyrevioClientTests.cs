@@ -404,7 +404,7 @@ namespace Program.Tests
     /// pirate (and the progress cards' places) by tapping a candidate the candidate controller shows on the board (through the engine's ray and the touch
     /// input) and clicking the confirm-build button; a piece he can pay for at the first place the build offers, or a knight to activate, with the
     /// quick build menu's entry for it, the HUD's turn button clicked (roll the dice, end the turn), a bank trade on the trade board
-    /// once a turn when he holds more of a resource than the ratio, a city improvement tapped in his build menu (the engine's ray) and
+    /// once a turn when he holds a resource's ratio, a city improvement tapped in his build menu (the engine's ray) and
     /// confirmed on its overlay, the progress card type chosen on its screen, a player's button on the select-player screen. What
     /// else the game asks of him is played as TurnTimer plays it when the time runs out (without offers of his own).
     /// </summary>
@@ -623,11 +623,11 @@ namespace Program.Tests
             }
             var bank = actions.FirstOrDefault(a => Id(a).EndsWith("Trade_Bank"));
             var types = new[] { BaseResourceType.Brick, BaseResourceType.Lumber, BaseResourceType.Wool, BaseResourceType.Grain, BaseResourceType.Ore };
-            if (bank != null && tradedInTurn != ev.CyrevioGameState.Match.TurnNumber && types.Any(t => mine.GetAmount(t) > bank.CyrevioGameActionState.AsTradeInit.Ratio.GetAmount(t)))
+            if (bank != null && tradedInTurn != ev.CyrevioGameState.Match.TurnNumber && types.Any(t => mine.GetAmount(t) >= bank.CyrevioGameActionState.AsTradeInit.Ratio.GetAmount(t)))
             {
                 // the trade board's cards: a harbour's resource first, then the bank's four
                 var ratio = bank.CyrevioGameActionState.AsTradeInit.Ratio;
-                var give = types.Where(t => mine.GetAmount(t) > ratio.GetAmount(t)).OrderBy(t => ratio.GetAmount(t) < 4 == Harbour > 0).First();
+                var give = types.Where(t => mine.GetAmount(t) >= ratio.GetAmount(t)).OrderBy(t => ratio.GetAmount(t) < 4 == Harbour > 0).First();
                 trade = new[] { give, types.OrderBy(t => mine.GetAmount(t)).First() };
                 tradeStep = 0;
                 tradedInTurn = ev.CyrevioGameState.Match.TurnNumber;
