@@ -548,6 +548,12 @@ namespace Program.Tests
                 board.UiReferences.BankToggle.OnPointerClick(click);
             else if (trade != null && board.CurrentState == TradeboardStateEnum.BankTrade && tradeStep < 2)
                 board.transform.Find((tradeStep == 0 ? "handcardSlots" : "opponentSlots") + (int)trade[tradeStep++]).GetComponent<CardTouchHandler>().OnPointerClick(click);
+            // a monopoly's resource type: the first card of the board's upper line it offers, then OK
+            else if (board.CurrentState == TradeboardStateEnum.SelectResourceType && !board.UiReferences.OkButton.interactable)
+                Enumerable.Range(0, 8).Select(i => board.transform.Find("opponentSlots" + i)).First(slot => !slot.GetComponentInChildren<CyrevioGameCardComponent>().Greyedout)
+                    .GetComponent<CardTouchHandler>().OnPointerClick(click);
+            else if (board.CurrentState == TradeboardStateEnum.SelectResourceType)
+                Menu.Click(board.UiReferences.OkButton);
             else if (trade != null && board.CurrentState == TradeboardStateEnum.BankTrade && board.UiReferences.OkButton.interactable)
             {
                 trade = null;
@@ -576,10 +582,10 @@ namespace Program.Tests
                     .Where(p => BoardQuery.GetHarborAtPosition(ev.CyrevioGameState, p.AsCornerPos) != null).ToList();
                 return;
             }
-            // (the progress card's type chosen on its screen, the Merchant Fleet's resource on its overlay)
+            // (the progress card's type chosen on its screen, the Merchant Fleet's resource on its overlay, a monopoly's on the trade board)
             choose = actions.FirstOrDefault(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Cak_BarbariansChooseProgressCard) ?? choose;
             ChooseOffered |= choose != null;
-            if (choose != null || actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Cak_PlayProgressCard_MerchantFleet))
+            if (choose != null || actions.Any(a => new[] { "Cak_PlayProgressCard_MerchantFleet", "Cak_PlayProgressCard_ResourceMonopoly", "Cak_PlayProgressCard_TradeMonopoly" }.Contains(Id(a))))
                 return;
             // a piece built or a knight activated with the quick build menu
             var build = actions.FirstOrDefault(a => (Id(a).Contains("Build") || Id(a) == "Cak_ActivateKnight") && Places(a)?.Count > 0
