@@ -12,6 +12,7 @@ using Common.Net;
 using Common.Unity;
 using Cyrevio.GameLogic.Controllers;
 using Cyrevio.GameLogic.Model;
+using Cyrevio.GameLogic.Queries;
 using Cyrevio.Unity.Components;
 using Thrift.Utilities;
 using UnityEngine;
@@ -32,10 +33,16 @@ namespace Program.Tests
         public void AGameQuitFromTheOptionsIsContinuedInTheMenuInItsSavedStateAndPlaysOn()
         {
             GameRoot root = Menu.SignedIn(ExpansionsEnum.CyrevioSeafarer);
-            string scenario = Menu.StartSingleplayer(root, "Seafarer").ScenarioName;
-            var seat = new HumanSeat(UnityPlayerController.Instance, root);
-            Assert.True(StandIn.RunUntil(() => seat.ClickTurnButton() && CyrevioGameComponent.Instance.CyrevioServer.gameLogic.GameState.CyrevioGameState.Match.TurnNumber >= 3, 20000));
-            UnityPlayerController.Instance.RemoveSubscriptions(seat);
+            // the options' turn timer on, at its shortest (40 s): the human leaves his first turns to it, which plays them when it runs out
+            string scenario = Menu.StartSingleplayer(root, "Seafarer", () =>
+            {
+                var timer = ScreenManager.Instance.GetScreen<GameHub.Screens.CommonSingleplayerOptionsScreen>("CommonSingleplayerOptions").screenInstance.GetComponentInChildren<GameHub.Screens.CommonSingleplayerOptionsReferences>();
+                timer.turnTimerToggle.isOn = true;
+                timer.turnTimerSlider.value = 0;
+            }).ScenarioName;
+            Assert.True(StandIn.RunUntil(() => CyrevioGameComponent.Instance.CyrevioServer.gameLogic.GameState.CyrevioGameState.Match.TurnNumber >= 3, 30000));
+            Assert.Equal(40, CyrevioGameComponent.Instance.CyrevioServer.gameLogic.GameState.CyrevioGameState.StaticState.RoundTime);
+            Assert.Equal(2, BoardQuery.GetAllBuildings(CyrevioGameComponent.Instance.CyrevioServer.gameLogic.GameState.CyrevioGameState).Count(b => b.Piece.OwnedByPlayer == 0));
 
             // the in-game options' button; the almanac's toggle and a category of its contents: its entries' text
             var button = UnityEngine.Object.FindObjectOfType<Common.IngameMenu.IngameOptions.IngameOptionsButton>();
@@ -77,12 +84,17 @@ namespace Program.Tests
             // available actions' ids and hints and the play time, goes on from there)
             Assert.Equal(Serializer.SaveAsText(saved.CyrevioGameState), Serializer.SaveAsText(resumed.GameState.CyrevioGameState));
             Assert.Equal(saved.ContextState.CurrentContextId, resumed.GameState.ContextState.CurrentContextId);
+            StandIn.Frame();
+            HumanSeat.PiecesStandInGamePieceManager(resumed.GameState.CyrevioGameState.Board);
 
-            // and plays on from there to a winner; once won, the game leaves the save index
-            seat = new HumanSeat(UnityPlayerController.Instance, root);
+            // and plays on from there to a winner, the human tapping his pieces on the board and trading with the trade button; once
+            // won, the game leaves the save index
+            var seat = new HumanSeat(UnityPlayerController.Instance, root);
             Assert.True(StandIn.RunUntil(() => seat.ClickTurnButton() && resumed.GameFinished, 60000));
             UnityPlayerController.Instance.RemoveSubscriptions(seat);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState().StartsWith("WinGame"), 600), root.GetActiveMenuState());
+            HumanSeat.PiecesStandInGamePieceManager(resumed.GameState.CyrevioGameState.Board);
+            Assert.True(seat.Built > 3 && seat.Traded > 0);
             index = null;
             CommonGameStateSerializer.LoadSaveGameIndex(i => index = i);
             Assert.True(StandIn.RunUntil(() => index != null, 100));

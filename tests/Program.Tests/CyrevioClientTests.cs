@@ -67,6 +67,7 @@ namespace Program.Tests
             bool won = WinRule.GetWinners(server.gameLogic.GameState).Contains(0);
             var result = ScreenManager.Instance.GetScreen<Common.IngameMenu.Screens.ResultScreenBase>(won ? "WinGameVictory" : "WinGameDefeat");
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == result.name && result.IsVisible, 600), root.GetActiveMenuState());
+            HumanSeat.PiecesStandInGamePieceManager(server.gameLogic.GameState.CyrevioGameState.Board);
             Assert.Empty(Menu.Exceptions);
             Menu.Click(result.Refs.statisticButton);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "ResultStatistics", 600), root.GetActiveMenuState());
@@ -443,6 +444,15 @@ namespace Program.Tests
         }
 
         static string Id(CommonGameActionState a) => a.CommonActionId.CyrevioActionId.ToString();
+
+        // each player's piece on the board stands in GamePieceManager where the game state has it, and no other
+        public static void PiecesStandInGamePieceManager(BoardState board)
+        {
+            var pieces = new[] { board.GamePiecesBuildings, board.GamePiecesPath, board.GamePiecesUnits, board.GamePiecesWall }.SelectMany(d => d.Values).ToList();
+            Assert.All(pieces, p => Assert.NotNull(GamePieceManager.Instance.GetGamePiece(p.Position, p.Piece.Type)));
+            Assert.Equal(pieces.Count, GamePieceManager.Instance.GetGamePieces(GamePieceType.Settlement, GamePieceType.City, GamePieceType.Metropol, GamePieceType.Road, GamePieceType.Ship,
+                GamePieceType.Wall, GamePieceType.Knight_Weak, GamePieceType.Knight_Strong, GamePieceType.Knight_Mighty).Count(g => g.BoardPosition.CurrentArea == BoardArea.HEX_GRID));
+        }
 
         /// <summary>Each frame: a candidate the candidate controller shows tapped where the camera shows it and the confirm-build
         /// button clicked once the tap selected it; the turn button clicked once it offers what the player wants (the dice,
