@@ -402,8 +402,9 @@ namespace Program.Tests
     /// The human seat of a game from the menu, played as its UI plays it: his start pieces, free roads, the robber and the
     /// pirate by tapping a candidate the candidate controller shows on the board (through the engine's ray and the touch
     /// input) and clicking the confirm-build button; a piece he can pay for at the first place the build offers, with the
-    /// quick build menu's entry for it (the menu opens on a tap on the board once the build menu is in the scene), the HUD's turn button clicked (roll the dice, end the turn), a bank trade as the trade board plays it
-    /// once a turn when he holds more of a resource than the ratio, a player's button on the select-player screen. What
+    /// quick build: the board tapped at its trigger and the button of the menu's entry (the trigger's menu needs the board's build
+    /// menu; without it the entry's handler), the HUD's turn button clicked (roll the dice, end the turn), a bank trade on the
+    /// trade board once a turn when he holds the ratio of a resource, a player's button on the select-player screen. What
     /// else the game asks of him is played as TurnTimer plays it when the time runs out (without offers of his own).
     /// </summary>
     class HumanSeat
@@ -416,7 +417,7 @@ namespace Program.Tests
         GameCard playCard;
         CommonGameActionState quickBuild;
         List<HexGridPosition> harbours = new List<HexGridPosition>();
-        int tappedAt;
+        int tappedAt, quickTaps;
         BaseResourceType[] trade;
         int tradeStep;
         // the dice rolled and turns ended by the local player (with the turn button), the development cards bought (with
@@ -444,6 +445,7 @@ namespace Program.Tests
         }
 
         static string Id(CommonGameActionState a) => a.CommonActionId.CyrevioActionId.ToString();
+        static T Get<T>(object target, string field) => (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
 
         // each player's piece on the board stands in GamePieceManager where the game state has it, and no other
         public static void PiecesStandInGamePieceManager(BoardState board)
@@ -473,9 +475,10 @@ namespace Program.Tests
                 var target = shown.FirstOrDefault(c => harbours.Any(h => h.Equals(c.GetComponent<CyrevioCandidateComponent>().BoardPosition.HexPosition))) ?? shown[0];
                 StandIn.Tap(CameraController.Instance.controllerCamera.WorldToScreenPoint(target.transform.position));
             }
-            if (quickBuild != null)
+            if (quickBuild != null && Cyrevio.Unity.UI.BuildMenuGenerator.Instance == null)
             {
-                // the quick build menu's entry for the first place the build offers, clicked
+                // (the quick build's trigger reads the board's build menu, BuildMenuGenerator, which the start's scene does not hold
+                // yet: without it the quick build menu's entry handler is called)
                 var entry = CandidateFactory.Instance.GetCandidatesForPosition(quickBuild.CyrevioGameActionState.AsCandidates.ValidPositions[0])
                     .FirstOrDefault(c => c.canBuild && c.action.CommonActionId.Equals(quickBuild.CommonActionId));
                 quickBuild = null;
@@ -484,6 +487,27 @@ namespace Program.Tests
                 {
                     Built++;
                     QuickBuildMenu.Instance.OnClickOnCandidate(entry);
+                }
+            }
+            if (quickBuild != null && Time.frameCount > tappedAt + 2)
+            {
+                // the board tapped at the first place the build offers (its quick build trigger), then the button of the quick build
+                // menu's entry for the build
+                tappedAt = Time.frameCount;
+                var entry = !QuickBuildMenu.Instance.IsMenuActive ? null : QuickBuildContainer.Instance.GetComponentsInChildren<QuickBuildEntry>().FirstOrDefault(e =>
+                    Get<Candidate>(e, "candidate") is Candidate c && c.canBuild && c.action.CommonActionId.Equals(quickBuild.CommonActionId));
+                if (entry != null)
+                {
+                    quickBuild = null;
+                    Built++;
+                    Menu.Click(Get<Button>(entry, "entryButton"));
+                }
+                else if (quickTaps++ < 2)
+                    StandIn.Tap(CameraController.Instance.controllerCamera.WorldToScreenPoint(HexGridWorldSpace.GetWorldPosition(quickBuild.CyrevioGameActionState.AsCandidates.ValidPositions[0])));
+                else
+                {
+                    quickBuild = null;
+                    turnButton = true;
                 }
             }
             if (turnButton && PlayerTurnButton.Instance.IsButtonEnabled)
@@ -552,6 +576,7 @@ namespace Program.Tests
             if (build != null)
             {
                 quickBuild = build;
+                quickTaps = 0;
                 return;
             }
             if (actions.Any(a => Id(a).EndsWith("RollDice")))
