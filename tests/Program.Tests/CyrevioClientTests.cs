@@ -69,6 +69,7 @@ namespace Program.Tests
             bool won = WinRule.GetWinners(server.gameLogic.GameState).Contains(0);
             var result = ScreenManager.Instance.GetScreen<Common.IngameMenu.Screens.ResultScreenBase>(won ? "WinGameVictory" : "WinGameDefeat");
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == result.name && result.IsVisible, 600), root.GetActiveMenuState());
+            HumanSeat.PiecesStandInGamePieceManager(server.gameLogic.GameState.CyrevioGameState.Board);
             Assert.Empty(Menu.Exceptions);
             Menu.Click(result.Refs.statisticButton);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "ResultStatistics", 600), root.GetActiveMenuState());
@@ -403,8 +404,9 @@ namespace Program.Tests
     /// The human seat of a game from the menu, played as its UI plays it: his start pieces, free roads, the robber and the
     /// pirate (and the progress cards' places) by tapping a candidate the candidate controller shows on the board (through the engine's ray and the touch
     /// input) and clicking the confirm-build button; a piece he can pay for at the first place the build offers, or a knight to activate, with the
-    /// quick build menu's entry for it, the HUD's turn button clicked (roll the dice, end the turn), a bank trade on the trade board
-    /// once a turn when he holds a resource's ratio, a city improvement tapped in his build menu (the engine's ray) and
+    /// quick build: the board tapped at its trigger and the button of the menu's entry (the trigger's menu needs the board's build
+    /// menu; without it the entry's handler), the HUD's turn button clicked (roll the dice, end the turn), a bank trade on the
+    /// trade board once a turn when he holds the ratio of a resource, a city improvement tapped in his build menu (the engine's ray) and
     /// confirmed on its overlay, the progress card type chosen on its screen, a player's button on the select-player screen. What
     /// else the game asks of him is played as TurnTimer plays it when the time runs out (without offers of his own).
     /// </summary>
@@ -421,7 +423,7 @@ namespace Program.Tests
         GameCard playCard;
         CommonGameActionState quickBuild;
         List<HexGridPosition> harbours = new List<HexGridPosition>();
-        int tappedAt;
+        int tappedAt, quickTaps;
         BaseResourceType[] trade;
         int tradeStep;
         // the dice rolled and turns ended by the local player (with the turn button), the development cards bought (with
@@ -454,6 +456,16 @@ namespace Program.Tests
         static string Id(CommonGameActionState a) => a.CommonActionId.CyrevioActionId.ToString();
         // the places a build offers, or the knights an activation does
         static List<HexGridPosition> Places(CommonGameActionState a) => Id(a) == "Cak_ActivateKnight" ? a.CyrevioGameActionState.AsUsingKnight.PossibleKnights : a.CyrevioGameActionState.AsCandidates?.ValidPositions;
+        static T Get<T>(object target, string field) => (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+
+        // each player's piece on the board stands in GamePieceManager where the game state has it, and no other
+        public static void PiecesStandInGamePieceManager(BoardState board)
+        {
+            var pieces = new[] { board.GamePiecesBuildings, board.GamePiecesPath, board.GamePiecesUnits, board.GamePiecesWall }.SelectMany(d => d.Values).ToList();
+            Assert.All(pieces, p => Assert.NotNull(GamePieceManager.Instance.GetGamePiece(p.Position, p.Piece.Type)));
+            Assert.Equal(pieces.Count, GamePieceManager.Instance.GetGamePieces(GamePieceType.Settlement, GamePieceType.City, GamePieceType.Metropol, GamePieceType.Road, GamePieceType.Ship,
+                GamePieceType.Wall, GamePieceType.Knight_Weak, GamePieceType.Knight_Strong, GamePieceType.Knight_Mighty).Count(g => g.BoardPosition.CurrentArea == BoardArea.HEX_GRID));
+        }
 
         /// <summary>Each frame: a candidate the candidate controller shows tapped where the camera shows it and the confirm-build
         /// button clicked once the tap selected it; the turn button clicked once it offers what the player wants (the dice,
@@ -501,9 +513,10 @@ namespace Program.Tests
                 Menu.Click(refs.confirmButton);
             }
             fleetChosen &= fleet.IsVisible;
-            if (quickBuild != null)
+            if (quickBuild != null && Cyrevio.Unity.UI.BuildMenuGenerator.Instance == null)
             {
-                // the quick build menu's entry for the first place the build offers, clicked
+                // (the quick build's trigger reads the board's build menu, BuildMenuGenerator, which the start's scene does not hold
+                // yet: without it the quick build menu's entry handler is called)
                 var entry = CandidateFactory.Instance.GetCandidatesForPosition(Places(quickBuild)[0])
                     .FirstOrDefault(c => c.canBuild && c.action.CommonActionId.Equals(quickBuild.CommonActionId));
                 quickBuild = null;
@@ -512,6 +525,27 @@ namespace Program.Tests
                 {
                     Built++;
                     QuickBuildMenu.Instance.OnClickOnCandidate(entry);
+                }
+            }
+            if (quickBuild != null && Time.frameCount > tappedAt + 2)
+            {
+                // the board tapped at the first place the build offers (its quick build trigger), then the button of the quick build
+                // menu's entry for the build
+                tappedAt = Time.frameCount;
+                var entry = !QuickBuildMenu.Instance.IsMenuActive ? null : QuickBuildContainer.Instance.GetComponentsInChildren<QuickBuildEntry>().FirstOrDefault(e =>
+                    Get<Candidate>(e, "candidate") is Candidate c && c.canBuild && c.action.CommonActionId.Equals(quickBuild.CommonActionId));
+                if (entry != null)
+                {
+                    quickBuild = null;
+                    Built++;
+                    Menu.Click(Get<Button>(entry, "entryButton"));
+                }
+                else if (quickTaps++ < 2)
+                    StandIn.Tap(CameraController.Instance.controllerCamera.WorldToScreenPoint(HexGridWorldSpace.GetWorldPosition(Places(quickBuild)[0])));
+                else
+                {
+                    quickBuild = null;
+                    turnButton = true;
                 }
             }
             if (turnButton && PlayerTurnButton.Instance.IsButtonEnabled)
@@ -594,6 +628,7 @@ namespace Program.Tests
             {
                 ActivateOffered |= Id(build) == "Cak_ActivateKnight";
                 quickBuild = build;
+                quickTaps = 0;
                 return;
             }
             if (actions.Any(a => Id(a).EndsWith("RollDice")))
