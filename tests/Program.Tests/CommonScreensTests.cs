@@ -108,6 +108,7 @@ namespace Program.Tests
             System.Action open = () =>
             {
                 ScreenManager.Instance.GetScreen<MainMenuScreen>("MainMenu").screenInstance.GetComponentInChildren<MainMenuReferences>().shopButton.onClick.Invoke();
+                StandIn.Frame(); // the shop comes in over the frame (its products of a former visit go)
                 Assert.True(StandIn.RunUntil(() => shop.IsVisible && products().Length > 0, 120));
             };
 
@@ -254,10 +255,10 @@ namespace Program.Tests
             var answers = new List<string>();
             var menu = new object();
 
-            IngameUtils.ShowExitDialogue(menu, "quit_game_text", "quit_game_header", () => answers.Add("leave"), () => answers.Add("stay"));
-            StandIn.Frame();
-            Assert.True(OverlayGenerator.Instance.IsShowingOverlay(OverlayLayer.WINDOW));
             var overlay = ScreenManager.Instance.GetScreen<BlockingVerticalOverlayScreen>("BlockingVerticalOverlayScreen");
+            IngameUtils.ShowExitDialogue(menu, "quit_game_text", "quit_game_header", () => answers.Add("leave"), () => answers.Add("stay"));
+            Assert.True(StandIn.RunUntil(() => overlay.IsScreenActive, 60)); // its buttons answer once it is in
+            Assert.True(OverlayGenerator.Instance.IsShowingOverlay(OverlayLayer.WINDOW));
             var buttons = overlay.screenInstance.GetComponentInChildren<BaseOverlayReferences>(true);
             Assert.Equal(Loca("quit_game_header"), buttons.header.text);
             buttons.cancelButton.onClick.Invoke();
@@ -265,7 +266,7 @@ namespace Program.Tests
             Assert.False(OverlayGenerator.Instance.IsShowingOverlay(OverlayLayer.WINDOW));
 
             IngameUtils.ShowExitDialogue(menu, "quit_game_text", "quit_game_header", () => answers.Add("leave"), () => answers.Add("stay"));
-            StandIn.Frame();
+            Assert.True(StandIn.RunUntil(() => overlay.IsScreenActive, 60));
             buttons.confirmButton.onClick.Invoke();
             Assert.True(StandIn.RunUntil(() => answers.Count > 1, 60));
             Assert.Equal(new[] { "stay", "leave" }, answers);

@@ -17,7 +17,8 @@ namespace Program.Tests
     {
         // Job 2: a player signed in with the device opens the player menu with the avatar button and taps Mail: WannaLogin
         // asks, and its Yes opens the Login state, which stays; it takes the e-mail and password typed on its screen,
-        // signs in through the online layer and the service stand-in, and goes on to the main menu.
+        // signs in through the online layer and the service stand-in, and goes on to the main menu; at the next start he
+        // is signed in again and goes on to the main menu without typing.
         [Fact]
         public void TheLoginStateSignsInAndGoesOnToTheMainMenu()
         {
@@ -37,7 +38,15 @@ namespace Program.Tests
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main", 300));
             Assert.Equal(AuthenticationType.Credentials, CommonNetworking.Instance.Authentication.AuthType);
             Assert.Equal("ann@example.org", GameHub.States.LoginState.LastLoginEmail);
+
+            // at the next start on this install (the avatar items' catalogue kept) he is signed in again without typing
+            Assert.True(StandIn.RunUntil(() => CommonNetworking.Instance.LocalPlayer.AvatarContent.AreItemsLoaded, 300));
+            StandIn.Reset();
+            root = Player.FirstScene.Build();
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main" && CommonNetworking.Instance.Authentication.IsOnline, 600));
+            Assert.Equal("ann@example.org", CommonNetworking.Instance.LocalPlayer.Details.Id);
             Assert.Empty(exceptions);
+            StandIn.Reset();
         }
 
         // Job 10, a new account: registered from the Login screen (Register, then the code on RegisterStep2), the menu's
@@ -134,7 +143,7 @@ namespace Program.Tests
         {
             GameRoot root = Started();
             Click(Refs<LoginScreen, LoginReferences>("Login").lostPasswordButton);
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "LostPassword", 300));
+            Assert.True(StandIn.RunUntil(() => Shown(root, "LostPassword"), 300));
 
             var refs = ScreenManager.Instance.GetScreen<LostPasswordScreen>("LostPassword").screenInstance.GetComponentInChildren<LostPasswordReferences>();
             refs.inputEmail.text = "";
@@ -208,9 +217,19 @@ namespace Program.Tests
             TestRun.FreshInstall();
             StandIn.Reset();
             exceptions.Clear();
+            shown = null;
             GameRoot root = Player.FirstScene.Build();
+            root.ScreenStateMachineStateChangeFinishedEvent += state => shown = state.Name;
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
             return root;
+        }
+
+        // the state's screen shown: the change to the state finished (the screen's Show calls back once it is in), as the
+        // game's own WannaLoginState waits for it; its handlers are set by then
+        static string shown;
+        static bool Shown(GameRoot root, string state)
+        {
+            return root.GetActiveMenuState() == state && shown == state;
         }
 
         // signed in with the Login screen's device button, in the main menu once its loading is done
@@ -398,7 +417,7 @@ namespace Program.Tests
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioModeSelect", 300));
             var mode = Refs<CommonModeSelectScreen, CommonModeSelectReferences>("CommonModeSelect");
             Click(mode.custommatchButton.button);
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioCustomMatch", 300));
+            Assert.True(StandIn.RunUntil(() => Shown(root, "CyrevioCustomMatch"), 300));
             MultiplayerGameInformation match = CommonNetworking.Instance.MatchConnecting.GameInfo;
             Assert.Equal(MatchType.CUSTOM_MATCH, match.Match);
             Assert.Equal(new[] { ExpansionsEnum.CyrevioBaseGame }, match.SelectedExpansions);

@@ -1,6 +1,6 @@
 // Replacement for the UnityGameBase framework (stubs/UnityGameBase): XUI, the screens, their manager and the
 // widgets the screens are built of. Screens are components that the ScreenManager finds or creates by name;
-// showing one activates its UI and runs its transition.
+// showing one activates its UI and runs its transition; without one it is shown at the end of the frame.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -155,7 +155,14 @@ namespace UnityGameBase.Core.XUI
             if (transition != null)
                 transition.Show(onDone);
             else if (onDone != null)
-                onDone();
+                StartCoroutine(Shown(onDone));
+        }
+
+        // shown at the end of the frame, as the game's own transition shows a screen: its Show has set it up by then
+        static System.Collections.IEnumerator Shown(Action onDone)
+        {
+            yield return new WaitForEndOfFrame();
+            onDone();
         }
 
         public virtual void Hide(Action onDone = null)

@@ -70,10 +70,8 @@ namespace GameHub.Screens
 		#region Public Methods
 		public void EnableInput( bool enable )
 		{
-			// the state may call it from the screen's show callback, before Show has taken its references
-			LostPasswordReferences references = this.refs ?? this.screenInstance.GetComponentInChildren<LostPasswordReferences>();
-			references.inputEmail.interactable = enable;
-			references.sendButton.interactable = enable && !string.IsNullOrEmpty( references.inputEmail.text );
+			this.refs.inputEmail.interactable = enable;
+			this.refs.sendButton.interactable = enable && !string.IsNullOrEmpty( this.refs.inputEmail.text );
 		}
 
 		public void ShowEmailHint( string hint )
