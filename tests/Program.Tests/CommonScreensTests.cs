@@ -250,8 +250,8 @@ namespace Program.Tests
 
         // The in-game menu: a single player Cyrevio game chosen with the menu's buttons registers the in-game menu states as
         // GameRoot's AddCyrevioStates sets them (the buy-card button and its overlay: the job tests). Job 13: the in-game options' button, then their expand
-        // button shows the options' tab, whose toggle opens the options, where the sound slider sets the sound volume. Job
-        // 10: in their chat, a whisper to an opponent ("/w" and his name) and a message send the message to him. No
+        // button shows the tabs (options, almanac, quit), whose toggles open their panels (the options', the almanac's, the
+        // options' again), where the sound slider sets the sound volume. Job 10: in their chat, a whisper to an opponent ("/w" and his name) and a message send the message to him. No
         // exception is logged.
         [Fact]
         public void TheIngameOptionsAndChatOpenWithTheGamesButtons()
@@ -266,9 +266,12 @@ namespace Program.Tests
             var refs = options.screenInstance.GetComponentInChildren<Common.IngameMenu.IngameOptions.IngameOptionsReferences>();
             Assert.False(refs.optionsPanel.Toggle.gameObject.activeInHierarchy);
             Menu.Click(refs.mobileExpandOptions.ExpandButton);
-            Assert.True(refs.optionsPanel.Toggle.gameObject.activeInHierarchy);
-            refs.optionsPanel.Toggle.isOn = true;
-            Assert.Equal(Common.IngameMenu.IngameOptions.OptionsState.OPTIONS, options.CurrentState);
+            Assert.All(new Common.IngameMenu.IngameOptions.BaseIngameOptionsPanel[] { refs.optionsPanel, refs.almanacPanel, refs.quitGamePanel }, tab => Assert.True(tab.Toggle.gameObject.activeInHierarchy));
+            foreach (var tab in new Common.IngameMenu.IngameOptions.BaseIngameOptionsPanel[] { refs.optionsPanel, refs.almanacPanel, refs.optionsPanel })
+            {
+                tab.Toggle.isOn = true;
+                Assert.Equal(tab.ScreenState, options.CurrentState);
+            }
             Drag((UnityEngine.UI.Slider)get(refs.optionsPanel, "soundSlider"), 0.3f);
             Assert.Equal(0.3f, ((CyrevioUniverseGameOptions)UnityGameBase.Game.Instance.gameOptions).CurrentSoundVolume);
 
