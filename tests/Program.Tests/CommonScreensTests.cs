@@ -184,8 +184,7 @@ namespace Program.Tests
         }
 
         // Job 7: naming the player through the meta tutorial: a new user signed in with the Login screen's device button
-        // reaches the meta tutorial's name screen (the main menu's name button leads there only for a player without a
-        // name, and the service stand-in names a device player after his device: README, known gaps); it takes the name
+        // reaches the meta tutorial's name screen with the main menu's name button (a device player has no name); it takes the name
         // he types (a name too short gives no OK but the code's error), sends it to the online service, it comes back
         // with the account, and the main menu shows.
         [Fact]
@@ -193,7 +192,7 @@ namespace Program.Tests
         {
             Menu.Exceptions.Clear();
             var root = GameHubTests.SignedIn();
-            root.SetActiveMenuState(GameHubMenuStates.MetaTutorialNamePlayerState.ToString());
+            Menu.Click(ScreenManager.Instance.GetScreen<MainMenuScreen>("MainMenu").screenInstance.GetComponentInChildren<MainMenuReferences>().playernameButton);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "MetaTutorialNamePlayerState", 600));
             var refs = ScreenManager.Instance.GetScreen<MetaTutorialNamePlayerScreen>("MetaTutorialNamePlayer").screenInstance.GetComponentInChildren<MetaTutorialNamePlayerReferences>(true);
 

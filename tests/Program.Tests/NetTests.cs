@@ -60,8 +60,8 @@ namespace Program.Tests
             Assert.True(Expansions.HasPlayerExpansion(ExpansionsEnum.RivalsBaseGame, baseGame, (long)ExpansionsEnum.RivalsBaseGame));
         }
 
-        // Job 11: a new player signed in with the Login screen's device button opens his profile with the avatar button and
-        // the player menu's profile button: it shows his name (the service answers his own details) and its statistics tab;
+        // Job 11: a player signed in with his e-mail and password on the Login screen opens his profile with the avatar button
+        // and the player menu's profile button: it shows his name (the service answers his own details) and its statistics tab;
         // the male toggle (the account's avatar is a woman) equips the first cloth and hair for men of the item catalogue
         // the service sends, and sends the sex and each item; the hair tab lists the hair for men with their icons (their bundles downloaded). A ranking
         // comes back from the leaderboard, the tournaments from theirs (none: the service holds no tournament script); an
@@ -78,7 +78,10 @@ namespace Program.Tests
             Application.logMessageReceived += log;
             GameRoot root = Player.FirstScene.Build();
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
-            Refs<GameHub.Screens.LoginScreen, GameHub.Screens.LoginReferences>("Login").deviceLoginButton.onClick.Invoke();
+            var login = Refs<GameHub.Screens.LoginScreen, GameHub.Screens.LoginReferences>("Login");
+            login.emailInput.text = "ann@example.org";
+            login.passwordInput.text = "secret1";
+            login.loginButton.onClick.Invoke();
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main" && !UnityGameBase.Game.Instance.sceneTransition.IsLoading, 600));
             Refs<GameHub.MainMenuScreen, GameHub.MainMenuReferences>("MainMenu").avatarButton.onClick.Invoke();
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "PlayerMain", 60));
@@ -87,7 +90,7 @@ namespace Program.Tests
             StandIn.RunUntil(() => false, 5);
             var profile = Refs<GameHub.Screens.PlayerStatisticsScreen, GameHub.Screens.PlayerStatisticsReferences>("PlayerStatisticsScreen");
             string name = CommonNetworking.Instance.LocalPlayer.Details.Name;
-            Assert.Equal(name, profile.playerName.text);
+            Assert.Equal("ann@example.org", profile.playerName.text);
             profile.statisticToggle.isOn = true;
             Assert.True(profile.playerStatisticsPanel.IsShowing);
 
@@ -121,7 +124,7 @@ namespace Program.Tests
             StandIn.Reset();
             sent.Clear();
             root = Player.FirstScene.Build();
-            Assert.True(StandIn.RunUntil(() => CommonNetworking.Instance.Authentication.AuthType == AuthenticationType.Device && CommonNetworking.Instance.Authentication.IsOnline
+            Assert.True(StandIn.RunUntil(() => CommonNetworking.Instance.Authentication.AuthType == AuthenticationType.Credentials && CommonNetworking.Instance.Authentication.IsOnline
                 && MonoBehaviourSingleton<AlmanacController>.Instance.Almanac != null && PlayerCollection.Instance.AIplayerTemplates.Count > 0, 600));
             Assert.Equal(name, CommonNetworking.Instance.LocalPlayer.Details.Name);
             Application.logMessageReceived -= log;

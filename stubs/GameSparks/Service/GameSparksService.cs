@@ -1,6 +1,7 @@
 // Plain in-process stand-in of the GameSparks service (stubs/GameSparks): the SDK's GSInstance hands it each request
 // and passes its answer back. Authentication without a user name or password is refused (DETAILS UNRECOGNISED); authentication, device authentication and registration answer with a signed-in player
-// whose id and display name are made from the request (user name or device id); account details answer with that
+// whose id and display name are made from the request (the user name, or the device id and no name unless the
+// request gives one); account details answer with that
 // player (no currency, empty script data), or say that nobody is signed in; the sign-in service's own events
 // (terms of service, password and e-mail checks) have nothing to object and answer with no errors and no
 // scriptData; the server's data events answer with the server's data as their scriptData, read from the data files
@@ -47,14 +48,14 @@ namespace GameSparks.Core
                         response.BaseData["error"] = new Dictionary<string, object> { { "DETAILS", "UNRECOGNISED" } };
                         break;
                     }
-                    SignIn(request.GetString("userName"), null, response);
+                    SignIn(request.GetString("userName"), request.GetString("userName"), response);
                     break;
                 case ".RegistrationRequest":
                     SignIn(request.GetString("userName"), request.GetString("displayName"), response);
                     response.BaseData["newPlayer"] = true;
                     break;
                 case ".DeviceAuthenticationRequest":
-                    SignIn(request.GetString("deviceId"), null, response);
+                    SignIn(request.GetString("deviceId"), request.GetString("displayName"), response);
                     break;
                 case ".ChangeUserDetailsRequest":
                     if (userId != null && request.ContainsKey("displayName"))
@@ -164,13 +165,13 @@ namespace GameSparks.Core
         void Keep()
         {
             PlayerPrefs.SetString(KeptPlayer + "userId", userId);
-            PlayerPrefs.SetString(KeptPlayer + "displayName", displayName);
+            PlayerPrefs.SetString(KeptPlayer + "displayName", displayName ?? string.Empty);
         }
 
         void SignIn(string name, string newDisplayName, GSObject response)
         {
             userId = name;
-            displayName = newDisplayName ?? name;
+            displayName = newDisplayName;
             Keep();
             response.BaseData["userId"] = userId;
             response.BaseData["displayName"] = displayName;
