@@ -621,6 +621,19 @@ namespace Program.Tests
             ChooseOffered |= choose != null;
             if (choose != null || actions.Any(a => new[] { "Cak_PlayProgressCard_MerchantFleet", "Cak_PlayProgressCard_ResourceMonopoly", "Cak_PlayProgressCard_TradeMonopoly" }.Contains(Id(a))))
                 return;
+            // a bank trade on the trade board at the start of his turn, before he builds
+            var bank = actions.FirstOrDefault(a => Id(a).EndsWith("Trade_Bank"));
+            var types = new[] { BaseResourceType.Brick, BaseResourceType.Lumber, BaseResourceType.Wool, BaseResourceType.Grain, BaseResourceType.Ore };
+            if (bank != null && tradedInTurn != ev.CyrevioGameState.Match.TurnNumber && types.Any(t => mine.GetAmount(t) >= bank.CyrevioGameActionState.AsTradeInit.Ratio.GetAmount(t)))
+            {
+                // the trade board's cards: a harbour's resource first, then the bank's four
+                var ratio = bank.CyrevioGameActionState.AsTradeInit.Ratio;
+                var give = types.Where(t => mine.GetAmount(t) >= ratio.GetAmount(t)).OrderBy(t => ratio.GetAmount(t) < 4 == Harbour > 0).First();
+                trade = new[] { give, types.OrderBy(t => mine.GetAmount(t)).First() };
+                tradeStep = 0;
+                tradedInTurn = ev.CyrevioGameState.Match.TurnNumber;
+                return;
+            }
             // a piece built or a knight activated with the quick build menu
             var build = actions.FirstOrDefault(a => (Id(a).Contains("Build") || Id(a) == "Cak_ActivateKnight") && Places(a)?.Count > 0
                 && (Id(a).Contains("StartPhase") || a.CyrevioGameActionState.AsResourceCosts == null || mine.Contains(a.CyrevioGameActionState.AsResourceCosts)));
@@ -660,18 +673,6 @@ namespace Program.Tests
                 ImproveOffered = true;
                 improvedInTurn = ev.CyrevioGameState.Match.TurnNumber;
                 improve = improvement.CyrevioGameActionState.AsImprovementCost.Type;
-                return;
-            }
-            var bank = actions.FirstOrDefault(a => Id(a).EndsWith("Trade_Bank"));
-            var types = new[] { BaseResourceType.Brick, BaseResourceType.Lumber, BaseResourceType.Wool, BaseResourceType.Grain, BaseResourceType.Ore };
-            if (bank != null && tradedInTurn != ev.CyrevioGameState.Match.TurnNumber && types.Any(t => mine.GetAmount(t) >= bank.CyrevioGameActionState.AsTradeInit.Ratio.GetAmount(t)))
-            {
-                // the trade board's cards: a harbour's resource first, then the bank's four
-                var ratio = bank.CyrevioGameActionState.AsTradeInit.Ratio;
-                var give = types.Where(t => mine.GetAmount(t) >= ratio.GetAmount(t)).OrderBy(t => ratio.GetAmount(t) < 4 == Harbour > 0).First();
-                trade = new[] { give, types.OrderBy(t => mine.GetAmount(t)).First() };
-                tradeStep = 0;
-                tradedInTurn = ev.CyrevioGameState.Match.TurnNumber;
                 return;
             }
             if (actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_EndTurn))
