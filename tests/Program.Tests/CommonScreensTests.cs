@@ -115,6 +115,7 @@ namespace Program.Tests
             System.Action open = () =>
             {
                 ScreenManager.Instance.GetScreen<MainMenuScreen>("MainMenu").screenInstance.GetComponentInChildren<MainMenuReferences>().shopButton.onClick.Invoke();
+                StandIn.Frame(); // the shop comes in over the frame (its products of a former visit go)
                 Assert.True(StandIn.RunUntil(() => shop.IsVisible && products().Length > 0, 120));
             };
 
@@ -183,8 +184,7 @@ namespace Program.Tests
         }
 
         // Job 7: naming the player through the meta tutorial: a new user signed in with the Login screen's device button
-        // reaches the meta tutorial's name screen (the main menu's name button leads there only for a player without a
-        // name, and the service stand-in names a device player after his device: README, known gaps); it takes the name
+        // reaches the meta tutorial's name screen with the main menu's name button (a device player has no name); it takes the name
         // he types (a name too short gives no OK but the code's error), sends it to the online service, it comes back
         // with the account, and the main menu shows.
         [Fact]
@@ -192,7 +192,7 @@ namespace Program.Tests
         {
             Menu.Exceptions.Clear();
             var root = GameHubTests.SignedIn();
-            root.SetActiveMenuState(GameHubMenuStates.MetaTutorialNamePlayerState.ToString());
+            Menu.Click(ScreenManager.Instance.GetScreen<MainMenuScreen>("MainMenu").screenInstance.GetComponentInChildren<MainMenuReferences>().playernameButton);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "MetaTutorialNamePlayerState", 600));
             var refs = ScreenManager.Instance.GetScreen<MetaTutorialNamePlayerScreen>("MetaTutorialNamePlayer").screenInstance.GetComponentInChildren<MetaTutorialNamePlayerReferences>(true);
 
@@ -249,8 +249,8 @@ namespace Program.Tests
 
         // The in-game menu: a single player Cyrevio game chosen with the menu's buttons registers the in-game menu states as
         // GameRoot's AddCyrevioStates sets them (the buy-card button and its overlay: the job tests). Job 13: the in-game options' button, then their expand
-        // button shows the options' tab, whose toggle opens the options, where the sound slider sets the sound volume. Job
-        // 10: in their chat, a whisper to an opponent ("/w" and his name) and a message send the message to him. No
+        // button shows the tabs (options, almanac, quit), whose toggles open their panels (the options', the almanac's, the
+        // options' again), where the sound slider sets the sound volume. Job 10: in their chat, a whisper to an opponent ("/w" and his name) and a message send the message to him. No
         // exception is logged.
         [Fact]
         public void TheIngameOptionsAndChatOpenWithTheGamesButtons()
@@ -265,9 +265,12 @@ namespace Program.Tests
             var refs = options.screenInstance.GetComponentInChildren<Common.IngameMenu.IngameOptions.IngameOptionsReferences>();
             Assert.False(refs.optionsPanel.Toggle.gameObject.activeInHierarchy);
             Menu.Click(refs.mobileExpandOptions.ExpandButton);
-            Assert.True(refs.optionsPanel.Toggle.gameObject.activeInHierarchy);
-            refs.optionsPanel.Toggle.isOn = true;
-            Assert.Equal(Common.IngameMenu.IngameOptions.OptionsState.OPTIONS, options.CurrentState);
+            Assert.All(new Common.IngameMenu.IngameOptions.BaseIngameOptionsPanel[] { refs.optionsPanel, refs.almanacPanel, refs.quitGamePanel }, tab => Assert.True(tab.Toggle.gameObject.activeInHierarchy));
+            foreach (var tab in new Common.IngameMenu.IngameOptions.BaseIngameOptionsPanel[] { refs.optionsPanel, refs.almanacPanel, refs.optionsPanel })
+            {
+                tab.Toggle.isOn = true;
+                Assert.Equal(tab.ScreenState, options.CurrentState);
+            }
             Drag((UnityEngine.UI.Slider)get(refs.optionsPanel, "soundSlider"), 0.3f);
             Assert.Equal(0.3f, ((CyrevioUniverseGameOptions)UnityGameBase.Game.Instance.gameOptions).CurrentSoundVolume);
 
