@@ -67,6 +67,7 @@ namespace Rivals.GameLogic.Rules
 			if (commonGameState.RivalsGameState.OpenBuildStacks != null && commonGameState.RivalsGameState.OpenBuildStacks.ContainsKey(cardToDiscard.ThemeCardDefinition.Id))
 			{
 				AddDiscardedCardToOpenBuildStack(commonGameState, cardToDiscard, playerID);
+				RivalsPrincipalityManager.cards.RemoveCardAtPosition(enemy_pcl, cardToDiscard.GridPosition, true);
 			}
 			else
 			{

@@ -55,6 +55,9 @@ namespace Rivals.AI
             {
                 RivalsBrainCardFactory.GenerateListOfCards(aState.Cards, RivalsAICardLocation.BuildStack, ref cardIndex);
             }
+            if (gameState.RivalsGameState.OpenBuildStacks != null)
+                foreach (RivalsCardStack aState in gameState.RivalsGameState.OpenBuildStacks.Values)
+                    RivalsBrainCardFactory.GenerateListOfCards(aState.Cards, RivalsAICardLocation.BuildStack, ref cardIndex);
 
             for(int stackIndex = 0; stackIndex < gameState.RivalsGameState.DrawStacks.Count; stackIndex++)
             {
