@@ -131,6 +131,8 @@ namespace Player
             // the Rivals card and stack prefabs the scene's parts make their cards and stacks of
             ("rivals/RivalsCard", typeof(GameObject), typeof(Rivals.Unity.RivalsGameCardComponent)), ("rivals/RivalsCardUI", typeof(GameObject), typeof(Rivals.Unity.RivalsCardUI)),
             ("rivals/RivalsCardStack", typeof(GameObject), typeof(Rivals.Unity.Components.RivalsGameStackComponent)),
+            // a card's collider, the box a tap on the table finds it by (its layer, the table's cards, in its script's data)
+            ("rivals/RivalsCard", typeof(GameObject), typeof(BoxCollider)),
             // the candidates the candidate controller shows on the table, each with the collider a tap or drop finds it by
             ("rivals/RivalsCandidate", typeof(GameObject), typeof(BoxCollider)), ("rivals/RivalsCandidateOnTop", typeof(GameObject), typeof(BoxCollider)),
         };
@@ -145,7 +147,8 @@ namespace Player
                     var asset = Resources.Load(path, asked);
                     var data = "prefabs/" + path + "/" + part.Name;
                     // a prefab the code takes as a GameObject: the first part listed is its root's own script, the others are below it
-                    var component = asset is GameObject prefab && prefab.GetComponents(typeof(Component)).Length == 1 ? prefab.GetComponent(part)
+                    // but a collider, which is on the root (the object a ray hits)
+                    var component = asset is GameObject prefab && (prefab.GetComponents(typeof(Component)).Length == 1 || typeof(Collider).IsAssignableFrom(part)) ? prefab.GetComponent(part)
                         : (asset as GameObject ?? ((Component)asset).gameObject).GetComponentInChildren(part, true);
                     if (Resources.Load<TextAsset>(data) != null) Fill(component, data);
                 }
@@ -205,12 +208,15 @@ namespace Player
             {
                 // an object's name, its other parts (each its script's full name and its fields) and its child objects, as Unity's scene file holds them
                 if (field.Name == "m_Name") at.name = field.Value.GetString();
+                if (field.Name == "m_Layer") at.layer = field.Value.GetInt32();
+                if (field.Name == "m_LocalPosition") at.transform.localPosition = (Vector3)Read(field.Value, typeof(Vector3), owner);
                 if (field.Name == "m_Component")
                     foreach (var part in field.Value.EnumerateArray())
                         Fill(at.AddComponent(typeof(GameRoot).Assembly.GetType(part.GetProperty("m_Script").GetString()) ?? typeof(GameObject).Assembly.GetType(part.GetProperty("m_Script").GetString())), part, owner);
                 if (field.Name == "m_Children")
                     foreach (var child in field.Value.EnumerateArray()) Fill(StandIn.BlankPart(at, typeof(GameObject)), child, owner);
-                if (field.Name.StartsWith("m_") || field.Name == "instanceID") continue;
+                // (but a collider's box, m_Center and m_Size, which are its own serialized fields)
+                if (field.Name.StartsWith("m_") && !(target is Collider) || field.Name == "instanceID") continue;
                 var info = Field(target, field.Name);
                 var blank = info.GetValue(target) is Component c ? c.gameObject : info.GetValue(target) as GameObject;
                 var value = Read(field.Value, info.FieldType, owner);

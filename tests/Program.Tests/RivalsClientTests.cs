@@ -120,43 +120,56 @@ namespace Program.Tests
         // job 6 to its end, from the start's own Rivals scene against the computer player: each action the game offers the local
         // player reaches the in-game scene's UI handlers through the Unity player controller (the test hears of it after every
         // handler has), and the human plays as the UI lets it: what a handler set on the action button (confirm the regions, roll
-        // the dice, end the turn, skip the swap) by clicking it; a card drawn by dragging it off a draw stack into the hand; the
-        // draw stack tapped for the start cards, the cards picked from a stack search, the resources chosen, the choices an event
-        // asks for and a build's costs paid from the regions tapped, as the handlers pass them on; a build menu or hand card
-        // dragged onto a candidate the candidate controller shows (the pointer over it), through the handlers' own drag code. The computer plays and builds in its own turns, the table showing each card it builds; the introductory
-        // game and the Duel of the Princes (all three theme sets) each end with a winner who has the victory points the game requires, and
-        // nothing on the way logs an exception
+        // the dice, end the turn, skip the swap) by clicking it; a card drawn by dragging it off a draw stack into the hand; a
+        // build menu, open build stack or hand card dragged onto a candidate the candidate controller shows (the pointer over it),
+        // through the handlers' own drag code; a build's costs paid by tapping the regions on the table (the engine's ray and tap);
+        // the draw stack tapped for the start cards, the cards picked from a stack search, the resources chosen and the choices an
+        // event asks for, as the handlers pass them on; in one of two ways of playing (see BuildByDragging). The computer plays and
+        // builds in its own turns, the table showing each card it builds; each game the menu offers (the introductory game, the
+        // three theme set games, the Duel of the Princes with all three theme sets) ends with a winner who has the victory points
+        // the game requires, and nothing on the way logs an exception or loses a card to the computer's memory
         [Fact]
         public void AGameAgainstTheComputerIsPlayedThroughTheHumanSeatsUiHandlersToItsEnd()
         {
             var opening = new[] { "0 FC_DrawStartCard", "1 FC_DrawStartCard", "0 Base_RollDice", "0 Base_TurnFinished", "0 Base_SkipSwapACard", "1 Base_RollDice" };
-            var played = PlayToTheEnd(0, 10000);
+            var played = PlayToTheEnd(0, 0, 10000);
             Assert.Contains(played, p => p.StartsWith("0 Base_Build"));
             Assert.Contains(played, p => p.StartsWith("1 Base_Build"));
             Assert.Equal(opening, played.Where(opening.Contains).Take(opening.Length));
 
+            // the theme set games: Era of Progress played the first way (the Feud takes back a card the human built off an open
+            // build stack), Era of Gold and Era of Turmoil the second (hand cards first: the Gold Cache's gold distributed)
+            var progress = PlayToTheEnd(1, 0, 20000);
+            Assert.Contains("0 Theme_BuildOpenBuildStackCard", progress);
+            Assert.Contains("0 Theme_BuildOpenBuildStackCard", PlayToTheEnd(2, 1, 20000));
+            PlayToTheEnd(3, 1, 20000);
+            // a card drawn by dragging it off a draw stack
+            Assert.Contains("0 Base_DrawACard", progress);
+
             opening = new[] { "0 Theme_DrawStartCard", "0 Theme_DrawStartCardStackSearch", "1 Theme_DrawStartCardStackSearch", "0 Theme_RearrangeRegions", "0 Base_RollDice", "0 Base_TurnFinished", "1 Base_RollDice" };
-            played = PlayToTheEnd(4, 20000);
+            played = PlayToTheEnd(4, 0, 20000);
             Assert.Equal(opening, played.Where(opening.Contains).Take(opening.Length));
-            Assert.Contains("0 Base_DrawACard", played);
             StandIn.Reset();
         }
 
         // the game of the scenario select's entry played to its end; what was played
-        static List<string> PlayToTheEnd(int entry, int frames)
+        static List<string> PlayToTheEnd(int entry, int wayOfPlaying, int frames)
         {
+            way = wayOfPlaying;
             var logic = StartRivals(entry).RivalsServer.gameLogic;
             var played = Play(RivalsGameComponent.Instance, frames);
             Assert.True(logic.GameFinished);
             var state = logic.GameState.RivalsGameState;
             var winner = state.IntermediateState.VictoriousPlayer.Value;
             Assert.True(RivalsPrincipalityManager.regions.GetAttributeAmount(state.GetPrincipalityStateForPlayer(winner), RivalsCardAttribute.VictoryPoint) >= state.MatchState.RequiredVictoryPoints);
-            Assert.DoesNotContain(Faults, f => f.StartsWith("Exception"));
-            // the computer player's memory kept track of every card that was moved
-            Assert.DoesNotContain(Faults, f => f.Contains("Could not find built card in AI cards"));
+            // no exception or error logged: the computer player's memory kept track of every card that was moved (it logs a card
+            // it lost as an error, "Could not find built card in AI cards")
+            Assert.Empty(Faults);
             return played;
         }
 
+        // the way the human plays (see BuildByDragging, PayByTapping and HumanChoice): 0 or 1
+        static int way;
         static List<string> played;
         static List<CommonGameActionState> offered;
 
@@ -203,14 +216,14 @@ namespace Program.Tests
         static void PlayAsTheHuman(List<CommonGameActionState> offered, CommonGameState game)
         {
             var state = game.RivalsGameState;
-            if (BuildByDragging(offered, game)) return;
+            if (BuildByDragging(offered, game) || PayByTapping(offered, game)) return;
             var choice = HumanChoice(offered, game);
             var button = RivalsActionButton.Instance.GetComponentInChildren<UnityGameBase.Core.XUI.Button>();
             if (choice == null && offered.Any(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_DrawACard || a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_SwapHandCardDrawFromStack))
             {
                 // a card swapped at the turn's end is drawn from the last stack with cards (a theme set's in a theme set game)
                 var swap = offered.Any(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_SwapHandCardDrawFromStack);
-                dragged = RivalsDrawStackMenuComponent.Instance.GetDrawStackByIndex(swap ? state.DrawStacks.FindLastIndex(s => s.Cards.Count > 0) : state.DrawStacks.FindIndex(s => s.Cards.Count > 0)).GetCardDragAndDropHandler();
+                dragged = RivalsDrawStackMenuComponent.Instance.GetDrawStackByIndex(swap || way == 1 ? state.DrawStacks.FindLastIndex(s => s.Cards.Count > 0) : state.DrawStacks.FindIndex(s => s.Cards.Count > 0)).GetCardDragAndDropHandler();
                 drawnAt = played.Count;
                 dragged.OnBeginDrag(new UnityEngine.EventSystems.PointerEventData(null));
             }
@@ -225,33 +238,69 @@ namespace Program.Tests
         }
 
         // the human builds when he can, by dragging a card onto a candidate, as he would: the build menu's handlers and the hand
-        // card handler show the candidates, find the one under the pointer with the engine's ray and play the build
+        // card handler show the candidates, find the one under the pointer with the engine's ray and play the build. The first
+        // way of playing builds settlements and roads first, then cities, open build stack cards and hand cards; the second hand
+        // cards, open build stack cards and cities first
         static bool BuildByDragging(List<CommonGameActionState> actions, CommonGameState game)
         {
             var state = game.RivalsGameState;
-            // a card dragged from the build menu onto the first of the candidates the candidate controller shows, the settlement first
-            foreach (var build in new[] { RivalsGameActionId.Base_BuildSettlement, RivalsGameActionId.Base_BuildCity, RivalsGameActionId.Base_BuildRoad })
+            var order = way == 0 ? new[] { RivalsGameActionId.Base_BuildSettlement, RivalsGameActionId.Base_BuildRoad, RivalsGameActionId.Base_BuildCity, RivalsGameActionId.Theme_BuildOpenBuildStackCard, RivalsGameActionId.Base_BuildHandCard }
+                : new[] { RivalsGameActionId.Base_BuildHandCard, RivalsGameActionId.Theme_BuildOpenBuildStackCard, RivalsGameActionId.Base_BuildCity, RivalsGameActionId.Base_BuildSettlement, RivalsGameActionId.Base_BuildRoad };
+            foreach (var build in order)
             {
                 var action = actions.Find(a => a.CommonActionId.RivalsActionId == build);
-                var candidates = action == null ? null : build == RivalsGameActionId.Base_BuildSettlement ? action.RivalsGameActionState.AsBuildCandidates.SettlementCandidates
-                    : build == RivalsGameActionId.Base_BuildCity ? action.RivalsGameActionState.AsBuildCandidates.CityCandidates : action.RivalsGameActionState.AsBuildCandidates.RoadCandidates;
-                if (candidates != null && candidates.Count > 0)
+                var candidates = action?.RivalsGameActionState.AsBuildCandidates;
+                if (candidates == null) continue;
+                // a road, settlement or city dragged from the build menu onto the first of the candidates the candidate controller shows
+                var shared = build == RivalsGameActionId.Base_BuildSettlement ? candidates.SettlementCandidates : build == RivalsGameActionId.Base_BuildCity ? candidates.CityCandidates
+                    : build == RivalsGameActionId.Base_BuildRoad ? candidates.RoadCandidates : null;
+                if (shared != null && shared.Count > 0)
                 {
                     var id = build == RivalsGameActionId.Base_BuildSettlement ? RivalsCardIds.Settlement : build == RivalsGameActionId.Base_BuildCity ? RivalsCardIds.City : RivalsCardIds.Road;
-                    return Drag(RivalsBuildMenu.Instance.GetBuildStackForCardID(id).GetCardDragAndDropHandler(), candidates[0], false);
+                    return Drag(RivalsBuildMenu.Instance.GetBuildStackForCardID(id).GetCardDragAndDropHandler(), shared[0], false);
+                }
+                // the top card of an open build stack dragged off the build menu onto the first of its candidates
+                if (build == RivalsGameActionId.Theme_BuildOpenBuildStackCard && candidates.OpenBuildStackCandidatesMap?.Count > 0)
+                {
+                    var open = candidates.OpenBuildStackCandidatesMap.First();
+                    return Drag(RivalsBuildMenu.Instance.GetBuildStackForCardID(open.Key.Id).GetCardDragAndDropHandler(), open.Value[0], false);
                 }
                 // a building from the hand dragged out of the card fan onto the first of its candidates: the first hand card the
                 // card fan lets be played that is no action card
-                var hand = build == RivalsGameActionId.Base_BuildSettlement ? actions.Find(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_BuildHandCard) : null;
-                var playable = hand == null ? new List<int>() : Rivals.GameLogic.Rules.BaseBuildHandCardRule.GetPlayableHandCardsIndices(game, hand.PlayerId.Value);
-                foreach (var index in playable.Where(i => !state.PlayerState[hand.PlayerId.Value].HandCards[i].CardData.GetCardDefinition().IsActionCard()))
+                var playable = build == RivalsGameActionId.Base_BuildHandCard ? Rivals.GameLogic.Rules.BaseBuildHandCardRule.GetPlayableHandCardsIndices(game, action.PlayerId.Value) : new List<int>();
+                foreach (var index in playable.Where(i => !state.PlayerState[action.PlayerId.Value].HandCards[i].CardData.GetCardDefinition().IsActionCard()))
                 {
-                    var card = state.PlayerState[hand.PlayerId.Value].HandCards[index].CardData;
+                    var card = state.PlayerState[action.PlayerId.Value].HandCards[index].CardData;
                     var fan = RivalsCardFanComponent.Instance.displayAndZoom.GetCardViewOjectAtIndex(index);
-                    return Drag(fan.GetComponent<Rivals.DragInput.DragAndDropHandler>(), hand.RivalsGameActionState.AsBuildCandidates.CardCandidatesMap[card][0], true);
+                    return Drag(fan.GetComponent<Rivals.DragInput.DragAndDropHandler>(), candidates.CardCandidatesMap[card][0], true);
                 }
             }
             return false;
+        }
+
+        // a build's costs paid by tapping, one at a time, the regions that hold a resource the build still needs (the first
+        // way of playing from the first region on, the second from the last), where the table shows them: the payment handler
+        // finds the card under the pointer with the engine's ray, turns it down and plays the build once it is paid
+        static bool PayByTapping(List<CommonGameActionState> actions, CommonGameState game)
+        {
+            var action = actions.Find(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_SelectResourcesForBuild);
+            if (action == null || action.RivalsGameActionState.BuildCost.ActionCancelled == true) return false;
+            var state = game.RivalsGameState;
+            var view = RivalsPrincipalitysComponent.Instance.GetPrincipalityForPlayerId(state, action.PlayerId.Value);
+            var regions = RivalsPrincipalityManager.regions.GetRegionCardsIncludingSpecial(state.GetPrincipalityStateForPlayer(action.PlayerId.Value))
+                .Select(r => view.GetCardComponentAtPosition(r.GridPosition)).ToList();
+            if (way == 1) regions.Reverse();
+            var camera = Common.Unity.CameraController.Instance.controllerCamera;
+            for (var region = Needed(); region != null; region = Needed())
+            {
+                var paid = action.RivalsGameActionState.BuildCost.SelectedFields.Values.Sum();
+                StandIn.Tap(camera.WorldToScreenPoint(region.transform.position));
+                StandIn.RunUntil(() => action.RivalsGameActionState.BuildCost.SelectedFields.Values.Sum() > paid, 5);
+                Assert.True(action.RivalsGameActionState.BuildCost.SelectedFields.Values.Sum() > paid, "the tap on " + region.currentState.CardData.GetCardDefinition().Id + " paid nothing");
+            }
+            return true;
+
+            RivalsGameCardComponent Needed() => regions.FirstOrDefault(c => Rivals.GameLogic.Rules.BaseBuildRule.NeedResourceTypeForBuild(action.RivalsGameActionState, c.currentState) && c.currentState.GetTotalAttributeAmountFromRotation() > 0);
         }
 
         // a card picked up (from the card fan at the screen's bottom: lifted out of it), dragged over the candidate the candidate
@@ -279,32 +328,17 @@ namespace Program.Tests
             foreach (var action in actions)
             {
                 var id = action.CommonActionId.RivalsActionId;
-                if (id == RivalsGameActionId.Base_SelectResourcesForBuild && action.RivalsGameActionState.BuildCost.ActionCancelled != true)
-                {
-                    // the regions tapped to pay, as RivalsHandleResourcePayment takes them, until the costs are paid
-                    var principality = state.GetPrincipalityStateForPlayer(action.PlayerId.Value);
-                    var cost = action.RivalsGameActionState.BuildCost;
-                    foreach (var region in RivalsPrincipalityManager.regions.GetRegionCardsIncludingSpecial(principality))
-                    {
-                        var card = RivalsPrincipalityManager.cards.GetCardAtPosition(principality, region.GridPosition);
-                        while (Rivals.GameLogic.Rules.BaseBuildRule.NeedResourceTypeForBuild(action.RivalsGameActionState, card)
-                            && card.GetTotalAttributeAmountFromRotation() > (cost.SelectedFields.ContainsKey(region.GridPosition) ? cost.SelectedFields[region.GridPosition] : 0))
-                        {
-                            Rivals.GameLogic.Rules.BaseBuildRule.AddToSpendResources(action.RivalsGameActionState, card.CardData);
-                        }
-                    }
-                    return action;
-                }
                 if (id == RivalsGameActionId.FC_DrawStartCard || id == RivalsGameActionId.Theme_DrawStartCard)
                 {
                     var last = state.IntermediateState.StartDrawCardsLastSelectedStack;
-                    action.RivalsGameActionState.DrawStackInteraction.StackIndex = state.DrawStacks.FindIndex(s => s.ThemeSet == RivalsThemeSetTypes.BasicSet && s.Cards.Count > 0 && state.DrawStacks.IndexOf(s) != last);
+                    var stacks = Enumerable.Range(0, state.DrawStacks.Count).Where(i => state.DrawStacks[i].ThemeSet == RivalsThemeSetTypes.BasicSet && state.DrawStacks[i].Cards.Count > 0 && i != last);
+                    action.RivalsGameActionState.DrawStackInteraction.StackIndex = way == 0 ? stacks.First() : stacks.Last();
                     return action;
                 }
                 if (id == RivalsGameActionId.Theme_DrawStartCardStackSearch)
                 {
                     var search = action.RivalsGameActionState.DrawSelectedCards;
-                    search.SelectedCardIndices = Enumerable.Range(0, search.TargetAmount).ToList();
+                    search.SelectedCardIndices = Enumerable.Range(way == 0 ? 0 : state.DrawStacks[search.DrawStackIndex].Cards.Count - search.TargetAmount, search.TargetAmount).ToList();
                     return action;
                 }
                 var cards = state.PlayerState[action.PlayerId.Value].HandCards;
@@ -367,6 +401,16 @@ namespace Program.Tests
                     foreach (var region in gift.PossibleGoldRegions)
                         for (int gold = region.GetCardState(principality).GetTotalAttributeAmountFromRotation(); gold < 3 && gift.ChosenGoldRegions.Count < gift.GainAmount; gold++)
                             gift.ChosenGoldRegions.Add(region);
+                    return action;
+                }
+                if (id == RivalsGameActionId.EOG_GoldCacheDistributeGold)
+                {
+                    // the gold regions tapped, as RivalsHandleResourceChoice takes them, until the gold cache's gold is distributed
+                    var cache = action.RivalsGameActionState.EogGoldCacheDistributeGold;
+                    var principality = state.GetPrincipalityStateForPlayer(action.PlayerId.Value);
+                    foreach (var region in cache.PossibleRegions)
+                        for (int gold = region.GetCardState(principality).GetTotalAttributeAmountFromRotation(); gold < 3 && cache.ChosenRegions.Count < cache.TargetAmount; gold++)
+                            cache.ChosenRegions.Add(region);
                     return action;
                 }
                 if (id == RivalsGameActionId.Base_CelebrationResourceChoice)

@@ -492,6 +492,8 @@ namespace Program.Tests
             rivals.DrawStacksAmountTheme2 = info.ThemeSets.Length > 1 ? 1 : 0;
             rivals.DrawStacksAmountTheme3 = info.ThemeSets.Length > 2 ? 1 : 0;
             rivals.UseThemeGameVictoryPoints = info.Mode != RivalsGameMode.FirstCataner;
+            // a theme set game's open cards lie only on its open build stacks (its draw stack takes the cards a duel leaves out); a duel's are drawn
+            rivals.UseMoonCards = info.Mode == RivalsGameMode.ThemeSets;
             rivals.DiscardStack = RivalsCardStack.CreateEmpty();
             rivals.OpenBuildStacks = new Dictionary<RivalsCardIds, RivalsCardStack>();
             for (int player = 0; player < 2; player++)
