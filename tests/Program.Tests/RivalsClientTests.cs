@@ -78,7 +78,7 @@ namespace Program.Tests
 
         // job 6: RivalsGameComponent.StartLogic sets the game up from the scenario select state's choices: the build stacks of
         // the basic build set; the draw stacks of the basic set and of each chosen theme set; a theme set game's open cards as
-        // open build stacks (a duel has none); the event cards of every set in play. When the game starts, the draw stack menu
+        // open build stacks only (a duel has none); the event cards of every set in play. When the game starts, the draw stack menu
         // and the build menu put a stack on the table for each stack of the game, showing its number of cards
         [Fact]
         public void StartLogicSetsUpTheIntroductoryGameEachThemeSetGameAndADuelFromTheMenusChoices()
@@ -105,6 +105,8 @@ namespace Program.Tests
             Assert.Contains(state.DrawStacks, s => s.ThemeSet == RivalsThemeSetTypes.EraOfGold);
             Assert.NotEmpty(state.OpenBuildStacks);
             Assert.All(state.OpenBuildStacks.Values, s => Assert.All(s.Cards, c => Assert.Equal(StackType.OpenBuildStack, c.CardData.ThemeCardDefinition.TargetStack)));
+            // the open cards lie only on the open build stacks (a duel deals them into its draw stacks)
+            Assert.DoesNotContain(state.DrawStacks.SelectMany(s => s.Cards), c => state.OpenBuildStacks.ContainsKey(c.CardData.GetCardDefinition().Id));
             Assert.Contains(state.ScenarioEventCards.Cards, c => c.CardData.ThemeCardDefinition.ThemeSet == RivalsThemeSetTypes.EraOfGold);
             Assert.True(StandIn.RunUntil(() => RivalsBuildMenu.Instance.GetBuildStackForCardID(state.OpenBuildStacks.Keys.First()) != null, 100));
 
