@@ -124,7 +124,8 @@ namespace Program.Tests
         // handler has), and the human plays as the UI lets it: what a handler set on the action button (confirm the regions, roll
         // the dice, end the turn, skip the swap) by clicking it; a card drawn by dragging it off a draw stack into the hand; a
         // build menu, open build stack or hand card dragged onto a candidate the candidate controller shows (the pointer over it),
-        // through the handlers' own drag code; a build's costs paid by tapping the regions on the table (the engine's ray and tap);
+        // through the handlers' own drag code; a build's costs paid and the Gift for the Prince's gold gained by tapping the regions
+        // on the table (the engine's ray and tap: a choice passed on would leave its handler listening to the taps);
         // the draw stack tapped for the start cards, the cards picked from a stack search, the resources chosen and the choices an
         // event asks for, as the handlers pass them on; in one of two ways of playing (see BuildByDragging). The computer plays and
         // builds in its own turns, the table showing each card it builds; each game the menu offers (the introductory game, the
@@ -218,7 +219,7 @@ namespace Program.Tests
         static void PlayAsTheHuman(List<CommonGameActionState> offered, CommonGameState game)
         {
             var state = game.RivalsGameState;
-            if (BuildByDragging(offered, game) || PayByTapping(offered, game)) return;
+            if (BuildByDragging(offered, game) || PayByTapping(offered, game) || GainGoldByTapping(offered, game)) return;
             var choice = HumanChoice(offered, game);
             var button = RivalsActionButton.Instance.GetComponentInChildren<UnityGameBase.Core.XUI.Button>();
             if (choice == null && offered.Any(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_DrawACard || a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_SwapHandCardDrawFromStack))
@@ -288,21 +289,57 @@ namespace Program.Tests
             var action = actions.Find(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_SelectResourcesForBuild);
             if (action == null || action.RivalsGameActionState.BuildCost.ActionCancelled == true) return false;
             var state = game.RivalsGameState;
+            var principality = state.GetPrincipalityStateForPlayer(action.PlayerId.Value);
             var view = RivalsPrincipalitysComponent.Instance.GetPrincipalityForPlayerId(state, action.PlayerId.Value);
-            var regions = RivalsPrincipalityManager.regions.GetRegionCardsIncludingSpecial(state.GetPrincipalityStateForPlayer(action.PlayerId.Value))
-                .Select(r => view.GetCardComponentAtPosition(r.GridPosition)).ToList();
+            var regions = RivalsPrincipalityManager.regions.GetRegionCardsIncludingSpecial(principality).Select(r => view.GetCardComponentAtPosition(r.GridPosition)).ToList();
             if (way == 1) regions.Reverse();
-            var camera = Common.Unity.CameraController.Instance.controllerCamera;
+            // the costs are paid once the handler finds them paid (less what the principality takes off this card's costs)
+            var reduction = RivalsPrincipalityManager.regions.GetCostsReductionForCardDefinition(principality,
+                CardDefinitionsResourceComponent.Instance.GetCardDefinitionById(state.IntermediateState.BuildCardDefinition.Id));
+            var selected = action.RivalsGameActionState.BuildCost.SelectedFields;
+            // the table shows each region as the game holds it, less what was tapped (the animations of the resources gained or
+            // paid before are done)
+            StandIn.RunUntil(() => regions.All(c => c.currentState.GetTotalAttributeAmountFromRotation() == RivalsPrincipalityManager.cards.GetCardAtPosition(principality, c.currentState.CardData.GridPosition)
+                .GetTotalAttributeAmountFromRotation() - (selected.ContainsKey(c.currentState.CardData.GridPosition) ? selected[c.currentState.CardData.GridPosition] : 0)), 300);
             for (var region = Needed(); region != null; region = Needed())
             {
-                var paid = action.RivalsGameActionState.BuildCost.SelectedFields.Values.Sum();
-                StandIn.Tap(camera.WorldToScreenPoint(region.transform.position));
-                StandIn.RunUntil(() => action.RivalsGameActionState.BuildCost.SelectedFields.Values.Sum() > paid, 5);
-                Assert.True(action.RivalsGameActionState.BuildCost.SelectedFields.Values.Sum() > paid, "the tap on " + region.currentState.CardData.GetCardDefinition().Id + " paid nothing");
+                var paid = selected.Values.Sum();
+                Tap(region, () => selected.Values.Sum() > paid);
             }
             return true;
 
-            RivalsGameCardComponent Needed() => regions.FirstOrDefault(c => Rivals.GameLogic.Rules.BaseBuildRule.NeedResourceTypeForBuild(action.RivalsGameActionState, c.currentState) && c.currentState.GetTotalAttributeAmountFromRotation() > 0);
+            RivalsGameCardComponent Needed() => Rivals.GameLogic.Rules.BaseBuildRule.HasSpendEnoughResourcesForBuild(action.RivalsGameActionState, reduction) ? null : regions.FirstOrDefault(c => Rivals.GameLogic.Rules.BaseBuildRule.NeedResourceTypeForBuild(action.RivalsGameActionState, c.currentState) && c.currentState.GetTotalAttributeAmountFromRotation() > 0);
+        }
+
+        // the gold of the Gift for the Prince gained by tapping the gold regions it offers, one gold a tap, as long as they take
+        // more; the handler plays the event once the gold is gained
+        static bool GainGoldByTapping(List<CommonGameActionState> actions, CommonGameState game)
+        {
+            var action = actions.Find(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.EOG_EventCardGiftForThePrinceGain);
+            if (action == null) return false;
+            var gift = action.RivalsGameActionState.EogGiftForThePrinceGoldGainRegions;
+            var principality = game.RivalsGameState.GetPrincipalityStateForPlayer(action.PlayerId.Value);
+            var view = RivalsPrincipalitysComponent.Instance.GetPrincipalityForPlayerId(game.RivalsGameState, action.PlayerId.Value);
+            foreach (var region in gift.PossibleGoldRegions.ToList())
+                for (int gold = region.GetCardState(principality).GetTotalAttributeAmountFromRotation(); gold < 3 && gift.ChosenGoldRegions.Count < gift.GainAmount; gold++)
+                {
+                    var gained = gift.ChosenGoldRegions.Count;
+                    Tap(view.GetCardComponentAtPosition(region.GridPosition), () => gift.ChosenGoldRegions.Count > gained);
+                }
+            return true;
+        }
+
+        // a card on the table tapped where the table shows it (again while its handler still animates the tap before), until
+        // the handler has taken the tap
+        static void Tap(RivalsGameCardComponent card, System.Func<bool> taken)
+        {
+            var camera = Common.Unity.CameraController.Instance.controllerCamera;
+            for (int tries = 0; tries < 30 && !taken(); tries++)
+            {
+                StandIn.Tap(camera.WorldToScreenPoint(card.transform.position));
+                StandIn.RunUntil(taken, 4);
+            }
+            Assert.True(taken(), "the tap on " + card.currentState.CardData.GetCardDefinition().Id + " was not taken");
         }
 
         // a card picked up (from the card fan at the screen's bottom: lifted out of it), dragged over the candidate the candidate
@@ -395,14 +432,13 @@ namespace Program.Tests
                     }
                     return action;
                 }
-                if (id == RivalsGameActionId.EOG_EventCardGiftForThePrinceGain)
+                if (id == RivalsGameActionId.Base_EventCardFraternalFeudsSelectCards)
                 {
-                    // the gold regions tapped, as RivalsHandleGiftForThePrinceSelection takes them, until the gold is gained
-                    var gift = action.RivalsGameActionState.EogGiftForThePrinceGoldGainRegions;
-                    var principality = state.GetPrincipalityStateForPlayer(action.PlayerId.Value);
-                    foreach (var region in gift.PossibleGoldRegions)
-                        for (int gold = region.GetCardState(principality).GetTotalAttributeAmountFromRotation(); gold < 3 && gift.ChosenGoldRegions.Count < gift.GainAmount; gold++)
-                            gift.ChosenGoldRegions.Add(region);
+                    // the opponent's first hand cards picked on the enemy hand card selection, each put back on a draw stack of its set
+                    var feuds = action.RivalsGameActionState.AsFraternalFeuds;
+                    var enemy = state.PlayerState[action.PlayerId.Value == 0 ? 1 : 0].HandCards;
+                    for (int i = 0; i < Rivals.GameLogic.Rules.BaseEventcardFraternalFeudsRule.GetTargetDiscardCardsAmount(state, action); i++)
+                        feuds.SelectedHandCardToStackDict[i] = state.DrawStacks.FindIndex(s => s.ThemeSet == enemy[i].CardData.ThemeCardDefinition.ThemeSet);
                     return action;
                 }
                 if (id == RivalsGameActionId.EOG_GoldCacheDistributeGold)
