@@ -140,8 +140,8 @@ namespace Player
             // the Rivals card and stack prefabs the scene's parts make their cards and stacks of
             ("rivals/RivalsCard", typeof(GameObject), typeof(Rivals.Unity.RivalsGameCardComponent)), ("rivals/RivalsCardUI", typeof(GameObject), typeof(Rivals.Unity.RivalsCardUI)),
             ("rivals/RivalsCardStack", typeof(GameObject), typeof(Rivals.Unity.Components.RivalsGameStackComponent)),
-            ("rivals/RivalsCandidate", typeof(GameObject), typeof(Rivals.Unity.Components.RivalsCandidateComponent)),
-            ("rivals/RivalsCandidateOnTop", typeof(GameObject), typeof(Rivals.Unity.Components.RivalsCandidateComponent)),
+            // a card's collider, the box a tap on the table finds it by (its layer, the table's cards, in its script's data)
+            ("rivals/RivalsCard", typeof(GameObject), typeof(BoxCollider)),
             // the Cyrevio board's pieces (blank art), each with its script; the candidate the human taps and the quick build's
             // corner and edge triggers with the collider a tap's ray hits
             ("board/Tile", typeof(GameObject), typeof(Cyrevio.Unity.Components.CyrevioTileGameComponent)),
