@@ -417,6 +417,7 @@ namespace Program.Tests
         GameCard playCard;
         CommonGameActionState quickBuild;
         List<HexGridPosition> harbours = new List<HexGridPosition>();
+        CyrevioGameState board;
         int tappedAt, quickTaps;
         BaseResourceType[] trade;
         int tradeStep;
@@ -445,6 +446,9 @@ namespace Program.Tests
         }
 
         static string Id(CommonGameActionState a) => a.CommonActionId.CyrevioActionId.ToString();
+        // how often the numbers of a corner's tiles are rolled (in 36 rolls)
+        int Yield(HexGridPosition p) => p.PosType != HexGridPositionType.Corner ? 0 : new[] { p.AsCornerPos.FaceA, p.AsCornerPos.FaceB, p.AsCornerPos.FaceC }
+            .Sum(f => BoardQuery.GetValueChipAt(board, f) is PositionedGamePiece chip && chip.Piece.AsValueChip.Value != ValueChipTypes.None ? 6 - System.Math.Abs(7 - (int)chip.Piece.AsValueChip.Value) : 0);
         static T Get<T>(object target, string field) => (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
 
         // each player's piece on the board stands in GamePieceManager where the game state has it, and no other
@@ -471,43 +475,32 @@ namespace Program.Tests
             else if (tapping && shown.Count > 0 && Time.frameCount > tappedAt + 2)
             {
                 tappedAt = Time.frameCount;
-                // a start settlement at a harbour where one is offered
-                var target = shown.FirstOrDefault(c => harbours.Any(h => h.Equals(c.GetComponent<CyrevioCandidateComponent>().BoardPosition.HexPosition))) ?? shown[0];
+                // a start settlement at a harbour where one is offered, else the place whose tiles' numbers are rolled most often
+                var target = shown.FirstOrDefault(c => harbours.Any(h => h.Equals(c.GetComponent<CyrevioCandidateComponent>().BoardPosition.HexPosition)))
+                    ?? shown.OrderByDescending(c => Yield(c.GetComponent<CyrevioCandidateComponent>().BoardPosition.HexPosition)).First();
                 StandIn.Tap(CameraController.Instance.controllerCamera.WorldToScreenPoint(target.transform.position));
-            }
-            if (quickBuild != null && Cyrevio.Unity.UI.BuildMenuGenerator.Instance == null)
-            {
-                // (the quick build's trigger reads the board's build menu, BuildMenuGenerator, which the start's scene does not hold
-                // yet: without it the quick build menu's entry handler is called)
-                var entry = CandidateFactory.Instance.GetCandidatesForPosition(quickBuild.CyrevioGameActionState.AsCandidates.ValidPositions[0])
-                    .FirstOrDefault(c => c.canBuild && c.action.CommonActionId.Equals(quickBuild.CommonActionId));
-                quickBuild = null;
-                turnButton = entry == null;
-                if (entry != null)
-                {
-                    Built++;
-                    QuickBuildMenu.Instance.OnClickOnCandidate(entry);
-                }
             }
             if (quickBuild != null && Time.frameCount > tappedAt + 2)
             {
                 // the board tapped at the first place the build offers (its quick build trigger), then the button of the quick build
-                // menu's entry for the build
+                // menu's entry for the build; (the trigger's menu reads the board's build menu, BuildMenuGenerator, which the start's
+                // scene does not hold yet: without it, or where no tap opened the menu, the menu's entry handler is called)
                 tappedAt = Time.frameCount;
                 var entry = !QuickBuildMenu.Instance.IsMenuActive ? null : QuickBuildContainer.Instance.GetComponentsInChildren<QuickBuildEntry>().FirstOrDefault(e =>
                     Get<Candidate>(e, "candidate") is Candidate c && c.canBuild && c.action.CommonActionId.Equals(quickBuild.CommonActionId));
-                if (entry != null)
-                {
-                    quickBuild = null;
-                    Built++;
-                    Menu.Click(Get<Button>(entry, "entryButton"));
-                }
-                else if (quickTaps++ < 2)
+                var candidate = CandidateFactory.Instance.GetCandidatesForPosition(quickBuild.CyrevioGameActionState.AsCandidates.ValidPositions[0])
+                    .FirstOrDefault(c => c.canBuild && c.action.CommonActionId.Equals(quickBuild.CommonActionId));
+                if (Cyrevio.Unity.UI.BuildMenuGenerator.Instance != null && entry == null && quickTaps++ < 2)
                     StandIn.Tap(CameraController.Instance.controllerCamera.WorldToScreenPoint(HexGridWorldSpace.GetWorldPosition(quickBuild.CyrevioGameActionState.AsCandidates.ValidPositions[0])));
                 else
                 {
+                    if (entry != null)
+                        Menu.Click(Get<Button>(entry, "entryButton"));
+                    else if (candidate != null)
+                        QuickBuildMenu.Instance.OnClickOnCandidate(candidate);
+                    Built += entry != null || candidate != null ? 1 : 0;
+                    turnButton = entry == null && candidate == null;
                     quickBuild = null;
-                    turnButton = true;
                 }
             }
             if (turnButton && PlayerTurnButton.Instance.IsButtonEnabled)
@@ -569,6 +562,7 @@ namespace Program.Tests
                 tapping = true;
                 harbours = actions.Where(a => Id(a).Contains("StartPhase_BuildSettlement")).SelectMany(a => a.CyrevioGameActionState.AsCandidates.ValidPositions)
                     .Where(p => BoardQuery.GetHarborAtPosition(ev.CyrevioGameState, p.AsCornerPos) != null).ToList();
+                board = ev.CyrevioGameState;
                 return;
             }
             var build = actions.FirstOrDefault(a => Id(a).Contains("Build") && a.CyrevioGameActionState.AsCandidates != null && a.CyrevioGameActionState.AsCandidates.ValidPositions.Count > 0
