@@ -163,6 +163,8 @@ namespace Player
             ("board/Candidate", typeof(GameObject), typeof(Cyrevio.Unity.Components.CyrevioCandidateComponent)), ("board/Candidate", typeof(GameObject), typeof(BoxCollider)),
             ("board/CornerTrigger", typeof(GameObject), typeof(Cyrevio.GamePieceManagement.QuickBuildTrigger)), ("board/CornerTrigger", typeof(GameObject), typeof(BoxCollider)),
             ("board/EdgeTrigger", typeof(GameObject), typeof(Cyrevio.GamePieceManagement.QuickBuildTrigger)), ("board/EdgeTrigger", typeof(GameObject), typeof(BoxCollider)),
+            // a card's collider, the box a tap on the table finds it by (its layer, the table's cards, in its script's data)
+            ("rivals/RivalsCard", typeof(GameObject), typeof(BoxCollider)),
             // the candidates the candidate controller shows on the table, each with the collider a tap or drop finds it by
             ("rivals/RivalsCandidate", typeof(GameObject), typeof(BoxCollider)), ("rivals/RivalsCandidateOnTop", typeof(GameObject), typeof(BoxCollider)),
         };
@@ -238,11 +240,14 @@ namespace Player
             {
                 // an object's name, its other parts (each its script's full name and its fields) and its child objects, as Unity's scene file holds them
                 if (field.Name == "m_Name") at.name = field.Value.GetString();
+                if (field.Name == "m_Layer") at.layer = field.Value.GetInt32();
+                if (field.Name == "m_LocalPosition") at.transform.localPosition = (Vector3)Read(field.Value, typeof(Vector3), owner);
                 if (field.Name == "m_Component")
                     foreach (var part in field.Value.EnumerateArray())
                         Fill(at.AddComponent(typeof(GameRoot).Assembly.GetType(part.GetProperty("m_Script").GetString()) ?? typeof(GameObject).Assembly.GetType(part.GetProperty("m_Script").GetString())), part, owner);
                 if (field.Name == "m_Children")
                     foreach (var child in field.Value.EnumerateArray()) Fill(StandIn.BlankPart(at, typeof(GameObject)), child, owner);
+                // (but a part's own serialized m_ fields, as a collider's box, m_Center and m_Size)
                 if (field.Name.StartsWith("m_") && Field(target, field.Name) == null || field.Name == "instanceID") continue;
                 var info = Field(target, field.Name);
                 var blank = info.GetValue(target) is Component c ? c.gameObject : info.GetValue(target) as GameObject;
