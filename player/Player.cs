@@ -253,6 +253,7 @@ namespace Player
                         Fill(at.AddComponent(typeof(GameRoot).Assembly.GetType(part.GetProperty("m_Script").GetString()) ?? typeof(GameObject).Assembly.GetType(part.GetProperty("m_Script").GetString())), part, owner);
                 if (field.Name == "m_Children")
                     foreach (var child in field.Value.EnumerateArray()) Fill(StandIn.BlankPart(at, typeof(GameObject)), child, owner);
+                // (but a part's own serialized m_ fields, as a collider's box, m_Center and m_Size)
                 if (field.Name.StartsWith("m_") && Field(target, field.Name) == null || field.Name == "instanceID") continue;
                 var info = Field(target, field.Name);
                 var blank = info.GetValue(target) is Component c ? c.gameObject : info.GetValue(target) as GameObject;

@@ -284,9 +284,10 @@ namespace UnityEngine
         public static Vector2 mouseScrollDelta => Vector2.zero;
         public static int touchCount => 0;
         public static Touch GetTouch(int index) => throw new ArgumentException("Index out of bounds.");
-        public static bool GetKey(KeyCode key) => false;
-        public static bool GetKeyDown(KeyCode key) => false;
-        public static bool GetKeyUp(KeyCode key) => false;
+        // the left mouse button's key code is the left button
+        public static bool GetKey(KeyCode key) => key == KeyCode.Mouse0 && GetMouseButton(0);
+        public static bool GetKeyDown(KeyCode key) => key == KeyCode.Mouse0 && GetMouseButtonDown(0);
+        public static bool GetKeyUp(KeyCode key) => key == KeyCode.Mouse0 && GetMouseButtonUp(0);
         public static bool GetMouseButton(int button) => button == 0 && Time.frameCount == pressedFrame;
         public static bool GetMouseButtonDown(int button) => button == 0 && Time.frameCount == pressedFrame;
         public static bool GetMouseButtonUp(int button) => button == releasedButton && Time.frameCount == releasedFrame;
