@@ -63,7 +63,8 @@ namespace Program.Tests
             Assert.True((!seat.BuyOffered || seat.Bought > 0) && (!seat.KnightOffered || seat.Knights > 0));
             // Cities & Knights: a city improvement bought from his build menu, a knight activated, a progress card played, the defender's progress card chosen
             Assert.True((!seat.ImproveOffered || seat.Improved > 0) && (!seat.ActivateOffered || seat.Activated > 0) && (!seat.ProgressOffered || seat.Progress > 0) && (!seat.ChooseOffered || seat.Chosen > 0));
-            Assert.True(seat.Harbour > 0);
+            // a harbour's trade made where he held its ratio (the dice decide)
+            Assert.True(!seat.HarbourOffered || seat.Harbour > 0);
 
             // the result screen of the local player's victory or defeat, and its button opens the statistics of the game
             bool won = WinRule.GetWinners(server.gameLogic.GameState).Contains(0);
@@ -431,7 +432,7 @@ namespace Program.Tests
         // the buy-card button) and the knight and progress cards played (from the card panel)
         public int Built, Traded, Harbour, Rolled, Ended, Bought, Knights, Progress, Improved, Activated, Chosen;
         // the buy-card button and a knight card were offered to him
-        public bool BuyOffered, KnightOffered, ProgressOffered, ImproveOffered, ActivateOffered, ChooseOffered;
+        public bool BuyOffered, KnightOffered, HarbourOffered, ProgressOffered, ImproveOffered, ActivateOffered, ChooseOffered;
 
         public HumanSeat(UnityPlayerController ui, GameRoot root)
         {
@@ -620,6 +621,7 @@ namespace Program.Tests
             {
                 // the trade board's cards: a harbour's resource first, then the bank's four
                 var ratio = bank.CyrevioGameActionState.AsTradeInit.Ratio;
+                HarbourOffered |= types.Any(t => ratio.GetAmount(t) < 4 && mine.GetAmount(t) >= ratio.GetAmount(t));
                 var give = types.Where(t => mine.GetAmount(t) >= ratio.GetAmount(t)).OrderBy(t => ratio.GetAmount(t) < 4 == Harbour > 0).First();
                 trade = new[] { give, types.OrderBy(t => mine.GetAmount(t)).First() };
                 tradeStep = 0;
