@@ -370,8 +370,6 @@ namespace UnityEngine
         internal bool CompareTag(string t) => owner.tag == t;
 
         public T GetComponent<T>() => owner.GetComponent<T>();
-        // calls the method of this name on each script of the object (as an animation's event does)
-        public void SendMessage(string methodName) { foreach (var b in owner.GetComponents<MonoBehaviour>()) b.CallByName(methodName, null); }
         internal T[] GetComponents<T>() => owner.GetComponents<T>();
         public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>() => owner.GetComponentsInChildren<T>();
