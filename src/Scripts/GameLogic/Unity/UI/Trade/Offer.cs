@@ -269,7 +269,7 @@ namespace Cyrevio.Unity.UI.Trade
 
         private void CloseBoard(CommonGameActionState state, DelayedControllerEvent delayedEvent)
         {
-            if ((controller.CurrentState == BoardState) || ((boardInfo != null) && (controller.CurrentState == TradeboardStateEnum.Closed)))
+            if ((controller.CurrentState == BoardState) || ((boardInfo != null) && (controller.CurrentState == TradeboardStateEnum.Closed || controller.CurrentState == TradeboardStateEnum.Undefined)))
             {
                 Cleanup();
             }
