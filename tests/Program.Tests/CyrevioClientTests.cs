@@ -61,6 +61,8 @@ namespace Program.Tests
             // the active player has won (the game names as winners all who hold the victory points)
             Assert.True(WinRule.IsWon(server.gameLogic.GameState));
             Assert.True(seat.Built > 3 && seat.Rolled > 3 && seat.Ended > 3);
+            // a settlement and a city tapped on the board where he could pay for one
+            Assert.True((!seat.SettlementOffered || seat.Settlements > 0) && (!seat.CityOffered || seat.Cities > 0));
             Assert.True((!seat.BuyOffered || seat.Bought > 0) && (!seat.KnightOffered || seat.Knights > 0));
             // Cities & Knights: a city improvement bought from his build menu, a knight activated, a progress card played, the defender's progress card chosen
             Assert.True((!seat.ImproveOffered || seat.Improved > 0) && (!seat.ActivateOffered || seat.Activated > 0) && (!seat.ProgressOffered || seat.Progress > 0) && (!seat.ChooseOffered || seat.Chosen > 0));
@@ -417,7 +419,7 @@ namespace Program.Tests
         readonly UnityPlayerController ui;
         readonly GameRoot root;
         CyrevioAIPlayerController turnTimer;
-        int tradedInTurn = -1, playedInTurn = -1, improvedInTurn = -1;
+        int playedInTurn = -1, improvedInTurn = -1;
         // a city improvement to tap in his build menu, the progress card choice the select-progress-card screen asks for
         CityImprovementType? improve;
         CommonGameActionState choose;
@@ -426,14 +428,15 @@ namespace Program.Tests
         CommonGameActionState quickBuild;
         List<HexGridPosition> harbours = new List<HexGridPosition>();
         CyrevioGameState board;
+        int me;
         int tappedAt, quickTaps;
         BaseResourceType[] trade;
         int tradeStep;
         // the dice rolled and turns ended by the local player (with the turn button), the development cards bought (with
         // the buy-card button) and the knight and progress cards played (from the card panel)
-        public int Built, Traded, Harbour, Rolled, Ended, Bought, Knights, Progress, Improved, Activated, Chosen;
+        public int Built, Traded, Harbour, Rolled, Ended, Bought, Knights, Progress, Improved, Activated, Chosen, Settlements, Cities;
         // the buy-card button and a knight card were offered to him
-        public bool BuyOffered, KnightOffered, HarbourOffered, ProgressOffered, ImproveOffered, ActivateOffered, ChooseOffered;
+        public bool BuyOffered, KnightOffered, HarbourOffered, ProgressOffered, ImproveOffered, ActivateOffered, ChooseOffered, SettlementOffered, CityOffered;
 
         public HumanSeat(UnityPlayerController ui, GameRoot root)
         {
@@ -452,6 +455,8 @@ namespace Program.Tests
                 Activated += action.CommonActionId.CyrevioActionId == CyrevioGameActionId.Cak_ActivateKnight ? 1 : 0;
                 Chosen += action.CommonActionId.CyrevioActionId == CyrevioGameActionId.Cak_BarbariansChooseProgressCard ? 1 : 0;
                 Traded += Id(action).EndsWith("Trade_Bank") ? 1 : 0;
+                Settlements += new[] { "Base_BuildSettlement", "Seafarer_BuildSettlement" }.Contains(Id(action)) ? 1 : 0;
+                Cities += new[] { "Base_BuildCity", "Cak_BuildCity" }.Contains(Id(action)) ? 1 : 0;
                 Harbour += Id(action).EndsWith("Trade_Bank") && action.CyrevioGameActionState.AsTradeFinish.Offer.Give.GetTotalAmount() < 4 ? 1 : 0;
             });
         }
@@ -459,8 +464,9 @@ namespace Program.Tests
         static string Id(CommonGameActionState a) => a.CommonActionId.CyrevioActionId.ToString();
         // the places a build offers, or the knights an activation does
         static List<HexGridPosition> Places(CommonGameActionState a) => Id(a) == "Cak_ActivateKnight" ? a.CyrevioGameActionState.AsUsingKnight.PossibleKnights : a.CyrevioGameActionState.AsCandidates?.ValidPositions;
-        // how often the numbers of a corner's tiles are rolled (in 36 rolls)
-        int Yield(HexGridPosition p) => p.PosType != HexGridPositionType.Corner ? 0 : new[] { p.AsCornerPos.FaceA, p.AsCornerPos.FaceB, p.AsCornerPos.FaceC }
+        // how often the numbers of a corner's tiles are rolled (in 36 rolls); a tile, less his buildings at its corners (the robber kept off his own)
+        int Yield(HexGridPosition p) => p.PosType == HexGridPositionType.Face ? -HexGridUtil.GetCornersFromFace(p).Count(c => BoardQuery.GetBuildingAtPosition(board, c)?.Piece.OwnedByPlayer == me)
+            : p.PosType != HexGridPositionType.Corner ? 0 : new[] { p.AsCornerPos.FaceA, p.AsCornerPos.FaceB, p.AsCornerPos.FaceC }
             .Sum(f => BoardQuery.GetValueChipAt(board, f) is PositionedGamePiece chip && chip.Piece.AsValueChip.Value != ValueChipTypes.None ? 6 - System.Math.Abs(7 - (int)chip.Piece.AsValueChip.Value) : 0);
         static T Get<T>(object target, string field) => (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
 
@@ -488,8 +494,9 @@ namespace Program.Tests
             else if (tapping && shown.Count > 0 && Time.frameCount > tappedAt + 2)
             {
                 tappedAt = Time.frameCount;
-                // a start settlement at a harbour where one is offered, else the place whose tiles' numbers are rolled most often
-                var target = shown.FirstOrDefault(c => harbours.Any(h => h.Equals(c.GetComponent<CyrevioCandidateComponent>().BoardPosition.HexPosition)))
+                // his last start settlement (in Cities & Knights his first: a city follows) at a harbour where one is offered, each at the place
+                // whose tiles' numbers are rolled most often
+                var target = shown.OrderByDescending(c => Yield(c.GetComponent<CyrevioCandidateComponent>().BoardPosition.HexPosition)).FirstOrDefault(c => harbours.Any(h => h.Equals(c.GetComponent<CyrevioCandidateComponent>().BoardPosition.HexPosition)))
                     ?? shown.OrderByDescending(c => Yield(c.GetComponent<CyrevioCandidateComponent>().BoardPosition.HexPosition)).First();
                 StandIn.Tap(CameraController.Instance.controllerCamera.WorldToScreenPoint(target.transform.position));
             }
@@ -605,9 +612,10 @@ namespace Program.Tests
                 || new[] { "Merchant", "Engineer", "Bishop", "Intrigue", "Diplomat", "Diplomat_PlaceRoad" }.Any(card => Id(a) == "Cak_PlayProgressCard_" + card) || Id(a) == "Cak_Deserter_SelectKnight"))
             {
                 tapping = true;
-                harbours = actions.Where(a => Id(a).Contains("StartPhase_BuildSettlement")).SelectMany(a => a.CyrevioGameActionState.AsCandidates.ValidPositions)
+                harbours = actions.Where(a => Id(a).Contains("StartPhase_BuildSettlement") && (Id(a).StartsWith("Cak") || BoardQuery.GetAllBuildingsByPlayer(ev.CyrevioGameState, ev.PlayerId).Count > 0)).SelectMany(a => a.CyrevioGameActionState.AsCandidates.ValidPositions)
                     .Where(p => BoardQuery.GetHarborAtPosition(ev.CyrevioGameState, p.AsCornerPos) != null).ToList();
                 board = ev.CyrevioGameState;
+                me = ev.PlayerId;
                 return;
             }
             // (the progress card's type chosen on its screen, the Merchant Fleet's resource on its overlay, a monopoly's on the trade board)
@@ -615,26 +623,34 @@ namespace Program.Tests
             ChooseOffered |= choose != null;
             if (choose != null || actions.Any(a => new[] { "Cak_PlayProgressCard_MerchantFleet", "Cak_PlayProgressCard_ResourceMonopoly", "Cak_PlayProgressCard_TradeMonopoly" }.Contains(Id(a))))
                 return;
-            // a bank trade on the trade board at the start of his turn, before he builds
+            // bank trades on the trade board before he builds, for what he lacks of what he saves for
             var bank = actions.FirstOrDefault(a => Id(a).EndsWith("Trade_Bank"));
             var types = new[] { BaseResourceType.Brick, BaseResourceType.Lumber, BaseResourceType.Wool, BaseResourceType.Grain, BaseResourceType.Ore };
-            if (bank != null && tradedInTurn != ev.CyrevioGameState.Match.TurnNumber && types.Any(t => mine.GetAmount(t) >= bank.CyrevioGameActionState.AsTradeInit.Ratio.GetAmount(t)))
+            // (a city where a settlement of his stands, else a settlement), with a resource he holds the ratio of to spare
+            var cost = Cyrevio.GameLogic.Operations.InventoryOperations.GetBuildCostsForCostType(BoardQuery.GetAllBuildingOfTypeAndPlayer(ev.CyrevioGameState, ev.PlayerId, GamePieceType.Settlement).Count > 0
+                ? CyrevioBuildCostType.Base_City : CyrevioBuildCostType.Base_Settlement, ev.CyrevioGameState);
+            var ratio = bank?.CyrevioGameActionState.AsTradeInit.Ratio;
+            var spare = types.Where(t => ratio != null && mine.GetAmount(t) - cost.GetAmount(t) >= ratio.GetAmount(t)).ToList();
+            var lacking = types.Where(t => mine.GetAmount(t) < cost.GetAmount(t)).ToList();
+            if (bank != null && spare.Count > 0 && lacking.Count > 0)
             {
                 // the trade board's cards: a harbour's resource first, then the bank's four
-                var ratio = bank.CyrevioGameActionState.AsTradeInit.Ratio;
-                HarbourOffered |= types.Any(t => ratio.GetAmount(t) < 4 && mine.GetAmount(t) >= ratio.GetAmount(t));
-                var give = types.Where(t => mine.GetAmount(t) >= ratio.GetAmount(t)).OrderBy(t => ratio.GetAmount(t) < 4 == Harbour > 0).First();
-                trade = new[] { give, types.OrderBy(t => mine.GetAmount(t)).First() };
+                HarbourOffered |= spare.Any(t => ratio.GetAmount(t) < 4);
+                var give = spare.OrderBy(t => ratio.GetAmount(t) < 4 == Harbour > 0).First();
+                trade = new[] { give, lacking.OrderBy(t => mine.GetAmount(t)).First() };
                 tradeStep = 0;
-                tradedInTurn = ev.CyrevioGameState.Match.TurnNumber;
                 return;
             }
             // a piece built or a knight activated with the quick build menu
-            var build = actions.FirstOrDefault(a => (Id(a).Contains("Build") || Id(a) == "Cak_ActivateKnight") && Places(a)?.Count > 0
-                && (Id(a).Contains("StartPhase") || a.CyrevioGameActionState.AsResourceCosts == null || mine.Contains(a.CyrevioGameActionState.AsResourceCosts)));
+            // (a city first, then a settlement)
+            var build = actions.Where(a => (Id(a).Contains("Build") || Id(a) == "Cak_ActivateKnight") && Places(a)?.Count > 0
+                && (Id(a).Contains("StartPhase") || a.CyrevioGameActionState.AsResourceCosts == null || mine.Contains(a.CyrevioGameActionState.AsResourceCosts)))
+                .OrderBy(a => Id(a).EndsWith("_BuildCity") ? 0 : Id(a).EndsWith("_BuildSettlement") ? 1 : 2).FirstOrDefault();
             if (build != null)
             {
                 ActivateOffered |= Id(build) == "Cak_ActivateKnight";
+                CityOffered |= Id(build).EndsWith("_BuildCity");
+                SettlementOffered |= Id(build).EndsWith("_BuildSettlement");
                 quickBuild = build;
                 quickTaps = 0;
                 return;

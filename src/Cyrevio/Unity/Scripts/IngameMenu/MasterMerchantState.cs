@@ -75,7 +75,7 @@ namespace Common.IngameMenu
                 playerSelect = null;
             }
 
-            if (onDone != null)
+            else if (onDone != null)
             {
                 onDone();
             }
