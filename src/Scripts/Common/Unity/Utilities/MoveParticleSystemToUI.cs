@@ -16,8 +16,6 @@ namespace Common.Unity.Utilities
         [SerializeField]
         private float removeDelay = 1f;
 
-        public float Duration { get { return duration; } set { duration = value; } }
-
         public void SpawnParticles(ParticleSystem particleSystemPrefab, Vector3 from, Action onFinished)
         {
             ParticleSystem particles = Instantiate(particleSystemPrefab, from, Quaternion.identity);

@@ -41,11 +41,6 @@ namespace Common.Net
             return matchData.accessToken;
         }
 
-        public string GetMatchID()
-        {
-            return matchData.matchID;
-        }
-
         public List<RTPlayer> GetPlayers()
         {
             return matchData.rtPlayers;
