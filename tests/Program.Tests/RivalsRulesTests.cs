@@ -43,15 +43,21 @@ namespace Program.Tests
                 Assert.Equal(file.Value, File.ReadAllBytes(path));
             }
         }
+        // the introductory game's state before the start, with the card definitions the rules look its cards up in
+        static CommonGameState FirstCatanians()
+        {
+            StandIn.Reset();
+            new GameObject("Rules").AddComponent<CardDefinitionsResourceComponent>();
+            StandIn.Frame();
+            return RivalsRulesData.Scenario("RivalsFirstCatanians", RivalsRulesData.CardDefinitions());
+        }
+
         // the Traveling Merchant event: up to 2 gold, each for one other resource (the computer player pays only what its
         // building project lacks); gaining more than is paid, or paying more gold than the player has, is refused
         [Fact]
         public void TheTravelingMerchantTradesUpToTwoGoldEachForOneResource()
         {
-            StandIn.Reset();
-            new GameObject("Rules").AddComponent<CardDefinitionsResourceComponent>();
-            StandIn.Frame();
-            var game = RivalsRulesData.Scenario("RivalsFirstCatanians", RivalsRulesData.CardDefinitions());
+            var game = FirstCatanians();
             var principality = game.RivalsGameState.BoardState.Principalities[0];
             RivalsPrincipalityManager.UpdatePrincipality(principality);
             var regions = RivalsPrincipalityManager.regions.GetRegionCardsIncludingSpecial(principality);
@@ -82,10 +88,7 @@ namespace Program.Tests
         [Fact]
         public void TheStrengthAdvantageAndTheVictoryFollowThePrincipalities()
         {
-            StandIn.Reset();
-            new GameObject("Rules").AddComponent<CardDefinitionsResourceComponent>();
-            StandIn.Frame();
-            var game = RivalsRulesData.Scenario("RivalsFirstCatanians", RivalsRulesData.CardDefinitions());
+            var game = FirstCatanians();
             var rivals = game.RivalsGameState;
             void Place(int player, RivalsCardIds id, int x, int y)
             {
@@ -146,10 +149,7 @@ namespace Program.Tests
         [Fact]
         public void BuildingNeedsAFreePlaceOfItsKindAndTheCostInTheRegions()
         {
-            StandIn.Reset();
-            new GameObject("Rules").AddComponent<CardDefinitionsResourceComponent>();
-            StandIn.Frame();
-            var game = RivalsRulesData.Scenario("RivalsFirstCatanians", RivalsRulesData.CardDefinitions());
+            var game = FirstCatanians();
             var rivals = game.RivalsGameState;
             var principality = rivals.BoardState.Principalities[0];
             RivalsPrincipalityManager.UpdatePrincipality(principality);
@@ -187,10 +187,7 @@ namespace Program.Tests
         [Fact]
         public void AProductionRollFillsTheRegionsWithItsNumberUpToThree()
         {
-            StandIn.Reset();
-            new GameObject("Rules").AddComponent<CardDefinitionsResourceComponent>();
-            StandIn.Frame();
-            var game = RivalsRulesData.Scenario("RivalsFirstCatanians", RivalsRulesData.CardDefinitions());
+            var game = FirstCatanians();
             var rivals = game.RivalsGameState;
             var p0 = rivals.BoardState.Principalities[0];
             var p1 = rivals.BoardState.Principalities[1];
