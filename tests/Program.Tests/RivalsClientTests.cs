@@ -25,7 +25,7 @@ namespace Program.Tests
             if (type == LogType.Exception || type == LogType.Error) Faults.Add(type + ": " + message + "\n" + trace);
         }
 
-        // the program started on a fresh install (GameRoot's first scene, its scenario catalog), signed in with the device, an
+        // the program started on a fresh install (GameRoot's first scene, its scenario catalog), signed in with the Login screen's device button, an
         // account that owns the Rivals base game, in the main menu
         static GameRoot SignedIn()
         {
@@ -34,10 +34,10 @@ namespace Program.Tests
             UnityEngine.Random.InitState(1);
             var root = Player.FirstScene.Build();
             Assert.True(StandIn.RunUntil(() => root.ScreenStateMachine != null && root.GetActiveMenuState() == "Login", 600));
-            CommonNetworking.Instance.Authentication.LoginWithDevice();
-            Assert.True(StandIn.RunUntil(() => CommonNetworking.Instance.Authentication.AuthType == AuthenticationType.Device, 600));
-            StandIn.RunUntil(() => false, 30);
-            Assert.True(StandIn.RunUntil(() => !UnityGameBase.Game.Instance.sceneTransition.IsLoading, 600));
+            // the Login screen's device button
+            Menu.Click(UnityGameBase.Core.XUI.ScreenManager.Instance.GetScreen<GameHub.Screens.LoginScreen>("Login").screenInstance
+                .GetComponentInChildren<GameHub.Screens.LoginReferences>().deviceLoginButton);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main" && !UnityGameBase.Game.Instance.sceneTransition.IsLoading, 600));
             CommonNetworking.Instance.LocalPlayer.Details.ExpansionsFlags = (long)ExpansionsEnum.RivalsBaseGame;
             return root;
         }
