@@ -133,6 +133,8 @@ namespace Player
             ("rivals/RivalsCardStack", typeof(GameObject), typeof(Rivals.Unity.Components.RivalsGameStackComponent)),
             // a card's collider, the box a tap on the table finds it by (its layer, the table's cards, in its script's data)
             ("rivals/RivalsCard", typeof(GameObject), typeof(BoxCollider)),
+            // a stack's collider, the box a tap or a card dropped on the table finds it by (its layer, the draw stacks', in its script's data)
+            ("rivals/RivalsCardStack", typeof(GameObject), typeof(BoxCollider)),
             // the candidates the candidate controller shows on the table, each with the collider a tap or drop finds it by
             ("rivals/RivalsCandidate", typeof(GameObject), typeof(BoxCollider)), ("rivals/RivalsCandidateOnTop", typeof(GameObject), typeof(BoxCollider)),
         };

@@ -125,9 +125,10 @@ namespace Program.Tests
         // the dice, end the turn, skip the swap) by clicking it; a card drawn by dragging it off a draw stack into the hand; a
         // build menu, open build stack or hand card dragged onto a candidate the candidate controller shows (the pointer over it),
         // through the handlers' own drag code; a build's costs paid and the Gift for the Prince's gold gained by tapping the regions
-        // on the table (the engine's ray and tap: a choice passed on would leave its handler listening to the taps);
-        // the draw stack tapped for the start cards, the cards picked from a stack search, the resources chosen and the choices an
-        // event asks for, as the handlers pass them on; in one of two ways of playing (see BuildByDragging). The computer plays and
+        // on the table (the engine's ray and tap: a choice passed on would leave its handler listening to the taps), as are the draw
+        // stack for the start cards and the regions a resource is chosen on; a card discarded or swapped by dragging it out of the
+        // card fan onto a draw stack; the cards picked from a stack search and the choices an event asks for, as the handlers pass
+        // them on; in one of two ways of playing (see BuildByDragging). The computer plays and
         // builds in its own turns, the table showing each card it builds; each game the menu offers (the introductory game, the
         // three theme set games, the Duel of the Princes with all three theme sets) ends with a winner who has the victory points
         // the game requires, and nothing on the way logs an exception or loses a card to the computer's memory
@@ -219,7 +220,7 @@ namespace Program.Tests
         static void PlayAsTheHuman(List<CommonGameActionState> offered, CommonGameState game)
         {
             var state = game.RivalsGameState;
-            if (BuildByDragging(offered, game) || PayByTapping(offered, game) || GainGoldByTapping(offered, game)) return;
+            if (BuildByDragging(offered, game) || PayByTapping(offered, game) || GainGoldByTapping(offered, game) || ChooseByTapping(offered, game) || DropByDragging(offered, game)) return;
             var choice = HumanChoice(offered, game);
             var button = RivalsActionButton.Instance.GetComponentInChildren<UnityGameBase.Core.XUI.Button>();
             if (choice == null && offered.Any(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_DrawACard || a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_SwapHandCardDrawFromStack))
@@ -329,39 +330,34 @@ namespace Program.Tests
             return true;
         }
 
-        // a card on the table tapped where the table shows it (again while its handler still animates the tap before), until
-        // the handler has taken the tap
-        static void Tap(RivalsGameCardComponent card, System.Func<bool> taken)
+        // a hand over its limit, or one of action cards only swapped at the turn's end: its last card dragged out of the card fan
+        // onto a draw stack of its set, where RivalsHandleDrawDropSwapCards finds it with the engine's ray
+        static bool DropByDragging(List<CommonGameActionState> actions, CommonGameState game)
         {
-            var camera = Common.Unity.CameraController.Instance.controllerCamera;
-            for (int tries = 0; tries < 30 && !taken(); tries++)
+            var state = game.RivalsGameState;
+            foreach (var action in actions)
             {
-                StandIn.Tap(camera.WorldToScreenPoint(card.transform.position));
-                StandIn.RunUntil(taken, 4);
+                var id = action.CommonActionId.RivalsActionId;
+                var hand = state.PlayerState[action.PlayerId.Value].HandCards;
+                if (id == RivalsGameActionId.Base_DiscardACard || (id == RivalsGameActionId.Base_SwapHandCardDropToStack && hand.All(c => c.CardData.GetCardDefinition().IsActionCard())))
+                {
+                    var index = hand.Count - 1;
+                    var stack = state.DrawStacks.FindIndex(s => s.ThemeSet == hand[index].CardData.ThemeCardDefinition.ThemeSet);
+                    var count = played.Count;
+                    Drag(RivalsCardFanComponent.Instance.displayAndZoom.GetCardViewOjectAtIndex(index).GetComponent<Rivals.DragInput.DragAndDropHandler>(),
+                        () => RivalsDrawStackMenuComponent.Instance.GetDrawStackByIndex(stack).transform, true);
+                    Assert.True(StandIn.RunUntil(() => played.Count > count, 30), "the hand card dropped on draw stack " + stack + " was not taken");
+                    return true;
+                }
             }
-            Assert.True(taken(), "the tap on " + card.currentState.CardData.GetCardDefinition().Id + " was not taken");
+            return false;
         }
 
-        // a card picked up (from the card fan at the screen's bottom: lifted out of it), dragged over the candidate the candidate
-        // controller shows at this position and let go there, the pointer over it
-        static bool Drag(Rivals.DragInput.DragAndDropHandler card, CardGridPosition onto, bool fromFan)
-        {
-            var camera = Common.Unity.CameraController.Instance.controllerCamera;
-            card.OnBeginDrag(new UnityEngine.EventSystems.PointerEventData(null) { position = new Vector2(Screen.width / 2f, fromFan ? 0 : Screen.height / 2f) });
-            if (fromFan)
-                foreach (var y in new[] { 0, Screen.height / 2f })
-                    card.OnDrag(new UnityEngine.EventSystems.PointerEventData(null) { position = new Vector2(Screen.width / 2f, y) });
-            var candidate = Object.FindObjectsOfType<Rivals.Unity.Components.RivalsCandidateComponent>().Single(c => c.gameObject.activeInHierarchy && c.PositionOnGrid.Equals(onto));
-            Vector2 at = camera.WorldToScreenPoint(candidate.transform.position);
-            card.OnDrag(new UnityEngine.EventSystems.PointerEventData(null) { position = at });
-            StandIn.Point(at);
-            card.OnEndDrag(new UnityEngine.EventSystems.PointerEventData(null) { position = at });
-            return true;
-        }
-
-        // what a handler plays with the player's choice: a build's costs paid from the regions tapped; the draw stack tapped for
-        // the start cards, the first cards of a stack search, the first regions offered for a resource
-        static CommonGameActionState HumanChoice(List<CommonGameActionState> actions, CommonGameState game)
+        // the choices the human makes on the table by tapping, through the handlers' own touch code: a draw stack with cards
+        // for the start cards (the first way of playing the first, the second the last, not the one tapped before); a resource
+        // chosen on the regions the handler highlights, one a tap (the first way from the first region on, the second from the
+        // last), until it has as many as it asks for
+        static bool ChooseByTapping(List<CommonGameActionState> actions, CommonGameState game)
         {
             var state = game.RivalsGameState;
             foreach (var action in actions)
@@ -371,33 +367,79 @@ namespace Program.Tests
                 {
                     var last = state.IntermediateState.StartDrawCardsLastSelectedStack;
                     var stacks = Enumerable.Range(0, state.DrawStacks.Count).Where(i => state.DrawStacks[i].ThemeSet == RivalsThemeSetTypes.BasicSet && state.DrawStacks[i].Cards.Count > 0 && i != last);
-                    action.RivalsGameActionState.DrawStackInteraction.StackIndex = way == 0 ? stacks.First() : stacks.Last();
-                    return action;
+                    var index = way == 0 ? stacks.First() : stacks.Last();
+                    var count = played.Count;
+                    Tap(RivalsDrawStackMenuComponent.Instance.GetDrawStackByIndex(index).transform, "draw stack " + index, () => played.Count > count);
+                    return true;
                 }
+                var choice = action.RivalsGameActionState;
+                var amount = id == RivalsGameActionId.Base_ChooseAResource || id == RivalsGameActionId.Base_MarketplaceBonusResource ? 1
+                    : id == RivalsGameActionId.Base_CelebrationResourceChoice ? choice.CelebrationResourceChoice.TargetAmount
+                    : id == RivalsGameActionId.EOG_GoldCacheDistributeGold ? choice.EogGoldCacheDistributeGold.TargetAmount
+                    : id == RivalsGameActionId.Base_EventCardInventionGainResources ? choice.InventionCard.ResourcesToChoose.Value : 0;
+                if (amount == 0) continue;
+                var principality = state.GetPrincipalityStateForPlayer(action.PlayerId.Value);
+                var view = RivalsPrincipalitysComponent.Instance.GetPrincipalityForPlayerId(state, action.PlayerId.Value);
+                var regions = RivalsPrincipalityManager.regions.GetRegionCardsIncludingSpecial(principality).Select(r => view.GetCardComponentAtPosition(r.GridPosition)).ToList();
+                if (way == 1) regions.Reverse();
+                StandIn.RunUntil(() => regions.All(c => c.currentState.GetTotalAttributeAmountFromRotation() == RivalsPrincipalityManager.cards.GetCardAtPosition(principality, c.currentState.CardData.GridPosition).GetTotalAttributeAmountFromRotation()), 300);
+                for (int chosen = 0; chosen < amount; chosen++)
+                {
+                    var region = regions.FirstOrDefault(c => c.IsHighlightActive());
+                    Assert.True(region != null, "no region highlighted for " + id);
+                    var before = region.currentState.GetTotalAttributeAmountFromRotation();
+                    Tap(region, () => region.currentState.GetTotalAttributeAmountFromRotation() > before);
+                }
+                return true;
+            }
+            return false;
+        }
+
+        // a card on the table tapped where the table shows it (again while its handler still animates the tap before), until
+        // the handler has taken the tap
+        static void Tap(RivalsGameCardComponent card, System.Func<bool> taken) => Tap(card.transform, card.currentState.CardData.GetCardDefinition().Id.ToString(), taken);
+
+        static void Tap(Transform at, string what, System.Func<bool> taken)
+        {
+            var camera = Common.Unity.CameraController.Instance.controllerCamera;
+            for (int tries = 0; tries < 30 && !taken(); tries++)
+            {
+                StandIn.Tap(camera.WorldToScreenPoint(at.position));
+                StandIn.RunUntil(taken, 4);
+            }
+            Assert.True(taken(), "the tap on " + what + " was not taken");
+        }
+
+        // a card picked up (from the card fan at the screen's bottom: lifted out of it), dragged over the candidate the candidate
+        // controller shows at this position (or another object on the table, a draw stack) and let go there, the pointer over it
+        static bool Drag(Rivals.DragInput.DragAndDropHandler card, CardGridPosition onto, bool fromFan) =>
+            Drag(card, () => Object.FindObjectsOfType<Rivals.Unity.Components.RivalsCandidateComponent>().Single(c => c.gameObject.activeInHierarchy && c.PositionOnGrid.Equals(onto)).transform, fromFan);
+
+        static bool Drag(Rivals.DragInput.DragAndDropHandler card, System.Func<Transform> onto, bool fromFan)
+        {
+            var camera = Common.Unity.CameraController.Instance.controllerCamera;
+            card.OnBeginDrag(new UnityEngine.EventSystems.PointerEventData(null) { position = new Vector2(Screen.width / 2f, fromFan ? 0 : Screen.height / 2f) });
+            if (fromFan)
+                foreach (var y in new[] { 0, Screen.height / 2f })
+                    card.OnDrag(new UnityEngine.EventSystems.PointerEventData(null) { position = new Vector2(Screen.width / 2f, y) });
+            Vector2 at = camera.WorldToScreenPoint(onto().position);
+            card.OnDrag(new UnityEngine.EventSystems.PointerEventData(null) { position = at });
+            StandIn.Point(at);
+            card.OnEndDrag(new UnityEngine.EventSystems.PointerEventData(null) { position = at });
+            return true;
+        }
+
+        // what a handler plays with the player's choice: the first cards of a stack search, the choices an event asks for
+        static CommonGameActionState HumanChoice(List<CommonGameActionState> actions, CommonGameState game)
+        {
+            var state = game.RivalsGameState;
+            foreach (var action in actions)
+            {
+                var id = action.CommonActionId.RivalsActionId;
                 if (id == RivalsGameActionId.Theme_DrawStartCardStackSearch)
                 {
                     var search = action.RivalsGameActionState.DrawSelectedCards;
                     search.SelectedCardIndices = Enumerable.Range(way == 0 ? 0 : state.DrawStacks[search.DrawStackIndex].Cards.Count - search.TargetAmount, search.TargetAmount).ToList();
-                    return action;
-                }
-                var cards = state.PlayerState[action.PlayerId.Value].HandCards;
-                if (id == RivalsGameActionId.Base_DiscardACard || (id == RivalsGameActionId.Base_SwapHandCardDropToStack && cards.All(c => c.CardData.GetCardDefinition().IsActionCard())))
-                {
-                    // a hand over its limit, or one of action cards only swapped at the turn's end: its last card dragged onto a
-                    // draw stack of its set, as RivalsHandleDrawDropSwapCards passes it
-                    var hand = cards;
-                    var index = hand.Count - 1;
-                    action.RivalsGameActionState.DrawStackInteraction.HandCardIndex = index;
-                    action.RivalsGameActionState.DrawStackInteraction.StackIndex = state.DrawStacks.FindIndex(s => s.ThemeSet == hand[index].CardData.ThemeCardDefinition.ThemeSet);
-                    return action;
-                }
-                if (id == RivalsGameActionId.Base_EventCardInventionGainResources)
-                {
-                    // the candidate fields tapped, as RivalsHandleEventCardInvention takes them, until the choice is complete
-                    var principality = state.GetPrincipalityStateForPlayer(action.PlayerId.Value);
-                    foreach (var position in action.RivalsGameActionState.InventionCard.Candidates.ToList())
-                        if (!Rivals.GameLogic.Rules.BaseEventCardInventionRule.IsSelectionSetupValid(action))
-                            Rivals.GameLogic.Rules.BaseEventCardInventionRule.AddResourceToSelected(action, RivalsPrincipalityManager.cards.GetCardAtPosition(principality, position));
                     return action;
                 }
                 if (id == RivalsGameActionId.Base_EventCardFeudSelectPossibleBuildings)
@@ -439,33 +481,6 @@ namespace Program.Tests
                     var enemy = state.PlayerState[action.PlayerId.Value == 0 ? 1 : 0].HandCards;
                     for (int i = 0; i < Rivals.GameLogic.Rules.BaseEventcardFraternalFeudsRule.GetTargetDiscardCardsAmount(state, action); i++)
                         feuds.SelectedHandCardToStackDict[i] = state.DrawStacks.FindIndex(s => s.ThemeSet == enemy[i].CardData.ThemeCardDefinition.ThemeSet);
-                    return action;
-                }
-                if (id == RivalsGameActionId.EOG_GoldCacheDistributeGold)
-                {
-                    // the gold regions tapped, as RivalsHandleResourceChoice takes them, until the gold cache's gold is distributed
-                    var cache = action.RivalsGameActionState.EogGoldCacheDistributeGold;
-                    var principality = state.GetPrincipalityStateForPlayer(action.PlayerId.Value);
-                    foreach (var region in cache.PossibleRegions)
-                        for (int gold = region.GetCardState(principality).GetTotalAttributeAmountFromRotation(); gold < 3 && cache.ChosenRegions.Count < cache.TargetAmount; gold++)
-                            cache.ChosenRegions.Add(region);
-                    return action;
-                }
-                if (id == RivalsGameActionId.Base_CelebrationResourceChoice)
-                {
-                    var choice = action.RivalsGameActionState.CelebrationResourceChoice;
-                    choice.ChosenRegions = choice.PossibleRegions.Take(choice.TargetAmount).ToList();
-                    return action;
-                }
-                if (id == RivalsGameActionId.Base_ChooseAResource || id == RivalsGameActionId.Base_MarketplaceBonusResource)
-                {
-                    // the first of the player's regions that can take one more resource, as RivalsHandleResourceChoice highlights them
-                    // (for the marketplace, one of the resources of the fields it names)
-                    var principality = state.GetPrincipalityStateForPlayer(action.PlayerId.Value);
-                    var named = action.RivalsGameActionState.TargetFields?.SelectedFields.Select(f => f.CardData.GetResourceType()).ToList();
-                    action.RivalsGameActionState.ChosenBoardCard = RivalsPrincipalityManager.regions.GetRegionCardsIncludingSpecial(principality)
-                        .Select(r => RivalsPrincipalityManager.cards.GetCardAtPosition(principality, r.GridPosition))
-                        .First(c => c.GetTotalAttributeAmountFromRotation() < 3 && (id == RivalsGameActionId.Base_ChooseAResource || named.Contains(c.CardData.GetResourceType())));
                     return action;
                 }
             }
