@@ -135,6 +135,8 @@ namespace Player
             ("rivals/RivalsCard", typeof(GameObject), typeof(BoxCollider)),
             // a stack's collider, the box a tap or a card dropped on the table finds it by (its layer, the draw stacks', in its script's data)
             ("rivals/RivalsCardStack", typeof(GameObject), typeof(BoxCollider)),
+            // a card of a stack search (picked with a click) and its card canvas
+            ("rivals/RivalsStackSearchElement", typeof(Rivals.Unity.RivalsStackSearchBaseElement), typeof(Rivals.Unity.RivalsStackSearchBaseElement)),
             // the candidates the candidate controller shows on the table, each with the collider a tap or drop finds it by
             ("rivals/RivalsCandidate", typeof(GameObject), typeof(BoxCollider)), ("rivals/RivalsCandidateOnTop", typeof(GameObject), typeof(BoxCollider)),
         };

@@ -127,8 +127,8 @@ namespace Program.Tests
         // through the handlers' own drag code; a build's costs paid and the Gift for the Prince's gold gained by tapping the regions
         // on the table (the engine's ray and tap: a choice passed on would leave its handler listening to the taps), as are the draw
         // stack for the start cards and the regions a resource is chosen on; a card discarded or swapped by dragging it out of the
-        // card fan onto a draw stack; the cards picked from a stack search and the choices an event asks for, as the handlers pass
-        // them on; in one of two ways of playing (see BuildByDragging). The computer plays and
+        // card fan onto a draw stack; the cards of a stack search clicked in the stack search shown, then its confirm button; the
+        // choices an event asks for, as the handlers pass them on; in one of two ways of playing (see BuildByDragging). The computer plays and
         // builds in its own turns, the table showing each card it builds; each game the menu offers (the introductory game, the
         // three theme set games, the Duel of the Princes with all three theme sets) ends with a winner who has the victory points
         // the game requires, and nothing on the way logs an exception or loses a card to the computer's memory
@@ -220,7 +220,7 @@ namespace Program.Tests
         static void PlayAsTheHuman(List<CommonGameActionState> offered, CommonGameState game)
         {
             var state = game.RivalsGameState;
-            if (BuildByDragging(offered, game) || PayByTapping(offered, game) || GainGoldByTapping(offered, game) || ChooseByTapping(offered, game) || DropByDragging(offered, game)) return;
+            if (BuildByDragging(offered, game) || PayByTapping(offered, game) || GainGoldByTapping(offered, game) || ChooseByTapping(offered, game) || DropByDragging(offered, game) || PickByClicking(offered, game)) return;
             var choice = HumanChoice(offered, game);
             var button = RivalsActionButton.Instance.GetComponentInChildren<UnityGameBase.Core.XUI.Button>();
             if (choice == null && offered.Any(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_DrawACard || a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_SwapHandCardDrawFromStack))
@@ -353,6 +353,25 @@ namespace Program.Tests
             return false;
         }
 
+        // the cards of a stack search clicked in the stack search the handler shows (the first way of playing the first cards, the
+        // second the last), then its confirm button
+        static bool PickByClicking(List<CommonGameActionState> actions, CommonGameState game)
+        {
+            var action = actions.Find(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Theme_DrawStartCardStackSearch);
+            if (action == null) return false;
+            var search = action.RivalsGameActionState.DrawSelectedCards;
+            var ui = (RivalsStackSearchMobileUIBase)typeof(RivalsStackSearchManager).GetField("stackSearchUI", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(RivalsStackSearchManager.Instance);
+            var elements = ui.GetComponentsInChildren<RivalsStackSearchBaseElement>().ToList();
+            Assert.Equal(game.RivalsGameState.DrawStacks[search.DrawStackIndex].Cards.Count, elements.Count);
+            if (way == 1) elements.Reverse();
+            foreach (var element in elements.Take(search.TargetAmount))
+                ((UnityEngine.EventSystems.IPointerClickHandler)element.gameObject.GetComponent(typeof(RivalsStackSearchBaseElement).Assembly.GetType("Rivals.Unity.RivalsStackSearchSelectableElement"))).OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+            var count = played.Count;
+            Menu.Click(((RivalsStackSearchButton)typeof(RivalsStackSearchMobileUIBase).GetField("confirmButton", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ui)).GetComponent<UnityGameBase.Core.XUI.Button>());
+            Assert.True(StandIn.RunUntil(() => played.Count > count, 30), "the stack search was not confirmed");
+            return true;
+        }
+
         // the choices the human makes on the table by tapping, through the handlers' own touch code: a draw stack with cards
         // for the start cards (the first way of playing the first, the second the last, not the one tapped before); a resource
         // chosen on the regions the handler highlights, one a tap (the first way from the first region on, the second from the
@@ -429,19 +448,13 @@ namespace Program.Tests
             return true;
         }
 
-        // what a handler plays with the player's choice: the first cards of a stack search, the choices an event asks for
+        // what a handler plays with the player's choice: the choices an event asks for
         static CommonGameActionState HumanChoice(List<CommonGameActionState> actions, CommonGameState game)
         {
             var state = game.RivalsGameState;
             foreach (var action in actions)
             {
                 var id = action.CommonActionId.RivalsActionId;
-                if (id == RivalsGameActionId.Theme_DrawStartCardStackSearch)
-                {
-                    var search = action.RivalsGameActionState.DrawSelectedCards;
-                    search.SelectedCardIndices = Enumerable.Range(way == 0 ? 0 : state.DrawStacks[search.DrawStackIndex].Cards.Count - search.TargetAmount, search.TargetAmount).ToList();
-                    return action;
-                }
                 if (id == RivalsGameActionId.Base_EventCardFeudSelectPossibleBuildings)
                 {
                     // the opponent's buildings tapped, as RivalsHandleEventCardFeud takes them, until the rule has its three
