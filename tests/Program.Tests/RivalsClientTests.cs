@@ -128,7 +128,8 @@ namespace Program.Tests
         // on the table (the engine's ray and tap: a choice passed on would leave its handler listening to the taps), as are the draw
         // stack for the start cards and the regions a resource is chosen on; a card discarded or swapped by dragging it out of the
         // card fan onto a draw stack; the cards of a stack search clicked in the stack search shown, then its confirm button; the
-        // choices an event asks for, as the handlers pass them on; in one of two ways of playing (see BuildByDragging). The computer plays and
+        // Feud's buildings tapped and confirmed, and the one picked dragged off the table onto its stack; the Riots' and the
+        // Fraternal Feuds' choices, as the handlers pass them on; in one of two ways of playing (see BuildByDragging). The computer plays and
         // builds in its own turns, the table showing each card it builds; each game the menu offers (the introductory game, the
         // three theme set games, the Duel of the Princes with all three theme sets) ends with a winner who has the victory points
         // the game requires, and nothing on the way logs an exception or loses a card to the computer's memory
@@ -220,7 +221,7 @@ namespace Program.Tests
         static void PlayAsTheHuman(List<CommonGameActionState> offered, CommonGameState game)
         {
             var state = game.RivalsGameState;
-            if (BuildByDragging(offered, game) || PayByTapping(offered, game) || GainGoldByTapping(offered, game) || ChooseByTapping(offered, game) || DropByDragging(offered, game) || PickByClicking(offered, game)) return;
+            if (BuildByDragging(offered, game) || PayByTapping(offered, game) || GainGoldByTapping(offered, game) || ChooseByTapping(offered, game) || DropByDragging(offered, game) || PickByClicking(offered, game) || FeudOnTheTable(offered, game)) return;
             var choice = HumanChoice(offered, game);
             var button = RivalsActionButton.Instance.GetComponentInChildren<UnityGameBase.Core.XUI.Button>();
             if (choice == null && offered.Any(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_DrawACard || a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_SwapHandCardDrawFromStack))
@@ -372,6 +373,38 @@ namespace Program.Tests
             return true;
         }
 
+        // the Feud's choices on the table: the opponent's buildings it offers tapped (the first three), then the action button its
+        // handler sets to confirm them; the first building the opponent picked dragged off the table onto the stack it goes back to
+        // (its open build stack, else a draw stack of its set)
+        static bool FeudOnTheTable(List<CommonGameActionState> actions, CommonGameState game)
+        {
+            var state = game.RivalsGameState;
+            var count = played.Count;
+            var action = actions.Find(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_EventCardFeudSelectPossibleBuildings);
+            if (action != null)
+            {
+                var selection = (List<RivalsCardData>)typeof(Rivals.GameLogic.Model.RivalsHandleActionSelectFromListBase).GetField("selection", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .GetValue(Object.FindObjectOfType<Rivals.GameLogic.Model.RivalsHandleEventCardFeud>());
+                foreach (var candidate in action.RivalsGameActionState.AsFeud.Candidates.Take(3).ToList())
+                {
+                    var selected = selection.Count;
+                    if (!selection.Contains(candidate))
+                        Tap(RivalsPrincipalitysComponent.Instance.GetPrincipalityForPlayerId(state, candidate.OwnerPlayerID.Value).GetCardComponentAtPosition(candidate.GridPosition), () => selection.Count > selected);
+                }
+                Menu.Click(RivalsActionButton.Instance.GetComponentInChildren<UnityGameBase.Core.XUI.Button>());
+                Assert.True(StandIn.RunUntil(() => played.Count > count, 30), "the Feud's buildings were not confirmed");
+                return true;
+            }
+            action = actions.Find(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_EventCardFeudSelectBuilding);
+            if (action == null) return false;
+            var card = state.IntermediateState.SelectedCardsData[0];
+            var view = RivalsPrincipalitysComponent.Instance.GetPrincipalityForPlayerId(state, card.OwnerPlayerID.Value).GetCardComponentAtPosition(card.GridPosition);
+            Drag(view.GetComponent<Rivals.DragInput.DragAndDropHandler>(), () => (RivalsBuildMenu.Instance.GetBuildStackForCardID(card.ThemeCardDefinition.Id)
+                ?? RivalsDrawStackMenuComponent.Instance.GetDrawStackByIndex(state.GetPossibleDrawStackIndexForCard(card))).transform, false);
+            Assert.True(StandIn.RunUntil(() => played.Count > count, 120), "the Feud's building dropped on its stack was not taken");
+            return true;
+        }
+
         // the choices the human makes on the table by tapping, through the handlers' own touch code: a draw stack with cards
         // for the start cards (the first way of playing the first, the second the last, not the one tapped before); a resource
         // chosen on the regions the handler highlights, one a tap (the first way from the first region on, the second from the
@@ -448,28 +481,13 @@ namespace Program.Tests
             return true;
         }
 
-        // what a handler plays with the player's choice: the choices an event asks for
+        // what a handler plays with the player's choice: the Riots' and the Fraternal Feuds' choices
         static CommonGameActionState HumanChoice(List<CommonGameActionState> actions, CommonGameState game)
         {
             var state = game.RivalsGameState;
             foreach (var action in actions)
             {
                 var id = action.CommonActionId.RivalsActionId;
-                if (id == RivalsGameActionId.Base_EventCardFeudSelectPossibleBuildings)
-                {
-                    // the opponent's buildings tapped, as RivalsHandleEventCardFeud takes them, until the rule has its three
-                    foreach (var candidate in action.RivalsGameActionState.AsFeud.Candidates.ToList())
-                        Rivals.GameLogic.Rules.BaseDiceEventCardFeudRule.AddSelectedToPossibleBuilding(game, action, candidate);
-                    return action;
-                }
-                if (id == RivalsGameActionId.Base_EventCardFeudSelectBuilding)
-                {
-                    // the first building the opponent picked dragged onto the draw stack it goes back to
-                    var feud = action.RivalsGameActionState.AsFeud;
-                    feud.SelectedCard = state.IntermediateState.SelectedCardsData[0];
-                    feud.StackIndex = state.GetPossibleDrawStackIndexForCard(feud.SelectedCard);
-                    return action;
-                }
                 if (id == RivalsGameActionId.EOT_EventCardRiots)
                 {
                     // the gold regions tapped, as RivalsHandleRiotsSelection takes them, until the gold is paid; else the first unit
