@@ -165,6 +165,10 @@ namespace Player
             ("board/Candidate", typeof(GameObject), typeof(Cyrevio.Unity.Components.CyrevioCandidateComponent)), ("board/Candidate", typeof(GameObject), typeof(BoxCollider)),
             ("board/CornerTrigger", typeof(GameObject), typeof(Cyrevio.GamePieceManagement.QuickBuildTrigger)), ("board/CornerTrigger", typeof(GameObject), typeof(BoxCollider)),
             ("board/EdgeTrigger", typeof(GameObject), typeof(Cyrevio.GamePieceManagement.QuickBuildTrigger)), ("board/EdgeTrigger", typeof(GameObject), typeof(BoxCollider)),
+            // a stack's collider, the box a tap or a card dropped on the table finds it by (its layer, the draw stacks', in its script's data)
+            ("rivals/RivalsCardStack", typeof(GameObject), typeof(BoxCollider)),
+            // a card of a stack search (picked with a click) and its card canvas
+            ("rivals/RivalsStackSearchElement", typeof(Rivals.Unity.RivalsStackSearchBaseElement), typeof(Rivals.Unity.RivalsStackSearchBaseElement)),
             // the candidates the candidate controller shows on the table, each with the collider a tap or drop finds it by
             ("rivals/RivalsCandidate", typeof(GameObject), typeof(BoxCollider)), ("rivals/RivalsCandidateOnTop", typeof(GameObject), typeof(BoxCollider)),
             // a player's build menu before the board: its piece groups and the city improvements, whose three categories a tap's ray hits
