@@ -407,7 +407,7 @@ namespace Program.Tests
     /// input) and clicking the confirm-build button; a piece he can pay for at the first place the build offers, or a knight to activate, with the
     /// quick build: the board tapped at its trigger and the button of the menu's entry (the trigger's menu needs the board's build
     /// menu; without it the entry's handler), the HUD's turn button clicked (roll the dice, end the turn), a bank trade on the
-    /// trade board once a turn when he holds the ratio of a resource, a city improvement tapped in his build menu (the engine's ray) and
+    /// trade board once a turn when he holds the ratio of a resource, a computer player's offer waiting on the board opened with the trade button and declined, a city improvement tapped in his build menu (the engine's ray) and
     /// confirmed on its overlay, the progress card type chosen on its screen, a player's button on the select-player screen. What
     /// else the game asks of him is played as TurnTimer plays it when the time runs out (without offers of his own).
     /// </summary>
@@ -420,7 +420,7 @@ namespace Program.Tests
         // a city improvement to tap in his build menu, the progress card choice the select-progress-card screen asks for
         CityImprovementType? improve;
         CommonGameActionState choose;
-        bool turnButton, buyCard, tapping, fleetChosen;
+        bool turnButton, buyCard, tapping, fleetChosen, answerOffer;
         GameCard playCard;
         CommonGameActionState quickBuild;
         List<HexGridPosition> harbours = new List<HexGridPosition>();
@@ -568,7 +568,15 @@ namespace Program.Tests
             // a bank trade: the trade button opens the board, its bank toggle, a card of the player's line, one of the bank's, OK
             var board = TradeBoardController.Instance;
             var click = new UnityEngine.EventSystems.PointerEventData(null) { clickCount = 1 };
-            if (trade != null && (board.CurrentState == TradeboardStateEnum.Closed || board.CurrentState == TradeboardStateEnum.Undefined) && CyrevioTradeButton.Instance.IsButtonEnabled)
+            // an offer that waits on the board: the trade button opens it, its cancel button declines it
+            if (answerOffer && board.CurrentState == TradeboardStateEnum.Offer)
+            {
+                answerOffer = false;
+                Menu.Click(board.UiReferences.CancelButton);
+            }
+            else if (answerOffer && board.PendingTradeState == TradeboardStateEnum.Offer && CyrevioTradeButton.Instance.IsButtonEnabled)
+                Menu.Click(CyrevioTradeButton.Instance.GetComponentInChildren<Button>());
+            else if (trade != null && (board.CurrentState == TradeboardStateEnum.Closed || board.CurrentState == TradeboardStateEnum.Undefined) && CyrevioTradeButton.Instance.IsButtonEnabled)
                 Menu.Click(CyrevioTradeButton.Instance.GetComponentInChildren<Button>());
             else if (trade != null && board.CurrentState == TradeboardStateEnum.Initial)
                 board.UiReferences.BankToggle.OnPointerClick(click);
@@ -599,12 +607,16 @@ namespace Program.Tests
                 select.playerButtons.First(b => b.gameObject.activeSelf && b.Button.interactable).Button.onClick.Invoke();
                 return;
             }
+            // a computer player's offer the board holds (one he can't accept is answered by the board itself)
+            answerOffer = actions.Any(a => Id(a) == "Trade_HandleOffer") && TradeBoardController.Instance.PendingTradeState == TradeboardStateEnum.Offer;
+            if (answerOffer)
+                return;
             // the pieces the candidate controller shows candidates for: tapped on the board
             if (actions.Any(a => a.CyrevioGameActionState.AsCandidates != null && new[] { "StartPhase_Build", "BuildFreeRoad", "Robber_Move", "RobberPirat_Move", "BarbariansLoseCity", "Metropol", "ReplaceKnight", "Medicine_BuildCity", "Deserter_BuildKnight" }.Any(Id(a).Contains)
                 || new[] { "Merchant", "Engineer", "Bishop", "Intrigue", "Diplomat", "Diplomat_PlaceRoad" }.Any(card => Id(a) == "Cak_PlayProgressCard_" + card) || Id(a) == "Cak_Deserter_SelectKnight"))
             {
                 tapping = true;
-                harbours = actions.Where(a => Id(a).Contains("StartPhase_BuildSettlement")).SelectMany(a => a.CyrevioGameActionState.AsCandidates.ValidPositions)
+                harbours = actions.Where(a => Built == 0 && Id(a).Contains("StartPhase_BuildSettlement")).SelectMany(a => a.CyrevioGameActionState.AsCandidates.ValidPositions)
                     .Where(p => BoardQuery.GetHarborAtPosition(ev.CyrevioGameState, p.AsCornerPos) != null).ToList();
                 board = ev.CyrevioGameState;
                 return;
@@ -623,7 +635,8 @@ namespace Program.Tests
                 var ratio = bank.CyrevioGameActionState.AsTradeInit.Ratio;
                 HarbourOffered |= types.Any(t => ratio.GetAmount(t) < 4 && mine.GetAmount(t) >= ratio.GetAmount(t));
                 var give = types.Where(t => mine.GetAmount(t) >= ratio.GetAmount(t)).OrderBy(t => ratio.GetAmount(t) < 4 == Harbour > 0).First();
-                trade = new[] { give, types.OrderBy(t => mine.GetAmount(t)).First() };
+                // for the resource a development card lacks, else the one he holds least of
+                trade = new[] { give, types.Where(t => t != give).OrderBy(t => mine.GetAmount(t) > 0 || t < BaseResourceType.Wool).ThenBy(t => mine.GetAmount(t)).First() };
                 tradeStep = 0;
                 tradedInTurn = ev.CyrevioGameState.Match.TurnNumber;
                 return;
