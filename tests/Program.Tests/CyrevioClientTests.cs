@@ -590,11 +590,11 @@ namespace Program.Tests
                 board.UiReferences.BankToggle.OnPointerClick(click);
             else if (trade != null && board.CurrentState == TradeboardStateEnum.BankTrade && tradeStep < 2)
                 board.transform.Find((tradeStep == 0 ? "handcardSlots" : "opponentSlots") + (int)trade[tradeStep++]).GetComponent<CardTouchHandler>().OnPointerClick(click);
-            // a monopoly's resource type: the first card of the board's upper line it offers, then OK
-            else if (board.CurrentState == TradeboardStateEnum.SelectResourceType && !board.UiReferences.OkButton.interactable)
+            // a monopoly's resource type (and the resources a science bonus gives): the first card of the board's upper line it offers, then OK
+            else if ((board.CurrentState == TradeboardStateEnum.SelectResourceType || board.CurrentState == TradeboardStateEnum.ChooseResource) && !board.UiReferences.OkButton.interactable)
                 Enumerable.Range(0, 8).Select(i => board.transform.Find("opponentSlots" + i)).First(slot => !slot.GetComponentInChildren<CyrevioGameCardComponent>().Greyedout)
                     .GetComponent<CardTouchHandler>().OnPointerClick(click);
-            else if (board.CurrentState == TradeboardStateEnum.SelectResourceType)
+            else if (board.CurrentState == TradeboardStateEnum.SelectResourceType || board.CurrentState == TradeboardStateEnum.ChooseResource)
                 Menu.Click(board.UiReferences.OkButton);
             else if (trade != null && board.CurrentState == TradeboardStateEnum.BankTrade && board.UiReferences.OkButton.interactable)
             {
