@@ -197,7 +197,6 @@ namespace UnityEngine
 
     public sealed class Light : Behaviour
     {
-        public Color color { get; set; } = Color.white;
         public float intensity { get; set; } = 1;
         public float range { get; set; } = 10;
         public float spotAngle { get; set; } = 30;

@@ -1,5 +1,5 @@
 // Replacement for the GameSparks SDK (stubs/GameSparks): the SDK's standard messages that src/ uses, each with its
-// static Listener and registered in GSMessage.handlers under its "@class".
+// static Listener.
 using System;
 using GameSparks.Api.Responses;
 using GameSparks.Core;
@@ -9,11 +9,6 @@ namespace GameSparks.Api.Messages
     public class ScriptMessage : GSMessage
     {
         internal static Action<ScriptMessage> Listener;
-
-        static ScriptMessage()
-        {
-            handlers.Add(".ScriptMessage", data => new ScriptMessage(data));
-        }
 
         public ScriptMessage(GSData data) : base(data) { }
 
@@ -28,11 +23,6 @@ namespace GameSparks.Api.Messages
     public class MatchFoundMessage : GSMessage
     {
         public static Action<MatchFoundMessage> Listener;
-
-        static MatchFoundMessage()
-        {
-            handlers.Add(".MatchFoundMessage", data => new MatchFoundMessage(data));
-        }
 
         internal MatchFoundMessage(GSData data) : base(data) { }
 
@@ -70,11 +60,6 @@ namespace GameSparks.Api.Messages
     {
         public static Action<MatchUpdatedMessage> Listener;
 
-        static MatchUpdatedMessage()
-        {
-            handlers.Add(".MatchUpdatedMessage", data => new MatchUpdatedMessage(data));
-        }
-
         internal MatchUpdatedMessage(GSData data) : base(data) { }
 
         public GSEnumerable<_Participant> Participants
@@ -97,11 +82,6 @@ namespace GameSparks.Api.Messages
     {
         public static Action<MatchNotFoundMessage> Listener;
 
-        static MatchNotFoundMessage()
-        {
-            handlers.Add(".MatchNotFoundMessage", data => new MatchNotFoundMessage(data));
-        }
-
         internal MatchNotFoundMessage(GSData data) : base(data) { }
 
         public override void NotifyListeners()
@@ -113,11 +93,6 @@ namespace GameSparks.Api.Messages
     public class ChallengeIssuedMessage : GSMessage
     {
         public static Action<ChallengeIssuedMessage> Listener;
-
-        static ChallengeIssuedMessage()
-        {
-            handlers.Add(".ChallengeIssuedMessage", data => new ChallengeIssuedMessage(data));
-        }
 
         internal ChallengeIssuedMessage(GSData data) : base(data) { }
 
@@ -133,11 +108,6 @@ namespace GameSparks.Api.Messages
     {
         public static Action<ChallengeStartedMessage> Listener;
 
-        static ChallengeStartedMessage()
-        {
-            handlers.Add(".ChallengeStartedMessage", data => new ChallengeStartedMessage(data));
-        }
-
         internal ChallengeStartedMessage(GSData data) : base(data) { }
 
         public ListChallengeResponse._Challenge Challenge { get { return new ListChallengeResponse._Challenge(response.GetGSData("challenge")); } }
@@ -151,11 +121,6 @@ namespace GameSparks.Api.Messages
     public class ChallengeJoinedMessage : GSMessage
     {
         public static Action<ChallengeJoinedMessage> Listener;
-
-        static ChallengeJoinedMessage()
-        {
-            handlers.Add(".ChallengeJoinedMessage", data => new ChallengeJoinedMessage(data));
-        }
 
         internal ChallengeJoinedMessage(GSData data) : base(data) { }
 
@@ -171,11 +136,6 @@ namespace GameSparks.Api.Messages
     {
         public static Action<ChallengeDeclinedMessage> Listener;
 
-        static ChallengeDeclinedMessage()
-        {
-            handlers.Add(".ChallengeDeclinedMessage", data => new ChallengeDeclinedMessage(data));
-        }
-
         internal ChallengeDeclinedMessage(GSData data) : base(data) { }
 
         public string Who { get { return response.GetString("who"); } }
@@ -190,11 +150,6 @@ namespace GameSparks.Api.Messages
     {
         public static Action<ChallengeLostMessage> Listener;
 
-        static ChallengeLostMessage()
-        {
-            handlers.Add(".ChallengeLostMessage", data => new ChallengeLostMessage(data));
-        }
-
         internal ChallengeLostMessage(GSData data) : base(data) { }
 
         public override void NotifyListeners()
@@ -207,11 +162,6 @@ namespace GameSparks.Api.Messages
     {
         public static Action<ChallengeDrawnMessage> Listener;
 
-        static ChallengeDrawnMessage()
-        {
-            handlers.Add(".ChallengeDrawnMessage", data => new ChallengeDrawnMessage(data));
-        }
-
         internal ChallengeDrawnMessage(GSData data) : base(data) { }
 
         public override void NotifyListeners()
@@ -223,11 +173,6 @@ namespace GameSparks.Api.Messages
     public class ChallengeChatMessage : GSMessage
     {
         public static Action<ChallengeChatMessage> Listener;
-
-        static ChallengeChatMessage()
-        {
-            handlers.Add(".ChallengeChatMessage", data => new ChallengeChatMessage(data));
-        }
 
         internal ChallengeChatMessage(GSData data) : base(data) { }
 
@@ -244,11 +189,6 @@ namespace GameSparks.Api.Messages
     public class TeamChatMessage : GSMessage
     {
         public static Action<TeamChatMessage> Listener;
-
-        static TeamChatMessage()
-        {
-            handlers.Add(".TeamChatMessage", data => new TeamChatMessage(data));
-        }
 
         internal TeamChatMessage(GSData data) : base(data) { }
 
@@ -270,11 +210,6 @@ namespace GameSparks.Api.Messages
     {
         public static Action<FriendMessage> Listener;
 
-        static FriendMessage()
-        {
-            handlers.Add(".FriendMessage", data => new FriendMessage(data));
-        }
-
         internal FriendMessage(GSData data) : base(data) { }
 
         public override void NotifyListeners()
@@ -287,11 +222,6 @@ namespace GameSparks.Api.Messages
     {
         public static Action<AchievementEarnedMessage> Listener;
 
-        static AchievementEarnedMessage()
-        {
-            handlers.Add(".AchievementEarnedMessage", data => new AchievementEarnedMessage(data));
-        }
-
         internal AchievementEarnedMessage(GSData data) : base(data) { }
 
         public override void NotifyListeners()
@@ -303,11 +233,6 @@ namespace GameSparks.Api.Messages
     public class SessionTerminatedMessage : GSMessage
     {
         public static Action<SessionTerminatedMessage> Listener;
-
-        static SessionTerminatedMessage()
-        {
-            handlers.Add(".SessionTerminatedMessage", data => new SessionTerminatedMessage(data));
-        }
 
         internal SessionTerminatedMessage(GSData data) : base(data) { }
 

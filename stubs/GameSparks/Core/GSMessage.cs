@@ -1,5 +1,5 @@
 // Replacement for the GameSparks SDK (stubs/GameSparks): the base of the messages that the service pushes.
-// Each message class registers its factory in handlers under its "@class" (script messages under ".ScriptMessage_" + extCode).
+// The game's script messages register their factories in handlers under ".ScriptMessage_" + extCode.
 using System;
 using System.Collections.Generic;
 
