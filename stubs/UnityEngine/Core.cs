@@ -191,7 +191,9 @@ namespace UnityEngine
         public Component[] GetComponents(Type type) => components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-        public Component GetComponentInChildren(Type type, bool includeInactive) => GetComponentsInChildren(type, includeInactive).FirstOrDefault() ?? BlankSubclassPart(type, true) ?? BlankPart(type);
+        // (a blank placeholder holding the part only on inactive objects answers none, as Unity does: a trade board slot's hidden card)
+        public Component GetComponentInChildren(Type type, bool includeInactive) => GetComponentsInChildren(type, includeInactive).FirstOrDefault()
+            ?? (includeInactive || GetComponentsInChildren(type, true).Length == 0 ? BlankSubclassPart(type, true) ?? BlankPart(type) : null);
 
         // As Unity's serializer leaves a new script: no serialized string, array, list or serializable class is null.
         // A blank placeholder (a prefab that is not shipped, see Resources) also holds, blank, the objects, parts, art

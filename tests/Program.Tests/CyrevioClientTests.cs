@@ -204,15 +204,24 @@ namespace Program.Tests
             Assert.True(StandIn.RunUntil(() => game.Controller.PendingTradeState == TradeboardStateEnum.ChooseRobbedResource, 300));
 
             game.Controller.SetState(game.Controller.PendingTradeState);
-            game.Click("handcardSlots", ResourceIndex.Lumber, times: held / 2 - 1);
+            game.Click("handcardGiveSlots", ResourceIndex.Brick);
+            // one click a card he holds, as the board's hand line shows them; one more than half is not taken
+            var cards = Enumerable.Range(0, 5).Select(i => (ResourceIndex)i).SelectMany(i => Enumerable.Repeat(i, game.Card("handcardSlots", i).GameCard.Amount)).ToList();
+            Assert.Equal(held, cards.Count);
+            foreach (var card in cards.Take(held / 2 - 1))
+                game.Click("handcardSlots", card);
             Assert.False(game.Ui.OkButton.interactable);
-            game.Click("handcardSlots", ResourceIndex.Lumber, times: 2);
+            foreach (var card in cards.Skip(held / 2 - 1).Take(2))
+                game.Click("handcardSlots", card);
             Assert.True(game.Ui.OkButton.interactable);
-            Assert.Equal(held / 2, game.Card("handcardGiveSlots", ResourceIndex.Lumber).GameCard.Amount);
+            var given = cards.Take(held / 2).GroupBy(c => c).ToList();
+            Assert.All(given, g => Assert.Equal(g.Count(), game.Card("handcardGiveSlots", g.Key).GameCard.Amount));
 
             Menu.Click(game.Ui.OkButton);
             Assert.True(StandIn.RunUntil(() => game.Played.Any(), 300));
-            Assert.Equal(held / 2, game.Played[0].CyrevioGameActionState.AsRobbedResources.ChosenResources.GetAmount(BaseResourceType.Lumber));
+            var chosen = game.Played[0].CyrevioGameActionState.AsRobbedResources.ChosenResources;
+            Assert.Equal(held / 2, chosen.GetTotalAmount());
+            Assert.All(given, g => Assert.Equal(g.Count(), chosen.GetAmount((BaseResourceType)(int)g.Key)));
             Assert.True(StandIn.RunUntil(() => game.Controller.CurrentState == TradeboardStateEnum.Closed, 300));
             Assert.Equal(TradeboardStateEnum.Undefined, game.Controller.PendingTradeState);
             Assert.Empty(Menu.Exceptions);
