@@ -125,7 +125,7 @@ namespace Program.Tests
             var game = TradeBoardGame.Until(actions => actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Trade_Bank));
             int ratio = game.Offered.First(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Trade_Bank).CyrevioGameActionState.AsTradeInit.Ratio.GetAmount(BaseResourceType.Lumber);
             game.Hold(BaseResourceType.Lumber, ratio + 1);
-            game.Controller.SetState(TradeboardStateEnum.Initial);
+            game.OpenWithTradeButton();
             game.Ui.BankToggle.OnPointerClick(TradeBoardGame.Tap);
             Assert.Equal(TradeboardStateEnum.BankTrade, game.Controller.CurrentState);
             Assert.Equal(ratio + 1, game.Card("handcardSlots", ResourceIndex.Lumber).GameCard.Amount);
@@ -161,7 +161,7 @@ namespace Program.Tests
             var others = game.Game.Logic.GameState.CyrevioGameState.Player.Skip(1).Select(p => p.Inventory.Resources).ToList();
             var wanted = new[] { BaseResourceType.Brick, BaseResourceType.Wool, BaseResourceType.Grain, BaseResourceType.Ore }.OrderBy(t => -others.Max(r => r.GetAmount(t))).First();
             game.Hold(BaseResourceType.Lumber, 3);
-            game.Controller.SetState(TradeboardStateEnum.Initial);
+            game.OpenWithTradeButton();
             game.Click("handcardSlots", ResourceIndex.Lumber, times: 3);
             game.Click("opponentSlots", (ResourceIndex)(int)wanted);
             Menu.Click(game.Ui.OkButton);
@@ -260,9 +260,7 @@ namespace Program.Tests
     /// A base game chosen in the menu (SingleplayerGame: signed in with the login screen's buttons, the main menu's game
     /// button, the options, the start's ingame scene, which holds the trade board with its card slots), the human seat played
     /// as the turn timer plays it (or ending his turns with the HUD's turn button) until the game offers him what the test
-    /// waits for. A card of the board is clicked with its slot's CardTouchHandler. The trade button, and the turn button's
-    /// switch to a waiting trade, need the board's candidate controller, which the start's scene does not hold yet: the
-    /// board is opened in the state that switch opens.
+    /// waits for. A card of the board is clicked with its slot's CardTouchHandler.
     /// </summary>
     class TradeBoardGame
     {
@@ -320,6 +318,17 @@ namespace Program.Tests
                 return game.Offered != null;
             }, 30000));
             return game;
+        }
+
+        /// <summary>The HUD's trade button clicked: the board opens in its initial state (its mobile panel starts collapsed, and a
+        /// click on the collapsed panel only expands it, so a board no offer has yet passed through takes a second click).</summary>
+        public void OpenWithTradeButton()
+        {
+            var button = CyrevioTradeButton.Instance.GetComponentInChildren<Button>();
+            if (!Ui.MobileExpandPanel.IsExpanded)
+                Menu.Click(button);
+            Menu.Click(button);
+            Assert.Equal(TradeboardStateEnum.Initial, Controller.CurrentState);
         }
 
         /// <summary>The human holds only this many of the resource (in the game's state and his own view of it).</summary>
