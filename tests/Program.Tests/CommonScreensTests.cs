@@ -133,14 +133,21 @@ namespace Program.Tests
             Assert.Equal("500 coins to spend in the shop.", tooltip.gameObject.GetComponentInChildren<ToolTipReferences>(true).text.text);
             hover.OnPointerExit(pointer);
             Assert.False(tooltip.IsVisible);
-            var gameOptions = (CyrevioUniverseGameOptions)UnityGameBase.Game.Instance.gameOptions;
-            gameOptions.ShowTooltips = false;
+            // (switched off with the options' tooltip toggle: the player menu's options button, the options' close button)
+            GameHubTests.PlayerMenu(root);
+            ScreenManager.Instance.GetScreen<PlayerMainScreen>("PlayerMainScreen").screenInstance.GetComponentInChildren<PlayerMainReferences>().optionsButton.onClick.Invoke();
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Option", 60));
+            var options = ScreenManager.Instance.GetScreen<OptionScreen>("Option").screenInstance.GetComponentInChildren<OptionReferences>();
+            options.tooltips.isOn = false;
+            options.closeButton.onClick.Invoke();
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "PlayerMain", 60));
+            open();
+            hover = (ToolTipComponentUI)typeof(ProductUIEntry).GetField("tooltip", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(products()[0]);
             hover.OnPointerEnter(pointer);
             StandIn.Frame();
             StandIn.Frame();
             Assert.False(tooltip.IsVisible);
             hover.OnPointerExit(pointer);
-            gameOptions.ShowTooltips = true;
 
             choose(products()[0]);
             Assert.Equal("500 Coins", refs.shopInfobox.headlineText.text);
