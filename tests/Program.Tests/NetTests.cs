@@ -63,8 +63,8 @@ namespace Program.Tests
         // Job 11: a player signed in with his e-mail and password on the Login screen opens his profile with the avatar button
         // and the player menu's profile button: it shows his name (the service answers his own details) and its statistics tab;
         // the male toggle (the account's avatar is a woman) equips the first cloth and hair for men of the item catalogue
-        // the service sends, and sends the sex and each item; the hair tab lists the hair for men with their icons (their bundles downloaded). A ranking
-        // comes back from the leaderboard, the tournaments from theirs (none: the service holds no tournament script); an
+        // the service sends, and sends the sex and each item; the hair tab lists the hair for men with their icons (their bundles downloaded). The player
+        // menu's rankings and tournaments buttons open their states, which ask the service for them; an
         // achievement counted on the server is kept with the player's details. After a restart on the same install he is
         // signed in again without a tap (the catalogue is kept on this machine), and the almanac and the computer players,
         // as the server sent them, come from this machine, not asked for again: an almanac entry for each scenario of the catalog.
@@ -107,16 +107,25 @@ namespace Program.Tests
             Assert.All(hair(), e => Assert.True(e.Item.Category == Categories.Hair && e.Item.ForSex != ItemsSex.Female));
             Assert.Contains(hair(), e => e.Item.Id == equipped[1].Id);
 
-            List<Common.LeaderboardEntry> ranking = null;
-            ErrorCode rankingError = ErrorCode.Unknown;
-            CommonNetworking.Instance.GameSparksSender.SendGetPlayerLeaderboardForExpansion(ExpansionsEnum.CyrevioBaseGame, 10, 0, false,
-                (entries, error) => { ranking = entries; rankingError = error; });
-            List<TournamentInformation> tournaments = null;
-            CommonNetworking.Instance.GameSparksSender.SendGetListOfTournaments(t => tournaments = t);
+            // the player menu's rankings button: the leaderboard state asks for the base game's ranking (a new account's
+            // service holds none: the list stays empty); its tournaments button: the tournament state asks for theirs
+            System.Action<System.Func<GameHub.PlayerMainReferences, UnityGameBase.Core.XUI.Button>, string> playerMenu = (button, state) =>
+            {
+                Refs<GameHub.MainMenuScreen, GameHub.MainMenuReferences>("MainMenu").avatarButton.onClick.Invoke();
+                Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "PlayerMain", 60));
+                button(Refs<GameHub.PlayerMainScreen, GameHub.PlayerMainReferences>("PlayerMainScreen")).onClick.Invoke();
+                Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == state, 60));
+            };
+            playerMenu(menu => menu.eloRanksButton, "ShowLeaderboards");
+            Assert.True(StandIn.RunUntil(() => sent.Any(r => r.Contains("LeaderboardDataRequest") && r.Contains("PLAYER_ELO_RANKING.EXPANSION.CyrevioBaseGame")), 60));
+            StandIn.RunUntil(() => false, 5);
+            var leaderboard = UnityGameBase.Core.XUI.ScreenManager.Instance.GetScreen<GameHub.Screens.ShowLeaderboardsScreen>("ShowLeaderboards");
+            Assert.True(leaderboard.IsVisible);
+            Assert.Empty(leaderboard.LeaderboardsPanel.GetComponentsInChildren<GameHub.Screens.LeaderboardUiEntry>());
+            playerMenu(menu => menu.tournamentButton, "Tournaments");
+            Assert.True(StandIn.RunUntil(() => sent.Any(r => r.Contains("TOURNAMENT_GET_LIST")), 60));
             CommonNetworking.Instance.LocalPlayer.Achievements.IncreaseAchievementProgress(AchievementId.COMMON_ROAD_BUILDER);
-            Assert.True(StandIn.RunUntil(() => ranking != null && tournaments != null, 60));
-            Assert.Equal(ErrorCode.None, rankingError);
-            Assert.Empty(tournaments);
+            StandIn.RunUntil(() => false, 5);
             Assert.Equal(1, Assert.Single(CommonNetworking.Instance.LocalPlayer.Details.EarnedAchievements).Progress);
             Assert.True(StandIn.RunUntil(() => MonoBehaviourSingleton<AlmanacController>.Instance.Almanac != null && PlayerCollection.Instance.AIplayerTemplates.Count > 0, 60));
 
