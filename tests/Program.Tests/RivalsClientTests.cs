@@ -128,8 +128,9 @@ namespace Program.Tests
         // on the table (the engine's ray and tap: a choice passed on would leave its handler listening to the taps), as are the draw
         // stack for the start cards and the regions a resource is chosen on; a card discarded or swapped by dragging it out of the
         // card fan onto a draw stack; the cards of a stack search clicked in the stack search shown, then its confirm button; the
-        // Feud's buildings tapped and confirmed, and the one picked dragged off the table onto its stack; the Riots' and the
-        // Fraternal Feuds' choices, as the handlers pass them on; in one of two ways of playing (see BuildByDragging). The computer plays and
+        // Feud's buildings tapped and confirmed, and the one picked dragged off the table onto its stack; the Riots' gold tapped
+        // or a unit dragged off the table onto its stack; the Fraternal Feuds' cards and stacks clicked in the enemy hand card
+        // selection shown; in one of two ways of playing (see BuildByDragging). The computer plays and
         // builds in its own turns, the table showing each card it builds; each game the menu offers (the introductory game, the
         // three theme set games, the Duel of the Princes with all three theme sets) ends with a winner who has the victory points
         // the game requires, and nothing on the way logs an exception or loses a card to the computer's memory
@@ -151,9 +152,13 @@ namespace Program.Tests
             // a card drawn by dragging it off a draw stack
             Assert.Contains("0 Base_DrawACard", progress);
 
+            // the duel played the second way: the human holds the strength advantage when the Feud and the Fraternal Feuds come
             opening = new[] { "0 Theme_DrawStartCard", "0 Theme_DrawStartCardStackSearch", "1 Theme_DrawStartCardStackSearch", "0 Theme_RearrangeRegions", "0 Base_RollDice", "0 Base_TurnFinished", "1 Base_RollDice" };
-            played = PlayToTheEnd(4, 0, 20000);
+            played = PlayToTheEnd(4, 1, 20000);
             Assert.Equal(opening, played.Where(opening.Contains).Take(opening.Length));
+            Assert.Contains("0 Base_EventCardFeudSelectPossibleBuildings", played);
+            Assert.Contains("0 Base_EventCardFraternalFeudsSelectCards", played);
+            Assert.Contains("0 EOT_EventCardRiots", played);
             StandIn.Reset();
         }
 
@@ -173,7 +178,7 @@ namespace Program.Tests
             return played;
         }
 
-        // the way the human plays (see BuildByDragging, PayByTapping and HumanChoice): 0 or 1
+        // the way the human plays (see BuildByDragging, PayByTapping and RiotsOnTheTable): 0 or 1
         static int way;
         static List<string> played;
         static List<CommonGameActionState> offered;
@@ -215,26 +220,21 @@ namespace Program.Tests
         static Rivals.DragInput.DragAndDropHandler dragged;
         static int drawnAt;
 
-        // what the human plays when actions are offered: the choice a handler passes on once the player has tapped and
-        // picked; a card drawn by dragging it off the first draw stack with cards, when the hand is refilled; else the action
-        // button, if a handler set it
+        // what the human plays when actions are offered: his choices on the table and in the screens shown; a card drawn by
+        // dragging it off the first draw stack with cards, when the hand is refilled; else the action button, if a handler set it
         static void PlayAsTheHuman(List<CommonGameActionState> offered, CommonGameState game)
         {
             var state = game.RivalsGameState;
-            if (BuildByDragging(offered, game) || PayByTapping(offered, game) || GainGoldByTapping(offered, game) || ChooseByTapping(offered, game) || DropByDragging(offered, game) || PickByClicking(offered, game) || FeudOnTheTable(offered, game)) return;
-            var choice = HumanChoice(offered, game);
+            if (BuildByDragging(offered, game) || PayByTapping(offered, game) || GainGoldByTapping(offered, game) || ChooseByTapping(offered, game) || DropByDragging(offered, game) || PickByClicking(offered, game)
+                || FeudOnTheTable(offered, game) || RiotsOnTheTable(offered, game) || FraternalFeudsByClicking(offered, game)) return;
             var button = RivalsActionButton.Instance.GetComponentInChildren<UnityGameBase.Core.XUI.Button>();
-            if (choice == null && offered.Any(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_DrawACard || a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_SwapHandCardDrawFromStack))
+            if (offered.Any(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_DrawACard || a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_SwapHandCardDrawFromStack))
             {
                 // a card swapped at the turn's end is drawn from the last stack with cards (a theme set's in a theme set game)
                 var swap = offered.Any(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_SwapHandCardDrawFromStack);
                 dragged = RivalsDrawStackMenuComponent.Instance.GetDrawStackByIndex(swap || way == 1 ? state.DrawStacks.FindLastIndex(s => s.Cards.Count > 0) : state.DrawStacks.FindIndex(s => s.Cards.Count > 0)).GetCardDragAndDropHandler();
                 drawnAt = played.Count;
                 dragged.OnBeginDrag(new UnityEngine.EventSystems.PointerEventData(null));
-            }
-            else if (choice != null)
-            {
-                UnityPlayerController.Instance.PlayAction(choice);
             }
             else if (button.interactable)
             {
@@ -399,9 +399,63 @@ namespace Program.Tests
             if (action == null) return false;
             var card = state.IntermediateState.SelectedCardsData[0];
             var view = RivalsPrincipalitysComponent.Instance.GetPrincipalityForPlayerId(state, card.OwnerPlayerID.Value).GetCardComponentAtPosition(card.GridPosition);
-            Drag(view.GetComponent<Rivals.DragInput.DragAndDropHandler>(), () => (RivalsBuildMenu.Instance.GetBuildStackForCardID(card.ThemeCardDefinition.Id)
-                ?? RivalsDrawStackMenuComponent.Instance.GetDrawStackByIndex(state.GetPossibleDrawStackIndexForCard(card))).transform, false);
+            Drag(view.GetComponent<Rivals.DragInput.DragAndDropHandler>(), () => StackFor(state, card), false);
             Assert.True(StandIn.RunUntil(() => played.Count > count, 120), "the Feud's building dropped on its stack was not taken");
+            return true;
+        }
+
+        // the stack a card taken off the table goes back to: its open build stack, else a draw stack of its set
+        static Transform StackFor(RivalsGameState state, RivalsCardData card) => (RivalsBuildMenu.Instance.GetBuildStackForCardID(card.ThemeCardDefinition.Id)
+            ?? RivalsDrawStackMenuComponent.Instance.GetDrawStackByIndex(state.GetPossibleDrawStackIndexForCard(card))).transform;
+
+        // the Riots: the gold it asks for paid by tapping the gold regions it offers, one gold a tap, where the principality holds
+        // it (the second way of playing); else the first unit it offers dragged off the table onto the stack it goes back to
+        static bool RiotsOnTheTable(List<CommonGameActionState> actions, CommonGameState game)
+        {
+            var action = actions.Find(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.EOT_EventCardRiots);
+            if (action == null) return false;
+            var state = game.RivalsGameState;
+            var riots = action.RivalsGameActionState.EotRiotsPayRegions;
+            var principality = state.GetPrincipalityStateForPlayer(action.PlayerId.Value);
+            var view = RivalsPrincipalitysComponent.Instance.GetPrincipalityForPlayerId(state, action.PlayerId.Value);
+            var count = played.Count;
+            if (way == 1 && riots.PossibleGoldPayRegions.Count > 0)
+            {
+                var regions = riots.PossibleGoldPayRegions.Select(r => view.GetCardComponentAtPosition(r.GridPosition)).ToList();
+                StandIn.RunUntil(() => regions.All(c => c.currentState.GetTotalAttributeAmountFromRotation() == RivalsPrincipalityManager.cards.GetCardAtPosition(principality, c.currentState.CardData.GridPosition).GetTotalAttributeAmountFromRotation()), 300);
+                while (riots.ChosenGoldPayRegions.Count < riots.GoldToPay)
+                {
+                    var paid = riots.ChosenGoldPayRegions.Count;
+                    Tap(regions.First(c => c.currentState.GetTotalAttributeAmountFromRotation() > 0), () => riots.ChosenGoldPayRegions.Count > paid);
+                }
+            }
+            else
+            {
+                var unit = riots.DiscardableUnits[0];
+                Drag(view.GetCardComponentAtPosition(unit.GridPosition).GetComponent<Rivals.DragInput.DragAndDropHandler>(), () => StackFor(state, unit), false);
+            }
+            Assert.True(StandIn.RunUntil(() => played.Count > count, 120), "the Riots were not paid");
+            return true;
+        }
+
+        // the Fraternal Feuds: the opponent's hand cards it asks for clicked in the enemy hand card selection shown (the first way
+        // of playing the first cards, the second the last), each then put back with a click on a draw stack of its set there
+        static bool FraternalFeudsByClicking(List<CommonGameActionState> actions, CommonGameState game)
+        {
+            var action = actions.Find(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_EventCardFraternalFeudsSelectCards);
+            if (action == null) return false;
+            var ui = RivalsStackSearchManager.Instance.enemyHandCardSelection;
+            var elements = ui.GetComponentsInChildren<RivalsStackSearchBaseElement>().ToList();
+            var stacks = ui.GetComponentsInChildren<RivalsStackSearchStackElement>().ToList();
+            Assert.Equal(game.RivalsGameState.PlayerState[action.PlayerId.Value == 0 ? 1 : 0].HandCards.Count, elements.Count);
+            if (way == 1) elements.Reverse();
+            var count = played.Count;
+            foreach (var element in elements.Take(Rivals.GameLogic.Rules.BaseEventcardFraternalFeudsRule.GetTargetDiscardCardsAmount(game.RivalsGameState, action)))
+            {
+                ((UnityEngine.EventSystems.IPointerClickHandler)element.gameObject.GetComponent(typeof(RivalsStackSearchBaseElement).Assembly.GetType("Rivals.Unity.RivalsStackSearchSelectableElement"))).OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+                stacks.First(s => s.GetThemeSet() == element.GetCardState().CardData.ThemeCardDefinition.ThemeSet).OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+            }
+            Assert.True(StandIn.RunUntil(() => played.Count > count, 30), "the Fraternal Feuds' cards were not put back");
             return true;
         }
 
@@ -428,6 +482,7 @@ namespace Program.Tests
                 var amount = id == RivalsGameActionId.Base_ChooseAResource || id == RivalsGameActionId.Base_MarketplaceBonusResource ? 1
                     : id == RivalsGameActionId.Base_CelebrationResourceChoice ? choice.CelebrationResourceChoice.TargetAmount
                     : id == RivalsGameActionId.EOG_GoldCacheDistributeGold ? choice.EogGoldCacheDistributeGold.TargetAmount
+                    : id == RivalsGameActionId.Base_BonusResourcesAfterPlentifulHarvest ? choice.GoldOnPlentifulHarvest.TargetAmount
                     : id == RivalsGameActionId.Base_EventCardInventionGainResources ? choice.InventionCard.ResourcesToChoose.Value : 0;
                 if (amount == 0) continue;
                 var principality = state.GetPrincipalityStateForPlayer(action.PlayerId.Value);
@@ -479,43 +534,6 @@ namespace Program.Tests
             StandIn.Point(at);
             card.OnEndDrag(new UnityEngine.EventSystems.PointerEventData(null) { position = at });
             return true;
-        }
-
-        // what a handler plays with the player's choice: the Riots' and the Fraternal Feuds' choices
-        static CommonGameActionState HumanChoice(List<CommonGameActionState> actions, CommonGameState game)
-        {
-            var state = game.RivalsGameState;
-            foreach (var action in actions)
-            {
-                var id = action.CommonActionId.RivalsActionId;
-                if (id == RivalsGameActionId.EOT_EventCardRiots)
-                {
-                    // the gold regions tapped, as RivalsHandleRiotsSelection takes them, until the gold is paid; else the first unit
-                    // dragged onto the draw stack it goes back to
-                    var riots = action.RivalsGameActionState.EotRiotsPayRegions;
-                    var principality = state.GetPrincipalityStateForPlayer(action.PlayerId.Value);
-                    foreach (var region in riots.PossibleGoldPayRegions)
-                        for (int gold = region.GetCardState(principality).GetTotalAttributeAmountFromRotation(); gold > 0 && !Rivals.GameLogic.Rules.EOTEventCardRiotsRule.CheckEnoughGoldPaid(action); gold--)
-                            riots.ChosenGoldPayRegions.Add(region);
-                    if (!Rivals.GameLogic.Rules.EOTEventCardRiotsRule.CheckEnoughGoldPaid(action))
-                    {
-                        riots.ChosenGoldPayRegions.Clear();
-                        riots.ChosenUnit = riots.DiscardableUnits[0];
-                        riots.DropStackIndex = state.GetPossibleDrawStackIndexForCard(riots.ChosenUnit);
-                    }
-                    return action;
-                }
-                if (id == RivalsGameActionId.Base_EventCardFraternalFeudsSelectCards)
-                {
-                    // the opponent's first hand cards picked on the enemy hand card selection, each put back on a draw stack of its set
-                    var feuds = action.RivalsGameActionState.AsFraternalFeuds;
-                    var enemy = state.PlayerState[action.PlayerId.Value == 0 ? 1 : 0].HandCards;
-                    for (int i = 0; i < Rivals.GameLogic.Rules.BaseEventcardFraternalFeudsRule.GetTargetDiscardCardsAmount(state, action); i++)
-                        feuds.SelectedHandCardToStackDict[i] = state.DrawStacks.FindIndex(s => s.ThemeSet == enemy[i].CardData.ThemeCardDefinition.ThemeSet);
-                    return action;
-                }
-            }
-            return null;
         }
     }
 }

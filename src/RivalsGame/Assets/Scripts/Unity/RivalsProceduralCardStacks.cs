@@ -1,12 +1,15 @@
 using Common.GameLogic.Controllers;
+using Common.GameLogic.Model;
 using Common.GameLogic.Unity;
+using Rivals.GameLogic.Model;
 using UnityEngine;
 
 namespace Rivals.Unity.Components
 {
     /// <summary>
     /// Lays out the card stacks of a Rivals game in rows: when the game starts it has the draw stack menu and the build menu
-    /// create their stacks from the game state, and gives each stack its position in its row.
+    /// create their stacks from the game state, and gives each stack its position in its row; the draw stacks again once the
+    /// game has shuffled them (a game of several theme sets orders them anew).
     /// </summary>
     public class RivalsProceduralCardStacks : MonoBehaviour
     {
@@ -19,6 +22,8 @@ namespace Rivals.Unity.Components
         private void Start()
         {
             UnityPlayerController.Instance.WhenGameStarted(this, OnStartGame);
+            UnityPlayerController.Instance.WhenActionPlayed(CommonActionId.AsRivalsId(RivalsGameActionId.Base_ShuffleDrawStacks), this,
+                (action, delayedEvent) => RivalsDrawStackMenuComponent.Instance.CreateDrawStacks(delayedEvent, this));
         }
 
         private void OnDestroy()
