@@ -99,6 +99,7 @@ namespace Program.Tests
             }
             Assert.Equal(state.BuildStacks[StackType.RegionStack].Cards.Count, RivalsBuildMenu.Instance.GetRegionStack().GetCardsCount());
 
+            Leave();
             var gold = StartRivals(2);
             state = gold.RivalsServer.gameLogic.GameState.RivalsGameState;
             Assert.Equal(new[] { RivalsThemeSetTypes.EraOfGold }, state.MatchState.ThemeSetList);
@@ -109,6 +110,7 @@ namespace Program.Tests
             Assert.DoesNotContain(state.DrawStacks.SelectMany(s => s.Cards), c => state.OpenBuildStacks.ContainsKey(c.CardData.GetCardDefinition().Id));
             Assert.Contains(state.ScenarioEventCards.Cards, c => c.CardData.ThemeCardDefinition.ThemeSet == RivalsThemeSetTypes.EraOfGold);
             Assert.True(StandIn.RunUntil(() => RivalsBuildMenu.Instance.GetBuildStackForCardID(state.OpenBuildStacks.Keys.First()) != null, 100));
+            Leave();
 
             var duel = StartRivals(4);
             state = duel.RivalsServer.gameLogic.GameState.RivalsGameState;
@@ -116,6 +118,7 @@ namespace Program.Tests
             Assert.Equal(themes, state.MatchState.ThemeSetList);
             Assert.All(themes, t => Assert.Contains(state.DrawStacks, s => s.ThemeSet == t));
             Assert.True(state.OpenBuildStacks == null || state.OpenBuildStacks.Count == 0);
+            Leave();
             StandIn.Reset();
         }
 
@@ -175,7 +178,20 @@ namespace Program.Tests
             // no exception or error logged: the computer player's memory kept track of every card that was moved (it logs a card
             // it lost as an error, "Could not find built card in AI cards")
             Assert.Empty(Faults);
+            Leave();
             return played;
+        }
+
+        // the game left for the main menu as the game leaves it, its scene unloaded in its order (StandIn.Reset alone destroys the
+        // newest objects first, the principalities before the table's stacks that unsubscribe from them as they go): at its end
+        // with the end dialogue's confirm button, before it with IngameUtils.ExitGame, which that button and the game's other exits call
+        static void Leave()
+        {
+            var game = RivalsGameComponent.Instance.RivalsServer.gameLogic;
+            System.Func<GameHub.Screens.BaseOverlayReferences> end = () => System.Array.Find(Object.FindObjectsOfType<GameHub.Screens.CommonConfirmOverlayScreen>(), o => o.IsVisible)?.screenInstance.GetComponentInChildren<GameHub.Screens.BaseOverlayReferences>(true);
+            Assert.True(StandIn.RunUntil(() => !UnityGameBase.Game.Instance.sceneTransition.IsLoading && (!game.GameFinished || end() != null), 600));
+            if (game.GameFinished) Menu.Click(end().confirmButton); else Common.IngameMenu.IngameUtils.ExitGame();
+            Assert.True(StandIn.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == GameRoot.GetMainMenuScene() && !UnityGameBase.Game.Instance.sceneTransition.IsLoading, 600));
         }
 
         // the way the human plays (see BuildByDragging, PayByTapping and RiotsOnTheTable): 0 or 1
