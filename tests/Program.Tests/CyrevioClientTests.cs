@@ -545,6 +545,16 @@ namespace Program.Tests
                 Menu.Click(refs.confirmButton);
             }
             fleetChosen &= fleet.IsVisible;
+            // a Master Merchant's player chosen on the select-player screen (his resources then on the trade board), a Commercial Harbor's exchange skipped with its cancel button
+            var selectPlayer = ScreenManager.Instance.GetScreen<SelectPlayerScreen>("SelectPlayer");
+            if ((root.GetActiveMenuState() == "MasterMerchant" || root.GetActiveMenuState() == "CommercialHarbor") && selectPlayer.IsVisible)
+            {
+                var refs = selectPlayer.screenInstance.GetComponentInChildren<SelectPlayerReferences>();
+                if (root.GetActiveMenuState() == "MasterMerchant")
+                    refs.playerButtons.First(b => b.gameObject.activeSelf && b.Button.interactable).Button.onClick.Invoke();
+                else
+                    Menu.Click(refs.cancelButton);
+            }
             if (quickBuild != null && Time.frameCount > tappedAt + 2)
             {
                 // the board tapped at the first place the build offers (its quick build trigger), then the button of the quick build
@@ -608,11 +618,11 @@ namespace Program.Tests
                 board.UiReferences.BankToggle.OnPointerClick(click);
             else if (trade != null && board.CurrentState == TradeboardStateEnum.BankTrade && tradeStep < 2)
                 board.transform.Find((tradeStep == 0 ? "handcardSlots" : "opponentSlots") + (int)trade[tradeStep++]).GetComponent<CardTouchHandler>().OnPointerClick(click);
-            // a monopoly's resource type (and the resources a science bonus gives): the first card of the board's upper line it offers, then OK
-            else if ((board.CurrentState == TradeboardStateEnum.SelectResourceType || board.CurrentState == TradeboardStateEnum.ChooseResource) && !board.UiReferences.OkButton.interactable)
-                Enumerable.Range(0, 8).Select(i => board.transform.Find("opponentSlots" + i)).First(slot => !slot.GetComponentInChildren<CyrevioGameCardComponent>().Greyedout)
-                    .GetComponent<CardTouchHandler>().OnPointerClick(click);
-            else if (board.CurrentState == TradeboardStateEnum.SelectResourceType || board.CurrentState == TradeboardStateEnum.ChooseResource)
+            // a monopoly's resource type (and the resources a science bonus gives, a Master Merchant's of the player's he holds): the first card of the board's upper line it offers, then OK
+            else if ((board.CurrentState == TradeboardStateEnum.SelectResourceType || board.CurrentState == TradeboardStateEnum.ChooseResource || board.CurrentState == TradeboardStateEnum.MasterMerchant) && !board.UiReferences.OkButton.interactable)
+                Enumerable.Range(0, 8).Select(i => board.transform.Find("opponentSlots" + i)).First(slot => !slot.GetComponentInChildren<CyrevioGameCardComponent>().Greyedout
+                    && (board.CurrentState != TradeboardStateEnum.MasterMerchant || slot.GetComponentInChildren<CyrevioGameCardComponent>().GameCard.Amount > 0)).GetComponent<CardTouchHandler>().OnPointerClick(click);
+            else if (board.CurrentState == TradeboardStateEnum.SelectResourceType || board.CurrentState == TradeboardStateEnum.ChooseResource || board.CurrentState == TradeboardStateEnum.MasterMerchant)
                 Menu.Click(board.UiReferences.OkButton);
             else if (trade != null && board.CurrentState == TradeboardStateEnum.BankTrade && board.UiReferences.OkButton.interactable)
             {
@@ -648,10 +658,10 @@ namespace Program.Tests
                 me = ev.PlayerId;
                 return;
             }
-            // (the progress card's type chosen on its screen, the Merchant Fleet's resource on its overlay, a monopoly's on the trade board)
+            // (the progress card's type chosen on its screen, the Merchant Fleet's resource on its overlay, a monopoly's on the trade board, a Master Merchant's and Commercial Harbor's player on theirs)
             choose = actions.FirstOrDefault(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Cak_BarbariansChooseProgressCard) ?? choose;
             ChooseOffered |= choose != null;
-            if (choose != null || actions.Any(a => new[] { "Cak_PlayProgressCard_MerchantFleet", "Cak_PlayProgressCard_ResourceMonopoly", "Cak_PlayProgressCard_TradeMonopoly" }.Contains(Id(a))))
+            if (choose != null || actions.Any(a => new[] { "Cak_PlayProgressCard_MerchantFleet", "Cak_PlayProgressCard_ResourceMonopoly", "Cak_PlayProgressCard_TradeMonopoly", "Cak_PlayProgressCard_MasterMerchant", "Cak_PlayProgressCard_CommercialHarbor" }.Contains(Id(a))))
                 return;
             // bank trades on the trade board before he builds, for what he lacks of what he saves for
             var bank = actions.FirstOrDefault(a => Id(a).EndsWith("Trade_Bank"));
