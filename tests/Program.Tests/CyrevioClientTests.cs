@@ -61,8 +61,9 @@ namespace Program.Tests
             // the active player has won (the game names as winners all who hold the victory points)
             Assert.True(WinRule.IsWon(server.gameLogic.GameState));
             Assert.True(seat.Built > 3 && seat.Rolled > 3 && seat.Ended > 3);
-            // a settlement and a city tapped on the board where he could pay for one
+            // a settlement and a city tapped on the board where he could pay for one, in a base game in every game
             Assert.True((!seat.SettlementOffered || seat.Settlements > 0) && (!seat.CityOffered || seat.Cities > 0));
+            Assert.True(mode != "Cyrevio" || seat.Settlements > 0 && seat.Cities > 0);
             Assert.True((!seat.BuyOffered || seat.Bought > 0) && (!seat.KnightOffered || seat.Knights > 0));
             // Cities & Knights: a city improvement bought from his build menu, a knight activated, a progress card played, the defender's progress card chosen
             Assert.True((!seat.ImproveOffered || seat.Improved > 0) && (!seat.ActivateOffered || seat.Activated > 0) && (!seat.ProgressOffered || seat.Progress > 0) && (!seat.ChooseOffered || seat.Chosen > 0));
@@ -407,7 +408,7 @@ namespace Program.Tests
     /// <summary>
     /// The human seat of a game from the menu, played as its UI plays it: his start pieces, free roads, the robber and the
     /// pirate (and the progress cards' places) by tapping a candidate the candidate controller shows on the board (through the engine's ray and the touch
-    /// input) and clicking the confirm-build button; a piece he can pay for at the first place the build offers, or a knight to activate, with the
+    /// input) and clicking the confirm-build button; a piece he can pay for at the best place the build offers, or a knight to activate, with the
     /// quick build: the board tapped at its trigger and the button of the menu's entry (the trigger's menu needs the board's build
     /// menu; without it the entry's handler), the HUD's turn button clicked (roll the dice, end the turn), a bank trade on the
     /// trade board once a turn when he holds the ratio of a resource, a computer player's offer waiting on the board opened with the trade button and declined, a city improvement tapped in his build menu (the engine's ray) and
@@ -423,10 +424,11 @@ namespace Program.Tests
         // a city improvement to tap in his build menu, the progress card choice the select-progress-card screen asks for
         CityImprovementType? improve;
         CommonGameActionState choose;
-        bool turnButton, buyCard, tapping, fleetChosen, answerOffer;
+        bool turnButton, buyCard, tapping, fleetChosen, answerOffer, selectPlayer;
         GameCard playCard;
         CommonGameActionState quickBuild;
-        List<HexGridPosition> harbours = new List<HexGridPosition>();
+        List<HexGridPosition> harbours = new List<HexGridPosition>(), free = new List<HexGridPosition>();
+        HashSet<TileTypes> held = new HashSet<TileTypes>();
         CyrevioGameState board;
         int me;
         int tappedAt, quickTaps;
@@ -464,10 +466,15 @@ namespace Program.Tests
         static string Id(CommonGameActionState a) => a.CommonActionId.CyrevioActionId.ToString();
         // the places a build offers, or the knights an activation does
         static List<HexGridPosition> Places(CommonGameActionState a) => Id(a) == "Cak_ActivateKnight" ? a.CyrevioGameActionState.AsUsingKnight.PossibleKnights : a.CyrevioGameActionState.AsCandidates?.ValidPositions;
-        // how often the numbers of a corner's tiles are rolled (in 36 rolls); a tile, less his buildings at its corners (the robber kept off his own)
+        // how often the numbers of a corner's tiles are rolled (in 36 rolls; twice a tile of a kind none of his buildings stands at); a tile, less his
+        // buildings at its corners (the robber kept off his own);
+        // an edge, the corner a settlement may stand at that it reaches (twice), or that its corner's next road would reach
         int Yield(HexGridPosition p) => p.PosType == HexGridPositionType.Face ? -HexGridUtil.GetCornersFromFace(p).Count(c => BoardQuery.GetBuildingAtPosition(board, c)?.Piece.OwnedByPlayer == me)
+            : p.PosType == HexGridPositionType.Edge ? HexGridLinks.Instance.GetCornerNeighbors(p.AsEdgePos).Max(c => free.Contains(c) ? 2 * Yield(c)
+                : HexGridLinks.Instance.GetCornerNeighbors(c.AsCornerPos).Where(free.Contains).Select(Yield).DefaultIfEmpty(0).Max())
             : p.PosType != HexGridPositionType.Corner ? 0 : new[] { p.AsCornerPos.FaceA, p.AsCornerPos.FaceB, p.AsCornerPos.FaceC }
-            .Sum(f => BoardQuery.GetValueChipAt(board, f) is PositionedGamePiece chip && chip.Piece.AsValueChip.Value != ValueChipTypes.None ? 6 - System.Math.Abs(7 - (int)chip.Piece.AsValueChip.Value) : 0);
+            .Sum(f => BoardQuery.GetValueChipAt(board, f) is PositionedGamePiece chip && chip.Piece.AsValueChip.Value != ValueChipTypes.None
+                ? (6 - System.Math.Abs(7 - (int)chip.Piece.AsValueChip.Value)) * (held.Contains(BoardQuery.GetTileAt(f, board).Piece.AsTile.Type) ? 1 : 2) : 0);
         static T Get<T>(object target, string field) => (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
 
         // each player's piece on the board stands in GamePieceManager where the game state has it, and no other
@@ -494,10 +501,10 @@ namespace Program.Tests
             else if (tapping && shown.Count > 0 && Time.frameCount > tappedAt + 2)
             {
                 tappedAt = Time.frameCount;
-                // his last start settlement (in Cities & Knights his first: a city follows) at a harbour where one is offered, each at the place
-                // whose tiles' numbers are rolled most often
-                var target = shown.OrderByDescending(c => Yield(c.GetComponent<CyrevioCandidateComponent>().BoardPosition.HexPosition)).FirstOrDefault(c => harbours.Any(h => h.Equals(c.GetComponent<CyrevioCandidateComponent>().BoardPosition.HexPosition)))
-                    ?? shown.OrderByDescending(c => Yield(c.GetComponent<CyrevioCandidateComponent>().BoardPosition.HexPosition)).First();
+                // each at the place whose tiles' numbers are rolled most often, his last start settlement (in Cities & Knights his first: a city
+                // follows) at a harbour where one is offered that yields nearly as much
+                var target = shown.OrderByDescending(c => Yield(c.GetComponent<CyrevioCandidateComponent>().BoardPosition.HexPosition)
+                    + (harbours.Any(h => h.Equals(c.GetComponent<CyrevioCandidateComponent>().BoardPosition.HexPosition)) ? 4 : 0)).First();
                 StandIn.Tap(CameraController.Instance.controllerCamera.WorldToScreenPoint(target.transform.position));
             }
             if (improve != null && !tapping && Time.frameCount > tappedAt + 2)
@@ -527,10 +534,16 @@ namespace Program.Tests
                 Menu.Click(refs.confirmButton);
             }
             fleetChosen &= fleet.IsVisible;
+            var select = ScreenManager.Instance.GetScreen<SelectPlayerScreen>("SelectPlayer");
+            if (selectPlayer && (root.GetActiveMenuState() == "SelectRobPlayer" || root.GetActiveMenuState() == "SelectPlayer") && select.IsVisible)
+            {
+                selectPlayer = false;
+                select.screenInstance.GetComponentInChildren<SelectPlayerReferences>().playerButtons.First(b => b.gameObject.activeSelf && b.Button.interactable).Button.onClick.Invoke();
+            }
             if (quickBuild != null && Time.frameCount > tappedAt + 2)
             {
-                // the board tapped at the first place the build offers (its quick build trigger), then the button of the quick build
-                // menu's entry for the build
+                // the board tapped at the best place the build offers (its quick build trigger; the next of the three best where no entry
+                // opened), then the button of the quick build menu's entry for the build
                 tappedAt = Time.frameCount;
                 var entry = !QuickBuildMenu.Instance.IsMenuActive ? null : QuickBuildContainer.Instance.GetComponentsInChildren<QuickBuildEntry>().FirstOrDefault(e =>
                     Get<Candidate>(e, "candidate") is Candidate c && c.canBuild && c.action.CommonActionId.Equals(quickBuild.CommonActionId));
@@ -540,8 +553,8 @@ namespace Program.Tests
                     Built++;
                     Menu.Click(Get<Button>(entry, "entryButton"));
                 }
-                else if (quickTaps++ < 2)
-                    StandIn.Tap(CameraController.Instance.controllerCamera.WorldToScreenPoint(HexGridWorldSpace.GetWorldPosition(Places(quickBuild)[0])));
+                else if (quickTaps < 2 * System.Math.Min(3, Places(quickBuild).Count))
+                    StandIn.Tap(CameraController.Instance.controllerCamera.WorldToScreenPoint(HexGridWorldSpace.GetWorldPosition(Places(quickBuild).OrderByDescending(Yield).ElementAt(quickTaps++ / 2))));
                 else
                 {
                     quickBuild = null;
@@ -608,13 +621,15 @@ namespace Program.Tests
         {
             turnButton = false;
             var mine = ev.CyrevioGameState.Player[ev.PlayerId].Inventory.Resources;
-            if ((root.GetActiveMenuState() == "SelectRobPlayer" || root.GetActiveMenuState() == "SelectPlayer") 
-                && ScreenManager.Instance.GetScreen<SelectPlayerScreen>("SelectPlayer").IsVisible && actions.Any(a => a.CyrevioGameActionState.AsSelectAblePlayers != null))
-            {
-                var select = ScreenManager.Instance.GetScreen<SelectPlayerScreen>("SelectPlayer").screenInstance.GetComponentInChildren<SelectPlayerReferences>();
-                select.playerButtons.First(b => b.gameObject.activeSelf && b.Button.interactable).Button.onClick.Invoke();
+            board = ev.CyrevioGameState;
+            me = ev.PlayerId;
+            free = Cyrevio.GameLogic.Operations.BuildOperations.GetSettlementPositionsStartPhase(me, board);
+            held = new HashSet<TileTypes>(BoardQuery.GetAllBuildingsByPlayer(board, me).SelectMany(b => new[] { b.Position.AsCornerPos.FaceA, b.Position.AsCornerPos.FaceB, b.Position.AsCornerPos.FaceC })
+                .Select(f => BoardQuery.GetTileAt(f, board)?.Piece.AsTile.Type ?? TileTypes.None));
+            // (a player's button pressed once the screen shows)
+            selectPlayer = actions.Any(a => a.CyrevioGameActionState.AsSelectAblePlayers != null);
+            if (selectPlayer)
                 return;
-            }
             // a computer player's offer the board holds (one he can't accept is answered by the board itself)
             answerOffer = actions.Any(a => Id(a) == "Trade_HandleOffer") && TradeBoardController.Instance.PendingTradeState == TradeboardStateEnum.Offer;
             if (answerOffer)
@@ -626,8 +641,6 @@ namespace Program.Tests
                 tapping = true;
                 harbours = actions.Where(a => Id(a).Contains("StartPhase_BuildSettlement") && (Id(a).StartsWith("Cak") || BoardQuery.GetAllBuildingsByPlayer(ev.CyrevioGameState, ev.PlayerId).Count > 0)).SelectMany(a => a.CyrevioGameActionState.AsCandidates.ValidPositions)
                     .Where(p => BoardQuery.GetHarborAtPosition(ev.CyrevioGameState, p.AsCornerPos) != null).ToList();
-                board = ev.CyrevioGameState;
-                me = ev.PlayerId;
                 return;
             }
             // (the progress card's type chosen on its screen, the Merchant Fleet's resource on its overlay, a monopoly's on the trade board)
@@ -638,9 +651,15 @@ namespace Program.Tests
             // bank trades on the trade board before he builds, for what he lacks of what he saves for
             var bank = actions.FirstOrDefault(a => Id(a).EndsWith("Trade_Bank"));
             var types = new[] { BaseResourceType.Brick, BaseResourceType.Lumber, BaseResourceType.Wool, BaseResourceType.Grain, BaseResourceType.Ore };
-            // (a city where a settlement of his stands, else a settlement), with a resource he holds the ratio of to spare
-            var cost = Cyrevio.GameLogic.Operations.InventoryOperations.GetBuildCostsForCostType(BoardQuery.GetAllBuildingOfTypeAndPlayer(ev.CyrevioGameState, ev.PlayerId, GamePieceType.Settlement).Count > 0
-                ? CyrevioBuildCostType.Base_City : CyrevioBuildCostType.Base_Settlement, ev.CyrevioGameState);
+            // (his first settlement where his roads or ships reach a place, his first city, a road toward a place; then a city where a settlement of
+            // his stands, else a settlement, else a road), with a resource he holds the ratio of to spare
+            bool place = Cyrevio.GameLogic.Operations.BuildOperations.GetSettlementPositions(me, board).Concat(Cyrevio.GameLogic.Operations.BuildOperations.GetSettlementPositionsFromShipRoads(me, board)).Any(),
+                settled = BoardQuery.GetAllBuildingOfTypeAndPlayer(board, me, GamePieceType.Settlement).Count > 0;
+            var cost = Cyrevio.GameLogic.Operations.InventoryOperations.GetBuildCostsForCostType(place && Settlements == 0 ? CyrevioBuildCostType.Base_Settlement
+                : settled && Cities == 0 ? CyrevioBuildCostType.Base_City : !place && Settlements == 0 ? CyrevioBuildCostType.Base_Road
+                : settled ? CyrevioBuildCostType.Base_City : place ? CyrevioBuildCostType.Base_Settlement : CyrevioBuildCostType.Base_Road, board);
+            // (what he holds beyond it pays for another piece or a card)
+            System.Func<CardBundleModel, bool> beyond = price => types.All(t => mine.GetAmount(t) - cost.GetAmount(t) >= price.GetAmount(t));
             var ratio = bank?.CyrevioGameActionState.AsTradeInit.Ratio;
             var spare = types.Where(t => ratio != null && mine.GetAmount(t) - cost.GetAmount(t) >= ratio.GetAmount(t)).ToList();
             var lacking = types.Where(t => mine.GetAmount(t) < cost.GetAmount(t)).ToList();
@@ -653,10 +672,12 @@ namespace Program.Tests
                 tradeStep = 0;
                 return;
             }
-            // a piece built or a knight activated with the quick build menu
-            // (a city first, then a settlement)
+            // a piece built or a knight activated with the quick build menu, at its best place
+            // (a city first, then a settlement; another piece only with what he holds beyond what he saves for)
             var build = actions.Where(a => (Id(a).Contains("Build") || Id(a) == "Cak_ActivateKnight") && Places(a)?.Count > 0
-                && (Id(a).Contains("StartPhase") || a.CyrevioGameActionState.AsResourceCosts == null || mine.Contains(a.CyrevioGameActionState.AsResourceCosts)))
+                && (Id(a).Contains("StartPhase") || a.CyrevioGameActionState.AsResourceCosts == null || mine.Contains(a.CyrevioGameActionState.AsResourceCosts)
+                && (Id(a).EndsWith("_BuildCity") || Id(a).EndsWith("_BuildSettlement") || types.All(t => a.CyrevioGameActionState.AsResourceCosts.GetAmount(t) == cost.GetAmount(t))
+                || beyond(a.CyrevioGameActionState.AsResourceCosts))))
                 .OrderBy(a => Id(a).EndsWith("_BuildCity") ? 0 : Id(a).EndsWith("_BuildSettlement") ? 1 : 2).FirstOrDefault();
             if (build != null)
             {
@@ -673,7 +694,8 @@ namespace Program.Tests
                 return;
             }
             // a development card bought with the buy-card button, up to five a game; a knight or progress card played once a turn
-            if (actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_BuyDevelopmentCard) && Bought < 5)
+            if (actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_BuyDevelopmentCard) && Bought < 5 && (Settlements > 0 && Cities > 0
+                || beyond(Cyrevio.GameLogic.Operations.InventoryOperations.GetBuildCostsForCostType(CyrevioBuildCostType.Base_DevelopmentCard, board))))
             {
                 BuyOffered = true;
                 buyCard = true;
