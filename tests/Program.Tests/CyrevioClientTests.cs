@@ -193,8 +193,8 @@ namespace Program.Tests
         }
 
         // Job 3, the robber: a player with more than seven cards when a seven is rolled hands over half of them on the
-        // board; it waits as the pending trade until he opens it, takes exactly that many of his own cards, and the game
-        // plays the robber's action.
+        // board; it waits as the pending trade until he opens it with the HUD's trade button, takes exactly that many of his
+        // own cards, and the game plays the robber's action.
         [Fact]
         public void ThePlayerHandsOverHalfHisCardsToTheRobber()
         {
@@ -203,7 +203,7 @@ namespace Program.Tests
             int held = UnityPlayerController.Instance.PlayerController.GameState.CyrevioGameState.Player[0].Inventory.Resources.GetTotalAmount();
             Assert.True(StandIn.RunUntil(() => game.Controller.PendingTradeState == TradeboardStateEnum.ChooseRobbedResource, 300));
 
-            game.Controller.SetState(game.Controller.PendingTradeState);
+            game.OpenWithTradeButton(TradeboardStateEnum.ChooseRobbedResource);
             game.Click("handcardGiveSlots", ResourceIndex.Brick);
             // one click a card he holds, as the board's hand line shows them; one more than half is not taken
             var cards = Enumerable.Range(0, 5).Select(i => (ResourceIndex)i).SelectMany(i => Enumerable.Repeat(i, game.Card("handcardSlots", i).GameCard.Amount)).ToList();
@@ -329,15 +329,16 @@ namespace Program.Tests
             return game;
         }
 
-        /// <summary>The HUD's trade button clicked: the board opens in its initial state (its mobile panel starts collapsed, and a
-        /// click on the collapsed panel only expands it, so a board no offer has yet passed through takes a second click).</summary>
-        public void OpenWithTradeButton()
+        /// <summary>The HUD's trade button clicked: the board opens in its initial state, or in the trade that waits on it (its mobile
+        /// panel starts collapsed, and a click on the collapsed panel only expands it, so a board no offer has yet passed through
+        /// takes a second click).</summary>
+        public void OpenWithTradeButton(TradeboardStateEnum opens = TradeboardStateEnum.Initial)
         {
             var button = CyrevioTradeButton.Instance.GetComponentInChildren<Button>();
             if (!Ui.MobileExpandPanel.IsExpanded)
                 Menu.Click(button);
             Menu.Click(button);
-            Assert.Equal(TradeboardStateEnum.Initial, Controller.CurrentState);
+            Assert.Equal(opens, Controller.CurrentState);
         }
 
         /// <summary>The human holds only this many of the resource (in the game's state and his own view of it).</summary>
