@@ -165,7 +165,6 @@ namespace Program.Tests
         {
             var game = new SingleplayerGame { Root = Menu.SignedIn(expansion), scenario = scenario, expansion = expansion, difficulty = difficulty };
             Assert.True(StandIn.RunUntil(() => game.Players.AIplayerTemplates.Count > 0, 60));
-            UnityEngine.Random.InitState(1);
             return game;
         }
 

@@ -31,7 +31,6 @@ namespace Program.Tests
         {
             TestRun.FreshInstall();
             StandIn.Reset();
-            UnityEngine.Random.InitState(1);
             var root = Player.FirstScene.Build();
             Assert.True(StandIn.RunUntil(() => root.ScreenStateMachine != null && root.GetActiveMenuState() == "Login", 600));
             // the Login screen's device button
