@@ -277,7 +277,13 @@ namespace UnityEngine
     // rays are cast against the bounds of the enabled colliders of active objects
     public static class Physics
     {
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = default; return false; }
+        // the nearest collider the ray passes through
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
+        {
+            RaycastHit[] hits = RaycastAll(ray);
+            hitInfo = hits.Length > 0 ? hits[0] : default;
+            return hits.Length > 0;
+        }
         // every collider the ray passes through, nearest first
         public static RaycastHit[] RaycastAll(Ray ray)
         {
