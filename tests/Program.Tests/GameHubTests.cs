@@ -412,7 +412,8 @@ namespace Program.Tests
         // custom match, which asks the online layer for a lobby of its game, a custom match of the base game on its
         // scenario hosted by the local player; the service stand-in holds no lobby code, so the answer is the code's own
         // error, and the state leaves the lobby it never entered for the mode select. There the auto match button opens
-        // the auto match, whose start, with four players chosen, sends the matchmaking request for that game.
+        // the auto match, whose start, with four players chosen, sends the matchmaking request for that game. The Rivals
+        // mode select's quick match button then sends the quick match's request for its game.
         [Fact]
         public void ACustomMatchAndAnAutoMatchAskTheOnlineLayerForTheirGame()
         {
@@ -446,6 +447,19 @@ namespace Program.Tests
             Assert.Equal(MatchType.AUTO_MATCH, match.Match);
             Assert.Equal(MultiplayerGameInformation.PlayersCountEnum.match_4_players, match.PlayersCount);
             Assert.True(GameHub.Controllers.WaitForMultiplayerGameController.Instance.IsMakingMatch);
+
+            // the Rivals mode select's quick match button sends the quick match's matchmaking request
+            var sent = new List<string>();
+            Application.LogCallback log = (text, trace, type) => { if (text.StartsWith("GS: SEND")) sent.Add(text); };
+            Application.logMessageReceived += log;
+            GameButton(3);
+            Assert.True(StandIn.RunUntil(() => Shown(root, "RivalsModeSelect"), 300));
+            Click(mode.freematchButton.button);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main" && sent.Any(r => r.Contains("MATCH_REGISTER_FOR_QUICKMATCH")), 300));
+            Application.logMessageReceived -= log;
+            string quick = sent.Last(r => r.Contains("MATCH_REGISTER_FOR_QUICKMATCH"));
+            Assert.Contains("\"matchType\":\"QUICK_MATCH\"", quick);
+            Assert.Contains("\"scenarios\":[\"FirstCataner\"]", quick);
             Assert.Empty(exceptions);
             StandIn.Reset();
         }

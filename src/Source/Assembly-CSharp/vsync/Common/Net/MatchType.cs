@@ -10,7 +10,8 @@ namespace Common.Net
         RANDOM,
         AUTO_MATCH,
         QUICK_MATCH,
-        FREE_MATCH,
+        // the quick match: the mode select sets it under one name, the match connecting starts it under the other
+        FREE_MATCH = QUICK_MATCH,
         CUSTOM_MATCH,
         REENTER_MATCH,
     }
