@@ -63,7 +63,7 @@ namespace Program.Tests
         // Job 11: a player signed in with his e-mail and password on the Login screen opens his profile with the avatar button
         // and the player menu's profile button: it shows his name (the service answers his own details) and its statistics tab;
         // the male toggle (the account's avatar is a woman) equips the first cloth and hair for men of the item catalogue
-        // the service sends, and sends the sex and each item; the hair tab lists the hair for men with their icons (their bundles downloaded). The player
+        // the service sends, and sends the sex and each item; the hair tab lists the hair for men with their icons (their bundles downloaded), and another hair tapped is chosen. The player
         // menu's rankings and tournaments buttons open their states, which ask the service for them; an
         // achievement counted on the server is kept with the player's details. After a restart on the same install he is
         // signed in again without a tap (the catalogue is kept on this machine), and the almanac and the computer players,
@@ -106,6 +106,12 @@ namespace Program.Tests
             Assert.True(StandIn.RunUntil(() => hair().Length > 0 && hair().All(e => e.Item.Sprite != null), 300));
             Assert.All(hair(), e => Assert.True(e.Item.Category == Categories.Hair && e.Item.ForSex != ItemsSex.Female));
             Assert.Contains(hair(), e => e.Item.Id == equipped[1].Id);
+            // another hair tapped is the one chosen, on the avatar, and the hair before it is off
+            var longHair = hair().Single(e => e.Item.Id == "HAIR_MALE_LONG");
+            longHair.GetComponentInChildren<UnityGameBase.Core.XUI.Toggle>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null) { button = UnityEngine.EventSystems.PointerEventData.InputButton.Left });
+            StandIn.RunUntil(() => false, 5);
+            Assert.Equal(new[] { longHair }, hair().Where(e => e.IsToggled));
+            Assert.Equal(longHair.Item, CommonNetworking.Instance.LocalPlayer.Details.AvatarData.EquippedItems.Single(i => i.Category == Categories.Hair));
 
             // the player menu's rankings button: the leaderboard state asks for the base game's ranking (a new account's
             // service holds none: the list stays empty); its tournaments button: the tournament state asks for theirs
