@@ -193,7 +193,7 @@ namespace Program.Tests
         // Job 7: naming the player through the meta tutorial: a new user signed in with the Login screen's device button
         // reaches the meta tutorial's name screen with the main menu's name button (a device player has no name); it takes the name
         // he types (a name too short gives no OK but the code's error), sends it to the online service, it comes back
-        // with the account, and the main menu shows.
+        // with the account, and the main menu shows; logged out and signed in with the device again, he keeps it.
         [Fact]
         public void TheMetaTutorialNamesThePlayerThroughTheOnlineService()
         {
@@ -211,6 +211,14 @@ namespace Program.Tests
             Menu.Click(refs.button);
 
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main", 600));
+            Assert.Equal("Hildegard", CommonNetworking.Instance.LocalPlayer.Details.Name);
+
+            // logged out with the player menu's log-in/out button and signed in with the device again, he keeps his name
+            GameHubTests.PlayerMenu(root);
+            Menu.Click(ScreenManager.Instance.GetScreen<PlayerMainScreen>("PlayerMainScreen").screenInstance.GetComponentInChildren<PlayerMainReferences>().loginButton);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
+            Menu.Click(ScreenManager.Instance.GetScreen<LoginScreen>("Login").screenInstance.GetComponentInChildren<LoginReferences>().deviceLoginButton);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main" && CommonNetworking.Instance.Authentication.IsOnline, 600));
             Assert.Equal("Hildegard", CommonNetworking.Instance.LocalPlayer.Details.Name);
             Assert.Empty(Menu.Exceptions);
             StandIn.Reset();

@@ -1,7 +1,7 @@
 // Plain in-process stand-in of the GameSparks service (stubs/GameSparks): the SDK's GSInstance hands it each request
 // and passes its answer back. Authentication without a user name or password is refused (DETAILS UNRECOGNISED); authentication, device authentication and registration answer with a signed-in player
-// whose id and display name are made from the request (the user name, or the device id and no name unless the
-// request gives one); account details answer with that
+// whose id and display name are made from the request (the user name, or the device id and the name kept for that id
+// unless the request gives one); account details answer with that
 // player (no currency, empty script data), or say that nobody is signed in; the sign-in service's own events
 // (terms of service, password and e-mail checks) have nothing to object and answer with no errors and no
 // scriptData; the server's data events answer with the server's data as their scriptData, read from the data files
@@ -171,7 +171,9 @@ namespace GameSparks.Core
         void SignIn(string name, string newDisplayName, GSObject response)
         {
             userId = name;
-            displayName = newDisplayName;
+            // a request that names nobody (a device's) keeps the name the service holds for that id
+            bool kept = string.IsNullOrEmpty(newDisplayName) && PlayerPrefs.GetString(KeptPlayer + "userId") == name;
+            displayName = kept ? PlayerPrefs.GetString(KeptPlayer + "displayName") : newDisplayName;
             Keep();
             response.BaseData["userId"] = userId;
             response.BaseData["displayName"] = displayName;
