@@ -22,7 +22,8 @@ namespace UnityEngine.UI
     public class Image : MaskableGraphic
     {
 
-        public Sprite sprite { get; set; }
+        [SerializeField] Sprite m_Sprite;
+        public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
         public Sprite overrideSprite { get => overridden ?? sprite; set => overridden = value; }
         Sprite overridden;
         public bool preserveAspect { get; set; }
