@@ -101,7 +101,8 @@ namespace Program.Tests
             TestRun.FreshInstall();
             StandIn.Reset();
             var exceptions = new List<string>();
-            Application.LogCallback log = (message, stack, type) => { if (type == LogType.Exception) exceptions.Add(message + stack); };
+            // (and a product's picture the shop failed to load)
+            Application.LogCallback log = (message, stack, type) => { if (type == LogType.Exception || message.StartsWith("Failed loading")) exceptions.Add(message + stack); };
             Application.logMessageReceived += log;
             var root = FirstScene.Build();
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));

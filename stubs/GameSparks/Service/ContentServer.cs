@@ -1,6 +1,6 @@
 // Plain stand-in of the GameSparks service's content server (stubs/GameSparks): the asset bundles the items' catalogue
-// names (Items.json's url3d) are served over HTTP on this machine (localhost, a free port, started when the catalogue is
-// first asked for). A bundle named there answers with a few bytes (the engine stand-in takes any asset out of a bundle
+// names (Items.json's url3d) and the shop's product pictures (Shop.json's assetbundlePath) are served over HTTP on this
+// machine (localhost, a free port, started when the catalogue or the shop's products are first asked for). A bundle named there answers with a few bytes (the engine stand-in takes any asset out of a bundle
 // as a blank placeholder); any other path is not found.
 using System.Collections.Generic;
 using System.Linq;
@@ -48,12 +48,14 @@ namespace GameSparks.Core
             });
         }
 
-        // the bundles the catalogue names
+        // the bundles the catalogue and the shop name
         static IEnumerable<string> Bundles()
         {
             IDictionary<string, object> json = GameSparksService.Data("Items.json");
+            var products = (IDictionary<string, object>)GameSparksService.Data("Shop.json")["products"];
             return new[] { "items", "boardPieces", "tables" }.SelectMany(key => (List<object>)json[key])
-                .Select(item => (string)((IDictionary<string, object>)((IDictionary<string, object>)item)["itemDef"])["url3d"]);
+                .Select(item => (string)((IDictionary<string, object>)((IDictionary<string, object>)item)["itemDef"])["url3d"])
+                .Concat(products.Values.SelectMany(list => (List<object>)list).Select(product => (string)((IDictionary<string, object>)product)["assetbundlePath"]));
         }
     }
 }

@@ -7,7 +7,8 @@
 // scriptData; the server's data events answer with the server's data as their scriptData, read from the data files
 // in Data/ (embedded): GAME_GET_AI_PLAYERDETAILS the computer players (AiPlayerDetails.json), ALMANAC_GET_DATA the
 // almanac (Almanac.json, one language) and ALMANAC_GET_VERSION its version, the shop's events its content (Shop.json):
-// SHOP_GET_CATEGORIES the categories, SHOP_PRODUCTS_FOR_CATEGORY a category's products, and SHOP_BUY_OFFER, an offer
+// SHOP_GET_CATEGORIES the categories, SHOP_PRODUCTS_FOR_CATEGORY a category's products (their pictures' bundles on the
+// content server), and SHOP_BUY_OFFER, an offer
 // bought with coins, is refused as one the player cannot pay (he has none); the game's other events (LogEvent,
 // LogChallengeEvent) find no cloud code here and answer with an error on their eventKey; every other request gets an
 // answer with no errors and no scriptData. It sends no messages of its own, finds no matches, and keeps nothing but the
@@ -97,7 +98,7 @@ namespace GameSparks.Core
         }
 
         // the shop's events, answered from its content (Shop.json: the categories, each category's products as the
-        // server lists them); the player has no coins (currency1 0), so an offer (a product priced in coins) is one he
+        // server lists them, each product's picture a bundle on the content server); the player has no coins (currency1 0), so an offer (a product priced in coins) is one he
         // cannot pay for
         static bool Shop(string eventKey, GSRequestData request, GSObject response)
         {
@@ -111,7 +112,12 @@ namespace GameSparks.Core
                 case "SHOP_PRODUCTS_FOR_CATEGORY":
                     string category = request.GetString("CATEGORY") ?? string.Empty;
                     if (products.ContainsKey(category))
+                    {
+                        // each product's picture, its bundle on the content server
+                        foreach (IDictionary<string, object> product in (List<object>)products[category])
+                            product["assetbundlePath"] = ContentServer.Url + product["assetbundlePath"];
                         response.BaseData["scriptData"] = new Dictionary<string, object> { { "products", products[category] } };
+                    }
                     else
                         response.BaseData["error"] = new Dictionary<string, object> { { "CATEGORY", "INVALID" } };
                     return true;
