@@ -91,7 +91,9 @@ namespace Player
         static readonly Type[] RivalsIngameParts =
         {
             typeof(Rivals.DragInput.RivalsDragInputManager), typeof(Rivals.Unity.Components.RivalsDrawStackMenuComponent), typeof(Rivals.Unity.RivalsBuildMenu),
-            typeof(Rivals.Unity.Components.RivalsProceduralCardStacks), typeof(Rivals.GameLogic.Model.RivalsPrincipalitysComponent),
+            typeof(Rivals.Unity.Components.RivalsProceduralCardStacks),
+            // the discard stack (the stack's own script is the discard stack's here), before the principalities it registers with
+            typeof(Rivals.Unity.Components.RivalsGameStackComponent), typeof(Rivals.GameLogic.Model.RivalsPrincipalitysComponent),
             typeof(Rivals.Unity.RivalsCardFanComponent), typeof(Rivals.Unity.RivalsCardClick), typeof(Rivals.Unity.RivalsActionButton),
             typeof(Rivals.Unity.RivalsStackSearchManager), typeof(Rivals.GameLogic.Model.RivalsHandleCardToolTip), typeof(Rivals.Unity.RivalsOverlayController),
             typeof(Rivals.Unity.DiceSelectionUI), typeof(Rivals.Unity.RivalsCardTextures), typeof(Rivals.Unity.AnimationManager),
@@ -100,6 +102,8 @@ namespace Player
             typeof(Rivals.Unity.RivalsCameraController), typeof(Rivals.Unity.RivalsActiveSkillButton), typeof(Rivals.Unity.RivalsRemoveCardFromBoardButton),
             typeof(Rivals.Unity.RivalsCandidateControllerComponent), typeof(Rivals.Unity.UI.BubbleSystem.BubbleController),
             typeof(Rivals.Unity.UI.PlayerView.RivalsPlayerFrameControlComponent), typeof(Rivals.Unity.RollDiceForProtectionUI),
+            // the trade button
+            typeof(Rivals.Unity.RivalsTradeStartButton),
         };
 
         // the prefabs' parts with the serialized fields their prefab files give them, from Resources/prefabs/<path>/<part>.json
@@ -214,6 +218,9 @@ namespace Player
             else if (name == GameRoot.UniverseGameState.RivalsIngame + GameRoot.GetSceneSuffix())
             {
                 foreach (var part in RivalsIngameParts) Load(name + "/" + part.Name, new[] { part });
+                // the hint bubbles by each player's frame, which the frames hand to the bubble controller (SetBubbleRefs; not
+                // serialized, so set on this load's instance)
+                Fill(SceneObjects["scenes/" + name + "/BubbleController"].GetComponent<Rivals.Unity.UI.BubbleSystem.BubbleController>(), "scenes/" + name + "/BubbleController/BubblePlayerRefs");
                 // the computer player's character and strategy table the scene's AI manager holds
                 var ai = Load(name, RivalsIngameScripts).GetComponent<Rivals.Unity.AI.RivalsAIManager>();
                 var fields = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
