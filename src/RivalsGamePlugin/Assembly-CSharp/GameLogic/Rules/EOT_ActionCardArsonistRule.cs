@@ -103,6 +103,9 @@ namespace Rivals.GameLogic.Rules {
 
 			int? buildingIndex = action.EotArsonistDestroyBuilding.StackIndex;
 			BaseSharedCardRule.DiscardCardToDropStack(commonGameState, action, playerID, building, buildingIndex, true);
+			action.AiData = AIData.CreateEmpty();
+			action.AiData.AffectedCardsForAI.Add(building);
+			action.AiData.AffectedStackForAI.Add(buildingIndex.GetValueOrDefault());
 			
 			commonGameState.RivalsGameState.IntermediateState.ChosenCard = null;
 		}

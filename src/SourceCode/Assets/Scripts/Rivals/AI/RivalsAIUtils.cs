@@ -103,7 +103,8 @@ namespace Rivals.AI
 
 		internal static bool IsCardToStackFromPrincipality(RivalsGameActionId actionId)
 		{
-			return actionId == RivalsGameActionId.Base_EventCardFeudSelectBuilding || actionId == RivalsGameActionId.EOT_EventCardRiots;
+			return actionId == RivalsGameActionId.Base_EventCardFeudSelectBuilding || actionId == RivalsGameActionId.EOT_EventCardRiots
+				|| actionId == RivalsGameActionId.EOT_ActionCardArsonistDiscardBuilding;
 		}
 
 		internal static bool IsStackSearched(RivalsGameActionId actionId)
