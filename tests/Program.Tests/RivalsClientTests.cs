@@ -139,6 +139,7 @@ namespace Program.Tests
         [Fact]
         public void AGameAgainstTheComputerIsPlayedThroughTheHumanSeatsUiHandlersToItsEnd()
         {
+            byHand.Clear();
             var opening = new[] { "0 FC_DrawStartCard", "1 FC_DrawStartCard", "0 Base_RollDice", "0 Base_TurnFinished", "0 Base_SkipSwapACard", "1 Base_RollDice" };
             var played = PlayToTheEnd(0, 0, 10000);
             Assert.Contains(played, p => p.StartsWith("0 Base_Build"));
@@ -161,6 +162,9 @@ namespace Program.Tests
             Assert.Contains("0 Base_EventCardFeudSelectPossibleBuildings", played);
             Assert.Contains("0 Base_EventCardFraternalFeudsSelectCards", played);
             Assert.Contains("0 EOT_EventCardRiots", played);
+            // the action cards, one of them from inside the hand, the Traveling Merchant bought from with gold and a trade
+            Assert.Subset(byHand, new HashSet<string> { "Base_ActionCardGoldsmith", "Base_ActionCardMerchantCaravan", "Base_ActionCardBrigitta", "EOT_ActionCardArsonistSelectSettlementBuilding",
+                "from inside the hand", "Base_EventCardTravelingMerchant", "Base_TradeResource" });
             StandIn.Reset();
         }
 
@@ -168,6 +172,7 @@ namespace Program.Tests
         static List<string> PlayToTheEnd(int entry, int wayOfPlaying, int frames)
         {
             way = wayOfPlaying;
+            traded = false;
             var logic = StartRivals(entry).RivalsServer.gameLogic;
             var played = Play(RivalsGameComponent.Instance, frames);
             Assert.True(logic.GameFinished);
@@ -195,6 +200,8 @@ namespace Program.Tests
 
         // the way the human plays (see BuildByDragging, PayByTapping and RiotsOnTheTable): 0 or 1
         static int way;
+        // what the human played by hand of the action cards, the trades and the Traveling Merchant, in the games played
+        static readonly HashSet<string> byHand = new HashSet<string>();
         static List<string> played;
         static List<CommonGameActionState> offered;
 
@@ -240,7 +247,8 @@ namespace Program.Tests
         static void PlayAsTheHuman(List<CommonGameActionState> offered, CommonGameState game)
         {
             var state = game.RivalsGameState;
-            if (BuildByDragging(offered, game) || PayByTapping(offered, game) || GainGoldByTapping(offered, game) || ChooseByTapping(offered, game) || DropByDragging(offered, game) || PickByClicking(offered, game)
+            if (ActionCardByDragging(offered, game) || SpecialTradeByTapping(offered, game) || DiceByClicking(offered, game) || ArsonistOnTheTable(offered, game)
+                || BuildByDragging(offered, game) || TradeByTapping(offered, game) || PayByTapping(offered, game) || GainGoldByTapping(offered, game) || ChooseByTapping(offered, game) || DropByDragging(offered, game) || PickByClicking(offered, game)
                 || FeudOnTheTable(offered, game) || RiotsOnTheTable(offered, game) || FraternalFeudsByClicking(offered, game)) return;
             var button = RivalsActionButton.Instance.GetComponentInChildren<UnityGameBase.Core.XUI.Button>();
             if (offered.Any(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_DrawACard || a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_SwapHandCardDrawFromStack))
@@ -296,6 +304,134 @@ namespace Program.Tests
                 }
             }
             return false;
+        }
+
+        // the action cards the human plays as soon as the game lets him, each dragged out of the card fan (from where it lies
+        // in the hand) and let go over the table
+        static readonly Dictionary<RivalsGameActionId, RivalsCardIds> ActionCards = new Dictionary<RivalsGameActionId, RivalsCardIds>
+        {
+            [RivalsGameActionId.Base_ActionCardGoldsmithEnter] = RivalsCardIds.Goldsmith, [RivalsGameActionId.Base_ActionCardMerchantCaravanEnter] = RivalsCardIds.MerchantCaravan,
+            [RivalsGameActionId.Base_ActionCardBrigittaEnter] = RivalsCardIds.BrigittaTheWiseWoman, [RivalsGameActionId.EOT_ActionCardArsonistEnter] = RivalsCardIds.EOT_Arsonist,
+        };
+
+        static bool ActionCardByDragging(List<CommonGameActionState> actions, CommonGameState game)
+        {
+            // (an action card the card fan shows as playable)
+            var action = actions.Find(a => ActionCards.ContainsKey(a.CommonActionId.RivalsActionId.Value));
+            var hand = action == null ? null : game.RivalsGameState.PlayerState[action.PlayerId.Value].HandCards;
+            var index = hand?.FindIndex(c => c.CardData.ThemeCardDefinition.Id == ActionCards[action.CommonActionId.RivalsActionId.Value]) ?? -1;
+            if (index < 0 || !Rivals.GameLogic.Rules.BaseBuildHandCardRule.GetPlayableHandCardsIndices(game, action.PlayerId.Value).Contains(index)) return false;
+            var count = played.Count;
+            Drag(RivalsCardFanComponent.Instance.displayAndZoom.GetCardViewOjectAtIndex(index).GetComponent<Rivals.DragInput.DragAndDropHandler>(), () => RivalsPrincipalitysComponent.Instance.transform, true);
+            Assert.True(StandIn.RunUntil(() => played.Count > count, 30), "the action card " + hand[index].CardData.ThemeCardDefinition.Id + " was not played");
+            if (index < hand.Count - 1) byHand.Add("from inside the hand");
+            return true;
+        }
+
+        // the Goldsmith's, the Merchant Caravan's and the Traveling Merchant's trade: the resources it asks for paid by tapping
+        // the regions it offers, one a tap, then the resources it gives gained by tapping regions with room (the first way of
+        // playing from the first region on, the second from the last); the handler plays it once they are gained. The Traveling
+        // Merchant without gold is skipped with the action button
+        static bool SpecialTradeByTapping(List<CommonGameActionState> actions, CommonGameState game)
+        {
+            var action = actions.Find(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_ActionCardGoldsmith || a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_ActionCardMerchantCaravan
+                || a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_EventCardTravelingMerchant);
+            var trade = action?.RivalsGameActionState.SpecialTradeState;
+            if (trade == null || trade.PossibleFieldsForPay.Count == 0) return false;
+            var state = game.RivalsGameState;
+            var principality = state.GetPrincipalityStateForPlayer(action.PlayerId.Value);
+            var view = RivalsPrincipalitysComponent.Instance.GetPrincipalityForPlayerId(state, action.PlayerId.Value);
+            var regions = RivalsPrincipalityManager.regions.GetRegionCardsIncludingSpecial(principality).Select(r => view.GetCardComponentAtPosition(r.GridPosition)).ToList();
+            if (way == 1) regions.Reverse();
+            StandIn.RunUntil(() => regions.All(c => c.currentState.GetTotalAttributeAmountFromRotation() == RivalsPrincipalityManager.cards.GetCardAtPosition(principality, c.currentState.CardData.GridPosition).GetTotalAttributeAmountFromRotation()), 300);
+            var count = played.Count;
+            // (the Traveling Merchant takes what gold there is, up to what it asks for)
+            var toPay = action.CommonActionId.RivalsActionId != RivalsGameActionId.Base_EventCardTravelingMerchant ? trade.RequiredAmount
+                : System.Math.Min(trade.RequiredAmount, RivalsPrincipalityManager.regions.GetAttributeAmount(principality, RivalsCardAttribute.Gold));
+            while (trade.SelectedFieldsPay.Values.Sum() < toPay)
+            {
+                var paid = trade.SelectedFieldsPay.Values.Sum();
+                Tap(regions.First(c => trade.PossibleResourcesForPay.Contains(c.currentState.CardData.GetResourceType()) && c.currentState.GetTotalAttributeAmountFromRotation() > 0), () => trade.SelectedFieldsPay.Values.Sum() > paid);
+            }
+            while (trade.SelectedFieldsGain.Values.Sum() < System.Math.Min(toPay, trade.GainedAmount))
+            {
+                var gained = trade.SelectedFieldsGain.Values.Sum();
+                var region = regions.First(c => trade.PossibleResourcesForGain.Contains(c.currentState.CardData.GetResourceType()) && c.currentState.GetTotalAttributeAmountFromRotation() < 3);
+                Tap(region, () => trade.SelectedFieldsGain.Values.Sum() > gained);
+                StandIn.RunUntil(() => played.Count > count || region.currentState.GetTotalAttributeAmountFromRotation() == RivalsPrincipalityManager.cards.GetCardAtPosition(principality, region.currentState.CardData.GridPosition).GetTotalAttributeAmountFromRotation() + trade.SelectedFieldsGain[region.currentState.CardData.GridPosition], 120);
+            }
+            Assert.True(StandIn.RunUntil(() => played.Count > count, 120), action.CommonActionId.RivalsActionId + " was not played");
+            byHand.Add(action.CommonActionId.RivalsActionId.ToString());
+            return true;
+        }
+
+        // Brigitta's dice: the value clicked in the dice selection shown (the first way of playing 3, the second 5), then its confirm button
+        static bool DiceByClicking(List<CommonGameActionState> actions, CommonGameState game)
+        {
+            if (!actions.Any(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_ActionCardBrigitta)) return false;
+            var ui = Object.FindObjectOfType<DiceSelectionUI>();
+            var count = played.Count;
+            Menu.Click(ui.GetComponentsInChildren<DiceSelectionButton>().Single(b => b.buttonValue == (way == 0 ? 3 : 5)).GetComponent<UnityGameBase.Core.XUI.Button>());
+            Menu.Click((UnityGameBase.Core.XUI.Button)typeof(DiceSelectionUI).GetField("confirmButton", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ui));
+            Assert.True(StandIn.RunUntil(() => played.Count > count, 30), "Brigitta's dice were not confirmed");
+            byHand.Add("Base_ActionCardBrigitta");
+            return true;
+        }
+
+        // the Arsonist's building: one of the opponent's buildings it offers tapped (the first way of playing the first, the
+        // second the last), then the action button its handler sets to confirm it
+        static bool ArsonistOnTheTable(List<CommonGameActionState> actions, CommonGameState game)
+        {
+            var action = actions.Find(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.EOT_ActionCardArsonistSelectSettlementBuilding);
+            if (action == null) return false;
+            var buildings = action.RivalsGameActionState.EotArsonistDestroyBuilding.PossibleBuildings;
+            var building = way == 0 ? buildings.First() : buildings.Last();
+            var selection = (List<RivalsCardData>)typeof(RivalsHandleActionSelectFromListBase).GetField("selection", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .GetValue(Object.FindObjectOfType<RivalsHandleActionCardArsonistSelectSettlementBuilding>());
+            var count = played.Count;
+            if (!selection.Contains(building))
+                Tap(RivalsPrincipalitysComponent.Instance.GetPrincipalityForPlayerId(game.RivalsGameState, building.OwnerPlayerID.Value).GetCardComponentAtPosition(building.GridPosition), () => selection.Contains(building));
+            Menu.Click(RivalsActionButton.Instance.GetComponentInChildren<UnityGameBase.Core.XUI.Button>());
+            Assert.True(StandIn.RunUntil(() => played.Count > count, 30), "the Arsonist's building was not confirmed");
+            byHand.Add("EOT_ActionCardArsonistSelectSettlementBuilding");
+            return true;
+        }
+
+        // a trade, once a game when the human can build nothing: the trade button clicked, then the resources it asks for paid
+        // by tapping regions of one kind (the first way of playing from the first region on, the second from the last), a
+        // region of another kind tapped for the resource gained, and the trade confirmed in the dialogue shown
+        static bool traded;
+        static bool TradeByTapping(List<CommonGameActionState> actions, CommonGameState game)
+        {
+            var count = played.Count;
+            if (!traded && actions.Any(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_StartTradeResource))
+            {
+                traded = true;
+                Menu.Click(Object.FindObjectOfType<RivalsTradeStartButton>().GetComponent<UnityGameBase.Core.XUI.Button>());
+                Assert.True(StandIn.RunUntil(() => played.Count > count, 30), "the trade was not started");
+                return true;
+            }
+            var action = actions.Find(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_TradeResource);
+            if (action == null) return false;
+            var trade = action.RivalsGameActionState.Trade;
+            var state = game.RivalsGameState;
+            var principality = state.GetPrincipalityStateForPlayer(action.PlayerId.Value);
+            var view = RivalsPrincipalitysComponent.Instance.GetPrincipalityForPlayerId(state, action.PlayerId.Value);
+            var pay = trade.PossibleFieldsForPay.Select(p => view.GetCardComponentAtPosition(p)).ToList();
+            if (way == 1) pay.Reverse();
+            var kind = pay[0].currentState.CardData.GetResourceType();
+            while (!Rivals.GameLogic.Rules.BaseTradeResourceRule.TradeEnoughResourcesPayed(principality, trade))
+            {
+                var paid = trade.SelectedFieldsPay.Values.Sum();
+                Tap(pay.First(c => c.currentState.CardData.GetResourceType() == kind && c.currentState.GetTotalAttributeAmountFromRotation() > 0), () => trade.SelectedFieldsPay.Values.Sum() > paid);
+            }
+            var gain = trade.PossibleFieldsForGain.Select(p => view.GetCardComponentAtPosition(p)).First(c => c.currentState.CardData.GetResourceType() != kind);
+            System.Func<GameHub.Screens.BaseOverlayReferences> confirm = () => System.Array.Find(Object.FindObjectsOfType<GameHub.Screens.CommonConfirmOverlayScreen>(), o => o.IsVisible)?.screenInstance.GetComponentInChildren<GameHub.Screens.BaseOverlayReferences>(true);
+            Tap(gain, () => confirm() != null);
+            Menu.Click(confirm().confirmButton);
+            Assert.True(StandIn.RunUntil(() => played.Count > count, 30), "the trade was not confirmed");
+            byHand.Add("Base_TradeResource");
+            return true;
         }
 
         // a build's costs paid by tapping, one at a time, the regions that hold a resource the build still needs (the first
