@@ -91,6 +91,7 @@ namespace Rivals.GameLogic.Rules
                 List<RivalsGameCardState> playerHandCards = commonGameState.RivalsGameState.PlayerState[playerID].HandCards;
                 int opponentID = playerID == 0 ? 1 : 0;
                 List<RivalsGameCardState> enemyHandCards = commonGameState.RivalsGameState.PlayerState[opponentID].HandCards;
+                action.AiData = AIData.CreateEmpty();
 
                 for (int indexOfCards = action.EotTraitorStealCard.SelectedCardIndices.Count - 1; indexOfCards >= 0 ; indexOfCards--)
                 {
@@ -98,6 +99,7 @@ namespace Rivals.GameLogic.Rules
                     RivalsGameCardState stealCard = enemyHandCards[indexToRemove];
                     action.EotTraitorStealCard.GamelogChosenCard = stealCard.CardData;
                     playerHandCards.Add(stealCard);
+                    action.AiData.AffectedCardsForAI.Add(stealCard.CardData);
                     enemyHandCards.RemoveAt(indexToRemove);
                 }
             }

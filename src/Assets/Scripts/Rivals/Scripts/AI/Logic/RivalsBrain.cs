@@ -129,6 +129,10 @@ namespace Rivals.AI
                 {
                     UpdateOpponentHandcard(gameState, aiData.AffectedCardsForAI, RivalsAiUtils.IsAiAction(action), aiData.AffectedStackForAI);
                 }
+                else if (action.CommonActionId.RivalsActionId.Value == RivalsGameActionId.EOT_ActionCardTraitorStealCard)
+                {
+                    UpdateAfterSteal(aiData.AffectedCardsForAI, RivalsAiUtils.IsAiAction(action));
+                }
                 else if(action.CommonActionId.RivalsActionId.Value == RivalsGameActionId.Cheat_DrawACard)
                 {
                     Debug.Log("#### woop woop CHEAT");
@@ -211,6 +215,21 @@ namespace Rivals.AI
                 };
             }
             RivalsAiUtils.SetLocationForCard(card.GetCardDefinition().Id, card.ThemeCardDefinition.ThemeSet, prevLocations, destinationLocation);
+        }
+
+        /// <summary>
+        /// The Traitor: the cards stolen go from the other player's hand into the thief's
+        /// </summary>
+        private void UpdateAfterSteal(List<RivalsCardData> affectedCards, bool isAiAction)
+        {
+            RivalsAICardLocation destinationLocation = (isAiAction) ? RivalsAICardLocation.HandcardsAI : RivalsAICardLocation.HandcardsOpponent;
+            RivalsAICardLocation[] prevLocations = (isAiAction)
+                ? new RivalsAICardLocation[] { RivalsAICardLocation.HandcardsOpponent, RivalsAICardLocation.Unknown, RivalsAICardLocation.Known }
+                : new RivalsAICardLocation[] { RivalsAICardLocation.HandcardsAI };
+            foreach (RivalsCardData card in affectedCards)
+            {
+                RivalsAiUtils.SetLocationForCard(card.GetCardDefinition().Id, card.ThemeCardDefinition.ThemeSet, prevLocations, destinationLocation);
+            }
         }
 
         private void UpdateAfterActionCard(RivalsCardIds id, RivalsThemeSetTypes themeSet, bool isAiAction)
