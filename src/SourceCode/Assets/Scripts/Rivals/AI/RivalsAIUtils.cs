@@ -387,6 +387,7 @@ namespace Rivals.AI
 			allCards.AddRange(RivalsAIManager.Instance.GetList(RivalsAICardLocation.Unknown));
 			allCards.AddRange(RivalsAIManager.Instance.GetList(RivalsAICardLocation.Known));
 			allCards.AddRange(RivalsAIManager.Instance.GetList(RivalsAICardLocation.DrawStack0 + gameState.RivalsGameState.DrawStacks.IndexOf(stack)));
+			allCards.AddRange(RivalsAIManager.Instance.GetList(RivalsAICardLocation.HandcardsOpponent));
 			for (int i = 0; i < stack.Cards.Count; i++)
 			{
 				RivalsCardIds id = stack.Cards[i].CardData.GetCardDefinition().Id;
