@@ -33,7 +33,12 @@ namespace Program.Tests
             StandIn.Reset();
             var root = Player.FirstScene.Build();
             Assert.True(StandIn.RunUntil(() => root.ScreenStateMachine != null && root.GetActiveMenuState() == "Login", 600));
-            // the Login screen's device button
+            return SignIn(root);
+        }
+
+        // the Login screen's device button (the main menu shows the Login screen again when a game is left)
+        static GameRoot SignIn(GameRoot root)
+        {
             Menu.Click(UnityGameBase.Core.XUI.ScreenManager.Instance.GetScreen<GameHub.Screens.LoginScreen>("Login").screenInstance
                 .GetComponentInChildren<GameHub.Screens.LoginReferences>().deviceLoginButton);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main" && !UnityGameBase.Game.Instance.sceneTransition.IsLoading, 600));
@@ -45,9 +50,10 @@ namespace Program.Tests
         // introductory game, 1 to 3 the theme sets Progress, Gold, Turmoil, 4 the duel): the menu's own states seat the local
         // player against a computer player and load the Rivals ingame scene as player/Player.cs builds it, where GameRoot hands
         // on to RivalsGameComponent.StartLogic. What the program logs from the scene on is kept (Faults)
-        static RivalsGameComponent StartRivals(int entry)
+        static RivalsGameComponent StartRivals(int entry) => FromTheMenu(SignedIn(), entry);
+
+        static RivalsGameComponent FromTheMenu(GameRoot root, int entry)
         {
-            var root = SignedIn();
             Faults.Clear();
             Application.logMessageReceived -= OnLog;
             Application.logMessageReceived += OnLog;
@@ -132,7 +138,8 @@ namespace Program.Tests
         // card fan onto a draw stack; the cards of a stack search clicked in the stack search shown, then its confirm button; the
         // Feud's buildings tapped and confirmed, and the one picked dragged off the table onto its stack; the Riots' gold tapped
         // or a unit dragged off the table onto its stack; the Fraternal Feuds' cards and stacks clicked in the enemy hand card
-        // selection shown; in one of two ways of playing (see BuildByDragging). The computer plays and
+        // selection shown; the Traitor, his last hand card, dragged out of the card fan and the card it steals clicked in the
+        // stack search shown; in one of two ways of playing (see BuildByDragging). The computer plays and
         // builds in its own turns, the table showing each card it builds; each game the menu offers (the introductory game, the
         // three theme set games, the Duel of the Princes with all three theme sets) ends with a winner who has the victory points
         // the game requires, and nothing on the way logs an exception or loses a card to the computer's memory
@@ -161,6 +168,25 @@ namespace Program.Tests
             Assert.Contains("0 Base_EventCardFeudSelectPossibleBuildings", played);
             Assert.Contains("0 Base_EventCardFraternalFeudsSelectCards", played);
             Assert.Contains("0 EOT_EventCardRiots", played);
+            StandIn.Reset();
+        }
+
+        // job 6, one game after another: signed in once, a game played to its end and left with its end dialogue, then each
+        // other game the menu offers started from the menu the last was left for (the Login screen it shows signed in again)
+        // begins: the loading screen lets the game's start go and the human is offered his first choice; left unfinished
+        [Fact]
+        public void GamesStartedOneAfterAnotherFromTheMenuEachBegin()
+        {
+            var root = SignedIn();
+            for (int entry = 0; entry < 5; entry++)
+            {
+                way = 0;
+                var logic = FromTheMenu(root.GetActiveMenuState() == "Login" ? SignIn(root) : root, entry).RivalsServer.gameLogic;
+                Assert.True(StandIn.RunUntil(() => !UnityGameBase.Game.Instance.sceneTransition.IsLoading && offered != null, 900), "game " + entry + " did not begin");
+                if (entry == 0) Assert.True(Play(RivalsGameComponent.Instance, 10000) != null && logic.GameFinished);
+                Assert.Empty(Faults);
+                Leave();
+            }
             StandIn.Reset();
         }
 
@@ -240,7 +266,7 @@ namespace Program.Tests
         static void PlayAsTheHuman(List<CommonGameActionState> offered, CommonGameState game)
         {
             var state = game.RivalsGameState;
-            if (BuildByDragging(offered, game) || PayByTapping(offered, game) || GainGoldByTapping(offered, game) || ChooseByTapping(offered, game) || DropByDragging(offered, game) || PickByClicking(offered, game)
+            if (TraitorFromTheFan(offered, game) || BuildByDragging(offered, game) || PayByTapping(offered, game) || GainGoldByTapping(offered, game) || ChooseByTapping(offered, game) || DropByDragging(offered, game) || PickByClicking(offered, game)
                 || FeudOnTheTable(offered, game) || RiotsOnTheTable(offered, game) || FraternalFeudsByClicking(offered, game)) return;
             var button = RivalsActionButton.Instance.GetComponentInChildren<UnityGameBase.Core.XUI.Button>();
             if (offered.Any(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_DrawACard || a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_SwapHandCardDrawFromStack))
@@ -369,22 +395,37 @@ namespace Program.Tests
             return false;
         }
 
-        // the cards of a stack search clicked in the stack search the handler shows (the first way of playing the first cards, the
-        // second the last), then its confirm button
+        // the cards of a stack search (or the opponent's hand card the Traitor steals) clicked in the stack search the handler
+        // shows (the first way of playing the first cards, the second the last), then its confirm button
         static bool PickByClicking(List<CommonGameActionState> actions, CommonGameState game)
         {
-            var action = actions.Find(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Theme_DrawStartCardStackSearch);
+            var action = actions.Find(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Theme_DrawStartCardStackSearch || a.CommonActionId.RivalsActionId == RivalsGameActionId.EOT_ActionCardTraitorStealCard);
             if (action == null) return false;
             var search = action.RivalsGameActionState.DrawSelectedCards;
+            var steal = action.RivalsGameActionState.EotTraitorStealCard;
             var ui = (RivalsStackSearchMobileUIBase)typeof(RivalsStackSearchManager).GetField("stackSearchUI", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(RivalsStackSearchManager.Instance);
             var elements = ui.GetComponentsInChildren<RivalsStackSearchBaseElement>().ToList();
-            Assert.Equal(game.RivalsGameState.DrawStacks[search.DrawStackIndex].Cards.Count, elements.Count);
+            Assert.Equal(steal != null ? steal.EnemyHandCards.Count : game.RivalsGameState.DrawStacks[search.DrawStackIndex].Cards.Count, elements.Count);
             if (way == 1) elements.Reverse();
-            foreach (var element in elements.Take(search.TargetAmount))
+            foreach (var element in elements.Take(steal != null ? steal.TargetAmount : search.TargetAmount))
                 ((UnityEngine.EventSystems.IPointerClickHandler)element.gameObject.GetComponent(typeof(RivalsStackSearchBaseElement).Assembly.GetType("Rivals.Unity.RivalsStackSearchSelectableElement"))).OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
             var count = played.Count;
             Menu.Click(((RivalsStackSearchButton)typeof(RivalsStackSearchMobileUIBase).GetField("confirmButton", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ui)).GetComponent<UnityGameBase.Core.XUI.Button>());
             Assert.True(StandIn.RunUntil(() => played.Count > count, 30), "the stack search was not confirmed");
+            return true;
+        }
+
+        // the Traitor, the last card of the human's card fan, dragged out of it onto his principality when the fan shows it
+        // playable (the card it steals then picked in the stack search shown, see PickByClicking)
+        static bool TraitorFromTheFan(List<CommonGameActionState> actions, CommonGameState game)
+        {
+            var action = actions.Find(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.EOT_ActionCardTraitorEnter);
+            var hand = action == null ? null : game.RivalsGameState.PlayerState[action.PlayerId.Value].HandCards;
+            var fan = action == null ? null : RivalsCardFanComponent.Instance.displayAndZoom.GetCardViewOjectAtIndex(hand.Count - 1)?.GetComponent<RivalsGameCardComponent>();
+            if (fan == null || fan.currentState.CardData.GetCardDefinition().Id != RivalsCardIds.EOT_Traitor || !fan.isCardPlayable) return false;
+            var count = played.Count;
+            Drag(fan.GetComponent<Rivals.DragInput.DragAndDropHandler>(), () => RivalsPrincipalitysComponent.Instance.GetPrincipalityForPlayerId(game.RivalsGameState, action.PlayerId.Value).transform, true);
+            Assert.True(StandIn.RunUntil(() => played.Count > count, 30), "the Traitor was not played");
             return true;
         }
 
