@@ -205,7 +205,11 @@ namespace Player
         {
             SceneObjects.Clear();
             if (name == GameRoot.GetMainMenuScene())
+            {
+                // the single-player options screen the scene holds, its panels started with the scene (the computer-player list's too)
+                UnityEngine.Object.Instantiate(Resources.Load<GameHub.Screens.CommonSingleplayerOptionsScreen>("CommonSingleplayerOptions")).name = "CommonSingleplayerOptions";
                 Load(name, MainMenuScripts);
+            }
             else if (name == GameRoot.UniverseGameState.CyrevioIngame + GameRoot.GetSceneSuffix())
             {
                 foreach (var part in CyrevioIngameParts) Load(name + "/" + part[part.Length - 1].Name, part);

@@ -295,6 +295,8 @@ namespace Program.Tests
             Click(Get<UnityEngine.UI.Button>(options.playersPanel.GetComponentsInChildren<MatchPlayerEntry>().Single(seat => Get<UnityEngine.UI.Button>(seat, "addButton").gameObject.activeSelf), "addButton"));
             MatchSelectPlayerSlot entry = null;
             Assert.True(StandIn.RunUntil(() => (entry = options.selectPlayersPanel.GetComponentsInChildren<MatchSelectPlayerSlot>().FirstOrDefault(e => e.DataObject != null)) != null, 300));
+            // the list's first entry takes the click, the first time the list opens: pressed only as a user can, when interactable
+            Assert.True(Get<UnityEngine.UI.Button>(entry, "button").IsInteractable());
             Click(Get<UnityEngine.UI.Button>(entry, "button"));
             Assert.True(StandIn.RunUntil(() => options.playersPanel.GetComponentsInChildren<MatchPlayerEntry>().Count(seat => Get<UnityEngine.UI.Button>(seat, "removeButton").gameObject.activeSelf) == 3, 300));
             Ui(() => options.turnTimerToggle.isOn = true);
