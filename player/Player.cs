@@ -76,6 +76,8 @@ namespace Player
             // the buy-card button, the card panel, the dice, the card sprites and the player frames
             new[] { typeof(Cyrevio.Unity.UI.Hud.CyrevioBuyCardButton) },
             new[] { typeof(Cyrevio.Unity.UI.Cards.CardPanelController) }, new[] { typeof(Cyrevio.Unity.UI.CyrevioDicesComponent) },
+            // (Cities & Knights) the Spy's panel of the cards to take
+            new[] { typeof(Cyrevio.Unity.UI.Cards.ChooseCardPanelController) },
             new[] { typeof(Common.Unity.ResourceToCardSpriteMapping) }, new[] { typeof(Cyrevio.Unity.UI.PlayerView.CyrevioPlayerFrameControlComponent) },
             // the camera, whose controller moves its object over the board; the board's pieces, made and held under their object
             new[] { typeof(Camera), typeof(Common.Unity.CameraController) },

@@ -67,6 +67,8 @@ namespace Program.Tests
             Assert.True((!seat.BuyOffered || seat.Bought > 0) && (!seat.KnightOffered || seat.Knights > 0));
             // Cities & Knights: a city improvement bought from his build menu, a knight activated, a progress card played, the defender's progress card chosen
             Assert.True((!seat.ImproveOffered || seat.Improved > 0) && (!seat.ActivateOffered || seat.Activated > 0) && (!seat.ProgressOffered || seat.Progress > 0) && (!seat.ChooseOffered || seat.Chosen > 0));
+            // the Spy's card taken with its button on the choose-card panel
+            Assert.True(!seat.SpyOffered || seat.Spied > 0);
             // a harbour's trade made where he held its ratio (the dice decide)
             Assert.True(!seat.HarbourOffered || seat.Harbour > 0);
 
@@ -431,7 +433,8 @@ namespace Program.Tests
     /// quick build: the board tapped at its trigger and the button of the menu's entry (the trigger's menu needs the board's build
     /// menu; without it the entry's handler), the HUD's turn button clicked (roll the dice, end the turn), a bank trade on the
     /// trade board once a turn when he holds the ratio of a resource, a computer player's offer waiting on the board opened with the trade button and declined, a city improvement tapped in his build menu (the engine's ray) and
-    /// confirmed on its overlay, the progress card type chosen on its screen, a player's button on the select-player screen. What
+    /// confirmed on its overlay, the progress card type chosen on its screen, a player's button on the select-player screen, the
+    /// Spy's card with its button on the choose-card panel. What
     /// else the game asks of him is played as TurnTimer plays it when the time runs out (without offers of his own).
     /// </summary>
     class HumanSeat
@@ -443,7 +446,7 @@ namespace Program.Tests
         // a city improvement to tap in his build menu, the progress card choice the select-progress-card screen asks for
         CityImprovementType? improve;
         CommonGameActionState choose;
-        bool turnButton, buyCard, tapping, fleetChosen, answerOffer, selectPlayer;
+        bool turnButton, buyCard, tapping, fleetChosen, answerOffer, selectPlayer, spy;
         GameCard playCard;
         CommonGameActionState quickBuild;
         List<HexGridPosition> harbours = new List<HexGridPosition>(), free = new List<HexGridPosition>();
@@ -455,9 +458,9 @@ namespace Program.Tests
         int tradeStep;
         // the dice rolled and turns ended by the local player (with the turn button), the development cards bought (with
         // the buy-card button) and the knight and progress cards played (from the card panel)
-        public int Built, Traded, Harbour, Rolled, Ended, Bought, Knights, Progress, Improved, Activated, Chosen, Settlements, Cities;
+        public int Built, Traded, Harbour, Rolled, Ended, Bought, Knights, Progress, Improved, Activated, Chosen, Settlements, Cities, Spied;
         // the buy-card button and a knight card were offered to him
-        public bool BuyOffered, KnightOffered, HarbourOffered, ProgressOffered, ImproveOffered, ActivateOffered, ChooseOffered, SettlementOffered, CityOffered;
+        public bool BuyOffered, KnightOffered, HarbourOffered, ProgressOffered, ImproveOffered, ActivateOffered, ChooseOffered, SettlementOffered, CityOffered, SpyOffered;
 
         public HumanSeat(UnityPlayerController ui, GameRoot root)
         {
@@ -475,6 +478,7 @@ namespace Program.Tests
                 Improved += action.CommonActionId.CyrevioActionId == CyrevioGameActionId.Cak_BuyCityImprovement ? 1 : 0;
                 Activated += action.CommonActionId.CyrevioActionId == CyrevioGameActionId.Cak_ActivateKnight ? 1 : 0;
                 Chosen += action.CommonActionId.CyrevioActionId == CyrevioGameActionId.Cak_BarbariansChooseProgressCard ? 1 : 0;
+                Spied += action.CommonActionId.CyrevioActionId == CyrevioGameActionId.Cak_Spy_SelectCard ? 1 : 0;
                 Traded += Id(action).EndsWith("Trade_Bank") ? 1 : 0;
                 Settlements += new[] { "Base_BuildSettlement", "Seafarer_BuildSettlement" }.Contains(Id(action)) ? 1 : 0;
                 Cities += new[] { "Base_BuildCity", "Cak_BuildCity" }.Contains(Id(action)) ? 1 : 0;
@@ -553,6 +557,13 @@ namespace Program.Tests
                 Menu.Click(refs.confirmButton);
             }
             fleetChosen &= fleet.IsVisible;
+            // the Spy's card: the first card's button on the choose-card panel
+            var spyPanel = Object.FindObjectOfType<Cyrevio.Unity.UI.Cards.ChooseCardPanelController>();
+            if (spy && spyPanel.IsShowing)
+            {
+                spy = false;
+                Menu.Click(Get<Button>(spyPanel.GetComponentsInChildren<Cyrevio.Unity.UI.Cards.ChooseCard>().First(), "button"));
+            }
             var select = ScreenManager.Instance.GetScreen<SelectPlayerScreen>("SelectPlayer");
             if (selectPlayer && (root.GetActiveMenuState() == "SelectRobPlayer" || root.GetActiveMenuState() == "SelectPlayer") && select.IsVisible)
             {
@@ -657,6 +668,11 @@ namespace Program.Tests
             // (a player's button pressed once the screen shows)
             selectPlayer = actions.Any(a => a.CyrevioGameActionState.AsSelectAblePlayers != null);
             if (selectPlayer)
+                return;
+            // (the Spy's card chosen on its panel)
+            spy = actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Cak_Spy_SelectCard);
+            SpyOffered |= spy;
+            if (spy)
                 return;
             // a computer player's offer the board holds (one he can't accept is answered by the board itself)
             answerOffer = actions.Any(a => Id(a) == "Trade_HandleOffer") && TradeBoardController.Instance.PendingTradeState == TradeboardStateEnum.Offer;
