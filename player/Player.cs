@@ -58,6 +58,8 @@ namespace Player
             typeof(QuickBuildContainer), typeof(CandidateTypeToIconMapping), typeof(Cyrevio.GamePieceManagement.QuickBuildMenu),
             // the build menus before the board, each player's pieces and (Cities & Knights) his city improvements
             typeof(Cyrevio.Unity.UI.BuildMenuGenerator),
+            // a tap on a board piece handed to it (Seafarers: the ship to move)
+            typeof(Common.TouchHandling.TapRaycaster),
         };
         // the Cyrevio HUD's parts, each on its own object (each button takes the first Button under its object), named after
         // its last script (those before it are the parts its fields find on its object), loaded before the scene's other
@@ -144,8 +146,8 @@ namespace Player
             ("rivals/RivalsCardStack", typeof(GameObject), typeof(Rivals.Unity.Components.RivalsGameStackComponent)),
             // a card's collider, the box a tap on the table finds it by (its layer, the table's cards, in its script's data)
             ("rivals/RivalsCard", typeof(GameObject), typeof(BoxCollider)),
-            // the Cyrevio board's pieces (blank art), each with its script; the candidate the human taps and the quick build's
-            // corner and edge triggers with the collider a tap's ray hits
+            // the Cyrevio board's pieces (blank art), each with its script; the ship, the candidate the human taps and the quick
+            // build's corner and edge triggers with the collider a tap's ray hits
             ("board/Tile", typeof(GameObject), typeof(Cyrevio.Unity.Components.CyrevioTileGameComponent)),
             ("board/ValueChip", typeof(GameObject), typeof(Cyrevio.Unity.Components.CyrevioValueChipGameComponent)),
             ("board/BarbarianIndicator", typeof(GameObject), typeof(Cyrevio.Unity.Components.BarbarIndicatorComponent)),
@@ -161,7 +163,7 @@ namespace Player
             ("board/KnightMighty", typeof(GameObject), typeof(Cyrevio.Unity.BoardPieces.CyrevioKnightMightyBoardPiece)),
             ("board/CityDestroyed", typeof(GameObject), typeof(Cyrevio.Unity.BoardPieces.CyrevioCityDestroyedBoardPiece)),
             ("board/Merchant", typeof(GameObject), typeof(Cyrevio.Unity.BoardPieces.CyrevioMerchantBoardPiece)),
-            ("board/Ship", typeof(GameObject), typeof(Cyrevio.Unity.BoardPieces.CyrevioShipBoardPiece)),
+            ("board/Ship", typeof(GameObject), typeof(Cyrevio.Unity.BoardPieces.CyrevioShipBoardPiece)), ("board/Ship", typeof(GameObject), typeof(BoxCollider)),
             ("board/Pirate", typeof(GameObject), typeof(Cyrevio.Unity.BoardPieces.CyrevioPiratBoardPiece)),
             ("board/Treasure", typeof(GameObject), typeof(Cyrevio.Unity.BoardPieces.CyrevioTreasureBoardPieceGameComponent)),
             ("board/Candidate", typeof(GameObject), typeof(Cyrevio.Unity.Components.CyrevioCandidateComponent)), ("board/Candidate", typeof(GameObject), typeof(BoxCollider)),
