@@ -69,6 +69,8 @@ namespace Program.Tests
             Assert.True((!seat.ImproveOffered || seat.Improved > 0) && (!seat.ActivateOffered || seat.Activated > 0) && (!seat.ProgressOffered || seat.Progress > 0) && (!seat.ChooseOffered || seat.Chosen > 0));
             // the Spy's card taken with its button on the choose-card panel
             Assert.True(!seat.SpyOffered || seat.Spied > 0);
+            // Seafarers: a ship moved, tapped on the board and its move candidate confirmed
+            Assert.True(!seat.MoveOffered || seat.Moved > 0);
             // a harbour's trade made where he held its ratio (the dice decide)
             Assert.True(!seat.HarbourOffered || seat.Harbour > 0);
 
@@ -449,7 +451,9 @@ namespace Program.Tests
         bool turnButton, buyCard, tapping, fleetChosen, answerOffer, selectPlayer, spy;
         GameCard playCard;
         CommonGameActionState quickBuild;
-        List<HexGridPosition> harbours = new List<HexGridPosition>(), free = new List<HexGridPosition>();
+        // the ship to move, tapped where the camera shows it
+        HexGridPosition ship;
+        List<HexGridPosition> harbours = new List<HexGridPosition>(), free = new List<HexGridPosition>(), coast = new List<HexGridPosition>();
         HashSet<TileTypes> held = new HashSet<TileTypes>();
         CyrevioGameState board;
         int me;
@@ -458,9 +462,9 @@ namespace Program.Tests
         int tradeStep;
         // the dice rolled and turns ended by the local player (with the turn button), the development cards bought (with
         // the buy-card button) and the knight and progress cards played (from the card panel)
-        public int Built, Traded, Harbour, Rolled, Ended, Bought, Knights, Progress, Improved, Activated, Chosen, Settlements, Cities, Spied;
+        public int Built, Traded, Harbour, Rolled, Ended, Bought, Knights, Progress, Improved, Activated, Chosen, Settlements, Cities, Spied, Moved;
         // the buy-card button and a knight card were offered to him
-        public bool BuyOffered, KnightOffered, HarbourOffered, ProgressOffered, ImproveOffered, ActivateOffered, ChooseOffered, SettlementOffered, CityOffered, SpyOffered;
+        public bool BuyOffered, KnightOffered, HarbourOffered, ProgressOffered, ImproveOffered, ActivateOffered, ChooseOffered, SettlementOffered, CityOffered, SpyOffered, MoveOffered;
 
         public HumanSeat(UnityPlayerController ui, GameRoot root)
         {
@@ -479,6 +483,7 @@ namespace Program.Tests
                 Activated += action.CommonActionId.CyrevioActionId == CyrevioGameActionId.Cak_ActivateKnight ? 1 : 0;
                 Chosen += action.CommonActionId.CyrevioActionId == CyrevioGameActionId.Cak_BarbariansChooseProgressCard ? 1 : 0;
                 Spied += action.CommonActionId.CyrevioActionId == CyrevioGameActionId.Cak_Spy_SelectCard ? 1 : 0;
+                Moved += action.CommonActionId.CyrevioActionId == CyrevioGameActionId.Seafarer_MoveShip ? 1 : 0;
                 Traded += Id(action).EndsWith("Trade_Bank") ? 1 : 0;
                 Settlements += new[] { "Base_BuildSettlement", "Seafarer_BuildSettlement" }.Contains(Id(action)) ? 1 : 0;
                 Cities += new[] { "Base_BuildCity", "Cak_BuildCity" }.Contains(Id(action)) ? 1 : 0;
@@ -525,10 +530,19 @@ namespace Program.Tests
             {
                 tappedAt = Time.frameCount;
                 // each at the place whose tiles' numbers are rolled most often, his last start settlement (in Cities & Knights his first: a city
-                // follows) at a harbour where one is offered that yields nearly as much
+                // follows) at a harbour where one is offered that yields nearly as much; in Seafarers at the coast and a ship, till he has moved one
                 var target = shown.OrderByDescending(c => Yield(c.GetComponent<CyrevioCandidateComponent>().BoardPosition.HexPosition)
-                    + (harbours.Any(h => h.Equals(c.GetComponent<CyrevioCandidateComponent>().BoardPosition.HexPosition)) ? 4 : 0)).First();
+                    + (harbours.Any(h => h.Equals(c.GetComponent<CyrevioCandidateComponent>().BoardPosition.HexPosition)) ? 4 : 0)
+                    + (coast.Any(h => h.Equals(c.GetComponent<CyrevioCandidateComponent>().BoardPosition.HexPosition)) || c.GetComponent<CyrevioCandidateComponent>().PieceType == GamePieceType.Ship && !MoveOffered ? 100 : 0)).First();
                 StandIn.Tap(CameraController.Instance.controllerCamera.WorldToScreenPoint(target.transform.position));
+            }
+            if (ship != null && !tapping && Time.frameCount > tappedAt + 2)
+            {
+                // the ship tapped where the camera shows it: its move candidates then tapped and confirmed
+                tappedAt = Time.frameCount;
+                tapping = true;
+                StandIn.Tap(CameraController.Instance.controllerCamera.WorldToScreenPoint(GamePieceManager.Instance.GetGamePiece(ship, GamePieceType.Ship).transform.position));
+                ship = null;
             }
             if (improve != null && !tapping && Time.frameCount > tappedAt + 2)
             {
@@ -685,6 +699,9 @@ namespace Program.Tests
                 tapping = true;
                 harbours = actions.Where(a => Id(a).Contains("StartPhase_BuildSettlement") && (Id(a).StartsWith("Cak") || BoardQuery.GetAllBuildingsByPlayer(ev.CyrevioGameState, ev.PlayerId).Count > 0)).SelectMany(a => a.CyrevioGameActionState.AsCandidates.ValidPositions)
                     .Where(p => BoardQuery.GetHarborAtPosition(ev.CyrevioGameState, p.AsCornerPos) != null).ToList();
+                // (Seafarers: his last start settlement at the coast, a ship beside it, to move later)
+                coast = actions.Where(a => Id(a) == "Seafarer_StartPhase_BuildSettlement" && BoardQuery.GetAllBuildingsByPlayer(ev.CyrevioGameState, ev.PlayerId).Count > 0).SelectMany(a => a.CyrevioGameActionState.AsCandidates.ValidPositions)
+                    .Where(p => new[] { p.AsCornerPos.FaceA, p.AsCornerPos.FaceB, p.AsCornerPos.FaceC }.Any(f => BoardQuery.GetTileAt(f, ev.CyrevioGameState)?.Piece.AsTile.Type == TileTypes.Water)).ToList();
                 return;
             }
             // (the progress card's type chosen on its screen, the Merchant Fleet's resource on its overlay, a monopoly's on the trade board, a Master Merchant's and Commercial Harbor's player on theirs)
@@ -692,6 +709,14 @@ namespace Program.Tests
             ChooseOffered |= choose != null;
             if (choose != null || actions.Any(a => new[] { "Cak_PlayProgressCard_MerchantFleet", "Cak_PlayProgressCard_ResourceMonopoly", "Cak_PlayProgressCard_TradeMonopoly", "Cak_PlayProgressCard_MasterMerchant", "Cak_PlayProgressCard_CommercialHarbor" }.Contains(Id(a))))
                 return;
+            // (Seafarers) a ship moved once a game, one that can move to another place
+            var move = actions.FirstOrDefault(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Seafarer_MoveShip);
+            if (move != null && !MoveOffered && move.CyrevioGameActionState.AsMoveShip.PossibleMovePositionsPerShip.Any(p => p.Value.Count > 0))
+            {
+                MoveOffered = true;
+                ship = move.CyrevioGameActionState.AsMoveShip.PossibleMovePositionsPerShip.First(p => p.Value.Count > 0).Key;
+                return;
+            }
             // bank trades on the trade board before he builds, for what he lacks of what he saves for
             var bank = actions.FirstOrDefault(a => Id(a).EndsWith("Trade_Bank"));
             var types = new[] { BaseResourceType.Brick, BaseResourceType.Lumber, BaseResourceType.Wool, BaseResourceType.Grain, BaseResourceType.Ore };
@@ -717,10 +742,10 @@ namespace Program.Tests
                 return;
             }
             // a piece built or a knight activated with the quick build menu, at its best place
-            // (a city first, then a settlement; another piece only with what he holds beyond what he saves for)
+            // (a city first, then a settlement; another piece only with what he holds beyond what he saves for; a ship to move while he has none)
             var build = actions.Where(a => (Id(a).Contains("Build") || Id(a) == "Cak_ActivateKnight") && Places(a)?.Count > 0
                 && (Id(a).Contains("StartPhase") || a.CyrevioGameActionState.AsResourceCosts == null || mine.Contains(a.CyrevioGameActionState.AsResourceCosts)
-                && (Id(a).EndsWith("_BuildCity") || Id(a).EndsWith("_BuildSettlement") || types.All(t => a.CyrevioGameActionState.AsResourceCosts.GetAmount(t) == cost.GetAmount(t))
+                && (Id(a).EndsWith("_BuildCity") || Id(a).EndsWith("_BuildSettlement") || Id(a) == "Seafarer_BuildShip" && BoardQuery.GetAllShipsByPlayer(board, me).Count == 0 || types.All(t => a.CyrevioGameActionState.AsResourceCosts.GetAmount(t) == cost.GetAmount(t))
                 || beyond(a.CyrevioGameActionState.AsResourceCosts))))
                 .OrderBy(a => Id(a).EndsWith("_BuildCity") ? 0 : Id(a).EndsWith("_BuildSettlement") ? 1 : 2).FirstOrDefault();
             if (build != null)
