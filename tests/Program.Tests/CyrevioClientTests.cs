@@ -67,6 +67,10 @@ namespace Program.Tests
             Assert.True((!seat.BuyOffered || seat.Bought > 0) && (!seat.KnightOffered || seat.Knights > 0));
             // Cities & Knights: a city improvement bought from his build menu, a knight activated, a progress card played, the defender's progress card chosen
             Assert.True((!seat.ImproveOffered || seat.Improved > 0) && (!seat.ActivateOffered || seat.Activated > 0) && (!seat.ProgressOffered || seat.Progress > 0) && (!seat.ChooseOffered || seat.Chosen > 0));
+            // the Spy's card taken with its button on the choose-card panel
+            Assert.True(!seat.SpyOffered || seat.Spied > 0);
+            // Seafarers: a ship moved, tapped on the board and its move candidate confirmed
+            Assert.True(!seat.MoveOffered || seat.Moved > 0);
             // a harbour's trade made where he held its ratio (the dice decide)
             Assert.True(!seat.HarbourOffered || seat.Harbour > 0);
 
@@ -431,7 +435,8 @@ namespace Program.Tests
     /// quick build: the board tapped at its trigger and the button of the menu's entry (the trigger's menu needs the board's build
     /// menu; without it the entry's handler), the HUD's turn button clicked (roll the dice, end the turn), a bank trade on the
     /// trade board once a turn when he holds the ratio of a resource, a computer player's offer waiting on the board opened with the trade button and declined, a city improvement tapped in his build menu (the engine's ray) and
-    /// confirmed on its overlay, the progress card type chosen on its screen, a player's button on the select-player screen. What
+    /// confirmed on its overlay, the progress card type chosen on its screen, a player's button on the select-player screen, the
+    /// Spy's card with its button on the choose-card panel. What
     /// else the game asks of him is played as TurnTimer plays it when the time runs out (without offers of his own).
     /// </summary>
     class HumanSeat
@@ -443,10 +448,12 @@ namespace Program.Tests
         // a city improvement to tap in his build menu, the progress card choice the select-progress-card screen asks for
         CityImprovementType? improve;
         CommonGameActionState choose;
-        bool turnButton, buyCard, tapping, fleetChosen, answerOffer, selectPlayer;
+        bool turnButton, buyCard, tapping, fleetChosen, answerOffer, selectPlayer, spy;
         GameCard playCard;
         CommonGameActionState quickBuild;
-        List<HexGridPosition> harbours = new List<HexGridPosition>(), free = new List<HexGridPosition>();
+        // the ship to move, tapped where the camera shows it
+        HexGridPosition ship;
+        List<HexGridPosition> harbours = new List<HexGridPosition>(), free = new List<HexGridPosition>(), coast = new List<HexGridPosition>();
         HashSet<TileTypes> held = new HashSet<TileTypes>();
         CyrevioGameState board;
         int me;
@@ -455,9 +462,9 @@ namespace Program.Tests
         int tradeStep;
         // the dice rolled and turns ended by the local player (with the turn button), the development cards bought (with
         // the buy-card button) and the knight and progress cards played (from the card panel)
-        public int Built, Traded, Harbour, Rolled, Ended, Bought, Knights, Progress, Improved, Activated, Chosen, Settlements, Cities;
+        public int Built, Traded, Harbour, Rolled, Ended, Bought, Knights, Progress, Improved, Activated, Chosen, Settlements, Cities, Spied, Moved;
         // the buy-card button and a knight card were offered to him
-        public bool BuyOffered, KnightOffered, HarbourOffered, ProgressOffered, ImproveOffered, ActivateOffered, ChooseOffered, SettlementOffered, CityOffered;
+        public bool BuyOffered, KnightOffered, HarbourOffered, ProgressOffered, ImproveOffered, ActivateOffered, ChooseOffered, SettlementOffered, CityOffered, SpyOffered, MoveOffered;
 
         public HumanSeat(UnityPlayerController ui, GameRoot root)
         {
@@ -475,6 +482,8 @@ namespace Program.Tests
                 Improved += action.CommonActionId.CyrevioActionId == CyrevioGameActionId.Cak_BuyCityImprovement ? 1 : 0;
                 Activated += action.CommonActionId.CyrevioActionId == CyrevioGameActionId.Cak_ActivateKnight ? 1 : 0;
                 Chosen += action.CommonActionId.CyrevioActionId == CyrevioGameActionId.Cak_BarbariansChooseProgressCard ? 1 : 0;
+                Spied += action.CommonActionId.CyrevioActionId == CyrevioGameActionId.Cak_Spy_SelectCard ? 1 : 0;
+                Moved += action.CommonActionId.CyrevioActionId == CyrevioGameActionId.Seafarer_MoveShip ? 1 : 0;
                 Traded += Id(action).EndsWith("Trade_Bank") ? 1 : 0;
                 Settlements += new[] { "Base_BuildSettlement", "Seafarer_BuildSettlement" }.Contains(Id(action)) ? 1 : 0;
                 Cities += new[] { "Base_BuildCity", "Cak_BuildCity" }.Contains(Id(action)) ? 1 : 0;
@@ -521,10 +530,19 @@ namespace Program.Tests
             {
                 tappedAt = Time.frameCount;
                 // each at the place whose tiles' numbers are rolled most often, his last start settlement (in Cities & Knights his first: a city
-                // follows) at a harbour where one is offered that yields nearly as much
+                // follows) at a harbour where one is offered that yields nearly as much; in Seafarers at the coast and a ship, till he has moved one
                 var target = shown.OrderByDescending(c => Yield(c.GetComponent<CyrevioCandidateComponent>().BoardPosition.HexPosition)
-                    + (harbours.Any(h => h.Equals(c.GetComponent<CyrevioCandidateComponent>().BoardPosition.HexPosition)) ? 4 : 0)).First();
+                    + (harbours.Any(h => h.Equals(c.GetComponent<CyrevioCandidateComponent>().BoardPosition.HexPosition)) ? 4 : 0)
+                    + (coast.Any(h => h.Equals(c.GetComponent<CyrevioCandidateComponent>().BoardPosition.HexPosition)) || c.GetComponent<CyrevioCandidateComponent>().PieceType == GamePieceType.Ship && !MoveOffered ? 100 : 0)).First();
                 StandIn.Tap(CameraController.Instance.controllerCamera.WorldToScreenPoint(target.transform.position));
+            }
+            if (ship != null && !tapping && Time.frameCount > tappedAt + 2)
+            {
+                // the ship tapped where the camera shows it: its move candidates then tapped and confirmed
+                tappedAt = Time.frameCount;
+                tapping = true;
+                StandIn.Tap(CameraController.Instance.controllerCamera.WorldToScreenPoint(GamePieceManager.Instance.GetGamePiece(ship, GamePieceType.Ship).transform.position));
+                ship = null;
             }
             if (improve != null && !tapping && Time.frameCount > tappedAt + 2)
             {
@@ -553,6 +571,13 @@ namespace Program.Tests
                 Menu.Click(refs.confirmButton);
             }
             fleetChosen &= fleet.IsVisible;
+            // the Spy's card: the first card's button on the choose-card panel
+            var spyPanel = Object.FindObjectOfType<Cyrevio.Unity.UI.Cards.ChooseCardPanelController>();
+            if (spy && spyPanel.IsShowing)
+            {
+                spy = false;
+                Menu.Click(Get<Button>(spyPanel.GetComponentsInChildren<Cyrevio.Unity.UI.Cards.ChooseCard>().First(), "button"));
+            }
             var select = ScreenManager.Instance.GetScreen<SelectPlayerScreen>("SelectPlayer");
             if (selectPlayer && (root.GetActiveMenuState() == "SelectRobPlayer" || root.GetActiveMenuState() == "SelectPlayer") && select.IsVisible)
             {
@@ -658,6 +683,11 @@ namespace Program.Tests
             selectPlayer = actions.Any(a => a.CyrevioGameActionState.AsSelectAblePlayers != null);
             if (selectPlayer)
                 return;
+            // (the Spy's card chosen on its panel)
+            spy = actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Cak_Spy_SelectCard);
+            SpyOffered |= spy;
+            if (spy)
+                return;
             // a computer player's offer the board holds (one he can't accept is answered by the board itself)
             answerOffer = actions.Any(a => Id(a) == "Trade_HandleOffer") && TradeBoardController.Instance.PendingTradeState == TradeboardStateEnum.Offer;
             if (answerOffer)
@@ -669,6 +699,9 @@ namespace Program.Tests
                 tapping = true;
                 harbours = actions.Where(a => Id(a).Contains("StartPhase_BuildSettlement") && (Id(a).StartsWith("Cak") || BoardQuery.GetAllBuildingsByPlayer(ev.CyrevioGameState, ev.PlayerId).Count > 0)).SelectMany(a => a.CyrevioGameActionState.AsCandidates.ValidPositions)
                     .Where(p => BoardQuery.GetHarborAtPosition(ev.CyrevioGameState, p.AsCornerPos) != null).ToList();
+                // (Seafarers: his last start settlement at the coast, a ship beside it, to move later)
+                coast = actions.Where(a => Id(a) == "Seafarer_StartPhase_BuildSettlement" && BoardQuery.GetAllBuildingsByPlayer(ev.CyrevioGameState, ev.PlayerId).Count > 0).SelectMany(a => a.CyrevioGameActionState.AsCandidates.ValidPositions)
+                    .Where(p => new[] { p.AsCornerPos.FaceA, p.AsCornerPos.FaceB, p.AsCornerPos.FaceC }.Any(f => BoardQuery.GetTileAt(f, ev.CyrevioGameState)?.Piece.AsTile.Type == TileTypes.Water)).ToList();
                 return;
             }
             // (the progress card's type chosen on its screen, the Merchant Fleet's resource on its overlay, a monopoly's on the trade board, a Master Merchant's and Commercial Harbor's player on theirs)
@@ -676,6 +709,14 @@ namespace Program.Tests
             ChooseOffered |= choose != null;
             if (choose != null || actions.Any(a => new[] { "Cak_PlayProgressCard_MerchantFleet", "Cak_PlayProgressCard_ResourceMonopoly", "Cak_PlayProgressCard_TradeMonopoly", "Cak_PlayProgressCard_MasterMerchant", "Cak_PlayProgressCard_CommercialHarbor" }.Contains(Id(a))))
                 return;
+            // (Seafarers) a ship moved once a game, one that can move to another place
+            var move = actions.FirstOrDefault(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Seafarer_MoveShip);
+            if (move != null && !MoveOffered && move.CyrevioGameActionState.AsMoveShip.PossibleMovePositionsPerShip.Any(p => p.Value.Count > 0))
+            {
+                MoveOffered = true;
+                ship = move.CyrevioGameActionState.AsMoveShip.PossibleMovePositionsPerShip.First(p => p.Value.Count > 0).Key;
+                return;
+            }
             // bank trades on the trade board before he builds, for what he lacks of what he saves for
             var bank = actions.FirstOrDefault(a => Id(a).EndsWith("Trade_Bank"));
             var types = new[] { BaseResourceType.Brick, BaseResourceType.Lumber, BaseResourceType.Wool, BaseResourceType.Grain, BaseResourceType.Ore };
@@ -701,10 +742,10 @@ namespace Program.Tests
                 return;
             }
             // a piece built or a knight activated with the quick build menu, at its best place
-            // (a city first, then a settlement; another piece only with what he holds beyond what he saves for)
+            // (a city first, then a settlement; another piece only with what he holds beyond what he saves for; a ship to move while he has none)
             var build = actions.Where(a => (Id(a).Contains("Build") || Id(a) == "Cak_ActivateKnight") && Places(a)?.Count > 0
                 && (Id(a).Contains("StartPhase") || a.CyrevioGameActionState.AsResourceCosts == null || mine.Contains(a.CyrevioGameActionState.AsResourceCosts)
-                && (Id(a).EndsWith("_BuildCity") || Id(a).EndsWith("_BuildSettlement") || types.All(t => a.CyrevioGameActionState.AsResourceCosts.GetAmount(t) == cost.GetAmount(t))
+                && (Id(a).EndsWith("_BuildCity") || Id(a).EndsWith("_BuildSettlement") || Id(a) == "Seafarer_BuildShip" && BoardQuery.GetAllShipsByPlayer(board, me).Count == 0 || types.All(t => a.CyrevioGameActionState.AsResourceCosts.GetAmount(t) == cost.GetAmount(t))
                 || beyond(a.CyrevioGameActionState.AsResourceCosts))))
                 .OrderBy(a => Id(a).EndsWith("_BuildCity") ? 0 : Id(a).EndsWith("_BuildSettlement") ? 1 : 2).FirstOrDefault();
             if (build != null)
