@@ -67,6 +67,9 @@ namespace Rivals.GameLogic.Rules {
 			int? unitIndex = action.EotArcherDestroyUnit.StackIndex;
 
 			BaseSharedCardRule.DiscardCardToDropStack(commonGameState, action, playerID, unit, unitIndex, true);
+			action.AiData = AIData.CreateEmpty();
+			action.AiData.AffectedCardsForAI.Add(unit);
+			action.AiData.AffectedStackForAI.Add(unitIndex.GetValueOrDefault());
 		}
 
 	}

@@ -104,7 +104,7 @@ namespace Rivals.AI
 		internal static bool IsCardToStackFromPrincipality(RivalsGameActionId actionId)
 		{
 			return actionId == RivalsGameActionId.Base_EventCardFeudSelectBuilding || actionId == RivalsGameActionId.EOT_EventCardRiots
-				|| actionId == RivalsGameActionId.EOT_ActionCardArsonistDiscardBuilding;
+				|| actionId == RivalsGameActionId.EOT_ActionCardArsonistDiscardBuilding || actionId == RivalsGameActionId.EOT_ActionCardArcherDiscardUnit;
 		}
 
 		internal static bool IsStackSearched(RivalsGameActionId actionId)
