@@ -132,7 +132,9 @@ namespace Program.Tests
         // card fan onto a draw stack; the cards of a stack search clicked in the stack search shown, then its confirm button; the
         // Feud's buildings tapped and confirmed, and the one picked dragged off the table onto its stack; the Riots' gold tapped
         // or a unit dragged off the table onto its stack; the Fraternal Feuds' cards and stacks clicked in the enemy hand card
-        // selection shown; in one of two ways of playing (see BuildByDragging). The computer plays and
+        // selection shown; the action cards dragged out of the card fan and their choices made on the table or in the screens
+        // shown, an active skill by its card and button, the computer's Arsonist and Archer answered by dragging the card off
+        // the table; in one of two ways of playing (see BuildByDragging). The computer plays and
         // builds in its own turns, the table showing each card it builds; each game the menu offers (the introductory game, the
         // three theme set games, the Duel of the Princes with all three theme sets) ends with a winner who has the victory points
         // the game requires, and nothing on the way logs an exception or loses a card to the computer's memory
@@ -165,6 +167,8 @@ namespace Program.Tests
             // the action cards, one of them from inside the hand, the Traveling Merchant bought from with gold and a trade
             Assert.Subset(byHand, new HashSet<string> { "Base_ActionCardGoldsmith", "Base_ActionCardMerchantCaravan", "Base_ActionCardBrigitta", "EOT_ActionCardArsonistSelectSettlementBuilding",
                 "from inside the hand", "Base_EventCardTravelingMerchant", "Base_TradeResource" });
+            // the theme sets' action cards (a stack search, regions tapped, a card swapped by dragging) and an active skill
+            Assert.Subset(byHand, new HashSet<string> { "EOP_ActionCardGuido", "EOG_ActionCardMerchantDefineResources", "Base_ActionCardRelocation", "EOG_ActiveSkillMintTradeGold" });
             StandIn.Reset();
         }
 
@@ -172,7 +176,7 @@ namespace Program.Tests
         static List<string> PlayToTheEnd(int entry, int wayOfPlaying, int frames)
         {
             way = wayOfPlaying;
-            traded = false;
+            traded = skilled = false;
             var logic = StartRivals(entry).RivalsServer.gameLogic;
             var played = Play(RivalsGameComponent.Instance, frames);
             Assert.True(logic.GameFinished);
@@ -248,8 +252,8 @@ namespace Program.Tests
         {
             var state = game.RivalsGameState;
             if (ActionCardByDragging(offered, game) || SpecialTradeByTapping(offered, game) || DiceByClicking(offered, game) || ArsonistOnTheTable(offered, game)
-                || BuildByDragging(offered, game) || TradeByTapping(offered, game) || PayByTapping(offered, game) || GainGoldByTapping(offered, game) || ChooseByTapping(offered, game) || DropByDragging(offered, game) || PickByClicking(offered, game)
-                || FeudOnTheTable(offered, game) || RiotsOnTheTable(offered, game) || FraternalFeudsByClicking(offered, game)) return;
+                || BuildByDragging(offered, game) || TradeByTapping(offered, game) || PayByTapping(offered, game) || GainGoldByTapping(offered, game) || ChooseByTapping(offered, game) || HighlightedByTapping(offered, game) || DropByDragging(offered, game) || PickByClicking(offered, game)
+                || FeudOnTheTable(offered, game) || RelocationByDragging(offered, game) || DropTheChosenCard(offered, game) || ActiveSkillByTapping(offered, game) || RiotsOnTheTable(offered, game) || FraternalFeudsByClicking(offered, game)) return;
             var button = RivalsActionButton.Instance.GetComponentInChildren<UnityGameBase.Core.XUI.Button>();
             if (offered.Any(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_DrawACard || a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_SwapHandCardDrawFromStack))
             {
@@ -312,20 +316,32 @@ namespace Program.Tests
         {
             [RivalsGameActionId.Base_ActionCardGoldsmithEnter] = RivalsCardIds.Goldsmith, [RivalsGameActionId.Base_ActionCardMerchantCaravanEnter] = RivalsCardIds.MerchantCaravan,
             [RivalsGameActionId.Base_ActionCardBrigittaEnter] = RivalsCardIds.BrigittaTheWiseWoman, [RivalsGameActionId.EOT_ActionCardArsonistEnter] = RivalsCardIds.EOT_Arsonist,
+            [RivalsGameActionId.Base_ActionCardRelocationEnter] = RivalsCardIds.Relocation, [RivalsGameActionId.Base_ActionCardScoutEnter] = RivalsCardIds.Scout,
+            [RivalsGameActionId.EOG_ActionCardGudrunEnter] = RivalsCardIds.EOG_Gudrun, [RivalsGameActionId.EOG_ActionCardMerchantEnter] = RivalsCardIds.EOG_Merchant,
+            [RivalsGameActionId.EOG_ActionCardReiner] = RivalsCardIds.EOG_Reiner, [RivalsGameActionId.EOG_ActionCardTradeMasterEnter] = RivalsCardIds.EOG_TradeMaster,
+            [RivalsGameActionId.EOP_ActionCardBenjamin] = RivalsCardIds.EOP_Benjamin, [RivalsGameActionId.EOP_ActionCardDoctorEnter] = RivalsCardIds.EOP_Doctor,
+            [RivalsGameActionId.EOP_ActionCardGuidoEnter] = RivalsCardIds.EOP_Guido, [RivalsGameActionId.EOP_ActionCardGustavEnter] = RivalsCardIds.EOP_Gustav,
+            [RivalsGameActionId.EOP_ActionCardMineralMiningEnter] = RivalsCardIds.EOP_MineralMining, [RivalsGameActionId.EOP_ActionCardThreeFieldSystemEnter] = RivalsCardIds.EOP_ThreeFieldSystem,
+            [RivalsGameActionId.EOT_ActionCardArcherEnter] = RivalsCardIds.EOT_Archer, [RivalsGameActionId.EOT_ActionCardSebastian] = RivalsCardIds.EOT_Sebastian,
+            [RivalsGameActionId.EOT_ActionCardVoyageOfPlunderEnter] = RivalsCardIds.EOT_VoyageOfPlunder, [RivalsGameActionId.Theme_ActionCardBrigandsEnter] = RivalsCardIds.EOG_Brigands,
         };
 
         static bool ActionCardByDragging(List<CommonGameActionState> actions, CommonGameState game)
         {
             // (an action card the card fan shows as playable)
-            var action = actions.Find(a => ActionCards.ContainsKey(a.CommonActionId.RivalsActionId.Value));
-            var hand = action == null ? null : game.RivalsGameState.PlayerState[action.PlayerId.Value].HandCards;
-            var index = hand?.FindIndex(c => c.CardData.ThemeCardDefinition.Id == ActionCards[action.CommonActionId.RivalsActionId.Value]) ?? -1;
-            if (index < 0 || !Rivals.GameLogic.Rules.BaseBuildHandCardRule.GetPlayableHandCardsIndices(game, action.PlayerId.Value).Contains(index)) return false;
-            var count = played.Count;
-            Drag(RivalsCardFanComponent.Instance.displayAndZoom.GetCardViewOjectAtIndex(index).GetComponent<Rivals.DragInput.DragAndDropHandler>(), () => RivalsPrincipalitysComponent.Instance.transform, true);
-            Assert.True(StandIn.RunUntil(() => played.Count > count, 30), "the action card " + hand[index].CardData.ThemeCardDefinition.Id + " was not played");
-            if (index < hand.Count - 1) byHand.Add("from inside the hand");
-            return true;
+            foreach (var action in actions.Where(a => ActionCards.ContainsKey(a.CommonActionId.RivalsActionId.Value)))
+            {
+                var hand = game.RivalsGameState.PlayerState[action.PlayerId.Value].HandCards;
+                var card = ActionCards[action.CommonActionId.RivalsActionId.Value];
+                var index = hand.FindIndex(c => c.CardData.ThemeCardDefinition.Id == card);
+                if (index < 0 || !Rivals.GameLogic.Rules.BaseBuildHandCardRule.GetPlayableHandCardsIndices(game, action.PlayerId.Value).Contains(index)) continue;
+                if (index < hand.Count - 1) byHand.Add("from inside the hand");
+                var count = played.Count;
+                Drag(RivalsCardFanComponent.Instance.displayAndZoom.GetCardViewOjectAtIndex(index).GetComponent<Rivals.DragInput.DragAndDropHandler>(), () => RivalsPrincipalitysComponent.Instance.transform, true);
+                Assert.True(StandIn.RunUntil(() => played.Count > count, 30), "the action card " + card + " was not played");
+                return true;
+            }
+            return false;
         }
 
         // the Goldsmith's, the Merchant Caravan's and the Traveling Merchant's trade: the resources it asks for paid by tapping
@@ -509,14 +525,16 @@ namespace Program.Tests
         // second the last), then its confirm button
         static bool PickByClicking(List<CommonGameActionState> actions, CommonGameState game)
         {
-            var action = actions.Find(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Theme_DrawStartCardStackSearch);
+            var action = actions.Find(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Theme_DrawStartCardStackSearch || a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_ActionCardScout
+                || a.CommonActionId.RivalsActionId == RivalsGameActionId.EOP_ActionCardGuido || a.CommonActionId.RivalsActionId == RivalsGameActionId.EOP_ActionCardGustav);
             if (action == null) return false;
             var search = action.RivalsGameActionState.DrawSelectedCards;
             var ui = (RivalsStackSearchMobileUIBase)typeof(RivalsStackSearchManager).GetField("stackSearchUI", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(RivalsStackSearchManager.Instance);
             var elements = ui.GetComponentsInChildren<RivalsStackSearchBaseElement>().ToList();
-            Assert.Equal(game.RivalsGameState.DrawStacks[search.DrawStackIndex].Cards.Count, elements.Count);
+            if (action.CommonActionId.RivalsActionId == RivalsGameActionId.Theme_DrawStartCardStackSearch) Assert.Equal(game.RivalsGameState.DrawStacks[search.DrawStackIndex].Cards.Count, elements.Count);
+            else byHand.Add(action.CommonActionId.RivalsActionId.ToString());
             if (way == 1) elements.Reverse();
-            foreach (var element in elements.Take(search.TargetAmount))
+            foreach (var element in elements.Take(search?.TargetAmount ?? action.RivalsGameActionState.ThemeDrawCardsFromDiscardStack.TargetAmount))
                 ((UnityEngine.EventSystems.IPointerClickHandler)element.gameObject.GetComponent(typeof(RivalsStackSearchBaseElement).Assembly.GetType("Rivals.Unity.RivalsStackSearchSelectableElement"))).OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
             var count = played.Count;
             Menu.Click(((RivalsStackSearchButton)typeof(RivalsStackSearchMobileUIBase).GetField("confirmButton", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ui)).GetComponent<UnityGameBase.Core.XUI.Button>());
@@ -552,6 +570,89 @@ namespace Program.Tests
             var view = RivalsPrincipalitysComponent.Instance.GetPrincipalityForPlayerId(state, card.OwnerPlayerID.Value).GetCardComponentAtPosition(card.GridPosition);
             Drag(view.GetComponent<Rivals.DragInput.DragAndDropHandler>(), () => StackFor(state, card), false);
             Assert.True(StandIn.RunUntil(() => played.Count > count, 120), "the Feud's building dropped on its stack was not taken");
+            return true;
+        }
+
+        // the Relocation: the first card it offers dragged onto the first card its handler then highlights, which it swaps with
+        static bool RelocationByDragging(List<CommonGameActionState> actions, CommonGameState game)
+        {
+            var action = actions.Find(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_ActionCardRelocation);
+            if (action == null) return false;
+            var state = game.RivalsGameState;
+            var view = RivalsPrincipalitysComponent.Instance.GetPrincipalityForPlayerId(state, action.PlayerId.Value);
+            var exchange = action.RivalsGameActionState.CardExchange;
+            var first = (way == 0 ? exchange.CandidatesNonRegions.Concat(exchange.CandidatesRegions) : exchange.CandidatesRegions.Concat(exchange.CandidatesNonRegions)).First();
+            var card = view.GetCardComponentAtPosition(first).GetComponent<Rivals.DragInput.DragAndDropHandler>();
+            var count = played.Count;
+            var camera = Common.Unity.CameraController.Instance.controllerCamera;
+            card.OnBeginDrag(new UnityEngine.EventSystems.PointerEventData(null) { position = camera.WorldToScreenPoint(card.transform.position) });
+            StandIn.Frame();
+            var onto = RivalsPrincipalityManager.cards.GetAllCards(state.GetPrincipalityStateForPlayer(action.PlayerId.Value)).Select(c => view.GetCardComponentAtPosition(c.GridPosition))
+                .First(c => c != null && c.gameObject != card.gameObject && c.IsHighlightActive());
+            Vector2 at = camera.WorldToScreenPoint(onto.transform.position);
+            card.OnDrag(new UnityEngine.EventSystems.PointerEventData(null) { position = at });
+            StandIn.Point(at);
+            card.OnEndDrag(new UnityEngine.EventSystems.PointerEventData(null) { position = at });
+            Assert.True(StandIn.RunUntil(() => played.Count > count, 120), "the Relocation was not played");
+            byHand.Add("Base_ActionCardRelocation");
+            return true;
+        }
+
+        // the computer's Arsonist or Archer against the human: the building it burns, or the first unit it lets the human lose,
+        // dragged off the table onto the stack it goes back to
+        static bool DropTheChosenCard(List<CommonGameActionState> actions, CommonGameState game)
+        {
+            var action = actions.Find(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.EOT_ActionCardArsonistDiscardBuilding || a.CommonActionId.RivalsActionId == RivalsGameActionId.EOT_ActionCardArcherDiscardUnit);
+            if (action == null) return false;
+            var state = game.RivalsGameState;
+            var card = action.CommonActionId.RivalsActionId == RivalsGameActionId.EOT_ActionCardArcherDiscardUnit ? action.RivalsGameActionState.EotArcherDestroyUnit.PossibleUnits[0]
+                : action.RivalsGameActionState.EotArsonistDestroyBuilding.ChosenBuilding;
+            var count = played.Count;
+            Drag(RivalsPrincipalitysComponent.Instance.GetPrincipalityForPlayerId(state, card.OwnerPlayerID.Value).GetCardComponentAtPosition(card.GridPosition).GetComponent<Rivals.DragInput.DragAndDropHandler>(), () => StackFor(state, card), false);
+            Assert.True(StandIn.RunUntil(() => played.Count > count, 120), action.CommonActionId.RivalsActionId + ": the card dropped on its stack was not taken");
+            byHand.Add(action.CommonActionId.RivalsActionId.ToString());
+            return true;
+        }
+
+        // an active skill, once a game when the human can build nothing: the card that has it (the Large Trade Ship, the Mint)
+        // tapped on the table and the active skill button shown clicked; then the region it asks for tapped, a region of another
+        // kind for the resource gained, and the trade confirmed in the dialogue shown
+        static bool skilled;
+        static bool ActiveSkillByTapping(List<CommonGameActionState> actions, CommonGameState game)
+        {
+            var state = game.RivalsGameState;
+            var count = played.Count;
+            var action = actions.Find(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_ActiveSkillLargeTradeShipEnter || a.CommonActionId.RivalsActionId == RivalsGameActionId.EOG_ActiveSkillMintTradeGoldEnter);
+            if (!skilled && action != null)
+            {
+                skilled = true;
+                var id = action.CommonActionId.RivalsActionId == RivalsGameActionId.Base_ActiveSkillLargeTradeShipEnter ? RivalsCardIds.LargeTradeShip : RivalsCardIds.EOG_Mint;
+                var principality = state.GetPrincipalityStateForPlayer(action.PlayerId.Value);
+                var card = RivalsPrincipalitysComponent.Instance.GetPrincipalityForPlayerId(state, action.PlayerId.Value).GetCardComponentAtPosition(RivalsPrincipalityManager.cards.GetCardsOfType(principality, id)[0].GridPosition);
+                var camera = Common.Unity.CameraController.Instance.controllerCamera;
+                for (int tries = 0; tries < 10 && played.Count == count; tries++)
+                {
+                    StandIn.Tap(camera.WorldToScreenPoint(card.transform.position));
+                    StandIn.RunUntil(() => RivalsActiveSkillButton.Instance.gameObject.activeSelf, 10);
+                    Menu.Click(RivalsActiveSkillButton.Instance.GetComponent<UnityGameBase.Core.XUI.Button>());
+                    StandIn.RunUntil(() => played.Count > count, 10);
+                }
+                Assert.True(played.Count > count, "the active skill was not entered");
+                return true;
+            }
+            action = actions.Find(a => a.CommonActionId.RivalsActionId == RivalsGameActionId.Base_ActiveSkillLargeTradeShip || a.CommonActionId.RivalsActionId == RivalsGameActionId.EOG_ActiveSkillMintTradeGold);
+            if (action == null) return false;
+            var view = RivalsPrincipalitysComponent.Instance.GetPrincipalityForPlayerId(state, action.PlayerId.Value);
+            var regions = RivalsPrincipalityManager.regions.GetRegionCardsIncludingSpecial(state.GetPrincipalityStateForPlayer(action.PlayerId.Value)).Select(r => view.GetCardComponentAtPosition(r.GridPosition)).ToList();
+            var pay = regions.First(c => c.IsHighlightActive());
+            var before = pay.currentState.GetTotalAttributeAmountFromRotation();
+            System.Func<GameHub.Screens.BaseOverlayReferences> confirm = () => System.Array.Find(Object.FindObjectsOfType<GameHub.Screens.CommonConfirmOverlayScreen>(), o => o.IsVisible)?.screenInstance.GetComponentInChildren<GameHub.Screens.BaseOverlayReferences>(true);
+            Tap(pay, () => pay.currentState.GetTotalAttributeAmountFromRotation() != before || regions.Any(c => c != pay && c.IsHighlightActive()));
+            var gain = regions.First(c => c.IsHighlightActive() && c.currentState.CardData.GetResourceType() != pay.currentState.CardData.GetResourceType() && c.currentState.GetTotalAttributeAmountFromRotation() < 3);
+            Tap(gain, () => confirm() != null);
+            Menu.Click(confirm().confirmButton);
+            Assert.True(StandIn.RunUntil(() => played.Count > count, 30), "the active skill's trade was not confirmed");
+            byHand.Add(action.CommonActionId.RivalsActionId.ToString());
             return true;
         }
 
@@ -651,6 +752,40 @@ namespace Program.Tests
                 return true;
             }
             return false;
+        }
+
+        // an action card's regions, paid or gained: the regions its handler highlights on the table tapped, one a tap (the first
+        // way of playing from the first region on, the second from the last), until its handler plays it
+        static readonly HashSet<RivalsGameActionId> Highlighted = new HashSet<RivalsGameActionId>
+        {
+            RivalsGameActionId.EOG_ActionCardTradeMasterGainResources, RivalsGameActionId.EOG_ActionCardTradeMasterPayResources, RivalsGameActionId.EOG_ActionCardGudrunGain,
+            RivalsGameActionId.EOG_ActionCardGudrunPay, RivalsGameActionId.EOG_ActionCardMerchantDefineResources, RivalsGameActionId.EOG_ActionCardMerchantGainResources,
+            RivalsGameActionId.EOG_ActionCardMerchantPayResources, RivalsGameActionId.EOG_ActionCardMerchantStoreResources, RivalsGameActionId.EOT_ActionCardVoyageOfPlunderGainResources,
+            RivalsGameActionId.EOT_ActionCardVoyageOfPlunderPayResources, RivalsGameActionId.Theme_ActionCardBrigandsSelectResourceGain, RivalsGameActionId.Theme_ActionCardBrigandsSelectResourcePay,
+            RivalsGameActionId.EOP_ActionCardMineralMining, RivalsGameActionId.EOP_ActionCardThreeFieldSystem, RivalsGameActionId.EOP_ActionCardDoctor,
+        };
+
+        static bool HighlightedByTapping(List<CommonGameActionState> actions, CommonGameState game)
+        {
+            var action = actions.Find(a => Highlighted.Contains(a.CommonActionId.RivalsActionId.Value));
+            if (action == null) return false;
+            var state = game.RivalsGameState;
+            var principality = state.GetPrincipalityStateForPlayer(action.PlayerId.Value);
+            var view = RivalsPrincipalitysComponent.Instance.GetPrincipalityForPlayerId(state, action.PlayerId.Value);
+            var regions = RivalsPrincipalityManager.cards.GetAllCards(principality).Select(r => view.GetCardComponentAtPosition(r.GridPosition)).Where(c => c != null).ToList();
+            if (way == 1) regions.Reverse();
+            var count = played.Count;
+            for (int tapped = 0; tapped < 20 && played.Count == count; tapped++)
+            {
+                StandIn.RunUntil(() => regions.All(c => c.currentState.GetTotalAttributeAmountFromRotation() == RivalsPrincipalityManager.cards.GetCardAtPosition(principality, c.currentState.CardData.GridPosition).GetTotalAttributeAmountFromRotation()), 300);
+                var region = regions.FirstOrDefault(c => c.IsHighlightActive());
+                if (region == null) break;
+                var before = region.currentState.GetTotalAttributeAmountFromRotation();
+                Tap(region, () => played.Count > count || region.currentState.GetTotalAttributeAmountFromRotation() != before);
+            }
+            Assert.True(StandIn.RunUntil(() => played.Count > count, 120), action.CommonActionId.RivalsActionId + " was not played");
+            byHand.Add(action.CommonActionId.RivalsActionId.ToString());
+            return true;
         }
 
         // a card on the table tapped where the table shows it (again while its handler still animates the tap before), until
