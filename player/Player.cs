@@ -47,7 +47,7 @@ namespace Player
             typeof(Common.Unity.UI.IngameHudController),
             typeof(Common.Unity.UI.IngameOptions), typeof(Common.IngameMenu.IngameOptions.IngameOptionsButton),
             typeof(Common.Unity.UI.SocialLog.SocialLog), typeof(ChatCheatingComponent), typeof(Common.IngameMenu.Handlers.UserQuitsGameHandler),
-            typeof(Cyrevio.Unity.Components.TradePreferencesController),
+            typeof(Cyrevio.Unity.Components.TradePreferencesController), typeof(Common.Unity.UI.SocialLog.GameLog),
             // the drag-to-build panel, started after the in-game options whose panel it watches
             typeof(Cyrevio.Unity.UI.DragAndDropBuild.DragAndDropMenu),
             // the tutorial's arrow, which a quest page shows at the button the quest asks for
