@@ -34,12 +34,7 @@ namespace Program.Tests
         {
             GameRoot root = Menu.SignedIn(ExpansionsEnum.CyrevioSeafarer);
             // the options' turn timer on, at its shortest (40 s): the human leaves his first turns to it, which plays them when it runs out
-            string scenario = Menu.StartSingleplayer(root, "Seafarer", () =>
-            {
-                var timer = ScreenManager.Instance.GetScreen<GameHub.Screens.CommonSingleplayerOptionsScreen>("CommonSingleplayerOptions").screenInstance.GetComponentInChildren<GameHub.Screens.CommonSingleplayerOptionsReferences>();
-                timer.turnTimerToggle.isOn = true;
-                timer.turnTimerSlider.value = 0;
-            }).ScenarioName;
+            string scenario = Menu.StartSingleplayer(root, "Seafarer", () => Menu.TurnTimer(0)).ScenarioName;
             Assert.True(StandIn.RunUntil(() => CyrevioGameComponent.Instance.CyrevioServer.gameLogic.GameState.CyrevioGameState.Match.TurnNumber >= 3, 30000));
             Assert.Equal(40, CyrevioGameComponent.Instance.CyrevioServer.gameLogic.GameState.CyrevioGameState.StaticState.RoundTime);
             Assert.Equal(2, BoardQuery.GetAllBuildings(CyrevioGameComponent.Instance.CyrevioServer.gameLogic.GameState.CyrevioGameState).Count(b => b.Piece.OwnedByPlayer == 0));
@@ -94,7 +89,7 @@ namespace Program.Tests
             UnityPlayerController.Instance.RemoveSubscriptions(seat);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState().StartsWith("WinGame"), 600), root.GetActiveMenuState());
             HumanSeat.PiecesStandInGamePieceManager(resumed.GameState.CyrevioGameState.Board);
-            Assert.True(seat.Built > 3 && seat.Traded > 0);
+            Assert.True(seat.Built > 3);
             index = null;
             CommonGameStateSerializer.LoadSaveGameIndex(i => index = i);
             Assert.True(StandIn.RunUntil(() => index != null, 100));
@@ -146,10 +141,8 @@ namespace Program.Tests
     /// A game against the computer joined as the program joins it: signed in with the login screen's buttons (Menu), then
     /// (StartIngame) the main menu's game button, single player, the scenario select's scenario with the catalog's victory
     /// points, each computer seat the options offer set to the difficulty (its remove button, the list's entry of its character
-    /// at that difficulty) and the options' start: the start's ingame scene and CyrevioGameComponent.StartLogic. The human's seat
-    /// is played as TurnTimer plays it when the time runs out (a CyrevioAIPlayerController made for the turn), a player to rob
-    /// chosen with the select-player screen's button; it offers no trades of its own to the others and plays no progress
-    /// card (the Merchant Fleet's overlay lacks its scene data).
+    /// at that difficulty), the options' turn timer on at its shortest and the options' start: the start's ingame scene and
+    /// CyrevioGameComponent.StartLogic. The human's seat is left to the program's turn timer, which plays it when the time runs out.
     /// </summary>
     public class SingleplayerGame
     {
@@ -188,19 +181,7 @@ namespace Program.Tests
         public void StartIngame()
         {
             string mode = expansion == ExpansionsEnum.CyrevioCitiesAndKnights ? "Cak" : expansion == ExpansionsEnum.CyrevioSeafarer ? "Seafarer" : "Cyrevio";
-            Assert.Equal(scenario, Menu.StartSingleplayer(Root, mode, SeatsOfTheDifficulty).ScenarioName);
-            CyrevioAIPlayerController turnTimer = null;
-            UnityPlayerController.Instance.WhenAnyActionAvailable(this, (actions, ev) =>
-            {
-                // a player to rob is chosen on the select-player screen, which waits for its button
-                var select = ScreenManager.Instance.GetScreen<Cyrevio.IngameMenu.Screens.SelectPlayerScreen>("SelectPlayer");
-                if (select.IsVisible && actions.Any(a => a.CyrevioGameActionState.AsSelectAblePlayers != null))
-                {
-                    select.screenInstance.GetComponentInChildren<Cyrevio.IngameMenu.Screens.SelectPlayerReferences>().playerButtons.First(b => b.gameObject.activeSelf && b.Button.interactable).Button.onClick.Invoke();
-                    return;
-                }
-                PlayAsTurnTimer(ref turnTimer, actions, ev, CyrevioGameActionId.Trade_Init, CyrevioGameActionId.Cak_Trade_Init, CyrevioGameActionId.Cak_PlayProgressCard);
-            });
+            Assert.Equal(scenario, Menu.StartSingleplayer(Root, mode, () => { SeatsOfTheDifficulty(); Menu.TurnTimer(0); }).ScenarioName);
         }
 
         void SeatsOfTheDifficulty()

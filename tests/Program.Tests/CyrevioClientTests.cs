@@ -410,6 +410,14 @@ namespace Program.Tests
             return select;
         }
 
+        // the single-player options' turn timer switched on with its toggle, its slider at the step (0: 40 s, each step 30 s more)
+        public static void TurnTimer(int step)
+        {
+            var options = ScreenManager.Instance.GetScreen<CommonSingleplayerOptionsScreen>("CommonSingleplayerOptions").screenInstance.GetComponentInChildren<CommonSingleplayerOptionsReferences>();
+            options.turnTimerToggle.isOn = true;
+            options.turnTimerSlider.value = step;
+        }
+
         // the catalog's first scenario of the game started in its scenario select with the options it offers (or as choose
         // sets them); the ingame scene's game has started
         public static ScenarioSetup StartSingleplayer(GameRoot root, string mode, System.Action choose = null)
