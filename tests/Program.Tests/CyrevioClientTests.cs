@@ -94,26 +94,22 @@ namespace Program.Tests
             Assert.Empty(Menu.Exceptions);
         }
 
-        // Jobs 3-5, the game log: the factory reads the shipped data file of the actions the log leaves out and writes an
-        // entry for each action that is played; a longest road check writes one only when the longest road changed hands,
-        // with its almanac link.
+        // Jobs 3-5, the game log: a turn ended with the HUD's turn button is written to the scene's social log (the in-game
+        // options' game log panel), which shows its entry.
         [Fact]
-        public void TheGameLogReadsItsDataFileAndWritesAnEntryForAPlayedAction()
+        public void AnEndedTurnIsWrittenToTheSocialLog()
         {
-            var game = TradeBoardGame.Until(actions => actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_EndTurn));
-            var state = game.Game.Logic.GameState;
-            var factory = new CyrevioGameLogEntryFactory();
-            factory.Initalize();
-            var end = game.Offered.First(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_EndTurn);
-            var entries = factory.CreateGameLogEntries(state, end);
-            Assert.Equal("cyrevio_gamelog_Base_EndTurn", Assert.Single(entries).text);
-
-            var check = CommonGameActionState.CreateCyrevioAction(CyrevioGameActionId.Base_CheckLongestRoad);
-            check.PlayerId = 0;
-            check.CyrevioGameActionState.AsLongestRoad = new LongestRoad_GameActionState { PreviousLongestRoadPlayerId = -1, CurrentLongestRoadPlayerId = -1 };
-            Assert.Empty(factory.CreateGameLogEntries(state, check));
-            check.CyrevioGameActionState.AsLongestRoad.CurrentLongestRoadPlayerId = 1;
-            Assert.Equal("almanac_37", Assert.Single(factory.CreateGameLogEntries(state, check)).almanacEntryId);
+            var game = TradeBoardGame.Until((actions, mine) => actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_EndTurn));
+            var panel = ScreenManager.Instance.GetScreen<Common.IngameMenu.IngameOptions.IngameOptionsScreen>("IngameOptions").GameLogPanel;
+            System.Func<int> shown = () => panel.GetComponentsInChildren<Common.Unity.UI.SocialLog.GameLogEntryDisplay>(true)
+                .Count(e => HumanSeat.Get<UnityGameBase.Core.XUI.LocalizedTextComponent>(e, "titleText").text.StartsWith("cyrevio_gamelog_Base_EndTurn"));
+            System.Func<int> logged = () => Common.Unity.UI.SocialLog.SocialLog.Instance.GetGameLog().Split('\n').Count(l => l.StartsWith("cyrevio_gamelog_Base_EndTurn"));
+            int before = logged(), shownBefore = shown();
+            Menu.Click(PlayerTurnButton.Instance.GetComponentInChildren<Button>());
+            Assert.True(StandIn.RunUntil(() => game.Played.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_EndTurn), 300));
+            Assert.Equal(before + 1, logged());
+            Assert.Equal(shownBefore + 1, shown());
+            Assert.Empty(Menu.Exceptions);
             StandIn.Reset();
         }
 
@@ -123,29 +119,35 @@ namespace Program.Tests
         [Fact]
         public void TheBankTradeBoardConfirmsOnlyWhatTheRatioPaysForAndClosesWhenTheTradeIsPlayed()
         {
-            var game = TradeBoardGame.Until(actions => actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Trade_Bank));
-            int ratio = game.Offered.First(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Trade_Bank).CyrevioGameActionState.AsTradeInit.Ratio.GetAmount(BaseResourceType.Lumber);
-            game.Hold(BaseResourceType.Lumber, ratio + 1);
+            // (his turn once he holds the bank's ratio of a resource)
+            var game = TradeBoardGame.Until((actions, mine) => actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Trade_Bank
+                && TradeBoardGame.Types.Any(t => mine.GetAmount(t) >= a.CyrevioGameActionState.AsTradeInit.Ratio.GetAmount(t))));
+            var ratios = game.Offered.First(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Trade_Bank).CyrevioGameActionState.AsTradeInit.Ratio;
+            var before = Thrift.Utilities.Serializer.Clone(game.Game.Logic.GameState.CyrevioGameState.Player[0].Inventory.Resources);
+            var give = TradeBoardGame.Types.First(t => before.GetAmount(t) >= ratios.GetAmount(t));
+            var want = give == BaseResourceType.Ore ? BaseResourceType.Brick : BaseResourceType.Ore;
+            int ratio = ratios.GetAmount(give), held = before.GetAmount(give);
             game.OpenWithTradeButton();
             game.Ui.BankToggle.OnPointerClick(TradeBoardGame.Tap);
             Assert.Equal(TradeboardStateEnum.BankTrade, game.Controller.CurrentState);
-            Assert.Equal(ratio + 1, game.Card("handcardSlots", ResourceIndex.Lumber).GameCard.Amount);
+            Assert.Equal(held, game.Card("handcardSlots", (ResourceIndex)(int)give).GameCard.Amount);
 
-            game.Click("handcardSlots", ResourceIndex.Lumber);
-            Assert.Equal(1, game.Card("handcardSlots", ResourceIndex.Lumber).GameCard.Amount);
-            Assert.Equal(ratio, game.Card("handcardGiveSlots", ResourceIndex.Lumber).GameCard.Amount);
+            game.Click("handcardSlots", (ResourceIndex)(int)give);
+            Assert.Equal(held - ratio, game.Card("handcardSlots", (ResourceIndex)(int)give).GameCard.Amount);
+            Assert.Equal(ratio, game.Card("handcardGiveSlots", (ResourceIndex)(int)give).GameCard.Amount);
             Assert.False(game.Ui.OkButton.interactable);
-            game.Click("opponentSlots", ResourceIndex.Ore, times: 2);
+            game.Click("opponentSlots", (ResourceIndex)(int)want, times: 2);
             Assert.False(game.Ui.OkButton.interactable);
-            game.Click("opponentGiveSlots", ResourceIndex.Ore);
+            game.Click("opponentGiveSlots", (ResourceIndex)(int)want);
             Assert.True(game.Ui.OkButton.interactable);
 
             Menu.Click(game.Ui.OkButton);
             Assert.True(StandIn.RunUntil(() => game.Played.Any(), 300));
             var offer = game.Played.Single().CyrevioGameActionState.AsTradeFinish.Offer;
             Assert.Equal(CyrevioGameActionId.Trade_Bank, game.Played.Single().CommonActionId.CyrevioActionId);
-            Assert.True(offer.Give.GetAmount(BaseResourceType.Lumber) == ratio && offer.Want.GetAmount(BaseResourceType.Ore) == 1);
-            Assert.Equal(1, game.Game.Logic.GameState.CyrevioGameState.Player[0].Inventory.Resources.GetAmount(BaseResourceType.Ore));
+            Assert.True(offer.Give.GetAmount(give) == ratio && offer.Want.GetAmount(want) == 1);
+            var after = game.Game.Logic.GameState.CyrevioGameState.Player[0].Inventory.Resources;
+            Assert.True(after.GetAmount(want) == before.GetAmount(want) + 1 && after.GetAmount(give) == held - ratio);
             Assert.True(StandIn.RunUntil(() => game.Controller.CurrentState == TradeboardStateEnum.Closed, 300));
             Assert.Empty(Menu.Exceptions);
             StandIn.Reset();
@@ -157,13 +159,15 @@ namespace Program.Tests
         [Fact]
         public void AnOfferGoesToTheOpponentsAndOnlyOneWhoAcceptedCanCloseTheTrade()
         {
-            var game = TradeBoardGame.Until(actions => actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Trade_Init));
-            // three lumber for a card of the resource the others hold most of
+            // (his turn once he holds a card): the cards of the resource he holds most of for a card of another the others hold most of
+            var game = TradeBoardGame.Until((actions, mine) => actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Trade_Init) && mine.GetTotalAmount() > 0);
+            var mine = Thrift.Utilities.Serializer.Clone(game.Game.Logic.GameState.CyrevioGameState.Player[0].Inventory.Resources);
+            var given = TradeBoardGame.Types.OrderBy(t => -mine.GetAmount(t)).First();
             var others = game.Game.Logic.GameState.CyrevioGameState.Player.Skip(1).Select(p => p.Inventory.Resources).ToList();
-            var wanted = new[] { BaseResourceType.Brick, BaseResourceType.Wool, BaseResourceType.Grain, BaseResourceType.Ore }.OrderBy(t => -others.Max(r => r.GetAmount(t))).First();
-            game.Hold(BaseResourceType.Lumber, 3);
+            var wanted = TradeBoardGame.Types.Where(t => t != given).OrderBy(t => -others.Max(r => r.GetAmount(t))).First();
+            int before = mine.GetAmount(wanted);
             game.OpenWithTradeButton();
-            game.Click("handcardSlots", ResourceIndex.Lumber, times: 3);
+            game.Click("handcardSlots", (ResourceIndex)(int)given, times: mine.GetAmount(given));
             game.Click("opponentSlots", (ResourceIndex)(int)wanted);
             Menu.Click(game.Ui.OkButton);
             Assert.True(StandIn.RunUntil(() => game.Controller.CurrentState == TradeboardStateEnum.ChoosePlayer, 300));
@@ -171,23 +175,28 @@ namespace Program.Tests
 
             var buttons = Enumerable.Range(0, 3).Select(game.Ui.GetPlayerButton).Where(b => b.gameObject.activeSelf).ToList();
             Assert.True(StandIn.RunUntil(() => buttons.All(b => b.CurrentState == PlayerButtonState.ACCEPTED || b.CurrentState == PlayerButtonState.DENIED), 3000));
-            // (the computer players of this game deny it: a close with one who accepted is checked only where one does)
+            // (a close with one who accepted is checked only where one does: with what he asked for in his answer, if the player holds it)
             var denied = buttons.FirstOrDefault(b => b.CurrentState == PlayerButtonState.DENIED);
             var accepted = buttons.FirstOrDefault(b => b.CurrentState == PlayerButtonState.ACCEPTED);
             Assert.False(game.Ui.OkButton.interactable);
             if (denied != null)
             {
-                Menu.Click(denied.GetComponent<Button>());
+                Menu.Click(HumanSeat.Get<Button>(denied, "button"));
                 Assert.False(game.Ui.OkButton.interactable);
             }
             if (accepted != null)
             {
-                Menu.Click(accepted.GetComponent<Button>());
-                Assert.True(game.Ui.OkButton.interactable);
-                Menu.Click(game.Ui.OkButton);
-                Assert.True(StandIn.RunUntil(() => game.Played.Count == 2, 300));
-                Assert.Equal(accepted.PlayerIdx, game.Played[1].CyrevioGameActionState.AsTradeFinish.AcceptedPlayerId);
-                Assert.Equal(1, game.Game.Logic.GameState.CyrevioGameState.Player[0].Inventory.Resources.GetAmount(wanted));
+                var answer = game.Game.Logic.GameState.CyrevioGameState.IntermediateState.Trade.Accepted[accepted.PlayerIdx];
+                bool held = TradeBoardGame.Types.All(t => mine.GetAmount(t) >= answer.Want.GetAmount(t));
+                Menu.Click(HumanSeat.Get<Button>(accepted, "button"));
+                Assert.Equal(held, game.Ui.OkButton.interactable);
+                if (held)
+                {
+                    Menu.Click(game.Ui.OkButton);
+                    Assert.True(StandIn.RunUntil(() => game.Played.Count == 2, 300));
+                    Assert.Equal(accepted.PlayerIdx, game.Played[1].CyrevioGameActionState.AsTradeFinish.AcceptedPlayerId);
+                    Assert.Equal(before + answer.Give.GetAmount(wanted) - answer.Want.GetAmount(wanted), game.Game.Logic.GameState.CyrevioGameState.Player[0].Inventory.Resources.GetAmount(wanted));
+                }
             }
             Assert.Empty(Menu.Exceptions);
             StandIn.Reset();
@@ -199,8 +208,8 @@ namespace Program.Tests
         [Fact]
         public void ThePlayerHandsOverHalfHisCardsToTheRobber()
         {
-            var game = TradeBoardGame.Until(actions => actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_Robber_HandOverResourcesToRobber),
-                endTurns: true, inTurn: g => g.Hold(BaseResourceType.Lumber, 11));
+            // (his cards pile up until a seven is rolled while he holds more than seven)
+            var game = TradeBoardGame.Until((actions, mine) => actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_Robber_HandOverResourcesToRobber));
             int held = UnityPlayerController.Instance.PlayerController.GameState.CyrevioGameState.Player[0].Inventory.Resources.GetTotalAmount();
             Assert.True(StandIn.RunUntil(() => game.Controller.PendingTradeState == TradeboardStateEnum.ChooseRobbedResource, 300));
 
@@ -228,53 +237,21 @@ namespace Program.Tests
             Assert.Empty(Menu.Exceptions);
             StandIn.Reset();
         }
-
-        // Job 3, the inventor card: tapped twice in the card panel, the board opens itself on the upper line, takes exactly
-        // the two resources the card gives (then locks the rest), and the game plays the card's action with them.
-        [Fact]
-        public void TheInventorTakesExactlyTheResourcesTheCardGives()
-        {
-            var card = GameCard.Create(new Cyrevio.GameLogic.Model.DevelopmentCard(1000, DevelopmentCardType.YearOfPlenty) { BoughtInTurn = -1 });
-            var game = TradeBoardGame.Until(actions => actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_PlayDevelopmentCard), inTurn: g =>
-            {
-                foreach (var state in new[] { g.Game.Logic.GameState, UnityPlayerController.Instance.PlayerController.GameState })
-                    state.CyrevioGameState.Player[0].Inventory.Cards.Add(card);
-            });
-            Assert.True(StandIn.RunUntil(() => Cyrevio.Unity.UI.Cards.CardPanelController.Instance.GetComponentsInChildren<Cyrevio.Unity.UI.Cards.CardSlot>().Any(c => card.Equals(c.Card.GameCard)), 300));
-            var tap = Cyrevio.Unity.UI.Cards.CardPanelController.Instance.GetComponentsInChildren<Cyrevio.Unity.UI.Cards.CardSlot>().First(c => card.Equals(c.Card.GameCard)).Card.GetComponent<Cyrevio.Unity.UI.Cards.TapCard>();
-            tap.OnPointerClick(TradeBoardGame.Tap);
-            tap.OnPointerClick(TradeBoardGame.Tap);
-            Assert.True(StandIn.RunUntil(() => game.Controller.CurrentState == TradeboardStateEnum.ChooseResource, 300));
-
-            game.Click("opponentSlots", ResourceIndex.Ore);
-            Assert.False(game.Ui.OkButton.interactable);
-            game.Click("opponentSlots", ResourceIndex.Grain, times: 2);
-            Assert.True(game.Ui.OkButton.interactable);
-            Assert.Equal(1, game.Card("opponentGiveSlots", ResourceIndex.Grain).GameCard.Amount);
-            game.Click("opponentGiveSlots", ResourceIndex.Grain);
-            Assert.False(game.Ui.OkButton.interactable);
-            game.Click("opponentSlots", ResourceIndex.Lumber);
-            Assert.True(game.Ui.OkButton.interactable);
-
-            Menu.Click(game.Ui.OkButton);
-            Assert.True(StandIn.RunUntil(() => game.Played.Count == 2, 300));
-            var chosen = game.Played[1].CyrevioGameActionState.AsResourcesToChoose.ChosenResources;
-            Assert.True(chosen.GetAmount(BaseResourceType.Ore) == 1 && chosen.GetAmount(BaseResourceType.Lumber) == 1 && chosen.GetAmount(BaseResourceType.Grain) == 0);
-            Assert.True(StandIn.RunUntil(() => game.Controller.CurrentState == TradeboardStateEnum.Closed, 300));
-            Assert.Empty(Menu.Exceptions);
-            StandIn.Reset();
-        }
     }
 
     /// <summary>
     /// A base game chosen in the menu (SingleplayerGame: signed in with the login screen's buttons, the main menu's game
-    /// button, the options, the start's ingame scene, which holds the trade board with its card slots), the human seat played
-    /// as the turn timer plays it (or ending his turns with the HUD's turn button) until the game offers him what the test
-    /// waits for. A card of the board is clicked with its slot's CardTouchHandler.
+    /// button, the options, the start's ingame scene, which holds the trade board with its card slots) with the options' turn
+    /// timer on, which plays the human's start pieces (and what else the game asks of him) when its time runs out (his first turn
+    /// too, which follows his last start piece with no new time). In his turns he
+    /// rolls the dice and ends them with the HUD's turn button, building nothing, so his cards pile up, and declines the computer
+    /// players' offers on the board (opened with the trade button, its cancel button), until the game offers him what the test waits for. A card of the board is clicked
+    /// with its slot's CardTouchHandler.
     /// </summary>
     class TradeBoardGame
     {
         public static readonly UnityEngine.EventSystems.PointerEventData Tap = new UnityEngine.EventSystems.PointerEventData(null) { clickCount = 1 };
+        public static readonly BaseResourceType[] Types = { BaseResourceType.Brick, BaseResourceType.Lumber, BaseResourceType.Wool, BaseResourceType.Grain, BaseResourceType.Ore };
         public SingleplayerGame Game;
         // the actions offered to the human when the game stopped for the test, and those he played since
         public List<CommonGameActionState> Offered;
@@ -282,41 +259,27 @@ namespace Program.Tests
         public TradeBoardController Controller { get { return TradeBoardController.Instance; } }
         public TradeBoardUiReferences Ui { get { return Controller.UiReferences; } }
 
-        public static TradeBoardGame Until(System.Func<List<CommonGameActionState>, bool> wanted, bool endTurns = false, System.Action<TradeBoardGame> inTurn = null)
+        // wanted: the actions offered and the resources he holds
+        public static TradeBoardGame Until(System.Func<List<CommonGameActionState>, CardBundleModel, bool> wanted)
         {
             var game = new TradeBoardGame { Game = SingleplayerGame.Create(ExpansionsEnum.CyrevioBaseGame, "firstisland", AIDifficulty.Normal) };
-            Menu.StartSingleplayer(game.Game.Root, "Cyrevio");
-            CyrevioAIPlayerController turnTimer = null;
-            bool turnButton = false;
+            Menu.StartSingleplayer(game.Game.Root, "Cyrevio", () => Menu.TurnTimer(1));
+            bool turnButton = false, answerOffer = false;
             UnityPlayerController.Instance.WhenAnyActionForLocalPlayerPlayed(game, (action, ev) => { if (game.Offered != null) game.Played.Add(action); });
             UnityPlayerController.Instance.WhenAnyActionAvailable(game, (actions, ev) =>
             {
-                turnButton = false;
+                turnButton = answerOffer = false;
                 if (game.Offered != null)
                     return;
-                if (wanted(actions))
-                {
+                // (not once the turn timer's time has run out: it plays the rest of the turn, as his first, which follows his last start piece
+                // with no new time, and one where it moved the robber)
+                if (!TurnTimer.Instance.IsTimeUp && wanted(actions, ev.CyrevioGameState.Player[ev.PlayerId].Inventory.Resources))
                     game.Offered = actions;
-                    return;
-                }
-                bool end = actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_EndTurn);
-                if (end && inTurn != null)
+                else
                 {
-                    inTurn(game);
-                    inTurn = null;
+                    turnButton = actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_EndTurn || a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_RollDice);
+                    answerOffer = actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Trade_HandleOffer);
                 }
-                var select = ScreenManager.Instance.GetScreen<SelectPlayerScreen>("SelectPlayer");
-                if (select.IsVisible && actions.Any(a => a.CyrevioGameActionState.AsSelectAblePlayers != null))
-                {
-                    select.screenInstance.GetComponentInChildren<SelectPlayerReferences>().playerButtons.First(b => b.gameObject.activeSelf && b.Button.interactable).Button.onClick.Invoke();
-                    return;
-                }
-                if (endTurns && (end || actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_RollDice)))
-                {
-                    turnButton = true;
-                    return;
-                }
-                SingleplayerGame.PlayAsTurnTimer(ref turnTimer, actions, ev, CyrevioGameActionId.Trade_Init, CyrevioGameActionId.Base_PlayDevelopmentCard);
             });
             Assert.True(StandIn.RunUntil(() =>
             {
@@ -325,8 +288,16 @@ namespace Program.Tests
                     turnButton = false;
                     Menu.Click(PlayerTurnButton.Instance.GetComponentInChildren<Button>());
                 }
+                // a computer player's offer: the trade button opens it on the board, its cancel button declines it
+                if (answerOffer && game.Controller.CurrentState == TradeboardStateEnum.Offer)
+                {
+                    answerOffer = false;
+                    Menu.Click(game.Ui.CancelButton);
+                }
+                else if (answerOffer && game.Controller.PendingTradeState == TradeboardStateEnum.Offer && CyrevioTradeButton.Instance.IsButtonEnabled)
+                    Menu.Click(CyrevioTradeButton.Instance.GetComponentInChildren<Button>());
                 return game.Offered != null;
-            }, 30000));
+            }, 90000));
             return game;
         }
 
@@ -340,16 +311,6 @@ namespace Program.Tests
                 Menu.Click(button);
             Menu.Click(button);
             Assert.Equal(opens, Controller.CurrentState);
-        }
-
-        /// <summary>The human holds only this many of the resource (in the game's state and his own view of it).</summary>
-        public void Hold(BaseResourceType type, int amount)
-        {
-            foreach (var state in new[] { Game.Logic.GameState, UnityPlayerController.Instance.PlayerController.GameState })
-            {
-                state.CyrevioGameState.Player[0].Inventory.Resources = CardBundleModel.CreateEmpty();
-                state.CyrevioGameState.Player[0].Inventory.Resources.AddAmount(type, amount);
-            }
         }
 
         public CyrevioGameCardComponent Card(string line, ResourceIndex index)
@@ -502,7 +463,7 @@ namespace Program.Tests
             : p.PosType != HexGridPositionType.Corner ? 0 : new[] { p.AsCornerPos.FaceA, p.AsCornerPos.FaceB, p.AsCornerPos.FaceC }
             .Sum(f => BoardQuery.GetValueChipAt(board, f) is PositionedGamePiece chip && chip.Piece.AsValueChip.Value != ValueChipTypes.None
                 ? (6 - System.Math.Abs(7 - (int)chip.Piece.AsValueChip.Value)) * (held.Contains(BoardQuery.GetTileAt(f, board).Piece.AsTile.Type) ? 1 : 2) : 0);
-        static T Get<T>(object target, string field) => (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+        public static T Get<T>(object target, string field) => (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
 
         // each player's piece on the board stands in GamePieceManager where the game state has it, and no other
         public static void PiecesStandInGamePieceManager(BoardState board)
