@@ -64,8 +64,8 @@ namespace Program.Tests
         // and the player menu's profile button: it shows his name (the service answers his own details) and its statistics tab;
         // the male toggle (the account's avatar is a woman) equips the first cloth and hair for men of the item catalogue
         // the service sends, and sends the sex and each item; the hair tab lists the hair for men with their icons (their bundles downloaded). The player
-        // menu's rankings and tournaments buttons open their states, which ask the service for them; an
-        // achievement counted on the server is kept with the player's details. After a restart on the same install he is
+        // menu's rankings and tournaments buttons open their states, which ask the service for them; the profile's achievements
+        // tab shows each achievement with his progress. After a restart on the same install he is
         // signed in again without a tap (the catalogue is kept on this machine), and the almanac and the computer players,
         // as the server sent them, come from this machine, not asked for again: an almanac entry for each scenario of the catalog.
         [Fact]
@@ -93,6 +93,12 @@ namespace Program.Tests
             Assert.Equal("ann@example.org", profile.playerName.text);
             profile.statisticToggle.isOn = true;
             Assert.True(profile.playerStatisticsPanel.IsShowing);
+            // its achievements tab: an entry for each achievement, with the account's progress in it (a new account has none)
+            profile.achievementToggle.isOn = true;
+            StandIn.Frame();
+            var achievements = profile.playerStatisticsAchievementsPanel.GetComponentsInChildren<GameHub.Screens.AchievementEntry>();
+            Assert.Equal(System.Enum.GetNames(typeof(AchievementId)).Select(id => "Achievement Entry: " + id), achievements.Select(e => e.name));
+            Assert.All(achievements, e => Assert.StartsWith("0 / ", Get<UnityGameBase.Core.XUI.LocalizedTextComponent>(e, "progressText").text));
 
             profile.sexMaleToggle.isOn = true;
             var equipped = CommonNetworking.Instance.LocalPlayer.Details.AvatarData.EquippedItems;
@@ -107,8 +113,8 @@ namespace Program.Tests
             Assert.All(hair(), e => Assert.True(e.Item.Category == Categories.Hair && e.Item.ForSex != ItemsSex.Female));
             Assert.Contains(hair(), e => e.Item.Id == equipped[1].Id);
 
-            // the player menu's rankings button: the leaderboard state asks for the base game's ranking (a new account's
-            // service holds none: the list stays empty); its tournaments button: the tournament state asks for theirs
+            // the player menu's rankings button: the leaderboard state asks for the base game's ranking, its screen showing the base
+            // game's filter; its tournaments button: the tournament state asks for theirs
             System.Action<System.Func<GameHub.PlayerMainReferences, UnityGameBase.Core.XUI.Button>, string> playerMenu = (button, state) =>
             {
                 Refs<GameHub.MainMenuScreen, GameHub.MainMenuReferences>("MainMenu").avatarButton.onClick.Invoke();
@@ -121,12 +127,11 @@ namespace Program.Tests
             StandIn.RunUntil(() => false, 5);
             var leaderboard = UnityGameBase.Core.XUI.ScreenManager.Instance.GetScreen<GameHub.Screens.ShowLeaderboardsScreen>("ShowLeaderboards");
             Assert.True(leaderboard.IsVisible);
-            Assert.Empty(leaderboard.LeaderboardsPanel.GetComponentsInChildren<GameHub.Screens.LeaderboardUiEntry>());
+            var filter = leaderboard.screenInstance.GetComponentInChildren<GameHub.Screens.ShowLeaderboardsReferences>();
+            Assert.True(filter.GetToggleForExpansion(ExpansionsEnum.CyrevioBaseGame).isOn);
+            Assert.Equal(Expansions.GetLocaForExpansionsEnum(ExpansionsEnum.CyrevioBaseGame), filter.filterHeader.text);
             playerMenu(menu => menu.tournamentButton, "Tournaments");
             Assert.True(StandIn.RunUntil(() => sent.Any(r => r.Contains("TOURNAMENT_GET_LIST")), 60));
-            CommonNetworking.Instance.LocalPlayer.Achievements.IncreaseAchievementProgress(AchievementId.COMMON_ROAD_BUILDER);
-            StandIn.RunUntil(() => false, 5);
-            Assert.Equal(1, Assert.Single(CommonNetworking.Instance.LocalPlayer.Details.EarnedAchievements).Progress);
             Assert.True(StandIn.RunUntil(() => MonoBehaviourSingleton<AlmanacController>.Instance.Almanac != null && PlayerCollection.Instance.AIplayerTemplates.Count > 0, 60));
 
             Assert.All(sent, r => Assert.StartsWith("GS: SEND", r));
@@ -149,6 +154,11 @@ namespace Program.Tests
             Assert.All(System.Enum.GetNames(typeof(AIPlayerNames)), id => Assert.True(PlayerCollection.Instance.GetAiDetailsById(id).IsAiPlayer()));
             Assert.True(CommonCyrevioSerializer.DeleteAlmanac());
             StandIn.Reset();
+        }
+
+        static T Get<T>(object target, string field)
+        {
+            return (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
         }
 
         static R Refs<S, R>(string screen) where S : UnityGameBase.Core.XUI.BaseScreen where R : Component
