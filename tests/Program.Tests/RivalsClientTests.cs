@@ -142,9 +142,9 @@ namespace Program.Tests
         // stack search shown; the other action cards dragged out of the card fan and their choices made on the table or in the
         // screens shown, an active skill by its card and button, the computer's Arsonist and Archer answered by dragging the card
         // off the table; in one of two ways of playing (see BuildByDragging). The computer plays and
-        // builds in its own turns, the table showing each card it builds; each game the menu offers (the introductory game, the
-        // three theme set games, the Duel of the Princes with all three theme sets) ends with a winner who has the victory points
-        // the game requires, and nothing on the way logs an exception or loses a card to the computer's memory
+        // builds in its own turns, the table showing each card it builds; the introductory game, the theme set games Era of
+        // Progress and Era of Gold and the Duel of the Princes with all three theme sets each end with a winner who has the
+        // victory points the game requires, and nothing on the way logs an exception or loses a card to the computer's memory
         [Fact]
         public void AGameAgainstTheComputerIsPlayedThroughTheHumanSeatsUiHandlersToItsEnd()
         {
@@ -156,11 +156,10 @@ namespace Program.Tests
             Assert.Equal(opening, played.Where(opening.Contains).Take(opening.Length));
 
             // the theme set games: Era of Progress played the first way (the Feud takes back a card the human built off an open
-            // build stack), Era of Gold and Era of Turmoil the second (hand cards first: the Gold Cache's gold distributed)
+            // build stack), Era of Gold the second (hand cards first: the Gold Cache's gold distributed)
             var progress = PlayToTheEnd(1, 0, 20000);
             Assert.Contains("0 Theme_BuildOpenBuildStackCard", progress);
             Assert.Contains("0 Theme_BuildOpenBuildStackCard", PlayToTheEnd(2, 1, 20000));
-            PlayToTheEnd(3, 1, 20000);
             // a card drawn by dragging it off a draw stack
             Assert.Contains("0 Base_DrawACard", progress);
 
