@@ -81,52 +81,6 @@ namespace Program.Tests
             return rivals;
         }
 
-        // job 6: RivalsGameComponent.StartLogic sets the game up from the scenario select state's choices: the build stacks of
-        // the basic build set; the draw stacks of the basic set and of each chosen theme set; a theme set game's open cards as
-        // open build stacks only (a duel has none); the event cards of every set in play. When the game starts, the draw stack menu
-        // and the build menu put a stack on the table for each stack of the game, showing its number of cards
-        [Fact]
-        public void StartLogicSetsUpTheIntroductoryGameEachThemeSetGameAndADuelFromTheMenusChoices()
-        {
-            var intro = StartRivals(0);
-            var state = intro.RivalsServer.gameLogic.GameState.RivalsGameState;
-            Assert.Equal(new[] { StackType.RoadStack, StackType.SettlementStack, StackType.RegionStack, StackType.CityStack }, state.BuildStacks.Keys);
-            Assert.All(state.BuildStacks, s => Assert.All(s.Value.Cards, c => Assert.Equal(s.Key, c.CardData.ThemeCardDefinition.TargetStack)));
-            Assert.NotEmpty(state.DrawStacks);
-            Assert.All(state.DrawStacks, s => Assert.Equal(RivalsThemeSetTypes.BasicSet, s.ThemeSet));
-            Assert.True(state.OpenBuildStacks == null || state.OpenBuildStacks.Count == 0);
-            Assert.NotEmpty(state.ScenarioEventCards.Cards);
-            Assert.All(state.ScenarioEventCards.Cards, c => Assert.Equal(RivalsThemeSetTypes.BasicSet, c.CardData.ThemeCardDefinition.ThemeSet));
-            Assert.True(StandIn.RunUntil(() => RivalsDrawStackMenuComponent.Instance.GetDrawStackByIndex(state.DrawStacks.Count - 1) != null, 100));
-            for (int i = 0; i < state.DrawStacks.Count; i++)
-            {
-                Assert.Equal(state.DrawStacks[i].Cards.Count, RivalsDrawStackMenuComponent.Instance.GetDrawStackByIndex(i).GetCardsCount());
-            }
-            Assert.Equal(state.BuildStacks[StackType.RegionStack].Cards.Count, RivalsBuildMenu.Instance.GetRegionStack().GetCardsCount());
-
-            Leave();
-            var gold = StartRivals(2);
-            state = gold.RivalsServer.gameLogic.GameState.RivalsGameState;
-            Assert.Equal(new[] { RivalsThemeSetTypes.EraOfGold }, state.MatchState.ThemeSetList);
-            Assert.Contains(state.DrawStacks, s => s.ThemeSet == RivalsThemeSetTypes.EraOfGold);
-            Assert.NotEmpty(state.OpenBuildStacks);
-            Assert.All(state.OpenBuildStacks.Values, s => Assert.All(s.Cards, c => Assert.Equal(StackType.OpenBuildStack, c.CardData.ThemeCardDefinition.TargetStack)));
-            // the open cards lie only on the open build stacks (a duel deals them into its draw stacks)
-            Assert.DoesNotContain(state.DrawStacks.SelectMany(s => s.Cards), c => state.OpenBuildStacks.ContainsKey(c.CardData.GetCardDefinition().Id));
-            Assert.Contains(state.ScenarioEventCards.Cards, c => c.CardData.ThemeCardDefinition.ThemeSet == RivalsThemeSetTypes.EraOfGold);
-            Assert.True(StandIn.RunUntil(() => RivalsBuildMenu.Instance.GetBuildStackForCardID(state.OpenBuildStacks.Keys.First()) != null, 100));
-            Leave();
-
-            var duel = StartRivals(4);
-            state = duel.RivalsServer.gameLogic.GameState.RivalsGameState;
-            var themes = new[] { RivalsThemeSetTypes.EraOfProgress, RivalsThemeSetTypes.EraOfGold, RivalsThemeSetTypes.EraOfTurmoil };
-            Assert.Equal(themes, state.MatchState.ThemeSetList);
-            Assert.All(themes, t => Assert.Contains(state.DrawStacks, s => s.ThemeSet == t));
-            Assert.True(state.OpenBuildStacks == null || state.OpenBuildStacks.Count == 0);
-            Leave();
-            StandIn.Reset();
-        }
-
         // job 6 to its end, from the start's own Rivals scene against the computer player: each action the game offers the local
         // player reaches the in-game scene's UI handlers through the Unity player controller (the test hears of it after every
         // handler has), and the human plays as the UI lets it: what a handler set on the action button (confirm the regions, roll
@@ -180,7 +134,11 @@ namespace Program.Tests
 
         // job 6, one game after another: signed in once, a game played to its end and left with its end dialogue, then each
         // other game the menu offers started from the menu the last was left for (the Login screen it shows signed in again)
-        // begins: the loading screen lets the game's start go and the human is offered his first choice; left unfinished
+        // begins: the loading screen lets the game's start go and the human is offered his first choice; left unfinished.
+        // RivalsGameComponent.StartLogic sets each up from the scenario select state's choices: the build stacks of
+        // the basic build set; the draw stacks of the basic set and of each chosen theme set; a theme set game's open cards as
+        // open build stacks only (a duel has none); the event cards of every set in play. When the game starts, the draw stack menu
+        // and the build menu put a stack on the table for each stack of the game, showing its number of cards
         [Fact]
         public void GamesStartedOneAfterAnotherFromTheMenuEachBegin()
         {
@@ -189,12 +147,52 @@ namespace Program.Tests
             {
                 way = 0;
                 var logic = FromTheMenu(root.GetActiveMenuState() == "Login" ? SignIn(root) : root, entry).RivalsServer.gameLogic;
+                SetUp(entry, logic.GameState.RivalsGameState);
                 Assert.True(StandIn.RunUntil(() => !UnityGameBase.Game.Instance.sceneTransition.IsLoading && offered != null, 900), "game " + entry + " did not begin");
                 if (entry == 0) Assert.True(Play(RivalsGameComponent.Instance, 10000) != null && logic.GameFinished);
                 Assert.Empty(Faults);
                 Leave();
             }
             StandIn.Reset();
+        }
+
+        // the set-up of the introductory game (0), Era of Gold (2) and the duel (4), as StartLogic made it and the table shows it
+        static void SetUp(int entry, RivalsGameState state)
+        {
+            if (entry == 0)
+            {
+                Assert.Equal(new[] { StackType.RoadStack, StackType.SettlementStack, StackType.RegionStack, StackType.CityStack }, state.BuildStacks.Keys);
+                Assert.All(state.BuildStacks, s => Assert.All(s.Value.Cards, c => Assert.Equal(s.Key, c.CardData.ThemeCardDefinition.TargetStack)));
+                Assert.NotEmpty(state.DrawStacks);
+                Assert.All(state.DrawStacks, s => Assert.Equal(RivalsThemeSetTypes.BasicSet, s.ThemeSet));
+                Assert.True(state.OpenBuildStacks == null || state.OpenBuildStacks.Count == 0);
+                Assert.NotEmpty(state.ScenarioEventCards.Cards);
+                Assert.All(state.ScenarioEventCards.Cards, c => Assert.Equal(RivalsThemeSetTypes.BasicSet, c.CardData.ThemeCardDefinition.ThemeSet));
+                Assert.True(StandIn.RunUntil(() => RivalsDrawStackMenuComponent.Instance.GetDrawStackByIndex(state.DrawStacks.Count - 1) != null, 100));
+                for (int i = 0; i < state.DrawStacks.Count; i++)
+                {
+                    Assert.Equal(state.DrawStacks[i].Cards.Count, RivalsDrawStackMenuComponent.Instance.GetDrawStackByIndex(i).GetCardsCount());
+                }
+                Assert.Equal(state.BuildStacks[StackType.RegionStack].Cards.Count, RivalsBuildMenu.Instance.GetRegionStack().GetCardsCount());
+            }
+            else if (entry == 2)
+            {
+                Assert.Equal(new[] { RivalsThemeSetTypes.EraOfGold }, state.MatchState.ThemeSetList);
+                Assert.Contains(state.DrawStacks, s => s.ThemeSet == RivalsThemeSetTypes.EraOfGold);
+                Assert.NotEmpty(state.OpenBuildStacks);
+                Assert.All(state.OpenBuildStacks.Values, s => Assert.All(s.Cards, c => Assert.Equal(StackType.OpenBuildStack, c.CardData.ThemeCardDefinition.TargetStack)));
+                // the open cards lie only on the open build stacks (a duel deals them into its draw stacks)
+                Assert.DoesNotContain(state.DrawStacks.SelectMany(s => s.Cards), c => state.OpenBuildStacks.ContainsKey(c.CardData.GetCardDefinition().Id));
+                Assert.Contains(state.ScenarioEventCards.Cards, c => c.CardData.ThemeCardDefinition.ThemeSet == RivalsThemeSetTypes.EraOfGold);
+                Assert.True(StandIn.RunUntil(() => RivalsBuildMenu.Instance.GetBuildStackForCardID(state.OpenBuildStacks.Keys.First()) != null, 100));
+            }
+            else if (entry == 4)
+            {
+                var themes = new[] { RivalsThemeSetTypes.EraOfProgress, RivalsThemeSetTypes.EraOfGold, RivalsThemeSetTypes.EraOfTurmoil };
+                Assert.Equal(themes, state.MatchState.ThemeSetList);
+                Assert.All(themes, t => Assert.Contains(state.DrawStacks, s => s.ThemeSet == t));
+                Assert.True(state.OpenBuildStacks == null || state.OpenBuildStacks.Count == 0);
+            }
         }
 
         // the game of the scenario select's entry played to its end; what was played
