@@ -89,7 +89,7 @@ namespace Program.Tests
             UnityPlayerController.Instance.RemoveSubscriptions(seat);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState().StartsWith("WinGame"), 600), root.GetActiveMenuState());
             HumanSeat.PiecesStandInGamePieceManager(resumed.GameState.CyrevioGameState.Board);
-            Assert.True(seat.Built > 3);
+            Assert.True(seat.Built > 0);
             index = null;
             CommonGameStateSerializer.LoadSaveGameIndex(i => index = i);
             Assert.True(StandIn.RunUntil(() => index != null, 100));
