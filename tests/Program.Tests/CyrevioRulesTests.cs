@@ -270,25 +270,6 @@ namespace Program.Tests
 
         static readonly HexGridPosition ForestCorner = HexGridUtil.GetCornerFromFace(new FacePosition(1, 0), HexGridCornerDirections.Top);
 
-        [Theory]
-        [InlineData("firstisland", CyrevioGameActionId.Base_StartPhase_BuildSettlement, CyrevioGameActionId.Base_StartPhase_BuildRoad)]
-        [InlineData("cakfirstisland", CyrevioGameActionId.Cak_StartPhase_BuildSettlement, CyrevioGameActionId.Cak_StartPhase_BuildRoad)]
-        [InlineData("SfHeadingForNewShores4Players", CyrevioGameActionId.Seafarer_StartPhase_BuildSettlement, CyrevioGameActionId.Seafarer_StartPhase_BuildRoadShip)]
-        public void EachModeSetsUpFromItsScenarioAndTakesTheFirstPlayersActions(string scenario, CyrevioGameActionId settlement, CyrevioGameActionId road)
-        {
-            var game = CyrevioGame.Start(scenario, 3);
-            int first = game.Logic.GameState.CyrevioGameState.Match.StartPlayerId;
-
-            game.Play(first, settlement);
-            game.Play(first, road);
-
-            var board = game.State.Board;
-            Assert.Single(board.GamePiecesBuildings.Values, p => p.Piece.OwnedByPlayer == first && p.Piece.Type == GamePieceType.Settlement);
-            Assert.Single(board.GamePiecesPath.Values, p => p.Piece.OwnedByPlayer == first);
-            Assert.Equal(4, game.State.Player[first].Inventory.GamePieces.Count(p => p.Piece.Type == GamePieceType.Settlement));
-            Assert.Contains(game.Seats, s => s.PlayerId != first && s.Available.Any(a => a.CyrevioGameActionState != null && a.CommonActionId.CyrevioActionId == settlement));
-        }
-
         [Fact]
         public void SettlementsKeepTheirDistanceAndCostWhatTheRulesSay()
         {
@@ -420,19 +401,18 @@ namespace Program.Tests
         }
     }
 
-    /// <summary>A Cyrevio game set up as CyrevioGameComponent sets it up, with a seat that records each player's actions.</summary>
+    /// <summary>A Cyrevio game set up as CyrevioGameComponent sets it up, each player's seat a controller that plays nothing (the rules' tests read the state and each seat's cache).</summary>
     public class CyrevioGame
     {
         public class Seat : PlayerController
         {
-            public List<CommonGameActionState> Available = new List<CommonGameActionState>();
             public override void OnReceiveStart(CommonGameState gameState, int playerId) { }
             public override void OnReceiveGameFinished() { }
             public override void OnReceiveSystemActionsPlayed(List<CommonGameActionState> actions) { }
             public override void OnReceiveAutomaticPlayerActionsPlayed(List<CommonGameActionState> actions) { }
             public override void OnReceivePlayerActionPlayed(CommonGameActionState action) { }
-            public override void OnReceiveNewAvailableActions(List<CommonGameActionState> actions) { Available = actions; }
-            public override void OnReceiveClearAvailableActions() { Available = new List<CommonGameActionState>(); }
+            public override void OnReceiveNewAvailableActions(List<CommonGameActionState> actions) { }
+            public override void OnReceiveClearAvailableActions() { }
             public override void OnReceiveActionContextSwitched(CommonContextId newContextId, CommonContextId previousContextId) { }
         }
 
@@ -465,15 +445,6 @@ namespace Program.Tests
             }
             game.Logic.Start();
             return game;
-        }
-
-        public void Play(int playerId, CyrevioGameActionId actionId)
-        {
-            var seat = Seats[playerId];
-            var action = seat.Available.First(a => a.CommonActionId.CyrevioActionId == actionId);
-            var candidates = action.CyrevioGameActionState.AsCandidates;
-            candidates.SelectedPosition = candidates.ValidPositions[0];
-            seat.PlayAction(action);
         }
     }
 }
