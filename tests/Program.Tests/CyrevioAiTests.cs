@@ -17,20 +17,6 @@ namespace Program.Tests
     [Collection("StandIn")]
     public class CyrevioAiTests
     {
-        // jobs 3, 4 and 5: a game chosen in the menu with its computer seats set to a difficulty: each computer seat plays
-        // at that difficulty the strategy its character stands for, the human seat none
-        [Fact]
-        public void ComputerSeatsPlayTheirCharactersStrategyAtTheChosenDifficulty()
-        {
-            var game = SingleplayerGame.Create(ExpansionsEnum.CyrevioBaseGame, "firstisland", AIDifficulty.Easy);
-            game.StartIngame();
-            var strategies = new Dictionary<string, AIStrategy> { { "Siegfried", AIStrategy.KnightForce }, { "Hildegard", AIStrategy.KnightForce }, { "Nassir", AIStrategy.KnightForce },
-                { "Vincent", AIStrategy.Revenue }, { "Marianne", AIStrategy.Revenue }, { "Louis", AIStrategy.Revenue }, { "Lin", AIStrategy.LongestRoad }, { "Jean", AIStrategy.LongestRoad } };
-            Assert.Equal(game.Scenario.GameInfo.SortedPlayerIds.Select(id => id.Split('_')[0]).Select(name => strategies.ContainsKey(name) ? strategies[name] : (AIStrategy?)null),
-                game.Logic.GameState.CyrevioGameState.Player.Select(p => p.AiStrategy));
-            Assert.True(game.Logic.GameState.CyrevioGameState.Player.Skip(1).All(p => p.AiDifficulty == AIDifficulty.Easy));
-        }
-
         // Cities & Knights: once the medicine card is played, the computer player must place its city (the only action there)
         // on one of its settlements, whatever its building projects rank first
         [Fact]

@@ -254,7 +254,7 @@ namespace Program.Tests
         // one removed and added back from the list its empty seat's add button opens, the turn timer switched on and the
         // victory points raised in the options; their start loads the ingame scene behind the versus screen, where
         // GameRoot hands on to CyrevioGameComponent.StartLogic: the game runs on the chosen scenario with those seats, difficulties, turn
-        // timer and victory points, and the loading is over.
+        // timer and victory points, each computer seat with the strategy its character stands for, and the loading is over.
         [Fact]
         public void TheSingleplayerGameChosenInTheMenuIsTheGameTheIngameSceneStarts()
         {
@@ -317,6 +317,11 @@ namespace Program.Tests
             Assert.Equal(seats, game.CommonPlayerStates.OrderBy(p => p.SlotIdx).Select(p => p.CommunicationId));
             for (int seat = 1; seat < 4; seat++)
                 Assert.Equal(ais[seat - 1].AiDifficulty, game.CyrevioGameState.Player[seat].AiDifficulty);
+            // each computer seat plays the strategy its character stands for, the human seat none
+            var strategies = new Dictionary<string, AIStrategy> { { "Siegfried", AIStrategy.KnightForce }, { "Hildegard", AIStrategy.KnightForce },
+                { "Nassir", AIStrategy.KnightForce }, { "Vincent", AIStrategy.Revenue }, { "Marianne", AIStrategy.Revenue },
+                { "Louis", AIStrategy.Revenue }, { "Lin", AIStrategy.LongestRoad }, { "Jean", AIStrategy.LongestRoad } };
+            Assert.Equal(seats.Select(id => strategies.TryGetValue(id.Split('_')[0], out var strategy) ? strategy : (AIStrategy?)null), game.CyrevioGameState.Player.Select(p => p.AiStrategy));
             Assert.Empty(exceptions);
             StandIn.Reset();
         }
