@@ -225,36 +225,8 @@ namespace Program.Tests
             StandIn.Reset();
         }
 
-        // Job 13: the options (the Login screen's device button, the main menu's avatar button, the player menu's options
-        // button): their sound and music sliders, dragged and let go, set the volumes, which are kept and come back
-        // when the program starts again; no exception is logged on the way, the restart included
-        [Fact]
-        public void TheVolumesSetWithTheOptionsSlidersComeBackAfterARestart()
-        {
-            var exceptions = new List<string>();
-            Application.LogCallback log = (message, stack, type) => { if (type == LogType.Exception) exceptions.Add(message + stack); };
-            Application.logMessageReceived += log;
-            var root = GameHubTests.SignedIn();
-            GameHubTests.PlayerMenu(root);
-            ScreenManager.Instance.GetScreen<PlayerMainScreen>("PlayerMainScreen").screenInstance.GetComponentInChildren<PlayerMainReferences>().optionsButton.onClick.Invoke();
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Option", 60));
-            var refs = ScreenManager.Instance.GetScreen<OptionScreen>("Option").screenInstance.GetComponentInChildren<OptionReferences>();
-            Drag(refs.soundSlider, 0.3f);
-            Drag(refs.musicSlider, 0.6f);
-
-            StandIn.Reset();
-            root = FirstScene.Build();
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
-            Application.logMessageReceived -= log;
-            var options = (CyrevioUniverseGameOptions)UnityGameBase.Game.Instance.gameOptions;
-            Assert.Equal(0.3f, options.CurrentSoundVolume);
-            Assert.Equal(0.6f, options.CurrentMusicVolume);
-            Assert.Empty(exceptions);
-            StandIn.Reset();
-        }
-
         // a slider pressed, dragged to the value and let go, as the event system passes it on
-        static void Drag(UnityEngine.UI.Slider slider, float value)
+        internal static void Drag(UnityEngine.UI.Slider slider, float value)
         {
             var pointer = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current);
             slider.OnPointerDown(pointer);

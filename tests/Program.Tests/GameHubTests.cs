@@ -109,15 +109,19 @@ namespace Program.Tests
             StandIn.Reset();
         }
 
-        // Job 13: the options opened from the player menu switch simple graphics: the option is set and the graphics
-        // set up again from GameRoot's option set; the anti-aliasing panel's own toggle sets 4x; the credits button shows the credits.
+        // Job 13: the options (the Login screen's device button, the main menu's avatar button, the player menu's options button):
+        // their sound and music sliders, dragged and let go, set the volumes; simple graphics switched: the option is set and the
+        // graphics set up again from GameRoot's option set; the anti-aliasing panel's own toggle sets 4x; the credits button shows
+        // the credits. The volumes are kept and come back when the program starts again; no exception is logged, the restart included.
         [Fact]
-        public void TheOptionsFromThePlayerMenuSwitchSimpleGraphics()
+        public void TheOptionsFromThePlayerMenuSetTheVolumesAndGraphicsAndShowTheCredits()
         {
             GameRoot root = SignedIn();
             PlayerMenu(root);
             Click(Refs<GameHub.PlayerMainScreen, GameHub.PlayerMainReferences>("PlayerMainScreen").optionsButton);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Option", 60));
+            CommonScreensTests.Drag(Refs<OptionScreen, OptionReferences>("Option").soundSlider, 0.3f);
+            CommonScreensTests.Drag(Refs<OptionScreen, OptionReferences>("Option").musicSlider, 0.6f);
             var options = (CyrevioUniverseGameOptions)UnityGameBase.Game.Instance.gameOptions;
             bool simple = options.ActiveVFXOption;
             int updated = 0;
@@ -140,7 +144,15 @@ namespace Program.Tests
             Assert.Equal("Cyrevio Universe", lines[0].GetComponent<LocalizedTextComponent>().text);
             Assert.Equal("Cyrevio", lines[2].GetComponent<LocalizedTextComponent>().text);
             Assert.Equal("Thank you for playing", lines[8].GetComponent<LocalizedTextComponent>().text);
+
+            StandIn.Reset();
+            root = Player.FirstScene.Build();
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
+            options = (CyrevioUniverseGameOptions)UnityGameBase.Game.Instance.gameOptions;
+            Assert.Equal(0.3f, options.CurrentSoundVolume);
+            Assert.Equal(0.6f, options.CurrentMusicVolume);
             Assert.Empty(exceptions);
+            StandIn.Reset();
         }
 
         // Job 2, lost password: the Login screen's lost-password button opens it; an empty e-mail gets the code's own hint
