@@ -25,8 +25,7 @@ namespace Program.Tests
     [Collection("StandIn")]
     public class CommonLogicTests
     {
-        // job 9: a single player Seafarers game chosen in the menu is quit from the in-game options after a few turns (where the
-        // options' almanac opens its text too): it is saved on this machine under its scenario's name and listed in the save
+        // job 9: a single player Seafarers game chosen in the menu is quit from the in-game options after a few turns: it is saved on this machine under its scenario's name and listed in the save
         // index, the program goes back to the menu, and the scenario select offers to continue it: its continue brings the game
         // back in the state it was saved in; it plays on to a winner and leaves the index empty
         [Fact]
@@ -39,20 +38,14 @@ namespace Program.Tests
             Assert.Equal(40, CyrevioGameComponent.Instance.CyrevioServer.gameLogic.GameState.CyrevioGameState.StaticState.RoundTime);
             Assert.Equal(2, BoardQuery.GetAllBuildings(CyrevioGameComponent.Instance.CyrevioServer.gameLogic.GameState.CyrevioGameState).Count(b => b.Piece.OwnedByPlayer == 0));
 
-            // the in-game options' button; the almanac's toggle and a category of its contents: its entries' text
+            // the in-game options' button, their expand button (the tabs show only then), the quit tab's toggle and its quit button
             var button = UnityEngine.Object.FindObjectOfType<Common.IngameMenu.IngameOptions.IngameOptionsButton>();
             Menu.Click(Get<UnityGameBase.Core.XUI.Button>(button, "button"));
             var options = ScreenManager.Instance.GetScreen<Common.IngameMenu.IngameOptions.IngameOptionsScreen>("IngameOptions");
             var refs = options.screenInstance.GetComponentInChildren<Common.IngameMenu.IngameOptions.IngameOptionsReferences>();
-            refs.almanacPanel.Toggle.isOn = true;
-            Assert.Equal(Common.IngameMenu.IngameOptions.OptionsState.ALMANAC, options.CurrentState);
-            var category = refs.almanacPanel.GetComponentsInChildren<GameHub.Screens.AlmanacTableOfContentsEntry>().First();
-            StandIn.Frame();
-            Get<UnityGameBase.Core.XUI.Toggle>(category, "toggle").isOn = true;
-            var text = Assert.Single(refs.almanacPanel.GetComponentsInChildren<GameHub.Screens.AlmanacTextPanel>());
-            Assert.True(StandIn.RunUntil(() => text.IsShowing && category.Category.Entries.All(e => text.GetComponentsInChildren<GameHub.Screens.AlmanacTextEntry>().Any(t => t.Entry == e)), 300));
-            // the quit panel's toggle, its quit button
+            Menu.Click(refs.mobileExpandOptions.ExpandButton);
             var quit = refs.quitGamePanel;
+            Assert.True(quit.Toggle.gameObject.activeInHierarchy);
             quit.Toggle.isOn = true;
             Assert.Equal(Common.IngameMenu.IngameOptions.OptionsState.QUITGAME, options.CurrentState);
             Menu.Click(Get<UnityGameBase.Core.XUI.Button>(quit, "quitButton"));

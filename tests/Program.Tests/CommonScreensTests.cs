@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Common.IngameMenu;
 using Common.IngameMenu.Screens;
@@ -238,7 +239,8 @@ namespace Program.Tests
         // The in-game menu: a single player Cyrevio game chosen with the menu's buttons registers the in-game menu states as
         // GameRoot's AddCyrevioStates sets them (the buy-card button and its overlay: the job tests). Job 13: the in-game options' button, then their expand
         // button shows the tabs (options, almanac, quit), whose toggles open their panels (the options', the almanac's, the
-        // options' again), where the sound slider sets the sound volume. Job 10: in their chat, a whisper to an opponent ("/w" and his name) and a message send the message to him. No
+        // options' again), where the sound slider sets the sound volume; the almanac's tab again: a category of its contents shows its
+        // entries' text. Job 10: in their chat, a whisper to an opponent ("/w" and his name) and a message send the message to him. No
         // exception is logged.
         [Fact]
         public void TheIngameOptionsAndChatOpenWithTheGamesButtons()
@@ -261,6 +263,13 @@ namespace Program.Tests
             }
             Drag((UnityEngine.UI.Slider)get(refs.optionsPanel, "soundSlider"), 0.3f);
             Assert.Equal(0.3f, ((CyrevioUniverseGameOptions)UnityGameBase.Game.Instance.gameOptions).CurrentSoundVolume);
+            // the almanac's tab: a category of its contents toggled shows its entries' text
+            refs.almanacPanel.Toggle.isOn = true;
+            var category = refs.almanacPanel.GetComponentsInChildren<AlmanacTableOfContentsEntry>().First();
+            StandIn.Frame();
+            ((Toggle)get(category, "toggle")).isOn = true;
+            var almanac = Assert.Single(refs.almanacPanel.GetComponentsInChildren<AlmanacTextPanel>());
+            Assert.True(StandIn.RunUntil(() => almanac.IsShowing && category.Category.Entries.All(e => almanac.GetComponentsInChildren<AlmanacTextEntry>().Any(t => t.Entry == e)), 300));
 
             var sent = new List<string>();
             Application.LogCallback log = (text, trace, type) => { if (text.StartsWith("GS: SEND")) sent.Add(text); };
