@@ -98,28 +98,10 @@ namespace Program.Tests
             Assert.Empty(Menu.Exceptions);
         }
 
-        // Jobs 3-5, the game log: a turn ended with the HUD's turn button is written to the scene's social log (the in-game
-        // options' game log panel), which shows its entry.
-        [Fact]
-        public void AnEndedTurnIsWrittenToTheSocialLog()
-        {
-            var game = TradeBoardGame.Until((actions, mine) => actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_EndTurn));
-            var panel = ScreenManager.Instance.GetScreen<Common.IngameMenu.IngameOptions.IngameOptionsScreen>("IngameOptions").GameLogPanel;
-            System.Func<int> shown = () => panel.GetComponentsInChildren<Common.Unity.UI.SocialLog.GameLogEntryDisplay>(true)
-                .Count(e => HumanSeat.Get<UnityGameBase.Core.XUI.LocalizedTextComponent>(e, "titleText").text.StartsWith("cyrevio_gamelog_Base_EndTurn"));
-            System.Func<int> logged = () => Common.Unity.UI.SocialLog.SocialLog.Instance.GetGameLog().Split('\n').Count(l => l.StartsWith("cyrevio_gamelog_Base_EndTurn"));
-            int before = logged(), shownBefore = shown();
-            Menu.Click(PlayerTurnButton.Instance.GetComponentInChildren<Button>());
-            Assert.True(StandIn.RunUntil(() => game.Played.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_EndTurn), 300));
-            Assert.Equal(before + 1, logged());
-            Assert.Equal(shownBefore + 1, shown());
-            Assert.Empty(Menu.Exceptions);
-            StandIn.Reset();
-        }
-
         // Jobs 3-5, trading with the bank: the board offers the player's own cards, moves them in steps of the
         // bank's ratio, lets him confirm only as many wanted cards as his selection pays for, and the game plays the
-        // trade and the board closes.
+        // trade and the board closes; the game log: the trade is written to the scene's social log and shown in the in-game
+        // options' game log panel.
         [Fact]
         public void TheBankTradeBoardConfirmsOnlyWhatTheRatioPaysForAndClosesWhenTheTradeIsPlayed()
         {
@@ -145,8 +127,16 @@ namespace Program.Tests
             game.Click("opponentGiveSlots", (ResourceIndex)(int)want);
             Assert.True(game.Ui.OkButton.interactable);
 
+            var panel = ScreenManager.Instance.GetScreen<Common.IngameMenu.IngameOptions.IngameOptionsScreen>("IngameOptions").GameLogPanel;
+            System.Func<int> shown = () => panel.GetComponentsInChildren<Common.Unity.UI.SocialLog.GameLogEntryDisplay>(true)
+                .Count(e => HumanSeat.Get<UnityGameBase.Core.XUI.LocalizedTextComponent>(e, "titleText").text.StartsWith("cyrevio_gamelog_Trade_Bank"));
+            System.Func<int> logged = () => Common.Unity.UI.SocialLog.SocialLog.Instance.GetGameLog().Split('\n').Count(l => l.StartsWith("cyrevio_gamelog_Trade_Bank"));
+            int loggedBefore = logged(), shownBefore = shown();
+
             Menu.Click(game.Ui.OkButton);
-            Assert.True(StandIn.RunUntil(() => game.Played.Any(), 300));
+            Assert.True(StandIn.RunUntil(() => game.Played.Any() && logged() > loggedBefore, 300));
+            Assert.Equal(loggedBefore + 1, logged());
+            Assert.Equal(shownBefore + 1, shown());
             var offer = game.Played.Single().CyrevioGameActionState.AsTradeFinish.Offer;
             Assert.Equal(CyrevioGameActionId.Trade_Bank, game.Played.Single().CommonActionId.CyrevioActionId);
             Assert.True(offer.Give.GetAmount(give) == ratio && offer.Want.GetAmount(want) == 1);
