@@ -149,7 +149,7 @@ namespace Program.Tests
 
 
         // Jobs 3-5, trading with the other players: the offer made on the board is the rules' own trade offer; each
-        // computer player's answer shows on his button, and the trade can only be closed with one who accepted.
+        // computer player's answer shows on his button, and the trade can only be closed with one who accepted; it is closed with one.
         [Fact]
         public void AnOfferGoesToTheOpponentsAndOnlyOneWhoAcceptedCanCloseTheTrade()
         {
@@ -158,40 +158,62 @@ namespace Program.Tests
             var mine = Thrift.Utilities.Serializer.Clone(game.Game.Logic.GameState.CyrevioGameState.Player[0].Inventory.Resources);
             var given = TradeBoardGame.Types.OrderBy(t => -mine.GetAmount(t)).First();
             var others = game.Game.Logic.GameState.CyrevioGameState.Player.Skip(1).Select(p => p.Inventory.Resources).ToList();
-            var wanted = TradeBoardGame.Types.Where(t => t != given).OrderBy(t => -others.Max(r => r.GetAmount(t))).First();
-            int before = mine.GetAmount(wanted);
-            game.OpenWithTradeButton();
-            game.Click("handcardSlots", (ResourceIndex)(int)given, times: mine.GetAmount(given));
-            game.Click("opponentSlots", (ResourceIndex)(int)wanted);
-            Menu.Click(game.Ui.OkButton);
-            Assert.True(StandIn.RunUntil(() => game.Controller.CurrentState == TradeboardStateEnum.ChoosePlayer, 300));
-            Assert.Equal(CyrevioGameActionId.Trade_Init, game.Played.Single().CommonActionId.CyrevioActionId);
+            // (where nobody accepts, or only one who asks for more than he holds, the offer is taken back with the board's cancel button and made
+            // again for the next resource the others hold most of)
+            PlayerButton accepted = null;
+            TradeOffer answer = null;
+            bool offered = false;
+            UnityPlayerController.Instance.WhenAnyActionAvailable(this, (actions, ev) => offered = actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Trade_Init));
+            var wanted = BaseResourceType.Brick;
+            foreach (var want in TradeBoardGame.Types.Where(t => t != given).OrderBy(t => -others.Max(r => r.GetAmount(t))))
+            {
+                wanted = want;
+                if (game.Controller.CurrentState != TradeboardStateEnum.Initial)
+                    game.OpenWithTradeButton();
+                game.Click("handcardSlots", (ResourceIndex)(int)given, times: mine.GetAmount(given));
+                game.Click("opponentSlots", (ResourceIndex)(int)wanted);
+                Menu.Click(game.Ui.OkButton);
+                Assert.True(StandIn.RunUntil(() => game.Controller.CurrentState == TradeboardStateEnum.ChoosePlayer, 300));
+                Assert.Equal(CyrevioGameActionId.Trade_Init, game.Played.Last().CommonActionId.CyrevioActionId);
 
-            var buttons = Enumerable.Range(0, 3).Select(game.Ui.GetPlayerButton).Where(b => b.gameObject.activeSelf).ToList();
-            Assert.True(StandIn.RunUntil(() => buttons.All(b => b.CurrentState == PlayerButtonState.ACCEPTED || b.CurrentState == PlayerButtonState.DENIED), 3000));
-            // (a close with one who accepted is checked only where one does: with what he asked for in his answer, if the player holds it)
-            var denied = buttons.FirstOrDefault(b => b.CurrentState == PlayerButtonState.DENIED);
-            var accepted = buttons.FirstOrDefault(b => b.CurrentState == PlayerButtonState.ACCEPTED);
-            Assert.False(game.Ui.OkButton.interactable);
-            if (denied != null)
-            {
-                Menu.Click(HumanSeat.Get<Button>(denied, "button"));
+                var buttons = Enumerable.Range(0, 3).Select(game.Ui.GetPlayerButton).Where(b => b.gameObject.activeSelf).ToList();
+                Assert.True(StandIn.RunUntil(() => buttons.All(b => b.CurrentState == PlayerButtonState.ACCEPTED || b.CurrentState == PlayerButtonState.DENIED), 3000));
+                var denied = buttons.FirstOrDefault(b => b.CurrentState == PlayerButtonState.DENIED);
                 Assert.False(game.Ui.OkButton.interactable);
-            }
-            if (accepted != null)
-            {
-                var answer = game.Game.Logic.GameState.CyrevioGameState.IntermediateState.Trade.Accepted[accepted.PlayerIdx];
-                bool held = TradeBoardGame.Types.All(t => mine.GetAmount(t) >= answer.Want.GetAmount(t));
-                Menu.Click(HumanSeat.Get<Button>(accepted, "button"));
-                Assert.Equal(held, game.Ui.OkButton.interactable);
-                if (held)
+                if (denied != null)
                 {
-                    Menu.Click(game.Ui.OkButton);
-                    Assert.True(StandIn.RunUntil(() => game.Played.Count == 2, 300));
-                    Assert.Equal(accepted.PlayerIdx, game.Played[1].CyrevioGameActionState.AsTradeFinish.AcceptedPlayerId);
-                    Assert.Equal(before + answer.Give.GetAmount(wanted) - answer.Want.GetAmount(wanted), game.Game.Logic.GameState.CyrevioGameState.Player[0].Inventory.Resources.GetAmount(wanted));
+                    Menu.Click(HumanSeat.Get<Button>(denied, "button"));
+                    Assert.False(game.Ui.OkButton.interactable);
                 }
+                // the board's OK enabled exactly where the accepting player's answer asks only for what he holds
+                foreach (var button in buttons.Where(b => b.CurrentState == PlayerButtonState.ACCEPTED))
+                {
+                    var asked = game.Game.Logic.GameState.CyrevioGameState.IntermediateState.Trade.Accepted[button.PlayerIdx];
+                    bool held = TradeBoardGame.Types.All(t => mine.GetAmount(t) >= asked.Want.GetAmount(t));
+                    Menu.Click(HumanSeat.Get<Button>(button, "button"));
+                    Assert.Equal(held, game.Ui.OkButton.interactable);
+                    if (held)
+                    {
+                        accepted = button;
+                        answer = asked;
+                        break;
+                    }
+                }
+                if (accepted != null)
+                    break;
+                offered = false;
+                Menu.Click(game.Ui.CancelButton);
+                Assert.True(StandIn.RunUntil(() => game.Played.Last().CommonActionId.CyrevioActionId == CyrevioGameActionId.Trade_CancelTrade, 300));
+                Assert.Equal(TradeboardStateEnum.Initial, game.Controller.CurrentState);
+                // (the board takes his cards again once the game offers him a trade anew)
+                Assert.True(StandIn.RunUntil(() => offered, 300));
             }
+            Assert.NotNull(accepted);
+            int before = mine.GetAmount(wanted);
+            Menu.Click(game.Ui.OkButton);
+            Assert.True(StandIn.RunUntil(() => game.Played.Last().CommonActionId.CyrevioActionId == CyrevioGameActionId.Trade_FinishTrade, 300));
+            Assert.Equal(accepted.PlayerIdx, game.Played.Last().CyrevioGameActionState.AsTradeFinish.AcceptedPlayerId);
+            Assert.Equal(before + answer.Give.GetAmount(wanted) - answer.Want.GetAmount(wanted), game.Game.Logic.GameState.CyrevioGameState.Player[0].Inventory.Resources.GetAmount(wanted));
             Assert.Empty(Menu.Exceptions);
             StandIn.Reset();
         }
