@@ -241,6 +241,157 @@ namespace Program.Tests
             Assert.Empty(Menu.Exceptions);
             StandIn.Reset();
         }
+
+        // Job 3, the Year of Plenty: the human buys a development card with the HUD's buy-card button (and its overlay's confirm)
+        // whenever he can, trading on the board with the bank for the wool, grain or ore it costs, and plays a Monopoly from his card
+        // panel; once his Year of Plenty may be played, tapped twice in the card panel, the board opens itself on the upper line, takes
+        // exactly the two resources the card gives (then locks the rest), and they arrive in his hand.
+        // (The development cards are shuffled with a seed of the frame the game is loaded at, the same on every run of this path: the
+        // Year of Plenty lies third. Against these three easy opponents, who seldom buy a card, with the friendly robber, the human draws it in
+        // each start player's game, in turn 15 to 33, and plays it four turns later.)
+        [Fact]
+        public void AYearOfPlentyBoughtAndPlayedFromTheHudGivesTheTwoResourcesChosenOnTheBoard()
+        {
+            var game = new TradeBoardGame { Game = SingleplayerGame.Create(ExpansionsEnum.CyrevioBaseGame, "firstisland", AIDifficulty.Normal) };
+            Menu.StartSingleplayer(game.Game.Root, "Cyrevio", () =>
+            {
+                Menu.TurnTimer(0);
+                var options = ScreenManager.Instance.GetScreen<CommonSingleplayerOptionsScreen>("CommonSingleplayerOptions").screenInstance.GetComponentInChildren<CommonSingleplayerOptionsReferences>();
+                options.friendlyRobberToggle.isOn = true;
+                // the computer seats removed with their buttons, the opponents added with the add button and their entries in the list
+                MatchPlayerEntry seat;
+                while ((seat = options.playersPanel.GetComponentsInChildren<MatchPlayerEntry>().FirstOrDefault(s => s.DataObject != null && s.DataObject.IsAiPlayer())) != null)
+                {
+                    HumanSeat.Get<UnityEngine.UI.Button>(seat, "removeButton").onClick.Invoke();
+                    StandIn.Frame();
+                }
+                foreach (string opponent in new[] { "Lin_easy", "Jean_easy", "Vincent_easy" })
+                {
+                    HumanSeat.Get<UnityEngine.UI.Button>(options.playersPanel.GetComponentsInChildren<MatchPlayerEntry>().Single(s => HumanSeat.Get<UnityEngine.UI.Button>(s, "addButton").gameObject.activeSelf), "addButton").onClick.Invoke();
+                    MatchSelectPlayerSlot entry = null;
+                    Assert.True(StandIn.RunUntil(() => (entry = options.selectPlayersPanel.GetComponentsInChildren<MatchSelectPlayerSlot>().FirstOrDefault(e => e.DataObject != null && e.DataObject.Id == opponent)) != null, 300));
+                    HumanSeat.Get<UnityEngine.UI.Button>(entry, "button").onClick.Invoke();
+                    StandIn.Frame();
+                }
+            });
+            System.Func<CommonGameActionState, DevelopmentCardType, bool> plays = (a, type) => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_PlayDevelopmentCard
+                && a.CyrevioGameActionState.AsPlayCard.Card.AsDevelopmentCard.CardType == type;
+            var cost = new[] { BaseResourceType.Wool, BaseResourceType.Grain, BaseResourceType.Ore };
+            bool turnButton = false, answerOffer = false, buy = false;
+            BaseResourceType[] trade = null;
+            int tradeStep = 0;
+            GameCard monopoly = null;
+            var most = BaseResourceType.Ore;
+            UnityPlayerController.Instance.WhenAnyActionForLocalPlayerPlayed(game, (action, ev) => { if (game.Offered != null) game.Played.Add(action); });
+            UnityPlayerController.Instance.WhenAnyActionAvailable(game, (actions, ev) =>
+            {
+                turnButton = answerOffer = buy = false;
+                trade = null;
+                if (game.Offered != null || TurnTimer.Instance.IsTimeUp)
+                    return;
+                var mine = ev.CyrevioGameState.Player[ev.PlayerId].Inventory.Resources;
+                if (actions.Any(a => plays(a, DevelopmentCardType.YearOfPlenty)))
+                {
+                    game.Offered = actions;
+                    return;
+                }
+                // a Monopoly on the resource the others hold most of
+                var play = actions.FirstOrDefault(a => plays(a, DevelopmentCardType.Monopoly));
+                if (play != null)
+                {
+                    var others = game.Game.Logic.GameState.CyrevioGameState.Player.Where((p, i) => i != ev.PlayerId).ToList();
+                    most = TradeBoardGame.Types.OrderBy(t => -others.Sum(p => p.Inventory.Resources.GetAmount(t))).First();
+                    monopoly = ev.CyrevioGameState.Player[ev.PlayerId].Inventory.Cards.First(c => c.Type == GameCardType.DevelopmentCard && c.AsDevelopmentCard.Id == play.CyrevioGameActionState.AsPlayCard.Card.Id);
+                    return;
+                }
+                answerOffer = actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Trade_HandleOffer);
+                turnButton = !answerOffer && actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_RollDice);
+                buy = !answerOffer && !turnButton && actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_BuyDevelopmentCard);
+                if (answerOffer || turnButton || buy)
+                    return;
+                // a bank trade of a resource he holds the ratio of (beyond the card's) for one the card lacks
+                var bank = actions.FirstOrDefault(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Trade_Bank);
+                var lacking = cost.Where(t => mine.GetAmount(t) < 1).ToList();
+                var spare = TradeBoardGame.Types.Where(t => bank != null && mine.GetAmount(t) - (cost.Contains(t) ? 1 : 0) >= bank.CyrevioGameActionState.AsTradeInit.Ratio.GetAmount(t)).ToList();
+                if (spare.Count > 0 && lacking.Count > 0)
+                {
+                    trade = new[] { spare.OrderBy(t => -mine.GetAmount(t)).First(), lacking[0] };
+                    tradeStep = 0;
+                    return;
+                }
+                turnButton = actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_EndTurn);
+            });
+            var board = game.Controller;
+            Assert.True(StandIn.RunUntil(() =>
+            {
+                if (turnButton && PlayerTurnButton.Instance.IsButtonEnabled)
+                {
+                    turnButton = false;
+                    Menu.Click(PlayerTurnButton.Instance.GetComponentInChildren<Button>());
+                }
+                if (buy && CyrevioBuyCardButton.Instance.IsButtonEnabled)
+                {
+                    buy = false;
+                    Menu.Click(CyrevioBuyCardButton.Instance.GetComponentInChildren<Button>());
+                }
+                var overlay = ScreenManager.Instance.GetScreen<BlockingVerticalOverlayScreen>("BlockingVerticalOverlayScreen");
+                if (overlay != null && overlay.IsVisible)
+                    Menu.Click(overlay.screenInstance.GetComponentInChildren<BaseOverlayReferences>(true).confirmButton);
+                // a computer player's offer declined on the board; the bank trade: the trade button, the bank toggle, his card, the bank's, OK
+                if (answerOffer && board.CurrentState == TradeboardStateEnum.Offer)
+                {
+                    answerOffer = false;
+                    Menu.Click(game.Ui.CancelButton);
+                }
+                else if (answerOffer && board.PendingTradeState == TradeboardStateEnum.Offer && CyrevioTradeButton.Instance.IsButtonEnabled)
+                    Menu.Click(CyrevioTradeButton.Instance.GetComponentInChildren<Button>());
+                else if (trade != null && (board.CurrentState == TradeboardStateEnum.Closed || board.CurrentState == TradeboardStateEnum.Undefined) && CyrevioTradeButton.Instance.IsButtonEnabled)
+                    Menu.Click(CyrevioTradeButton.Instance.GetComponentInChildren<Button>());
+                else if (trade != null && board.CurrentState == TradeboardStateEnum.Initial)
+                    game.Ui.BankToggle.OnPointerClick(TradeBoardGame.Tap);
+                else if (trade != null && board.CurrentState == TradeboardStateEnum.BankTrade && tradeStep < 2)
+                    game.Click(tradeStep == 0 ? "handcardSlots" : "opponentSlots", (ResourceIndex)(int)trade[tradeStep++]);
+                else if (trade != null && board.CurrentState == TradeboardStateEnum.BankTrade && game.Ui.OkButton.interactable)
+                {
+                    trade = null;
+                    Menu.Click(game.Ui.OkButton);
+                }
+                // the Monopoly tapped twice in the card panel, its resource on the board, OK
+                var slot = monopoly == null ? null : Cyrevio.Unity.UI.Cards.CardPanelController.Instance.GetComponentsInChildren<Cyrevio.Unity.UI.Cards.CardSlot>().FirstOrDefault(c => monopoly.Equals(c.Card.GameCard));
+                if (slot != null)
+                {
+                    monopoly = null;
+                    slot.Card.GetComponent<Cyrevio.Unity.UI.Cards.TapCard>().OnPointerClick(TradeBoardGame.Tap);
+                    slot.Card.GetComponent<Cyrevio.Unity.UI.Cards.TapCard>().OnPointerClick(TradeBoardGame.Tap);
+                }
+                if (board.CurrentState == TradeboardStateEnum.SelectResourceType && !game.Ui.OkButton.interactable)
+                    game.Click("opponentSlots", (ResourceIndex)(int)most);
+                else if (board.CurrentState == TradeboardStateEnum.SelectResourceType)
+                    Menu.Click(game.Ui.OkButton);
+                return game.Offered != null;
+            }, 30000));
+
+            var card = game.Offered.First(a => plays(a, DevelopmentCardType.YearOfPlenty)).CyrevioGameActionState.AsPlayCard.Card.Id;
+            var tap = Cyrevio.Unity.UI.Cards.CardPanelController.Instance.GetComponentsInChildren<Cyrevio.Unity.UI.Cards.CardSlot>()
+                .First(c => c.Card.GameCard != null && c.Card.GameCard.Type == GameCardType.DevelopmentCard && c.Card.GameCard.AsDevelopmentCard.Id == card).Card.GetComponent<Cyrevio.Unity.UI.Cards.TapCard>();
+            tap.OnPointerClick(TradeBoardGame.Tap);
+            tap.OnPointerClick(TradeBoardGame.Tap);
+            Assert.True(StandIn.RunUntil(() => board.CurrentState == TradeboardStateEnum.ChooseResource, 300));
+            game.Click("opponentSlots", ResourceIndex.Ore);
+            Assert.False(game.Ui.OkButton.interactable);
+            game.Click("opponentSlots", ResourceIndex.Grain, times: 2);
+            Assert.Equal(1, game.Card("opponentGiveSlots", ResourceIndex.Grain).GameCard.Amount);
+            Assert.True(game.Ui.OkButton.interactable);
+
+            var before = Thrift.Utilities.Serializer.Clone(game.Game.Logic.GameState.CyrevioGameState.Player[0].Inventory.Resources);
+            Menu.Click(game.Ui.OkButton);
+            Assert.True(StandIn.RunUntil(() => game.Played.Count == 2, 300));
+            var after = game.Game.Logic.GameState.CyrevioGameState.Player[0].Inventory.Resources;
+            Assert.All(TradeBoardGame.Types, t => Assert.Equal(before.GetAmount(t) + (t == BaseResourceType.Ore || t == BaseResourceType.Grain ? 1 : 0), after.GetAmount(t)));
+            Assert.True(StandIn.RunUntil(() => board.CurrentState == TradeboardStateEnum.Closed, 300));
+            Assert.Empty(Menu.Exceptions);
+            StandIn.Reset();
+        }
     }
 
     /// <summary>
