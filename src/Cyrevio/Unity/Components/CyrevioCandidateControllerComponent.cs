@@ -604,7 +604,7 @@ namespace Cyrevio.Unity.Components
 			    return new List<GameObject>();
 		    }
 
-		    if (candidateType == GamePieceType.Metropol)
+		    if (candidateType == GamePieceType.Metropol || candidateType == GamePieceType.City)
 		    {
 			    foreach (var boardPiece in previousBoardPieces)
 			    {
