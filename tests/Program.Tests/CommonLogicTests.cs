@@ -161,23 +161,6 @@ namespace Program.Tests
             return game;
         }
 
-        // the human's seat played as TurnTimer plays it when the time runs out (a CyrevioAIPlayerController made for the turn), but for the actions left out
-        public static void PlayAsTurnTimer(ref CyrevioAIPlayerController turnTimer, List<CommonGameActionState> actions, Common.GameLogic.Controllers.DelayedControllerEvent ev, params CyrevioGameActionId[] left)
-        {
-            if (turnTimer == null)
-            {
-                turnTimer = new CyrevioAIPlayerController();
-                turnTimer.InitForHandleTurn(ev.GameState, ev.PlayerId);
-                turnTimer.IsHumanOrTurnTimer = true;
-            }
-            // as TurnTimer.CheckPlayCurrentAction: the candidate controller shows the pieces the timer plays, its wait for a tap ends
-            var candidates = CyrevioCandidateControllerComponent.Instance;
-            candidates.ChooseCandidatesFromAutoBot();
-            UnityPlayerController.Instance.PlayerController.PopCurrentDelayedEvent();
-            turnTimer.HandleActions(actions.Where(a => !left.Any(id => a.CommonActionId.CyrevioActionId == id)).ToList(), ev.GameState, ev.PlayerId);
-            candidates.BuildCanceled();
-        }
-
         public void StartIngame()
         {
             string mode = expansion == ExpansionsEnum.CyrevioCitiesAndKnights ? "Cak" : expansion == ExpansionsEnum.CyrevioSeafarer ? "Seafarer" : "Cyrevio";

@@ -38,8 +38,8 @@ namespace Program.Tests
         // Jobs 3, 4 and 5: a game against the computer chosen in the menu. The player signs in (an account that owns the
         // expansion), picks the game with the main menu's button, single player in the mode select, the scenario in the
         // scenario select and starts it from the options; GameRoot loads the ingame scene and calls CyrevioGameComponent.
-        // StartLogic; the human seat rolls the dice and ends his turns with the HUD's turn button and plays through the
-        // player controller what else its UI would, the computer seats play theirs,
+        // StartLogic; the human seat rolls the dice and ends his turns with the HUD's turn button and plays by taps and buttons
+        // what else its UI would, the options' turn timer (on at its shortest) what is left, the computer seats play theirs,
         // and the game reaches its winner and the result screen with no exception logged, and the result screen's button
         // the statistics state and screen with the statistics of the game, its players ranked in its rows; nothing logs an
         // exception up to the restart either.
@@ -50,7 +50,7 @@ namespace Program.Tests
         public void AGameAgainstTheComputerStartedFromTheMenuRunsToItsResult(ExpansionsEnum expansion, string mode)
         {
             GameRoot root = Menu.SignedIn(expansion);
-            var setup = Menu.StartSingleplayer(root, mode);
+            var setup = Menu.StartSingleplayer(root, mode, () => Menu.TurnTimer(0));
             var seat = new HumanSeat(UnityPlayerController.Instance, root);
             var server = CyrevioGameComponent.Instance.CyrevioServer;
             bool finished = StandIn.RunUntil(() => seat.ClickTurnButton() && server.gameLogic != null && server.gameLogic.GameFinished, 60000);
@@ -406,13 +406,12 @@ namespace Program.Tests
     /// trade board once a turn when he holds the ratio of a resource, a computer player's offer waiting on the board opened with the trade button and declined, a city improvement tapped in his build menu (the engine's ray) and
     /// confirmed on its overlay, the progress card type chosen on its screen, a player's button on the select-player screen, the
     /// Spy's card with its button on the choose-card panel. What
-    /// else the game asks of him is played as TurnTimer plays it when the time runs out (without offers of his own).
+    /// else the game asks of him is left to the options' turn timer, which plays it when the time runs out.
     /// </summary>
     class HumanSeat
     {
         readonly UnityPlayerController ui;
         readonly GameRoot root;
-        CyrevioAIPlayerController turnTimer;
         int playedInTurn = -1, improvedInTurn = -1;
         // a city improvement to tap in his build menu, the progress card choice the select-progress-card screen asks for
         CityImprovementType? improve;
@@ -642,6 +641,9 @@ namespace Program.Tests
         void OnActions(List<CommonGameActionState> actions, DelayedControllerEvent ev)
         {
             turnButton = false;
+            // his turn's time has run out (on a decision he leaves to the turn timer): the timer plays the rest of the turn
+            if (TurnTimer.Instance.CurrentTime >= TurnTimer.Instance.RoundTimer)
+                return;
             var mine = ev.CyrevioGameState.Player[ev.PlayerId].Inventory.Resources;
             board = ev.CyrevioGameState;
             me = ev.PlayerId;
@@ -763,7 +765,6 @@ namespace Program.Tests
                 turnButton = true;
                 return;
             }
-            SingleplayerGame.PlayAsTurnTimer(ref turnTimer, actions, ev, CyrevioGameActionId.Trade_Init, CyrevioGameActionId.Cak_Trade_Init);
         }
     }
 }
