@@ -33,6 +33,7 @@ namespace Rivals.GameLogic.Actions
             CommonGameState gameState,
             CommonGameActionState action)
         {
+            BaseSharedRules.MarkPlayActionCard(gameState.RivalsGameState, action.RivalsGameActionState, action.PlayerId.Value);
             BaseBuildHandCardRule.ApplyDiscardHandCardAtIndex(gameState.RivalsGameState, action.RivalsGameActionState, action.PlayerId.Value);
         }
 

@@ -223,6 +223,7 @@ namespace Rivals.GameLogic.Rules {
             
             commonGameState.RivalsGameState.IntermediateState.RivalsGudrunGoldAmount = action.EogGudrunGoldGainRegions.GainAmount;
 
+            BaseSharedRules.MarkPlayActionCard(commonGameState.RivalsGameState,action, playerID);
             BaseBuildHandCardRule.ApplyDiscardHandCardAtIndex(commonGameState.RivalsGameState,action, playerID);
         }
 

@@ -39,6 +39,7 @@ namespace Rivals.GameLogic.Rules {
 
             commonGameState.RivalsGameState.IntermediateState.BonusCelebrationResourcesByPlayer[playerID] += 1;
 
+            BaseSharedRules.MarkPlayActionCard(commonGameState.RivalsGameState, action, playerID);
             BaseBuildHandCardRule.ApplyDiscardHandCardAtIndex(commonGameState.RivalsGameState, action, playerID);
         }
 

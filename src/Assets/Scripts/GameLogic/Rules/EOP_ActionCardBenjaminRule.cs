@@ -45,6 +45,7 @@ namespace Rivals.GameLogic.Rules {
             commonGameState.RivalsGameState.IntermediateState.GoldToDistributeManuallyByPlayer = action.EopBenjaminRegions.GoldToDistributeLaterOnByPlayer;
 
             
+            BaseSharedRules.MarkPlayActionCard(commonGameState.RivalsGameState,action, playerID);
             BaseBuildHandCardRule.ApplyDiscardHandCardAtIndex(commonGameState.RivalsGameState,action, playerID);
         }
 

@@ -115,6 +115,7 @@ namespace Rivals.GameLogic.Rules {
                 action.EopDoctorBathHouseRegion.ChosenBathHouseNeighbors.Add(neighbor);
             }
 
+            BaseSharedRules.MarkPlayActionCard(commonGameState.RivalsGameState,action, playerID);
             BaseBuildHandCardRule.ApplyDiscardHandCardAtIndex(commonGameState.RivalsGameState,action, playerID);
         }
     }

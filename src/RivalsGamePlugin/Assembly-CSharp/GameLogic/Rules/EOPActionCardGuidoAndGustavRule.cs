@@ -139,8 +139,10 @@ namespace Rivals.GameLogic.Rules {
 			action.ThemeDrawCardsFromDiscardStack.SelectedCardIndices.Sort( delegate(int a, int b) {return -1 * a.CompareTo(b);} );
 
 			//move cards to target player hand
+			BaseSharedRules.MarkPlayActionCard(commonGameState.RivalsGameState, action, playerID);
 			foreach (int cardIndex in action.ThemeDrawCardsFromDiscardStack.SelectedCardIndices) {
 				RivalsGameCardState chosenCard = targetDiscardStack.Cards[cardIndex];
+				action.AiData.AffectedCardsForAI.Add(chosenCard.CardData);
 
 				//move card to player hand
 				commonGameState.RivalsGameState.PlayerState[playerID].HandCards.Add(chosenCard);

@@ -125,6 +125,7 @@ namespace Rivals.GameLogic.Rules {
 			}
 
 			//discard the used card as well
+			BaseSharedRules.MarkPlayActionCard(commonGameState.RivalsGameState, action, playerID);
 			BaseBuildHandCardRule.ApplyDiscardHandCardAtIndex(commonGameState.RivalsGameState, action, playerID);
 		}
 

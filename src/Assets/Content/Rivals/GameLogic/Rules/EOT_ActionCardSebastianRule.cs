@@ -106,6 +106,7 @@ namespace Rivals.GameLogic.Rules
             }
             
             commonGameState.RivalsGameState.IntermediateState.PlayerProtectedAgainstNextEventCard.Add(playerID);
+            BaseSharedRules.MarkPlayActionCard(commonGameState.RivalsGameState, action, playerID);
             BaseBuildHandCardRule.ApplyDiscardHandCardAtIndex(commonGameState.RivalsGameState, action, playerID);
         }
     }

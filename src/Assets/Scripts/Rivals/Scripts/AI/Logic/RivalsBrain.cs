@@ -99,6 +99,11 @@ namespace Rivals.AI
                 {
                     UpdateAfterDiscard(aiData.AffectedCardsForAI, RivalsAiUtils.IsAiAction(action), aiData.AffectedStackForAI);
                 }
+                else if (action.CommonActionId.RivalsActionId.Value == RivalsGameActionId.EOP_ActionCardGuido || action.CommonActionId.RivalsActionId.Value == RivalsGameActionId.EOP_ActionCardGustav)
+                {
+                    UpdateAfterTakeFromDiscardStack(aiData.AffectedCardsForAI, RivalsAiUtils.IsAiAction(action));
+                    UpdateAfterActionCard(aiData.PlayedActionCard.GetCardDefinition().Id, aiData.PlayedActionCard.ThemeCardDefinition.ThemeSet, RivalsAiUtils.IsAiAction(action));
+                }
                 else if (RivalsAiUtils.IsActionCardPlayed(aiData))
                 {
                     RivalsCardIds cardId = aiData.PlayedActionCard.GetCardDefinition().Id;
@@ -229,6 +234,18 @@ namespace Rivals.AI
             foreach (RivalsCardData card in affectedCards)
             {
                 RivalsAiUtils.SetLocationForCard(card.GetCardDefinition().Id, card.ThemeCardDefinition.ThemeSet, prevLocations, destinationLocation);
+            }
+        }
+
+        /// <summary>
+        /// Guido and Gustav: the cards taken from the discard stack go into the player's hand
+        /// </summary>
+        private void UpdateAfterTakeFromDiscardStack(List<RivalsCardData> affectedCards, bool isAiAction)
+        {
+            RivalsAICardLocation destinationLocation = (isAiAction) ? RivalsAICardLocation.HandcardsAI : RivalsAICardLocation.HandcardsOpponent;
+            foreach (RivalsCardData card in affectedCards)
+            {
+                RivalsAiUtils.SetLocationForCard(card.GetCardDefinition().Id, card.ThemeCardDefinition.ThemeSet, new RivalsAICardLocation[] { RivalsAICardLocation.DiscardStack }, destinationLocation);
             }
         }
 

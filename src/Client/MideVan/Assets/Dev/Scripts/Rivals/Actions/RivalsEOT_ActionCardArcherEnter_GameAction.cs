@@ -38,6 +38,7 @@ namespace Rivals.GameLogic.Actions
 
         public static void Apply(CommonGameState gameState, CommonGameActionState action)
         {
+            BaseSharedRules.MarkPlayActionCard(gameState.RivalsGameState, action.RivalsGameActionState, action.PlayerId.Value);
             BaseBuildHandCardRule.ApplyDiscardHandCardAtIndex(gameState.RivalsGameState, action.RivalsGameActionState, action.PlayerId.Value);
         }
 

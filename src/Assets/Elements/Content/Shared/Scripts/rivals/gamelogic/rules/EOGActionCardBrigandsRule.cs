@@ -214,6 +214,7 @@ namespace Rivals.GameLogic.Rules
 			gameStateOfChosenCard.IncreaseRotation(target, principality);
 			commonGameState.RivalsGameState.IntermediateState.BrigandsSelectedRegion = action.ThemeBrigandsGainRegions.ChosenRegion;
 			commonGameState.RivalsGameState.IntermediateState.RivalsBrigandsAmountToGain = target;
+			BaseSharedRules.MarkPlayActionCard(commonGameState.RivalsGameState, action, playerID);
 			BaseBuildHandCardRule.ApplyDiscardHandCardAtIndex(commonGameState.RivalsGameState, action, playerID);
 		}
 
