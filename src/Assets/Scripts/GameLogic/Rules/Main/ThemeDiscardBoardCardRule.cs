@@ -73,6 +73,8 @@ namespace Rivals.GameLogic.Rules
         public static void ApplyDiscardBoardCard(CommonGameState gameState, RivalsGameActionState action, int playerID)
         {
             RivalsCardData cardData = action.ChosenBoardCard.CardData;
+            action.AiData = AIData.CreateEmpty();
+            action.AiData.AffectedCardsForAI.Add(cardData);
             BaseSharedCardRule.DiscardCardToDiscardStack(gameState, action, playerID, cardData, false);
         }
 

@@ -46,6 +46,8 @@ namespace Rivals.GameLogic.Rules {
 
         public static void Apply(CommonGameState gameState, RivalsGameActionState action, int playerID) {
             var target = action.ThemePirateShipDestroyShip.SelectedShip;
+            action.AiData = AIData.CreateEmpty();
+            action.AiData.AffectedCardsForAI.Add(target);
 
             BaseSharedCardRule.DiscardCardToDiscardStack(gameState, action, playerID, target, false);
         }

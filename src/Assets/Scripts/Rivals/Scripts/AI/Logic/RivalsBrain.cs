@@ -116,6 +116,10 @@ namespace Rivals.AI
                     RivalsThemeSetTypes themeSet = aiData.AffectedCardsForAI[0].ThemeCardDefinition.ThemeSet;
                     UpdateAfterRemoveFromPrincipality(cardId, themeSet, RivalsAiUtils.IsAiAction(action));
                 }
+                else if (action.CommonActionId.RivalsActionId.Value == RivalsGameActionId.Theme_OnBuild_DestroyShip)
+                {
+                    UpdateAfterRemoveFromPrincipality(aiData.AffectedCardsForAI[0].GetCardDefinition().Id, aiData.AffectedCardsForAI[0].ThemeCardDefinition.ThemeSet, RivalsAiUtils.IsAiAction(action));
+                }
                 else if (RivalsAiUtils.IsCardToStackFromPrincipality(action.CommonActionId.RivalsActionId.Value))
                 {
                     RivalsCardIds cardId = aiData.AffectedCardsForAI[0].GetCardDefinition().Id;
