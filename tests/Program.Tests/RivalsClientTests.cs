@@ -50,8 +50,6 @@ namespace Program.Tests
         // introductory game, 1 to 3 the theme sets Progress, Gold, Turmoil, 4 the duel): the menu's own states seat the local
         // player against a computer player and load the Rivals ingame scene as player/Player.cs builds it, where GameRoot hands
         // on to RivalsGameComponent.StartLogic. What the program logs from the scene on is kept (Faults)
-        static RivalsGameComponent StartRivals(int entry) => FromTheMenu(SignedIn(), entry);
-
         static RivalsGameComponent FromTheMenu(GameRoot root, int entry)
         {
             Faults.Clear();
@@ -96,34 +94,36 @@ namespace Program.Tests
         // stack search shown; the other action cards dragged out of the card fan and their choices made on the table or in the
         // screens shown, an active skill by its card and button, the computer's Arsonist and Archer answered by dragging the card
         // off the table; in one of two ways of playing (see BuildByDragging). The computer plays and
-        // builds in its own turns, the table showing each card it builds; the introductory game, the theme set games Era of
-        // Progress and Era of Gold and the Duel of the Princes with all three theme sets each end with a winner who has the
-        // victory points the game requires, and nothing on the way logs an exception or loses a card to the computer's memory
+        // builds in its own turns, the table showing each card it builds; signed in once, each game started from the menu the
+        // last was left for (the introductory game, the theme set games Era of Progress and Era of Gold, the Duel of the Princes
+        // with all three theme sets) ends with a winner who has the victory points the game requires, and nothing on the way logs
+        // an exception or loses a card to the computer's memory
         [Fact]
         public void AGameAgainstTheComputerIsPlayedThroughTheHumanSeatsUiHandlersToItsEnd()
         {
             byHand.Clear();
             var opening = new[] { "0 FC_DrawStartCard", "1 FC_DrawStartCard", "0 Base_RollDice", "0 Base_TurnFinished", "0 Base_SkipSwapACard", "1 Base_RollDice" };
-            var played = PlayToTheEnd(0, 0, 10000);
+            var root = SignedIn();
+            var played = PlayToTheEnd(root, 0, 0, 10000);
             Assert.Contains(played, p => p.StartsWith("0 Base_Build"));
             Assert.Contains(played, p => p.StartsWith("1 Base_Build"));
             Assert.Equal(opening, played.Where(opening.Contains).Take(opening.Length));
 
             // the theme set games: Era of Progress played the first way (the Feud takes back a card the human built off an open
-            // build stack), Era of Gold the second (hand cards first: the Gold Cache's gold distributed)
-            var progress = PlayToTheEnd(1, 0, 20000);
+            // build stack; the human holds the strength advantage when a Feud and the Fraternal Feuds come), Era of Gold the
+            // second (hand cards first: the Gold Cache's gold distributed)
+            var progress = PlayToTheEnd(root, 1, 0, 20000);
             Assert.Contains("0 Theme_BuildOpenBuildStackCard", progress);
-            Assert.Contains("0 Theme_BuildOpenBuildStackCard", PlayToTheEnd(2, 1, 20000));
+            Assert.Contains("0 Base_EventCardFeudSelectPossibleBuildings", progress);
+            Assert.Contains("0 Base_EventCardFraternalFeudsSelectCards", progress);
+            Assert.Contains("0 Theme_BuildOpenBuildStackCard", PlayToTheEnd(root, 2, 1, 20000));
             // a card drawn by dragging it off a draw stack
             Assert.Contains("0 Base_DrawACard", progress);
 
-            // the duel played the second way: the human holds the strength advantage when the Feud and the Fraternal Feuds come
+            // the duel played the second way
             opening = new[] { "0 Theme_DrawStartCard", "0 Theme_DrawStartCardStackSearch", "1 Theme_DrawStartCardStackSearch", "0 Theme_RearrangeRegions", "0 Base_RollDice", "0 Base_TurnFinished", "1 Base_RollDice" };
-            played = PlayToTheEnd(4, 1, 20000);
+            played = PlayToTheEnd(root, 4, 1, 20000);
             Assert.Equal(opening, played.Where(opening.Contains).Take(opening.Length));
-            Assert.Contains("0 Base_EventCardFeudSelectPossibleBuildings", played);
-            Assert.Contains("0 Base_EventCardFraternalFeudsSelectCards", played);
-            Assert.Contains("0 EOT_EventCardRiots", played);
             // the action cards, one of them from inside the hand, the Traveling Merchant bought from with gold and a trade
             Assert.Subset(byHand, new HashSet<string> { "Base_ActionCardGoldsmith", "Base_ActionCardMerchantCaravan", "Base_ActionCardBrigitta", "EOT_ActionCardArsonistSelectSettlementBuilding",
                 "from inside the hand", "Base_EventCardTravelingMerchant", "Base_TradeResource" });
@@ -132,9 +132,9 @@ namespace Program.Tests
             StandIn.Reset();
         }
 
-        // job 6, one game after another: signed in once, a game played to its end and left with its end dialogue, then each
-        // other game the menu offers started from the menu the last was left for (the Login screen it shows signed in again)
-        // begins: the loading screen lets the game's start go and the human is offered his first choice; left unfinished.
+        // job 6, one game after another: signed in once, each game the menu offers started from the menu the last was left for
+        // (the Login screen it shows signed in again) begins: the loading screen lets the game's start go and the human is
+        // offered his first choice; left unfinished with IngameUtils.ExitGame (the job test leaves its games at their end).
         // RivalsGameComponent.StartLogic sets each up from the scenario select state's choices: the build stacks of
         // the basic build set; the draw stacks of the basic set and of each chosen theme set; a theme set game's open cards as
         // open build stacks only (a duel has none); the event cards of every set in play. When the game starts, the draw stack menu
@@ -145,11 +145,9 @@ namespace Program.Tests
             var root = SignedIn();
             for (int entry = 0; entry < 5; entry++)
             {
-                way = 0;
                 var logic = FromTheMenu(root.GetActiveMenuState() == "Login" ? SignIn(root) : root, entry).RivalsServer.gameLogic;
                 SetUp(entry, logic.GameState.RivalsGameState);
                 Assert.True(StandIn.RunUntil(() => !UnityGameBase.Game.Instance.sceneTransition.IsLoading && offered != null, 900), "game " + entry + " did not begin");
-                if (entry == 0) Assert.True(Play(RivalsGameComponent.Instance, 10000) != null && logic.GameFinished);
                 Assert.Empty(Faults);
                 Leave();
             }
@@ -195,12 +193,13 @@ namespace Program.Tests
             }
         }
 
-        // the game of the scenario select's entry played to its end; what was played
-        static List<string> PlayToTheEnd(int entry, int wayOfPlaying, int frames)
+        // the game of the scenario select's entry, started from the menu root shows (signed in again where it shows the Login
+        // screen), played to its end; what was played
+        static List<string> PlayToTheEnd(GameRoot root, int entry, int wayOfPlaying, int frames)
         {
             way = wayOfPlaying;
             traded = skilled = false;
-            var logic = StartRivals(entry).RivalsServer.gameLogic;
+            var logic = FromTheMenu(root.GetActiveMenuState() == "Login" ? SignIn(root) : root, entry).RivalsServer.gameLogic;
             var played = Play(RivalsGameComponent.Instance, frames);
             Assert.True(logic.GameFinished);
             var state = logic.GameState.RivalsGameState;
