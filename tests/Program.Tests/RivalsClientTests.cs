@@ -132,6 +132,20 @@ namespace Program.Tests
             StandIn.Reset();
         }
 
+        // job 6, the Riots (an event card of Era of Turmoil): in a Duel played the second way the human meets them and answers
+        // on the table (the gold it asks for tapped, or a unit dragged off the table onto its stack; see RiotsOnTheTable), with
+        // nothing logged as an exception or error; left once answered
+        [Fact]
+        public void TheRiotsAreAnsweredOnTheTable()
+        {
+            way = 1;
+            traded = skilled = false;
+            Assert.Contains("0 EOT_EventCardRiots", Play(FromTheMenu(SignedIn(), 4), 20000, "0 EOT_EventCardRiots"));
+            Assert.Empty(Faults);
+            Leave();
+            StandIn.Reset();
+        }
+
         // job 6, one game after another: signed in once, each game the menu offers started from the menu the last was left for
         // (the Login screen it shows signed in again) begins: the loading screen lets the game's start go and the human is
         // offered his first choice; left unfinished with IngameUtils.ExitGame (the job test leaves its games at their end).
@@ -242,11 +256,12 @@ namespace Program.Tests
             UnityPlayerController.Instance.WhenAnyActionPlayed(test, (action, ev) => played.Add(action.PlayerId + " " + action.CommonActionId.RivalsActionId));
         }
 
-        // runs the frames, with the human's seat played as the UI lets it, until the game ends; what was played
-        static List<string> Play(RivalsGameComponent rivals, int frames)
+        // runs the frames, with the human's seat played as the UI lets it, until the game ends (or until what is played holds
+        // what is looked for); what was played
+        static List<string> Play(RivalsGameComponent rivals, int frames, string until = null)
         {
             var logic = rivals.RivalsServer.gameLogic;
-            for (int frame = 0; frame < frames && !logic.GameFinished; frame++)
+            for (int frame = 0; frame < frames && !logic.GameFinished && !played.Contains(until); frame++)
             {
                 StandIn.Frame();
                 // the card drawn is dropped into the hand once the table has taken the draw in
