@@ -107,6 +107,8 @@ namespace Program.Tests
             var played = PlayToTheEnd(root, 0, 0, 10000);
             Assert.Contains(played, p => p.StartsWith("0 Base_Build"));
             Assert.Contains(played, p => p.StartsWith("1 Base_Build"));
+            // the computer plays action cards of its own (the basic set's, as its brain chooses them)
+            Assert.Contains(played, p => p.StartsWith("1 Base_ActionCard") && !p.EndsWith("Skip"));
             Assert.Equal(opening, played.Where(opening.Contains).Take(opening.Length));
 
             // the theme set games: Era of Progress played the first way (the Feud takes back a card the human built off an open
