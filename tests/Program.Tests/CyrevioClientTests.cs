@@ -336,37 +336,17 @@ namespace Program.Tests
             var board = game.Controller;
             Assert.True(StandIn.RunUntil(() =>
             {
-                if (turnButton && PlayerTurnButton.Instance.IsButtonEnabled)
-                {
-                    turnButton = false;
-                    Menu.Click(PlayerTurnButton.Instance.GetComponentInChildren<Button>());
-                }
-                if (buy && CyrevioBuyCardButton.Instance.IsButtonEnabled)
-                {
-                    buy = false;
-                    Menu.Click(CyrevioBuyCardButton.Instance.GetComponentInChildren<Button>());
-                }
-                var overlay = ScreenManager.Instance.GetScreen<BlockingVerticalOverlayScreen>("BlockingVerticalOverlayScreen");
-                if (overlay != null && overlay.IsVisible)
-                    Menu.Click(overlay.screenInstance.GetComponentInChildren<BaseOverlayReferences>(true).confirmButton);
+                HumanSeat.ClickHud(ref turnButton, ref buy);
                 // a computer player's offer declined on the board; the bank trade: the trade button, the bank toggle, his card, the bank's, OK
-                if (answerOffer && board.CurrentState == TradeboardStateEnum.Offer)
+                if (!HumanSeat.DeclineOrOpenBankTrade(board, ref answerOffer, trade != null) && trade != null && board.CurrentState == TradeboardStateEnum.BankTrade)
                 {
-                    answerOffer = false;
-                    Menu.Click(game.Ui.CancelButton);
-                }
-                else if (answerOffer && board.PendingTradeState == TradeboardStateEnum.Offer && CyrevioTradeButton.Instance.IsButtonEnabled)
-                    Menu.Click(CyrevioTradeButton.Instance.GetComponentInChildren<Button>());
-                else if (trade != null && (board.CurrentState == TradeboardStateEnum.Closed || board.CurrentState == TradeboardStateEnum.Undefined) && CyrevioTradeButton.Instance.IsButtonEnabled)
-                    Menu.Click(CyrevioTradeButton.Instance.GetComponentInChildren<Button>());
-                else if (trade != null && board.CurrentState == TradeboardStateEnum.Initial)
-                    game.Ui.BankToggle.OnPointerClick(TradeBoardGame.Tap);
-                else if (trade != null && board.CurrentState == TradeboardStateEnum.BankTrade && tradeStep < 2)
-                    game.Click(tradeStep == 0 ? "handcardSlots" : "opponentSlots", (ResourceIndex)(int)trade[tradeStep++]);
-                else if (trade != null && board.CurrentState == TradeboardStateEnum.BankTrade && game.Ui.OkButton.interactable)
-                {
-                    trade = null;
-                    Menu.Click(game.Ui.OkButton);
+                    if (tradeStep < 2)
+                        game.Click(tradeStep == 0 ? "handcardSlots" : "opponentSlots", (ResourceIndex)(int)trade[tradeStep++]);
+                    else if (game.Ui.OkButton.interactable)
+                    {
+                        trade = null;
+                        Menu.Click(game.Ui.OkButton);
+                    }
                 }
                 // the Monopoly tapped twice in the card panel, its resource on the board, OK
                 var slot = monopoly == null ? null : Cyrevio.Unity.UI.Cards.CardPanelController.Instance.GetComponentsInChildren<Cyrevio.Unity.UI.Cards.CardSlot>().FirstOrDefault(c => monopoly.Equals(c.Card.GameCard));
@@ -573,6 +553,43 @@ namespace Program.Tests
     /// </summary>
     class HumanSeat
     {
+        // an offer that waits on the board declined (the trade button opens it, its cancel button); for a bank trade the board
+        // opened with the trade button and its bank toggle; false where none of these is due
+        public static bool DeclineOrOpenBankTrade(TradeBoardController board, ref bool answerOffer, bool trading)
+        {
+            if (answerOffer && board.CurrentState == TradeboardStateEnum.Offer)
+            {
+                answerOffer = false;
+                Menu.Click(board.UiReferences.CancelButton);
+            }
+            else if ((answerOffer && board.PendingTradeState == TradeboardStateEnum.Offer || trading && (board.CurrentState == TradeboardStateEnum.Closed || board.CurrentState == TradeboardStateEnum.Undefined))
+                && CyrevioTradeButton.Instance.IsButtonEnabled)
+                Menu.Click(CyrevioTradeButton.Instance.GetComponentInChildren<Button>());
+            else if (trading && board.CurrentState == TradeboardStateEnum.Initial)
+                board.UiReferences.BankToggle.OnPointerClick(TradeBoardGame.Tap);
+            else
+                return false;
+            return true;
+        }
+
+        // the HUD's turn and buy-card buttons where wanted and enabled, the buy-card overlay confirmed
+        public static void ClickHud(ref bool turnButton, ref bool buyCard)
+        {
+            if (turnButton && PlayerTurnButton.Instance.IsButtonEnabled)
+            {
+                turnButton = false;
+                Menu.Click(PlayerTurnButton.Instance.GetComponentInChildren<Button>());
+            }
+            if (buyCard && CyrevioBuyCardButton.Instance.IsButtonEnabled)
+            {
+                buyCard = false;
+                Menu.Click(CyrevioBuyCardButton.Instance.GetComponentInChildren<Button>());
+            }
+            var overlay = ScreenManager.Instance.GetScreen<BlockingVerticalOverlayScreen>("BlockingVerticalOverlayScreen");
+            if (overlay != null && overlay.IsVisible)
+                Menu.Click(overlay.screenInstance.GetComponentInChildren<BaseOverlayReferences>(true).confirmButton);
+        }
+
         readonly UnityPlayerController ui;
         readonly GameRoot root;
         int playedInTurn = -1, improvedInTurn = -1;
@@ -745,21 +762,7 @@ namespace Program.Tests
                     turnButton = true;
                 }
             }
-            if (turnButton && PlayerTurnButton.Instance.IsButtonEnabled)
-            {
-                turnButton = false;
-                Menu.Click(PlayerTurnButton.Instance.GetComponentInChildren<Button>());
-            }
-            if (buyCard && CyrevioBuyCardButton.Instance.IsButtonEnabled)
-            {
-                buyCard = false;
-                Menu.Click(CyrevioBuyCardButton.Instance.GetComponentInChildren<Button>());
-            }
-            var overlay = ScreenManager.Instance.GetScreen<BlockingVerticalOverlayScreen>("BlockingVerticalOverlayScreen");
-            if (overlay != null && overlay.IsVisible)
-            {
-                Menu.Click(overlay.screenInstance.GetComponentInChildren<BaseOverlayReferences>(true).confirmButton);
-            }
+            ClickHud(ref turnButton, ref buyCard);
             var card = playCard == null ? null : Cyrevio.Unity.UI.Cards.CardPanelController.Instance.GetComponentsInChildren<Cyrevio.Unity.UI.Cards.CardSlot>()
                 .FirstOrDefault(c => c.Card.GameCard != null && c.Card.GameCard.Equals(playCard));
             if (card != null)
@@ -774,18 +777,9 @@ namespace Program.Tests
             var board = TradeBoardController.Instance;
             var click = new UnityEngine.EventSystems.PointerEventData(null) { clickCount = 1 };
             // an offer that waits on the board: the trade button opens it, its cancel button declines it
-            if (answerOffer && board.CurrentState == TradeboardStateEnum.Offer)
-            {
-                answerOffer = false;
-                Menu.Click(board.UiReferences.CancelButton);
-            }
-            else if (answerOffer && board.PendingTradeState == TradeboardStateEnum.Offer && CyrevioTradeButton.Instance.IsButtonEnabled)
-                Menu.Click(CyrevioTradeButton.Instance.GetComponentInChildren<Button>());
-            else if (trade != null && (board.CurrentState == TradeboardStateEnum.Closed || board.CurrentState == TradeboardStateEnum.Undefined) && CyrevioTradeButton.Instance.IsButtonEnabled)
-                Menu.Click(CyrevioTradeButton.Instance.GetComponentInChildren<Button>());
-            else if (trade != null && board.CurrentState == TradeboardStateEnum.Initial)
-                board.UiReferences.BankToggle.OnPointerClick(click);
-            else if (trade != null && board.CurrentState == TradeboardStateEnum.BankTrade && tradeStep < 2)
+            if (DeclineOrOpenBankTrade(board, ref answerOffer, trade != null))
+                return true;
+            if (trade != null && board.CurrentState == TradeboardStateEnum.BankTrade && tradeStep < 2)
                 board.transform.Find((tradeStep == 0 ? "handcardSlots" : "opponentSlots") + (int)trade[tradeStep++]).GetComponent<CardTouchHandler>().OnPointerClick(click);
             // a monopoly's resource type (and the resources a science bonus gives, a Master Merchant's of the player's he holds): the first card of the board's upper line it offers, then OK
             else if ((board.CurrentState == TradeboardStateEnum.SelectResourceType || board.CurrentState == TradeboardStateEnum.ChooseResource || board.CurrentState == TradeboardStateEnum.MasterMerchant) && !board.UiReferences.OkButton.interactable)
