@@ -132,6 +132,23 @@ namespace Player
             ("CommonSingleplayerOptions", typeof(GameHub.Screens.CommonSingleplayerOptionsScreen), typeof(GameHub.Screens.MatchSelectPlayerSlot)),
             ("ShopScreen", typeof(Common.Shop.ShopScreen), typeof(Common.Shop.ShopProductsPanelMobile)),
             ("ShopScreen", typeof(Common.Shop.ShopScreen), typeof(Common.Shop.ShopInfoBoxController)),
+            // the back button of each menu screen a user opens from another (its references part)
+            ("ShopScreen", typeof(Common.Shop.ShopScreen), typeof(Common.Shop.ShopReferences)),
+            ("PlayerMainScreen", typeof(GameHub.PlayerMainScreen), typeof(GameHub.PlayerMainReferences)),
+            ("ShowLeaderboards", typeof(GameHub.Screens.ShowLeaderboardsScreen), typeof(GameHub.Screens.ShowLeaderboardsReferences)),
+            ("TournamentsScreen", typeof(GameHub.Screens.TournamentsScreen), typeof(GameHub.Screens.TournamentsReferences)),
+            ("Friends", typeof(GameHub.Screens.FriendsScreen), typeof(GameHub.Screens.FriendsReferences)),
+            ("GuildScreen", typeof(GameHub.Screens.GuildScreen), typeof(GameHub.Screens.GuildReferences)),
+            ("Mail", typeof(GameHub.Screens.MailScreen), typeof(GameHub.Screens.MailReferences)),
+            ("AlmanacScreen", typeof(GameHub.Screens.AlmanacScreen), typeof(GameHub.Screens.AlmanacReferences)),
+            ("CommonModeSelect", typeof(GameHub.Screens.CommonModeSelectScreen), typeof(GameHub.Screens.CommonModeSelectReferences)),
+            ("CommonScenarioSelect", typeof(GameHub.Screens.CommonScenarioSelectScreen), typeof(GameHub.Screens.CommonScenarioSelectReferences)),
+            ("CommonTutorialSelect", typeof(GameHub.Screens.CommonTutorialSelectScreen), typeof(GameHub.Screens.CommonTutorialSelectReferences)),
+            ("CommonCustomMatch", typeof(GameHub.Screens.CommonCustomMatchScreen), typeof(GameHub.Screens.CommonCustomMatchReferences)),
+            ("Register", typeof(GameHub.Screens.RegisterScreen), typeof(GameHub.Screens.RegisterReferences)),
+            ("RegisterStep2", typeof(GameHub.Screens.RegisterStep2Screen), typeof(GameHub.Screens.RegisterStep2References)),
+            ("LostPassword", typeof(GameHub.Screens.LostPasswordScreen), typeof(GameHub.Screens.LostPasswordReferences)),
+            ("CreateNewPassword", typeof(GameHub.Screens.CreateNewPasswordScreen), typeof(GameHub.Screens.CreateNewPasswordReferences)),
             // the Cyrevio ingame screens: the select-player buttons; the in-game options (its parts first, then the scoreboard's
             // entry prefab and the almanac text panel's values); the result screens' karma stars; the scoreboard entry; the
             // statistics screen's rows of the players and dice

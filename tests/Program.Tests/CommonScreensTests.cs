@@ -35,7 +35,8 @@ namespace Program.Tests
         // Job 7: the menu's triggered tutorials (the start's, scenes/GameRoot/TriggeredTutorials.json) on the tutorial
         // screen: the mode select, opened with the main menu's base game button, shows its tutorial, its pages with next
         // and previous, and OK on the last page hides the screen, keeping "never show again"; the scenario select, opened
-        // with single player, shows its own. After a restart the mode select shows none and the scenario select its own again.
+        // with single player, shows its own; their back buttons return to the mode select, then the main menu. After a
+        // restart the mode select shows none and the scenario select its own again.
         [Fact]
         public void TheMenusTriggeredTutorialsShowOnTheTutorialScreenUntilNeverShownAgain()
         {
@@ -77,6 +78,9 @@ namespace Program.Tests
             Menu.Click(refs.okButton);
             Assert.True(StandIn.RunUntil(() => !screen.IsVisible, 60));
             scenarioSelect(modes);
+            // the scenario select's back button: the mode select, whose back button: the main menu
+            GameHubTests.Back<CommonScenarioSelectScreen>(root, "CommonScenarioSelect", "CyrevioModeSelect");
+            GameHubTests.Back<CommonModeSelectScreen>(root, "CommonModeSelect", "Main");
 
             StandIn.Reset();
             root = FirstScene.Build();
@@ -93,7 +97,7 @@ namespace Program.Tests
         }
 
         // Job 12: a new user signed in with the device opens the shop with the main menu's shop button: its categories
-        // and the coins come from the service (a product's tooltip, see below); a product chosen shows its info, and buying it asks him to log in
+        // and the coins come from the service (a product's tooltip, see below; its back button closes it over the main menu); a product chosen shows its info, and buying it asks him to log in
         // (WannaLogin). Signed in with his account, coins bought come back unpaid from the billing stand-in, and a
         // booster bought with coins is refused by the service (he has none): nothing is bought, no exception logged.
         [Fact]
@@ -135,7 +139,11 @@ namespace Program.Tests
             Assert.Equal("500 coins to spend in the shop.", tooltip.gameObject.GetComponentInChildren<ToolTipReferences>(true).text.text);
             hover.OnPointerExit(pointer);
             Assert.False(tooltip.IsVisible);
-            // (switched off with the options' tooltip toggle: the player menu's options button, the options' close button)
+            // (switched off with the options' tooltip toggle: the shop left with its back button, the player menu's options
+            // button, the options' close button)
+            refs.backButtons.Single().onClick.Invoke();
+            Assert.True(StandIn.RunUntil(() => !shop.IsVisible, 60));
+            Assert.Equal("Main", root.GetActiveMenuState());
             GameHubTests.PlayerMenu(root);
             ScreenManager.Instance.GetScreen<PlayerMainScreen>("PlayerMainScreen").screenInstance.GetComponentInChildren<PlayerMainReferences>().optionsButton.onClick.Invoke();
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Option", 60));

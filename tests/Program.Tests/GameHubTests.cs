@@ -56,14 +56,17 @@ namespace Program.Tests
             StandIn.Reset();
         }
 
-        // Job 10, a new account: registered from the Login screen (Register, then the code on RegisterStep2), the menu's
+        // Job 10, a new account: registered from the Login screen (Register, whose back button shows the Login again, then the code on RegisterStep2), the menu's
         // chat sends a whisper's request for the player named; the player menu's Friends opens the friends, whose add-friend search asks the online layer for the name typed, and its
         // Guilds opens the guilds, which ask for the guild list; the service stand-in holds no such script, so each
-        // answer is the code's own error.
+        // answer is the code's own error. Each screen's back button returns to the player menu.
         [Fact]
         public void FriendsAndGuildsOfANewAccountAskTheOnlineLayer()
         {
             GameRoot root = Started();
+            Click(Refs<LoginScreen, LoginReferences>("Login").registerButton);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Register", 60));
+            Back<RegisterScreen>(root, "Register", "Login");
             Click(Refs<LoginScreen, LoginReferences>("Login").registerButton);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Register", 60));
             var register = Refs<RegisterScreen, RegisterReferences>("Register");
@@ -102,10 +105,12 @@ namespace Program.Tests
             Assert.True(StandIn.RunUntil(() => answered == before + 1, 60));
             Assert.Empty(exceptions);
 
-            PlayerMenu(root);
+            Back<FriendsScreen>(root, "Friends", "PlayerMain");
             before = answered;
             Click(Refs<GameHub.PlayerMainScreen, GameHub.PlayerMainReferences>("PlayerMainScreen").guildButton);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Guilds" && answered > before, 60));
+            Back<GuildScreen>(root, "GuildScreen", "PlayerMain");
+            Assert.Empty(exceptions);
             StandIn.Reset();
         }
 
@@ -156,7 +161,8 @@ namespace Program.Tests
         }
 
         // Job 2, lost password: the Login screen's lost-password button opens it; an empty e-mail gets the code's own hint
-        // and the state stays; a valid one sends the reset code through the online layer and goes on to CreateNewPassword.
+        // and the state stays; a valid one sends the reset code through the online layer and goes on to CreateNewPassword,
+        // whose back button returns to the lost password, and its back button to the Login.
         [Fact]
         public void LostPasswordChecksTheEmailThenSendsTheResetCode()
         {
@@ -176,6 +182,8 @@ namespace Program.Tests
             refs.sendButton.onClick.Invoke();
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CreateNewPassword", 300));
             Assert.Equal("ann@example.org", GameHub.States.CreateNewPasswordState.Email);
+            Back<CreateNewPasswordScreen>(root, "CreateNewPassword", "LostPassword");
+            Back<LostPasswordScreen>(root, "LostPassword", "Login");
             Assert.Empty(exceptions);
             StandIn.Reset();
         }
@@ -207,6 +215,15 @@ namespace Program.Tests
         static R Refs<S, R>(string screen) where S : BaseScreen where R : Component
         {
             return ScreenManager.Instance.GetScreen<S>(screen).screenInstance.GetComponentInChildren<R>();
+        }
+
+        // the screen's back button pressed once it shows: the state it was opened from is active again
+        internal static void Back<S>(GameRoot root, string screen, string state) where S : BaseMainMenuScreen
+        {
+            S back = ScreenManager.Instance.GetScreen<S>(screen);
+            Assert.True(StandIn.RunUntil(() => back.IsVisible, 60));
+            Click(back.screenInstance.GetComponentInChildren<BaseMainMenuReferences>().backButtons.Single());
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == state, 60));
         }
 
         // the buttons of the menu's overlay on show
@@ -339,7 +356,7 @@ namespace Program.Tests
         }
 
         // Job 7: each tutorial (free: no purchase check) chosen with its game's button of the main menu, in the mode
-        // select and in the tutorial select loads its game from scenarios/tutorials into the ingame scene, the local
+        // select and in the tutorial select (its back button: the mode select again) loads its game from scenarios/tutorials into the ingame scene, the local
         // player in the tutorial's seat 0, and plays the chapter that the scene's IngameTutorialController holds for it:
         // its first page with its hint, its next page, and the game going on as the pages ask (the player's first
         // settlement and road) to the quest that ends the chapter: the dice, which are the tutorial's, rolled with the
@@ -355,8 +372,16 @@ namespace Program.Tests
 
             GameButton(gameButton);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState().EndsWith("ModeSelect"), 300));
-            Click(ScreenManager.Instance.GetScreen<CommonModeSelectScreen>("CommonModeSelect").screenInstance.GetComponentInChildren<CommonModeSelectReferences>().tutorialButton.button);
-            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState().EndsWith("TutorialSelect"), 300));
+            string modeSelect = root.GetActiveMenuState();
+            System.Action tutorials = () =>
+            {
+                Click(Refs<CommonModeSelectScreen, CommonModeSelectReferences>("CommonModeSelect").tutorialButton.button);
+                Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState().EndsWith("TutorialSelect"), 300));
+            };
+            // (the tutorial select's back button: the mode select again)
+            tutorials();
+            Back<CommonTutorialSelectScreen>(root, "CommonTutorialSelect", modeSelect);
+            tutorials();
             var entry = ScreenManager.Instance.GetScreen<CommonTutorialSelectScreen>("CommonTutorialSelect").screenInstance.GetComponentInChildren<CommonTutorialSelectReferences>().tutorialPanel.GetComponentInChildren<TutorialEntry>();
             Ui(() => Get<Toggle>(entry, "toggle").isOn = true);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioIngame", 600));
@@ -431,7 +456,7 @@ namespace Program.Tests
         // custom match, which asks the online layer for a lobby of its game, a custom match of the base game on its
         // scenario hosted by the local player; the service stand-in holds no lobby code, so the answer is the code's own
         // error, and the state leaves the lobby it never entered for the mode select. There the auto match button opens
-        // the auto match, whose start, with four players chosen, sends the matchmaking request for that game. The Rivals
+        // the auto match (its back button: the mode select again), whose start, with four players chosen, sends the matchmaking request for that game. The Rivals
         // mode select's quick match button then sends the quick match's request for its game.
         [Fact]
         public void ACustomMatchAndAnAutoMatchAskTheOnlineLayerForTheirGame()
@@ -456,6 +481,9 @@ namespace Program.Tests
             Assert.Equal(new[] { ErrorCode.Unknown }, errors);
             Assert.False(CommonNetworking.Instance.Lobby.IsInLobby);
 
+            Click(mode.automatchButton.button);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioAutoMatch", 300));
+            Back<CommonAutoMatchScreen>(root, "CommonAutoMatch", "CyrevioModeSelect");
             Click(mode.automatchButton.button);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioAutoMatch", 300));
             var auto = Refs<CommonAutoMatchScreen, CommonAutoMatchReferences>("CommonAutoMatch");

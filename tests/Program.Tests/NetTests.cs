@@ -65,7 +65,8 @@ namespace Program.Tests
         // the male toggle (the account's avatar is a woman) equips the first cloth and hair for men of the item catalogue
         // the service sends, and sends the sex and each item; the hair tab lists the hair for men with their icons (their bundles downloaded), and another hair tapped is chosen. The player
         // menu's rankings and tournaments buttons open their states, which ask the service for them; the profile's achievements
-        // tab shows each achievement with his progress. After a restart on the same install he is
+        // tab shows each achievement with his progress. Each screen's back button returns to the player menu, its own to
+        // the main menu. After a restart on the same install he is
         // signed in again without a tap (the catalogue is kept on this machine), and the almanac and the computer players,
         // as the server sent them, come from this machine, not asked for again: an almanac entry for each scenario of the catalog.
         [Fact]
@@ -118,6 +119,7 @@ namespace Program.Tests
             StandIn.RunUntil(() => false, 5);
             Assert.Equal(new[] { longHair }, hair().Where(e => e.IsToggled));
             Assert.Equal(longHair.Item, CommonNetworking.Instance.LocalPlayer.Details.AvatarData.EquippedItems.Single(i => i.Category == Categories.Hair));
+            GameHubTests.Back<GameHub.Screens.PlayerStatisticsScreen>(root, "PlayerStatisticsScreen", "PlayerMain");
 
             // the player menu's rankings button: the leaderboard state asks for the base game's ranking, its screen showing the base
             // game's filter; its tournaments button: the tournament state asks for theirs
@@ -136,8 +138,16 @@ namespace Program.Tests
             var filter = leaderboard.screenInstance.GetComponentInChildren<GameHub.Screens.ShowLeaderboardsReferences>();
             Assert.True(filter.GetToggleForExpansion(ExpansionsEnum.CyrevioBaseGame).isOn);
             Assert.Equal(Expansions.GetLocaForExpansionsEnum(ExpansionsEnum.CyrevioBaseGame), filter.filterHeader.text);
+            GameHubTests.Back<GameHub.Screens.ShowLeaderboardsScreen>(root, "ShowLeaderboards", "PlayerMain");
             playerMenu(menu => menu.tournamentButton, "Tournaments");
             Assert.True(StandIn.RunUntil(() => sent.Any(r => r.Contains("TOURNAMENT_GET_LIST")), 60));
+            GameHubTests.Back<GameHub.Screens.TournamentsScreen>(root, "TournamentsScreen", "PlayerMain");
+            // its mail and almanac buttons, each screen left with its back button; the player menu's own back button: the main menu
+            playerMenu(menu => menu.mailButton, "Mail");
+            GameHubTests.Back<GameHub.Screens.MailScreen>(root, "Mail", "PlayerMain");
+            playerMenu(menu => menu.almanacButton, "Almanac");
+            GameHubTests.Back<GameHub.Screens.AlmanacScreen>(root, "AlmanacScreen", "PlayerMain");
+            GameHubTests.Back<GameHub.PlayerMainScreen>(root, "PlayerMainScreen", "Main");
             Assert.True(StandIn.RunUntil(() => MonoBehaviourSingleton<AlmanacController>.Instance.Almanac != null && PlayerCollection.Instance.AIplayerTemplates.Count > 0, 60));
 
             Assert.All(sent, r => Assert.StartsWith("GS: SEND", r));
