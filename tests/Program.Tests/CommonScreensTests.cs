@@ -195,7 +195,8 @@ namespace Program.Tests
         // Job 7: naming the player through the meta tutorial: a new user signed in with the Login screen's device button
         // reaches the meta tutorial's name screen with the main menu's name button (a device player has no name); it takes the name
         // he types (a name too short gives no OK but the code's error), sends it to the online service, it comes back
-        // with the account, and the main menu shows; logged out and signed in with the device again, he keeps it.
+        // with the account, and the main menu shows; logged out and signed in with the device again, another account
+        // signed in in between, he keeps it.
         [Fact]
         public void TheMetaTutorialNamesThePlayerThroughTheOnlineService()
         {
@@ -219,6 +220,9 @@ namespace Program.Tests
             GameHubTests.PlayerMenu(root);
             Menu.Click(ScreenManager.Instance.GetScreen<PlayerMainScreen>("PlayerMainScreen").screenInstance.GetComponentInChildren<PlayerMainReferences>().loginButton);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
+            // (another account, never registered here, signed in with its e-mail in between: its name the e-mail)
+            Assert.Equal("bob@example.org", GameHubTests.EmailSignIn(root, "bob@example.org"));
+            GameHubTests.LogOut(root);
             Menu.Click(ScreenManager.Instance.GetScreen<LoginScreen>("Login").screenInstance.GetComponentInChildren<LoginReferences>().deviceLoginButton);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main" && CommonNetworking.Instance.Authentication.IsOnline, 600));
             Assert.Equal("Hildegard", CommonNetworking.Instance.LocalPlayer.Details.Name);

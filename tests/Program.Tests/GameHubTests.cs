@@ -77,6 +77,9 @@ namespace Program.Tests
             Click(activate.activateButton);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main", 60));
             Assert.Equal(AuthenticationType.Credentials, CommonNetworking.Instance.Authentication.AuthType);
+            // logged out and signed in with his e-mail, the menu shows the name he registered with
+            LogOut(root);
+            Assert.Equal("Ann", EmailSignIn(root, "ann@example.org"));
             int answered = 0;
             CommonNetworking.Instance.GameSparksSender.ErrorEvent += e => answered++;
 
@@ -228,6 +231,32 @@ namespace Program.Tests
             Assert.True(avatar.gameObject.activeInHierarchy);
             Click(avatar);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "PlayerMain", 60));
+        }
+
+        // logged out with the player menu's log-in/out button (an e-mail player confirms it), in the Login state
+        internal static void LogOut(GameRoot root)
+        {
+            PlayerMenu(root);
+            bool confirm = CommonNetworking.Instance.Authentication.AuthType == AuthenticationType.Credentials;
+            Click(Refs<GameHub.PlayerMainScreen, GameHub.PlayerMainReferences>("PlayerMainScreen").loginButton);
+            if (confirm)
+            {
+                Assert.True(StandIn.RunUntil(() => Overlay() != null, 60));
+                Click(Overlay().confirmButton);
+            }
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
+        }
+
+        // signed in with the e-mail and password typed on the Login screen, in the main menu, which shows his name
+        internal static string EmailSignIn(GameRoot root, string email)
+        {
+            var login = Refs<LoginScreen, LoginReferences>("Login");
+            login.emailInput.text = email;
+            login.passwordInput.text = "secret12";
+            Click(login.loginButton);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main" && CommonNetworking.Instance.Authentication.AuthType == AuthenticationType.Credentials, 600));
+            StandIn.Frame();
+            return Refs<GameHub.MainMenuScreen, GameHub.MainMenuReferences>("MainMenu").playerNameText.text;
         }
 
         // the program started on a fresh install, in the Login state

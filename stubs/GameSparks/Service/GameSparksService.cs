@@ -1,7 +1,8 @@
 // Plain in-process stand-in of the GameSparks service (stubs/GameSparks): the SDK's GSInstance hands it each request
 // and passes its answer back. Authentication without a user name or password is refused (DETAILS UNRECOGNISED); authentication, device authentication and registration answer with a signed-in player
-// whose id and display name are made from the request (the user name, or the device id and the name kept for that id
-// unless the request gives one); account details answer with that
+// whose id is made from the request (the user name, or the device id) and whose display name is the one the request
+// gives (registration), else the one the service keeps for that id, else none (a device's) or the e-mail's user name; it
+// keeps each player's display name under his id (registration, sign-in, ChangeUserDetails); account details answer with that
 // player (no currency, empty script data), or say that nobody is signed in; the sign-in service's own events
 // (terms of service, password and e-mail checks) have nothing to object and answer with no errors and no
 // scriptData; the server's data events answer with the server's data as their scriptData, read from the data files
@@ -12,7 +13,7 @@
 // bought with coins, is refused as one the player cannot pay (he has none); the game's other events (LogEvent,
 // LogChallengeEvent) find no cloud code here and answer with an error on their eventKey; every other request gets an
 // answer with no errors and no scriptData. It sends no messages of its own, finds no matches, and keeps nothing but the
-// signed-in player.
+// players' names and the last player signed in.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -49,7 +50,7 @@ namespace GameSparks.Core
                         response.BaseData["error"] = new Dictionary<string, object> { { "DETAILS", "UNRECOGNISED" } };
                         break;
                     }
-                    SignIn(request.GetString("userName"), request.GetString("userName"), response);
+                    SignIn(request.GetString("userName"), null, response, request.GetString("userName"));
                     break;
                 case ".RegistrationRequest":
                     SignIn(request.GetString("userName"), request.GetString("displayName"), response);
@@ -156,13 +157,13 @@ namespace GameSparks.Core
             }
         }
 
-        // the session of the auth token the player signed in with last on this install (the service keeps him, his id and
-        // display name, in PlayerPrefs), or null
+        // the session of the auth token the player signed in with last on this install (the service keeps his id, and each
+        // player's display name under his id, in PlayerPrefs), or null
         internal string Resume(string authToken)
         {
             string kept = PlayerPrefs.GetString(KeptPlayer + "userId");
             if (kept.Length == 0 || authToken != "token-" + kept) return null;
-            displayName = PlayerPrefs.GetString(KeptPlayer + "displayName");
+            displayName = PlayerPrefs.GetString(KeptPlayer + "displayName." + kept);
             return userId = kept;
         }
 
@@ -171,15 +172,15 @@ namespace GameSparks.Core
         void Keep()
         {
             PlayerPrefs.SetString(KeptPlayer + "userId", userId);
-            PlayerPrefs.SetString(KeptPlayer + "displayName", displayName ?? string.Empty);
+            PlayerPrefs.SetString(KeptPlayer + "displayName." + userId, displayName ?? string.Empty);
         }
 
-        void SignIn(string name, string newDisplayName, GSObject response)
+        void SignIn(string name, string newDisplayName, GSObject response, string unnamed = "")
         {
             userId = name;
-            // a request that names nobody (a device's) keeps the name the service holds for that id
-            bool kept = string.IsNullOrEmpty(newDisplayName) && PlayerPrefs.GetString(KeptPlayer + "userId") == name;
-            displayName = kept ? PlayerPrefs.GetString(KeptPlayer + "displayName") : newDisplayName;
+            // a request that names nobody (a device's, an e-mail sign-in's) keeps the name the service holds for that id,
+            // else the player has none (a device's) or the e-mail's user name
+            displayName = string.IsNullOrEmpty(newDisplayName) ? PlayerPrefs.GetString(KeptPlayer + "displayName." + name, unnamed) : newDisplayName;
             Keep();
             response.BaseData["userId"] = userId;
             response.BaseData["displayName"] = displayName;
