@@ -95,7 +95,8 @@ namespace Program.Tests
         // Job 12: a new user signed in with the device opens the shop with the main menu's shop button: its categories
         // and the coins come from the service (a product's tooltip, see below); a product chosen shows its info, and buying it asks him to log in
         // (WannaLogin). Signed in with his account, coins bought come back unpaid from the billing stand-in, and a
-        // booster bought with coins is refused by the service (he has none): nothing is bought, no exception logged.
+        // booster bought with coins is refused by the service (he has none): nothing is bought; the mode select's buy-expansion
+        // overlay opens the shop on the base game's product. No exception logged.
         [Fact]
         public void TheShopOfTheMainMenuShowsItsProductsAndSellsNothingUnpaid()
         {
@@ -187,6 +188,17 @@ namespace Program.Tests
             Assert.False(MonoBehaviourSingleton<TickerOverlayGenerator>.Instance.IsShowingTicker);
             Assert.Equal(0, CommonNetworking.Instance.LocalPlayer.Details.GoldAmount);
             Assert.All(products(), e => Assert.False(e.Product.AlreadyBought));
+
+            // the base game for a player without it: single player tapped in the mode select (the avatar button leaves the
+            // shop, the main menu's base game button), the buy-expansion overlay's confirm opens the shop on its product
+            GameHubTests.PlayerMenu(root);
+            Menu.Click(ScreenManager.Instance.GetScreen<GameStartPanel>("GameStartPanel").screenInstance.GetComponentInChildren<GameStartReferences>().gameButtons[0].GetComponent<Button>());
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioModeSelect", 300));
+            Menu.Click(ScreenManager.Instance.GetScreen<CommonModeSelectScreen>("CommonModeSelect").screenInstance.GetComponentInChildren<CommonModeSelectReferences>().singleplayerButton.button);
+            Assert.True(StandIn.RunUntil(() => overlay() != null, 60));
+            overlay().confirmButton.onClick.Invoke();
+            Assert.True(StandIn.RunUntil(() => shop.IsVisible && refs.shopInfobox.headlineText.text == "Cyrevio", 120));
+            Assert.Equal(ProductCategoryEnum.Expansion, products()[0].Product.Category);
             Application.logMessageReceived -= log;
             Assert.Empty(exceptions);
             StandIn.Reset();
