@@ -99,7 +99,8 @@ namespace Program.Tests
         // Job 12: a new user signed in with the device opens the shop with the main menu's shop button: its categories
         // and the coins come from the service (a product's tooltip, see below; its back button closes it over the main menu); a product chosen shows its info, and buying it asks him to log in
         // (WannaLogin). Signed in with his account, coins bought come back unpaid from the billing stand-in, and a
-        // booster bought with coins is refused by the service (he has none): nothing is bought, no exception logged.
+        // booster bought with coins is refused by the service (he has none): nothing is bought; the mode select's buy-expansion
+        // overlay opens the shop on the base game's product. No exception logged.
         [Fact]
         public void TheShopOfTheMainMenuShowsItsProductsAndSellsNothingUnpaid()
         {
@@ -195,6 +196,18 @@ namespace Program.Tests
             Assert.False(MonoBehaviourSingleton<TickerOverlayGenerator>.Instance.IsShowingTicker);
             Assert.Equal(0, CommonNetworking.Instance.LocalPlayer.Details.GoldAmount);
             Assert.All(products(), e => Assert.False(e.Product.AlreadyBought));
+
+            // the base game for a player without it: single player tapped in the mode select (the avatar button leaves the
+            // shop, the main menu's base game button), the buy-expansion overlay's confirm opens the shop on its product
+            GameHubTests.PlayerMenu(root);
+            Menu.Click(ScreenManager.Instance.GetScreen<GameStartPanel>("GameStartPanel").screenInstance.GetComponentInChildren<GameStartReferences>().gameButtons[0].GetComponent<Button>());
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "CyrevioModeSelect", 300));
+            Menu.Click(ScreenManager.Instance.GetScreen<CommonModeSelectScreen>("CommonModeSelect").screenInstance.GetComponentInChildren<CommonModeSelectReferences>().singleplayerButton.button);
+            Assert.True(StandIn.RunUntil(() => overlay() != null, 60));
+            overlay().confirmButton.onClick.Invoke();
+            Assert.True(StandIn.RunUntil(() => shop.IsVisible && refs.shopInfobox.headlineText.text == "Cyrevio", 120));
+            Assert.Equal(ProductCategoryEnum.Expansion, products()[0].Product.Category);
+            Assert.Equal(4, products().Length); // (the mobile panel has no pages: it shows each of the category's products)
             Application.logMessageReceived -= log;
             Assert.Empty(exceptions);
             StandIn.Reset();
@@ -203,7 +216,8 @@ namespace Program.Tests
         // Job 7: naming the player through the meta tutorial: a new user signed in with the Login screen's device button
         // reaches the meta tutorial's name screen with the main menu's name button (a device player has no name); it takes the name
         // he types (a name too short gives no OK but the code's error), sends it to the online service, it comes back
-        // with the account, and the main menu shows; logged out and signed in with the device again, he keeps it.
+        // with the account, and the main menu shows; logged out and signed in with the device again, another account
+        // signed in in between, he keeps it.
         [Fact]
         public void TheMetaTutorialNamesThePlayerThroughTheOnlineService()
         {
@@ -227,6 +241,9 @@ namespace Program.Tests
             GameHubTests.PlayerMenu(root);
             Menu.Click(ScreenManager.Instance.GetScreen<PlayerMainScreen>("PlayerMainScreen").screenInstance.GetComponentInChildren<PlayerMainReferences>().loginButton);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 600));
+            // (another account, never registered here, signed in with its e-mail in between: its name the e-mail)
+            Assert.Equal("bob@example.org", GameHubTests.EmailSignIn(root, "bob@example.org"));
+            GameHubTests.LogOut(root);
             Menu.Click(ScreenManager.Instance.GetScreen<LoginScreen>("Login").screenInstance.GetComponentInChildren<LoginReferences>().deviceLoginButton);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Main" && CommonNetworking.Instance.Authentication.IsOnline, 600));
             Assert.Equal("Hildegard", CommonNetworking.Instance.LocalPlayer.Details.Name);
