@@ -33,6 +33,11 @@ namespace GameHub.Handlers
             OnPromotionsLoaded();
         }
 
+        private void OnDestroy()
+        {
+            Destroy();
+        }
+
         private void Destroy()
         {
             PromotionManager.Instance.ClientFullyAuthenticated -= OnClientFullyAuthenticated;
