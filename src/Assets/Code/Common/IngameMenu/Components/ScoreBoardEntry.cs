@@ -38,6 +38,11 @@ namespace Common.IngameMenu.Screens
             DisablePreferences(refs.resourceWantValue, refs.resourceWantIcon, refs.resourceWantArrow);
         }
 
+        private void OnDestroy()
+        {
+            TradePreferencesController.Instance.PreferencesUpdated -= OnTradePreferencesUpdated;
+        }
+
         public void Setup(CommonGameState gameState, CommonPlayerState playerState)
         {
             this.slotIdx = playerState.SlotIdx;
