@@ -33,7 +33,7 @@ namespace Common.GameLogic {
 
       DiceMode = info.DiceMode;
       FriendlyRobber = info.FriendlyRobber;
-      SortedPlayerIds = info.SortedPlayerIds;
+      SortedPlayerIds = info.SortedPlayerIds != null ? new List<string>(info.SortedPlayerIds) : null;
       UseShuffleMap = info.UseShuffleMap;
 
       UseTurnTimer = info.UseTurnTimer;
@@ -42,6 +42,11 @@ namespace Common.GameLogic {
       StartPlayer = info.StartPlayer;
 
       SaveGameToLoad = info.SaveGameToLoad;
+
+      SelectedGameMode = info.SelectedGameMode;
+      SelectedThemeSet1 = info.SelectedThemeSet1;
+      SelectedThemeSet2 = info.SelectedThemeSet2;
+      SelectedThemeSet3 = info.SelectedThemeSet3;
     }
 
     public MatchType Match { get; set; }
