@@ -13,7 +13,7 @@ namespace GameHub.States {
 
 		protected override void OpenScreen(System.Action onDone = null) {
 			screenSkipped = false;
-			if (serverNews != null && serverNews.SeenByPlayer) {
+			if (serverNews == null || serverNews.SeenByPlayer) {
 				onDone();
 				HandleSkipScreen();
 			} else {
