@@ -35,7 +35,7 @@ namespace Common.Unity.PlayerPortrait {
 			RawImage img = GetComponent<RawImage>();
 			if (img == null) return;
 
-			if (gameObject == null || (IsAvatarVisible && img.texture != null && currentDetails != null && details.Id == currentDetails.Id)) return;
+			if (gameObject == null || (IsAvatarVisible && img.texture != null && currentDetails != null && details != null && details.Id == currentDetails.Id)) return;
 			currentDetails = details;
 			StopAllCoroutines();
 			if (portraitId != newId) {
