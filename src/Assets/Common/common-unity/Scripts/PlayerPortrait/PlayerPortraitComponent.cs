@@ -116,7 +116,14 @@ namespace Common.Unity.PlayerPortrait
         public void DeleteProfileMode(ProfileMode mode)
         {
             SetCameraActive(mode, false);
-            Destroy(portraitRenderTextures[mode]);
+            RenderTexture texture = portraitRenderTextures[mode];
+            foreach (Camera cam in new[] { actualVersusCam, actualPortraitCam, metaTutorialCam })
+            {
+                if (cam != null && cam.targetTexture == texture)
+                    cam.targetTexture = null;
+            }
+            portraitRenderTextures.Remove(mode);
+            Destroy(texture);
         }
 
         private void CreateView(Camera cam, int textureSizeX, int textureSizeY, ProfileMode mode)
