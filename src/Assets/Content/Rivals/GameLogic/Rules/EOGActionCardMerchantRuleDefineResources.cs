@@ -22,6 +22,7 @@ namespace Rivals.GameLogic.Rules
                 if (
                     System.Array.IndexOf(EOGActionCardMerchantRule.ListValidResources, region.GetResourceType()) >= 0
                     && IsResourceExchangeable(region, region.GetCardState(principality), opponentPrincipality)
+                    && RivalsPrincipalityManager.regions.GetAttributeAmount(opponentPrincipality, region.GetResourceType()) > action.EogMerchantGainRegions.PossibleRegions.Count(r => r.GetResourceType().Equals(region.GetResourceType()))
                 )
                 {
                     action.EogMerchantGainRegions.PossibleRegions.Add(region);
