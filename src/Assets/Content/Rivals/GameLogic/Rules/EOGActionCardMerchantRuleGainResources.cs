@@ -17,6 +17,7 @@ namespace Rivals.GameLogic.Rules
 
             List<RivalsCardData> regions = RivalsPrincipalityManager.regions.GetRegionCardsIncludingSpecial(principality);
             Dictionary<RivalsCardAttribute, int> listGainResources = rivalsGameState.IntermediateState.ActionCardMerchantState.ListGainResources;
+            Dictionary<RivalsCardAttribute, int> remainingGainResources = new Dictionary<RivalsCardAttribute, int>(listGainResources);
             RivalsCardAttribute[] arrayResources = new RivalsCardAttribute[listGainResources.Keys.Count];
             listGainResources.Keys.CopyTo(arrayResources, 0);
             foreach (RivalsCardData region in regions)
@@ -28,8 +29,9 @@ namespace Rivals.GameLogic.Rules
                     int amount = System.Math.Min
                                     (
                                         region.GetCardState(principality).GetTotalAttributeAmountFromRotation(),
-                                        listGainResources[resourceType]
+                                        remainingGainResources[resourceType]
                                     );
+                    remainingGainResources[resourceType] -= amount;
                     for(int i = 0; i < amount; ++i)
                     {
                         action.EogMerchantGainRegions.PossibleRegions.Add(region);
