@@ -39,6 +39,13 @@ namespace Rivals.GameLogic.Rules
                 {
                     return false;
                 }
+
+                RivalsCardData chosenRegion = action.RivalsGameActionState.EogMerchantPayRegions.ChosenRegions[0];
+                RivalsPrincipalityState principality = rivalsGameState.GetPrincipalityStateForPlayer(action.PlayerId.Value);
+                if (chosenRegion == null || !IsResourceExchangeable(chosenRegion, chosenRegion.GetCardState(principality)))
+                {
+                    return false;
+                }
             }
 
             return true;
