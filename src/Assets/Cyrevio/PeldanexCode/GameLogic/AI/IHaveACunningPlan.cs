@@ -256,7 +256,7 @@ namespace Cyrevio.GameLogic.Controllers.AI
 
                         if( possibleActionForRoadList.HasValue && 
                             aiData.TryGetAction( possibleActionForRoadList.Value, out action ) 
-                            && project.SetupAction( ref action ) )
+                            && buildingProject.SetupAction( ref action ) )
                             {
                                 return action;
                             }
