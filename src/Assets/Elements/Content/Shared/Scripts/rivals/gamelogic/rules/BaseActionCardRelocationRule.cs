@@ -207,6 +207,7 @@ namespace Rivals.GameLogic.Rules
 				{
 					return false;
 				}
+				return false;
 			}
 
 			if(action.CardExchange.SelectedFirst == null)
