@@ -297,7 +297,7 @@ namespace Cyrevio.GameLogic.Model.Advanced
             }
             if(cornerType == HexGridPositionType.Corner)
             {
-                return corner.Equals(position.AsCornerPos);
+                return corner.position.Equals(position.AsCornerPos);
             }
             if (cornerType == HexGridPositionType.Edge)
             {
