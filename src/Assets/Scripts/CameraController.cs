@@ -294,7 +294,7 @@ namespace Common.Unity
                     Vector2 travelDeltaTouch1 = doubleTouches[1].HasValue ? touchOnePosition - doubleTouches[1].Value : touchOneDelta;
 
                     //Wait for some movement before trying to check directions
-                    if (Mathf.Abs(travelDeltaTouch0.magnitude) < minimalDelta || Mathf.Abs(travelDeltaTouch0.magnitude) < minimalDelta)
+                    if (Mathf.Abs(travelDeltaTouch0.magnitude) < minimalDelta || Mathf.Abs(travelDeltaTouch1.magnitude) < minimalDelta)
                     {
                         if (!doubleTouches[0].HasValue)
                         {
