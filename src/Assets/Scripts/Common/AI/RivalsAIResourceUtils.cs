@@ -58,6 +58,10 @@ namespace Rivals.AI
                     {
                         continue;
                     }
+                    if (regionCardState.GetTotalAttributeAmountFromRotation() - (regionsToPay.ContainsKey(regionCard) ? regionsToPay[regionCard] : 0) <= 0)
+                    {
+                        continue;
+                    }
                     if (highestRegion == null)
                     {
                         highestRegion = regionCard;
@@ -76,6 +80,8 @@ namespace Rivals.AI
                     if (regionCardState.GetTotalAttributeAmountFromRotation() - usedAmount > highestRegion.GetCardState(pState).GetTotalAttributeAmountFromRotation() - gridUsedAmount)
                         highestRegion = regionCard;
                 }
+                if (highestRegion == null)
+                    break;
                 if (regionsToPay.ContainsKey(highestRegion))
                 {
                     regionsToPay[highestRegion]++;
@@ -161,6 +167,7 @@ namespace Rivals.AI
                 }
                 zooperHighest = GetRegionWithLowestResourceAmount(zooperHighest, card);
             }
+            if (zooperHighest == null) return null;
             return zooperHighest.CardData;
         }
 
@@ -357,6 +364,8 @@ namespace Rivals.AI
             while (gainAnyCounter < tradeRatio.GetGainAny())
             {
                 RivalsCardAttribute[] preferenceRes = RivalsAIResourceUtils.GetPreferredResourceType(gameState, preferenceResList.ToArray());
+                if (preferenceRes.Length == 0)
+                    return null;
                 if (RivalsAIResourceUtils.FindAndAddRegion(gameState, ref aiTradeData, preferenceRes[0]))
                 {
                     gainAnyCounter++;
