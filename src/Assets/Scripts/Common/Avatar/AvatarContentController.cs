@@ -171,6 +171,10 @@ namespace Common.AvatarSetup
 		{
 			ItemsSex searchSex = (sex == Sex.Female) ? ItemsSex.Female : ItemsSex.Male;
 
+			if (dictionary == null) {
+				return new List<Item> ();
+			}
+
 			if (cat == Categories.BoardTable) {
 				return GetItemsFromSerializer (cat, searchSex, dictionary.Tables);
 			} else if (cat == Categories.BoardPieces) {
