@@ -19,6 +19,8 @@ namespace Common.AvatarSetup
 
 		private static AvatarItemsDictSerializer internalInstance;
 
+		private static int pendingIOCount;
+
 		private void ScheduleIO(WrappedIO io, Action onDone)
 		{
 			if (!Application.isPlaying) {
@@ -26,6 +28,7 @@ namespace Common.AvatarSetup
 					onDone ();
 				}
 			} else {
+				pendingIOCount++;
 				StartCoroutine (WaitForIsDone (io, onDone));
 			}
 		}
@@ -36,6 +39,7 @@ namespace Common.AvatarSetup
 			{
 				yield return 0;
 			}
+			pendingIOCount--;
 			if (onDone != null) {
 				onDone ();
 			}
@@ -75,6 +79,9 @@ namespace Common.AvatarSetup
 
 		private static void DestroyInstance()
 		{
+			if (pendingIOCount > 0) {
+				return;
+			}
 			Destroy (internalInstance.gameObject);
 		}
 
