@@ -77,6 +77,7 @@ namespace Common.IngameMenu.ViewControllers
             }
             else
             {
+                TradeBoardController.Instance.Tradeboard.OnVisible -= OnTradeBoardVisible;
                 TradeBoardController.Instance.Tradeboard.OnVisible += OnTradeBoardVisible;
             }
         }
@@ -92,6 +93,7 @@ namespace Common.IngameMenu.ViewControllers
             touchHandler.BoardUpdated -= BoardUpdated;
             IngameTutorialController.Instance.OnQuestUpdated -= QuestUpdated;
             TradeBoardController.Instance.StateChange -= OnStateChange;
+            TradeBoardController.Instance.Tradeboard.OnVisible -= OnTradeBoardVisible;
             ingameRefs.panelToMove.gameObject.SetActive(true);
             TutorialArrow.Instance.Hide();           
         }
