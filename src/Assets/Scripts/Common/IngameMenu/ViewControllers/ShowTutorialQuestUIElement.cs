@@ -64,6 +64,7 @@ namespace Common.IngameMenu.ViewControllers
             if (TradeBoardController.Instance != null)
             {
                 TradeBoardController.Instance.StateChange -= OnStateChange;
+                TradeBoardController.Instance.Tradeboard.OnVisible -= OnTradeBoardVisible;
                 if (TradeBoardController.Instance.UiReferences.MobileExpandPanel != null)
                 {
                     TradeBoardController.Instance.UiReferences.MobileExpandPanel.PanelExpanded -= OnTradeboardClosedMobile;
@@ -130,6 +131,7 @@ namespace Common.IngameMenu.ViewControllers
             if (b != null)
             {
                 target = b.GetComponent<RectTransform>();
+                b.onClick.RemoveListener(ExecuteOnDone);
                 b.onClick.AddListener(ExecuteOnDone);
             }
             else
@@ -155,6 +157,7 @@ namespace Common.IngameMenu.ViewControllers
                 }
                 else
                 {
+                    TradeBoardController.Instance.Tradeboard.OnVisible -= OnTradeBoardVisible;
                     TradeBoardController.Instance.Tradeboard.OnVisible += OnTradeBoardVisible;
                 }
             }
