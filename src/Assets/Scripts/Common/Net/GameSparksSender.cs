@@ -1442,7 +1442,11 @@ namespace Common.Net
 			request.Set_CHALLENGE_ID(challengeId);
 			request.Send((response) =>
 			{
-				if(onDone != null)
+				if(response.HasErrors)
+				{
+					OnError(Error.Create(response));
+				}
+				else if(onDone != null)
 				{
 					string gameState = response.ScriptData.GetString("gameState");
 					List<PlayerDetails> playerList = PlayerDetails.CreateListOfPlayerDetailsFromScriptData(response.ScriptData, "playerDetails");
@@ -1473,13 +1477,16 @@ namespace Common.Net
 			request.SetDurable(true);
 			request.Send((response) =>
 			{
-				if(onError != null && response.HasErrors)
+				if(response.HasErrors)
 				{
 					Error error = Error.Create(response);
 					OnError(error);
-					onError(error.Code, null, null);
+					if(onError != null)
+					{
+						onError(error.Code, null, null);
+					}
 				}
-				if(onDone != null)
+				else if(onDone != null)
 				{
 					onDone();
 				}
@@ -1549,6 +1556,11 @@ namespace Common.Net
 			request.SetDurable(true);
 			request.Send((response) =>
 			{
+				if(response.HasErrors)
+				{
+					OnError(Error.Create(response));
+					return;
+				}
 				RTMatchData rtMatchData = new RTMatchData();
 				rtMatchData.host = response.Host;
 				rtMatchData.port = response.Port.Value;
@@ -1988,12 +2000,21 @@ namespace Common.Net
 						GSData responseData = response.ScriptData;
 						List<PlayerDetails> playerDetails = PlayerDetails.CreateListOfPlayerDetailsFromScriptData(responseData, "playerDetails");
 						PlayerDetails.SetAllAIPlayers(playerDetails);
+						int savedCount = 0;
 						foreach(PlayerDetails playerDetails1 in playerDetails)
 						{
 							CommonCyrevioSerializer.SaveAIPlayerDetails(playerDetails1, (bool playerDetails2) =>
 							{
-								onDone(playerDetails);
+								savedCount++;
+								if(savedCount == playerDetails.Count)
+								{
+									onDone(playerDetails);
+								}
 							});
+						}
+						if(playerDetails.Count == 0)
+						{
+							onDone(playerDetails);
 						}
 					}
 				});
