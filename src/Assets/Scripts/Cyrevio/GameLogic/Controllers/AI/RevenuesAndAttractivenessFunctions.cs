@@ -313,14 +313,10 @@ namespace Cyrevio.GameLogic.Controllers.AI
 			{
 				FastCorner corner = CyrevioBoardCache.GetAllFastCorners(aiData.GameState)[buildingEntry.Position.AsCornerPos];
 				FacePosition robberPos = CyrevioBoardBridge.GetRobberPosition(aiData.GameState);
-				if (robberPos.GetCorners().Contains(corner.position))
 				{
-					// No resource for this player because of the robber
-				}
-				else
-				{
+					// The robber tile yields no resource for this player, the other tiles of the corner still do
 					ResourceDistribution distr = null;
-					if (cornerResourceDistributions.TryGetValue(corner, out distr))
+					if (CornerDistributionWithoutRobber(aiData, corner, robberPos, cornerResourceDistributions, out distr))
 					{
 						distr.ForEachRow((ValueChipTypes numberChip, ResourceVector vector)
 							=>
@@ -332,7 +328,10 @@ namespace Cyrevio.GameLogic.Controllers.AI
 									ResourceVector cityBonusAdditions =
 										ResourceVector.Paper * vector[ResourceIndex.Lumber] +
 										ResourceVector.Cloth * vector[ResourceIndex.Wool] +
-										ResourceVector.Coin * vector[ResourceIndex.Ore];
+										ResourceVector.Coin * vector[ResourceIndex.Ore] +
+										new ResourceVector(ResourceIndex.Brick, 1) * vector[ResourceIndex.Brick] +
+										new ResourceVector(ResourceIndex.Grain, 1) * vector[ResourceIndex.Grain] +
+										new ResourceVector(ResourceIndex.Gold, 1) * vector[ResourceIndex.Gold];
 									resourceDistribution.AddVector(numberChip, vector + cityBonusAdditions);
 								}
 								else
@@ -349,6 +348,24 @@ namespace Cyrevio.GameLogic.Controllers.AI
 				}
 			}
 			return resourceDistribution; 
+		}
+		private static bool CornerDistributionWithoutRobber(CyrevioPlayerDataCache aiData, FastCorner corner, FacePosition robberPos, Dictionary<FastCorner, ResourceDistribution> cornerResourceDistributions, out ResourceDistribution distr)
+		{
+			if (!robberPos.GetCorners().Contains(corner.position))
+			{
+				return cornerResourceDistributions.TryGetValue(corner, out distr);
+			}
+			Dictionary<FacePosition, ResourceDistribution> tiles = TileResourceDistributions(aiData.GameState, aiData.Board);
+			distr = new ResourceDistribution();
+			ResourceDistribution faceDistr = null;
+			foreach (var face in new[] { corner.GetFaceA(), corner.GetFaceB(), corner.GetFaceC() })
+			{
+				if (face != null && !face.position.Equals(robberPos) && tiles.TryGetValue(face.position, out faceDistr))
+				{
+					distr.Combine(faceDistr);
+				}
+			}
+			return true;
 		}
 
 		public static AttractiveList<CornerPathNode> AttractivePointOfSettlementList(CyrevioPlayerDataCache aiData, int playerId)
