@@ -17,7 +17,7 @@ namespace Cyrevio.Unity.UI.Particles
 
         protected int GetAmount(int amount)
         {
-            return onlyOneParticlePerItem ? 1 : amount;
+            return onlyOneParticlePerItem ? Mathf.Min(1, amount) : amount;
         }
 
         protected abstract class AnimationTaskBase
