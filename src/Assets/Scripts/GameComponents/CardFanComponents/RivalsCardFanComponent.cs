@@ -406,14 +406,30 @@ namespace Rivals.Unity
 
             delayedEvent.Wait(this);
             
+            int pendingAnimations = action.RivalsGameActionState.AsFraternalFeuds.SelectedHandCardToStackDict.Count;
+            List<int> selectedHandIndices = new List<int>();
+            foreach (var pair in action.RivalsGameActionState.AsFraternalFeuds.SelectedHandCardToStackDict)
+            {
+                selectedHandIndices.Add(pair.Key);
+            }
+            selectedHandIndices.Sort();
+            
             foreach (var pair in action.RivalsGameActionState.AsFraternalFeuds.SelectedHandCardToStackDict)
             {
                 RivalsGameStackComponent stackCompo = RivalsDrawStackMenuComponent.Instance.GetDrawStackByIndex(pair.Value);
                 
                 stackInteraction.AnimateDropCardToStack(pair.Key, stackCompo.transform, (tween) =>
                 {
+                    pendingAnimations--;
+                    if (pendingAnimations > 0)
+                    {
+                        return;
+                    }
                     delayedEvent.Release(this);
-                    displayAndZoom.RemoveCardAtIndex(pair.Key);
+                    for (int i = selectedHandIndices.Count - 1; i >= 0; i--)
+                    {
+                        displayAndZoom.RemoveCardAtIndex(selectedHandIndices[i]);
+                    }
                     UpdateFanDisplayForListOfCards(delayedEvent.RivalsPlayerState.HandCards, delayedEvent);
                 });
             }
