@@ -22,7 +22,7 @@ namespace GameHub.States
 		private bool isAiSelectionActive;
 		private bool isSelectingPlayer;
 		private string playerSearch;
-		private List<PlayerDetails> playersList;
+		private List<PlayerDetails> playersList = new List<PlayerDetails>();
 		private bool createdLobby;
 
 		protected BaseCustomMatchState(string name)
@@ -568,6 +568,8 @@ namespace GameHub.States
 				if (!success)
 				{
 					CommonNetworking.Instance.MatchConnecting.GameSetupFinishedEvent -= this.OnSetupFinished;
+					this.screen.SetMainPanelInteractable(true);
+					BackButtonHandler.IsBackButtonEnabled = true;
 					this.SetStartButtonInteractable();
 				}
 			});
