@@ -24,13 +24,13 @@ namespace GameHub.States
 			NextScene nextScene = new NextScene(this.GetIngameSceneName());
 			Game.Instance.sceneTransition.LoadScene(nextScene, true);
 
-			onDone();
+			if (onDone != null) onDone();
 			ScreenSettingsCollection.ApplyEmptySettings();
 		}
 
 		public override void End(Action onDone = null)
 		{
-			onDone();
+			if (onDone != null) onDone();
 		}
 
 		public override void Update()
