@@ -34,13 +34,20 @@ namespace Cyrevio.GameLogic.Controllers.AI
 			if( aiData.Difficulty == AIDifficulty.Easy ){
 				ShouldPlay = ResourceEngine.FindBaseResourcesToDemand( aiData, 3, out resourceIndexToChoose );
 			} else {
-				bool retVariable = ResourceEngine.FindBaseResourcesToDemand( aiData, 4, out resourceIndexToChoose );
+				ResourceIndex baseDemandIndex;
+				bool retVariable = ResourceEngine.FindBaseResourcesToDemand( aiData, 4, out baseDemandIndex );
 				ShouldPlay =  ResourceEngine.FindResourcesToSolveProject(aiData, 1, true  , out resourceIndexToChoose )	//fullfil emergency project
 							||ResourceEngine.FindResourcesToSolveProject(aiData, 3, false , out resourceIndexToChoose )	//get 3 commodities to get advances point
-							||(retVariable && TradingTable.HasSpecialRatioForResources(aiData , new ResourceVector(resourceIndexToChoose, 1), 2))	//get specical ration for trading
+							||(retVariable && TradingTable.HasSpecialRatioForResources(aiData , new ResourceVector(baseDemandIndex, 1), 2) && ChooseResource(baseDemandIndex))	//get specical ration for trading
 							||ResourceEngine.FindBaseResourcesToDemand( aiData, 6, out resourceIndexToChoose );	//even without extreme income
 			}
 
+		}
+
+		private bool ChooseResource( ResourceIndex index )
+		{
+			resourceIndexToChoose = index;
+			return true;
 		}
 
 		public override void SetupAction( ref CommonGameActionState action )
