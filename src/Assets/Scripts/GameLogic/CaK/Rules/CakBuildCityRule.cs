@@ -19,7 +19,8 @@ namespace Cyrevio.GameLogic.Rules
 			if (!InventoryOperations.HasBuildResources(CyrevioBuildCostType.Base_City, playerId, gameState))
 				return false;
 
-			if (!BoardQuery.HasPlayerBuildingOfType(gameState, GamePieceType.Settlement, playerId))
+			if (!BoardQuery.HasPlayerBuildingOfType(gameState, GamePieceType.Settlement, playerId)
+				&& !BoardQuery.HasPlayerBuildingOfType(gameState, GamePieceType.DestroyedCity, playerId))
 				return false;
 
 			return true;
