@@ -100,7 +100,8 @@ namespace Cyrevio.GameLogic.Controllers.AI
                 {
                     bool active = knight.Piece.IsActive == true;
                     int strength = KnightStrength(knight.Piece.Type);
-                    findBest.Add(knight.Position, strength, active ? 1 : 0, cornerAttrs[CyrevioBoardCache.GetAllFastCorners(aiData.GameState)[knight.Position.AsCornerPos]]);
+                    FastCorner knightCorner = CyrevioBoardCache.GetAllFastCorners(aiData.GameState)[knight.Position.AsCornerPos];
+                    findBest.Add(knight.Position, strength, active ? 1 : 0, cornerAttrs.ContainsKey(knightCorner) ? cornerAttrs[knightCorner] : 0);
                 }
                 return findBest.Lowest;
             }
@@ -249,7 +250,7 @@ namespace Cyrevio.GameLogic.Controllers.AI
             bool canInducePlayer = activatedPlayerKnights.Count >= 2;
             bool hasKnightFor1stAction = knightFor1stAction != null || isBishop;
             
-            List<PositionedGamePiece> allOpponetBuildings = BoardQuery.GetAllBuildingsByPlayer(aiData.GameState, aiData.PlayerId);
+            List<PositionedGamePiece> allOpponetBuildings = aiData.OpponentIds.SelectMany(id => BoardQuery.GetAllBuildingsByPlayer(aiData.GameState, id)).ToList();
 
 
             ChooseLowest<CornerPosition> findBestKnight = new ChooseLowest<CornerPosition>();
@@ -284,7 +285,7 @@ namespace Cyrevio.GameLogic.Controllers.AI
                         }
                         foreach (var corner in face.GetCorners())
                         {
-                            PositionedGamePiece opponetUnit = allOpponetBuildings.Find((p) => p.Position.Equals(corner));
+                            PositionedGamePiece opponetUnit = allOpponetBuildings.Find((p) => p.Position.AsCornerPos.Equals(corner));
 
                             if (opponetUnit == null)
                             {
