@@ -802,6 +802,7 @@ namespace Cyrevio.GameLogic.Controllers.AI
                 for ( int i = 0; i < longestsPerCluster.Count; i++ )
                 {
                     CornerPathNode path = longestsPerCluster[i];
+                    if ( path == null ) continue;
 
                     this.tag( "div", "panel-heading", "Longest Road for Cluster " + ( i + 1 ) );
                     this.tag( "div", "panel-body", () =>

@@ -195,7 +195,9 @@ namespace Cyrevio.GameLogic.Model.Advanced
                                                             List<CornerPathNode> longestPathsPerCluster)
         {
             CornerPathNode result = null;
-            if (longestPathsPerCluster.Count > 1)
+            if (longestPathsPerCluster.Count > 1
+                && longestPathsPerCluster[0] != null
+                && longestPathsPerCluster[1] != null)
             {
                 AttractiveList<CornerPathNode> ActiveEndsTargets0 = ActiveEndsTargets(aiData, playerId, longestPathsPerCluster[0]);
                 AttractiveList<CornerPathNode> ActiveEndsTargets1 = ActiveEndsTargets(aiData, playerId, longestPathsPerCluster[1]);
@@ -219,6 +221,8 @@ namespace Cyrevio.GameLogic.Model.Advanced
         {
             CornerPathNode result = null;
             if (longestPathsPerCluster.Count == 2
+                && longestPathsPerCluster[0] != null
+                && longestPathsPerCluster[1] != null
                 && longestPathsPerCluster[0].distance >= 3
                 && longestPathsPerCluster[1].distance >= 3)
             {
@@ -380,7 +384,7 @@ namespace Cyrevio.GameLogic.Model.Advanced
 
             foreach (CornerPathNode path in longestPathPerCluster)
             {
-                if (result == null || path.distance > result.distance)
+                if (path != null && (result == null || path.distance > result.distance))
                 {
                     result = path;
                 }
