@@ -50,6 +50,7 @@ namespace Cyrevio.GameLogic.Model.Advanced
 
             harbor = CyrevioBoardBridge.GetHarborAtPosition(gameState, hexGridPosition.AsCornerPos);
 
+            piece = null;
             isBuilding = false;
             isUnit = false;
             isTreasure = false;
