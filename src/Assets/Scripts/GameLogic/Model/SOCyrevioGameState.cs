@@ -7,7 +7,7 @@ namespace Cyrevio.GameLogic.Model
 {
     public class SOCyrevioGameState : ScriptableObject, ISerializationCallbackReceiver
     {
-        public static string ResourceLocation = "cyrevio/CyrevioGameRules";
+        public static string ResourceLocation = "cyrevio/CyrevioGameState";
         public static string AssetLocation = "Assets/Resources/" + ResourceLocation + ".asset";
 
         [NonSerialized]
