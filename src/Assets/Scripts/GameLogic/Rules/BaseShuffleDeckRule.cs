@@ -62,10 +62,12 @@ namespace Rivals.GameLogic.Rules
 			}
 
 			int cardCountPerStack = cardStack.Cards.Count / stackCount;
+			int remainingCardCount = cardStack.Cards.Count % stackCount;
 			for (int i = 0; i < stackCount; i++)
 			{
-				List<RivalsGameCardState> tempCardStack = cardStack.Cards.GetRange(0, cardCountPerStack);
-				cardStack.Cards.RemoveRange(0, cardCountPerStack);
+				int takeCount = cardCountPerStack + (i < remainingCardCount ? 1 : 0);
+				List<RivalsGameCardState> tempCardStack = cardStack.Cards.GetRange(0, takeCount);
+				cardStack.Cards.RemoveRange(0, takeCount);
 
 				RivalsCardStack tempDrawStack = new RivalsCardStack(){
 					StackType = StackType.DrawStack,
