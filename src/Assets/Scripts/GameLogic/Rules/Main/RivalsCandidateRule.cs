@@ -226,7 +226,8 @@ namespace Rivals.GameLogic.Rules {
                 List<CardGridPosition> candidateNeighbors = QuadGridUtil.GetGridNeighborsInColumn(regionCard.GridPosition, 1);
                 foreach (CardGridPosition candidateNeighbor in candidateNeighbors)
                 {
-                    if (candidateNeighbor.PositionY == 2 || candidateNeighbor.PositionY == -2)
+                    if ((candidateNeighbor.PositionY == 2 || candidateNeighbor.PositionY == -2)
+                        && RivalsPrincipalityManager.cards.GetCardAtPosition(principalityState, candidateNeighbor) == null)
                         candidateList.Add(candidateNeighbor);
                 }
             }
