@@ -17,14 +17,14 @@ namespace Rivals.GameLogic.Utilities
 
         static public void GetFacePosition(Vector3 worldPosition, Vector2 spacing, ref CardGridPosition outFacePosition)
         {
-            Vector2 hex = PixelToQuad(worldPosition.x, worldPosition.z);
+            Vector2 hex = PixelToQuad(worldPosition.x / spacing.x, worldPosition.z / spacing.y);
             outFacePosition.PositionX = (int)hex.x;
             outFacePosition.PositionY = (int)hex.y;
         }
 
         static public CardGridPosition GetFacePosition(Vector3 worldPosition, Vector2 spacing)
         {
-            Vector2 hex = PixelToQuad(worldPosition.x, worldPosition.z);
+            Vector2 hex = PixelToQuad(worldPosition.x / spacing.x, worldPosition.z / spacing.y);
             return new CardGridPosition((int)hex.x, (int)hex.y);
         }
 
