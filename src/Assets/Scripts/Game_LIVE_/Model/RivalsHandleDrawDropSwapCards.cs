@@ -397,7 +397,7 @@
 
             public void CheckHandleDragStop(DragAndDropHandler dragHandler)
             {
-                if (!dragHandlerHashSet.ContainsKey(dragHandler))
+                if (dragHandler == null || draggedCard != dragHandler)
                     return;
                 if (resetCardFanAction == null || resetCardFanEvent == null)
                     return;
