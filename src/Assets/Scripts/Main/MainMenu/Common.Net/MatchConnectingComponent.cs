@@ -273,7 +273,7 @@ namespace Common.Net
         private void StartFreeMatch(Action<ErrorCode, List<string>, List<string>> onError = null)
         {
             this.MatchMakingStatus = MatchMakingState.InProgress;
-            CommonNetworking.Instance.GameSparksSender.SendRegisterForFreeMatch(GameInfo, null, null);
+            CommonNetworking.Instance.GameSparksSender.SendRegisterForFreeMatch(GameInfo, null, onError);
         }
 
         public void SetRunningGame(GSData infoData, string gameInfo)
