@@ -95,6 +95,8 @@ public class CyrevioBoardCache : UnityEngine.MonoBehaviour
             }
         }
 
+        UpdateTreasureList(gameState);
+
         dirtyBoardCache = false;
 
         foreach (var piece in dirtyPieces)
@@ -135,6 +137,7 @@ public class CyrevioBoardCache : UnityEngine.MonoBehaviour
 
         aiBoard = null;
         cornerGraph = null;
+        harborByPlayerList = null;
 
         dirtyAiBoard = true;
         isDirtyCornerGraph = true;
