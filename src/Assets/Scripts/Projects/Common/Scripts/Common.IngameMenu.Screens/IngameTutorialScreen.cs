@@ -117,6 +117,7 @@ namespace Common.IngameMenu.Screens
 				return;
 			}
 
+			currentHintPosition = 0;
 			ShowHint();
 			ShowAnyGameElements();
 		}
