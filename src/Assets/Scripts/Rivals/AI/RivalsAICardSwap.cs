@@ -89,7 +89,7 @@ namespace Rivals.AI
 		public static bool ShouldGetVictoryPointCard(CommonGameState gameState, RivalsAICardBase selectedCard)
 		{
 			if (!selectedCard.GetDefinition().StaticAttributes.ContainsKey(RivalsCardAttribute.VictoryPoint) ||
-				selectedCard.GetDefinition().StaticAttributes[RivalsCardAttribute.VictoryPoint] > 0)
+				selectedCard.GetDefinition().StaticAttributes[RivalsCardAttribute.VictoryPoint] <= 0)
 			{
 				return false;
 			}
