@@ -90,7 +90,7 @@ namespace Rivals.GameLogic.Rules {
 
         public static void Apply(CommonGameState commonGameState, CommonGameActionState action, int playerID) {
             var playerPrincipality = commonGameState.RivalsGameState.GetPrincipalityStateForPlayer(playerID);
-            if (action.RivalsGameActionState.EotRiotsPayRegions.ChosenGoldPayRegions.Count > 0) {
+            if (action.RivalsGameActionState.EotRiotsPayRegions.ChosenGoldPayRegions.Count > 0 && CheckEnoughGoldPaid(action)) {
                 foreach (var gold in action.RivalsGameActionState.EotRiotsPayRegions.ChosenGoldPayRegions) {
                     var state = gold.GetCardState(playerPrincipality);
                     state.DecreaseRotation(1, playerPrincipality);
