@@ -778,7 +778,7 @@ namespace Rivals.AI
             CommonGameActionState choice = actionSorted.Find(a => a.CommonActionId.RivalsActionId.Value == playActionId);
             for (int i = 0; i < buildingProjects.Count; i++)
             {
-                if (buildingProjects[i].tradeData != null)
+                if (choice != null && buildingProjects[i].tradeData != null)
                 {
                     choice.RivalsGameActionState.SpecialTradeState.SelectedFieldsPay = buildingProjects[i].tradeData.payResources;
                     choice.RivalsGameActionState.SpecialTradeState.RequiredAmount = BaseActionCardGoldsmithRule.GetTotalAmountForSelection(buildingProjects[i].tradeData.payResources);
@@ -830,7 +830,7 @@ namespace Rivals.AI
             CommonGameActionState choice = actionSorted.Find(a => a.CommonActionId.RivalsActionId.Value == RivalsGameActionId.Base_TradeResource);
             for (int i = 0; i < buildingProjects.Count; i++)
             {
-                if (buildingProjects[i].tradeData != null)
+                if (choice != null && buildingProjects[i].tradeData != null)
                 {
                     choice.RivalsGameActionState.Trade.SelectedFieldsPay = buildingProjects[i].tradeData.payResources;
                     
@@ -855,7 +855,7 @@ namespace Rivals.AI
             CommonGameActionState choice = actionSorted.Find(a => a.CommonActionId.RivalsActionId.Value == RivalsGameActionId.Base_ActiveSkillLargeTradeShip);
             for (int i = 0; i < buildingProjects.Count; i++)
             {
-                if (buildingProjects[i].tradeData != null && buildingProjects[i].usedCardForProject is LargeTradeShipAICard)
+                if (choice != null && buildingProjects[i].tradeData != null && buildingProjects[i].usedCardForProject is LargeTradeShipAICard)
                 {
                     choice.RivalsGameActionState.LargeTradeShipData.SelectedCardPay = buildingProjects[i].tradeData.GetFirstPayResource();
                     choice.RivalsGameActionState.LargeTradeShipData.SelectedCardGain = buildingProjects[i].tradeData.GetFirstGainResource();
