@@ -280,6 +280,7 @@ namespace Common.Screens
                 if (setup.EndAction != null)
                     setup.EndAction();
                 currentOverlayItem[layer] = null;
+                currentOverlayType[layer] = OverlayType.NONE;
                 TrySend(OverlayFinishedEvent);
                 IsTickerActive = false;
             };
@@ -345,6 +346,7 @@ namespace Common.Screens
                 if (setup.EndAction != null)
                     setup.EndAction();
                 currentOverlayItem[layer] = null;
+                currentOverlayType[layer] = OverlayType.NONE;
                 TrySend(OverlayFinishedEvent);
             };
 
