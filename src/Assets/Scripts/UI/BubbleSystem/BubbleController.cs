@@ -227,7 +227,7 @@ namespace Rivals.Unity.UI.BubbleSystem
             {
                 for (int i = 0; i < playerRefs[playerId].optionalElementList.Count; i++)
                 {
-                    if (!playerRefs[playerId].optionalElementList[i].gameObject.activeSelf)
+                    if (!playerRefs[playerId].optionalElementList[i].gameObject.activeSelf && !bubblesToShow.Contains(playerRefs[playerId].optionalElementList[i]))
                     {
                         return playerRefs[playerId].optionalElementList[i];
                     }
@@ -242,7 +242,7 @@ namespace Rivals.Unity.UI.BubbleSystem
             {
                 for (int i = 0; i < playerRefs[playerId].mandatoryElementList.Count; i++)
                 {
-                    if (!playerRefs[playerId].mandatoryElementList[i].gameObject.activeSelf)
+                    if (!playerRefs[playerId].mandatoryElementList[i].gameObject.activeSelf && !bubblesToShow.Contains(playerRefs[playerId].mandatoryElementList[i]))
                     {
                         return playerRefs[playerId].mandatoryElementList[i];
                     }
