@@ -10,7 +10,7 @@ namespace GameHub.Screens
 
 			if (first.DataObject.GuildName != second.DataObject.GuildName)
 			{
-				retval = 1;
+				retval = System.String.Compare(first.DataObject.GuildName, second.DataObject.GuildName, System.StringComparison.Ordinal);
 			}
 
 			if (retval == 0)
