@@ -283,8 +283,10 @@ namespace Cyrevio.Unity.UI.Trade
                 UpdateBoardInfo();
                 TradeBoardController.Instance.Tradeboard.SetupTradeBoard(boardInfo, false);
             }
-
-            Cleanup();
+            else
+            {
+                CreateBoardInfo();
+            }
         }
 
         public override void TouchHandler_CardSelected(CyrevioGameCardComponent gameCard, SelectedCardType cardType)
