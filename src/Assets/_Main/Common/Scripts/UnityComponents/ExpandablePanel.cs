@@ -277,7 +277,7 @@ namespace Common.Unity.UI
 				backButton.gameObject.SetActive(IsExpanded);
 			}
 
-			if (IsExpanded && scrollRectHelper != null)
+			if (IsExpanded && scrollRectHelper != null && expandButton != null)
 			{
 				scrollRectHelper.SetRectToTopLeft(expandButton.GetComponent<RectTransform>(), false);
 			}
