@@ -79,8 +79,10 @@ namespace Common.Unity.UI
 				}
 				else
 				{
+					targetAlpha = fadedOutValue;
 					canvasGroup.alpha = fadedOutValue;
 					SetCgInteractableIfNeeded();
+					IsShowing = false;
 
 					if (onDone != null)
 					{
