@@ -70,7 +70,7 @@ namespace Rivals.Unity {
 			AnimationTask aniTask = animationQueues[playerID].Dequeue();
 			if(aniTask.cardComponent == null || aniTask.updateToCardState == null)
 			{
-				CheckEndAnimation();
+				AnimationLoop(playerID);
 				return;
 			}
 
@@ -93,11 +93,12 @@ namespace Rivals.Unity {
 
 			if(onFinishList.Count > 0)
 			{
-				foreach(Action onFinish in onFinishList)
+				List<Action> finishList = new List<Action>(onFinishList);
+				onFinishList.Clear();
+				foreach(Action onFinish in finishList)
 				{
 					onFinish();
 				}
-				onFinishList.Clear();
 			}
 		}
 
