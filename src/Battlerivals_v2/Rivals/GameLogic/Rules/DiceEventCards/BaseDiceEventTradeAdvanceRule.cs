@@ -146,6 +146,7 @@ namespace Rivals.GameLogic.Rules
             var gainPlayerPrincipality = rivalsGameState.GetPrincipalityStateForPlayer(playerID);
             var payPlayerRegions = RivalsPrincipalityManager.regions.GetRegionCardsIncludingSpecial(gainPlayerPrincipality);
             var dictListGainResources = rivalsGameState.IntermediateState.BaseDiceEventTradeAdvanceState.ListGainResources;
+            var availableResources = new Dictionary<RivalsCardAttribute, int>();
 
             ///Calculate the maximum resources needed to be paid.
             //every region with resource is a possible option
@@ -158,13 +159,14 @@ namespace Rivals.GameLogic.Rules
                 var cardState = cardData.GetCardState(gainPlayerPrincipality);
 
                 int amountToPut = Mathf.Min(cardState.GetTotalAttributeAmountFromRotation(), dictListGainResources[resourceType]);
+                availableResources[resourceType] = (availableResources.TryGetValue(resourceType, out int alreadyAvailable) ? alreadyAvailable : 0) + amountToPut;
                 for (int i = 0; i < amountToPut; i++)
                 {
                     action.TradeAdvanceData.PossibleRegions.Add(cardData);
                 }
             }
 
-            action.TradeAdvanceData.TargetAmount = dictListGainResources.Values.Sum();
+            action.TradeAdvanceData.TargetAmount = dictListGainResources.Sum(pair => Mathf.Min(pair.Value, availableResources.TryGetValue(pair.Key, out int available) ? available : 0));
         }
 
         public static bool IsValidPay(CommonGameActionState action, CommonGameState commonGameState, bool validationBeforeApply)
