@@ -242,6 +242,7 @@ namespace Cyrevio.Unity.Components
                 TimeForTurn = delayedEvent.CyrevioGameState.Match.IsStartPhase(delayedEvent.CyrevioGameState) ? relativeStartphaseTimer : RoundTimer;
                 Debug.logger.Log("TurnTimer", "Players turn: starting timer.");
                 IsPassiveTradeAction = false;
+                IsPassiveBoardAction = false;
             }
             else
             {
@@ -254,6 +255,7 @@ namespace Cyrevio.Unity.Components
                     TimeForTurn = relativeAIPassiveTimer;
 
                 IsPassiveTradeAction = true;
+                IsPassiveBoardAction = false;
 
                 if (delayedEvent.Actions.Find(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Cak_BarbariansLoseCity ||
                                                     a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Cak_Deserter_SelectKnight ||
