@@ -139,6 +139,10 @@ namespace Common.Net
                 {
                     castAuth.SendNewPassword(email, code, password, onFinished);
                 }
+                else
+                {
+                    new AuthenticationNone().SendNewPassword(email, code, password, onFinished);
+                }
             }
         }
 
