@@ -106,7 +106,7 @@ namespace GameHub.States
 					CommonNetworking.Instance.GameSparksSender.SendJoinTournament(tournamentId, delegate(TournamentInformation i)
 					{
 						SetupTournamentInfoFromResponse(i);
-						if (i.ParticipantIds.Contains(myId))
+						if (i != null && i.ParticipantIds.Contains(myId))
 						{
 							TickerOverlayGenerator.Instance.ShowOverlay(new LString("tournament_header"), new LString("tournament_joined").Params(info.Name));
 						}
