@@ -250,6 +250,7 @@ namespace Cyrevio.GamePieceManagement
 		/// </summary>
 		public void Clear()
         {
+			gamePieces.Clear();
 			if (Application.isPlaying)
 			{
 				//Do not use DestroyChildren here as we loop over the transform.
@@ -442,6 +443,7 @@ namespace Cyrevio.GamePieceManagement
 				&& gp.BoardPosition.HexPosition != null 
 				&& gp.BoardPosition.HexPosition.AsCornerPos != null
 				&& gp.BoardPosition.CurrentArea == BoardArea.MainBoard 
+				&& gp.BoardPieceType == type
 				&& System.Array.Exists ( gp.BoardPosition.HexPosition.AsCornerPos.GetFaces(), fp => fp != null && facePos.Equals(fp) )
 			);
 		}
