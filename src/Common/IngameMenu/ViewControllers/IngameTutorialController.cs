@@ -198,7 +198,7 @@ namespace Common.IngameMenu.ViewControllers
         /// <summary>Parameter action is the code fragment that should be executed on the specified player.</summary>
         public void RegisterAIHandler(Action a, int playerId)
         {
-            handleNextAIAction.Add(playerId, a);
+            handleNextAIAction[playerId] = a;
         }
 
         public void CallAnalyticsCancelTutorial()
