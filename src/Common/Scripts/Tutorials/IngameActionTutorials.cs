@@ -147,6 +147,7 @@ namespace Common.Tutorials
                 CommonNetworking.Instance.GameSparksSender.SendTutorialChapterDone(chapterIndex, UsedTutorial.ChapterList.Count, currentExpansion, CheckForCompleteTutorial);
                 TriggeredTutorials.Instance.SetChapterFinished(currentExpansion, chapterIndex);
                 Reset();
+                UnityPlayerController.Instance.WhenAnyActionAvailable(this, SaveActionList);
                 chapterIndex++;
 
                 if (chapterIndex < UsedTutorial.ChapterList.Count)
