@@ -92,7 +92,7 @@ namespace Common.Unity.UI.SocialLog
 
         private bool IsNoInputFieldSelected()
         {
-            return EventSystem.current == null || EventSystem.current.currentSelectedGameObject == null || EventSystem.current.GetComponent<InputField>() == null;
+            return EventSystem.current == null || EventSystem.current.currentSelectedGameObject == null || EventSystem.current.currentSelectedGameObject.GetComponent<InputField>() == null;
         }
 
         #endregion
