@@ -31,10 +31,9 @@ namespace Common.Net.Friends
 		{
 			if (CommonNetworking.Instance.Authentication.AuthType != AuthenticationType.None) {
 				OnAuthenticatedEvent ();
-			} else {
-				CommonNetworking.Instance.Authentication.OnBeforeLogout += OnBeforeLogout;
-				CommonNetworking.Instance.Authentication.AuthenticationChanged += OnAuthenticatedEvent;
 			}
+			CommonNetworking.Instance.Authentication.OnBeforeLogout += OnBeforeLogout;
+			CommonNetworking.Instance.Authentication.AuthenticationChanged += OnAuthenticatedEvent;
 		}
 
 		private void OnBeforeLogout ()
