@@ -161,7 +161,7 @@ namespace Rivals.DragInput
 		/// <param name="eventData">The data from your Unity event system.</param>
 		public void OnEndDrag(PointerEventData eventData)
 		{
-			if (isDraggable == false)
+			if (isDraggable == false && draggedTransform == null)
 			{
 				return;
 			}
