@@ -119,7 +119,7 @@ namespace Common.Net.MailSystem
             Net.Friends.FriendsCollection fc = Common.Net.CommonNetworking.Instance.LocalPlayer.Friends;
 
             string toString = string.Empty;
-            for (int i = 0; i < ToPlayers.Count; ++i)
+            for (int i = 0; ToPlayers != null && i < ToPlayers.Count; ++i)
             {
                 string toId = ToPlayers[i];
                 PlayerDetails fd = fc.GetFriendWithId(toId);
