@@ -127,7 +127,7 @@ namespace Cyrevio.GameLogic.Model
     public void RemoveTopElementWithOffset(CityImprovementType categoryType, int offset)
     {
       int index = GetCategoryList(categoryType).Count - 1 - offset;
-      if (index >= GetCategoryList(categoryType).Count) return;
+      if (index < 0 || index >= GetCategoryList(categoryType).Count) return;
       GetCategoryList(categoryType).RemoveAt(index);
     }
 
