@@ -15,6 +15,7 @@ public class BoardPiecesPreview : MonoBehaviour
     private Dictionary<string, GameObject> gameObjects = new Dictionary<string, GameObject>();
     private Dictionary<string, Item> itemCache = new Dictionary<string, Item>();
     private bool isLoading;
+    private Item loadingItem;
     private int MAX_DOWNLOAD_TRIES = 3;
     private int downloadTriesCount;
     private System.Action afterwards;
@@ -124,12 +125,13 @@ public class BoardPiecesPreview : MonoBehaviour
     /// </summary>
     void Load ()
     {
-        if (isLoading) return;
+        if (isLoading || boardItem == null) return;
 
         if (downloadTriesCount < MAX_DOWNLOAD_TRIES)
         {
             downloadTriesCount++;
             isLoading = true;
+            loadingItem = boardItem;
             var resources = boardItem.Url3Dmodel.Split ('/');
             string assetBundleName = resources [resources.Length - 1].Split ('.') [0] + "_preview";
             Loader.LoadBundle<GameObject>(boardItem.Url3Dmodel, assetBundleName, OnLoaderReady);
@@ -137,6 +139,7 @@ public class BoardPiecesPreview : MonoBehaviour
         else
         {
             Debug.LogError ("Failed loading " + boardItem.Id + " after " + MAX_DOWNLOAD_TRIES + " tries.");
+            downloadTriesCount = 0;
         }
     }
 
@@ -147,12 +150,14 @@ public class BoardPiecesPreview : MonoBehaviour
     private void OnLoaderReady (AssetBundleLoadingResult<GameObject> loader)
     {
         isLoading = false;
+        Item loadedItem = loadingItem;
 
         if (loader.HasError)
         {
             if (loader.Error.Contains ("404"))
             {
                 Debug.LogError ("Item with name  " + loader.AssetBundleName + " does not exist: " + loader.Error);
+                downloadTriesCount = 0;
             }
             else
             {
@@ -168,17 +173,29 @@ public class BoardPiecesPreview : MonoBehaviour
                 // Remove old object if present and exchange
                 // with new one for current item id
 
-                if (gameObjects.ContainsKey(boardItem.Id))
+                if (gameObjects.ContainsKey(loadedItem.Id))
                 {
-                    GameObject previous = gameObjects[boardItem.Id];
+                    GameObject previous = gameObjects[loadedItem.Id];
                     Destroy(previous);
-                    gameObjects.Remove(boardItem.Id);
+                    gameObjects.Remove(loadedItem.Id);
                 }
 
                 GameObject go = (GameObject)Instantiate(loader.LoadedAsset);
-                gameObjects.Add(boardItem.Id, go);
-                ShowGameObject(go);
+                gameObjects.Add(loadedItem.Id, go);
+                if (boardItem != null && boardItem.Id == loadedItem.Id)
+                {
+                    ShowGameObject(go);
+                }
+                else
+                {
+                    go.SetActive(false);
+                }
             }
+        }
+
+        if (boardItem != null && boardItem.Id != loadedItem.Id && !gameObjects.ContainsKey(boardItem.Id))
+        {
+            Load();
         }
     }
 
