@@ -225,6 +225,7 @@ namespace Cyrevio.Unity.Components
         {
             var instance = Instantiate(GameCardPrefab);
 
+            slotIdx = slotIdx % this.slotPositions.Count;
             instance.transform.position = this.slotPositions[slotIdx];
             instance.transform.localScale = this.slotScales[slotIdx] * 0.1f;
             instance.transform.rotation = this.slotRotations[slotIdx];
