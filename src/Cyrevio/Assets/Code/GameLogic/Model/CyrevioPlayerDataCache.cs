@@ -1079,6 +1079,7 @@ namespace Cyrevio.GameLogic.Model.Advanced
 			bestAlternativePointOfSettlementPerPlayer.Clear();
 			longestRoadPerPlayer.Clear();
 			fogDistancePerPlayer.Clear();
+			fogAttractivenessPerPlayer.Clear();
 			longestRoadLengthPerPlayer.Clear();
 			roadClustersPerPlayer.Clear();
 			cornerAttractivenessPerPlayer.Clear();
