@@ -221,13 +221,16 @@ namespace Cyrevio.GameLogic.Controllers
                                 totalResourcesToChoose += field.Value.ResourcesToChoose;
                             }
                             var availableResources = DevCards.ChooseResourcesFromBank(cunningPlan.aiData, totalResourcesToChoose);
+                            var usedResources = ResourceVector.Zero;
                             foreach (var field in commonAction.CyrevioGameActionState.AsGoldfield.GoldFields)
                             {
                                 var possibleValue = field.Value.ResourcesToChoose;
                                 var chosenResources = ResourceVector.Zero;
                                 foreach (var keyValuePair in availableResources)
                                 {
-                                    chosenResources[keyValuePair.Key] = Math.Min(possibleValue, Math.Max(0, keyValuePair.Value));
+                                    var take = Math.Min(possibleValue - chosenResources.Sum, Math.Max(0, keyValuePair.Value - usedResources[keyValuePair.Key]));
+                                    chosenResources[keyValuePair.Key] = take;
+                                    usedResources[keyValuePair.Key] += take;
                                     if (chosenResources.Sum == possibleValue)
                                     {
                                         field.Value.ChosenResources = chosenResources.ToBundle();
@@ -316,9 +319,10 @@ namespace Cyrevio.GameLogic.Controllers
         private static CityImprovementType GetProgresscardType(CyrevioPlayerDataCache aiData, Dictionary<CityImprovementType, ProgressCard> possibleCards)
         {
             CityImprovementType random = CityImprovementType.Trade;
+            bool firstTry = true;
             do
             {
-                if (aiData.Difficulty == AIDifficulty.Dumm)
+                if (aiData.Difficulty == AIDifficulty.Dumm || !firstTry)
                 {
                     random = (CityImprovementType)CyrevioTutorialAIPlayerController.Rng.Next(0, 3);
                 }
@@ -331,8 +335,9 @@ namespace Cyrevio.GameLogic.Controllers
                         random = CityImprovementType.Science;
                     }
                 }
+                firstTry = false;
 
-            } while (possibleCards[random] == null);
+            } while (!possibleCards.ContainsKey(random) || possibleCards[random] == null);
             return random;
         }
 

@@ -216,6 +216,7 @@ namespace Cyrevio.GameLogic.Controllers
 
                             ResourceVector choseFromBankBase =
                                 DevCards.ChooseResourcesFromBank(cunningPlan.aiData, totalNumChoose);
+                            ResourceVector usedFromBank = ResourceVector.Zero;
 
                             foreach (
                                 var goldfieldKvp in commonGameActionState.CyrevioGameActionState.AsGoldfield.GoldFields)
@@ -224,7 +225,9 @@ namespace Cyrevio.GameLogic.Controllers
                                 ResourceVector tempVec = ResourceVector.Zero;
                                 foreach (KeyValuePair<ResourceIndex, double> kvp in choseFromBankBase)
                                 {
-                                    tempVec[kvp.Key] = Math.Min(numToChooseTemp, Math.Max(0, kvp.Value));
+                                    double take = Math.Min(numToChooseTemp - tempVec.Sum, Math.Max(0, kvp.Value - usedFromBank[kvp.Key]));
+                                    tempVec[kvp.Key] = take;
+                                    usedFromBank[kvp.Key] += take;
                                     if (tempVec.Sum == numToChooseTemp)
                                     {
                                         goldfieldKvp.Value.ChosenResources = tempVec.ToBundle();
@@ -330,9 +333,10 @@ namespace Cyrevio.GameLogic.Controllers
         private static CityImprovementType GetProgresscardType(CyrevioPlayerDataCache aiData, Dictionary<CityImprovementType, ProgressCard> possibleCards)
         {
             var result = CityImprovementType.Trade;
+            bool firstTry = true;
             do
             {
-                if (aiData.Difficulty == AIDifficulty.Easy)
+                if (aiData.Difficulty == AIDifficulty.Easy || !firstTry)
                 {
                     // easy = random      
                     result = (CityImprovementType) Rng.Next(0, 3);
@@ -341,6 +345,7 @@ namespace Cyrevio.GameLogic.Controllers
                 {
                     result = CityImprovementType.Science;
                 }
+                firstTry = false;
             } while (possibleCards[result] == null);
 
             return result;
