@@ -24,6 +24,7 @@ namespace Cyrevio.GamePieceManagement
         {
             this.HexPosition = HexGridPosition.CreateEmpty();
             this.BuildMenuGroup = menuGroup;
+            this.SlotIdx = slotIdx;
             this.CurrentArea = BoardArea.BUILD_MENU;
         }
 
