@@ -77,13 +77,14 @@ namespace Cyrevio.Unity.UI.Particles
 
                     ps.SetTarget(toRectTx, p =>
                     {
-                        if (task.playerIdx == CommonNetworking.Instance.LocalPlayer.Details.Index)
+                        int highlightIdx = task.toPlayerId > -1 ? task.toPlayerId : task.playerIdx;
+                        if (highlightIdx == CommonNetworking.Instance.LocalPlayer.Details.Index)
                         {
                             refs.LocalPlayerResourceHighlight.Highlight();
                         }
                         else
                         {
-                            CyrevioPlayerFrameControlComponent.Instance.HighlightResourceAndCardsDistribution(task.playerIdx);
+                            CyrevioPlayerFrameControlComponent.Instance.HighlightResourceAndCardsDistribution(highlightIdx);
                         }
 
                         Destroy(p.gameObject);
