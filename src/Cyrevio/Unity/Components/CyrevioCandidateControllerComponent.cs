@@ -384,14 +384,14 @@ namespace Cyrevio.Unity.Components
 			{
 				action.CyrevioGameActionState.AsCandidates.MovedGamePiece = BoardQuery.GetRobberTile(delayedEvent.CyrevioGameState);
 				var candidateObject = CreateBoardPieceForCandidate(GamePieceType.Robber, position);
-				SetupCandidateBones(GamePieceType.Robber, action, position, new List<GameObject>(), candidateObject);
+				SetupCandidateBones(GamePieceType.Robber, action.Copy(), position, new List<GameObject>(), candidateObject);
 			}
 
 			foreach (var position in action.CyrevioGameActionState.AsSelectPositionOnTile.WaterPositions)
 			{
 				action.CyrevioGameActionState.AsCandidates.MovedGamePiece = BoardQuery.GetPiratTile(delayedEvent.CyrevioGameState);
 				var candidateObject = CreateBoardPieceForCandidate(GamePieceType.Pirat, position);
-				SetupCandidateBones(GamePieceType.Pirat, action, position, new List<GameObject>(), candidateObject);
+				SetupCandidateBones(GamePieceType.Pirat, action.Copy(), position, new List<GameObject>(), candidateObject);
 			}
 	    }
 
@@ -1500,7 +1500,7 @@ namespace Cyrevio.Unity.Components
         {
 	        var action = candidateComponent.AssignedGameAction.CyrevioGameActionState;
 	        var color = ColorHelper.GetGameColorBySlotId(candidateComponent.AssignedGameAction.PlayerId.Value);
-            ConnectBoardPieceToBoard(action.AsCandidates.SelectedPosition, color, candidateComponent);
+            ConnectBoardPieceToBoard(candidateComponent.BoardPosition.HexPosition, color, candidateComponent);
 
             SwapCandidateA = null;
             if (SwapCandidateB == null)
@@ -1514,7 +1514,7 @@ namespace Cyrevio.Unity.Components
         {
 	        var action = candidateComponent.AssignedGameAction.CyrevioGameActionState;
 	        var color = ColorHelper.GetGameColorBySlotId(candidateComponent.AssignedGameAction.PlayerId.Value);
-	        ConnectBoardPieceToBoard(action.AsCandidates.SelectedPosition, color, candidateComponent);
+	        ConnectBoardPieceToBoard(candidateComponent.BoardPosition.HexPosition, color, candidateComponent);
 
 			SwapCandidateB = null;
             if (SwapCandidateA == null)
