@@ -29,7 +29,10 @@ namespace Common.IngameMenu
 
             System.Action doneAction = () =>
             {
-                onDone();
+                if (onDone != null)
+                {
+                    onDone();
+                }
                 Statemachine.SetActiveState(CyrevioMenuStates.CyrevioIngame.ToString());
             };
 
