@@ -30,7 +30,10 @@ namespace Common.IngameMenu
 
 			System.Action doneAction = () =>
 			{
-                onDone();
+                if (onDone != null)
+                {
+                    onDone();
+                }
 				Statemachine.SetActiveState(CyrevioMenuStates.CyrevioIngame.ToString());
 			};
 
