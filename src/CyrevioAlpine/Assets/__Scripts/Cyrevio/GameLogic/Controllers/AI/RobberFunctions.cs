@@ -346,7 +346,7 @@ namespace Cyrevio.GameLogic.Controllers.AI
             ChooseLowest<HexGridPosition> bestPiratePosition = ChooseBestPiratePosition(aiData, action.CyrevioGameActionState.AsSelectPositionOnTile.WaterPositions);
             if (bestPiratePosition.Secondary != double.MaxValue) // Check if pirate would be placed next to AI ships
             {
-                if (action.CyrevioGameActionState.AsCandidates.SelectedType == GamePieceType.Pirat || ShouldUsePirate(aiData, bestPiratePosition.Secondary))
+                if (action.CyrevioGameActionState.AsCandidates.SelectedType == GamePieceType.Pirat || ShouldUsePirate(aiData, -bestPiratePosition.Secondary))
                 {
                     action.CyrevioGameActionState.AsCandidates.SelectedPosition = bestPiratePosition.Lowest;
                     action.CyrevioGameActionState.AsCandidates.SelectedType = GamePieceType.Pirat;
