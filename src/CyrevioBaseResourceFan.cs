@@ -109,7 +109,7 @@ namespace Cyrevio.Unity.Component
             GameCard card, ref int handIndex, ref int stackIndex)
         {
             int cardTypeIndex = orderedResourceTypes.FindIndex(inputCard => card.Equals(inputCard));
-            if (cardTypeIndex > 0)
+            if (cardTypeIndex >= 0)
             {
                 // we have some playerresources and need to adjust index
                 // count all playerresources in the list currectly displayed
