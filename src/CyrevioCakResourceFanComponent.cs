@@ -125,7 +125,7 @@ namespace Cyrevio.Unity.Component
 
             int cardTypeIndex = orderedResourceTypes.FindIndex(inputCard => card.Equals(inputCard));
 
-            if (cardTypeIndex > 0)
+            if (cardTypeIndex >= 0)
             {
                 // count all playerresources in the list currectly displayed
                 handIndex = cardTypeIndex;
