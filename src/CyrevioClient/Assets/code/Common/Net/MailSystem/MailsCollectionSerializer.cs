@@ -19,6 +19,8 @@ namespace Common.Net.MailSystem
 
 		
 		private static MailsCollectionSerializer internalInstance = null;
+
+		private static int pendingIOCount = 0;
 		
 		
 		/// <summary>
@@ -72,7 +74,12 @@ namespace Common.Net.MailSystem
 		/// </summary>
 		private static void DestroyInstance()
 		{
+			if (pendingIOCount > 0 || internalInstance == null)
+			{
+				return;
+			}
 			Object.Destroy(internalInstance.gameObject);
+			internalInstance = null;
 		}
 
 		/// <summary>
@@ -83,6 +90,7 @@ namespace Common.Net.MailSystem
 		private void ScheduleIO(WrappedIO io, System.Action onDone)
 		{
 			if(Application.isPlaying){
+				pendingIOCount++;
 				StartCoroutine(WaitForIsDone(io, onDone));
 			}else{
 				if(onDone != null)
@@ -96,6 +104,8 @@ namespace Common.Net.MailSystem
 			{
 				yield return 0;
 			}
+
+			pendingIOCount--;
 			
 			if (onDone != null)
 			{
