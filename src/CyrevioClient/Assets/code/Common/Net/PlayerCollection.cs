@@ -190,7 +190,7 @@ namespace Common.Net
 
         public string GetNameById(string id)
         {
-            PlayerDetails playerDetails = GetPlayerDetailsById(id);
+            PlayerDetails playerDetails = DoesPlayerWithIdExist(id) ? GetPlayerDetailsById(id) : null;
             return playerDetails != null ? playerDetails.Name : null;
         }
 
