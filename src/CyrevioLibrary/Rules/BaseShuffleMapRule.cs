@@ -261,6 +261,7 @@ namespace Cyrevio.GameLogic.Rules
         public static void ShuffleChip(List<PositionedGamePiece> list, FastRandom random, CyrevioGameState gameState)
         {
             int unshuffledCount = list.Count - 1;
+            int failedAttempts = 0;
             while (unshuffledCount > 1)
             {
                 // Get Random position to swap with
@@ -297,6 +298,13 @@ namespace Cyrevio.GameLogic.Rules
                 {
                     BoardOperations.SwapValueChips(list[unshuffledCount].Position, list[randomIndex].Position, gameState);
                     unshuffledCount--;
+                    failedAttempts = 0;
+                }
+                else if (++failedAttempts >= list.Count)
+                {
+                    // no valid swap found for this chip, keep it in place
+                    unshuffledCount--;
+                    failedAttempts = 0;
                 }
             }
         }
