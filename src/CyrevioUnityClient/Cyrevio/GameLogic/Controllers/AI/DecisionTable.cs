@@ -332,7 +332,6 @@ namespace Cyrevio.GameLogic.Controllers.AI
                     }
                     if (emergency.Fst == CaseOfEmergencyType.CaK_Barbarians) {
                         GenerateKnightProject(aiData, emergency.Thrd, projects);
-                        emergency.Thrd = aiData.RiscDisposition == AIRiscDisposition.High ? BARBARIAN_ACTIVITY_EMERCENCY_HIGH : BARBARIAN_ACTIVITY_EMERCENCY_LOW;
                         return;
                     }
                     var hexPosition = caseOfEmergency.Corner != null ? caseOfEmergency.Corner.hexGridPosition : null;
