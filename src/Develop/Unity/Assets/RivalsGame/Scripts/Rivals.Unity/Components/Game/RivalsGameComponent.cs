@@ -58,6 +58,9 @@ namespace Rivals.Unity.Components
             if (gameInfo.SelectedThemeSet2 != RivalsThemeSetTypes.None)
             {
                 gameState.RivalsGameState.MatchState.ThemeSetList.Add(gameInfo.SelectedThemeSet2);
+            }
+            if (gameInfo.SelectedThemeSet3 != RivalsThemeSetTypes.None)
+            {
                 gameState.RivalsGameState.MatchState.ThemeSetList.Add(gameInfo.SelectedThemeSet3);
             }
 
