@@ -37,7 +37,6 @@ public class CreditsScreenState : BaseGameHubState<CreditsScreen>
     {
         screen.OnCreditsScreenEsc -= CreditsScreenClose;
         screen.Hide(onDone);
-        BackToLastState();
 
         if (!GameRoot.IsDesktop())
         {
@@ -53,6 +52,6 @@ public class CreditsScreenState : BaseGameHubState<CreditsScreen>
 
     void CreditsScreenClose()
     {
-        CloseScreen();
+        BackToLastState();
     }
 }
