@@ -48,6 +48,10 @@ namespace Cyrevio.GameLogic.Controllers.AI
 					if (LeadingOpponents.Count > 0)
 					{
 						victimId = Sympathy.GetLessSympathicOpponent(aiData, LeadingOpponents);
+						if (victimId >= 0)
+						{
+							resourcesToSteal = ResourceEngine.FindResourcesToSteal(aiData, victimId, 2);
+						}
 					}
 				}
 				ShouldPlay = victimId >= 0;
