@@ -93,7 +93,7 @@ namespace GameHub.Screens
             }
             else
             {
-                OnLoaderFinished();
+                if (OnLoaderFinished != null) OnLoaderFinished();
                 fillSlider.gameObject.SetActive(true);
                 fillSlider.value = 1f;
                 fillLabel.SetActive(true);
