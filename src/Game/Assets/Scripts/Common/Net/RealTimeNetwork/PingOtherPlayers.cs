@@ -30,7 +30,8 @@ namespace Common.Net {
 		private void PingLoopStep() {
 			//check internet
 			if (!CommonNetworking.Instance.Connection.IsConnected) {
-				ResetPings ();
+				myLastTimestamp = null;
+				lastPingFromPeer.Clear ();
 				return;
 			}
 
@@ -105,7 +106,7 @@ namespace Common.Net {
 		}
 
 		private void OnNetworkAvailable(bool isOnline) {
-			if (isOnline) {
+			if (isOnline && rtSession != null) {
 				SendPing ();
 			}
 		}
