@@ -77,7 +77,7 @@ namespace GameHub.Screens {
             p.Index = sortedPlayerIds.IndexOf(p.Id);
 
             if ( p.Index < 0 )
-                p.Index = sortedPlayerIds.Count;
+                p.Index = nextUnsortedIndex++;
         }
 
         public void SetInteractableForOwner(bool isOwner)
@@ -94,6 +94,7 @@ namespace GameHub.Screens {
             invitedPlayers = invited;
             readyPlayerIds = ready;
             hostId = host;
+            nextUnsortedIndex = sortedPlayerIds.Count;
 
             foreach ( var p in playersInLobby )
             {
@@ -242,6 +243,7 @@ namespace GameHub.Screens {
         private ScreenElementsAnimationController elementsAnimationController;
 
         private string hostId;
+        private int nextUnsortedIndex;
         
         private bool isShowing;
         private List<PlayerDetails> playersInLobby;
