@@ -415,7 +415,7 @@ namespace GameHub.Screens
         {
             if (item.Category == Categories.BoardPieces)
             {
-                Item equippedpiece = player.AvatarData.EquippedItems.Find(i => i.Category == Categories.BoardPieces);
+                Item equippedpiece = LocalPlayer.AvatarData.EquippedItems.Find(i => i.Category == Categories.BoardPieces);
                 if (equippedpiece != null)
                 {
                     item.ColorId = equippedpiece.ColorId;
