@@ -56,7 +56,7 @@ namespace GameHub.Screens {
                                 // if not the latest savegame version delete save
                                 if (entry.VersionNumber.GetValueOrDefault(0) < ScenarioSetupCollection.Instance.SavegameVersionNumber)
                                 {
-                                    CommonGameStateSerializer.RemoveLocalGame(GameType.Cyrevio, entry.Id, null);
+                                    CommonGameStateSerializer.RemoveLocalGame(gameType, entry.Id, null);
                                     entry = null;
                                 }
                             }
