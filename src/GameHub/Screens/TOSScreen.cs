@@ -97,6 +97,8 @@ namespace GameHub.Screens
 		public override void Hide(Action onDone = null)
 		{
 			visible = false;
+			if (refs != null)
+				refs.confirmButton.onClick.RemoveListener(OkClicked);
 			base.Hide(() =>
 			{
 				foreach (var entry in textParts)
