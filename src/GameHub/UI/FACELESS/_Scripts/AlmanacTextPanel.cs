@@ -116,7 +116,7 @@ namespace GameHub.Screens
 
 		private IEnumerator UpdateEntriesCoroutine()
 		{
-			List<Category> list = allCategories;
+			List<Category> list = (string.IsNullOrEmpty(currentSearch) && currentCategory != null) ? new List<Category> { currentCategory } : allCategories;
 			List<AlmanacTextEntry> list2 = new List<AlmanacTextEntry>(textEntries);
 			foreach (AlmanacTextEntry item in list2)
 			{
@@ -124,7 +124,7 @@ namespace GameHub.Screens
 			}
 			foreach (Category s in list)
 			{
-				if (!string.IsNullOrEmpty(currentSearch))
+				if (!string.IsNullOrEmpty(currentSearch) && s.Contains(currentSearch))
 				{
 					CreateHeaderEntry(s, "");
 				}
@@ -166,6 +166,10 @@ namespace GameHub.Screens
 				Entry entry = category.Entries.Find((Entry e) => e.Id == entryId);
 				CurrentCategory = category;
 				gotoEntry = entry;
+				if (!string.IsNullOrEmpty(currentSearch))
+				{
+					UpdateEntries();
+				}
 			}
 		}
 
