@@ -81,8 +81,12 @@ namespace GameHub.Screens
 			}
 			else
 			{
+				if (IsShowing)
+				{
+					MonoBehaviourSingleton<BackButtonHandler>.Instance.RemoveListener(OnCancelled);
+				}
 				IsShowing = false;
-				base.gameObject.SetActive(false);
+				OnHideDone(onDone);
 			}
 		}
 
