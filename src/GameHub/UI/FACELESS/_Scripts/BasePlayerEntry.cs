@@ -86,6 +86,11 @@ namespace GameHub.Screens
 
 		protected virtual void OnEnable()
 		{
+			if (DataObject != null)
+			{
+				DataObject.PlayerDetailsChangedEvent -= UpdatePlayerData;
+				DataObject.PlayerDetailsChangedEvent += UpdatePlayerData;
+			}
 			if (clickHandler != null)
 			{
 				clickHandler.OnRightButtonClick += OnRightClick;
@@ -153,7 +158,7 @@ namespace GameHub.Screens
 			{
 				guildName.text = DataObject.GuildName;
 			}
-			if (DataObject.IsAiPlayer())
+			if (guildName != null && DataObject.IsAiPlayer())
 			{
 				LString lString = new LString("ai_difficulty_" + (DataObject.AiDifficulty ?? AIDifficulty.Normal));
 				guildName.text = lString.ToString();
