@@ -116,9 +116,12 @@ namespace GameHub.Screens
 
         public void SetSearchString(string search)
         {
+            currentSearch = search;
+
             if (Entry != null)
             {
-                currentSearch = search;
+                if (stringParts != null && textParts.Count < stringParts.Length)
+                    return;
 
                 StopAllCoroutines();
                 StartCoroutine(SetSearchStringCoroutine());
@@ -132,6 +135,12 @@ namespace GameHub.Screens
 
         IEnumerator SetSearchStringForHeaderCoroutine()
         {
+            if (string.IsNullOrEmpty(currentSearch))
+            {
+                header.text = Category.Name;
+                yield break;
+            }
+
             yield return SetSearchStringOnComponent(header, Category.Name);
         }
 
