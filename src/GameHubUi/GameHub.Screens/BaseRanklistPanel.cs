@@ -202,6 +202,7 @@ namespace GameHub.Screens
             }
 
             myEntry.Setup(entry, this.info);
+            myEntry.transform.SetAsLastSibling();
         }
 
 
