@@ -126,7 +126,7 @@ namespace Rivals.GameLogic.Rules
 
         public static void RemoveSelectedCardIndicesFromStack(RivalsGameActionState action, List<RivalsGameCardState> stackCards)
         {
-            foreach (int selectedCardIndex in action.DrawSelectedCards.SelectedCardIndices)
+            foreach (int selectedCardIndex in action.DrawSelectedCards.SelectedCardIndices.OrderByDescending(i => i))
             {
                 stackCards.RemoveAt(selectedCardIndex);
             }
