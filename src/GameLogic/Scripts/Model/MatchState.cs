@@ -118,7 +118,7 @@ namespace Cyrevio.GameLogic.Model
         {
             get
             {
-                return _harborMasterPlayerId;
+                return __isset.harborMasterPlayerId ? _harborMasterPlayerId : (int?)null;
             }
             set
             {
