@@ -381,7 +381,9 @@ public class GameRoot : UnityGameBase.Game
 					}
 					else
 					{
-						ScreenStateMachine.SetActiveState(MainMenuTargetState.ToString());
+						ScreenStateMachine.SetActiveState(MainMenuTargetState != GameHub.States.GameHubMenuStates.Invalid
+							? MainMenuTargetState.ToString()
+							: GameHub.States.GameHubMenuStates.Login.ToString());
 						MainMenuTargetState = GameHub.States.GameHubMenuStates.Invalid;
 					}
 				});
@@ -407,6 +409,12 @@ public class GameRoot : UnityGameBase.Game
 	void OnForceLogout()
 	{
 		var activeState = ScreenStateMachine.GetActiveState();
+
+		if (activeState == null)
+		{
+			MainMenuTargetState = GameHub.States.GameHubMenuStates.Login;
+			return;
+		}
 
 		if (activeState.Name == Common.IngameMenu.CyrevioMenuStates.CyrevioIngame.ToString()
 			|| activeState.Name == Rivals.IngameMenu.RivalsGameStates.RivalsIngame.ToString())
