@@ -50,7 +50,7 @@ namespace GameHub
             refs.friendsLockedTransform.gameObject.SetActive(false);
             refs.friendsLabel.color = refs.normalButtonTextColor;
 
-            if (CommonNetworking.Instance.Authentication.AuthType != AuthenticationType.Credentials)
+            if (CommonNetworking.Instance.Authentication.AuthType == AuthenticationType.Credentials)
             {
                 refs.mailsLabel.color = refs.normalButtonTextColor;
 
