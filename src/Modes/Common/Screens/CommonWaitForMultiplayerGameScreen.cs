@@ -107,8 +107,8 @@ namespace GameHub.Screens
 
 		public void SetError (string text, List<string> offlinePlayerIds, List<string> ingamePlayerIds)
 		{
-			SetWaitingForText(text);
 			SetErrorTexts ();
+			SetWaitingForText(text);
 			FadeOutLoadingAnimation (true);
 		}
 
@@ -123,7 +123,7 @@ namespace GameHub.Screens
 		public int Compare(BasePlayerEntry first, BasePlayerEntry second)
 		{
 			if (String.IsNullOrEmpty(first.DataObject.Id))
-				return -1;
+				return String.IsNullOrEmpty(second.DataObject.Id) ? 0 : -1;
 			
 			if (String.IsNullOrEmpty(second.DataObject.Id))
 				return 1;
@@ -132,7 +132,7 @@ namespace GameHub.Screens
 			if (order == 0)
 			{
 				// if names match, sort the ai's according to the difficulty (ascending)
-				order = first.DataObject.AiDifficulty < second.DataObject.AiDifficulty ? -1 : 1;
+				order = first.DataObject.AiDifficulty < second.DataObject.AiDifficulty ? -1 : (first.DataObject.AiDifficulty > second.DataObject.AiDifficulty ? 1 : 0);
 			}
 
 			return order;
