@@ -297,7 +297,7 @@ namespace Rivals.GameLogic.Model {
 			int reductionValue = 0;
 			if (principality.EffectorsPrincipality.ContainsKey (PrincipalityEffectorID.ReduceBuildCostsForExpansiveCityExpansions)) {
 				const int CARD_TOTAL_COST_GREATER_EQUALS = 4;
-				if (cardDef.GetTotalCosts () > CARD_TOTAL_COST_GREATER_EQUALS && cardDef.IsAnyKindOfCityExpansion ()) {
+				if (cardDef.GetTotalCosts () >= CARD_TOTAL_COST_GREATER_EQUALS && cardDef.IsAnyKindOfCityExpansion ()) {
 					reductionValue += principality.EffectorsPrincipality [PrincipalityEffectorID.ReduceBuildCostsForExpansiveCityExpansions].AddValue;
 				}
 			}
