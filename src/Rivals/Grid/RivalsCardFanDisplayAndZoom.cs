@@ -163,7 +163,7 @@ namespace Rivals.Unity {
 				}
 			}
 			if(highestCardIndex > lastCardIndex) {
-				for(int i = lastCardIndex + 1; i <= highestCardIndex; i ++) {
+				for(int i = highestCardIndex; i > lastCardIndex; i --) {
 					if(!cardViewObjects.ContainsKey(i)) {
 						continue;
 					}
