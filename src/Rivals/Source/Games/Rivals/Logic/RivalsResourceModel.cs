@@ -77,7 +77,7 @@ namespace Rivals.GameLogic
                 other.GetResources().TryGetValue(kvp.Key, out otherCount);
                 if (kvp.Value + otherCount > maxCount)
                 {
-                    maxCount = kvp.Value;
+                    maxCount = kvp.Value + otherCount;
                     maxAttrib = kvp.Key;
                 }
             }
@@ -180,7 +180,7 @@ namespace Rivals.GameLogic
         public bool HasPositiveBalance()
         {
             int ownedResourcesTypesCount = 0;
-            int balance = this.gainAny - this.payAny;
+            int balance = this.gainAny + this.payAny;
             foreach (KeyValuePair<RivalsCardAttribute, int> kvp in this.resources)
             {
                 if (kvp.Value < 0)
@@ -202,7 +202,7 @@ namespace Rivals.GameLogic
             foreach (KeyValuePair<RivalsCardAttribute, int> kvp in model.resources)
             {
                 // not having the needed resource
-                if (!this.resources.ContainsKey(kvp.Key) || kvp.Value + this.resources[kvp.Key] < 0)
+                if (kvp.Value + (this.resources.ContainsKey(kvp.Key) ? this.resources[kvp.Key] : 0) < 0)
                 {
                     return false;
                 }
