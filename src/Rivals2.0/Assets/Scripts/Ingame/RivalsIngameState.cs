@@ -20,11 +20,11 @@ namespace GameHub {
         public RivalsIngameState(string name) : base(name) { }
         
         public override void Start(Action onDone = null) {
-            onDone();
+            onDone?.Invoke();
         }
 
         public override void End(Action onDone = null) {
-            onDone();
+            onDone?.Invoke();
         }
 
         public override bool IsTransitionAllowed(BaseState target) {
