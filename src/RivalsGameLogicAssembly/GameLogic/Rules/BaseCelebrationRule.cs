@@ -68,9 +68,9 @@ namespace Rivals.GameLogic.Rules
                 return false;
             }
 
-            // player has not the local Maecenas 
+            // another player has the local Maecenas 
             var playerWithMostSkillpoints = BaseResourceDistributionRule.GetPlayerWithMostAttributePoints(commonGameState, RivalsCardAttribute.SkillPoint);
-            if (playerWithMostSkillpoints.HasValue && playerWithMostSkillpoints.Value == playerID)
+            if (playerWithMostSkillpoints.HasValue && playerWithMostSkillpoints.Value != playerID)
             {
                 return false;
             }
