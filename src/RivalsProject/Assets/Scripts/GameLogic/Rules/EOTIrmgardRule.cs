@@ -57,7 +57,7 @@ namespace Rivals.GameLogic.Rules {
 		}
 
 		private static bool EnoughResourcesDistributed(RivalsGameActionState action) {
-			if (action.EotIrmgardContainer.ChosenRegion.Count != action.EotIrmgardContainer.TargetAmount) {
+			if (action.EotIrmgardContainer.ChosenRegion.Count != action.EotIrmgardContainer.TargetAmount && !(action.EotIrmgardContainer.PossibleRegions.Count == 0 && action.EotIrmgardContainer.ChosenRegion.Count == 0)) {
 				return false;
 			}
 			return true;
