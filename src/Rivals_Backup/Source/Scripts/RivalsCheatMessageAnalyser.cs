@@ -20,7 +20,7 @@ public class RivalsCheatMessageAnalyser
                 list.RemoveAt(0);
                 FillActionWithParamter(cheatActionState, parameterString, list);
             }
-            if (list[0] != CheatAction.Undefined.ToString())
+            if (cheatActionState.RivalsGameActionState.AsCheatingState.CheatAction != CheatAction.Undefined)
                 return true;
         }
         return false;

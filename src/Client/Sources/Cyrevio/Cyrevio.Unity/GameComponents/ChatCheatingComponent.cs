@@ -124,7 +124,7 @@ public class CheatMessageAnalyser
                 FillActionWithParamter(cheatActionState, command, messageList);
             }
 
-            if (messageList.Count > 0 && messageList[0] != CheatAction.Undefined.ToString())
+            if (messageList.Count > 0 && cheatActionState.CyrevioGameActionState.AsCheatingState.CheatAction != CheatAction.Undefined)
             {
                 return true;
             }
