@@ -74,7 +74,7 @@ namespace Common.GameLogic.Communication
                 copies.Add(action.Copy());
             }
 
-            ReceiveSystemActionsPlayed(copies);
+            ReceiveAutomaticPlayerActionsPlayed(copies);
 
             var playerId = gameState.GetActivePlayerIdOverall();
             if (playerId == -1)

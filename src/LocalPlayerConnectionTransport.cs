@@ -37,7 +37,7 @@ namespace Common.GameLogic.Communication
             {
                 cpyActions.Add(action.CopyMeasured(ref BytesSend));
             }
-            ArtificalDelayed.CallAsync(delegate { ReceiveSystemActionsPlayed(cpyActions); });
+            ArtificalDelayed.CallAsync(delegate { ReceiveAutomaticPlayerActionsPlayed(cpyActions); });
 
         }
 

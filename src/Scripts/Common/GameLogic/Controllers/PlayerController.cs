@@ -282,8 +282,8 @@ namespace Common.GameLogic.Controllers
             Transport = protocol.Transport;
             Transport.OnReceiveStart += OnReceiveStartInternal;
             Transport.OnReceiveGameFinished += OnReceiveGameFinishedInternal;
-            Transport.OnReceiveSystemActionsPlayed += OnReceiveAutomaticPlayerActionsPlayedInternal;
-            Transport.OnReceiveAutomaticPlayerActionsPlayed += OnReceiveSystemActionsPlayedInternal;
+            Transport.OnReceiveSystemActionsPlayed += OnReceiveSystemActionsPlayedInternal;
+            Transport.OnReceiveAutomaticPlayerActionsPlayed += OnReceiveAutomaticPlayerActionsPlayedInternal;
             Transport.OnReceivePlayerActionPlayed += OnReceivePlayerActionPlayedInternal;
             Transport.OnReceiveNewAvailableActions += OnReceiveNewAvailableActionsInternal;
             Transport.OnReceiveClearAvailableActions += OnReceiveClearAvailableActionsInternal;
@@ -300,8 +300,8 @@ namespace Common.GameLogic.Controllers
                 var transport = protocol.Transport;
                 transport.OnReceiveStart -= OnReceiveStartInternal;
                 transport.OnReceiveGameFinished -= OnReceiveGameFinishedInternal;
-                transport.OnReceiveSystemActionsPlayed -= OnReceiveAutomaticPlayerActionsPlayedInternal;
-                transport.OnReceiveAutomaticPlayerActionsPlayed -= OnReceiveSystemActionsPlayedInternal;
+                transport.OnReceiveSystemActionsPlayed -= OnReceiveSystemActionsPlayedInternal;
+                transport.OnReceiveAutomaticPlayerActionsPlayed -= OnReceiveAutomaticPlayerActionsPlayedInternal;
                 transport.OnReceivePlayerActionPlayed -= OnReceivePlayerActionPlayedInternal;
                 transport.OnReceiveNewAvailableActions -= OnReceiveNewAvailableActionsInternal;
                 transport.OnReceiveClearAvailableActions -= OnReceiveClearAvailableActionsInternal;
