@@ -54,7 +54,7 @@ namespace Common.Net
         {
             if (response.HasErrors)
             {
-                int? codeError = response.Errors.GetInt("errorCode");
+                int? codeError = response.Errors != null ? response.Errors.GetInt("errorCode") : null;
                 if (codeError.HasValue)
                 {
                     string uri = response.Errors.GetString("errorUri");
