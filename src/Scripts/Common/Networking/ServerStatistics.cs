@@ -157,7 +157,7 @@ namespace Common.Net.PlayerStatistics
                             CurrentServerStats.GuildStats.Add(guildStats);
 
                             // save local players tournamnet guild stats
-                            if (localPlayersTourGuildRank.id == guildStats.GuildId)
+                            if (localPlayersTourGuildRank != null && localPlayersTourGuildRank.id == guildStats.GuildId)
                             {
                                 CurrentServerStats.LocalPlayersGuildStats = guildStats;
                             }
