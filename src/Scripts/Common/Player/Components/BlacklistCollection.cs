@@ -73,6 +73,10 @@ namespace Common.PlayerAccount.Blacklist
 
     public bool IsBlocked(string playerId)
     {
+      if (BlockedPlayers == null)
+      {
+        return false;
+      }
       PlayerDetails found = BlockedPlayers.Find(p => p.Id == playerId);
       return found != null;
     }
