@@ -14,7 +14,7 @@ namespace Common.AvatarSetup
   {
     public event Action AvatarUpdatedEvent;
 
-    private List<Item> originalEquipment;
+    private List<Item> originalEquipment = new List<Item>();
 
     public Sex Sex;
 
@@ -37,6 +37,8 @@ namespace Common.AvatarSetup
     {
       this.Sex = Sex;
       this.EquippedItems = EquippedItems;
+      if (EquippedItems != null)
+        this.originalEquipment = new List<Item>(EquippedItems);
       this.SkinColorId = SkinColorId;
       this.EyeColorId = EyeColorId;
     }
@@ -317,6 +319,7 @@ namespace Common.AvatarSetup
                   EquippedItems.Add(_elem58);
                 }
                 iprot.ReadListEnd();
+                originalEquipment = new List<Item>(EquippedItems);
               }
               isset_EquippedItems = true;
             } else { 
