@@ -32,6 +32,7 @@ namespace Common.Screens.Chat
 			if (listenerRegistered)
 			{
 				Net.CommonNetworking.Instance.GameSparksListener.TeamMessageReceived -= OnMessageReceived;
+				listenerRegistered = false;
 			}
 		}
 
