@@ -236,7 +236,7 @@ namespace Common.Shop
         {
             pageIdx++;
 
-            if (pageIdx > pageCount)
+            if (pageIdx >= pageCount)
             {
                 pageIdx = pageCount - 1;
             }
