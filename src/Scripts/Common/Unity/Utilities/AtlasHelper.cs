@@ -25,7 +25,8 @@ namespace Common.Unity.Utilities
         public static void SetMeshRendererUVS(MeshRenderer renderer, Mesh referenceMesh, Rect textureRect, Texture texture)
         {
             Rect uvRect = GetUVRect(textureRect, texture);
-            string key = referenceMesh.GetInstanceID() + ":" + uvRect;
+            string key = referenceMesh.GetInstanceID() + ":" + uvRect.x.ToString("R") + ";" + uvRect.y.ToString("R") + ";"
+                + uvRect.width.ToString("R") + ";" + uvRect.height.ToString("R");
 
             Mesh mesh;
             if (!meshes.TryGetValue(key, out mesh) || mesh == null)
