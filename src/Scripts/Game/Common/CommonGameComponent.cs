@@ -52,6 +52,7 @@ namespace Common.Unity
         private void OnDestroy()
         {
             UnityPlayerController.Instance.RemoveSubscriptions(this);
+            CommonNetworking.Instance.MatchConnecting.PlayerWasReplacedByAiEvent -= ReplaceNetworkPlayerWithAIPlayer;
         }
 
         private void LoadGameState()
@@ -98,7 +99,7 @@ namespace Common.Unity
                 CommonGameStateSerializer.LoadScenario(GetGameType(), scenarioSettings.Scenario.ScenarioName, delegate (CommonGameState loadedScenario)
                 {
                     InitializeGamemodeSpecifics(loadedScenario, scenarioSettings.GameInfo);
-                    loadedScenario.RandomNumberState = new Cyrevio.GameLogic.Utilities.FastRandom((int)(Time.time * rngtimeSeedFix)).AsState();
+                    loadedScenario.RandomNumberState = new Cyrevio.GameLogic.Utilities.FastRandom(unchecked((int)(long)(Time.time * rngtimeSeedFix))).AsState();
                     ConfigureGame(loadedScenario, scenarioSettings.GameInfo);
                     SetupGameLogic(loadedScenario, false, isMultiplayerGame);
                 });
@@ -225,6 +226,7 @@ namespace Common.Unity
                     CommonNetworking.Instance.GameSparksSender.SendPlayerSetupReady(gameLogic.GameState);
                 }
 
+                CommonNetworking.Instance.MatchConnecting.PlayerWasReplacedByAiEvent -= ReplaceNetworkPlayerWithAIPlayer;
                 CommonNetworking.Instance.MatchConnecting.PlayerWasReplacedByAiEvent += ReplaceNetworkPlayerWithAIPlayer;
             }
             else
