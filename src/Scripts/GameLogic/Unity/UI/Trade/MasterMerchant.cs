@@ -68,7 +68,7 @@ namespace Cyrevio.Unity.UI.Trade
 
             ResourceIndex resourceIndex = TradeBoard.GetResourceIndex(gameCard);
 
-            if (cardType == SelectedCardType.OPPONENT_INVENTORY && (boardInfo.OpponentCards[resourceIndex] > 0)) // add card to target
+            if (cardType == SelectedCardType.OPPONENT_INVENTORY && (boardInfo.OpponentCards[resourceIndex] > 0) && ((int)boardInfo.OpponentCardsSelected.Sum < resourcesToChoose)) // add card to target
             {
                 boardInfo.OpponentCardsSelected[resourceIndex]++;
                 boardInfo.OpponentCards[resourceIndex]--;
