@@ -134,8 +134,14 @@ namespace GameHub.Screens
         }
       }
 
-      customRefs.expansionDropdownPanel.ExpandButton.interactable = isLobbyOwner;
-      customRefs.scenarioDropdownPanel.ExpandButton.interactable = isLobbyOwner;
+      if (customRefs.expansionDropdownPanel != null)
+      {
+        customRefs.expansionDropdownPanel.ExpandButton.interactable = isLobbyOwner;
+      }
+      if (customRefs.scenarioDropdownPanel != null)
+      {
+        customRefs.scenarioDropdownPanel.ExpandButton.interactable = isLobbyOwner;
+      }
       customRefs.diceModeToggle.interactable = isLobbyOwner;
       customRefs.friendlyRobberToggle.interactable = isLobbyOwner;
       customRefs.randomMapToggle.interactable = isLobbyOwner;
