@@ -49,11 +49,14 @@ namespace GameHub.Screens
       string scenarioName = string.Empty;
       if (gameInfo.SelectedScenarios != null)
       {
-        scenarioName = gameInfo.SelectedScenarios.First();
+        scenarioName = gameInfo.SelectedScenarios.FirstOrDefault() ?? string.Empty;
       }
       ScenarioSetup scenario = ScenarioSetupCollection.Instance.GetScenarioByName(scenarioName);
-      int vp = scenario.DefaultVictoryPoints;
-      SetVictoryPoints(vp, gameInfo.VictoryPoints);
+      if (scenario != null)
+      {
+        int vp = scenario.DefaultVictoryPoints;
+        SetVictoryPoints(vp, gameInfo.VictoryPoints);
+      }
       disableEvents = false;
     }
 
