@@ -133,7 +133,7 @@ namespace GameHub.Screens
 				var panels = base.GetComponentsInChildren<ExpandablePanel>(true);
 				foreach (var panel in panels)
 				{
-					if (panel != currentPanel && panel.IsExpanded == true && this.baseRefs.dontClosePanelsOnHide.Contains(panel) == false)
+					if (panel != currentPanel && panel.IsExpanded == true && (this.baseRefs == null || this.baseRefs.dontClosePanelsOnHide.Contains(panel) == false))
 					{
 						panel.Show(false);
 					}
