@@ -10,6 +10,7 @@ namespace Common.Shop
     public class ShopContentSerializer : MonoBehaviour
     {
         private static ShopContentSerializer internalInstance;
+        private static int pendingIO;
 
         //
         // file management
@@ -26,6 +27,7 @@ namespace Common.Shop
                 return;
             }
 
+            pendingIO++;
             StartCoroutine(WaitForIsDone(io, onDone));
         }
 
@@ -33,6 +35,8 @@ namespace Common.Shop
         {
             while (!io.IsDone)
                 yield return 0;
+
+            pendingIO--;
 
             if (onDone != null)
                 onDone();
@@ -79,7 +83,11 @@ namespace Common.Shop
 
         private static void DestroyInstance()
         {
+            if (pendingIO > 0 || internalInstance == null)
+                return;
+
             Destroy(internalInstance.gameObject);
+            internalInstance = null;
         }
 
         public static void LoadShopContent(Action<ShopContent> onSaved)
