@@ -38,6 +38,11 @@ namespace Cyrevio.Unity.UI
 			waitForDiceDelay = new WaitForSeconds(waitForDiceRollDelay);
         }
 
+        void OnDestroy()
+        {
+            Destroy();
+        }
+
         void Destroy()
         {
             if (UnityPlayerController.Instance != null)
