@@ -133,6 +133,7 @@ namespace Common.IngameMenu.Handlers
             if (OverlayGenerator.Instance.IsShowingOverlay(OverlayLayer.WINDOW))
             {
                 OverlayGenerator.Instance.HideOverlays(OverlayLayer.WINDOW, this);
+                isShowingOverlay = false;
             }
 
             if (!isShowingOverlay)
