@@ -35,7 +35,7 @@ namespace Rivals.Unity
                     isShowingOverlay = true;
                 }
             }
-            else if (!somebodyIsNotInGame)
+            else if (!somebodyIsNotInGame && currentlyDisconnected)
             {
                 ConfirmAction();
                 currentlyDisconnected = false;
