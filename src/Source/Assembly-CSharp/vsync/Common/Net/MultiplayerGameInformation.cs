@@ -239,7 +239,8 @@ namespace Common.Net
 			foreach (var id in SortedPlayerIds)
 			{
 				var player = list.Find(p => p.Id == id);
-				names.Add(player.Name);
+				if (player != null)
+					names.Add(player.Name);
 			}
 			return names;
 		}
@@ -373,6 +374,10 @@ namespace Common.Net
 			mpInfo.SaveGameToLoad = SaveGameToLoad;
 			mpInfo.SelectedExpansions = SelectedExpansions;
 			mpInfo.SelectedGameMode = SelectedGameMode;
+			mpInfo.SelectedThemeSet1 = SelectedThemeSet1;
+			mpInfo.SelectedThemeSet2 = SelectedThemeSet2;
+			mpInfo.SelectedThemeSet3 = SelectedThemeSet3;
+			mpInfo.rivalsAutoMatchThemeSetWishlist = new List<RivalsThemeSetTypes>(rivalsAutoMatchThemeSetWishlist);
 			mpInfo.SelectedScenarios = new HashSet<string>(SelectedScenarios);
 			mpInfo.SelectedExpansions = new HashSet<ExpansionsEnum>(SelectedExpansions);
 			mpInfo.SortedPlayerIds = new List<string>(SortedPlayerIds);
