@@ -26,7 +26,7 @@ namespace Rivals.AI
 			List<RivalsCardData> cardsOfType = RivalsPrincipalityManager.cards.GetCardsOfType(principalityStateForPlayer, RivalsCardIds.EOG_PirateShip);
 			List<RivalsCardData> cardsOfType2;
 			cardsOfType2 = RivalsPrincipalityManager.cards.GetCardsOfType(principalityStateForPlayer, RivalsCardIds.TollBridge);
-			if (attributeAmount > 1 || count > 1 || cardsOfType != null || cardsOfType2 != null)
+			if (attributeAmount > 1 || count > 1 || (cardsOfType != null && cardsOfType.Count > 0) || (cardsOfType2 != null && cardsOfType2.Count > 0))
 			{
 				RivalsAIStrategyClass strategyClass = MonoBehaviourSingleton<RivalsAIManager>.Instance.GetStrategyClass(RivalsCardIds.Goldsmith);
 				return MonoBehaviourSingleton<RivalsAIManager>.Instance.GetStrategyValue(this.cardType, strategyClass);
