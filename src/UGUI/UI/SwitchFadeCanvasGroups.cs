@@ -24,6 +24,7 @@ namespace Common.Unity.UI
 
         private FadeCanvasGroup currentCg;
         private GameObject currentGo;
+        private bool selectionMade;
 
         public bool IsFirstEntry
         {
@@ -32,7 +33,7 @@ namespace Common.Unity.UI
 
         private void Start()
         {
-            if (currentCg == null || currentGo == null)
+            if (!selectionMade)
             {
                 currentCg = startWithFirst ? fadeCanvasGroup1 : fadeCanvasGroup2;
                 currentGo = startWithFirst ? enableAdditionalGameObject1 : enableAdditionalGameObject2;
@@ -56,6 +57,7 @@ namespace Common.Unity.UI
 
         private void UpdateCgAndGo()
         {
+            selectionMade = true;
             FadeCanvasGroup otherCg = currentCg == fadeCanvasGroup1 ? fadeCanvasGroup2 : fadeCanvasGroup1;
             ShowCanvas(currentCg, true);
             ShowCanvas(otherCg, false);
