@@ -25,7 +25,6 @@ namespace Assets.scripts.Common.Unity.UI
 
         private void OnDisable()
         {
-            this.target = 0;
             this.current = 0;
             StopAllCoroutines();
         }
