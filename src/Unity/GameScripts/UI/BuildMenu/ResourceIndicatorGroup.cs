@@ -14,8 +14,8 @@ public class ResourceIndicatorGroup : MonoBehaviour {
 			//randomize positions
 			resIndicator.transform.rotation = Quaternion.Euler(0, UnityEngine.Random.Range(-55, 55), 0);
 			resIndicator.transform.localPosition = new Vector3(
-				resIndicator.transform.position.x + UnityEngine.Random.Range(-0.01f, 0.01f),
-				resIndicator.transform.position.y,
+				resIndicator.transform.localPosition.x + UnityEngine.Random.Range(-0.01f, 0.01f),
+				resIndicator.transform.localPosition.y,
 				UnityEngine.Random.Range(-0.08f, 0.08f)			
 			);
 		}
