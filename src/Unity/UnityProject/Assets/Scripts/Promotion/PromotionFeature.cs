@@ -45,7 +45,15 @@ namespace Common.Promotion
 				List<GSData> feats = data.GetGSDataList(key);
 				foreach (GSData feat in feats)
 				{
-					PromotionFeature feature = PromotionFeature.CreateFeatureFromGSData (feat);
+					PromotionFeature feature;
+					try
+					{
+						feature = PromotionFeature.CreateFeatureFromGSData (feat);
+					}
+					catch (ArgumentException)
+					{
+						continue;
+					}
 					ret.Add (feature);
 				}
 			}
