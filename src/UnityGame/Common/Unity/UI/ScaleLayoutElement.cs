@@ -70,7 +70,7 @@ namespace Common.Unity.UI {
         public void Hide(float duration, GoEaseType ease, Action onDone = null) {
             InitializeLayoutElement();
             IsShowing = false;
-            ScaleTo(targetScaleZero, targetScaleZero, duration, ease, onDone);
+            ScaleTo(targetScaleZero, Vector2.Scale(targetScaleZero, originalSize), duration, ease, onDone);
         }
         
         private void ScaleTo(Vector2 targetScale, Vector2 targetElementSize, float time, GoEaseType ease, Action onDone = null) {
@@ -116,6 +116,9 @@ namespace Common.Unity.UI {
             flow.insert(0, tween);
             flow.autoRemoveOnComplete = true;
             flow.setOnCompleteHandler(t => {
+                layoutElement.preferredHeight = targetElementSize.y;
+                layoutElement.preferredWidth = targetElementSize.x;
+                transform.localScale = new Vector3(targetScale.x, targetScale.y, 1);
                 TrySend(onDone);
                 flow = null;
             });
