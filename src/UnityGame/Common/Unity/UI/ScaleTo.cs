@@ -22,6 +22,7 @@ namespace Common.Unity.UI {
 
         public void ResetToZero() {
             transform.localScale = Vector3.zero;
+            TargetScale = 0f;
         }
 
         public void Scale(float scale) {
