@@ -12,7 +12,7 @@ namespace Common.Unity.Utilities
     public static void Vibrate()
     {
       if (isAndroid())
-        vibrator.Call("vibrate");
+        UnityVibrate();
       else
         UnityVibrate();
     }
