@@ -20,7 +20,6 @@ public class VFXOptionManager : MonoBehaviourSingleton<VFXOptionManager>
   public void UpdateVFX()
   {
     int vfxOption = GetComponent<CyrevioUniverseGameOptions>().ActiveVFXOption ? 1 : 0;
-    vfxOption = 2;
     if (vfxOption >= options.Count)
     {
       vfxOption = 0;
