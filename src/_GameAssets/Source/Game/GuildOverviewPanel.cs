@@ -57,7 +57,7 @@ namespace GameHub.Screens
         public void SetActiveGuild(Guild g)
         {
             // first time we set the guild
-            var showLoader = activeGuild == null || g.Id == activeGuild.Id;
+            var showLoader = activeGuild == null || (g != null && g.Id == activeGuild.Id);
 
             activeGuild = g;
             if (activeGuild != null)
