@@ -36,7 +36,7 @@ namespace Cyrevio.Unity.UI.Resources {
 		IEnumerator ShowTexts(){
 			isRunning = true;
 			while (animationQueue.Count > 0) {
-				int randomIdx = UnityEngine.Random.Range (0, animationQueue.Count);
+				int randomIdx = 0;
 				EventOverlay ui = animationQueue [randomIdx];
 				ui.FireAnimation ();
 				animationQueue.RemoveAt (randomIdx);
