@@ -130,6 +130,22 @@ namespace Rivals.Unity
                 return;
             }
 
+            int previousSlotIndex = -1;
+            foreach(var slotDragHandler in slotIndexContainsDragHandlerMap)
+            {
+                if(ReferenceEquals(slotDragHandler.Value, dragHandler))
+                {
+                    previousSlotIndex = slotDragHandler.Key;
+                    break;
+                }
+            }
+            if(previousSlotIndex >= 0)
+            {
+                search.RemoveCardFromSelection(slotIndexContainsCardIndexMap[previousSlotIndex]);
+                slotIndexContainsCardIndexMap.Remove(previousSlotIndex);
+                slotIndexContainsDragHandlerMap.Remove(previousSlotIndex);
+            }
+
             if(slotIndexContainsCardIndexMap.ContainsKey(slotIndex))
             {
                 var oldCardInSlot = slotIndexContainsCardIndexMap[slotIndex];
