@@ -338,7 +338,7 @@ public class GameLogic
 		foreach (var otherPlayer in gameState.CommonPlayerStates)
 		{
 			var slotIdx = otherPlayer.SlotIdx;
-			playerConnections[slotIdx].Transport.SendNewAvailableActionsForAllPlayers(groupedActions);
+			playerConnections[otherPlayer.Id].Transport.SendNewAvailableActionsForAllPlayers(groupedActions);
 		}
 	}
 
