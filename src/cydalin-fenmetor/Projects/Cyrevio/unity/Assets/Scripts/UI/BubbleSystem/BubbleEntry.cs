@@ -94,7 +94,7 @@ namespace Cyrevio.Unity.UI.BubbleSystem {
             {
                 //when no fade animates used, deactivate manually
                 gameObject.SetActive(State != BubbleState.Hidden);
-                StartWaitForEndOfPlay();
+                OnFinished();
             }
         }
 
