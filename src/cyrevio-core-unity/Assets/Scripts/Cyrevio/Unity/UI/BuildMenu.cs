@@ -565,8 +565,8 @@ namespace Cyrevio.Unity.UI
 
         void AddDiplomatRoad(CommonGameActionState action, DelayedControllerEvent delayedEvent)
         {
-            if (action.PlayerId.Value == PlayerId && delayedEvent.CyrevioGameState.IntermediateState.DiplomatRemovedRoadPlayerId.HasValue &&
-                delayedEvent.CyrevioGameState.IntermediateState.DiplomatRemovedRoadPlayerId.Value == CommonNetworking.Instance.LocalPlayer.Details.Index)
+            if (delayedEvent.CyrevioGameState.IntermediateState.DiplomatRemovedRoadPlayerId.HasValue &&
+                delayedEvent.CyrevioGameState.IntermediateState.DiplomatRemovedRoadPlayerId.Value == PlayerId)
             {
                 AddGamePiece(GamePieceType.Road);
             }
@@ -574,8 +574,8 @@ namespace Cyrevio.Unity.UI
 
         void AddCakSfDiplomatPath(CommonGameActionState action, DelayedControllerEvent delayedEvent)
         {
-            if (action.PlayerId.Value == PlayerId && delayedEvent.CyrevioGameState.IntermediateState.DiplomatRemovedRoadPlayerId.HasValue &&
-                delayedEvent.CyrevioGameState.IntermediateState.DiplomatRemovedRoadPlayerId.Value == CommonNetworking.Instance.LocalPlayer.Details.Index)
+            if (delayedEvent.CyrevioGameState.IntermediateState.DiplomatRemovedRoadPlayerId.HasValue &&
+                delayedEvent.CyrevioGameState.IntermediateState.DiplomatRemovedRoadPlayerId.Value == PlayerId)
             {
                 AddGamePiece(delayedEvent.CyrevioGameState.IntermediateState.DiplomatPathType.Value);
             }
