@@ -21,7 +21,7 @@ namespace Cyrevio.GameLogic.Rules
             {
                 return false;
             }
-            if (BuildSettlementStartPhaseRule.GetValidLocations(playerId, gameState).Count == 0)
+            if (GetSettlementLocations(playerId, gameState).Count == 0)
             {
                 return false;
             }
