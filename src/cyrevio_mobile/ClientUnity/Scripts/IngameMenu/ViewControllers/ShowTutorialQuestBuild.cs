@@ -34,19 +34,27 @@ namespace Common.IngameMenu.ViewControllers
 
             MonoBehaviourSingleton<IngameTutorialController>.Instance.SetClickableButton(TutorialUiReferences.UiElement.BUILD);
 
+            GameComponentSingleton<CyrevioCandidateControllerComponent>.Instance.OnCandidateClicked -= OnCandidateClicked;
             GameComponentSingleton<CyrevioCandidateControllerComponent>.Instance.OnCandidateClicked += OnCandidateClicked;
+            GameComponentSingleton<CyrevioCandidateControllerComponent>.Instance.executeAfterCandidateClick -= OnCandidateConfirmed;
             GameComponentSingleton<CyrevioCandidateControllerComponent>.Instance.executeAfterCandidateClick += OnCandidateConfirmed;
+            MonoBehaviourSingleton<IngameTutorialController>.Instance.OnQuestUpdated -= GameComponentSingleton<CyrevioCandidateControllerComponent>.Instance.UpdateTutorialState;
             MonoBehaviourSingleton<IngameTutorialController>.Instance.OnQuestUpdated += GameComponentSingleton<CyrevioCandidateControllerComponent>.Instance.UpdateTutorialState; 
 
+            QuickBuildMenu.Instance.tutorialExecuteAfterShowEvent -= OnQuickBuildShow;
             QuickBuildMenu.Instance.tutorialExecuteAfterShowEvent += OnQuickBuildShow;
+            QuickBuildMenu.Instance.executeAfterCandidateClick -= OnQuickBuildCandidateClicked;
             QuickBuildMenu.Instance.executeAfterCandidateClick += OnQuickBuildCandidateClicked;
+            QuickBuildMenu.Instance.executeAfterCandidateConfirm -= OnCandidateConfirmedFromQuickBuild;
             QuickBuildMenu.Instance.executeAfterCandidateConfirm += OnCandidateConfirmedFromQuickBuild;
 
             MonoBehaviourSingleton<IngameTutorialController>.Instance.UpdateQuest(false);
 
             if (DragAndDropMenu.Instance != null)
             {
+                DragAndDropMenu.Instance.OnMouseUpOverPositionAction -= OnCandidateClicked;
                 DragAndDropMenu.Instance.OnMouseUpOverPositionAction += OnCandidateClicked;
+                DragAndDropMenu.Instance.OnBuiltAction -= OnCandidateConfirmedFromQuickBuild;
                 DragAndDropMenu.Instance.OnBuiltAction += OnCandidateConfirmedFromQuickBuild;
             }
 

@@ -30,13 +30,20 @@ namespace Common.IngameMenu.ViewControllers
             base.Show();
             Setup();
 
+            QuickBuildMenu.Instance.tutorialExecuteAfterShowEvent -= OnQuickBuildShow;
             QuickBuildMenu.Instance.tutorialExecuteAfterShowEvent += OnQuickBuildShow;
+            QuickBuildMenu.Instance.executeAfterCandidateClick -= OnCandidateClicked;
             QuickBuildMenu.Instance.executeAfterCandidateClick += OnCandidateClicked;
+            QuickBuildMenu.Instance.executeAfterCandidateConfirm -= OnCandidateConfirmedFromQuickBuild;
             QuickBuildMenu.Instance.executeAfterCandidateConfirm += OnCandidateConfirmedFromQuickBuild;
 
+            localCityImprovementComponent.tutorialExecuteDialogOpenEvent -= OnBuyDialogOpen;
             localCityImprovementComponent.tutorialExecuteDialogOpenEvent += OnBuyDialogOpen;
+            localCityImprovementComponent.tutorialExecuteDialogConfirmEvent -= OnBuyDialogConfirm;
             localCityImprovementComponent.tutorialExecuteDialogConfirmEvent += OnBuyDialogConfirm;
+            localCityImprovementComponent.tutorialExecuteDialogCancelEvent -= OnBuyDialogCancel;
             localCityImprovementComponent.tutorialExecuteDialogCancelEvent += OnBuyDialogCancel;
+            localCityImprovementComponent.tutorialExecuteTypeClickedEvent -= OnBuyTypeClicked;
             localCityImprovementComponent.tutorialExecuteTypeClickedEvent += OnBuyTypeClicked;
 
             MonoBehaviourSingleton<IngameTutorialController>.Instance.UpdateQuest(false);
