@@ -308,9 +308,9 @@ namespace Cyrevio.GameLogic.Controllers.AI {
                 attractiveBuildings.RemoveAll((Attractive<CornerPosition> w) => { return w.Value.Equals(wall.Position.AsCornerPos); });
             }
 
-            return attractiveBuildings.FindMostAttractive(corner => playerBuildings.First().Position.AsCornerPos.Equals(corner) &&
-                    (playerBuildings.First().Piece.Type == GamePieceType.City ||
-                    playerBuildings.First().Piece.Type == GamePieceType.Metropol));
+            return attractiveBuildings.FindMostAttractive(corner => playerBuildings.Any(building => building.Position.AsCornerPos.Equals(corner) &&
+                    (building.Piece.Type == GamePieceType.City ||
+                    building.Piece.Type == GamePieceType.Metropol)));
         }
 
         public static HexGridPosition ChooseBestStartingRoad(CyrevioPlayerDataCache aiData, List<HexGridPosition> validPositionsList) {
@@ -425,7 +425,7 @@ namespace Cyrevio.GameLogic.Controllers.AI {
         public static FastEdge BestPointForShip(CyrevioPlayerDataCache aiData, int playerId, List<HexGridPosition> validPositions = null) {
             HashSet<FastEdge> validPositionsSet = validPositions == null ? null : new HashSet<FastEdge>(validPositions.Select((HexGridPosition hexpos) => CyrevioBoardCache.GetAllFastEdges(aiData.GameState)[hexpos.AsEdgePos]));
 
-            int remainingShips = InventoryOperations.GetGamePiecesOfType(GamePieceType.Road, playerId, aiData.GameState).Count;
+            int remainingShips = InventoryOperations.GetGamePiecesOfType(GamePieceType.Ship, playerId, aiData.GameState).Count;
             if (remainingShips > 0) {
                 CornerPathNode revenueTarget = null;
                 CornerPathNode fogTarget = null;
@@ -435,7 +435,8 @@ namespace Cyrevio.GameLogic.Controllers.AI {
 
                 CornerPathNode settlementTarget = shouldDiscoverFog ? fogTarget : revenueTarget;
 
-                if (settlementTarget == null || settlementTarget.distance == 0 || settlementTarget.Path[0].viaPiece != GamePieceType.Ship) {
+                if (settlementTarget == null || settlementTarget.distance == 0 || settlementTarget.Path[0].viaPiece != GamePieceType.Ship
+                    || (validPositionsSet != null && !validPositionsSet.Contains(settlementTarget.FirstEdge))) {
                     AttractiveList<CornerPathNode> attractiveList = aiData.AttractiveSettlementList(playerId);
                     Attractive<CornerPathNode> bestAlternativeNode = attractiveList.FindMostAttractive(cornerNode => {
                         CornerPathNode target = cornerNode.distance > 0 ? cornerNode.Path[0] : null;
