@@ -514,18 +514,18 @@ namespace Common.Shop
       int hashcode = 0;
       unchecked
       {
-        hashcode = (hashcode * 397) ^ (Id.GetHashCode());
-        hashcode = (hashcode * 397) ^ (Name.GetHashCode());
-        hashcode = (hashcode * 397) ^ (Price.GetHashCode());
-        hashcode = (hashcode * 397) ^ (Description.GetHashCode());
-        hashcode = (hashcode * 397) ^ (AssetbundlePath.GetHashCode());
+        hashcode = (hashcode * 397) ^ ((Id == null) ? 0 : Id.GetHashCode());
+        hashcode = (hashcode * 397) ^ ((Name == null) ? 0 : Name.GetHashCode());
+        hashcode = (hashcode * 397) ^ ((Price == null) ? 0 : Price.GetHashCode());
+        hashcode = (hashcode * 397) ^ ((Description == null) ? 0 : Description.GetHashCode());
+        hashcode = (hashcode * 397) ^ ((AssetbundlePath == null) ? 0 : AssetbundlePath.GetHashCode());
         hashcode = (hashcode * 397) ^ (AlreadyBought.GetHashCode());
         hashcode = (hashcode * 397) ^ (IsPurchasable.GetHashCode());
         hashcode = (hashcode * 397) ^ ((NotPurchasableReason == null) ? 0 : NotPurchasableReason.GetHashCode());
         hashcode = (hashcode * 397) ^ (IsBundle.GetHashCode());
         hashcode = (hashcode * 397) ^ ((BundledProducts == null) ? 0 : TCollections.GetHashCode(BundledProducts));
         hashcode = (hashcode * 397) ^ (Category.GetHashCode());
-        hashcode = (hashcode * 397) ^ (Currency.GetHashCode());
+        hashcode = (hashcode * 397) ^ ((Currency == null) ? 0 : Currency.GetHashCode());
         hashcode = (hashcode * 397) ^ (BundleAmount.GetHashCode());
       }
       return hashcode;
