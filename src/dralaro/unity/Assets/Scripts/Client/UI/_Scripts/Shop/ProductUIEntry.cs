@@ -54,6 +54,7 @@ namespace Common.Shop
     private Product product;
 
     private bool isLoading = false;
+    private Product loadingProduct;
     private int downloadTriesCount = 0;
 
     private bool sendEvents = true;
@@ -148,7 +149,7 @@ namespace Common.Shop
 
     public void Load()
     {
-      if (isLoading)
+      if (isLoading && loadingProduct == Product)
       {
         return;
       }
@@ -156,7 +157,15 @@ namespace Common.Shop
       {
         downloadTriesCount++;
         isLoading = true;
-        Bundles.Loader.LoadBundle<Texture2D>(Product.AssetbundlePath, Product.Id, OnLoaderReady);
+        Product requested = Product;
+        loadingProduct = requested;
+        Bundles.Loader.LoadBundle<Texture2D>(Product.AssetbundlePath, Product.Id, result =>
+        {
+          if (requested == this.loadingProduct)
+          {
+            OnLoaderReady(result);
+          }
+        });
       }
       else
       {
