@@ -239,10 +239,6 @@ namespace Common.GameLogic.Model
         public override int GetHashCode() {
             int hashcode = 0;
             unchecked {
-                hashcode = (hashcode * 397) ^ CommonActionId.GetHashCode();
-                hashcode = (hashcode * 397) ^ (PlayerId == null ? 0 : PlayerId.GetHashCode());
-                hashcode = (hashcode * 397) ^ (CyrevioGameActionState == null ? 0 : CyrevioGameActionState.GetHashCode());
-                hashcode = (hashcode * 397) ^ (RivalsGameActionState == null ? 0 : RivalsGameActionState.GetHashCode());
                 hashcode = (hashcode * 397) ^ UniqueId.GetHashCode();
             }
             return hashcode;
