@@ -228,6 +228,29 @@ namespace Program.Tests
             Assert.Equal("3 1 1 3 1 0", Resources(p0));
             Assert.Equal("1 3 1 1 3 0", Resources(p1));
         }
+
+        // a built card's stack search takes the cards chosen in a draw stack, given in the stack's order, into the hand and
+        // out of the stack; the others stay in it
+        [Fact]
+        public void AStackSearchTakesTheChosenCardsOutOfTheDrawStack()
+        {
+            var game = FirstCatanians();
+            var rivals = game.RivalsGameState;
+            rivals.PlayerState.Add(RivalsPlayerState.CreateEmpty());
+            var stack = RivalsCardStack.CreateEmpty();
+            foreach (var id in new[] { RivalsCardIds.Harald, RivalsCardIds.Austin, RivalsCardIds.Candamir })
+            {
+                var card = RivalsGameCardState.CreateEmpty();
+                card.CardData.ThemeCardDefinition = new ThemeCardDefinition { ThemeSet = RivalsThemeSetTypes.BasicSet, Id = id };
+                stack.Cards.Add(card);
+            }
+            rivals.DrawStacks.Add(stack);
+            var action = CommonGameActionState.CreateRivalsAction(RivalsGameActionId.Base_SwapHandCardStackSearch);
+            action.RivalsGameActionState.DrawSelectedCards = new BaseDrawSelectedCardsGameActionState(0, new List<int> { 0, 1 }, 2);
+            OnBuildDrawStackSearchRule.ApplySelectCard(rivals, action.RivalsGameActionState, 0);
+            Assert.Equal(new[] { RivalsCardIds.Harald, RivalsCardIds.Austin }, rivals.PlayerState[0].HandCards.Select(c => c.CardData.ThemeCardDefinition.Id));
+            Assert.Equal(new[] { RivalsCardIds.Candamir }, stack.Cards.Select(c => c.CardData.ThemeCardDefinition.Id));
+        }
     }
 
     /// <summary>
