@@ -399,6 +399,24 @@ namespace Program.Tests
             Assert.True(WinRule.IsWon(game.Common));
             Assert.Equal(new List<int> { 0 }, WinRule.GetWinners(game.Common));
         }
+
+        // the map shuffle swaps an island's value chips only where no 6 or 8 comes beside another; on three faces that touch
+        // each other, two 6 and an 8 can nowhere be kept apart: the chips stay where they lie and the shuffle ends
+        [Fact]
+        public void AChipShuffleEndsWhereNoSwapKeepsTheSixesAndEightsApart()
+        {
+            var state = CyrevioScenarioBoards.Build("firstisland").CyrevioGameState;
+            var chips = new List<PositionedGamePiece>();
+            foreach (var face in new[] { new FacePosition(1, 0), new FacePosition(2, 0), new FacePosition(2, -1) })
+            {
+                var chip = BoardQuery.GetValueChipAt(state, face);
+                chip.Piece.AsValueChip.Value = chips.Count == 1 ? ValueChipTypes.N8 : ValueChipTypes.N6;
+                chips.Add(chip);
+            }
+            var shuffle = System.Threading.Tasks.Task.Run(() => BaseShuffleMapRule.ShuffleChip(chips, new FastRandom(1), state));
+            Assert.True(shuffle.Wait(10000));
+            Assert.Equal(ValueChipTypes.N8, BoardQuery.GetValueChipTypeAt(state, new FacePosition(2, 0)));
+        }
     }
 
     /// <summary>A Cyrevio game set up as CyrevioGameComponent sets it up, each player's seat a controller that plays nothing (the rules' tests read the state and each seat's cache).</summary>
