@@ -559,6 +559,28 @@ namespace Program.Tests
             }
             StandIn.Reset();
         }
+
+        // the player menu's almanac: a category chosen in its contents shows that category's entries, and none of the others
+        [Fact]
+        public void TheAlmanacShowsTheEntriesOfTheChosenCategoryOnly()
+        {
+            GameRoot root = SignedIn();
+            Assert.True(StandIn.RunUntil(() => Common.Unity.Utilities.MonoBehaviourSingleton<Common.PlayerAccount.Almanac.AlmanacController>.Instance.Almanac != null, 300));
+            PlayerMenu(root);
+            Click(Refs<GameHub.PlayerMainScreen, GameHub.PlayerMainReferences>("PlayerMainScreen").almanacButton);
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Almanac", 60));
+            Ui(() => Refs<AlmanacScreen, AlmanacReferences>("AlmanacScreen").cyrevioToggle.isOn = true);
+            var almanac = ScreenManager.Instance.GetScreen<AlmanacScreen>("AlmanacScreen").screenInstance;
+            Assert.True(StandIn.RunUntil(() => almanac.GetComponentsInChildren<AlmanacTableOfContentsEntry>().Length > 1, 60));
+            var chosen = almanac.GetComponentsInChildren<AlmanacTableOfContentsEntry>().Last();
+            StandIn.Frame();
+            Ui(() => ((Toggle)typeof(AlmanacTableOfContentsEntry).GetField("toggle", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(chosen)).isOn = true);
+            var text = almanac.GetComponentInChildren<AlmanacTextPanel>(true);
+            Assert.True(StandIn.RunUntil(() => text.IsShowing && chosen.Category.Entries.All(e => text.GetComponentsInChildren<AlmanacTextEntry>().Any(t => t.Entry == e)), 300));
+            Assert.All(text.GetComponentsInChildren<AlmanacTextEntry>(), t => Assert.Same(chosen.Category, t.Category));
+            Assert.Empty(exceptions);
+            StandIn.Reset();
+        }
     }
 
     /// <summary>
