@@ -128,6 +128,34 @@ namespace Program.Tests
             Assert.Equal(ActionContext.ApplyActionResult.Failed, ActionContext.ApplyGameAction(settlements[0], state));
             Assert.Equal(before, Serializer.SaveAsText(state));
         }
+
+        // seats apart from the players' ids (seat 0 of three left empty): each player's connection is sent all players'
+        // available actions once, found by its player's id
+        [Fact]
+        public void EachPlayerGetsTheAvailableActionsWhateverItsSeat()
+        {
+            SingleplayerGame.Create(ExpansionsEnum.CyrevioBaseGame, "firstisland", AIDifficulty.Normal).StartIngame();
+            CommonGameState loaded = null;
+            CommonGameStateSerializer.LoadScenario(GameType.Cyrevio, "firstisland", s => loaded = s);
+            loaded.GameStateInfo = GameStateInfo.CreateEmpty();
+            var logic = CyrevioGameComponent.Instance.CyrevioServer.CreateNewServer(loaded, false);
+            logic.CreateNewPlayer("me", 1, PlayerType.Human, AIDifficulty.Normal);
+            logic.CreateNewPlayer("Vincent", 2, PlayerType.PermanentAI, AIDifficulty.Normal);
+            var received = new List<string>();
+            foreach (string id in new[] { "me", "Vincent" })
+            {
+                var transport = new LocalPlayerConnectionTransport();
+                transport.OnReceiveNewAvailableActionsForAllPlayers += actions => received.Add(id);
+                var controller = id == "me" ? UnityPlayerController.Instance.CreateAndSetDelayedPlayerController() : new CyrevioAIPlayerController();
+                PlayerConnection.CreateAndAttach(id, transport, controller, logic);
+            }
+
+            logic.Start();
+            for (int i = 0; i < 100 && received.Count == 0; i++)
+                logic.TriggerExternalUpdate();
+            Assert.Equal(new[] { "me", "Vincent" }, received.Take(2));
+            CyrevioGameComponent.Instance.CyrevioServer.DestroyGameLogic();
+        }
     }
 
     /// <summary>
