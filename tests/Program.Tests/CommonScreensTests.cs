@@ -310,5 +310,24 @@ namespace Program.Tests
             Assert.Empty(Menu.Exceptions);
             StandIn.Reset();
         }
+
+        // an expandable panel's element (ScaleLayoutElement, scaled to (1, 0) when hidden) hidden: its layout size ends at that
+        // scale of its own size, its width kept and no height
+        [Fact]
+        public void AHiddenLayoutElementKeepsItsWidthAndHasNoHeight()
+        {
+            StandIn.Reset();
+            var go = new GameObject("entry");
+            var layout = go.AddComponent<UnityEngine.UI.LayoutElement>();
+            layout.preferredWidth = 200;
+            layout.preferredHeight = 40;
+            var element = go.AddComponent<ScaleLayoutElement>();
+            bool hidden = false;
+            element.Hide(0.2f, GoEaseType.Linear, () => hidden = true);
+            Assert.True(StandIn.RunUntil(() => hidden, 300));
+            Assert.Equal(200, layout.preferredWidth);
+            Assert.Equal(0, layout.preferredHeight);
+            StandIn.Reset();
+        }
     }
 }
