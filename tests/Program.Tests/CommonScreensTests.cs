@@ -329,5 +329,23 @@ namespace Program.Tests
             Assert.Equal(0, layout.preferredHeight);
             StandIn.Reset();
         }
+
+        // a result screen's counter (TextValueCounter) switched off while it counts, and on again: it counts to its value
+        [Fact]
+        public void ACounterSwitchedOffWhileCountingCountsToItsValueWhenOnAgain()
+        {
+            StandIn.Reset();
+            var go = new GameObject("counter");
+            var text = go.AddComponent<UnityEngine.UI.Text>();
+            var counter = go.AddComponent<Assets.scripts.Common.Unity.UI.TextValueCounter>();
+            counter.SetValue(1000, " XP");
+            StandIn.Frame();
+            StandIn.Frame();
+            Assert.NotEqual("1000 XP", text.text);
+            go.SetActive(false);
+            go.SetActive(true);
+            Assert.True(StandIn.RunUntil(() => text.text == "1000 XP", 600), text.text);
+            StandIn.Reset();
+        }
     }
 }
