@@ -71,5 +71,20 @@ namespace Program.Tests
             CyrevioGameComponent.Instance.CyrevioServer.DestroyGameLogic();
             return state;
         }
+
+        // Cities & Knights: each computer player's city wall goes on its city, the building it placed second in the start phase
+        [Fact]
+        public void AComputerPlayersCityWallGoesOnItsCity()
+        {
+            var state = FirstTurnOfAGame(ExpansionsEnum.CyrevioCitiesAndKnights, "cakfirstisland");
+            for (int p = 0; p < state.CyrevioGameState.Player.Count; p++)
+            {
+                var cache = new Cyrevio.GameLogic.Model.Advanced.CyrevioPlayerDataCache(p, state.CyrevioGameState, new Cyrevio.GameLogic.Model.Advanced.ActionMultiMap());
+                var city = Cyrevio.GameLogic.Queries.BoardQuery.GetAllBuildingsByPlayer(state.CyrevioGameState, p).Single(b => b.Piece.Type == GamePieceType.City);
+                var wall = cache.BestPointForCityWall(p);
+                Assert.NotNull(wall);
+                Assert.Equal(city.Position.AsCornerPos, wall.Value);
+            }
+        }
     }
 }
