@@ -581,6 +581,32 @@ namespace Program.Tests
             Assert.Empty(exceptions);
             StandIn.Reset();
         }
+
+        // the lost password's second step: at the start the player is signed in with his device, and the reset code with a
+        // valid new password sent from CreateNewPassword still goes to the online layer; once the service takes it, the
+        // player is signed out and back on the Login
+        [Fact]
+        public void ANewPasswordWithItsResetCodeIsSentWhileSignedInWithTheDevice()
+        {
+            GameRoot root = Started();
+            Click(Refs<LoginScreen, LoginReferences>("Login").lostPasswordButton);
+            Assert.True(StandIn.RunUntil(() => Shown(root, "LostPassword"), 300));
+            var lost = ScreenManager.Instance.GetScreen<LostPasswordScreen>("LostPassword").screenInstance.GetComponentInChildren<LostPasswordReferences>();
+            lost.inputEmail.text = "ann@example.org";
+            lost.sendButton.onClick.Invoke();
+            Assert.True(StandIn.RunUntil(() => Shown(root, "CreateNewPassword"), 300));
+            Assert.True(StandIn.RunUntil(() => CommonNetworking.Instance.Authentication.AuthType == AuthenticationType.Device, 600));
+
+            var refs = ScreenManager.Instance.GetScreen<CreateNewPasswordScreen>("CreateNewPassword").screenInstance.GetComponentInChildren<CreateNewPasswordReferences>();
+            refs.inputCode.text = "123456";
+            refs.inputPassword.text = "secret1";
+            refs.inputPasswordRepeated.text = "secret1";
+            refs.sendButton.onClick.Invoke();
+            Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Login", 300));
+            Assert.False(refs.hintCodeAlert.activeSelf);
+            Assert.Empty(exceptions);
+            StandIn.Reset();
+        }
     }
 
     /// <summary>
