@@ -251,6 +251,37 @@ namespace Program.Tests
             Assert.Equal(new[] { RivalsCardIds.Harald, RivalsCardIds.Austin }, rivals.PlayerState[0].HandCards.Select(c => c.CardData.ThemeCardDefinition.Id));
             Assert.Equal(new[] { RivalsCardIds.Candamir }, stack.Cards.Select(c => c.CardData.ThemeCardDefinition.Id));
         }
+
+        // the trade advantage's dice event: the opponent pays the resources the player gained, each unit from a region of
+        // his that holds it; two lumber gained from the player's two forests while the opponent holds one: he pays that
+        // one, and the pay step can be finished
+        [Fact]
+        public void TheTradeAdvantagesPayStepAsksNoMoreThanTheRegionsHold()
+        {
+            var game = FirstCatanians();
+            var rivals = game.RivalsGameState;
+            foreach (var p in rivals.BoardState.Principalities)
+            {
+                RivalsPrincipalityManager.UpdatePrincipality(p);
+            }
+            var payer = rivals.BoardState.Principalities[1];
+            Assert.Equal(1, RivalsPrincipalityManager.regions.GetAttributeAmount(payer, A.Lumber));
+            rivals.BoardState.Principalities[0].HasTradeAdvantage = true;
+            rivals.IntermediateState.BaseDiceEventTradeAdvanceState = BaseDiceEventTradeAdvanceState.CreateEmpty();
+            rivals.IntermediateState.BaseDiceEventTradeAdvanceState.ListGainResources = new Dictionary<A, int> { { A.Lumber, 2 } };
+
+            var actions = new List<CommonGameActionState>();
+            RivalsBase_DiceEventTradeAdvancePayResources_GameAction.GenerateAll(game, 1, ref actions);
+            var pay = actions[0];
+            foreach (var region in pay.RivalsGameActionState.TradeAdvanceData.PossibleRegions.ToList())
+            {
+                BaseDiceEventTradeAdvanceRule.AddChosenRegion(pay.RivalsGameActionState, region);
+            }
+            Assert.True(RivalsBase_DiceEventTradeAdvancePayResources_GameAction.IsValid(game, pay, true));
+            RivalsBase_DiceEventTradeAdvancePayResources_GameAction.Apply(game, pay);
+            RivalsPrincipalityManager.UpdatePrincipality(payer);
+            Assert.Equal(0, RivalsPrincipalityManager.regions.GetAttributeAmount(payer, A.Lumber));
+        }
     }
 
     /// <summary>
