@@ -282,6 +282,26 @@ namespace Program.Tests
             RivalsPrincipalityManager.UpdatePrincipality(payer);
             Assert.Equal(0, RivalsPrincipalityManager.regions.GetAttributeAmount(payer, A.Lumber));
         }
+
+        // the Celebration event: the player with the most skill points alone gets its resource (its hint bubble is his), the other not
+        [Fact]
+        public void TheCelebrationIsForThePlayerWithTheMostSkillPoints()
+        {
+            var game = FirstCatanians();
+            var rivals = game.RivalsGameState;
+            var austin = RivalsGameCardState.CreateEmpty();
+            austin.CardData.ThemeCardDefinition = new ThemeCardDefinition { ThemeSet = RivalsThemeSetTypes.BasicSet, Id = RivalsCardIds.Austin };
+            austin.CardData.ThemeCardDefinition.TargetStack = austin.CardData.GetCardDefinition().GetStackType();
+            austin.CardData.OwnerPlayerID = 0;
+            austin.CardData.GridPosition = new CardGridPosition(1, 1);
+            RivalsPrincipalityManager.cards.AddCardToPosition(rivals.BoardState.Principalities[0], austin.CardData.GridPosition, austin, false);
+            foreach (var p in rivals.BoardState.Principalities)
+            {
+                RivalsPrincipalityManager.UpdatePrincipality(p);
+            }
+            Assert.True(BaseCelebrationRule.IsValidForPlayer(game, 0));
+            Assert.False(BaseCelebrationRule.IsValidForPlayer(game, 1));
+        }
     }
 
     /// <summary>
