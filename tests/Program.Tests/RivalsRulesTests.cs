@@ -302,6 +302,18 @@ namespace Program.Tests
             Assert.True(BaseCelebrationRule.IsValidForPlayer(game, 0));
             Assert.False(BaseCelebrationRule.IsValidForPlayer(game, 1));
         }
+
+        // the Building Crane takes its discount off a city expansion costing 4 resources or more
+        [Fact]
+        public void TheBuildingCraneReducesACityExpansionCostingFour()
+        {
+            var principality = FirstCatanians().RivalsGameState.BoardState.Principalities[0];
+            principality.EffectorsPrincipality[PrincipalityEffectorID.ReduceBuildCostsForExpansiveCityExpansions] = new RivalsEffectorPrincipality { AddValue = 1 };
+            var expansion = RivalsGameCardDefinition.CreateEmpty();
+            expansion.PlacingType = RivalsCardLocations.ExpansionCity;
+            expansion.Costs = new Dictionary<A, int> { { A.Ore, 2 }, { A.Grain, 2 } };
+            Assert.Equal(1, RivalsPrincipalityManager.regions.GetCostsReductionForCardDefinition(principality, expansion));
+        }
     }
 
     /// <summary>
