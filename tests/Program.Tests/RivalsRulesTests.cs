@@ -314,6 +314,20 @@ namespace Program.Tests
             expansion.Costs = new Dictionary<A, int> { { A.Ore, 2 }, { A.Grain, 2 } };
             Assert.Equal(1, RivalsPrincipalityManager.regions.GetCostsReductionForCardDefinition(principality, expansion));
         }
+
+        // the computer player's resource sums: one brick does not pay two resources of any kind, a trade giving wool for a brick
+        // is possible without wool, and the resource most held in both counts is the one paid with
+        [Fact]
+        public void TheComputersResourceSumsCountWhatIsOwedAndHeld()
+        {
+            var owed = new Rivals.GameLogic.RivalsResourceModel();
+            owed.Set(A.Brick, 1);
+            owed.Add(A.GenericResource, -2);
+            Assert.False(owed.HasPositiveBalance());
+            var held = new Rivals.GameLogic.RivalsResourceModel(new Dictionary<A, int> { { A.Brick, 1 }, { A.Lumber, 2 } });
+            Assert.True(held.AbleToTrade(new Rivals.GameLogic.RivalsResourceModel(new Dictionary<A, int> { { A.Brick, -1 }, { A.Wool, 1 } })));
+            Assert.Equal(A.Brick, held.GetHighestResource(new Rivals.GameLogic.RivalsResourceModel(new Dictionary<A, int> { { A.Brick, 2 } })));
+        }
     }
 
     /// <summary>
