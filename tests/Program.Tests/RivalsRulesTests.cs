@@ -328,6 +328,28 @@ namespace Program.Tests
             Assert.True(held.AbleToTrade(new Rivals.GameLogic.RivalsResourceModel(new Dictionary<A, int> { { A.Brick, -1 }, { A.Wool, 1 } })));
             Assert.Equal(A.Brick, held.GetHighestResource(new Rivals.GameLogic.RivalsResourceModel(new Dictionary<A, int> { { A.Brick, 2 } })));
         }
+
+        // the Era of Gold Merchant: the opponent gives up as many resources as the player gained, also when he holds the
+        // resource on two regions
+        [Fact]
+        public void TheMerchantsOpponentGivesUpOneResourceForOneGained()
+        {
+            var game = FirstCatanians();
+            var rivals = game.RivalsGameState;
+            var p1 = rivals.BoardState.Principalities[1];
+            RivalsPrincipalityManager.UpdatePrincipality(p1);
+            var fields = RivalsPrincipalityManager.regions.GetRegionCardsIncludingSpecial(p1).First(r => r.GetResourceType() == A.Grain);
+            fields.ThemeCardDefinition.Id = RivalsRulesData.Region("Pasture", 4);
+            RivalsPrincipalityManager.UpdatePrincipality(p1);
+            rivals.IntermediateState.ActionCardMerchantState = EOGActionCardMerchantState.CreateEmpty();
+            rivals.IntermediateState.ActionCardMerchantState.ListGainResources = new Dictionary<A, int> { { A.Wool, 1 } };
+
+            var action = CommonGameActionState.CreateRivalsAction(RivalsGameActionId.EOG_ActionCardMerchantGainResources);
+            EOGActionCardMerchantRuleGainResources.Setup(rivals, action.RivalsGameActionState, 1);
+            EOGActionCardMerchantRuleGainResources.AddChosenRegion(action.RivalsGameActionState, action.RivalsGameActionState.EogMerchantGainRegions.PossibleRegions[0]);
+            Assert.True(EOGActionCardMerchantRuleGainResources.IsActionCompleted(action.RivalsGameActionState));
+        }
+
     }
 
     /// <summary>
