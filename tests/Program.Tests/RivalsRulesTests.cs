@@ -350,6 +350,24 @@ namespace Program.Tests
             Assert.True(EOGActionCardMerchantRuleGainResources.IsActionCompleted(action.RivalsGameActionState));
         }
 
+        // the Era of Gold Merchant: the player may gain a resource on no more of his regions than the opponent holds of it
+        [Fact]
+        public void TheMerchantGainsNoMoreOfAResourceThanTheOpponentHolds()
+        {
+            var game = FirstCatanians();
+            var rivals = game.RivalsGameState;
+            var p0 = rivals.BoardState.Principalities[0];
+            RivalsPrincipalityManager.UpdatePrincipality(p0);
+            RivalsPrincipalityManager.UpdatePrincipality(rivals.BoardState.Principalities[1]);
+            var fields = RivalsPrincipalityManager.regions.GetRegionCardsIncludingSpecial(p0).First(r => r.GetResourceType() == A.Grain);
+            fields.ThemeCardDefinition.Id = RivalsRulesData.Region("Pasture", 4);
+            RivalsPrincipalityManager.UpdatePrincipality(p0);
+
+            var action = CommonGameActionState.CreateRivalsAction(RivalsGameActionId.EOG_ActionCardMerchantDefineResources);
+            EOGActionCardMerchantRuleDefineResources.Setup(rivals, action.RivalsGameActionState, 0);
+            Assert.Equal(1, action.RivalsGameActionState.EogMerchantGainRegions.PossibleRegions.Count(r => r.GetResourceType() == A.Wool));
+        }
+
     }
 
     /// <summary>
