@@ -368,6 +368,23 @@ namespace Program.Tests
             Assert.Equal(1, action.RivalsGameActionState.EogMerchantGainRegions.PossibleRegions.Count(r => r.GetResourceType() == A.Wool));
         }
 
+        // the Relocation card swaps two of the player's regions or two of his expansions: his settlement is not taken
+        [Fact]
+        public void TheRelocationTakesNoSettlement()
+        {
+            var game = FirstCatanians();
+            var rivals = game.RivalsGameState;
+            var p0 = rivals.BoardState.Principalities[0];
+            RivalsPrincipalityManager.UpdatePrincipality(p0);
+            rivals.PlayerState = new List<RivalsPlayerState> { new RivalsPlayerState(), new RivalsPlayerState() };
+            var action = CommonGameActionState.CreateRivalsAction(RivalsGameActionId.Base_ActionCardRelocation);
+            action.PlayerId = 0;
+            BaseActionCardRelocationRule.SetupRelocationAction(rivals, action.RivalsGameActionState, 0);
+            var settlement = RivalsPrincipalityManager.cards.GetCardAtPosition(p0, new CardGridPosition(1, 0));
+            Assert.Equal(RivalsCardLocations.CenterSettlement, settlement.CardData.GetCardDefinition().PlacingType);
+            Assert.False(BaseActionCardRelocationRule.SelectCardForRelocation(game, action.RivalsGameActionState, settlement));
+            Assert.Null(action.RivalsGameActionState.CardExchange.SelectedFirst);
+        }
     }
 
     /// <summary>
