@@ -385,6 +385,19 @@ namespace Program.Tests
             Assert.False(BaseActionCardRelocationRule.SelectCardForRelocation(game, action.RivalsGameActionState, settlement));
             Assert.Null(action.RivalsGameActionState.CardExchange.SelectedFirst);
         }
+
+        // a theme set's cards dealt onto its stacks: where they do not divide evenly, the first stacks take one more; none is lost
+        [Fact]
+        public void DealingCardsOntoStacksLosesNone()
+        {
+            var stack = new RivalsCardStack(StackType.DrawStack, new List<RivalsGameCardState>(), RivalsThemeSetTypes.BasicSet);
+            for (int i = 0; i < 10; i++)
+            {
+                stack.Cards.Add(RivalsGameCardState.CreateEmpty());
+            }
+            var stacks = BaseShuffleDeckRule.CreateNonShuffledStacks(3, stack);
+            Assert.Equal(new[] { 4, 3, 3 }, stacks.Select(s => s.Cards.Count).ToArray());
+        }
     }
 
     /// <summary>
