@@ -398,6 +398,24 @@ namespace Program.Tests
             var stacks = BaseShuffleDeckRule.CreateNonShuffledStacks(3, stack);
             Assert.Equal(new[] { 4, 3, 3 }, stacks.Select(s => s.Cards.Count).ToArray());
         }
+
+        // an expansion region goes on a free place above or below a region only, not onto a card that lies there
+        [Fact]
+        public void AnExpansionRegionGoesOnAFreePlaceOnly()
+        {
+            var game = FirstCatanians();
+            var principality = game.RivalsGameState.BoardState.Principalities[0];
+            var card = RivalsGameCardState.CreateEmpty();
+            card.CardData.ThemeCardDefinition = new ThemeCardDefinition { ThemeSet = RivalsThemeSetTypes.BasicBuildSet, Id = RivalsRulesData.Region("Forest", 2) };
+            card.CardData.ThemeCardDefinition.TargetStack = card.CardData.GetCardDefinition().GetStackType();
+            card.CardData.OwnerPlayerID = 0;
+            card.CardData.GridPosition = new CardGridPosition(0, 2);
+            RivalsPrincipalityManager.cards.AddCardToPosition(principality, card.CardData.GridPosition, card, false);
+            RivalsPrincipalityManager.UpdatePrincipality(principality);
+            var candidates = RivalsCandidateRule.CreateExpansionRegionCandidates(game.RivalsGameState, 0);
+            Assert.DoesNotContain(new CardGridPosition(0, 2), candidates);
+            Assert.Contains(new CardGridPosition(-2, 2), candidates);
+        }
     }
 
     /// <summary>
