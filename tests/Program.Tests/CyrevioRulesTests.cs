@@ -417,6 +417,21 @@ namespace Program.Tests
             Assert.True(shuffle.Wait(10000));
             Assert.Equal(ValueChipTypes.N8, BoardQuery.GetValueChipTypeAt(state, new FacePosition(2, 0)));
         }
+
+        [Fact]
+        public void ACityTheBarbariansDestroyedCanBeRebuilt()
+        {
+            // a player whose only city the barbarians destroyed, no settlement left on the board, rebuilds it there
+            var game = CyrevioGame.Start("cakfirstisland", 3);
+            var state = game.State;
+            CommonOperations.PlaceOnBoardFromInventory(GamePieceType.City, ForestCorner, 0, state);
+            CommonOperations.PlaceInInventoryFromBoard(GamePieceType.City, ForestCorner, 0, state);
+            CommonOperations.PlaceOnBoard(GamePieceType.DestroyedCity, ForestCorner, 0, state);
+            state.Player[0].Inventory.Resources.Add(state.StaticState.BuildCosts.Costs[CyrevioBuildCostType.Base_City]);
+
+            Assert.True(CakBuildCityRule.IsValid(0, state));
+            Assert.Equal(new List<HexGridPosition> { ForestCorner }, CakBuildCityRule.GetValidLocations(0, state));
+        }
     }
 
     /// <summary>A Cyrevio game set up as CyrevioGameComponent sets it up, each player's seat a controller that plays nothing (the rules' tests read the state and each seat's cache).</summary>
