@@ -117,7 +117,7 @@ namespace GameHub.Screens
             this.SetRegisterButtonInteractable();
         }
 
-        private void UnregisterAllTosPanelShizzle()
+        private void UnregisterAllTosPanelEvents()
         {
             refs.tosPanel.OnCancelledEvent -= this.OnAgbTosCancelled;
         }

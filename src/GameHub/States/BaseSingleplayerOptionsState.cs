@@ -194,8 +194,8 @@ namespace GameHub.States
             for (int i = 0; i < playerCount; i++)
             {
                 List<PlayerDetails> avalaibleAis = GetAvailableAiCharsWithSlotIdx();
-                PlayerDetails planditz = avalaibleAis[UnityEngine.Random.Range(0, avalaibleAis.Count)];
-                selectedAiChars.Add(planditz);
+                PlayerDetails randomAi = avalaibleAis[UnityEngine.Random.Range(0, avalaibleAis.Count)];
+                selectedAiChars.Add(randomAi);
             }
 
             string localPlayerId = CommonNetworking.Instance.LocalPlayer.Details.Id;

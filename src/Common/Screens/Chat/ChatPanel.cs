@@ -478,9 +478,9 @@ namespace Common.Screens.Chat
             UpdateHeader();
         }
 
-        void OnNewLobbyChat(ChatEntry chattery)
+        void OnNewLobbyChat(ChatEntry entry)
         {
-            AddEntry(chattery, ChatType.Lobby);
+            AddEntry(entry, ChatType.Lobby);
         }
 
         void OnToggleGuildChat(bool val)

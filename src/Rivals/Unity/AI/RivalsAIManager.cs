@@ -313,14 +313,14 @@ namespace Rivals.Unity.AI
             }
 
             //Should be of count two, if we are on the other stack
-            RivalsAICardLocation[] simmbleLocations = { RivalsAICardLocation.Unknown, RivalsAICardLocation.HandcardsOpponent };
+            RivalsAICardLocation[] prevLocations = { RivalsAICardLocation.Unknown, RivalsAICardLocation.HandcardsOpponent };
 
             for (int i =0;i< rivalsCardStack.Count;i++)
             {
                 RivalsGameCardState cardState = rivalsCardStack[i];
 
                 //this will localte the card instance of unknowncard and set the "Known" tag.
-                RivalsAiUtils.SetLocationForCard(cardState.GetCardId(), cardState.GetThemeSet(), simmbleLocations, stackLocation);
+                RivalsAiUtils.SetLocationForCard(cardState.GetCardId(), cardState.GetThemeSet(), prevLocations, stackLocation);
             }
             this.stacks.SetStackAsSorted(stackLocation, true);
         }
