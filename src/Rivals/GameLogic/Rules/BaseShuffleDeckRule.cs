@@ -87,7 +87,7 @@ namespace Rivals.GameLogic.Rules
 			action.RivalsGameActionState.AsShuffleEventStack =  BaseShuffleEventStack.CreateEmpty();
 			action.RivalsGameActionState.AsShuffleEventStack.ShuffledCards = commonGameState.RivalsGameState.ScenarioEventCards.Copy();
 			action.RivalsGameActionState.AsShuffleEventStack.ShuffledCards.Shuffle(commonGameState);
-			// see VSRIV-430 Was notes: 1 x yule at the 5 th card place ( last card may not be yule, so needs to be placed 3 cards to the front)
+			// 1 x yule at the 5 th card place ( last card may not be yule, so needs to be placed 3 cards to the front)
 			// get insert position
 			int yulePos = Math.Max(0, action.RivalsGameActionState.AsShuffleEventStack.ShuffledCards.Cards.Count - 4);
 

@@ -135,7 +135,6 @@ namespace Rivals.GameLogic.Rules
 			{
 				return false;
 			}
-			// RVSRIV-448
 			if (!action.Trade.RequiredAmountForResource.ContainsKey(payResourceType.Value) ||
 				payAmount != action.Trade.RequiredAmountForResource[payResourceType.Value])
 			{
