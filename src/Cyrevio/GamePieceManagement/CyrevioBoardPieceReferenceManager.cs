@@ -189,8 +189,8 @@ namespace Cyrevio.GamePieceManagement
         {
             if (CyrevioBoardPieceReferenceManager.Instance != null)
             {
-                CyrevioBoardPieceReferenceManager.Instance.ActiveBoardPieceSet = (CyrevioAssetSet)PlayerPrefs.GetInt(CyrevioBoardPieceReferenceManager.ACTIVEBOARDPIECESET, (int)0);
-                CyrevioBoardPieceReferenceManager.Instance.ActiveTableSet = (CyrevioAssetSet)PlayerPrefs.GetInt(CyrevioBoardPieceReferenceManager.ACTIVETABLESET, (int)0);
+                CyrevioBoardPieceReferenceManager.Instance.ActiveBoardPieceSet = (CyrevioAssetSet)PlayerPrefs.GetInt(CyrevioBoardPieceReferenceManager.ACTIVEBOARDPIECESET, (int)CyrevioAssetSet.Base);
+                CyrevioBoardPieceReferenceManager.Instance.ActiveTableSet = (CyrevioAssetSet)PlayerPrefs.GetInt(CyrevioBoardPieceReferenceManager.ACTIVETABLESET, (int)CyrevioAssetSet.Base);
             }
         }
 
