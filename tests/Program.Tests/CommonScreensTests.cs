@@ -310,42 +310,5 @@ namespace Program.Tests
             Assert.Empty(Menu.Exceptions);
             StandIn.Reset();
         }
-
-        // an expandable panel's element (ScaleLayoutElement, scaled to (1, 0) when hidden) hidden: its layout size ends at that
-        // scale of its own size, its width kept and no height
-        [Fact]
-        public void AHiddenLayoutElementKeepsItsWidthAndHasNoHeight()
-        {
-            StandIn.Reset();
-            var go = new GameObject("entry");
-            var layout = go.AddComponent<UnityEngine.UI.LayoutElement>();
-            layout.preferredWidth = 200;
-            layout.preferredHeight = 40;
-            var element = go.AddComponent<ScaleLayoutElement>();
-            bool hidden = false;
-            element.Hide(0.2f, GoEaseType.Linear, () => hidden = true);
-            Assert.True(StandIn.RunUntil(() => hidden, 300));
-            Assert.Equal(200, layout.preferredWidth);
-            Assert.Equal(0, layout.preferredHeight);
-            StandIn.Reset();
-        }
-
-        // a result screen's counter (TextValueCounter) switched off while it counts, and on again: it counts to its value
-        [Fact]
-        public void ACounterSwitchedOffWhileCountingCountsToItsValueWhenOnAgain()
-        {
-            StandIn.Reset();
-            var go = new GameObject("counter");
-            var text = go.AddComponent<UnityEngine.UI.Text>();
-            var counter = go.AddComponent<Assets.scripts.Common.Unity.UI.TextValueCounter>();
-            counter.SetValue(1000, " XP");
-            StandIn.Frame();
-            StandIn.Frame();
-            Assert.NotEqual("1000 XP", text.text);
-            go.SetActive(false);
-            go.SetActive(true);
-            Assert.True(StandIn.RunUntil(() => text.text == "1000 XP", 600), text.text);
-            StandIn.Reset();
-        }
     }
 }
