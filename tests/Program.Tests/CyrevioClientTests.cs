@@ -155,58 +155,64 @@ namespace Program.Tests
         {
             // (his turn once he holds a card): the cards of the resource he holds most of for a card of another the others hold most of
             var game = TradeBoardGame.Until((actions, mine) => actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Trade_Init) && mine.GetTotalAmount() > 0);
-            var mine = Thrift.Utilities.Serializer.Clone(game.Game.Logic.GameState.CyrevioGameState.Player[0].Inventory.Resources);
-            var given = TradeBoardGame.Types.OrderBy(t => -mine.GetAmount(t)).First();
-            var others = game.Game.Logic.GameState.CyrevioGameState.Player.Skip(1).Select(p => p.Inventory.Resources).ToList();
             // (where nobody accepts, or only one who asks for more than he holds, the offer is taken back with the board's cancel button and made
-            // again for the next resource the others hold most of)
+            // again for the next resource the others hold most of; where none is taken, he ends his turn and offers again in his next)
             PlayerButton accepted = null;
             TradeOffer answer = null;
             bool offered = false;
             UnityPlayerController.Instance.WhenAnyActionAvailable(this, (actions, ev) => offered = actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Trade_Init));
             var wanted = BaseResourceType.Brick;
-            foreach (var want in TradeBoardGame.Types.Where(t => t != given).OrderBy(t => -others.Max(r => r.GetAmount(t))))
+            CardBundleModel mine = null;
+            for (int turn = 0; accepted == null && turn < 5; turn++)
             {
-                wanted = want;
-                if (game.Controller.CurrentState != TradeboardStateEnum.Initial)
-                    game.OpenWithTradeButton();
-                game.Click("handcardSlots", (ResourceIndex)(int)given, times: mine.GetAmount(given));
-                game.Click("opponentSlots", (ResourceIndex)(int)wanted);
-                Menu.Click(game.Ui.OkButton);
-                Assert.True(StandIn.RunUntil(() => game.Controller.CurrentState == TradeboardStateEnum.ChoosePlayer, 300));
-                Assert.Equal(CyrevioGameActionId.Trade_Init, game.Played.Last().CommonActionId.CyrevioActionId);
+                if (turn > 0)
+                    game.NextTurn();
+                mine = Thrift.Utilities.Serializer.Clone(game.Game.Logic.GameState.CyrevioGameState.Player[0].Inventory.Resources);
+                var given = TradeBoardGame.Types.OrderBy(t => -mine.GetAmount(t)).First();
+                var others = game.Game.Logic.GameState.CyrevioGameState.Player.Skip(1).Select(p => p.Inventory.Resources).ToList();
+                foreach (var want in TradeBoardGame.Types.Where(t => t != given).OrderBy(t => -others.Max(r => r.GetAmount(t))))
+                {
+                    wanted = want;
+                    if (game.Controller.CurrentState != TradeboardStateEnum.Initial)
+                        game.OpenWithTradeButton();
+                    game.Click("handcardSlots", (ResourceIndex)(int)given, times: mine.GetAmount(given));
+                    game.Click("opponentSlots", (ResourceIndex)(int)wanted);
+                    Menu.Click(game.Ui.OkButton);
+                    Assert.True(StandIn.RunUntil(() => game.Controller.CurrentState == TradeboardStateEnum.ChoosePlayer, 300));
+                    Assert.Equal(CyrevioGameActionId.Trade_Init, game.Played.Last().CommonActionId.CyrevioActionId);
 
-                var buttons = Enumerable.Range(0, 3).Select(game.Ui.GetPlayerButton).Where(b => b.gameObject.activeSelf).ToList();
-                Assert.True(StandIn.RunUntil(() => buttons.All(b => b.CurrentState == PlayerButtonState.ACCEPTED || b.CurrentState == PlayerButtonState.DENIED), 3000));
-                var denied = buttons.FirstOrDefault(b => b.CurrentState == PlayerButtonState.DENIED);
-                Assert.False(game.Ui.OkButton.interactable);
-                if (denied != null)
-                {
-                    Menu.Click(HumanSeat.Get<Button>(denied, "button"));
+                    var buttons = Enumerable.Range(0, 3).Select(game.Ui.GetPlayerButton).Where(b => b.gameObject.activeSelf).ToList();
+                    Assert.True(StandIn.RunUntil(() => buttons.All(b => b.CurrentState == PlayerButtonState.ACCEPTED || b.CurrentState == PlayerButtonState.DENIED), 3000));
+                    var denied = buttons.FirstOrDefault(b => b.CurrentState == PlayerButtonState.DENIED);
                     Assert.False(game.Ui.OkButton.interactable);
-                }
-                // the board's OK enabled exactly where the accepting player's answer asks only for what he holds
-                foreach (var button in buttons.Where(b => b.CurrentState == PlayerButtonState.ACCEPTED))
-                {
-                    var asked = game.Game.Logic.GameState.CyrevioGameState.IntermediateState.Trade.Accepted[button.PlayerIdx];
-                    bool held = TradeBoardGame.Types.All(t => mine.GetAmount(t) >= asked.Want.GetAmount(t));
-                    Menu.Click(HumanSeat.Get<Button>(button, "button"));
-                    Assert.Equal(held, game.Ui.OkButton.interactable);
-                    if (held)
+                    if (denied != null)
                     {
-                        accepted = button;
-                        answer = asked;
-                        break;
+                        Menu.Click(HumanSeat.Get<Button>(denied, "button"));
+                        Assert.False(game.Ui.OkButton.interactable);
                     }
+                    // the board's OK enabled exactly where the accepting player's answer asks only for what he holds
+                    foreach (var button in buttons.Where(b => b.CurrentState == PlayerButtonState.ACCEPTED))
+                    {
+                        var asked = game.Game.Logic.GameState.CyrevioGameState.IntermediateState.Trade.Accepted[button.PlayerIdx];
+                        bool held = TradeBoardGame.Types.All(t => mine.GetAmount(t) >= asked.Want.GetAmount(t));
+                        Menu.Click(HumanSeat.Get<Button>(button, "button"));
+                        Assert.Equal(held, game.Ui.OkButton.interactable);
+                        if (held)
+                        {
+                            accepted = button;
+                            answer = asked;
+                            break;
+                        }
+                    }
+                    if (accepted != null)
+                        break;
+                    offered = false;
+                    Menu.Click(game.Ui.CancelButton);
+                    Assert.True(StandIn.RunUntil(() => game.Played.Last().CommonActionId.CyrevioActionId == CyrevioGameActionId.Trade_CancelTrade, 300));
+                    Assert.Equal(TradeboardStateEnum.Initial, game.Controller.CurrentState);
+                    // (the board takes his cards again once the game offers him a trade anew)
+                    Assert.True(StandIn.RunUntil(() => offered, 300));
                 }
-                if (accepted != null)
-                    break;
-                offered = false;
-                Menu.Click(game.Ui.CancelButton);
-                Assert.True(StandIn.RunUntil(() => game.Played.Last().CommonActionId.CyrevioActionId == CyrevioGameActionId.Trade_CancelTrade, 300));
-                Assert.Equal(TradeboardStateEnum.Initial, game.Controller.CurrentState);
-                // (the board takes his cards again once the game offers him a trade anew)
-                Assert.True(StandIn.RunUntil(() => offered, 300));
             }
             Assert.NotNull(accepted);
             int before = mine.GetAmount(wanted);
@@ -403,6 +409,8 @@ namespace Program.Tests
         // the actions offered to the human when the game stopped for the test, and those he played since
         public List<CommonGameActionState> Offered;
         public readonly List<CommonGameActionState> Played = new List<CommonGameActionState>();
+        // what the game last offered him while the test waits: his turn to end with the turn button, a computer player's offer to decline
+        bool turnButton, answerOffer;
         public TradeBoardController Controller { get { return TradeBoardController.Instance; } }
         public TradeBoardUiReferences Ui { get { return Controller.UiReferences; } }
 
@@ -411,11 +419,10 @@ namespace Program.Tests
         {
             var game = new TradeBoardGame { Game = SingleplayerGame.Create(ExpansionsEnum.CyrevioBaseGame, "firstisland", AIDifficulty.Normal) };
             Menu.StartSingleplayer(game.Game.Root, "Cyrevio", () => Menu.TurnTimer(1));
-            bool turnButton = false, answerOffer = false;
             UnityPlayerController.Instance.WhenAnyActionForLocalPlayerPlayed(game, (action, ev) => { if (game.Offered != null) game.Played.Add(action); });
             UnityPlayerController.Instance.WhenAnyActionAvailable(game, (actions, ev) =>
             {
-                turnButton = answerOffer = false;
+                game.turnButton = game.answerOffer = false;
                 if (game.Offered != null)
                     return;
                 // (not once the turn timer's time has run out: it plays the rest of the turn, as his first, which follows his last start piece
@@ -424,10 +431,24 @@ namespace Program.Tests
                     game.Offered = actions;
                 else
                 {
-                    turnButton = actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_EndTurn || a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_RollDice);
-                    answerOffer = actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Trade_HandleOffer);
+                    game.turnButton = actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_EndTurn || a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Base_RollDice);
+                    game.answerOffer = actions.Any(a => a.CommonActionId.CyrevioActionId == CyrevioGameActionId.Trade_HandleOffer);
                 }
             });
+            game.Drive();
+            return game;
+        }
+
+        /// <summary>His turn ended with the HUD's turn button, the game goes on until it offers him again what the test waits for.</summary>
+        public void NextTurn()
+        {
+            Offered = null;
+            turnButton = true;
+            Drive();
+        }
+
+        void Drive()
+        {
             Assert.True(StandIn.RunUntil(() =>
             {
                 if (turnButton && PlayerTurnButton.Instance.IsButtonEnabled)
@@ -436,16 +457,15 @@ namespace Program.Tests
                     Menu.Click(PlayerTurnButton.Instance.GetComponentInChildren<Button>());
                 }
                 // a computer player's offer: the trade button opens it on the board, its cancel button declines it
-                if (answerOffer && game.Controller.CurrentState == TradeboardStateEnum.Offer)
+                if (answerOffer && Controller.CurrentState == TradeboardStateEnum.Offer)
                 {
                     answerOffer = false;
-                    Menu.Click(game.Ui.CancelButton);
+                    Menu.Click(Ui.CancelButton);
                 }
-                else if (answerOffer && game.Controller.PendingTradeState == TradeboardStateEnum.Offer && CyrevioTradeButton.Instance.IsButtonEnabled)
+                else if (answerOffer && Controller.PendingTradeState == TradeboardStateEnum.Offer && CyrevioTradeButton.Instance.IsButtonEnabled)
                     Menu.Click(CyrevioTradeButton.Instance.GetComponentInChildren<Button>());
-                return game.Offered != null;
+                return Offered != null;
             }, 90000));
-            return game;
         }
 
         /// <summary>The HUD's trade button clicked: the board opens in its initial state, or in the trade that waits on it (its mobile
