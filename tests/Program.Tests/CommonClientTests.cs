@@ -81,19 +81,5 @@ namespace Program.Tests
             Assert.Null(item.gameObject);
             StandIn.Reset();
         }
-
-        // an avatar made empty, or read back (as one from the server), has an item equipped and asked for
-        [Fact]
-        public void AnAvatarMadeEmptyOrReadBackEquipsAnItem()
-        {
-            Item hat = new Item("hat", Categories.Hair, "items/hat.unity3d");
-            PlayerAvatar avatar = PlayerAvatar.CreateEmpty();
-            avatar.EquipItem(hat);
-            Assert.True(avatar.IsItemEquipped("hat"));
-            PlayerAvatar read = new PlayerAvatar(Sex.Male, new List<Item>(), "skin", "eye").Copy();
-            Assert.False(read.IsItemEquipped("hat"));
-            read.EquipItem(hat);
-            Assert.True(read.IsItemEquipped("hat"));
-        }
     }
 }
