@@ -17,6 +17,7 @@ namespace Rivals.GameLogic.Rules
 
             List<RivalsCardData> playerRegions = RivalsPrincipalityManager.regions.GetRegionCardsIncludingSpecial(principality);
             Dictionary<RivalsCardAttribute, int> listGainResources = rivalsGameState.IntermediateState.ActionCardTradeMasterState.ListGainResources;
+            Dictionary<RivalsCardAttribute, int> remainingGainResources = new Dictionary<RivalsCardAttribute, int>(listGainResources);
             RivalsCardAttribute[] listValidResources = new RivalsCardAttribute[listGainResources.Keys.Count];
             listGainResources.Keys.CopyTo(listValidResources, 0);
 
@@ -25,7 +26,8 @@ namespace Rivals.GameLogic.Rules
                 if (System.Array.IndexOf(listValidResources, region.GetResourceType()) >= 0)
                 {
                     int maxRotations = System.Math.Min(region.GetCardState(principality).GetTotalAttributeAmountFromRotation(), 
-                                                       listGainResources[region.GetResourceType()]);
+                                                       remainingGainResources[region.GetResourceType()]);
+                    remainingGainResources[region.GetResourceType()] -= maxRotations;
                     for (int i = 0; i < maxRotations; ++i)
                     {
                         action.EogTradeMasterGainRegions.PossibleRegions.Add(region);
