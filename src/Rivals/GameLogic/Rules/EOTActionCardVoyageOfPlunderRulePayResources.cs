@@ -17,6 +17,7 @@ namespace Rivals.GameLogic.Rules
 
             List<RivalsCardData> playerRegions = RivalsPrincipalityManager.regions.GetRegionCardsIncludingSpecial(principality);
             Dictionary<RivalsCardAttribute, int> listGainResources = rivalsGameState.IntermediateState.ActionCardVoyageOfPlunderState.ListGainResources;
+            Dictionary<RivalsCardAttribute, int> remainingGainResources = new Dictionary<RivalsCardAttribute, int>(listGainResources);
             RivalsCardAttribute[] listValidResources = new RivalsCardAttribute[listGainResources.Keys.Count];
             listGainResources.Keys.CopyTo(listValidResources, 0);
 
@@ -26,7 +27,8 @@ namespace Rivals.GameLogic.Rules
                 if (System.Array.IndexOf(listValidResources, resourceType) >= 0)
                 {
                     int maxRotations = System.Math.Min(region.GetCardState(principality).GetTotalAttributeAmountFromRotation(), 
-                                                       listGainResources[resourceType]);
+                                                       remainingGainResources[resourceType]);
+                    remainingGainResources[resourceType] -= maxRotations;
                     for (int i = 0; i < maxRotations; ++i)
                     {
                         action.EotVoyageOfPlunderGainRegions.PossibleRegions.Add(region);
