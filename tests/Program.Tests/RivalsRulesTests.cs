@@ -350,6 +350,25 @@ namespace Program.Tests
             Assert.True(EOGActionCardMerchantRuleGainResources.IsActionCompleted(action.RivalsGameActionState));
         }
 
+        // the Era of Gold Trade Master: the opponent pays one resource for the one gained, also when he holds it on two regions
+        [Fact]
+        public void TheTradeMastersOpponentPaysOneResourceForOneGained()
+        {
+            var game = FirstCatanians();
+            var rivals = game.RivalsGameState;
+            var p1 = rivals.BoardState.Principalities[1];
+            RivalsPrincipalityManager.UpdatePrincipality(p1);
+            RivalsPrincipalityManager.regions.GetRegionCardsIncludingSpecial(p1).First(r => r.GetResourceType() == A.Grain).ThemeCardDefinition.Id = RivalsRulesData.Region("Pasture", 4);
+            RivalsPrincipalityManager.UpdatePrincipality(p1);
+            rivals.IntermediateState.ActionCardTradeMasterState = EOGActionCardTradeMasterState.CreateEmpty();
+            rivals.IntermediateState.ActionCardTradeMasterState.ListGainResources = new Dictionary<A, int> { { A.Wool, 1 } };
+
+            var action = CommonGameActionState.CreateRivalsAction(RivalsGameActionId.EOG_ActionCardTradeMasterPayResources);
+            EOGActionCardTradeMasterRulePayResources.Setup(rivals, action.RivalsGameActionState, 1);
+            EOGActionCardTradeMasterRulePayResources.AddChosenRegion(action.RivalsGameActionState, action.RivalsGameActionState.EogTradeMasterGainRegions.PossibleRegions[0]);
+            Assert.True(EOGActionCardTradeMasterRulePayResources.IsActionCompleted(action.RivalsGameActionState));
+        }
+
         // the Era of Gold Merchant: the player may gain a resource on no more of his regions than the opponent holds of it
         [Fact]
         public void TheMerchantGainsNoMoreOfAResourceThanTheOpponentHolds()
