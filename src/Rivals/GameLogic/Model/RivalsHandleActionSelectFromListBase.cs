@@ -45,9 +45,9 @@ namespace Rivals.GameLogic.Model
                 selection.AddRange(GetSelectableCards());
             }
 
-            UpdateHandler();
             RivalsCardClick.Instance.DeregisterCardClick(HandleTouchSelection);
             RivalsCardClick.Instance.RegisterCardClick(HandleTouchSelection);
+            UpdateHandler();
         }
 
         private void UpdateHandler()
