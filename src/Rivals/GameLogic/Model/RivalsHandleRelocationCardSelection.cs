@@ -128,13 +128,13 @@ namespace Rivals.GameLogic.Model
 			
 			RivalsGameCardState card = component.currentState;
 
+            QuadGridAlignedGameComponent gridAlignedComponent = dragHandler.GetComponent<QuadGridAlignedGameComponent>();
+            startingPos = QuadGridWorldSpace.GetWorldPosition(gridAlignedComponent.PositionOnGrid, gridAlignedComponent.GetSpacing());
+
 		    if (!BaseActionCardRelocationRule.SelectCardForRelocation(relocationEvent.GameState, relocationAction.RivalsGameActionState, card))
             { 
                 return; 
             }
-
-            QuadGridAlignedGameComponent gridAlignedComponent = dragHandler.GetComponent<QuadGridAlignedGameComponent>();
-            startingPos = QuadGridWorldSpace.GetWorldPosition(gridAlignedComponent.PositionOnGrid, gridAlignedComponent.GetSpacing());
 
             RivalsPrincipalityView principalityView = RivalsPrincipalitysComponent.Instance.GetPrincipalityForPlayerId(relocationEvent.RivalsGameState, relocationAction.PlayerId.Value);
             principalityView.HideAllHighlights();
