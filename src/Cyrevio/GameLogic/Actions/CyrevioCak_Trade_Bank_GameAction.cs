@@ -22,7 +22,9 @@ namespace Cyrevio.GameLogic.Actions {
         }
 
         public static bool IsValid(CommonGameState gameState, CommonGameActionState actionState, bool validationBeforeApply, CommonHintCollection hints = null) {
-            var isValid = TradeInitRule.IsValid(actionState.PlayerId.Value, gameState.CyrevioGameState);
+            var isValid = TradeInitRule.IsValid(actionState.PlayerId.Value, gameState.CyrevioGameState)
+                && TradeInitRule.IsValidBankOffer(actionState.PlayerId.Value, actionState.CyrevioGameActionState.AsTradeFinish.Offer,
+                    TradeInitRule.GenerateCakTradeRatio(actionState.PlayerId.Value, gameState.CyrevioGameState), gameState.CyrevioGameState);
             return isValid;
         }
 

@@ -37,7 +37,9 @@ namespace Cyrevio.GameLogic.Actions
         public static bool IsValid(CommonGameState gameState, CommonGameActionState actionState,
             bool validationBeforeApply, CommonHintCollection hints = null)
         {
-            return TradeInitRule.IsValid(actionState.PlayerId.Value, gameState.CyrevioGameState);
+            return TradeInitRule.IsValid(actionState.PlayerId.Value, gameState.CyrevioGameState)
+                && TradeInitRule.IsValidBankOffer(actionState.PlayerId.Value, actionState.CyrevioGameActionState.AsTradeFinish.Offer,
+                    TradeInitRule.GenerateTradeRatio(actionState.PlayerId.Value, gameState.CyrevioGameState), gameState.CyrevioGameState);
         }
 
         public static void Apply(CommonGameState gameState, CommonGameActionState actionState)

@@ -29,6 +29,23 @@ namespace Cyrevio.GameLogic.Rules.Trade {
             return true;
         }
 
+        public static bool IsValidBankOffer(int playerId, TradeOffer offer, CardBundleModel ratio, CyrevioGameState gameState) {
+            //prüfe, ob der spieler die abgegebenen rohstoffe besitzt
+            if (!gameState.Player[playerId].Inventory.Resources.Contains(offer.Give)) {
+                return false;
+            }
+
+            //prüfe, dass nicht mehr verlangt wird, als das verhältnis für die abgegebenen rohstoffe erlaubt
+            int allowed = 0;
+            foreach (GameCard card in offer.Give.Resources) {
+                if (ratio.GetAmount(card) > 0) {
+                    allowed += card.Amount / ratio.GetAmount(card);
+                }
+            }
+
+            return offer.Want.GetTotalAmount() <= allowed;
+        }
+
         public static void Apply(int playerId, Trade_Init_GameActionState tradeState, CyrevioGameState gameState) {
             //initialisiere trade state
             gameState.IntermediateState.Trade = TradeState.CreateEmpty();
