@@ -235,6 +235,7 @@ namespace Program.Tests
     using System.Collections.Generic;
     using System.Linq;
     using Common.GameLogic;
+    using Common.GameLogic.Actions;
     using Common.GameLogic.Communication;
     using Common.GameLogic.Controllers;
     using Common.GameLogic.Model;
@@ -337,6 +338,29 @@ namespace Program.Tests
             Assert.Equal(2, ratio.GetAmount(BaseResourceType.Wool));
             Assert.Equal(4, ratio.GetAmount(BaseResourceType.Ore));
             Assert.Equal(3, TradeInitRule.GenerateTradeRatio(1, state).GetAmount(BaseResourceType.Ore));
+        }
+
+        [Theory]
+        [InlineData("firstisland", CyrevioGameActionId.Trade_Bank)]
+        [InlineData("cakfirstisland", CyrevioGameActionId.Cak_Trade_Bank)]
+        public void TheBankPaysOnlyWhatTheRatioOfCardsHeldPaysFor(string scenario, CyrevioGameActionId id)
+        {
+            var game = CyrevioGame.Start(scenario, 3);
+            int active = game.State.Match.GetActivePlayerId(game.State);
+            var bank = GameActionMapping.Mappings[CommonActionId.AsCyrevioId(id)];
+            var actions = new List<CommonGameActionState>();
+            bank.GenerateAll(game.Common, active, ref actions);
+            var offer = actions[0].CyrevioGameActionState.AsTradeFinish.Offer;
+            game.State.Player[active].Inventory.Resources.AddAmount(BaseResourceType.Wool, 4);
+
+            // four wool held pay for one ore at 4:1, not for two; eight are not held
+            offer.Give.AddAmount(BaseResourceType.Wool, 4);
+            offer.Want.AddAmount(BaseResourceType.Ore, 1);
+            Assert.True(bank.IsValid(game.Common, actions[0], true));
+            offer.Want.AddAmount(BaseResourceType.Ore, 1);
+            Assert.False(bank.IsValid(game.Common, actions[0], true));
+            offer.Give.AddAmount(BaseResourceType.Wool, 4);
+            Assert.False(bank.IsValid(game.Common, actions[0], true));
         }
 
         [Fact]
