@@ -36,6 +36,11 @@ namespace Cyrevio.GameLogic.Rules.Trade {
                 return false;
             }
 
+            //prüfe, ob der akzeptierende spieler das angebot angenommen hat
+            if (!gameState.IntermediateState.Trade.Accepted.ContainsKey(tradeState.AcceptedPlayerId)) {
+                return false;
+            }
+
             return true;
         }
 
