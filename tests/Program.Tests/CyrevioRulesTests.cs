@@ -364,6 +364,24 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void ATradeIsClosedOnlyWithAPlayerWhoAcceptedIt()
+        {
+            var game = CyrevioGame.Start("firstisland", 3);
+            int active = game.State.Match.GetActivePlayerId(game.State);
+            int accepting = (active + 1) % 3, denying = (active + 2) % 3;
+            game.State.IntermediateState.Trade = TradeState.CreateEmpty();
+            game.State.IntermediateState.Trade.InitByPlayerId = active;
+            game.State.IntermediateState.Trade.Accepted.Add(accepting, TradeOffer.CreateEmpty());
+            game.State.IntermediateState.Trade.Denied.Add(denying, TradeOffer.CreateEmpty());
+
+            var finish = Trade_Finish_GameActionState.CreateEmpty();
+            finish.AcceptedPlayerId = accepting;
+            Assert.True(TradeFinishRule.IsValid(active, finish, game.State, true));
+            finish.AcceptedPlayerId = denying;
+            Assert.False(TradeFinishRule.IsValid(active, finish, game.State, true));
+        }
+
+        [Fact]
         public void FiveConnectedRoadsMakeTheLongestRoadAndThreeKnightsTheLargestArmy()
         {
             var game = CyrevioGame.Start("firstisland", 3);
