@@ -47,7 +47,7 @@ namespace Cyrevio.GameLogic.Rules
 					continue;
 				}
 
-				CardBundleModel res = gameState.CyrevioGameState.Player[elm.SlotIdx].Inventory.Resources;
+				CardBundleModel res = gameState.CyrevioGameState.Player[elm.Id].Inventory.Resources;
 
 				if (res.GetTotalAmount() == 0)
 				{
