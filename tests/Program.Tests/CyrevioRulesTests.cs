@@ -474,6 +474,21 @@ namespace Program.Tests
             Assert.True(CakBuildCityRule.IsValid(0, state));
             Assert.Equal(new List<HexGridPosition> { ForestCorner }, CakBuildCityRule.GetValidLocations(0, state));
         }
+
+        [Fact]
+        public void TheMasterMerchantOffersThePlayerOfThatIdWhereSeatsDiffer()
+        {
+            // players 1 and 2 sit in each other's slot; player 1, ahead by a settlement, holds two ore
+            var game = CyrevioGame.Start("cakfirstisland", 3);
+            game.Common.CommonPlayerStates[1].SlotIdx = 2;
+            game.Common.CommonPlayerStates[2].SlotIdx = 1;
+            CommonOperations.PlaceOnBoardFromInventory(GamePieceType.Settlement, ForestCorner, 1, game.State);
+            game.State.Player[1].Inventory.Resources.AddAmount(BaseResourceType.Ore, 2);
+
+            var merchant = CakProgressCardMasterMerchantRule.CreateActionState(game.Common, 0);
+            Assert.Equal(new List<int> { 1 }, merchant.PlayersList);
+            Assert.Equal(2, merchant.PlayersResources[1].GetAmount(BaseResourceType.Ore));
+        }
     }
 
     /// <summary>A Cyrevio game set up as CyrevioGameComponent sets it up, each player's seat a controller that plays nothing (the rules' tests read the state and each seat's cache).</summary>
