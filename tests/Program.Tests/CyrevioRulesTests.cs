@@ -235,6 +235,7 @@ namespace Program.Tests
     using System.Collections.Generic;
     using System.Linq;
     using Common.GameLogic;
+    using Common.GameLogic.Actions;
     using Common.GameLogic.Communication;
     using Common.GameLogic.Controllers;
     using Common.GameLogic.Model;
@@ -339,6 +340,47 @@ namespace Program.Tests
             Assert.Equal(3, TradeInitRule.GenerateTradeRatio(1, state).GetAmount(BaseResourceType.Ore));
         }
 
+        [Theory]
+        [InlineData("firstisland", CyrevioGameActionId.Trade_Bank)]
+        [InlineData("cakfirstisland", CyrevioGameActionId.Cak_Trade_Bank)]
+        public void TheBankPaysOnlyWhatTheRatioOfCardsHeldPaysFor(string scenario, CyrevioGameActionId id)
+        {
+            var game = CyrevioGame.Start(scenario, 3);
+            int active = game.State.Match.GetActivePlayerId(game.State);
+            var bank = GameActionMapping.Mappings[CommonActionId.AsCyrevioId(id)];
+            var actions = new List<CommonGameActionState>();
+            bank.GenerateAll(game.Common, active, ref actions);
+            var offer = actions[0].CyrevioGameActionState.AsTradeFinish.Offer;
+            game.State.Player[active].Inventory.Resources.AddAmount(BaseResourceType.Wool, 4);
+
+            // four wool held pay for one ore at 4:1, not for two; eight are not held
+            offer.Give.AddAmount(BaseResourceType.Wool, 4);
+            offer.Want.AddAmount(BaseResourceType.Ore, 1);
+            Assert.True(bank.IsValid(game.Common, actions[0], true));
+            offer.Want.AddAmount(BaseResourceType.Ore, 1);
+            Assert.False(bank.IsValid(game.Common, actions[0], true));
+            offer.Give.AddAmount(BaseResourceType.Wool, 4);
+            Assert.False(bank.IsValid(game.Common, actions[0], true));
+        }
+
+        [Fact]
+        public void ATradeIsClosedOnlyWithAPlayerWhoAcceptedIt()
+        {
+            var game = CyrevioGame.Start("firstisland", 3);
+            int active = game.State.Match.GetActivePlayerId(game.State);
+            int accepting = (active + 1) % 3, denying = (active + 2) % 3;
+            game.State.IntermediateState.Trade = TradeState.CreateEmpty();
+            game.State.IntermediateState.Trade.InitByPlayerId = active;
+            game.State.IntermediateState.Trade.Accepted.Add(accepting, TradeOffer.CreateEmpty());
+            game.State.IntermediateState.Trade.Denied.Add(denying, TradeOffer.CreateEmpty());
+
+            var finish = Trade_Finish_GameActionState.CreateEmpty();
+            finish.AcceptedPlayerId = accepting;
+            Assert.True(TradeFinishRule.IsValid(active, finish, game.State, true));
+            finish.AcceptedPlayerId = denying;
+            Assert.False(TradeFinishRule.IsValid(active, finish, game.State, true));
+        }
+
         [Fact]
         public void FiveConnectedRoadsMakeTheLongestRoadAndThreeKnightsTheLargestArmy()
         {
@@ -431,6 +473,21 @@ namespace Program.Tests
 
             Assert.True(CakBuildCityRule.IsValid(0, state));
             Assert.Equal(new List<HexGridPosition> { ForestCorner }, CakBuildCityRule.GetValidLocations(0, state));
+        }
+
+        [Fact]
+        public void TheMasterMerchantOffersThePlayerOfThatIdWhereSeatsDiffer()
+        {
+            // players 1 and 2 sit in each other's slot; player 1, ahead by a settlement, holds two ore
+            var game = CyrevioGame.Start("cakfirstisland", 3);
+            game.Common.CommonPlayerStates[1].SlotIdx = 2;
+            game.Common.CommonPlayerStates[2].SlotIdx = 1;
+            CommonOperations.PlaceOnBoardFromInventory(GamePieceType.Settlement, ForestCorner, 1, game.State);
+            game.State.Player[1].Inventory.Resources.AddAmount(BaseResourceType.Ore, 2);
+
+            var merchant = CakProgressCardMasterMerchantRule.CreateActionState(game.Common, 0);
+            Assert.Equal(new List<int> { 1 }, merchant.PlayersList);
+            Assert.Equal(2, merchant.PlayersResources[1].GetAmount(BaseResourceType.Ore));
         }
     }
 
