@@ -93,10 +93,10 @@ namespace GameHub.States
             bool showed = false;
             while (!showed)
             {
-                showed = true;
                 OverlayGenerator overlayGenerator = OverlayGenerator.Instance;
                 if (!overlayGenerator.IsShowingOverlay(Overlay.OverlayLayer.WINDOW))
                 {
+                    showed = true;
                     List<PlayerDetails> players = CommonNetworking.Instance.LocalPlayer.Guilds.GetAspirantsForGuild();
                     foreach (PlayerDetails player in players)
                     {
