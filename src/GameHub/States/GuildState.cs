@@ -159,6 +159,8 @@ namespace GameHub.States
             switch (guildListSortState)
             {
                 case GuildListSortState.ELO_SORTED_LIST:
+                    CommonNetworking.Instance.GameSparksSender.SendGetGuildsSortedByELO(offset, OnGuildsReceived);
+                    break;
                 case GuildListSortState.MEMBERCOUNT_SORTED_LIST:
                     CommonNetworking.Instance.GameSparksSender.SendGetGuildsSortedByMemberCount(offset, OnGuildsReceived);
                     break;
@@ -608,7 +610,7 @@ namespace GameHub.States
         private const int ENTRY_COUNT_PER_CALL = 20;
         private string currentGuildNameEntered = string.Empty;
 
-        private GuildListSortState guildListSortState;
+        private GuildListSortState guildListSortState = GuildListSortState.MEMBERCOUNT_SORTED_LIST;
 
         private bool isLoadingGuildEntries;
         private bool waitingForNextLoad;
