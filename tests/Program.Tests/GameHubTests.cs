@@ -58,7 +58,7 @@ namespace Program.Tests
 
         // Job 10, a new account: registered from the Login screen (Register, whose back button shows the Login again, then the code on RegisterStep2), the menu's
         // chat sends a whisper's request for the player named; the player menu's Friends opens the friends, whose add-friend search asks the online layer for the name typed, and its
-        // Guilds opens the guilds, which ask for the guild list; the service stand-in holds no such script, so each
+        // Guilds opens the guilds, which ask for the guild list (by member count, and by Elo with its Elo toggle); the service stand-in holds no such script, so each
         // answer is the code's own error. Each screen's back button returns to the player menu.
         [Fact]
         public void FriendsAndGuildsOfANewAccountAskTheOnlineLayer()
@@ -95,7 +95,6 @@ namespace Program.Tests
             Get<InputField>(chat, "input").text = "/w Kato";
             Click(Get<Button>(chat, "sendButton"));
             Assert.True(StandIn.RunUntil(() => sent.Any(r => r.Contains("CHAT_GET_PLAYER_ID") && r.Contains("\"Kato\"")), 30));
-            Application.logMessageReceived -= log;
 
             PlayerMenu(root);
             Click(Refs<GameHub.PlayerMainScreen, GameHub.PlayerMainReferences>("PlayerMainScreen").friendsButton);
@@ -112,6 +111,11 @@ namespace Program.Tests
             before = answered;
             Click(Refs<GameHub.PlayerMainScreen, GameHub.PlayerMainReferences>("PlayerMainScreen").guildButton);
             Assert.True(StandIn.RunUntil(() => root.GetActiveMenuState() == "Guilds" && answered > before, 60));
+            // the list asks for the guilds by member count, as its toggle stands; its Elo toggle asks for the Elo ranking
+            Assert.Contains(sent, r => r.Contains("GUILD_GET_MEMBER_SORTED_LIST"));
+            Ui(() => Get<Toggle>(ScreenManager.Instance.GetScreen<GuildScreen>("GuildScreen").GuildListPanel, "eloToggle").isOn = true);
+            Assert.True(StandIn.RunUntil(() => sent.Any(r => r.Contains("GUILD_GET_ELO_SORTED_LIST")), 60));
+            Application.logMessageReceived -= log;
             Back<GuildScreen>(root, "GuildScreen", "PlayerMain");
             Assert.Empty(exceptions);
             StandIn.Reset();
