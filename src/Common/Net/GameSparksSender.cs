@@ -1500,11 +1500,14 @@ namespace Common.Net
 			request.SetDurable(true);
 			request.Send((response) =>
 			{
-				if(onError != null && response.HasErrors)
+				if(response.HasErrors)
 				{
 					Error error = Error.Create(response);
 					OnError(error);
-					onError(error.Code, null, null);
+					if(onError != null)
+					{
+						onError(error.Code, null, null);
+					}
 				}
 			});
 		}
