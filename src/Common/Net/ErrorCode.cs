@@ -43,5 +43,6 @@ namespace Common.Net
         GuildNameTooShort = 31,
         GuildNameAlreadyExists = 32,
         AlreadyGuildMember = 33,
+        GuildNameTooLong = 34,
     }
 }

@@ -37,7 +37,7 @@ namespace Common.Net
             // check whether Guild name is too long
             if (guildname != null && guildname.Length > MaxGuildnameLength)
             {
-                return new Error(ErrorCode.GuildNameTooShort);
+                return new Error(ErrorCode.GuildNameTooLong);
             }
 
             // everything is fine
