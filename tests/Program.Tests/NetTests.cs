@@ -34,6 +34,13 @@ namespace Program.Tests
             Assert.Equal(ErrorCode.None, Validation.AccountPreValidation("ann@example.org", "secret1", "secret1", "Ann"));
         }
 
+        // a guild name longer than twenty characters, once trimmed, is refused as too long
+        [Fact]
+        public void AGuildNameTooLongGivesTheTooLongError()
+        {
+            Assert.Equal(ErrorCode.GuildNameTooLong, Validation.GuildPreValidation(" The Knights of the Isle ").Code);
+        }
+
         [Fact]
         public void TheServicesErrorsBecomeTheGamesErrorCodes()
         {
