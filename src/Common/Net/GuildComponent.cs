@@ -97,7 +97,7 @@ namespace Common.Net
 		
 		public bool IsGuildOwner (string guildId)
 		{
-			return Guild != null && Guild.Id == guildId;
+			return IsGuildOwner () && Guild.Id == guildId;
 		}
 		
 		public bool IsGuildOwner (Guild g)
