@@ -67,7 +67,7 @@ namespace Common.Net
 			}
 			
 			var localPlayerId = CommonNetworking.Instance.LocalPlayer.Details.Id;
-			return !g.AspirantIds.Contains (localPlayerId);
+			return g.AspirantIds.Contains (localPlayerId);
 		}
 		
 		public bool IsGuildMember (string guildId)
