@@ -72,7 +72,7 @@ namespace Common.Net
 		
 		public bool IsGuildMember (string guildId)
 		{
-			return Guild != null && Guild.MemberIds.Contains (guildId);
+			return Guild != null && Guild.Id == guildId;
 		}
 		
 		public bool IsGuildMember ()
