@@ -67,12 +67,12 @@ namespace Common.Net
 			}
 			
 			var localPlayerId = CommonNetworking.Instance.LocalPlayer.Details.Id;
-			return !g.AspirantIds.Contains (localPlayerId);
+			return g.AspirantIds.Contains (localPlayerId);
 		}
 		
 		public bool IsGuildMember (string guildId)
 		{
-			return Guild != null && Guild.MemberIds.Contains (guildId);
+			return Guild != null && Guild.Id == guildId;
 		}
 		
 		public bool IsGuildMember ()
@@ -97,7 +97,7 @@ namespace Common.Net
 		
 		public bool IsGuildOwner (string guildId)
 		{
-			return Guild != null && Guild.Id == guildId;
+			return IsGuildOwner () && Guild.Id == guildId;
 		}
 		
 		public bool IsGuildOwner (Guild g)
