@@ -56,6 +56,7 @@ namespace Cyrevio.IngameMenu.ViewControllers {
 
 		private void OnOfferAvailable(CommonGameActionState state, DelayedControllerEvent delayedEvent) {
 			if(CyrevioButtonBase<CyrevioBlockTradeButton>.Instance.ShowTradeoffers && !OfferBoardState.ShouldAutoAnswerOffer(state)) {
+				CleanupAndHideScreen();
 				offerAction = state;
 				tradeWithPlayerIdx = delayedEvent.CyrevioGameState.Match.GetActivePlayerId(delayedEvent.CyrevioGameState);
 
