@@ -5,6 +5,8 @@ using System;
 
 public class ResourceIndicatorGroup : MonoBehaviour {
 	List<ResourceIndicator> resourceIndicators = new List<ResourceIndicator>();
+	CardBundleModel costs;
+	CardBundleModel availableResources;
 
 	void Start () {
 		ResourceIndicator[] indicator = GetComponentsInChildren<ResourceIndicator>();
@@ -22,6 +24,7 @@ public class ResourceIndicatorGroup : MonoBehaviour {
 	}
 
 	public void SetCosts(CardBundleModel costs) {
+		this.costs = costs;
 
 		Dictionary<BaseResourceType, int> neededResourceTypes = new Dictionary<BaseResourceType, int>();
 		BaseResourceType[] types = (BaseResourceType[])Enum.GetValues(typeof(BaseResourceType));
@@ -37,10 +40,7 @@ public class ResourceIndicatorGroup : MonoBehaviour {
 			for (int i = 0; i != pair.Value; i++) {
 				resourceIndicators[costCounter].gameObject.SetActive(true);
 				resourceIndicators[costCounter].ResourceType = pair.Key;
-				resourceIndicators[costCounter].IsAvailable = true;
-				if (pair.Key == BaseResourceType.Ore) {
-					resourceIndicators[costCounter].IsAvailable = false;
-				}
+				resourceIndicators[costCounter].IsAvailable = availableResources != null && i < availableResources.GetAmount(pair.Key);
 				costCounter++;
 			}
 		}
@@ -51,6 +51,10 @@ public class ResourceIndicatorGroup : MonoBehaviour {
 	}
 
 	public void SetResourceAvailability(CardBundleModel availableResources) {
+		this.availableResources = availableResources;
+		if (costs != null) {
+			SetCosts(costs);
+		}
 	}
 
 }
