@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using Cyrevio.GameLogic.Model;
+using Cyrevio.GameLogic.Utilities;
 
 using UnityEngine;
 
@@ -58,6 +59,7 @@ namespace Cyrevio.GamePieceManagement
         private void CreateHighlight(HexGridPosition pos, Action<CandidateHighlight> onClick = null)
         {
             var go = UnityEngine.Object.Instantiate(CandidateHighlightPrefab);
+            go.transform.position = HexGridWorldSpace.GetWorldPosition(pos);
             var CandidateHighlighthComp = go.GetComponent<CandidateHighlight>();
             CandidateHighlighthComp.AddClickEvent(onClick);
             highlights.Add(CandidateHighlighthComp);
