@@ -73,7 +73,7 @@ namespace Cyrevio.Unity.UI.Cards
         {
             isCentered = false;
             rectTx.SetParent(originalContainer);
-            Utilities.SetPivot(rectTx, new Vector2(.5f, .5f));
+            Utilities.SetPivot(rectTx, originalPivot);
             moveTo.Move(Vector2.zero);
         }
 
@@ -81,7 +81,7 @@ namespace Cyrevio.Unity.UI.Cards
         {
             isCentered = true;
             rectTx.SetParent(showContainer);
-            Utilities.SetPivot(rectTx, originalPivot);
+            Utilities.SetPivot(rectTx, new Vector2(.5f, .5f));
             moveTo.Move(Vector2.zero);
 
         }
