@@ -25,8 +25,8 @@ namespace Common.Unity.Utilities {
                         Transform parent = asset.parent;
 
                         Transform replacedAsset = (Transform) Transform.Instantiate(prefab, position, rotation);
-                        replacedAsset.localScale = scale;
                         replacedAsset.parent = parent;
+                        replacedAsset.localScale = scale;
 
                         Destroy(asset.gameObject);
                     }
