@@ -32,7 +32,7 @@ namespace Cyrevio.GameLogic.Actions
 
 			foreach (CommonPlayerState commonPlayerState in gameState.CommonPlayerStates)
 			{
-				CyrevioPlayerState cyrevioPlayerState = gameState.CyrevioGameState.Player[commonPlayerState.SlotIdx];
+				CyrevioPlayerState cyrevioPlayerState = gameState.CyrevioGameState.Player[commonPlayerState.Id];
 				Int32 amount = cyrevioPlayerState.Inventory.Resources.GetAmount(selectedResourceType);
 
 				if (amount > 0)

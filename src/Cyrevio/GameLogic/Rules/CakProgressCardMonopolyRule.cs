@@ -38,7 +38,7 @@ namespace Cyrevio.GameLogic.Rules
             {
                 if (commonPlayerState.Id == playerId) continue;
                 
-                CyrevioPlayerState player = gameState.CyrevioGameState.Player[commonPlayerState.SlotIdx];
+                CyrevioPlayerState player = gameState.CyrevioGameState.Player[commonPlayerState.Id];
 				
 				int amount = Math.Min(player.Inventory.Resources.GetAmount(chosenResource.Value), 2);
 				if (amount > 0)
@@ -62,7 +62,7 @@ namespace Cyrevio.GameLogic.Rules
             {
                 if (commonPlayerState.Id == playerId) continue;
 
-                CyrevioPlayerState player = gameState.CyrevioGameState.Player[commonPlayerState.SlotIdx];
+                CyrevioPlayerState player = gameState.CyrevioGameState.Player[commonPlayerState.Id];
 
                 int amount = Math.Min(player.Inventory.Resources.GetAmount(chosenCommodity.Value), 1);
                 if (amount > 0)
