@@ -488,6 +488,12 @@ namespace Program.Tests
             var merchant = CakProgressCardMasterMerchantRule.CreateActionState(game.Common, 0);
             Assert.Equal(new List<int> { 1 }, merchant.PlayersList);
             Assert.Equal(2, merchant.PlayersResources[1].GetAmount(BaseResourceType.Ore));
+
+            // the Monopoly's takings from the same players
+            game.State.IntermediateState.ProgressCardState = IntermediateProgressState.CreateEmpty();
+            game.State.IntermediateState.ProgressCardState.ChosenResourceType = BaseResourceType.Ore;
+            var monopoly = CakProgressCardMonopolyRule.CreateResourcesFromPlayersState(game.Common, 0);
+            Assert.Equal(2, monopoly.Resources[1].GetAmount(BaseResourceType.Ore));
         }
     }
 
