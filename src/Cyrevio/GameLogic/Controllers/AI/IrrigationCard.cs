@@ -53,7 +53,7 @@ namespace Cyrevio.GameLogic.Controllers.AI
 			if (localKnightStrength < maxKnightStrength)
 			{
 				int InactiveKnights = 0;
-				foreach (PositionedGamePiece Unit in CyrevioBoardBridge.GetAllUnits(aiData.GameState))
+				foreach (PositionedGamePiece Unit in CyrevioBoardBridge.GetAllPlayerUnits(aiData.GameState, PlayerData.playerId))
 				{
 					if (Unit.Piece.IsActive == false)
 					{
