@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Common.GameLogic.Model;
@@ -5,7 +6,11 @@ using Common.GameLogic.Unity;
 using Common.Net;
 using Cyrevio.GameLogic.Actions;
 using Cyrevio.GameLogic.Controllers;
+using Cyrevio.GameLogic.Controllers.AI;
 using Cyrevio.GameLogic.Model;
+using Cyrevio.GameLogic.Model.Advanced;
+using Cyrevio.GameLogic.Operations;
+using Cyrevio.GameLogic.Queries;
 using Cyrevio.GameLogic.Rules;
 using Cyrevio.GameLogic.Utilities;
 using Cyrevio.Unity.Components;
@@ -58,6 +63,63 @@ namespace Program.Tests
 
             ai.HandleActions(actions, state, p);
             Assert.Equal(2, actions[0].CyrevioGameActionState.AsResourcesToChoose.ChosenResources.ToResourceVector().Sum);
+        }
+
+        // an endgame where the computer player's two roads of three lie three free roads apart, which linked outrun the
+        // longest road (an opponent's five): the computer player builds toward the link that wins the game
+        [Fact]
+        public void AComputerPlayerThreeRoadsFromLinkingTheWinningLongestRoadBuildsTheLink()
+        {
+            var state = FirstTurnOfAGame(ExpansionsEnum.CyrevioBaseGame, "firstisland").CyrevioGameState;
+            int p = state.Match.GetActivePlayerId(state), q = (p + 1) % state.Player.Count;
+            foreach (var player in new[] { p, q })
+                foreach (var piece in BoardQuery.GetAllBuildingsByPlayer(state, player).Concat(BoardQuery.GetAllPathesByPlayer(state, player)).ToList())
+                    CommonOperations.PlaceInInventoryFromBoard(piece.Piece.Type, piece.Position, player, state);
+            var path = FreeShortestPath(state, 9, new List<FastCorner>());
+            Lay(state, p, path.Take(4));
+            Lay(state, p, path.Skip(6).Reverse());
+            Lay(state, q, FreeShortestPath(state, 5, path));
+            state.Match.LongestRoadPlayerId = q;
+            state.StaticState.VictoryPoints = 4;
+
+            var projects = DecisionTable.GenerateRowOfDecision(new CyrevioPlayerDataCache(p, state, new ActionMultiMap()));
+            Assert.Contains(projects, project => project.EmergencyType == CaseOfEmergencyType.EndGameWinByConnecting3MoreVirtualLongestRoad);
+        }
+
+        // a settlement of the player on the first corner and its roads along the others
+        static void Lay(CyrevioGameState state, int player, IEnumerable<FastCorner> corners)
+        {
+            var list = corners.ToList();
+            CommonOperations.PlaceOnBoardFromInventory(GamePieceType.Settlement, list[0].hexGridPosition, player, state);
+            for (int i = 1; i < list.Count; i++)
+                CommonOperations.PlaceOnBoardFromInventory(GamePieceType.Road, list[i - 1].edges[list[i - 1].neighbors.IndexOf(list[i])].hexGridPosition, player, state);
+        }
+
+        // a shortest way of the given number of free roads whose corners are empty and not among those to avoid
+        static List<FastCorner> FreeShortestPath(CyrevioGameState state, int roads, List<FastCorner> avoid)
+        {
+            var graph = new CyrevioPlayerDataCache(0, state, new ActionMultiMap()).CornerGraph.edges;
+            Func<FastCorner, IEnumerable<FastCorner>> next = c => graph[c].Where(e => e.roadOwner == -1).Select(e => e.to);
+            Func<FastCorner, bool> empty = c => c.piece == null && !avoid.Contains(c);
+            foreach (var from in graph.Keys.Where(empty))
+            {
+                var distance = new Dictionary<FastCorner, int> { [from] = 0 };
+                var queue = new Queue<FastCorner>(new[] { from });
+                for (var c = from; queue.Count > 0; )
+                    foreach (var n in next(c = queue.Dequeue()).Where(n => !distance.ContainsKey(n)))
+                    {
+                        distance[n] = distance[c] + 1;
+                        queue.Enqueue(n);
+                    }
+                foreach (var to in distance.Keys.Where(c => distance[c] == roads && empty(c)))
+                {
+                    var path = new List<FastCorner> { to };
+                    while (path.Count <= roads && next(path[0]).FirstOrDefault(c => distance.TryGetValue(c, out int d) && d == roads - path.Count && empty(c)) is FastCorner before)
+                        path.Insert(0, before);
+                    if (path.Count == roads + 1) return path;
+                }
+            }
+            return null;
         }
 
         // a computer game frozen at its first turn after the start phase; the game's players are disconnected, so what a
