@@ -65,6 +65,25 @@ namespace Program.Tests
             Assert.Equal(2, actions[0].CyrevioGameActionState.AsResourcesToChoose.ChosenResources.ToResourceVector().Sum);
         }
 
+        // Cities & Knights: with the barbarians coming, the computer player's one grain activates its one inactive knight; an
+        // opponent's inactive knight is no need of its own, so the Irrigation card is not rated as the barbarians' emergency
+        [Fact]
+        public void AComputerPlayerCountsOnlyItsOwnInactiveKnightsForIrrigationInTheBarbariansEmergency()
+        {
+            var state = FirstTurnOfAGame(ExpansionsEnum.CyrevioCitiesAndKnights, "cakfirstisland").CyrevioGameState;
+            int p = state.Match.GetActivePlayerId(state), q = (p + 1) % state.Player.Count;
+            foreach (var player in new[] { p, q })
+            {
+                var position = BuildOperations.GetKnightPositions(player, state)[0];
+                CommonOperations.PlaceOnBoardFromInventory(GamePieceType.Knight_Weak, position, player, state);
+                BoardOperations.SetActivaStateOfUnitAtPosition(state, position, false);
+            }
+            InventoryOperations.GetResources(p, state).SetAmount(BaseResourceType.Grain, 1);
+            var cache = new CyrevioPlayerDataCache(p, state, new ActionMultiMap());
+            Assert.True(cache.IsCaseOfEmergency(CaseOfEmergencyType.CaK_Barbarians));
+            Assert.NotEqual(56, new IrrigationCard(cache).DecisionNr);
+        }
+
         // an endgame where the computer player's two roads of three lie three free roads apart, which linked outrun the
         // longest road (an opponent's five): the computer player builds toward the link that wins the game
         [Fact]
