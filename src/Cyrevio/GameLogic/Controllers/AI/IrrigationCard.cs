@@ -55,7 +55,7 @@ namespace Cyrevio.GameLogic.Controllers.AI
 				int InactiveKnights = 0;
 				foreach (PositionedGamePiece Unit in CyrevioBoardBridge.GetAllPlayerUnits(aiData.GameState, PlayerData.playerId))
 				{
-					if (Unit.Piece.IsActive == false)
+					if (Unit.Piece.IsActive != true)
 					{
 						InactiveKnights++;
 					}
