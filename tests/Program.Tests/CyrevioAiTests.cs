@@ -84,6 +84,20 @@ namespace Program.Tests
             Assert.NotEqual(56, new IrrigationCard(cache).DecisionNr);
         }
 
+        // Cities & Knights: a knight just built is inactive as well; with the barbarians coming and no grain to activate it,
+        // the Irrigation card is rated as the computer player's emergency
+        [Fact]
+        public void AComputerPlayerWithoutGrainForItsNewKnightRatesIrrigationAsTheBarbariansEmergency()
+        {
+            var state = FirstTurnOfAGame(ExpansionsEnum.CyrevioCitiesAndKnights, "cakfirstisland").CyrevioGameState;
+            int p = state.Match.GetActivePlayerId(state);
+            CommonOperations.PlaceOnBoardFromInventory(GamePieceType.Knight_Weak, BuildOperations.GetKnightPositions(p, state)[0], p, state);
+            InventoryOperations.GetResources(p, state).SetAmount(BaseResourceType.Grain, 0);
+            var cache = new CyrevioPlayerDataCache(p, state, new ActionMultiMap());
+            Assert.True(cache.IsCaseOfEmergency(CaseOfEmergencyType.CaK_Barbarians));
+            Assert.Equal(56, new IrrigationCard(cache).DecisionNr);
+        }
+
         // an endgame where the computer player's two roads of three lie three free roads apart, which linked outrun the
         // longest road (an opponent's five): the computer player builds toward the link that wins the game
         [Fact]
