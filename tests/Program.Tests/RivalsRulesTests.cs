@@ -350,9 +350,10 @@ namespace Program.Tests
             Assert.True(EOGActionCardMerchantRuleGainResources.IsActionCompleted(action.RivalsGameActionState));
         }
 
-        // the Era of Gold Trade Master: the opponent pays one resource for the one gained, also when he holds it on two regions
+        // the Era of Gold Trade Master and the Era of Turmoil Voyage of Plunder: the opponent pays one resource for the one
+        // gained, also when he holds it on two regions
         [Fact]
-        public void TheTradeMastersOpponentPaysOneResourceForOneGained()
+        public void TheTradeMastersAndVoyageOfPlundersOpponentPaysOneResourceForOneGained()
         {
             var game = FirstCatanians();
             var rivals = game.RivalsGameState;
@@ -362,30 +363,18 @@ namespace Program.Tests
             RivalsPrincipalityManager.UpdatePrincipality(p1);
             rivals.IntermediateState.ActionCardTradeMasterState = EOGActionCardTradeMasterState.CreateEmpty();
             rivals.IntermediateState.ActionCardTradeMasterState.ListGainResources = new Dictionary<A, int> { { A.Wool, 1 } };
-
-            var action = CommonGameActionState.CreateRivalsAction(RivalsGameActionId.EOG_ActionCardTradeMasterPayResources);
-            EOGActionCardTradeMasterRulePayResources.Setup(rivals, action.RivalsGameActionState, 1);
-            EOGActionCardTradeMasterRulePayResources.AddChosenRegion(action.RivalsGameActionState, action.RivalsGameActionState.EogTradeMasterGainRegions.PossibleRegions[0]);
-            Assert.True(EOGActionCardTradeMasterRulePayResources.IsActionCompleted(action.RivalsGameActionState));
-        }
-
-        // the Era of Turmoil Voyage of Plunder: the opponent gives up one resource for the one plundered, also when he holds it on two regions
-        [Fact]
-        public void TheVoyageOfPlundersOpponentPaysOneResourceForOnePlundered()
-        {
-            var game = FirstCatanians();
-            var rivals = game.RivalsGameState;
-            var p1 = rivals.BoardState.Principalities[1];
-            RivalsPrincipalityManager.UpdatePrincipality(p1);
-            RivalsPrincipalityManager.regions.GetRegionCardsIncludingSpecial(p1).First(r => r.GetResourceType() == A.Grain).ThemeCardDefinition.Id = RivalsRulesData.Region("Pasture", 4);
-            RivalsPrincipalityManager.UpdatePrincipality(p1);
             rivals.IntermediateState.ActionCardVoyageOfPlunderState = EOTActionCardVoyageOfPlunderState.CreateEmpty();
             rivals.IntermediateState.ActionCardVoyageOfPlunderState.ListGainResources = new Dictionary<A, int> { { A.Wool, 1 } };
 
-            var action = CommonGameActionState.CreateRivalsAction(RivalsGameActionId.EOT_ActionCardVoyageOfPlunderPayResources);
-            EOTActionCardVoyageOfPlunderRulePayResources.Setup(rivals, action.RivalsGameActionState, 1);
-            EOTActionCardVoyageOfPlunderRulePayResources.AddChosenRegion(action.RivalsGameActionState, action.RivalsGameActionState.EotVoyageOfPlunderGainRegions.PossibleRegions[0]);
-            Assert.True(EOTActionCardVoyageOfPlunderRulePayResources.IsActionCompleted(action.RivalsGameActionState));
+            var tradeMaster = CommonGameActionState.CreateRivalsAction(RivalsGameActionId.EOG_ActionCardTradeMasterPayResources);
+            EOGActionCardTradeMasterRulePayResources.Setup(rivals, tradeMaster.RivalsGameActionState, 1);
+            EOGActionCardTradeMasterRulePayResources.AddChosenRegion(tradeMaster.RivalsGameActionState, tradeMaster.RivalsGameActionState.EogTradeMasterGainRegions.PossibleRegions[0]);
+            Assert.True(EOGActionCardTradeMasterRulePayResources.IsActionCompleted(tradeMaster.RivalsGameActionState));
+
+            var voyage = CommonGameActionState.CreateRivalsAction(RivalsGameActionId.EOT_ActionCardVoyageOfPlunderPayResources);
+            EOTActionCardVoyageOfPlunderRulePayResources.Setup(rivals, voyage.RivalsGameActionState, 1);
+            EOTActionCardVoyageOfPlunderRulePayResources.AddChosenRegion(voyage.RivalsGameActionState, voyage.RivalsGameActionState.EotVoyageOfPlunderGainRegions.PossibleRegions[0]);
+            Assert.True(EOTActionCardVoyageOfPlunderRulePayResources.IsActionCompleted(voyage.RivalsGameActionState));
         }
 
         // the Era of Gold Merchant: the player may gain a resource on no more of his regions than the opponent holds of it
