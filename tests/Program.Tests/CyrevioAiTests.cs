@@ -66,7 +66,8 @@ namespace Program.Tests
         }
 
         // Cities & Knights: with the barbarians coming, the computer player's one grain activates its one inactive knight; an
-        // opponent's inactive knight is no need of its own, so the Irrigation card is not rated as the barbarians' emergency
+        // opponent's inactive knight is no need of its own, so the Irrigation card is not rated as the barbarians' emergency;
+        // a knight just built is inactive as well, and with it the one grain is too little, so the card is the emergency
         [Fact]
         public void AComputerPlayerCountsOnlyItsOwnInactiveKnightsForIrrigationInTheBarbariansEmergency()
         {
@@ -82,18 +83,9 @@ namespace Program.Tests
             var cache = new CyrevioPlayerDataCache(p, state, new ActionMultiMap());
             Assert.True(cache.IsCaseOfEmergency(CaseOfEmergencyType.CaK_Barbarians));
             Assert.NotEqual(56, new IrrigationCard(cache).DecisionNr);
-        }
 
-        // Cities & Knights: a knight just built is inactive as well; with the barbarians coming and no grain to activate it,
-        // the Irrigation card is rated as the computer player's emergency
-        [Fact]
-        public void AComputerPlayerWithoutGrainForItsNewKnightRatesIrrigationAsTheBarbariansEmergency()
-        {
-            var state = FirstTurnOfAGame(ExpansionsEnum.CyrevioCitiesAndKnights, "cakfirstisland").CyrevioGameState;
-            int p = state.Match.GetActivePlayerId(state);
             CommonOperations.PlaceOnBoardFromInventory(GamePieceType.Knight_Weak, BuildOperations.GetKnightPositions(p, state)[0], p, state);
-            InventoryOperations.GetResources(p, state).SetAmount(BaseResourceType.Grain, 0);
-            var cache = new CyrevioPlayerDataCache(p, state, new ActionMultiMap());
+            cache = new CyrevioPlayerDataCache(p, state, new ActionMultiMap());
             Assert.True(cache.IsCaseOfEmergency(CaseOfEmergencyType.CaK_Barbarians));
             Assert.Equal(56, new IrrigationCard(cache).DecisionNr);
         }
